@@ -27,6 +27,18 @@ namespace TradeTiger.Tests
             Assert.Equal(string.Empty, new BulkOrderRequestCommodity { OrderType = "N" }.ToString());
         }
 
+        // The last order of a commodity bulk request is closed by <RS> alone: its <FS> goes.
+        [Fact]
+        public void TheLastOrderOfACommodityBulkRequestIsClosedByTheRecordSeparator()
+        {
+            var header = new OrderReportHeader { TranCode = "1221", UserID = "U1" };
+            var order = new BulkorderItemComm { OrderID = "R1_1", OrderQty = "10" };
+            var request = new BulkOrderRequestCommodity { Header = header, OrderType = "N" };
+            request.Orders.Add(order);
+
+            Assert.StartsWith(header.ToString() + order + "<RS>N<RS>", request.ToString());
+        }
+
         // Each order the composer sends gets a request id of its trans code, its exchange and a
         // count that rises with every request, so no two requests share an id.
         [Fact]

@@ -136,6 +136,33 @@ namespace TradeTiger.Tests
             Assert.Equal(10, holder.kcallputidvsCustomstgy[1].longdiff);
             Assert.Equal(-11, holder.kcallputidvsCustomstgy[1].Shortdiff);
         }
+        // The leg text of a custom strategy is built for a row that a tick made first.
+        [Fact]
+        public void ACustomStrategyRowMadeByATickGetsItsLegText()
+        {
+            CCOmmon chain = Chain();
+            CCOmmon.CustomStgyHolder holder = BullCallSpread(chain);
+            chain.kcalltokenVcallputpair[102] = new CCOmmon.CallPutPair { CallToken = 102, StrikePrice = 105, Lotsize = 50 };
+            chain.CustomStgyCalculation(new OptionTick { ScripCode = "101" });
+            chain.LoadCustomStrategy(holder, 1);
+            CCOmmon.customstgy row = holder.kcallputidvsCustomstgy[1];
+            Assert.Equal(new[] { "Bull:", "C:105:B100", "C:100:B50" }, row.StrategyTT);
+            Assert.Equal(new[] { "Bull:", "C:105:S100", "C:100:S50" }, row.StrategyLTT);
+        }
+
+        // The reverse (LTP) text of a strategy takes each leg on the other side of the trade text.
+        [Fact]
+        public void TheReverseTextSellsWhatTheTradeTextBuys()
+        {
+            CCOmmon chain = Chain();
+            IStrategy condor = StrategyFactory.GetStgyObject(Strategy.OneStrikeIronCondor, 101, chain);
+            IStrategy synthetic = StrategyFactory.GetStgyObject(Strategy.SyntheticPut, 201, chain);
+
+            Assert.Equal("Call|100|Buy|50", condor.StrategyTT[1]);
+            Assert.Equal("Call|100|Sell|50", condor.StrategyLTT[1]);
+            Assert.Equal("S -1 S 50", synthetic.StrategyTT[2]);
+            Assert.Equal("S -1 B 50", synthetic.StrategyLTT[2]);
+        }
         // The advance option chain takes the ticks of its scrips (its underlying's future, its legs) through its
         // exchange's lists of the chains a token feeds, which the tick queue reads: a chain is listed once, and no
         // longer once its scrip is removed.
