@@ -22,9 +22,9 @@ namespace Pelralix.TradeTiger.Chart
         static bool _ShowPrice;
         static bool _ShowPercent;
         /// <summary>
-        /// The arc series list is not created in this file, so it is null until assigned elsewhere.
+        /// The arc series list is created here, so it starts empty.
         /// </summary>
-        static List<float> _ArcFibSeries;
+        static List<float> _ArcFibSeries = new List<float>();
         private static byte _IsSelected;
 
         private static int _startIndex;
@@ -145,8 +145,7 @@ namespace Pelralix.TradeTiger.Chart
         }
 
         /// <summary>
-        /// The new values replace the old ones rather than being added to them. This throws while
-        /// the backing list is still null.
+        /// The new values replace the old ones rather than being added to them.
         /// </summary>
         public static void AddArcFibSeries(List<float> series)
         {
