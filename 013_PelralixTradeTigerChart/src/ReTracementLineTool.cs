@@ -18,7 +18,7 @@ namespace Pelralix.TradeTiger.Chart
         static bool snap2price;
         static bool showprice;
         static bool showpercent;
-        static List<float> retacementfibseries;
+        static List<float> retacementfibseries = new List<float>();
         static byte isselected;
         static int startindex;
         static int endindex;
