@@ -105,6 +105,56 @@ namespace TradeTiger.Tests
             Assert.False(table.Columns.Contains("TrueRange"));
         }
 
+        [Fact]
+        public void WeightedAverageWeighsEachWindowFromItsOwnFirstBar()
+        {
+            DataTable table = Series(1, 2, 3, 4);
+
+            CMAverage.GenerateWeightedAvgData(table, 3, "Close", "WMA", 0);
+
+            // (2*1 + 3*2 + 4*3) / (1 + 2 + 3)
+            Assert.Equal(20f / 6f, Column(table, "WMA")[3], 4);
+        }
+
+        [Fact]
+        public void VariableAverageOfAFlatSeriesStaysAtThePrice()
+        {
+            DataTable table = Series(5, 5, 5, 5, 5, 5);
+
+            CMAverage.GenerateVariableAvgData(table, 2, "Close", "VMA", 0);
+
+            Assert.Equal(new float[] { -9999, 5, 5, 5, 5, 5 }, Column(table, "VMA"));
+        }
+
+        [Fact]
+        public void AdxOnTooFewBarsMarksTheTrendStrengthLineEmptyToo()
+        {
+            DataTable table = Series(10, 11, 12);
+
+            new CAdx("Close", "EMA", 3, 70f, 30f, true).GenerateAdxData(table, "DIPlus", "DIMinus", "ADX");
+
+            Assert.Equal(new float[] { -9999, -9999, -9999 }, Column(table, "ADX"));
+        }
+
+        [Fact]
+        public void DateSpanFromALeapDayEndsOnTheEndDate()
+        {
+            var span = Pelralix.TradeTiger.Chart.DateTimeSpan.CompareDates(new System.DateTime(2024, 2, 29), new System.DateTime(2025, 3, 28, 12, 0, 0));
+
+            Assert.Equal(new[] { 1, 1, 0, 12 }, new[] { span.Years, span.Months, span.Days, span.Hours });
+        }
+
+        [Fact]
+        public void AClonedChartLineCanChangeWithoutChangingTheOriginal()
+        {
+            ChartLine line = new ChartLine();
+
+            ChartLine copy = (ChartLine)line.Clone();
+            copy.LineThickness = 3f;
+
+            Assert.Equal(1f, line.LineThickness);
+        }
+
         private static TTTrendLineNew TrendLine(float startPrice, float endPrice, bool snap = true)
         {
             return new TTTrendLineNew(10, startPrice, 20, endPrice, snap, "5 Min", false, false,
