@@ -463,7 +463,7 @@ namespace Pelralix.TradeTiger.Chart
                                                     if (oldMax > 40)
                                                         dc.DrawString(strText, font9, fontColor, new Point((int)(getYAxisMaxValue - sizeF.Width), oldMax - 15));
                                                     else if (oldMax > 0)
-                                                        dc.DrawString(strText, font9, fontColor, new Point(5, 38));
+                                                        dc.DrawString(strText, font9, fontColor, new Point((int)(getYAxisMaxValue - sizeF.Width), 38));
                                                 }
 
                                             }
