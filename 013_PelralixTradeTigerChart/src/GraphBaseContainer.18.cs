@@ -347,7 +347,8 @@ namespace Pelralix.TradeTiger.Chart
         /// <summary>
         /// Returns false when a zone overlaps another zone whose strZone has a different first
         /// character. Zones sharing that first character may overlap. The check asks whether either
-        /// end of a later zone lies inside an earlier zone's range, bounds included. Example: zones
+        /// end of a later zone lies inside an earlier zone's range, or the later zone encloses that
+        /// range, bounds included. Example: zones
         /// 100–110 and 105–120 with different first characters give false. An empty list gives
         /// true. Any exception, such as an empty strZone, is logged and also gives false.
         /// </summary>
@@ -371,6 +372,11 @@ namespace Pelralix.TradeTiger.Chart
                                 return false;
                             }
                         if (lstcallzones[j].nToLocation >= lstcallzones[i].nFromLocation && lstcallzones[j].nToLocation <= lstcallzones[i].nToLocation)  //valid Zone check
+                            if (lstcallzones[i].strZone.Substring(0, 1) != lstcallzones[j].strZone.Substring(0, 1))
+                            {
+                                return false;
+                            }
+                        if (lstcallzones[j].nFromLocation <= lstcallzones[i].nFromLocation && lstcallzones[j].nToLocation >= lstcallzones[i].nToLocation)  //valid Zone check
                             if (lstcallzones[i].strZone.Substring(0, 1) != lstcallzones[j].strZone.Substring(0, 1))
                             {
                                 return false;
