@@ -136,6 +136,17 @@ namespace Pelralix.TradeTiger.Chart
                 return;
             }
 
+            ChangeScreenForPage(gc, gbc, ScriptDesc);
+
+            gbc.ResetChartBook(true, ConstantStrings.Scripdoublecliked, false);
+
+        }
+
+        /// <summary>
+        /// Points the chart at the chosen page and changes the screen by the chart's mode, as double-click and Enter do.
+        /// </summary>
+        private void ChangeScreenForPage(GraphContainer gc, GraphBaseContainer gbc, ChartPage ScriptDesc)
+        {
             gc.GraphKey.Token = ScriptDesc.PageKey.Token;
             gc.GraphKey.ScripName = ScriptDesc.PageKey.ScripName;
 
@@ -181,9 +192,6 @@ namespace Pelralix.TradeTiger.Chart
 
 
             }
-
-            gbc.ResetChartBook(true, ConstantStrings.Scripdoublecliked, false);
-
         }
 
         private void Window_PreviewKeyDown(object sender, System.Windows.Input.KeyEventArgs e)
@@ -217,32 +225,7 @@ namespace Pelralix.TradeTiger.Chart
                         return;
                     }
 
-                    gc.GraphKey.Token = ScriptDesc.PageKey.Token;
-                    gc.GraphKey.ScripName = ScriptDesc.PageKey.ScripName;
-                    // Enter picks the screen change call by mode and uses the index in the chart
-                    // book list, like double-click.
-                    int cnt = 0;
-                    int leftGbc = 0;
-                    List<ChartPage> tempList = gbc.WindowLocationChartBook(gc, out cnt, out leftGbc);
-                    int indexForScreenName = tempList.FindIndex(cp => cp.PageKey.ToString().Equals(ScriptDesc.PageKey.ToString()));
-
-                    if (indexForScreenName >= 0)
-                    {
-                        if (gc.ChartMode == WinFormChartConstant.Mode.IgniteLevels
-                                || gc.ChartMode == WinFormChartConstant.Mode.IgniteCalls
-                                || gc.ChartMode == WinFormChartConstant.Mode.XLTCalls)
-                        {
-                            gbc.ChangeScreenForScriptCode(indexForScreenName);
-                        }
-                        else if (gc.ChartMode == WinFormChartConstant.Mode.XLTOption)
-                        {
-                            gbc.ChangeOptionScreenForScriptCode(indexForScreenName);
-                        }
-                        else if (gc.ChartMode == WinFormChartConstant.Mode.StockInvestor || gc.ChartMode == WinFormChartConstant.Mode.MyAnalysis)
-                        {
-                            gbc.ChangeFundScreenForScriptCode(indexForScreenName);
-                        }
-                    }
+                    ChangeScreenForPage(gc, gbc, ScriptDesc);
                     gbc.ResetChartBook(true, ConstantStrings.KeyPressAction, false);
                 }
 
