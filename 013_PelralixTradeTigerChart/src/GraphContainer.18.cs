@@ -107,7 +107,7 @@ namespace Pelralix.TradeTiger.Chart
                     {
                         dataItem.IsExcitingBreakOut = false;
                         dataItem.IsRegularBreakOut = false;
-                        dataItem.IsExcitingTradChange = true;
+                        dataItem.IsExcitingTradChange = false;
                     }
                     // T2 is updated only after the flags above have read it, so those checks
                     // always compare against the previous valid candle, never the current one.
@@ -128,7 +128,7 @@ namespace Pelralix.TradeTiger.Chart
                         }
                         // When no supply candle is found, startIndex stays at -1 and no zone is
                         // computed for this candle.
-                        if (startIndex > 0)
+                        if (startIndex >= 0)
                         {
                             var supDemGraphDataItem = graphDataItems.Where(item => item.Sequence == startIndex);
                             foreach (SupDemGraphDataItem supDemGraphDataItemResult in supDemGraphDataItem)
