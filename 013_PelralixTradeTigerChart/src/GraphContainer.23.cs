@@ -510,10 +510,10 @@ namespace Pelralix.TradeTiger.Chart
 							if (lstPriceDataFut.Count > 0)
 							{
 								// Kept only when the zone's span overlaps the loaded bars: the
-								// first bar is at or before ZoneSTE and the last bar is at or
-								// after ZoneETS. With bars 100..200, a zone 150..250 is kept and
+								// first bar is at or before ZoneETS and the last bar is at or
+								// after ZoneSTE. With bars 100..200, a zone 150..250 is kept and
 								// 210..250 is removed.
-								if (!(lstPriceDataFut[0].tickIndex <= Convert.ToInt32(oZone.ZoneSTE) && lstPriceDataFut[lstPriceDataFut.Count - 1].tickIndex >= Convert.ToInt32(oZone.ZoneETS)))
+								if (!(lstPriceDataFut[0].tickIndex <= Convert.ToInt32(oZone.ZoneETS) && lstPriceDataFut[lstPriceDataFut.Count - 1].tickIndex >= Convert.ToInt32(oZone.ZoneSTE)))
 									liTool.Remove(oZone);
 							}
 							break;
