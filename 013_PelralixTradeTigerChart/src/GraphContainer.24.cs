@@ -194,7 +194,7 @@ namespace Pelralix.TradeTiger.Chart
                                 Invalidate();
                             }
                         }
-                        if (currentGraphDesigner.Id.Equals(Constants.COMPARE_STUDY_ID))
+                        if (currentGraphDesigner.Id.Contains(Constants.COMPARE_STUDY_ID))
                         {
                             if (currentGraphDesigner.GraphAttribute is Indicators.IStudy)
                             {
@@ -210,7 +210,7 @@ namespace Pelralix.TradeTiger.Chart
                     // The realtime branch runs only when the view index sits on the last item of
                     // base plus buffered data, so the chart follows new ticks only when it is
                     // showing the latest bar.
-                    if (graphData.GraphIndex == ChartBaseData.Count + LoadMoreData().Count - 1)
+                    if (graphData.GraphIndex == LoadMoreData().Count - 1)
                     {
                         if (chart.XAxisMode == WinFormChartConstant.XAxisMode.REALTIME)
                         {
