@@ -253,11 +253,11 @@ namespace Pelralix.TradeTiger.Chart
 				cTifr.Interval = this.GraphKey.Interval;
 				cTifr.TimeGap = this.GraphKey.TimeGap;
 				GraphBaseContainer _gContainer = null;
-				// When called off the UI thread, the parent lookup is queued with BeginInvoke and
-				// not awaited. _gContainer may still be null at the check below, and then the list
+				// When called off the UI thread, the parent lookup runs on the UI thread through
+				// Invoke, which waits for it to finish. If no GraphBaseContainer is found, the list
 				// is left unchanged.
 				if (this.InvokeRequired)
-					this.BeginInvoke((Action)(() =>
+					this.Invoke((Action)(() =>
 					{
 						_gContainer = this.Parent.Parent.Parent as GraphBaseContainer;
 
