@@ -318,8 +318,8 @@ namespace Pelralix.TradeTiger.Chart
                 foreach (float incvalue in ibs.Bounds)
                 {
                     Increasedvalue = (ABSValue * incvalue) / 100;
-                    // The level Y is only recomputed when the first arc X is left of the second.
-                    // Otherwise the value from an earlier bound, or 0, is reused.
+                    // The level Y is only computed and tested when the first arc X is left of the
+                    // second.
                     if (ARCPoint1X < ARCPoint2X)
                     {
                         if (ibs.FirstLocationTwo < ibs.SecondLocationTwo)
@@ -333,7 +333,7 @@ namespace Pelralix.TradeTiger.Chart
                     }
                     if (!float.IsNaN(ibsArcStartPointY) && !float.IsInfinity(ibsArcStartPointY))
                     {
-                        if (Math.Abs(ibsArcStartPointY - point.Y) <= 4.0f)
+                        if (ARCPoint1X < ARCPoint2X && Math.Abs(ibsArcStartPointY - point.Y) <= 4.0f)
                             return true;
                         float distanceX = ARCPoint2X - point.X;
                         float distanceY = ibsArcEndPointX - point.Y;
