@@ -51,6 +51,13 @@ namespace Pelralix.TradeTiger.Chart
                     neighbour.Y) - new Vector(current.X,
                     current.Y);
 
+                // A vertex on a straight line between its neighbours has no corner to round; the
+                // line joining the neighbouring arcs already passes through it.
+                if (Vector.CrossProduct(toNext, toPrevious) == 0)
+                {
+                    continue;
+                }
+
                 float angle;
 
                 angle =
@@ -77,8 +84,6 @@ namespace Pelralix.TradeTiger.Chart
                         -toPrevious.X);
                 }
 
-                // A zero-length edge cannot be normalized, so two coincident neighbouring points
-                // make the offsets unusable.
                 offsetNext.Normalize();
                 offsetPrevious.Normalize();
 
