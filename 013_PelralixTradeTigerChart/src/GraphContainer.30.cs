@@ -104,9 +104,9 @@ namespace Pelralix.TradeTiger.Chart
                         // strictly between the two anchor x positions.
                         if ((Math.Abs(Price - Mousepoint.Y)) <= 4)
                         {
-                            if (Mousepoint.X > xz1)
+                            if (Mousepoint.X > Math.Min(xz1, xz2))
                             {
-                                if (Mousepoint.X < xz2)
+                                if (Mousepoint.X < Math.Max(xz1, xz2))
                                 {
                                     return true;
                                 }
