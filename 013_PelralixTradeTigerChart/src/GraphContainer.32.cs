@@ -276,11 +276,12 @@ namespace Pelralix.TradeTiger.Chart
         /// </summary>
         public void Generate_SGCaption()
         {
+            Graphics dc = null;
             try
             {
                 if (IsLayout() == false)
                 {
-                    Graphics dc = null;
+                    dc = null;
                     if (this.InvokeRequired)
                     {
                         // CreateGraphics must run on the control's UI thread, so off-thread calls
@@ -457,7 +458,7 @@ namespace Pelralix.TradeTiger.Chart
                                     {
                                         size = dc.MeasureString(graph.Header, graph.TitleFont());
                                         graph.recClientAreaLabel =
-                                        new Rectangle((int)graph.XAbsolute + offset + 1,
+                                        new Rectangle(offset + 1,
                                             (int)graph.YAbsolute,
                                             (int)size.Width,
                                             (int)size.Height);
@@ -497,14 +498,15 @@ namespace Pelralix.TradeTiger.Chart
                         }
                     }
 
-                    // Main graphs are reset to their own header here. This discards what the
-                    // earlier pass appended, so the next pass rebuilds "header|sub|sub".
+                    // Main graphs and any graph that has sub graphs are reset to their own header
+                    // here. This discards what the earlier pass appended, so the next pass
+                    // rebuilds "header|sub|sub".
                     graphInstContainerValues = this.graphInstContainer.Values.GetEnumerator();
                     while (graphInstContainerValues.MoveNext())
                     {
                         var graph = graphInstContainerValues.Current;
 
-                        if (graph.SGState)
+                        if (graph.SGState || this.graphInstContainer.Values.Any(g => !g.SGState && this.IGtyToString(g.tick_iter) == this.GtyToString(graph.Gty)))
                         {
                             graph.lblCBName1 = graph.Header;
                         }
@@ -527,8 +529,8 @@ namespace Pelralix.TradeTiger.Chart
                         }
                     }
 
-                    // The Graphics is released only on this normal path. The early return and
-                    // exceptions skip it.
+                    // The Graphics is released here on the normal path; the finally block below
+                    // also releases it after the early return and exceptions.
                     dc.Dispose();
                 }
 
@@ -537,6 +539,13 @@ namespace Pelralix.TradeTiger.Chart
             catch (Exception x)
             {
                 GeneralEvents.Reference.OnExceptionMessage(this, "Generate_SGCaption()" + x.Message + "|" + x.StackTrace);
+            }
+            finally
+            {
+                if (dc != null)
+                {
+                    dc.Dispose();
+                }
             }
         }
     }
