@@ -162,7 +162,7 @@ namespace Pelralix.TradeTiger.Chart
                     }
                 }
 
-                if (tool.lstToolReplicationIntervals.Contains(tool.Interval))
+                if (!tool.lstToolReplicationIntervals.Contains(tool.Interval))
                 {
                     tool.lstToolReplicationIntervals.Add(tool.Interval);
                 }
@@ -251,7 +251,7 @@ namespace Pelralix.TradeTiger.Chart
 
                 MarketWatchItem oMItem = new MarketWatchItem();
                 oMItem.Exchange = GraphContainer.GetImagesCaption(this.GraphKey.Exchange);
-                oMItem.ScripCode = this.GraphKey.Exchange;
+                oMItem.ScripCode = this.GraphKey.ScripCode;
                 oMItem.ClientCode = this.GraphKey.ClientCode;
                 oMItem.InstrumentType = GetInstrumentType(this.GraphKey.Exchange, this.GraphKey.ClientCode);
                 oMItem.SecurityName = ((Constants.TTModules.SignedInClientGraph.ToString()));
