@@ -187,13 +187,16 @@ namespace Pelralix.TradeTiger.Chart
                                         else
                                         {
                                             // With ShowLTP, the chart interval need only be one of
-                                            // the alert's Intervals. There is no break here, so
-                                            // the alert is added once for every matching entry in
-                                            // its AlertList.
+                                            // the alert's Intervals. The break stops after the
+                                            // first matching entry, so the alert is added only
+                                            // once.
                                             if (GraphKey.Symbol == tradeAlert.Symbol)
                                                 if (tradealert.Intervals.Contains(GraphKey.Interval))
                                                     if (tradealert.InstanceId == GraphInstance.ToString())
+                                                    {
                                                         liNewTradeAlert.Add(tradealert);
+                                                        break;
+                                                    }
                                         }
                                     }
                                 }
