@@ -78,7 +78,7 @@ namespace Pelralix.TradeTiger.Chart
                     {
                         if (t1 == null && tsl == null)
                         {
-                            order.TriggerPrice = Convert.ToDecimal(t2.Y.ToString(currency));
+                            order.TriggerPrice = Convert.ToDecimal(t2.Y.ToString());
 
                             SetBracketPrice(order1, 0, 0, 0);
                         }
@@ -89,20 +89,20 @@ namespace Pelralix.TradeTiger.Chart
                             // orders.
                             if (orderType == BuySellType.Buy && advOrderType == AdvOrderType.TargetStoploss)
                             {
-                                SetBracketPrice(order1, 0, Convert.ToDecimal(t1.Y.ToString(currency)));
+                                SetBracketPrice(order1, 0, Convert.ToDecimal(t1.Y.ToString()));
                             }
                             else if (orderType == BuySellType.Sell && advOrderType == AdvOrderType.TargetStoploss)
                             {
-                                SetBracketPrice(order1, Convert.ToDecimal(t1.Y.ToString(currency)), 0);
+                                SetBracketPrice(order1, Convert.ToDecimal(t1.Y.ToString()), 0);
 
                             }
-                            order.TriggerPrice = Convert.ToDecimal(t2.Y.ToString(currency));
+                            order.TriggerPrice = Convert.ToDecimal(t2.Y.ToString());
                         }
                         else if (tsl != null && t1 == null)
                         {
-                            order.TriggerPrice = Convert.ToDecimal(t2.Y.ToString(currency));
+                            order.TriggerPrice = Convert.ToDecimal(t2.Y.ToString());
 
-                            SetBracketPrice(order1, 0, 0, Convert.ToDecimal(tsl.Y.ToString(currency)));
+                            SetBracketPrice(order1, 0, 0, Convert.ToDecimal(tsl.Y.ToString()));
                         }
                         else if (t1 != null && t2 != null && tsl != null)
                         {
@@ -110,13 +110,13 @@ namespace Pelralix.TradeTiger.Chart
                             // field. TARGET_1 goes to stop-loss on a buy and to target on a sell.
                             if (orderType == BuySellType.Buy)
                             {
-                                SetBracketPrice(order1, 0, Convert.ToDecimal(t1.Y.ToString(currency)), Convert.ToDecimal(tsl.Y.ToString(currency)));
-                                order.TriggerPrice = Convert.ToDecimal(t2.Y.ToString(currency));
+                                SetBracketPrice(order1, 0, Convert.ToDecimal(t1.Y.ToString()), Convert.ToDecimal(tsl.Y.ToString()));
+                                order.TriggerPrice = Convert.ToDecimal(t2.Y.ToString());
                             }
                             else
                             {
-                                SetBracketPrice(order1, Convert.ToDecimal(t1.Y.ToString(currency)), 0, Convert.ToDecimal(tsl.Y.ToString(currency)));
-                                order.TriggerPrice = Convert.ToDecimal(t2.Y.ToString(currency));
+                                SetBracketPrice(order1, Convert.ToDecimal(t1.Y.ToString()), 0, Convert.ToDecimal(tsl.Y.ToString()));
+                                order.TriggerPrice = Convert.ToDecimal(t2.Y.ToString());
                             }
                         }
                     }
