@@ -113,10 +113,10 @@ namespace Pelralix.TradeTiger.Chart
                         // falls through to the date-only count below.
                         if (!time.StartsWith("0"))
                         {
-                            // The int date is turned to text and joined with the time text.
+                            // Only the time text is parsed, since just the time of day is used.
                             // Convert.ToDateTime parses it with the current culture, and a format
                             // it rejects ends in the catch and gives 0.
-                            DateTime dateTime = Convert.ToDateTime(date.ToString() + " " + time);
+                            DateTime dateTime = Convert.ToDateTime(time);
                             TimeSpan ts = dateTime.TimeOfDay;
                             // Seconds since midnight, so "09:15" gives 33300. Rows are compared
                             // with this through their Time field.
@@ -139,10 +139,10 @@ namespace Pelralix.TradeTiger.Chart
                                     {
                                         resultIndex = 0;
                                     }
-                                    // Adds the count of rows anywhere in the list whose Time is
-                                    // below the requested seconds, not only rows on one day. For
-                                    // example, a base of 10 and 4 such rows gives 14.
-                                    resultIndex = resultIndex + (lstPriceDataFut.ToList()).ToList().Where(row => row.Time < datetime).ToList().Count;
+                                    // Adds the count of rows on the base bar's day whose Time is
+                                    // below the requested seconds. For example, a base of 10 and
+                                    // 4 such rows gives 14.
+                                    resultIndex = resultIndex + (lstPriceDataFut.ToList()).ToList().Where(row => item != null && row.Date == item.Date && row.Time < datetime).ToList().Count;
                                 }
                                 else
                                 {
