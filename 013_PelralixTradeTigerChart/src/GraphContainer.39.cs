@@ -241,6 +241,10 @@ namespace Pelralix.TradeTiger.Chart
                             BinaryFormatter formatter = new BinaryFormatter();
                             this.objGraphTemplate = (GraphTemplate) formatter.Deserialize(serializationStream);
                             this.ChartSettings = this.objGraphTemplate.ChartSettings;
+                            if (this.objGraphTemplate.arr_New == null)
+                            {
+                                this.objGraphTemplate.arr_New = new GraphObject[0];
+                            }
                             int count = 0;
                             int i = 0;
                             MethodInvoker updateVolumeMenus = delegate
@@ -269,7 +273,7 @@ namespace Pelralix.TradeTiger.Chart
                             };
                             MethodInvoker updateNewsMenu = delegate
                             {
-                                if (this.objGraphTemplate.arr_New[i].ChartType == WinFormChartConstant.GraphType.NewsAndEvents)
+                                if (this.objGraphTemplate.arr_New.Any<GraphObject>(graphObject => graphObject.ChartType == WinFormChartConstant.GraphType.NewsAndEvents))
                                 {
                                     this.bdr.Visible = true;
                                 }
@@ -589,7 +593,7 @@ namespace Pelralix.TradeTiger.Chart
                 if (designer != null)
                 {
                     foreach (GraphDesigner designer5 in (from d in this.graphInstContainer.Values
-                        where d.StartIndex > designer.StartIndex
+                        where d.StartIndex >= designer.StartIndex
                         select d).ToList<GraphDesigner>())
                     {
                         designer5.StartIndex -= num4;
