@@ -253,12 +253,12 @@ namespace Pelralix.TradeTiger.Chart
                     // When the edge point falls above the chart, the line is cut where it meets
                     // ChartTop. With the example numbers and ChartTop = 10, x = (200 - 10 + 0.5 *
                     // 100) / 0.5 = 480.
-                    if (oGraph.ChartTop > endPoint.Y)
+                    if (oGraph.ChartTop > endPoint.Y && slope != 0f)
                     {
                         endPoint.Y = oGraph.ChartTop;
                         endPoint.X = (P1.Y - endPoint.Y + slope * P1.X) / slope;
                     }
-                    else if (endPoint.Y > oGraph.ChartOffset + oGraph.ChartBottom)
+                    else if (endPoint.Y > oGraph.ChartOffset + oGraph.ChartBottom && slope != 0f)
                     {
                         endPoint.Y = oGraph.ChartBottom;
                         endPoint.X = (P1.Y - endPoint.Y + slope * P1.X) / slope;
