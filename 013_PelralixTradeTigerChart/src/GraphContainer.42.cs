@@ -206,9 +206,9 @@ namespace Pelralix.TradeTiger.Chart
                 }
                 #endregion
 
-                // RootContainer is dereferenced here without a null check. It can be null only on
-                // the Historical path, where null itself forced a reload.
-                if (RootContainer.IsLiveWatch || IsLoadChartContainer)
+                // RootContainer can still be null here on the Historical path, because the reload
+                // request does not create it at once.
+                if (RootContainer != null && (RootContainer.IsLiveWatch || IsLoadChartContainer))
                 {
                     ItemActivation(RootContainer, false);
                 }
@@ -920,9 +920,9 @@ namespace Pelralix.TradeTiger.Chart
                             }
                             else
                             {
-                                // With no IStudy, the criteria string is passed in the
-                                // indicator-name position and the criteria argument is empty.
-                                htActiveStudies.Add(go.ControlName_New, GetLiveDataForIndicator(go, criteria, ""));
+                                // With no IStudy, the default indicator name is used with the
+                                // given criteria.
+                                htActiveStudies.Add(go.ControlName_New, GetLiveDataForIndicator(go, Constants.DefaultIndicatorName, criteria));
                             }
                         }
                     }
