@@ -28,27 +28,32 @@ namespace Pelralix.TradeTiger.Chart
         }
         if (Constants.dicChartPivotData.Values.FirstOrDefault<GraphKey>(key => key.ScripCode == this.GraphKey.ScripCode && key.IntervalType == 101 && key.BaseDataType == Constants.GraphDataType.Daily) == null)
         {
+          graphKey.IntervalType = 101;
           graphKey.DateTime = Constants.G + "/" + Constants.M + "/" + "2016";
           ChartBuffer chartBuffer = DataRequestManager.RequestChartData(RequestHandler.Instance, this, graphKey);
         }
         if (Constants.dicChartPivotData.Values.FirstOrDefault<GraphKey>(key => key.ScripCode == this.GraphKey.ScripCode && key.IntervalType == 103 && key.BaseDataType == Constants.GraphDataType.Daily) == null)
         {
+          graphKey.IntervalType = 103;
           graphKey.DateTime = Constants.G + "/" + Constants.M + "/" + "2016";
           ChartBuffer chartBuffer = DataRequestManager.RequestChartData(RequestHandler.Instance, this, graphKey);
         }
         if (Constants.dicChartPivotData.Values.FirstOrDefault<GraphKey>(key => key.ScripCode == this.GraphKey.ScripCode && key.IntervalType == 104 && key.BaseDataType == Constants.GraphDataType.Daily) == null)
         {
+          graphKey.IntervalType = 104;
           graphKey.DateTime = Constants.G + "/" + Constants.M + "/" + "2016";
           ChartBuffer chartBuffer = DataRequestManager.RequestChartData(RequestHandler.Instance, this, graphKey);
         }
         if (Constants.dicChartPivotData.Values.FirstOrDefault<GraphKey>(key => key.ScripCode == this.GraphKey.ScripCode && key.IntervalType == 105 && key.BaseDataType == Constants.GraphDataType.Daily) == null)
         {
+          graphKey.IntervalType = 105;
           graphKey.DateTime = Constants.G + "/" + Constants.M + "/" + "2016";
           ChartBuffer chartBuffer = DataRequestManager.RequestChartData(RequestHandler.Instance, this, graphKey);
         }
         // This last check returns early when the entry is already cached, so no request is made.
         if (Constants.dicChartPivotData.Values.FirstOrDefault<GraphKey>(key => key.ScripCode == this.GraphKey.ScripCode && key.IntervalType == 120 && key.BaseDataType == Constants.GraphDataType.Daily) != null)
           return;
+        graphKey.IntervalType = 120;
         graphKey.DateTime = Constants.G + "/" + Constants.M + "/" + "2016";
         ChartBuffer chartBuffer1 = DataRequestManager.RequestChartData(RequestHandler.Instance, this, graphKey);
       }
@@ -224,10 +229,12 @@ namespace Pelralix.TradeTiger.Chart
                 if (xltZoneMarker.CheckOverlap) {
                   int overlapCount = 0;
                   foreach (ZoneRectangleNew otherZone in demandZones) {
+                    if (object.ReferenceEquals(otherZone, zoneRectangleNew))
+                      continue;
                     string[] names = Enum.GetNames(typeof (Constants.DailyIntervals));
                     // Two zones overlap when this zone's BottomPrice falls inside the other zone's
                     // range, ends included. It counts only if the other zone starts no later than
-                    // this one. The list also holds this zone, so its own entry is compared too.
+                    // this one. The list also holds this zone, so its own entry is skipped.
                     if (zoneRectangleNew.BottomPrice <= otherZone.TopPrice && zoneRectangleNew.BottomPrice >= otherZone.BottomPrice) {
                       if (names.Contains<string>(this.GraphKey.Interval)) {
                         if (Convert.ToDouble(otherZone.StartDate) > Convert.ToDouble(zoneRectangleNew.StartDate))
@@ -288,6 +295,8 @@ namespace Pelralix.TradeTiger.Chart
                 if (xltZoneMarker.CheckOverlap) {
                   int overlapCount = 0;
                   foreach (ZoneRectangleNew otherZone in supplyZones) {
+                    if (object.ReferenceEquals(otherZone, zoneRectangleNew))
+                      continue;
                     string[] names = Enum.GetNames(typeof (Constants.DailyIntervals));
                     if (zoneRectangleNew.BottomPrice <= otherZone.TopPrice && zoneRectangleNew.BottomPrice >= otherZone.BottomPrice) {
                       if (names.Contains<string>(this.GraphKey.Interval) && Convert.ToDouble(otherZone.StartDate) <= Convert.ToDouble(zoneRectangleNew.StartDate)) {
