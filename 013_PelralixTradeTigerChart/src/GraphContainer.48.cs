@@ -132,7 +132,7 @@ namespace Pelralix.TradeTiger.Chart
                     }
                 case "Buy_To_Close":
                     {
-                        result = "sell";
+                        result = "buy";
                         break;
                     }
                 case "sell_to_replace":
