@@ -106,6 +106,8 @@ namespace Pelralix.TradeTiger.Chart
                                     {
                                         // Only the first graph key of each alert list is compared.
                                         GraphKey graphKey = trdAlertLists.lstGraphkeys.FirstOrDefault();
+                                        if (graphKey == null)
+                                            continue;
                                         // An alert with a symbol must match the chart's interval,
                                         // its own UserId and the interval period. The break stops
                                         // it from being added again for its other lists.
@@ -121,8 +123,8 @@ namespace Pelralix.TradeTiger.Chart
                                         {
                                             // An alert without a symbol matches on interval,
                                             // period and membership of the chart user in UserIds.
-                                            // There is no break here, so it is added once for each
-                                            // of its lists that matches.
+                                            // The break stops it from being added again for its
+                                            // other lists.
                                             if (GraphKey.Interval == graphKey.Interval)
 
                                             {
@@ -132,6 +134,7 @@ namespace Pelralix.TradeTiger.Chart
 
                                                     {
                                                         lstTradeAlertNew.Add(trdAlert);
+                                                        break;
                                                     }
                                                 }
                                             }
