@@ -222,11 +222,12 @@ namespace Pelralix.TradeTiger.Chart
 
                             TimeSpan span = Convert.ToDateTime(enddatetext).Subtract(Convert.ToDateTime(startdatetext));
 
-                            // TimeSpan.Hours and Minutes are components, not totals, so a span of
-                            // 26h 5m shows as 2 hours 5 minutes.
+                            // Hours are taken from TotalHours so whole days are included, and
+                            // Minutes is the remaining component, so a span of 26h 5m shows as
+                            // 26 hours 5 minutes.
                             durationtext = string.Concat(new string[]
                             {
-                                durationtext, Resources_Fx.MeasureSeparator, span.Hours.ToString(),
+                                durationtext, Resources_Fx.MeasureSeparator, ((int) span.TotalHours).ToString(),
                                 Resources_Fx.MeasureHoursText, span.Minutes.ToString(), Resources_Fx.MeasureMinutesText
                             });
                         }
@@ -379,11 +380,11 @@ namespace Pelralix.TradeTiger.Chart
                         // YAxisStart.
                         if (rect.Height - (rect.Bottom - graphInstContainer[objectk].graphingRectangle.Height) > 0)
                         {
-                            rect.Height -= Math.Abs(rect.Bottom - graphInstContainer[objectk].graphingRectangle.Height);
+                            int offset = Math.Abs(rect.Bottom - graphInstContainer[objectk].graphingRectangle.Height);
 
-                            if ((float) (rect.Height - Math.Abs(rect.Bottom - graphInstContainer[objectk].graphingRectangle.Height)) <= (float) rect.Height)
+                            if ((float) (rect.Height - offset) <= (float) rect.Height)
                             {
-                                rect.Height -= Math.Abs(rect.Bottom - graphInstContainer[objectk].graphingRectangle.Height);
+                                rect.Height -= offset;
                             }
 
                             if (ver2 <= graphInstContainer[objectk].graphingRectangle.Bottom)
