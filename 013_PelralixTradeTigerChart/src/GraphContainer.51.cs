@@ -147,7 +147,7 @@ namespace Pelralix.TradeTiger.Chart
                                     }
                                 }
 
-                                derScripMaster = lstScrip.ToList().Where(x => x.Name == scripMaster.Name).ToList();
+                                derScripMaster = lstScrip.ToList().Where(x => x.Name == scripMaster.Name || x.OtherCode == scripMaster.Name).ToList();
 
                                 if (derScripMaster != null)
                                 {
