@@ -63,13 +63,11 @@ namespace Pelralix.TradeTiger.Chart
                                         // go to the entry keyed by GraphKey. The two keys must
                                         // name the same instrument for this merge to work. An item
                                         // whose d_Time is already present overwrites TotalOI on
-                                        // the last stored item only, not on the item with that
-                                        // time. So a repeated time is treated as the latest bar
-                                        // being updated.
+                                        // the stored item with that time.
                                         if (this.aws[this.GraphKey.Exchange + this.GraphKey.ScripCode].Count(n => n.d_Time == toi.d_Time) == 0)
                                             this.aws[this.GraphKey.Exchange + this.GraphKey.ScripCode].Add(toi);
                                         else
-                                            this.aws[this.GraphKey.Exchange + this.GraphKey.ScripCode].Last().TotalOI = toi.TotalOI;
+                                            this.aws[this.GraphKey.Exchange + this.GraphKey.ScripCode].FindAll(n => n.d_Time == toi.d_Time).ForEach(n => n.TotalOI = toi.TotalOI);
                                     }
                                 }
                                 else
@@ -119,10 +117,9 @@ namespace Pelralix.TradeTiger.Chart
                             var study = lstOISRStudyData.FirstOrDefault(n => n.ScripCode == tick.ScripCode);
                             if (study == null)
                             {
-                                // The first tick with no matching study ends the whole method.
-                                // Ticks after it in the list are not applied, even if they match a
-                                // study.
-                                return;
+                                // A tick with no matching study is skipped. Ticks after it in the
+                                // list are still applied.
+                                continue;
                             }
                             if (study != null)
                             {
