@@ -290,9 +290,10 @@ namespace Pelralix.TradeTiger.Chart
                     case Constants.ActionName.WeeklyTimeframe:
                         if (GraphCommonMethod.GetTimeUnit(this) != WinFormChartConstant.GraphIntervalType.WEEKLY)
                         {
-                            // Unlike the other periodic cases, weekly does not call RefreshGraph
-                            // after it changes the unit.
+                            // Like the other periodic cases, weekly calls RefreshGraph after it
+                            // changes the unit.
                             PrintTimeCategory(WinFormChartConstant.GraphIntervalType.WEEKLY, false, Cgraph);
+                            RefreshGraph(this);
                         }
                         return true;
                     case Constants.ActionName.Yearlytimeframe:
@@ -956,7 +957,7 @@ namespace Pelralix.TradeTiger.Chart
                                             ttTrendLine.XEndPrice.Append(Convert.ToString(CurrentGraphInfo.LTP));
                                         }
 
-                                        TTTrendLineNew newTrendLine = new TTTrendLineNew();
+                                        TTTrendLineNew newTrendLine = null;
                                         string strDate = Constants.ExchangeTime.ToLocalTime().ToString(Labels.DisplayDateTimeFormat).ToUpper();
                                         // A single-bar line is only copied when a next bar exists,
                                         // one bar to the right at the same price. Any other line
@@ -1218,17 +1219,17 @@ namespace Pelralix.TradeTiger.Chart
         }
 
         /// <summary>
-        /// The loop tries numbers from TrendLineCounter upward until no tool has the name, then
+        /// The loop tries numbers from TrendLineCounter + 1 upward until no tool has the name, then
         /// sets the name from the value index holds when it stops. For example, with counter 3 and
-        /// names 4 and 3 taken, it tries 4, then 3, then 4, and stops once a name is free.
+        /// names 4 and 5 taken, it tries 4, then 5, then 6, and stops once a name is free.
         /// </summary>
         private void SetUniqueTrendLineName(TTTrendLineNew trendLine)
         {
             trendLine.Name = GetTrendLineName(TrendLineCounter + 1, trendLine);
-            int index = TrendLineCounter;
+            int index = TrendLineCounter + 1;
             while (oToolHolder.Count(tool => tool.Name == trendLine.Name) > 0)
             {
-                trendLine.Name = GetTrendLineName(index++, trendLine);
+                trendLine.Name = GetTrendLineName(++index, trendLine);
             }
             trendLine.Name = GetTrendLineName(index, trendLine);
         }
