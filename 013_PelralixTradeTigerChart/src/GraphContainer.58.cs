@@ -602,12 +602,15 @@ namespace Pelralix.TradeTiger.Chart
                             BeginInvoke(new MethodInvoker(() =>
                             {
                                 GraphBaseContainer graphBase = Parent.Parent.Parent as GraphBaseContainer;
-                                // Unlike the tick branch, this branch checks only that the
-                                // container is present before using ChartBookControl.
-                                if (graphBase != null)
+                                // As in the tick branch, this branch checks the container and
+                                // ChartBookControl before using it.
+                                if (graphBase != null && graphBase.ChartBookControl != null)
                                 {
                                     graphBase.ChartBookControl.GetDataFromDownStream(graphBase, this, e);
                                 }
+                                GraphHelper.ManageDrawStEnForAutoScale(this);
+                                GraphHelper.ReverseReload(this);
+                                GraphHelper.DrawGraph(this);
                             }));
                         }
                         else
@@ -620,9 +623,12 @@ namespace Pelralix.TradeTiger.Chart
                         }
                         // Historical data is redrawn here. Tick data is redrawn through the
                         // downstream call instead.
-                        GraphHelper.ManageDrawStEnForAutoScale(this);
-                        GraphHelper.ReverseReload(this);
-                        GraphHelper.DrawGraph(this);
+                        if (!InvokeRequired)
+                        {
+                            GraphHelper.ManageDrawStEnForAutoScale(this);
+                            GraphHelper.ReverseReload(this);
+                            GraphHelper.DrawGraph(this);
+                        }
                     }
                 }
             }
