@@ -69,12 +69,11 @@ namespace Pelralix.TradeTiger.Chart
                                                             chartBuffer.GraphKey.Exchange)
                                                         {
                                                             gphComparison.InitializeDataRepresentationResources();
-                                                            // The latest-data step reads this chart's own buffer
-                                                            // (this.ChartBuffer), while the setup step below
-                                                            // reads the incoming buffer. The else branch further
-                                                            // down uses the incoming buffer for both steps.
+                                                            // The latest-data step and the setup step below both
+                                                            // read the incoming buffer. The else branch further
+                                                            // down does the same.
                                                             gphComparison.prAddLatestDataFromBuffer(
-                                                                new List<GraphDataItem>(this.ChartBuffer.QueueDecimalData.PickFromQueue<GraphDataItem>()));
+                                                                new List<GraphDataItem>(chartBuffer.QueueDecimalData.PickFromQueue<GraphDataItem>()));
                                                             gphComparison.prSetUpDataRepresentation(
                                                                 new List<GraphDataItem>(chartBuffer.QueueDecimalData.PickFromQueue<GraphDataItem>()));
                                                             // Setup must follow both data loads, and the paint
@@ -110,7 +109,7 @@ namespace Pelralix.TradeTiger.Chart
                                                         // when the caller is already on the UI thread.
                                                         gphComparison.InitializeDataRepresentationResources();
                                                         gphComparison.prAddLatestDataFromBuffer(
-                                                            new List<GraphDataItem>(this.ChartBuffer.QueueDecimalData.PickFromQueue<GraphDataItem>()));
+                                                            new List<GraphDataItem>(chartBuffer.QueueDecimalData.PickFromQueue<GraphDataItem>()));
                                                         gphComparison.prSetUpDataRepresentation(
                                                             new List<GraphDataItem>(chartBuffer.QueueDecimalData.PickFromQueue<GraphDataItem>()));
                                                         gphComparison.prSetupChart();
@@ -401,7 +400,7 @@ namespace Pelralix.TradeTiger.Chart
                         // refreshed.
                         GeneralEvents.Reference.AddGeneralEvent(this, String.Concat("Called From ProcessLatestData 1",
                             GraphKey.ToString(), "   Does not Match  ", chartBuffer.GraphKey.ToString()));
-                        // Unlike the first overlay path, both data steps here read the incoming
+                        // As in the first overlay path, both data steps here read the incoming
                         // buffer.
                         var graphDesign = this.graphInstContainer.Values.Where(gx => gx.Param != null).ToList();
                         if (graphDesign != null)
