@@ -136,7 +136,7 @@ namespace Pelralix.TradeTiger.Chart
                                                             }
 
                                                             DateTime mon = DateTime.Parse(currentYear + "-" + currentMonth);
-                                                            TimeSpan ts = mon.TimeOfDay;
+                                                            TimeSpan ts = mon - DateTime.Parse(study.Candlebars[i].time_t + "-" + study.Candlebars[i].time_str);
                                                             int diffToCompare = (int)ts.TotalDays;
 
                                                             // When the candle's futexpdays is below the computed
