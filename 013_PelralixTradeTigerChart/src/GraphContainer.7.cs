@@ -33,6 +33,7 @@ namespace Pelralix.TradeTiger.Chart
             try
             {
                 string priceText = string.Empty;
+                if (aqx != null) aqx.Dispose();
                 aqx = new Pen(ChartSettings.Current.TriggerColor);
                 FibonacciFan fibfan = tool as FibonacciFan;
                 // Only FibonacciFan tools are drawn here; any other ITool is ignored.
@@ -47,21 +48,21 @@ namespace Pelralix.TradeTiger.Chart
                 // A blank instrument name has no graph panel to draw on, so the tool is skipped.
                 if (insID.Trim().Length == 0) return;
 
-                // The indexer runs before the ContainsKey check below, so a missing key fails here
-                // and is caught by the outer handler.
-                graph = graphInstContainer[insID];
-
-                // ShowException does not return from this method, so a null Start or ThreeEighth
-                // still reaches the dereferences below and ends in the outer catch.
+                // A null Start or ThreeEighth is reported and the tool is not drawn.
                 if (fibfan.Start == null || fibfan.ThreeEighth == null)
                 {
                     ShowException(fibfan, ToolType.fibonacci);
+                    return;
                 }
 
+                // A missing instrument key is reported and the tool is not drawn.
                 if (graphInstContainer.ContainsKey(insID) == false)
                 {
                     ShowToolKeyException(fibfan, ToolType.fibonacci);
+                    return;
                 }
+
+                graph = graphInstContainer[insID];
 
                 aqt.Color = fibfan.MainLineColor;
 
@@ -167,7 +168,7 @@ namespace Pelralix.TradeTiger.Chart
                             PointF PiercingPoint = GetPiercingPointInLine(graph, new PointF(yPos1, intTmp2), new PointF(xPos1, intTmp1), IsPosSlope(xPos1, yPos1, intTmp1, intTmp2), false, true);
                             g.DrawLine(aql, PiercingPoint.X, PiercingPoint.Y, yPos1, intTmp2);
                         }
-                        else if (intTmp2 <= graph.BottomPanelY + graph.DisplayRectangle.Height && graph.DisplayRectangle.Contains((int)xPos1, intTmp1))
+                        else if (intTmp2 >= graph.BottomPanelY + graph.DisplayRectangle.Height && graph.DisplayRectangle.Contains((int)xPos1, intTmp1))
                         {
                             PointF PiercingPoint = GetPiercingPointInLine(graph, new PointF(xPos1, intTmp1), new PointF(yPos1, intTmp2), IsPosSlope(xPos1, yPos1, intTmp1, intTmp2), false, true);
                             g.DrawLine(aql, xPos1, intTmp1, PiercingPoint.X, PiercingPoint.Y);
@@ -344,7 +345,7 @@ namespace Pelralix.TradeTiger.Chart
                                         // ptLabel is moved to the comment's position, so on the
                                         // first level the hover test below uses that spot together
                                         // with the comment's size.
-                                        ptLabel = new Point((int)(startPoint.X - szLabel.Width), (int)xAfterFibUpd);
+                                        ptLabel = new Point((int)(startPoint.X - szLabel.Width - 5f), (int)(xAfterFibUpd - szLabel.Height));
                                     }
                                     else
                                     {
@@ -352,7 +353,7 @@ namespace Pelralix.TradeTiger.Chart
                                         {
                                             graph = graphInstContainer[insID];
                                             g.DrawString(fibfan.Comment, aui, ast, this.WidthPanel1 - szLabel.Width - 5f, xAfterFibUpd - szLabel.Height);
-                                            ptLabel = new Point((int)(this.WidthPanel1 - szLabel.Width), (int)xAfterFibUpd);
+                                            ptLabel = new Point((int)(this.WidthPanel1 - szLabel.Width - 5f), (int)(xAfterFibUpd - szLabel.Height));
                                         }
                                     }
                                 }
