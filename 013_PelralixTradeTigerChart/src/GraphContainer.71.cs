@@ -141,7 +141,7 @@ namespace Pelralix.TradeTiger.Chart
                         Constants.GraphDataType dataType = this.GraphKey.DataType;
                         if (dataType == Constants.GraphDataType.Eod || dataType == Constants.GraphDataType.Hod)
                         {
-                            if (this.Exchange.Equals("MCX") || this.Exchange.Equals("BSECD"))
+                            if (this.Exchange == Exchange.MCX || this.Exchange == Exchange.BSECD)
                             {
 
                                 productType = ProductType.Delivery;
@@ -242,7 +242,7 @@ namespace Pelralix.TradeTiger.Chart
                         tick.OLastTraded = Convert.ToDouble(graphDataList.Last()._price);
                         tick.OPriceLastTrade = this.SellPrice;
                         tick.ODayHigh = this.BuyPrice;
-                        if (this.Exchange.Equals("MCX") || this.Exchange.Equals("BSECD"))
+                        if (this.Exchange == Exchange.MCX || this.Exchange == Exchange.BSECD)
                         {
                             // On these exchanges Positional is turned into Delivery before the
                             // order type is worked out.
@@ -447,7 +447,7 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     // A stop loss above the buy line gives 1 (sell), and one at or below it gives
                     // 0 (buy). The target check can override this.
-                    if (buy.YValue < sl.YValue)
+                    if ((buy != null ? buy.YValue : newIgCall.LTP) < sl.YValue)
                         newIgCall.AlgoOption = 1;
                     else
                         newIgCall.AlgoOption = 0;
@@ -460,7 +460,7 @@ namespace Pelralix.TradeTiger.Chart
                     // The target is checked second, so when both lines exist the target decides.
                     // For example, buy 100, stop loss 110 and target 120 gives 0, even though the
                     // stop loss alone would give 1.
-                    if (buy.YValue > target.YValue)
+                    if ((buy != null ? buy.YValue : newIgCall.LTP) > target.YValue)
                         newIgCall.AlgoOption = 1;
                     else
                         newIgCall.AlgoOption = 0;
