@@ -348,11 +348,11 @@ namespace Pelralix.TradeTiger.Chart
                 PointF x2ToPixels = new PointF();
                 PointF x3ToPixels = new PointF();
                 PointF x4ToPixels = new PointF();
+                ModifyPitchForkChartLines(pf, ref x1ToPixels, ref x2ToPixels, ref x3ToPixels, ref x4ToPixels);
                 float bigGap = CalculateBigGap(x1ToPixels.X, x4ToPixels.X, x1ToPixels.Y, x4ToPixels.Y);
                 PointF pointsFifthIndexValue = PitchForkhandler.GetPixelsOfPoints(this, x1ToPixels.X, x1ToPixels.Y, bigGap, x1ToPixels, x2ToPixels, x3ToPixels, PitchForkhandler.GetPriceOfIndex(pf));
                 PointF EndPoint = new PointF(pointsFifthIndexValue.X, pointsFifthIndexValue.Y);
                 string toolName = this.GetPitchforkToolName((ITool)pf);
-                ModifyPitchForkChartLines(pf, ref x1ToPixels, ref x2ToPixels, ref x3ToPixels, ref x4ToPixels);
 
                 // Check whether PitchFork Object has chartlines inside it. If yes then delete those lines.
                 PitchForkhandler.DeletePitchForkLines(pf.PitchForkLineSeries);
@@ -464,7 +464,7 @@ namespace Pelralix.TradeTiger.Chart
                     {
                         if (panelUc.cmbLookBackRange.Items.Count > 0)
                         {
-                            yAxisposplusChartLineFifthIndex = lstPriceDataFut.Count - 1;
+                            yAxisposplusIndexCalNamePlus = lstPriceDataFut.Count - 1;
                         }
                     }
 
@@ -513,7 +513,7 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     if ((objAlert.AlertID == varAL.AlertID))
                     {
-                        if (((varAL.TriggeredPrice != 0) || (varAL.TriggeredPrice != null)) && (varAL.TriggeredDate != null))
+                        if (((varAL.TriggeredPrice != 0) && (varAL.TriggeredPrice != null)) && (varAL.TriggeredDate != null))
                         {
                             // A data string with fewer than 18 '$' fields throws here; the catch
                             // reports it and returns the value found so far.
