@@ -256,15 +256,15 @@ namespace Pelralix.TradeTiger.Chart
 						{
 							if (this.ChartSettings.Mode_Type == Constants.GraphDataType.Line_Only)
 							{
-								// An empty time would break the HH:mm:ss parse below. The start
-								// defaults to midnight, or the end defaults to 23:59:59, so the
+								// An empty time would break the HH:mm:ss parse below. An empty
+								// start defaults to midnight and an empty end to 23:59:59, so the
 								// zone covers the whole day.
 								if (zoneRectangleObj1.StartTime.Length == 0)
 								{
 									zoneRectangleObj1.StartTime = "00:00:00";
 									zoneRectangleObj1.LowerAnchorTime = "00:00:00";
 								}
-								else if (zoneRectangleObj1.EndTime.Length == 0)
+								if (zoneRectangleObj1.EndTime.Length == 0)
 								{
 									zoneRectangleObj1.EndTime = "23:59:59";
 									zoneRectangleObj1.UpperAnchorTime = "23:59:59";
@@ -287,9 +287,9 @@ namespace Pelralix.TradeTiger.Chart
 						long num2 = Convert.ToInt64(string.Concat(array2[0], array2[1], array2[2]));
 						if (this.ChartSettings.Mode_Type == Constants.GraphDataType.Normal)
 						{
-							// For Normal charts, a start time later than the end time swaps the
-							// times and the two prices, so the first anchor stays the earlier one.
-							if (num > num2)
+							// For Normal charts, a start time later than the end time on the same
+							// point swaps the times and the two prices, so the first anchor stays the earlier one.
+							if (num > num2 && zoneRectangleObj1.GetStartPoint() == zoneRectangleObj1.GetEndPoint())
 							{
 								string lowerAnchorTime = zoneRectangleObj1.LowerAnchorTime;
 								zoneRectangleObj1.LowerAnchorTime = zoneRectangleObj1.UpperAnchorTime;
@@ -361,7 +361,7 @@ namespace Pelralix.TradeTiger.Chart
 							zoneRectangleObj1.StartTime = "00:00:00";
 							zoneRectangleObj1.LowerAnchorTime = "00:00:00";
 						}
-						else if (zoneRectangleObj1.EndTime.Length == 0)
+						if (zoneRectangleObj1.EndTime.Length == 0)
 						{
 							zoneRectangleObj1.EndTime = "23:59:59";
 							zoneRectangleObj1.UpperAnchorTime = "23:59:59";
@@ -378,7 +378,7 @@ namespace Pelralix.TradeTiger.Chart
 						long num4 = Convert.ToInt64(string.Concat(array4[0], array4[1], array4[2]));
 						if (this.ChartSettings.Mode_Type == Constants.GraphDataType.Normal)
 						{
-							if (num3 > num4)
+							if (num3 > num4 && zoneRectangleObj1.GetStartPoint() == zoneRectangleObj1.GetEndPoint())
 							{
 								string lowerAnchorTime3 = zoneRectangleObj1.LowerAnchorTime;
 								zoneRectangleObj1.LowerAnchorTime = zoneRectangleObj1.UpperAnchorTime;
