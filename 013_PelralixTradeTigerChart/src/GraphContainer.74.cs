@@ -536,8 +536,8 @@ namespace Pelralix.TradeTiger.Chart
                         // return. The effect is the same, since nothing runs after the switch.
                         if (target1New != null)
                         {
-                            // The inner switch picks the branch by enum value. A tunnel-target
-                            // value with no inner case sends no record.
+                            // The inner switch picks the branch by enum value; each of the four
+                            // tunnel-target kinds has a case.
                             switch (tool.GetToolType())
                             {
                                 // A target is anchored at one start point. EntryType records the
@@ -602,6 +602,7 @@ namespace Pelralix.TradeTiger.Chart
                                     break;
                                 // Every value in this branch is read from the same Target1New
                                 // instance as the other target branches.
+                                case ToolType.TUNNEL_TARGET_2_LONG:
                                 case ToolType.TUNNEL_TARGET_2_SHORT:
                                     UATToolData target2ShortData = new UATToolData();
 
