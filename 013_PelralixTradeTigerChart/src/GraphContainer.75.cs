@@ -93,10 +93,10 @@ namespace Pelralix.TradeTiger.Chart
                                 if (MapTypeValidation(item.ztype.ToString(), item.SP, item.EP, itemFound, val1, 0, 0) == false)
                                 {
                                     ChartToolBox.SelectTool(IndicatorType.Select);
-                                    // Break leaves only the alert loop of the current zone. The
-                                    // remaining zones are still checked, so a later zone can set
-                                    // the success status again.
-                                    break;
+                                    // A rejected level ends the method before any confirmation,
+                                    // so the remaining zones are not checked and nothing is
+                                    // applied.
+                                    return flag;
                                 }
                             }
                             if (oLine.TTYPE == ToolType.SLRectangle)
@@ -104,7 +104,7 @@ namespace Pelralix.TradeTiger.Chart
                                 if (MapTypeValidation(item.ztype.ToString(), item.SP, item.EP, itemFound, 0, val1, 0) == false)
                                 {
                                     ChartToolBox.SelectTool(IndicatorType.Select);
-                                    break;
+                                    return flag;
                                 }
                             }
                             if (oLine.TTYPE == ToolType.TarRectangle)
@@ -112,7 +112,7 @@ namespace Pelralix.TradeTiger.Chart
                                 if (MapTypeValidation(item.ztype.ToString(), item.SP, item.EP, itemFound, 0, 0, val1) == false)
                                 {
                                     ChartToolBox.SelectTool(IndicatorType.Select);
-                                    break;
+                                    return flag;
                                 }
                             }
 
