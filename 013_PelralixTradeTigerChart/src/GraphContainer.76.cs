@@ -31,9 +31,9 @@ namespace Pelralix.TradeTiger.Chart
             try
             {
                 List<AlertList> lstAlerts = new List<AlertList>();
-                // Starts at default(DateTime), the minimum date, so when al has no target time no
-                // copy can compare earlier and the minimum search below never moves.
-                DateTime? dtTrigger = default(DateTime);
+                // Starts at DateTime.MaxValue, so when al has no target time the earliest copy
+                // found by the minimum search below is kept.
+                DateTime? dtTrigger = DateTime.MaxValue;
 
                 if (al.DtLastTargetTime != null)
                 {
@@ -63,7 +63,7 @@ namespace Pelralix.TradeTiger.Chart
                 }
 
                 // Picks the alert copy whose last target time equals the earliest one found; if no
-                // copy matched by AlertID, dtTrigger keeps al's own time or default(DateTime) and
+                // copy matched by AlertID, dtTrigger keeps al's own time or DateTime.MaxValue and
                 // FirstOrDefault returns null, so al itself is used below.
                 AlertList altarget = lstAlerts.FirstOrDefault(e => e.DtLastTargetTime == dtTrigger);
 
@@ -103,7 +103,7 @@ namespace Pelralix.TradeTiger.Chart
                     altarget = al;
                 }
 
-                string strTargetHitTime = Convert.ToDateTime(Constants.ExchangeTime).ToString("yyyy-MM-dd:hh:mm:ss");
+                string strTargetHitTime = Convert.ToDateTime(Constants.ExchangeTime).ToString("yyyy-MM-dd:HH:mm:ss");
 
                 // msg is rebuilt from scratch through ref, so anything the caller had in it is
                 // discarded. Fields are pipe-separated and the receiver reads them by position, so
@@ -373,8 +373,8 @@ namespace Pelralix.TradeTiger.Chart
                                 foreach (AlertList al in oHorizontalLine.oAlerts)
                                 {
                                     // Each alert message carries the exchange time, not local
-                                    // time, formatted with a 12-hour hh and no AM/PM marker.
-                                    string strTriggerTime = Convert.ToDateTime(Constants.ExchangeTime).ToString("yyyy-MM-dd:hh:mm:ss");
+                                    // time, formatted with a 24-hour HH.
+                                    string strTriggerTime = Convert.ToDateTime(Constants.ExchangeTime).ToString("yyyy-MM-dd:HH:mm:ss");
 
                                     if ((al.A != 0 || al.A != null) && al.DtTriggerTime != null) { continue; } //condition for target alert
 
