@@ -315,7 +315,11 @@ namespace Pelralix.TradeTiger.Chart
 
                 }
                 OrderHelper.SaveSerializedAlerts();
-                RemoveIgnitedToolsFromUserAnalysis();
+                UserActivity.UATToolDelete uatDelete = new UserActivity.UATToolDelete();
+                uatDelete.Exchange = GraphHelper.GetExchange(this.GraphKey);
+                uatDelete.ScripName = this.GetScripName(this.GraphKey);
+                uatDelete.ToolType = al.ToString();
+                UserActivity.Write(uatDelete);
                 return true;
             }
             catch (Exception ex)
@@ -356,14 +360,13 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     foreach (AlertList list in al.Alerts)
                     {
-                        // Here the logged order field is the GraphKey parsed from BrokerOrderID.
-                        // If the parse returns null, that field is left empty.
-                        GraphKey Gk = GraphHelper.NameToGraphKeyConversion(list.BrokerOrderID);
+                        // Here the logged order field is the BrokerOrderID, as in the other
+                        // delete paths.
                         string date = GraphHelper.ConvertToDateTime(Constants.ExchangeTime).ToString("ddMMyyyyHH:mm:ss");
                         string cmd = string.Empty;
                         cmd = GraphHelper.GetTicker(GraphHelper.GetExchange(GraphKey));
                         cmd += UserActivity.Delimiter + (int)UserAnalysis.UserAction.TradeCancel + UserActivity.Delimiter;
-                        cmd += list.ToolType + UserActivity.Delimiter + date + UserActivity.Delimiter + Gk?.ToString() + "|LTP;" + "0.00";
+                        cmd += list.ToolType + UserActivity.Delimiter + date + UserActivity.Delimiter + list.BrokerOrderID + "|LTP;" + "0.00";
                         GeneralErrors.Write(GeneralEvents.Reference, this, GeneralMessage.Inform("SendingTradeCancelUAT", cmd));
                         UserAnalysis.Write(this, cmd);
                     }
