@@ -149,13 +149,13 @@ namespace Pelralix.TradeTiger.Chart
                         // adjustment sees the extended end points.
                         AdjustPitchForkLine(e, ref al, ref cm, ct, dt, ref gr, ref gt);
                         // A vertical segment or a degenerate pitchfork can yield NaN or infinite
-                        // coordinates. The whole check then reports "not clicked" instead of
-                        // testing the remaining lines.
+                        // coordinates. Such a line is skipped and the remaining lines are still
+                        // tested.
                         if (Double.IsNaN(gr.X) || Double.IsNaN(gr.Y) || Double.IsNaN(gt.X) || Double.IsNaN(gt.Y)
                             || Double.IsInfinity(gr.X) || Double.IsInfinity(gr.Y) || Double.IsInfinity(gt.X) ||
                             Double.IsInfinity(gt.Y))
                         {
-                            return false;
+                            continue;
                         }
                         bool ph = IsPointOnLine(gr, gt, new Point(a.X, a.Y), @if, @in);
 
@@ -227,9 +227,8 @@ namespace Pelralix.TradeTiger.Chart
                 }
                 else
                 {
-                    // The value chosen by this branch is overwritten just below with the
-                    // TemplateName mapping. So for the anchor, the category/time switch has no
-                    // effect on the result.
+                    // Category charts map the anchor X with an empty template name, as for the
+                    // other two points.
                     if (GraphKey.CurrGraphDataType == Constants.GraphDataType.category)
                     {
                         by = ChangeValueToPixelCoordinateCenter(Convert.ToInt32(a.x0),
@@ -240,9 +239,6 @@ namespace Pelralix.TradeTiger.Chart
                         by = ChangeValueToPixelCoordinateCenter(Convert.ToInt32(a.x0),
                                                                 a.TemplateName);
                     }
-
-                    by = ChangeValueToPixelCoordinateCenter(Convert.ToInt32(a.x0),
-                                                            a.TemplateName);
                     cm = ChangeValueToPixelCoordinateCenter(a.y0, @as);
                     e = new PointF(by, cm);
                     if (GraphKey.CurrGraphDataType == Constants.GraphDataType.category)
