@@ -91,12 +91,13 @@ namespace Pelralix.TradeTiger.Chart
 
                             graphics.DrawRectangle(transparentOutlinePen, startX, startY, boxWidth, boxHeight);
 
-                            // This draws the label a second time. The check near the top of the
-                            // method may already have drawn it at the same point.
+                            // The label is drawn here only when the check near the top of the
+                            // method has not already drawn it at the same point.
                             if (outlineBox.ShowText())
                             {
                                 SizeF stringSize = GeneralMethods.MeasureVerticalStringSize(graphics, outlineBox.GetText(), outlineFont);
-                                GeneralMethods.DrawStringOnVertical(graphics, outlineBox.GetText(), outlineFont, transparentBrush, new PointF(startX - stringSize.Width - 1, startY + 1));
+                                if (!chartBounds.Contains((int)(startX - stringSize.Width - 1), startY + 1))
+                                    GeneralMethods.DrawStringOnVertical(graphics, outlineBox.GetText(), outlineFont, transparentBrush, new PointF(startX - stringSize.Width - 1, startY + 1));
                             }
                         }
                         else if (!PointContainsInChart(chartBounds, startX, startY) && !PointContainsInChart(chartBounds, endX, endY)) // both points outside chart
@@ -202,7 +203,7 @@ namespace Pelralix.TradeTiger.Chart
                                 return;
                             }
 
-                            if (startY >= chartBounds.Top || endY <= chartBounds.Bottom) return;
+                            if (startY <= chartBounds.Top || startY >= chartBounds.Bottom || endY <= chartBounds.Bottom) return;
 
                             if (isGlowing)
                                 graphics.FillRectangle(semiTransparentBrush, chartBounds.Left, startY, Math.Abs(chartBounds.Left - endX), Math.Abs(startY - chartBounds.Bottom));
@@ -358,7 +359,7 @@ namespace Pelralix.TradeTiger.Chart
                                     }
 
                                     if (isGlowing)
-                                        graphics.FillRectangle(semiTransparentBrush, startX + 1, chartBounds.Top, Math.Abs(startX - endX) - 1, Math.Abs(chartBounds.Top - chartBounds.Bottom) - 1);
+                                        graphics.FillRectangle(semiTransparentBrush, startX + 1, chartBounds.Top, Math.Abs(startX - chartBounds.Right) - 1, Math.Abs(chartBounds.Top - chartBounds.Bottom) - 1);
 
                                     graphics.DrawLine(transparentOutlinePen, startX, chartBounds.Top, startX, chartBounds.Bottom);
                                     return;
@@ -429,7 +430,7 @@ namespace Pelralix.TradeTiger.Chart
                                 graphics.FillRectangle(semiTransparentBrush, chartBounds.Left, chartBounds.Top, Math.Abs(endX - chartBounds.Left) - 1, Math.Abs(startY - chartBounds.Top) - 1);
 
                             graphics.DrawLine(transparentOutlinePen, endX, startY, endX, chartBounds.Top);
-                            graphics.DrawLine(transparentOutlinePen, endX, startY, chartBounds.Right, startY);
+                            graphics.DrawLine(transparentOutlinePen, chartBounds.Left, startY, endX, startY);
                         }
                         else if (!PointContainsInChart(chartBounds, startX, startY))
                         {
@@ -768,7 +769,7 @@ namespace Pelralix.TradeTiger.Chart
                             {
                                 if (endY < chartBounds.Top && startY > chartBounds.Bottom)
                                 {
-                                    if (endX < chartBounds.Right)
+                                    if (startX < chartBounds.Right)
                                     {
                                         if (isGlowing)
                                             graphics.FillRectangle(semiTransparentBrush, endX + 1, chartBounds.Top, Math.Abs(startX - endX) - 1, Math.Abs(chartBounds.Top - chartBounds.Bottom) - 1);
@@ -866,11 +867,11 @@ namespace Pelralix.TradeTiger.Chart
                             if (endX < chartBounds.Left && endY > chartBounds.Top)
                             {
                                 if (isGlowing)
-                                    graphics.FillRectangle(semiTransparentBrush, chartBounds.Left, chartBounds.Top, Math.Abs(chartBounds.Left - startX) - 1, Math.Abs(endY - startY) - 1);
+                                    graphics.FillRectangle(semiTransparentBrush, chartBounds.Left, endY + 1, Math.Abs(chartBounds.Left - startX) - 1, Math.Abs(endY - startY) - 1);
 
                                 graphics.DrawLine(transparentOutlinePen, new Point(chartBounds.Left, endY), new Point((int)startX, endY));
                                 graphics.DrawLine(transparentOutlinePen, new Point(chartBounds.Left, startY), new Point((int)startX, startY));
-                                graphics.DrawLine(transparentOutlinePen, new Point((int)endX, startY), new Point((int)endX, endY));
+                                graphics.DrawLine(transparentOutlinePen, new Point((int)startX, startY), new Point((int)startX, endY));
                                 return;
                             }
 
