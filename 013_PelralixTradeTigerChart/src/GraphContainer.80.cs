@@ -159,10 +159,9 @@ namespace Pelralix.TradeTiger.Chart
 							{
 								if (zoneRectangleNew != null && zoneRectangleNew.IsFutureRollingGap)
 								{
-									// When rolling-gap data is loaded, reaching a rolling-gap zone
-									// ends the whole scan, not just that zone. Zones later in
-									// lstTools can then not be selected by this click.
-									return;
+									// When rolling-gap data is loaded, a rolling-gap zone is
+									// skipped, and zones later in lstTools are still checked.
+									continue;
 								}
 							}
 						}
@@ -250,12 +249,13 @@ namespace Pelralix.TradeTiger.Chart
 							}
 							else if (tttrendLineNew.IsEnd)
 							{
+								num2 = tttrendLineNew.XStart;
 								i = this.TransformBars(tttrendLineNew.NewEndPoint.X, false);
 								tttrendLineNew.StartY = Math.Abs(transformBars - i);
 								if (tttrendLineNew.IsEndLinked)
 								{
-									// num2 is only assigned in the IsStart branch, so here it is
-									// still 0 and a linked end resets XStart to 0.
+									// num2 holds the previous XStart, so a linked end keeps the
+									// stored start offset.
 									tttrendLineNew.XStart = num2;
 								}
 							}
