@@ -604,7 +604,7 @@ namespace Pelralix.TradeTiger.Chart
 
                 // The note channel graph is built only once per container. Repeat calls still add
                 // a new set of targets and trend lines.
-                if (!graphInstContainer.ContainsKey("Note Channel"))
+                if (!graphInstContainer.Values.Any(g => g.graphType == WinFormChartConstant.GraphType.Note))
                 {
                     m.CreateDummyObject("124d6cef-ea58-42c6-bf7f-2836b0f027b7");
 
