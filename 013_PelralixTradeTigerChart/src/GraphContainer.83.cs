@@ -349,7 +349,7 @@ namespace Pelralix.TradeTiger.Chart
         {
           if (this.InvokeRequired)
           {
-            IAsyncResult obg = this.BeginInvoke(
+            object obg = this.Invoke(
               (MethodInvoker)delegate { graphBaseContainerinst = this.Parent.Parent.Parent as GraphBaseContainer; });
           }
           else
