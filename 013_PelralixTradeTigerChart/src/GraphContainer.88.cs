@@ -21,12 +21,12 @@ namespace Pelralix.TradeTiger.Chart
         /// </summary>
         public string InsertSubGraphFromTemplate(GraphObject ObjGraphObject, string stdName = "gr", string fileName = "")
         {
-            // These three pens start black and are replaced with the template's colours, alphas
-            // and widths once a study is rebuilt. The branch with no study uses the container's
-            // default pens instead.
+            // The lower and centre pens start black and are given the template's colours, alphas
+            // and widths once a study is rebuilt; the directional pen is created at that point.
+            // The branch with no study uses the container's default pens instead.
             Pen lowerLinePen = new Pen(Color.Black);
             Pen centerLinePen = new Pen(Color.Black);
-            Pen directionalPen = new Pen(Color.Black);
+            Pen directionalPen = null;
 
             try
             {
@@ -176,7 +176,7 @@ namespace Pelralix.TradeTiger.Chart
                                 PEBand pEBand = (PEBand)DataFeed.CreateStudyObject(Constants.StudyType.PeBandType);
                                 pEBand.SetXYAxisCapabilities(DataFeed.GetAxisCapabilities());
 
-                                pEBand.Settings.SetSetting("StrEarningsXML", Helper.ConvertTo(typeof(float), Convert.ToString(((IStudy)ObjGraphObject.objTag).Settings.GetSetting("StrEarningsXML"))));
+                                pEBand.Settings.SetSetting("StrEarningsXML", Helper.ConvertTo(typeof(string), Convert.ToString(((IStudy)ObjGraphObject.objTag).Settings.GetSetting("StrEarningsXML"))));
                                 // The freshly created dictionary is replaced on the next line by
                                 // the template's stored dictionary.
                                 Dictionary<int, float> DictPrice = Helper.CreateGenericObjectDictionary<int, float>();
