@@ -82,9 +82,9 @@ namespace Pelralix.TradeTiger.Chart
                 // price 200 and Perc1 1.5 give "+1.5%,3".
                 string datrValStr = study.ShortTimeStamp + "," + LastTradedPrice + ", +" + study.Perc1 + "%," +
                                      LastTradedPrice * (study.Perc1 / 100f) + ", +" + study.Perc2 + "%," + LastTradedPrice * (study.Perc2 / 100f);
-                // Only one DATR label exists at a time. The first LetterNew tool is reused and
-                // only its text and color are updated.
-                LetterNew itoolobj = (LetterNew)lstTools.FirstOrDefault(x => x is LetterNew);
+                // Only one DATR label exists at a time. The LetterNew tool created for DATR is
+                // reused and only its text and color are updated.
+                LetterNew itoolobj = (LetterNew)lstTools.FirstOrDefault(x => x is LetterNew && ReferenceEquals(x, letobj));
                 if (itoolobj == null)
                 {
                     letobj = new LetterNew("DATR", 0, "Letter", null, true, "DATR", ChartDrawingHierarchy.Last(), true, DateTime.Now, datrValStr,
