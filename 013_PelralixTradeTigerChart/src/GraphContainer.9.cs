@@ -20,6 +20,8 @@ namespace Pelralix.TradeTiger.Chart
         {
             try
             {
+                if (gridPen != null)
+                    gridPen.Dispose();
                 gridPen = new Pen(Constants.scrollBarBorder);
                 
                 FibonacciTime pCurrent = tCurrent as FibonacciTime;
@@ -39,15 +41,19 @@ namespace Pelralix.TradeTiger.Chart
                 // drawn.
                 if (sGraphSymbol.Trim().Length == 0)
                     return;
-                GraphDesigner graphInstance = graphInstContainer[sGraphSymbol];
-                if (pCurrent.Anchor1 == null || pCurrent.Anchor2 == null)
-                    DisposeTool(pCurrent, (Constants.ToolType)TT_TOOL.TTTOOL_FIBTIMEZ);
-                // Removal here does not stop this pass; graphInstance was already fetched from the
-                // container above.
+                // Removal here ends this pass; graphInstance is fetched from the container only
+                // once the symbol is known to be present.
                 if (!this.graphInstContainer.ContainsKey(sGraphSymbol))
                 {
                     RemoveTool(pCurrent, (Constants.ToolType)TT_TOOL.TTTOOL_FIBTIMEZ);
+                    return;
                 }
+                if (pCurrent.Anchor1 == null || pCurrent.Anchor2 == null)
+                {
+                    DisposeTool(pCurrent, (Constants.ToolType)TT_TOOL.TTTOOL_FIBTIMEZ);
+                    return;
+                }
+                GraphDesigner graphInstance = graphInstContainer[sGraphSymbol];
                 Rectangle chartRegion = new Rectangle((int)graphInstance.nGraphLeft, (int)graphInstance.nGraphTop, (int)graphInstance.nGraphWidth, (int)graphInstance.nGraphHeight);
 
                 backgroundBrush.Color = pCurrent.Color;
@@ -133,9 +139,9 @@ namespace Pelralix.TradeTiger.Chart
                     // nYAxisOffset.
                     int nTmpDiff = nLevelDiff * i;
                     float Horizontal = GetHAxisValueFromIndex((pCurrent.MinLevel) + nTmpDiff - nYAxisOffset);
-                    // Levels at or past the graph width are skipped, so lines never run off the
-                    // right edge.
-                    if (Horizontal >= graphInstance.nGraphWidth)
+                    // Levels at or past the graph's right edge are skipped, so lines never run off
+                    // the right edge.
+                    if (Horizontal >= graphInstance.nGraphLeft + graphInstance.nGraphWidth)
                         continue;
                     SizeF levelTextSize = GraphicUtility.MeasureString(g, i.ToString(), textFont);
                     GraphicUtility.DrawLine(g, graphPen, new System.Drawing.Point((int)Horizontal, chartRegion.Top), new System.Drawing.Point((int)Horizontal, chartRegion.Bottom));
