@@ -65,18 +65,11 @@ namespace Pelralix.TradeTiger.Chart
                     if (chart != null)
                     {
                         // A change of reference or interval needs fresh comparison data from the
-                        // client. The request is made before the settings are rebuilt, and the
-                        // buffer is read again afterwards.
+                        // client. The request is made after the settings are rebuilt, and the
+                        // buffer is then read with the same key.
                         if (StringTool.IsNotEqual(ofrmStudy.CompareSettings.Reference, chart.Settings.Reference)
                             || StringTool.IsNotEqual(ofrmStudy.CompareSettings.Interval, chart.Settings.Interval))
                         {
-                            SRGC.GraphKey compareChartGKey = StringTool.GetKeyFromGraphName(Convert.ToString(GraphKey));
-                            compareChartGKey.Intreval = chart.Settings.Interval;
-                            compareChartGKey.Ltp = chart.Settings.Reference;
-                            // The key is built from this chart's key, with the interval and
-                            // reference of the compare study as it was before the update.
-                            AppConfig.TradeTigerClient.Ref.CreateCompareChartRequest(this, compareChartGKey, false, null);
-
                             SRGC.CompareChartParam objUpdateCompareChart = new SRGC.CompareChartParam();
                             objUpdateCompareChart.IsRefrencePerChange = StringTool.IsRefrencePerChanged(ofrmStudy.CompareSettings.Interval, ofrmStudy.CompareSettings.Reference);
                             // A copy of the current points is passed, so the compare study works
@@ -93,6 +86,7 @@ namespace Pelralix.TradeTiger.Chart
                             SRGC.GraphKey compareChartGkey = StringTool.GetKeyFromGraphName(Convert.ToString(GraphKey));
                             compareChartGkey.Intreval = chart.Settings.Interval;
                             compareChartGkey.Ltp = chart.Settings.Reference;
+                            AppConfig.TradeTigerClient.Ref.CreateCompareChartRequest(this, compareChartGkey, false, null);
                             chart.EnableNoDataAvailableMessage = ofrmStudy.EnableNoDataMessage;
 
                             SRDAT.ChartBuffer objChart = AppConfig.TradeTigerClient.Ref.GetChart(this, compareChartGkey);
@@ -180,7 +174,7 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     // A null market mode and a non-null market mode take separate paths. The OSDD
                     // and AmiraxDD checks apply only when a mode is set.
-                    if (SRCON.CommonMethods.GetMarketMode() == null)
+                    if (SRCON.CommonMethods.GetMarketMode() != null)
                     {
                         if (StringTool.IsEqual(
                                 StringTool.GetName(GetChartSettingName(this, LocalConstants.STR_STRING_CHARTPROPSETTING)),
