@@ -100,8 +100,8 @@ namespace Pelralix.TradeTiger.Chart
 
                         string large = "";
                         string less = "";
-                        string startDateTime = current.StartDateTime.ToString();
-                        string endDateTime = current.EndDateTime.ToString();
+                        string startDateTime = current.StartTime.ToString();
+                        string endDateTime = current.EndTime.ToString();
                         // The end time is formatted only when a start time exists. Otherwise both
                         // labels stay empty.
                         if (!string.IsNullOrEmpty(startDateTime))
@@ -162,7 +162,7 @@ namespace Pelralix.TradeTiger.Chart
                                 else
                                     t.ZoneTitle = ZoneNameHelper.GetNextName(ZoneCheckList.Current.SupplyZoneNames);
 
-                                if (!t.LinkedNames.Contains(t.ZoneName))
+                                if (t.LinkedNames != null && !t.LinkedNames.Contains(t.ZoneName))
                                     t.LinkedNames.Add(t.ZoneName);
                             }
                             else if (t.LinkedNames == null)
