@@ -58,9 +58,9 @@ namespace Pelralix.TradeTiger.Chart
                 if (intYLocation + intExtensionWidth > ValidpeiceareaWidth + PeicewidthLocation)
                 {
                     // Gives how many lines fit. The extension width is shared out over the number
-                    // of spaces in the original text. With no space in strText this divides by
-                    // zero; the catch below logs it and returns the text as horizontally trimmed.
-                    int intAvg = Convert.ToInt32((ValidpeiceareaWidth + PeicewidthLocation - intYLocation) / ((int)intExtensionWidth / strText.Count(item => item == StaticConstant.space)));
+                    // of spaces in the original text. With no space in strText the whole width is
+                    // taken as one line.
+                    int intAvg = Convert.ToInt32((ValidpeiceareaWidth + PeicewidthLocation - intYLocation) / (intExtensionWidth / Math.Max(1, strText.Count(item => item == StaticConstant.space))));
                     if (intAvg > 0)
                     {
                         // Stays empty unless a separator is found, so text with no separator
@@ -206,6 +206,8 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     if (cLine.FibLevel == Percentage)
                     {
+                        if (asa != null)
+                            asa.Dispose();
                         asa = new Pen(cLine.Color);
                         asa.DashStyle = cLine.Style;
                         asa.Width = cLine.Width;
@@ -449,14 +451,21 @@ namespace Pelralix.TradeTiger.Chart
                     ChartLine clnItm = pf.PitchForkLineSeries.FirstOrDefault(ele => ele.FibPenLevel == pf.PitchForkSeries[i].PenLevel);
                     if (clnItm != null && clnItm.FibIsVisible)
                     {
-                        // clntmp1, clntmp2 and clntmp keep their values from earlier passes when i
-                        // is at either end of the list.
+                        // clntmp1 and clntmp2 are cleared on each pass, so a missing neighbour at
+                        // either end of the list stays null. clntmp1 is kept only when the previous
+                        // level drew no band of its own.
+                        clntmp1 = null;
+                        clntmp2 = null;
+                        clntmp = clnItm;
                         if (i > 0)
+                        {
                             clntmp1 = pf.PitchForkLineSeries.FirstOrDefault(ele => ele.FibPenLevel == pf.PitchForkSeries[i - 1].PenLevel);
+                            if (clntmp1 != null && clntmp1.FibIsVisible && clntmp1.FibLevel != 1)
+                                clntmp1 = null;
+                        }
                         if (i < pf.PitchForkSeries.Count - 1)
                         {
                             clntmp2 = pf.PitchForkLineSeries.FirstOrDefault(ele => ele.FibPenLevel == pf.PitchForkSeries[i + 1].PenLevel);
-                            clntmp = pf.PitchForkLineSeries.FirstOrDefault(ele => ele.FibPenLevel == pf.PitchForkSeries[i + 1].PenLevel);
                         }
 
                         PointF fibPoint1 = new PointF();
