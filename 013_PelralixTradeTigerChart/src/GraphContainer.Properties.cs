@@ -37,7 +37,10 @@ namespace Pelralix.TradeTiger.Chart
                 }
                 // The setup command is issued before the text is built, using the identifier
                 // stored on the scrip master rather than the one on the main graph.
-                this.GraphSetupCommand(scripMaster.InstrumentIdentifier);
+                if (scripMaster != null)
+                {
+                    this.GraphSetupCommand(scripMaster.InstrumentIdentifier);
+                }
                 // The data type decides the layout. Intraday text starts with the symbol name.
                 // History and Exclusively text starts with the exchange segment, followed by
                 // interval@scale and period.
