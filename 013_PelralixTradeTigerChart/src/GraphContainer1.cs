@@ -133,10 +133,13 @@ namespace Pelralix.TradeTiger.Chart
                                 return;
                             }
 
-                            var scripToken = ucls.Token;
-                            token = scripToken.ToString();
-                            expiry = ucls.ExpiryDate;
-                            scripName = ucls.Name;
+                            if (ucls != null)
+                            {
+                                var scripToken = ucls.Token;
+                                token = scripToken.ToString();
+                                expiry = ucls.ExpiryDate;
+                                scripName = ucls.Name;
+                            }
 
                             // The plain PCR series is always read without refresh, both to merge
                             // into the OI or volume series and to pass to DownloadPcrOptions.
