@@ -137,13 +137,13 @@ namespace Pelralix.TradeTiger.Chart
                                         // The font size is 18% of the pixel distance between the
                                         // Sell1 and Buy1 rows, truncated. For example, a gap of 40
                                         // pixels gives 7. A reversed gap gives a negative value,
-                                        // which none of the clamps below correct.
+                                        // which the last clamp below raises to 4.
                                         int fonth = (int)(((imax - imin) * 18) / 100);
 
                                         // When the segment top is more than 8 pixels above the
                                         // Buy1 row, the size is capped to 8 for any value up to 6
-                                        // or above 8. Otherwise a computed 0 is raised to 4 so the
-                                        // Font constructor gets a positive size.
+                                        // or above 8. Otherwise a computed 0 or less is raised to 4
+                                        // so the Font constructor gets a positive size.
                                         if (fonth <= 6 && x + 8 < imax)
                                         {
                                             fonth = 8;
@@ -152,7 +152,7 @@ namespace Pelralix.TradeTiger.Chart
                                         {
                                             fonth = 8;
                                         }
-                                        if (fonth == 0)
+                                        if (fonth <= 0)
                                         {
                                             fonth = 4;
                                         }
@@ -162,7 +162,15 @@ namespace Pelralix.TradeTiger.Chart
                                             // XLTZoneFont and avw are fields that are replaced for
                                             // every segment label, unlike the locally disposed
                                             // Study objects.
+                                            if (XLTZoneFont != null)
+                                            {
+                                                XLTZoneFont.Dispose();
+                                            }
                                             XLTZoneFont = new Font(WinFormChartConstant.ChartFontDetails.ARIAL_FONTFAMILY, fonth, FontStyle.Regular);
+                                            if (avw != null)
+                                            {
+                                                avw.Dispose();
+                                            }
                                             avw = new SolidBrush(WinFormChartGlobalSettings.ChartFontSettings.FontColor);
                                             // The label is centred horizontally in its segment by
                                             // using half the segment width minus half the measured
