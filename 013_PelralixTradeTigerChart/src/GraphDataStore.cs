@@ -102,11 +102,11 @@ namespace Pelralix.TradeTiger.Chart
                         try
                         {
                             Xceed.Zip.QuickZip.Compress(path.Replace(".gds", ".zds"), path, string.Empty, false, name + type.ToString(), Xceed.Zip.EncryptionMethod.WinZipAes);
+                            File.Delete(path);
                         }
                         catch (Exception)
                         {
                         }
-                        File.Delete(path);
                     }
                 }
             }
@@ -157,6 +157,9 @@ namespace Pelralix.TradeTiger.Chart
             {
             }
             catch (PathTooLongException)
+            {
+            }
+            catch (IOException)
             {
             }
             catch (ArgumentException)
