@@ -31,14 +31,14 @@ namespace Pelralix.TradeTiger.Chart
                         // An exact hit counts as selected before any division happens.
                         if (dLine == 0)
                             return true;
-                        float dhLowhigh = high - plValueCurr;
+                        float dhLowhigh = Math.Abs(high - plValueCurr);
                         // A zero divisor cannot give a ratio, so the point is treated as not
                         // selected.
                         if (dhLowhigh == 0)
                             return false;
 
-                        // A negative divisor makes the ratio negative, so any point where high is
-                        // below plValueCurr passes. For example, a distance of 2 over a divisor of
+                        // The divisor is taken as a distance, so the ratio is never negative.
+                        // For example, a distance of 2 over a divisor of
                         // 40 gives 5%, which is selected at a sensitivity of 5 or more.
                         if (((dLine / dhLowhigh) * 100) <= sensitivity)
                             return true;
@@ -156,7 +156,7 @@ namespace Pelralix.TradeTiger.Chart
                 // A negative index cannot address the plot, so the default pen is returned.
                 if (index < 0)
                 {
-                    p = new Pen(tmpPen.CloneColor());
+                    p = null;
                     return false;
                 }
 
@@ -184,7 +184,7 @@ namespace Pelralix.TradeTiger.Chart
                                                 // default pen.
                                                 if (index >= lInd.ResultsCalculated["PRINCIPALPLOT"].Count)
                                                 {
-                                                    p = new Pen(tmpPen.CloneColor());
+                                                    p = null;
                                                     return false;
                                                 }
                                                 p1 = lInd.ResultsCalculated["PRINCIPALPLOT"][index];
@@ -198,7 +198,7 @@ namespace Pelralix.TradeTiger.Chart
                                                 // The shared tmpPen is replaced with the line's
                                                 // colour, so later calls start from this pen until
                                                 // they copy the default into it again.
-                                                tmpPen = new Pen(keyName.Value.LinePen.CloneColor());
+                                                tmpPen.ClonefromOther(keyName.Value.LinePen.CloneColor());
                                                 break;
                                             }
                                         }
@@ -219,13 +219,13 @@ namespace Pelralix.TradeTiger.Chart
             catch (Exception e)
             {
                 GlobalClassPool.EventEngine.RaiseDebugLog(GeneralEvents.Reference, this, "exception has occurred in isIndicator. Exp = " + e);
-                p = new Pen(tmpPen.CloneColor());
+                p = null;
                 return _al;
             }
             finally
             {
                 // The finally block always runs, so the pen handed out is always a fresh copy of
-                // tmpPen's colour. It replaces any pen set in the try or catch block, and each one
+                // tmpPen's colour. It replaces the placeholder set in the try or catch block, and
                 // is a new Pen for the caller to dispose.
                 p = new Pen(tmpPen.CloneColor());
             }
