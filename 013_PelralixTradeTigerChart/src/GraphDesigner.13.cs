@@ -52,7 +52,7 @@ namespace Pelralix.TradeTiger.Chart
                             // matches. Its Value is then null, the pattern match fails, and
                             // drawing continues.
                             var graphInstItem = parent.graphInstContainer.FirstOrDefault(i => i.Value.param is TrendingOI);
-                            if (graphInstItem.Value.GraphInstance is TrendingOI toiObject && !Convert.ToBoolean(toiObject.vWapLine))
+                            if (graphInstItem.Value?.GraphInstance is TrendingOI toiObject && !Convert.ToBoolean(toiObject.vWapLine))
                                 return;
                         }
                     }
@@ -259,7 +259,13 @@ namespace Pelralix.TradeTiger.Chart
                     foreach (string graphName in tmpResultData.Keys)
                     {
                         // Only the points inside the data's visible value band are labelled.
-                        List<ResultData> data = tmpResultData[graphName].ToList().Where(k => k.value <= graphData.maxValue && k.value >= graphData.minValue).ToList();
+                        List<ResultData> graphResultList = tmpResultData[graphName];
+                        List<ResultData> allData;
+                        lock (graphResultList)
+                        {
+                            allData = graphResultList.ToList();
+                        }
+                        List<ResultData> data = allData.Where(k => k.value <= graphData.maxValue && k.value >= graphData.minValue).ToList();
 
                         if (graphName == "OI")
                         {
@@ -309,11 +315,11 @@ namespace Pelralix.TradeTiger.Chart
                                     // the sign of that first value decides instead.
                                     if (graphData.FirstIndex > data.First().startLevel)
                                     {
-                                        int index = graphData.LastIndex;
-                                        while (index > data.First().startLevel)
+                                        int index = data.FindLastIndex(k => k.startLevel <= graphData.LastIndex);
+                                        while (index > 0)
                                         {
-                                            // data is indexed by bar index here, which assumes the
-                                            // filtered list lines up with bar positions.
+                                            // data is indexed by position here, starting from the
+                                            // last point at or before LastIndex.
                                             float currentData = data[index].value;
                                             if (currentData == graphDataLine)
                                             {
@@ -449,7 +455,7 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             if (string.Equals(parent.GraphData.NodeName, "UNREADABLE_39977"))
                             {
-                                data = tmpResultData[graphName].ToList();
+                                data = allData.ToList();
                             }
                         }
 
@@ -487,8 +493,8 @@ namespace Pelralix.TradeTiger.Chart
 
                                     if (graphData.FirstIndex > data.First().startLevel)
                                     {
-                                        int index = graphData.LastIndex;
-                                        while (index > data.First().startLevel)
+                                        int index = data.FindLastIndex(k => k.startLevel <= graphData.LastIndex);
+                                        while (index > 0)
                                         {
                                             float currentData = data[index].value;
                                             if (currentData == graphDataLine)
