@@ -81,10 +81,12 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             float pivotLine = parent.GetPivotLine(0f, this.ClientAreaHeight);
 
-                            Pen levelPivotPen = new Pen(Font.Color);
-                            levelPivotPen.DashStyle = DashStyle.Dash;
+                            using (Pen levelPivotPen = new Pen(Font.Color))
+                            {
+                                levelPivotPen.DashStyle = DashStyle.Dash;
 
-                            graphics.DrawLine(levelPivotPen, 0, pivotLine, this.Bounds.Width, pivotLine);
+                                graphics.DrawLine(levelPivotPen, 0, pivotLine, this.Bounds.Width, pivotLine);
+                            }
                         }
                     }
                 }
@@ -105,6 +107,7 @@ namespace Pelralix.TradeTiger.Chart
         /// </summary>
         private void PlotColorCandelStickLine(Graphics graphics, string keyID, ref SolidBrush brush, float left, float top, float height, ref float pointdata, List<Pen> pens, int listIndex, string colPosition, ResultData data)
         {
+            Font drawFont = null;
             try
             {
                 string drawText = "";
@@ -117,7 +120,7 @@ namespace Pelralix.TradeTiger.Chart
                 // Returns before anything is drawn when OpenPen is null.
                 if (this.OpenPen == null)
                     return;
-                Font drawFont = new Font(Font.FontFamily, Font.Size, Font.Style);
+                drawFont = new Font(Font.FontFamily, Font.Size, Font.Style);
                 float top1 = this.DrawPointTop;
                 if (colPosition == "open")
                 {
@@ -171,8 +174,10 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     // The separator y is rounded to a whole pixel at the row's bottom edge.
                     int y = Convert.ToInt32(width1);
-                    Pen linePen = new Pen(brush);
-                    graphics.DrawLine(linePen, 0, y, this.Bounds.Width, y);
+                    using (Pen linePen = new Pen(brush))
+                    {
+                        graphics.DrawLine(linePen, 0, y, this.Bounds.Width, y);
+                    }
 
                     graphics.DrawString(drawText, drawFont, brush, this.Bounds.Width, top);
 
@@ -196,6 +201,11 @@ namespace Pelralix.TradeTiger.Chart
             catch (Exception ex)
             {
                 GeneralEvents.Reference.WriteLog(this, ex.Message + " PlotColorCandelStickLine : " + keyID + ex.StackTrace);
+            }
+            finally
+            {
+                if (drawFont != null)
+                    drawFont.Dispose();
             }
         }
     }
