@@ -277,11 +277,11 @@ namespace Pelralix.TradeTiger.Chart
                         szTemp = dc.MeasureString(strByColordata, myFont);
                         // FIFTY offsets the status box from the left edge.
                         szTemp.Width = szTemp.Width + Constants.FIFTY;
-                        dc.DrawRectangle(NoteBoartborderPen,
-                                         new Rectangle((int)szTemp.Width, (int)(StartYValue + 2f),
+                        dc.FillRectangle(mySolidBrush_White, new Rectangle((int)szTemp.Width, (int)(StartYValue + 2f),
                                                        (int)sizeByColordata.Width + 2,
                                                        (int)sizeByColordata.Height + 1));
-                        dc.FillRectangle(mySolidBrush_White, new Rectangle((int)szTemp.Width, (int)(StartYValue + 2f),
+                        dc.DrawRectangle(NoteBoartborderPen,
+                                         new Rectangle((int)szTemp.Width, (int)(StartYValue + 2f),
                                                        (int)sizeByColordata.Width + 2,
                                                        (int)sizeByColordata.Height + 1));
                         dc.DrawString(noteObj.ClosedNote.Substring(0, 1), myFont, solidBrush,
@@ -297,9 +297,9 @@ namespace Pelralix.TradeTiger.Chart
                         szTemp = dc.MeasureString(strByColordata, myFont);
                         szTemp.Width = szTemp.Width + Constants.FOURTEEN;
 
-                        // Substring(0, 4) throws when OpenPrice has fewer than 4 characters.
-                        // Anything already drawn stays, and the rest is skipped by the catch.
-                        strByColordata = strByColordata + noteObj.OpenPrice.Substring(0, 4) + Constants.TwoSpace;
+                        // At most the first 4 characters of OpenPrice are shown.
+                        // Shorter prices are shown whole.
+                        strByColordata = strByColordata + noteObj.OpenPrice.Substring(0, Math.Min(4, noteObj.OpenPrice.Length)) + Constants.TwoSpace;
                         szTemp = dc.MeasureString(strByColordata, myFont);
                         szTemp.Width = szTemp.Width + Constants.FOURTEEN;
 
@@ -316,11 +316,11 @@ namespace Pelralix.TradeTiger.Chart
                     }
                     else
                     {
-                        dc.DrawRectangle(NoteBoartborderPen,
-                                         new Rectangle((int)szTemp.Width, ContainerRect.Top + 2,
+                        dc.FillRectangle(mySolidBrush_White, new Rectangle((int)szTemp.Width, ContainerRect.Top + 2,
                                                        (int)sizeByColordata.Width + 2,
                                                        (int)sizeByColordata.Height + 1));
-                        dc.FillRectangle(mySolidBrush_White, new Rectangle((int)szTemp.Width, ContainerRect.Top + 2,
+                        dc.DrawRectangle(NoteBoartborderPen,
+                                         new Rectangle((int)szTemp.Width, ContainerRect.Top + 2,
                                                        (int)sizeByColordata.Width + 2,
                                                        (int)sizeByColordata.Height + 1));
                         szTemp.Width = szTemp.Width + Constants.FOURTEEN;
