@@ -46,6 +46,10 @@ namespace Pelralix.TradeTiger.Chart
                                 shortname = objIndicator.Operation._shortName;
                             }
                         }
+                        if (objIndicator == null)
+                        {
+                            continue;
+                        }
                         var data = objIndicator.Output;
                         var firstdata = data.First();
                         // Counts the records with a positive Close. A non-empty series where that
@@ -222,6 +226,7 @@ namespace Pelralix.TradeTiger.Chart
                             // second record onward.
                             list2.Skip(1).ToList<ResultData>().ForEach(delegate (ResultData record)
                             {
+                                startingPos += barWidth;
                                 this.itemCount = record.Open;
                                 this.prevItemCount = record.Close;
 
@@ -317,6 +322,7 @@ namespace Pelralix.TradeTiger.Chart
                         num3 = num2 + 1;
                         list4.Skip(1).ToList<ResultData>().ForEach(delegate (ResultData record)
                         {
+                            startingPos += barWidth;
                             this.itemCount = record.Open;
                             this.prevItemCount = record.Close;
                             // A line is drawn only when the combined draw-style array is
