@@ -148,10 +148,10 @@ namespace Pelralix.TradeTiger.Chart
                     // Makes the column index relative to MTMStrike. For example, MTMStrike 10 and
                     // a first strike of 14 gives column 4. A first strike at or below MTMStrike
                     // starts at column 0, and MTMStrike 0 keeps the raw index.
-                    int strikeIndex = source[0].StrikeIndex;
+                    int strikeIndex = (source.Count > 0) ? source[0].StrikeIndex : 0;
                     if (this.graphData.MTMStrike == 0)
                     {
-                        strikeIndex = source[0].StrikeIndex;
+                        strikeIndex = (source.Count > 0) ? source[0].StrikeIndex : 0;
                     }
                     else if (this.graphData.MTMStrike < strikeIndex)
                     {
@@ -206,6 +206,7 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             graphics.DrawLine(pen, 0f, referenceY, this.recClientArea.Width, referenceY);
                         }
+                        pen.Dispose();
                     }
                 }
                 catch (Exception exception)
@@ -332,7 +333,7 @@ namespace Pelralix.TradeTiger.Chart
                         // position here, not by strike.
                         if (this.graphData.MTMStrike > lstItem.First<ResultData>().StrikeIndex)
                         {
-                            int index = this.graphData.OTMCall;
+                            int index = Math.Min(this.graphData.OTMCall, lstItem.Count - 1);
                             while (index > lstItem.First<ResultData>().StrikeIndex)
                             {
                                 float price = lstItem[index].Price;
