@@ -79,7 +79,7 @@ namespace Pelralix.TradeTiger.Chart
                 // of 50 gives 4 pixels per unit. If MaxValue equals MinValue the division is by
                 // zero.
                 float scale = (PaneHeight - recClientAreaLabel.Height) / float.Parse((MaxValue - YMin).ToString());
-                if (individualScaling && !IsLogScaling && Keyname == "SubChartLine")
+                if (individualScaling && IsLogScaling && Keyname == "SubChartLine")
                 {
                     float minValue = YMin;
                     // Log10 of zero is negative infinity, so a non-positive floor is lifted to
@@ -134,18 +134,19 @@ namespace Pelralix.TradeTiger.Chart
                                     lastY = PlotTop + PlotOffset - (firstValue - YMin == 0f ? 0f : (firstValue - YMin) * scale);
                                     bool rising = true;
                                     // The starting direction of the volume bars is found by
-                                    // walking back from XAxis until a value differs from the first
-                                    // one. A lower earlier value means rising. Without earlier
-                                    // data, the sign of the first value decides.
-                                    if (this.graphData.GraphWidth > klines.First().TagIndex)
+                                    // walking back from the first visible bar until a value differs
+                                    // from the first one. A lower earlier value means rising.
+                                    // Without earlier data, the sign of the first value decides.
+                                    var series = cache[validKeys];
+                                    if (series.First().TagIndex < klines.First().TagIndex)
                                     {
-                                        int index = this.graphData.XAxis;
-                                        while (index > klines.First().TagIndex)
+                                        int index = series.FindIndex(p => p.TagIndex == klines.First().TagIndex) - 1;
+                                        while (index >= 0)
                                         {
-                                            // klines is indexed here by a TagIndex, not by a list
-                                            // position. Any exception it raises is logged by the
-                                            // handlers below.
-                                            float value = klines[index].Value;
+                                            // The full series is indexed here by list position.
+                                            // Any exception it raises is logged by the handlers
+                                            // below.
+                                            float value = series[index].Value;
                                             if (value == firstValue)
                                             {
                                                 index--;
@@ -211,7 +212,13 @@ namespace Pelralix.TradeTiger.Chart
                                 // infinite Y. That series is skipped rather than drawing lines off
                                 // the pane.
                                 if (float.IsInfinity(lastY))
+                                {
+                                    if (lineCount < 2)
+                                    {
+                                        lineCount++;
+                                    }
                                     continue;
+                                }
                                 // X is the centre of the slot for the point. With barSpacing 6 and
                                 // pointIndex 2 it is StartX + 12 - 3.
                                 lastX = StartX + pointIndex * barSpacing - barSpacing / 2f;
@@ -257,7 +264,13 @@ namespace Pelralix.TradeTiger.Chart
                         // above the bottom.
                         lastY = PlotTop + PlotOffset - (firstValue - float.Parse(YMin.ToString()) != 0f ? (klines.First().Value - float.Parse(YMin.ToString())) * scale : 0f);
                         if (float.IsInfinity(lastY))
+                        {
+                            if (lineCount < 2)
+                            {
+                                lineCount++;
+                            }
                             continue;
+                        }
                         lastX = StartX + pointIndex * barSpacing - barSpacing / 2f;
                         pointIndex++;
                         klines.Skip(1).ToList().ForEach(p => DrawLinePoint(graphics, p, validKeys, pens[lineCount], scale, barSpacing, ref pointIndex, ref lastX, ref lastY));
