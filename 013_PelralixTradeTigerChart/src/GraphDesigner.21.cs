@@ -38,9 +38,9 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     // An empty first series throws here, because FirstOrDefault yields null for an
                     // empty list. That exception is then caught and logged, and nothing is drawn.
-                    // Only the third series is checked for Count > 0.
+                    // The second and third series are checked for Count > 0.
                     resultDatas = dictionary[dictionary.Keys.ToList().Skip(1).First()];
-                    if (resultDatas.First().Timestamp > this.graphData.HighRange || resultDatas.Last().Timestamp < this.graphData.LowRange)
+                    if (resultDatas.Count == 0 || resultDatas.First().Timestamp > this.graphData.HighRange || resultDatas.Last().Timestamp < this.graphData.LowRange)
                     {
                         bool visible = false;
                         if (dictionary.Count > 2)
@@ -76,8 +76,7 @@ namespace Pelralix.TradeTiger.Chart
                     if (!this.IsMasterGraph)
                     {
                         // Log path, used only for a pane that shows price labels and is not the
-                        // master graph. The OBV and SPK cases are absent here, so those keys fall
-                        // to the default branch and are logged.
+                        // master graph. Unknown keys fall to the default branch and are logged.
                         if (this.GraphType == GraphContainer.LogarithmicGraphType)
                         {
                             float lowest = this.YMin;
@@ -144,6 +143,18 @@ namespace Pelralix.TradeTiger.Chart
                                         brush.Color = adxPen.Color;
                                         textOffset = -(drawFont20.GetHeight() - drawFont20.GetHeight() / 4f);
                                         lineOffset = -(drawFont20.Height / 5);
+                                        break;
+                                    case Pelralix.TradeTiger.Global.GeneralIndicators.OBV:
+                                        text2 = "OBV";
+                                        brush.Color = greenPen.Color;
+                                        textOffset = -(drawFont15.GetHeight() - drawFont15.GetHeight() / 10f);
+                                        lineOffset = -(drawFont15.Height / 20);
+                                        break;
+                                    case Pelralix.TradeTiger.Global.GeneralIndicators.SPK:
+                                        text2 = "SPK";
+                                        brush.Color = redPen.Color;
+                                        textOffset = -(drawFont15.GetHeight() - drawFont15.GetHeight() / 8f);
+                                        lineOffset = -(drawFont15.Height - drawFont15.Height / 5);
                                         break;
                                     default:
                                         // An unknown key is only logged. Its empty text is still
