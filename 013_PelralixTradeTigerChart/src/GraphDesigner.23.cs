@@ -74,6 +74,7 @@ namespace Pelralix.TradeTiger.Chart
                         // Maps a value to a pixel row: bottom edge minus distance above the axis
                         // minimum times pixels per unit. With Top 0, Height 300, min 10 and 4 px
                         // per unit, a value of 60 lands at 300 - 50*4 = 100.
+                        yVal = (float)Math.Log(yVal);
                         yScaleFactor = this.ClientRectangle().Top + this.ClientRectangle().Height - (yVal - yAxisMin == 0 ? 0 : (yVal - yAxisMin) * xScaleFactor);
                         // The first point only seeds the starting row, so the loop begins at the
                         // second point and advances one pixel per point.
@@ -107,6 +108,7 @@ namespace Pelralix.TradeTiger.Chart
                             defaultNonVisibleBars++;
                         });
                     }
+                    linePen.Dispose();
                 }
             }
             catch (IndexOutOfRangeException ex)
@@ -220,8 +222,9 @@ namespace Pelralix.TradeTiger.Chart
                 }
                 else if (resultToDraw.Count > 0)
                 {
-                    // yValPrev starts at 0, so the first segment rises from the zero level to the
-                    // second result. The first result itself is never plotted.
+                    // yValPrev starts at the first result, so the first segment runs from it to the
+                    // second result.
+                    yValPrev = resultToDraw[0].outputValue;
                     resultToDraw.Skip(1).ToList().ForEach(res =>
                     {
                         float baseY = this.ClientRectangle().Top + this.ClientRectangle().Height;
@@ -280,6 +283,7 @@ namespace Pelralix.TradeTiger.Chart
                 }
                 else if (resultToDraw.Count > 0)
                 {
+                    yValPrev = resultToDraw[0].outputValue;
                     resultToDraw.Skip(1).ToList().ForEach(res =>
                     {
                         float baseY = this.ClientRectangle().Top + this.ClientRectangle().Height;
@@ -334,8 +338,8 @@ namespace Pelralix.TradeTiger.Chart
                     float dataValue = 0;
                     float xValPrev = parent.GetHorizontalGridSpacing();
                     dataValue = resultToDraw[startPosition].outputValue;
-                    // The factor is computed from the linear bounds first, so the seed row for
-                    // startPosition is placed on the linear scale in both modes.
+                    // The factor is computed from the linear bounds first, and the seed row for
+                    // startPosition is placed on the linear scale; log mode places it again below.
                     float xScaleFactorFX = (this.ClientRectangle().Width - recClientAreaLabel.Width) / (this.YAxisMax() - this.YAxisMin());
                     yScaleFactorFX = this.ClientRectangle().Top + this.ClientRectangle().Height - (dataValue - this.YAxisMin() == 0 ? 0 : (dataValue - this.YAxisMin()) * xScaleFactorFX);
                     int barStep = 1;
@@ -346,6 +350,8 @@ namespace Pelralix.TradeTiger.Chart
                         // The factor is recomputed in log mode from the same bounds, so it has the
                         // same value as before.
                         xScaleFactorFX = (this.ClientRectangle().Width - recClientAreaLabel.Width) / (yAxisMax - yAxisMin);
+                        dataValue = (float)Math.Log(dataValue);
+                        yScaleFactorFX = this.ClientRectangle().Top + this.ClientRectangle().Height - (dataValue - yAxisMin == 0 ? 0 : (dataValue - yAxisMin) * xScaleFactorFX);
                         resultToDraw.Skip(1).ToList().ForEach(x =>
                         {
                             float value = (float)Math.Log(x.outputValue);
