@@ -138,7 +138,10 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             // Keeps points from the first visible bar through one past the last,
                             // so the line runs to the right edge.
-                            List<ResultData> YDataSeries = DataKeylist[key].ToList().Where(dataItem => dataItem.X >= this.graphData.XStartIndex && dataItem.X <= this.graphData.XEndIndex + 1).ToList();
+                            List<ResultData> YDataSeries;
+                            lock (DataKeylist[key])
+                                YDataSeries = DataKeylist[key].ToList();
+                            YDataSeries = YDataSeries.Where(dataItem => dataItem.X >= this.graphData.XStartIndex && dataItem.X <= this.graphData.XEndIndex + 1).ToList();
 
                             if (YDataSeries.Count() > 0)
                             {
@@ -160,10 +163,14 @@ namespace Pelralix.TradeTiger.Chart
                                 yVal = this.TopPadding + this.BottomPadding -
                                        (firstY - baseY != 0f ? (firstY - baseY) * nBarsOnScreen : 0f);
 
-                                // A NaN start skips the whole series, and the pen index still does
-                                // not advance for it.
+                                // A NaN start skips the whole series, and the pen index still
+                                // advances for it.
                                 if (float.IsNaN(yVal))
+                                {
+                                    if (i < 2)
+                                        i++;
                                     continue;
+                                }
 
                                 xVal = this.GraphXPos + zVal * actualBarSize - actualBarSize / 2f;
                                 zVal++;
@@ -241,7 +248,11 @@ namespace Pelralix.TradeTiger.Chart
                                        (firstY - baseY != 0f ? (firstY - baseY) * nBarsOnScreen : 0f);
 
                                 if (float.IsNaN(yVal))
+                                {
+                                    if (i < 2)
+                                        i++;
                                     continue;
+                                }
 
                                 xVal = this.GraphXPos + zVal * actualBarSize - actualBarSize / 2f;
                                 zVal++;
