@@ -165,6 +165,8 @@ namespace Pelralix.TradeTiger.Chart
                                         // each draw.
                                         bmq.bmh.blz.bln.DrawLine(bmq.bmh.bly[bmq.bmh.blx], bmq.bmh.G, bmq.bmh.E, bmq.bmh.B, bmq.bmh.C);
 
+                                        bmq.bmh.bly[bmq.bmh.blx].Width = (resultData.Index > bmq.bmh.blz.blm.parent.RsiDivergenceStartIndex && resultData.Index <= bmq.bmh.blz.blm.parent.RsiDivergenceEndIndex && bmq.bmh.blz.blm.parent.StudyPlotPattern == "Candlestick") ? 5f : 1f;
+
                                     }
 
                                     else
