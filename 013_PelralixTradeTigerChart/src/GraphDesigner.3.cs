@@ -32,11 +32,11 @@ namespace Pelralix.TradeTiger.Chart
                         if (study.GetOutPutDataByTargetCode(Stockcode).Last().index >= pos)
                         {
                             // The first output entry's index is the offset between bar positions
-                            // and list positions. Entry (pos + 1) - space is read; with space 3
-                            // and pos 5, that is entry 3.
+                            // and list positions. Entry pos - space is read; with space 3
+                            // and pos 5, that is entry 2.
                             space = study.GetOutPutDataByTargetCode(Stockcode)[0].index;
                             // Stop before indexing past the end of the list.
-                            if (study.GetOutPutDataByTargetCode(Stockcode).Count <= (pos + 1) - space)
+                            if (study.GetOutPutDataByTargetCode(Stockcode).Count <= pos - space)
                             {
                                 return;
                             }
@@ -44,7 +44,7 @@ namespace Pelralix.TradeTiger.Chart
                             // is added.
                             if (space <= pos)
                             {
-                                value = study.GetOutPutDataByTargetCode(Stockcode)[(pos + 1) - space].Value;
+                                value = study.GetOutPutDataByTargetCode(Stockcode)[pos - space].Value;
                                 if (parent.iscurrency)
                                     DateLabel = string.Concat(DateLabel, value.ToString(Constants.CurrencyFormat));
                                 else
@@ -219,6 +219,7 @@ namespace Pelralix.TradeTiger.Chart
                     {
                         Color.Add(this.ThumbLiquidity());
                         value = this.tablehead + height;
+                        hgherValue = this.tablehead;
                     }
                     else if (Message.Equals(Constants.BullishCoverRed))
                     {
