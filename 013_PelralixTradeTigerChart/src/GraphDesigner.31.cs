@@ -79,11 +79,11 @@ namespace Pelralix.TradeTiger.Chart
                         }
                         else if (this.bso.A < global::A.QZH.A(ref this.bso.bsi.bse.bry.recCaptionCross))
                         {
-                            // Both ends above the caption are skipped; otherwise the unclipped y
-                            // is passed and only F may have been clamped.
+                            // Both ends above the caption are skipped; otherwise the y is clipped
+                            // to the caption bottom.
                             if (!(this.bso.F < global::A.QZH.A(ref this.bso.bsi.bse.bry.recCaptionCross)))
                             {
-                                this.DrawSegment(result, this.bso.A);
+                                this.DrawSegment(result, global::A.QZH.A(ref this.bso.bsi.bse.bry.recCaptionCross));
                             }
                         }
                         // The current point becomes the start of the next segment even when
@@ -109,7 +109,7 @@ namespace Pelralix.TradeTiger.Chart
 
             /// <summary>
             /// Draws one segment from (G, F) to (D, y) in the pen of the line named by bsm;
-            /// spanEndY is the y that may be clipped to the client area bottom.
+            /// spanEndY is the y that may be clipped to the client area or caption bottom.
             /// </summary>
             private void DrawSegment(ResultData result, float spanEndY)
             {
