@@ -64,13 +64,15 @@ namespace Pelralix.TradeTiger.Chart
                 nPrevTop = y;
 
                 // The previous point (nprevLeft, nPrevTop) is declared outside this loop and is
-                // not reset here. Only n restarts for each line.
+                // reset at the start of each line, together with n.
                 foreach (string DonchainLine in new string[] { objDonchain.UpperlineProp.Name, objDonchain.LowerlineProp.Name, objDonchain.CenterlineProp.Name })
                 {
                     _penindex++;
                     // The index restarts at zero for each line, so every line begins at the same x
                     // position.
                     int n = 0;
+                    nprevLeft = GraphLeft;
+                    nPrevTop = float.NaN;
 
                     graphData.FindAll(delegate(ResultData r)
                     {
@@ -261,8 +263,8 @@ namespace Pelralix.TradeTiger.Chart
                                 }
                             }
 
-                            // The x slot advances only after a point has been handled without an
-                            // exception.
+                            // The x slot advances once per point, also when handling the point
+                            // raises an exception.
                             n++;
                         }
 
@@ -274,15 +276,19 @@ namespace Pelralix.TradeTiger.Chart
                             // value does not stop the rest of the line.
                             GraphError.SendError(GeneralEvents.Reference, this,
                                                 string.Concat(ex.Source, "Exception raised while Drawing Donchain Graph Name :'", this.name, ex.Message));
+                            n++;
                             #endregion
                         }
                         catch (Exception ex)
                         {
                             GraphError.SendError(GeneralEvents.Reference, this,
                                                 string.Concat(ex.Source, "Exception raised while Drawing Donchain Graph Name :'", this.name, ex.Message));
+                            n++;
                         }
                     });
                 }
+                foreach (Pen p in _pen)
+                    p.Dispose();
             }
             catch (OverflowException ex)
             {
