@@ -150,7 +150,10 @@ namespace Pelralix.TradeTiger.Chart
                 // next call can restore it. The patch is 5 px bigger than the ball and starts 2 px
                 // up and left of it, to cover the 3 px pen outline. The capture has to come before
                 // DrawEllipse.
+                Image previousTrackerBallImage = TrackerBallImage;
                 TrackerBallImage = GetWindowCaptureAsBitmap(Handle, 0, 0, Convert.ToInt32(GlobalChartSettings.TrackerBall.Size) + 5, Convert.ToInt32(GlobalChartSettings.TrackerBall.Size) + 5, PointOfClick.X - 2, Convert.ToInt32(trackerY - 2f));
+                if (previousTrackerBallImage != null)
+                    previousTrackerBallImage.Dispose();
                 TrackerBallLabel = stringEvent;
                 //Prepare Blue Label
 
@@ -176,8 +179,6 @@ namespace Pelralix.TradeTiger.Chart
                 // Keeps the ball's position as text in an "x, y: …" form for use outside this
                 // method.
                 TrackerBallPoint = PointOfClick.X.ToString() + ", y: " + trackerY.ToString();
-
-                stringEvent = stringEvent.Replace(" ", "F2");
 
                 _BackGround = new SolidBrush(GlobalAppColors.TrackerBallInfoForecolor);
 
