@@ -25,7 +25,7 @@ namespace Pelralix.TradeTiger.Chart
 				}
 
 				var yPosition = 0f;
-				latestRateBrush = new SolidBrush(WinFormChartConstant.LatestRateColor());
+				latestRateBrush.Color = WinFormChartConstant.LatestRateColor();
 				var toDate = DateTimeUtil.Before(parent.GraphKey.LastItemTime, WinFormChartConstant.TimeSpanOfExchange());
 				toDate = toDate.Date;
 				// Both sides are compared as yyyyMMdd integers, so only the calendar day matters
@@ -252,6 +252,7 @@ namespace Pelralix.TradeTiger.Chart
 			{
 				// The custom pattern is set first, and then each named style overrides how the pen
 				// is dashed.
+				var currentStyle = pen.DashStyle;
 				pen.DashPattern = new float[] { 3, 3 };
 
 				switch (dashedStyle)
@@ -270,6 +271,9 @@ namespace Pelralix.TradeTiger.Chart
 						break;
 					case "DashDotDot":
 						pen.DashStyle = DashStyle.DashDotDot;
+						break;
+					default:
+						pen.DashStyle = currentStyle;
 						break;
 				}
 			}
