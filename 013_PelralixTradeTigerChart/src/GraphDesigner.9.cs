@@ -362,8 +362,8 @@ namespace Pelralix.TradeTiger.Chart
         /// <summary>
         /// Draws volume coloured by direction. Candle charts compare a bar's own open and close;
         /// other chart types compare each close with the previous close, and use GetBarDirection on
-        /// ties and for the first bar. Unlike DrawVolumeBars, this method does not lock graphData,
-        /// and the visibility test is an OR, so it draws whenever there are bars, even when hidden.
+        /// ties and for the first bar. Unlike DrawVolumeBars, this method does not lock graphData.
+        /// It draws only when the graph is visible and there are bars.
         /// </summary>
         void RenderVolume(Graphics dc)
         {
@@ -371,7 +371,7 @@ namespace Pelralix.TradeTiger.Chart
             {
                 if (parent.SelectedPeriod != null)
                 {
-                    if (isVisible == true || (parent.SelectedPeriod.TotalBars > 0))
+                    if (isVisible == true && (parent.SelectedPeriod.TotalBars > 0))
                     {
                         if (graphIndicatorMaxY == -9999)
                         {
@@ -404,7 +404,7 @@ namespace Pelralix.TradeTiger.Chart
                             xPos += DataPoint.X + (barWidth - barWidth / 2);
                             for (int indicatorIndex = graphData.First; indicatorIndex <= graphData.Last; indicatorIndex++)
                             {
-                                if (indicatorIndex < parent.SelectedPeriod.TotalBars)
+                                if (indicatorIndex >= 0 && indicatorIndex < parent.SelectedPeriod.TotalBars)
                                 {
                                     // If open and close are equal the pen is left as it was, so a
                                     // doji takes the colour of the bar before it. The first bar in
@@ -446,8 +446,9 @@ namespace Pelralix.TradeTiger.Chart
                         else
                         {
                             // The first visible bar has no previous close to compare with, so its
-                            // colour comes from GetBarDirection instead.
-                            int cStart = graphData.First;
+                            // colour comes from GetBarDirection instead. A negative first
+                            // index starts from bar 0.
+                            int cStart = Math.Max(0, graphData.First);
                             this.GetBarDirection(cStart, ref fUF);
                             if (fUF)
                             {
@@ -461,8 +462,7 @@ namespace Pelralix.TradeTiger.Chart
                             xPos += DataPoint.X + (barWidth - barWidth / 2);
 
                             // If the first index is at or past TotalBars, yValue stays 0 and a
-                            // zero-height bar is still counted and moves X. A negative first index
-                            // would make this Volume lookup throw.
+                            // zero-height bar is still counted and moves X.
                             if (parent.SelectedPeriod.TotalBars > cStart)
                             {
                                 yValue = parent.SelectedPeriod.Volume[cStart];
