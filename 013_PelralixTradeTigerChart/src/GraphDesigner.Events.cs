@@ -603,37 +603,37 @@ namespace Pelralix.TradeTiger.Chart
                                                         // label is replaced with that state's text. Earlier
                                                         // parts, including the date, are dropped. A later
                                                         // positive state overwrites an earlier one. A
-                                                        // missing index + 1 entry throws and is caught
-                                                        // below.
-                                                        if ((float)primaryIndicators.ResultParameterList[keys][index + 1] > 0)
+                                                        // missing index + 1 entry adds only the
+                                                        // separator.
+                                                        if (primaryIndicators.ResultParameterList[keys].ContainsKey(index + 1) && (float)primaryIndicators.ResultParameterList[keys][index + 1] > 0)
                                                         {
                                                             recStrValue = Constants.TREND_STATE_TEXT_1;
                                                             continue;
                                                         }
                                                         break;
                                                     case Constants.TREND_STATE_KEY_2:
-                                                        if ((float)primaryIndicators.ResultParameterList[keys][index + 1] > 0)
+                                                        if (primaryIndicators.ResultParameterList[keys].ContainsKey(index + 1) && (float)primaryIndicators.ResultParameterList[keys][index + 1] > 0)
                                                         {
                                                             recStrValue = Constants.TREND_STATE_TEXT_2;
                                                             continue;
                                                         }
                                                         break;
                                                     case Constants.TREND_STATE_KEY_3:
-                                                        if ((float)primaryIndicators.ResultParameterList[keys][index + 1] > 0)
+                                                        if (primaryIndicators.ResultParameterList[keys].ContainsKey(index + 1) && (float)primaryIndicators.ResultParameterList[keys][index + 1] > 0)
                                                         {
                                                             recStrValue = Constants.TREND_STATE_TEXT_3;
                                                             continue;
                                                         }
                                                         break;
                                                     case Constants.TREND_STATE_KEY_4:
-                                                        if ((float)primaryIndicators.ResultParameterList[keys][index + 1] > 0)
+                                                        if (primaryIndicators.ResultParameterList[keys].ContainsKey(index + 1) && (float)primaryIndicators.ResultParameterList[keys][index + 1] > 0)
                                                         {
                                                             recStrValue = Constants.TREND_STATE_TEXT_4;
                                                             continue;
                                                         }
                                                         break;
                                                     case Constants.TREND_STATE_KEY_5:
-                                                        if ((float)primaryIndicators.ResultParameterList[keys][index + 1] > 0)
+                                                        if (primaryIndicators.ResultParameterList[keys].ContainsKey(index + 1) && (float)primaryIndicators.ResultParameterList[keys][index + 1] > 0)
                                                         {
                                                             recStrValue = Constants.TREND_STATE_TEXT_5;
                                                             continue;
@@ -757,6 +757,8 @@ namespace Pelralix.TradeTiger.Chart
                                         w1 += sValueSize.Width;
                                     }
                                 }
+                                foreach (Pen bandPen in peBandPens)
+                                    bandPen.Dispose();
                             }
                             else if (strValue.Count() <= 3)
                             {
@@ -916,7 +918,8 @@ namespace Pelralix.TradeTiger.Chart
                             }
                             else
                             {
-                                // Compare charts draw each part with the colour of its index. The
+                                // Compare charts draw each part with the colour of its index,
+                                // cycling through the available colours. The
                                 // comma comes after every part, including the last. Each part is
                                 // placed by its own measured width, starting from half of the
                                 // first part's length.
@@ -926,7 +929,7 @@ namespace Pelralix.TradeTiger.Chart
                                     float point = (areaRect.Right + areaRect.Left) / 2f + BPHelper.GetLength(tck[0]) / 2;
                                     for (int i2 = 0; i2 < tck.Length; i2++)
                                     {
-                                        dc.DrawString(tck[i2] + Constants.COMMA, sbTrackerBallText, (sbLowValueColorPen[i2].Color.ToSolidBrush()), point, mouser);
+                                        dc.DrawString(tck[i2] + Constants.COMMA, sbTrackerBallText, (sbLowValueColorPen[i2 % sbLowValueColorPen.Count].Color.ToSolidBrush()), point, mouser);
                                         SizeF tckSize = dc.MeasureString(tck[i2] + Constants.COMMA, sbTrackerBallText);
                                         point += (int)tckSize.Width;
                                     }
@@ -1046,9 +1049,9 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             if ((int)Semafor.ResultDataList[key][0] <= index)
                             {
-                                // FirstOrDefault returns the first positive value in the whole
-                                // series, not the value at index.
-                                ResultData value = Semafor.ResultDataList[key].FirstOrDefault(c => c.value > 0);
+                                // FirstOrDefault returns the positive value stored for the bar
+                                // at index, if there is one.
+                                ResultData value = Semafor.ResultDataList[key].FirstOrDefault(c => (int)c == index && c.value > 0);
                                 if (value != null)
                                 {
                                     newBottom = (float)value;
