@@ -20,11 +20,11 @@ namespace Pelralix.TradeTiger.Chart
             try
             {
                 // The default format string is used unless the instrument is a currency. Currency
-                // instruments use the standard "Z" numeric format string.
-                string valueFormat = "â‚¹";
+                // instruments use the standard "G" numeric format string.
+                string valueFormat = "â‚¹" + "0.00";
                 if (parent.iscurrency)
                 {
-                    valueFormat = "Z";
+                    valueFormat = "G";
                 }
                 StringBuilder sb = new StringBuilder();
                 var charttype = gr.GraphStyle;
