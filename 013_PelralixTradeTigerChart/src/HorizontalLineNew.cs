@@ -218,11 +218,22 @@ namespace Pelralix.TradeTiger.Chart
         #region ICloneable Members
 
         /// <summary>
-        /// Returns the same instance, so callers share state with the original.
+        /// Returns a copy with its own interval and alert lists; the alerts in them are shared.
         /// </summary>
         public object Clone()
         {
-            return this;
+            HorizontalLineNew copy = (HorizontalLineNew)this.MemberwiseClone();
+            if (this.IntervalsReplication != null)
+                copy.IntervalsReplication = new List<string>(this.IntervalsReplication);
+            if (this.SpecificIntervalsReplication != null)
+                copy.SpecificIntervalsReplication = new List<string>(this.SpecificIntervalsReplication);
+            if (this._Alerts != null)
+            {
+                copy._Alerts = new ObservableCollectionEx<AlertList>();
+                foreach (AlertList alert in this._Alerts)
+                    copy._Alerts.Add(alert);
+            }
+            return copy;
         }
 
         #endregion
@@ -241,12 +252,11 @@ namespace Pelralix.TradeTiger.Chart
         #endregion
         #region GetHashCode
         /// <summary>
-        /// Equals rounds Val to two decimals, but this hashes the raw float. Equal lines such as
-        /// 10.001 and 10.004 can get different hashes.
+        /// Hashes Val rounded to two decimals, as Equals compares it, so equal lines share a hash.
         /// </summary>
         public override int GetHashCode()
         {
-            return this.Val.GetHashCode() ^ (int)this.ToolType;
+            return Math.Round(this.Val, 2).GetHashCode() ^ (int)this.ToolType;
         }
         #endregion
         #region Equals
