@@ -89,6 +89,7 @@ namespace Pelralix.TradeTiger.Chart
                                 // call are searched. A second alert with the same alert name links
                                 // to that tool instead of creating another one.
                                 objectList = liTool.Where(x => x.ToolType == objType).ToList();
+                                toolItem = null;
                                 switch (objType)
                                 {
                                     case ToolType.HorizontalLine:
@@ -183,6 +184,7 @@ namespace Pelralix.TradeTiger.Chart
                                             catch (Exception ex)
                                             {
                                                 EventsManager.RaiseErrorEvent(GeneralEvents.Reference, null, "ERROR IN: LatestToolHolder.RetrieveSerilaizedAlerts HorizontalLine ==> \r\n " + ex.ToString());
+                                                toolItem = null;
                                             }
 
                                         }
@@ -356,7 +358,7 @@ namespace Pelralix.TradeTiger.Chart
                                                         value = (float)Convert.ToDouble(alertDetails[7]) - value;
                                                     }
                                                 }
-                                                if (graphKey.ExchangeSegment == "NSECDS" && graphKey.ExchangeSegment == "BSECDS")
+                                                if (graphKey.ExchangeSegment == "NSECDS" || graphKey.ExchangeSegment == "BSECDS")
                                                 {
                                                     lRTLinesPrices.Add(itValue, value.ToString("F4"));
                                                 }
@@ -418,7 +420,7 @@ namespace Pelralix.TradeTiger.Chart
                                                 }
                                                 if (alertDetails[7].Trim() != "0")
                                                 {
-                                                    if (alertDetails[9].Trim().Length != 0)
+                                                    if (alertDetails[7].Trim().Length != 0)
                                                     {
                                                         if (alertDetails[7].Length == 5)
                                                         {
@@ -612,7 +614,7 @@ namespace Pelralix.TradeTiger.Chart
                                                         toolItem.VisiblePeriods.Add(toolItem.Period);
                                                     }
                                                 }
-                                                else if (toolItem.VisiblePeriods == null && GlobalChartSettings.ChartSettingValues.TrendLineVisiblePeriods == null)
+                                                else if (toolItem.VisiblePeriods == null && GlobalChartSettings.ChartSettingValues.RayVisiblePeriods == null)
                                                 {
                                                     toolItem.VisiblePeriods = new List<string>();
                                                     if (!toolItem.VisiblePeriods.Contains(toolItem.Period))
@@ -666,11 +668,13 @@ namespace Pelralix.TradeTiger.Chart
                                             // Gathers every alert describing the same rectangle:
                                             // same dates, prices equal after rounding to 2 places,
                                             // same alert mode, same instrument and same tool kind.
-                                            // This loop does not skip alerts with a null ToolType,
-                                            // so such an alert here throws and the outer catch
-                                            // ends the restore.
+                                            // Alerts with a null ToolType are skipped here.
                                             foreach (AlertList itAlert in SerializedFiveDayAlerts)
                                             {
+                                                if (itAlert.ToolType == null)
+                                                {
+                                                    continue;
+                                                }
                                                 GraphKey fListKey = GraphKey.GetGraphKey(itAlert.ROW_NUM);
                                                 string[] fList = itAlert.ToolType.Split('$');
                                                 if (fList[3] == alertDetails[3])
@@ -751,7 +755,7 @@ namespace Pelralix.TradeTiger.Chart
                                                     eye = string.Empty;
                                                     if (alertDetails[7].Trim() != "0")
                                                     {
-                                                        if (alertDetails[4].Length != 0)
+                                                        if (alertDetails[7].Length != 0)
                                                         {
                                                             if (alertDetails[7].Length == 5)
                                                             {
@@ -889,9 +893,8 @@ namespace Pelralix.TradeTiger.Chart
                                             break;
                                         }
                                 }
-                                // toolItem is not reset between alerts. When a case sets nothing
-                                // new, the previous alert's tool is still held here and gets this
-                                // alert linked to it.
+                                // toolItem is reset for each alert. When a case sets nothing new,
+                                // no tool is held here and this alert is linked to none.
                                 if (toolItem != null)
                                 {
                                     toolItem.LinkAlert(item);
