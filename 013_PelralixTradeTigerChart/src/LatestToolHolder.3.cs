@@ -637,9 +637,8 @@ namespace Pelralix.TradeTiger.Chart
                                     }
                                 }
 
-                                // The Fibonacci case always stores CURRENT, whatever alert2Trade
-                                // was passed in.
-                                al.Alert2TradeValue = Constants.Alert2Trade.CURRENT;
+                                // The Fibonacci case stores the alert2Trade value passed in.
+                                al.Alert2TradeValue = alert2Trade;
                             }
                         }
                         else
@@ -876,7 +875,7 @@ namespace Pelralix.TradeTiger.Chart
                 }
 
                 // Price snapping is switched on for every tool on the chart before the checks
-                // below, even when the method then returns without writing.
+                // below.
                 oGraphContainer.oToolHolder.ForEach(t => t.IsPricesSnappingEnable = true);
 
                 // A snapshot taken with ToArray is iterated, so assigning Symbol and TimeFrame
@@ -885,9 +884,8 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     if (sample_tool.Symbol != null)
                     {
-                        // Any tool that already has a symbol and the chart's timeframe ends the
-                        // whole method after logging. Nothing is written in that case, and tools
-                        // later in the array are not stamped.
+                        // Any tool that already has a symbol and the chart's timeframe is logged
+                        // and skipped. Later tools are still stamped and the holder is written.
                         if (sample_tool.TimeFrame.Equals(GetTimeFrame(oGraphContainer)))
                         {
                             GeneralEvents.LogToFile(
@@ -908,7 +906,7 @@ namespace Pelralix.TradeTiger.Chart
                                         GetTimeFrame(oGraphContainer)
                                     }));
 
-                            return;
+                            continue;
                         }
                     }
 
