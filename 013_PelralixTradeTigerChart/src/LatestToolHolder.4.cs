@@ -30,11 +30,10 @@ namespace Pelralix.TradeTiger.Chart
                     // Assumes every server tool carries at least one alert; an empty Alerts list
                     // throws here and the catch ends the pass.
                     GraphKey trKey = GraphKey.Parse(trade.Alerts[0].Symbol);
-                    // This is a break, not a continue: the first tool whose bar size or unit
-                    // differs from the chart stops every tool after it, even ones that would
-                    // match.
+                    // A tool whose bar size or unit differs from the chart is skipped; the tools
+                    // after it are still loaded.
                     if (oGraphContainer.GetGraphKey().BarSize != trKey.BarSize || oGraphContainer.GetGraphKey().BarUnit != trKey.BarUnit)
-                        break;
+                        continue;
                     // With no user id, the bar unit and size are stored in UserId and AlertId; the
                     // zone match further down compares UserId and AlertId with the chart's bar
                     // unit and size.
@@ -323,16 +322,19 @@ namespace Pelralix.TradeTiger.Chart
                                     }
                                 }
                                 // Runs after every zone tool, whether it was merged, drawn or
-                                // skipped: when text or target tools exist and no range tool is
-                                // drawn yet, a range tool is built from the high and low targets.
+                                // skipped: when text or target tools exist, a high or low target is
+                                // held and no range tool is drawn yet, a range tool is built from
+                                // the high and low targets.
                                 if (oGraphContainer.lstTools.Count(x2 => x2.ToolType == Constants.ToolType.textvalue) > 0 || oGraphContainer.lstTools.Count(x2 => x2.ToolType == Constants.ToolType.target) > 0)
                                 {
-                                    if (oGraphContainer.lstTools.Count(x2 => x2.ToolType == Constants.ToolType.range) == 0)
+                                    if (oGraphContainer.lstTools.Count(x2 => x2.ToolType == Constants.ToolType.range) == 0 && oGraphContainer.lstTools.OfType<Target1New>().Any(x2 => x2.ToolType == Constants.ToolType.targethigh || x2.ToolType == Constants.ToolType.targetlow))
                                     {
                                         float low = 0;
                                         float high = 0;
                                         float range = 0;
                                         int frequency = 0;
+                                        bool hasHigh = false;
+                                        bool hasLow = false;
                                         string filter = string.Empty;
                                         string position = string.Empty;
                                         string exchange = string.Empty;
@@ -347,6 +349,7 @@ namespace Pelralix.TradeTiger.Chart
                                                 // price and high holds the low target's price; both
                                                 // read the target's Low field.
                                                 range = oTarget.Low;
+                                                hasHigh = true;
                                                 filter = oTarget.Filter;
                                                 position = oTarget.Position;
                                                 exchange = oTarget.Exchange;
@@ -355,6 +358,7 @@ namespace Pelralix.TradeTiger.Chart
                                             if (oTarget.ToolType == Constants.ToolType.targetlow)
                                             {
                                                 high = oTarget.Low;
+                                                hasLow = true;
                                                 filter = oTarget.Filter;
                                                 position = oTarget.Position;
                                                 exchange = oTarget.Exchange;
@@ -363,9 +367,9 @@ namespace Pelralix.TradeTiger.Chart
                                         }
                                         // The range tool sits at the midpoint of the two targets:
                                         // a high target at 120 and a low target at 100 give (100 +
-                                        // 120) / 2 = 110. With only one target the other side
-                                        // counts as 0, so a single 120 gives 60.
-                                        low = (high + range) / 2;
+                                        // 120) / 2 = 110. With only one target the range tool sits
+                                        // at that target's price.
+                                        low = (hasHigh && hasLow) ? (high + range) / 2 : (hasHigh ? range : high);
                                         string message = "textValue" + filter;
                                         // Dated the current exchange day, reformatted to
                                         // dd-MMM-yyyy and parsed back so the time of day is
