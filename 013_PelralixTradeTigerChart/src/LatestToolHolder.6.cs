@@ -50,7 +50,7 @@ namespace Pelralix.TradeTiger.Chart
                                     }
                                 }
                             }
-                            gc.oToolHolder.ForEach((item) => ((LetterNew)item).lblEditWindow = null);
+                            gc.oToolHolder.ForEach((item) => { if (item is LetterNew) ((LetterNew)item).lblEditWindow = null; });
 
                         }
                         catch (TargetInvocationException tie)
@@ -111,10 +111,10 @@ namespace Pelralix.TradeTiger.Chart
                         }
                     }
                 }
-                if (gc.oToolHolder.Count((item) => ((LetterNew)item).TradeLineInMktPsotion != null) > 0)
+                if (gc.oToolHolder.OfType<LetterNew>().Count((item) => item.TradeLineInMktPsotion != null) > 0)
                 {
-                    gc.oToolHolder.ForEach(z => ((LetterNew)z).lblEditWindow = null);
-                    gc.oToolHolder.ForEach(m => ((LetterNew)m).lblStopExist = null);
+                    gc.oToolHolder.OfType<LetterNew>().ToList().ForEach(z => z.lblEditWindow = null);
+                    gc.oToolHolder.OfType<LetterNew>().ToList().ForEach(m => m.lblStopExist = null);
                 }
                 try
                 {
@@ -122,9 +122,13 @@ namespace Pelralix.TradeTiger.Chart
                     {
                         if (item.Width == 0 || item.Height == 0)
                         {
-                            System.Drawing.SizeF size = new Control().CreateGraphics().MeasureString(item.Text, item.Font);
-                            item.Width = (int)size.Width;
-                            item.Height = (int)size.Height;
+                            using (Control measureControl = new Control())
+                            using (Graphics measureGraphics = measureControl.CreateGraphics())
+                            {
+                                System.Drawing.SizeF size = measureGraphics.MeasureString(item.Text, item.Font);
+                                item.Width = (int)size.Width;
+                                item.Height = (int)size.Height;
+                            }
                             item.ForeColorArgb = Color.Black.ToArgb();
                         }
                     }
