@@ -256,10 +256,10 @@ namespace Pelralix.TradeTiger.Chart
                         break;
 
                     case Constants.ToolType.FibExtension:
-                        // Unlike the other cases, the tool is not matched by guid here. The first
-                        // extension line with any alerts is taken, and only its entries are
-                        // searched for the guid.
-                        var fibExLines = liTool.OfType<FibonacciExtensionLineNew>().Where(x => x.alerts.Count() > 0).ToList();
+                        // Unlike the other cases, the tool is matched by its TradeAlert entries
+                        // here. The first extension line with alerts and an entry holding the guid
+                        // is taken.
+                        var fibExLines = liTool.OfType<FibonacciExtensionLineNew>().Where(x => x.alerts.Count() > 0 && x.TradeAlert != null && x.TradeAlert.Any(w => w.AlertGuid.Equals(alertGuid))).ToList();
                         if (fibExLines != null)
                         {
                             if (fibExLines.Count() > 0)
@@ -332,10 +332,10 @@ namespace Pelralix.TradeTiger.Chart
                 switch (toolType)
                 {
                     case Constants.ToolType.Fibonacci:
-                        // In this method a tool is chosen only by having a non-null TradeAlert,
-                        // not by guid. The first such tool of the type is used, and the guid is
-                        // searched only inside it.
-                        var fibLines = liTool.OfType<FibonacciFan>().Where(x => x.TradeAlert != null);
+                        // In this method a tool is chosen by having a non-null TradeAlert that
+                        // holds an entry with the guid. The first such tool of the type is used,
+                        // and the guid is searched inside it.
+                        var fibLines = liTool.OfType<FibonacciFan>().Where(x => x.TradeAlert != null && x.TradeAlert.Any(w => w.AlertGuid.Equals(alertGuid)));
                         if (fibLines != null)
                         {
                             if (fibLines.Count() > 0)
@@ -343,9 +343,8 @@ namespace Pelralix.TradeTiger.Chart
                                 FibonacciFan trigTool = fibLines.FirstOrDefault() as FibonacciFan;
                                 if (trigTool != null)
                                 {
-                                    // If that first tool holds no entry with the guid, fibAlert is
-                                    // null and the assignment throws into the catch. A later tool
-                                    // that does hold the guid is not tried.
+                                    // The chosen tool holds an entry with the guid, so fibAlert
+                                    // is that entry.
                                     var fibAlert = trigTool.TradeAlert.Where(w => w.AlertGuid.Equals(alertGuid)).FirstOrDefault();
                                     fibAlert.TriggeredTime = triggeredTime;
                                     fibAlert.TriggeredLTP = LTP;
@@ -359,7 +358,7 @@ namespace Pelralix.TradeTiger.Chart
                         break;
 
                     case Constants.ToolType.TrendLine:
-                        var tlLines = liTool.OfType<TTTrendLineNew>().Where(x => x.TradeAlert != null);
+                        var tlLines = liTool.OfType<TTTrendLineNew>().Where(x => x.TradeAlert != null && x.TradeAlert.Any(w => w.AlertGuid.Equals(alertGuid)));
                         if (tlLines != null)
                         {
                             if (tlLines.Count() > 0)
@@ -380,7 +379,7 @@ namespace Pelralix.TradeTiger.Chart
                         break;
 
                     case Constants.ToolType.TTTrendLine:
-                        var ttLines = liTool.OfType<TTTrendLineNew>().Where(x => x.TradeAlert != null);
+                        var ttLines = liTool.OfType<TTTrendLineNew>().Where(x => x.TradeAlert != null && x.TradeAlert.Any(w => w.AlertGuid.Equals(alertGuid)));
                         if (ttLines != null)
                         {
                             if (ttLines.Count() > 0)
@@ -401,7 +400,7 @@ namespace Pelralix.TradeTiger.Chart
                         break;
 
                     case Constants.ToolType.HorizontalLine:
-                        var hlLines = liTool.OfType<HorizontalLineNew>().Where(x => x.TradeAlert != null);
+                        var hlLines = liTool.OfType<HorizontalLineNew>().Where(x => x.TradeAlert != null && x.TradeAlert.Any(w => w.AlertGuid.Equals(alertGuid)));
                         if (hlLines != null)
                         {
                             if (hlLines.Count() > 0)
@@ -422,9 +421,7 @@ namespace Pelralix.TradeTiger.Chart
                         break;
 
                     case Constants.ToolType.FibExtension:
-                        // TradeAlert is counted without a null check, so an extension line whose
-                        // TradeAlert is null throws here.
-                        var fibExLines = liTool.OfType<FibonacciExtensionLineNew>().Where(x => x.TradeAlert.Count() > 0).ToList();
+                        var fibExLines = liTool.OfType<FibonacciExtensionLineNew>().Where(x => x.TradeAlert != null && x.TradeAlert.Any(w => w.AlertGuid.Equals(alertGuid))).ToList();
                         if (fibExLines != null)
                         {
                             if (fibExLines.Count() > 0)
@@ -449,7 +446,7 @@ namespace Pelralix.TradeTiger.Chart
 
                     case Constants.ToolType.ZoneRectangle:
                     case Constants.ToolType.Rectangle:
-                        var itZONE = liTool.OfType<ZoneRectangleNew>().Where(x => x.TradeAlert != null);
+                        var itZONE = liTool.OfType<ZoneRectangleNew>().Where(x => x.TradeAlert != null && x.TradeAlert.Any(w => w.AlertGuid.Equals(alertGuid)));
                         if (itZONE != null)
                         {
                             if (itZONE.Count() > 0)
@@ -457,9 +454,9 @@ namespace Pelralix.TradeTiger.Chart
                                 ZoneRectangleNew trigTool = itZONE.FirstOrDefault() as ZoneRectangleNew;
                                 if (trigTool != null)
                                 {
-                                    // As in UpdateTriggeredAlert, the zone's first entry is
-                                    // updated regardless of its guid.
-                                    var ztAlert = trigTool.TradeAlert.First();
+                                    // Unlike UpdateTriggeredAlert, the zone's entry with the
+                                    // guid is updated.
+                                    var ztAlert = trigTool.TradeAlert.First(w => w.AlertGuid.Equals(alertGuid));
                                     ztAlert.TriggeredTime = triggeredTime;
                                     ztAlert.TriggeredLTP = LTP;
                                     ztAlert.IsTriggered = true;
