@@ -342,12 +342,16 @@ namespace Pelralix.TradeTiger.Chart
         #region Methods - Public
 
         /// <summary>
-        /// Returns this same instance rather than a copy, so changes made through the result also
-        /// change the original.
+        /// Returns a copy of this instance. The interval lists are copied; other references are shared.
         /// </summary>
         public object Clone()
         {
-            return this;
+            var clone = (LetterNew)this.MemberwiseClone();
+            if (this.IntervalsReplication != null)
+                clone.IntervalsReplication = new List<string>(this.IntervalsReplication);
+            if (this.SpecificIntervalsReplication != null)
+                clone.SpecificIntervalsReplication = new List<string>(this.SpecificIntervalsReplication);
+            return clone;
         }
 
         /// <summary>Converts LetterNew object to string</summary>
