@@ -186,9 +186,8 @@ namespace Pelralix.TradeTiger.Chart
             }
 
             // Unlike LetterNew, the drawn interval is added before the caller's intervals. It
-            // therefore comes first, and if the argument also contains it, the list holds it
-            // twice. For example, "5" with { "5", "15" } gives { "5", "5", "15" }.
-            if (!ChartUtils.ToolIntervalsContainsCurrentInterval(this.IntervalsReplication, this.DrawnInterval))
+            // therefore comes first, unless the argument already contains it.
+            if (lstTRIntervals == null || !ChartUtils.ToolIntervalsContainsCurrentInterval(lstTRIntervals, this.DrawnInterval))
             {
                 this.IntervalsReplication.Add(this.DrawnInterval);
             }
@@ -419,7 +418,18 @@ namespace Pelralix.TradeTiger.Chart
 
         public object Clone()
         {
-            return this;
+            var clone = (MeasureTool)this.MemberwiseClone();
+            if (this.IntervalsReplication != null)
+                clone.IntervalsReplication = new List<string>(this.IntervalsReplication);
+            if (this.SpecificIntervalsReplication != null)
+                clone.SpecificIntervalsReplication = new List<string>(this.SpecificIntervalsReplication);
+            if (this._alerts != null)
+            {
+                clone._alerts = new ObservableCollectionEx<AlertList>();
+                foreach (var alert in this._alerts)
+                    clone._alerts.Add(alert);
+            }
+            return clone;
         }
 
         #endregion
