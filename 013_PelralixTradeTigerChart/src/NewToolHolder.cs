@@ -305,7 +305,7 @@ namespace Pelralix.TradeTiger.Chart
                             else
                             {
                                 startPosition = oGraphContainer.GetTimePosition(TypeCaster.ToInt32(retData[5]), "");
-                                endPosition = oGraphContainer.GetTimePosition(TypeCaster.ToInt32(retData[5]), "");
+                                endPosition = oGraphContainer.GetTimePosition(TypeCaster.ToInt32(retData[8]), "");
                             }
                             // Price span between the two ends. With y1 = 100 and y2 = 120 the span
                             // is 20, and a 50% level is 10 away from an end.
@@ -697,7 +697,6 @@ namespace Pelralix.TradeTiger.Chart
         public static void RetrieveSerilaizedAlerts(GraphKey graphKey, GraphContainer oGraphContainer)
         {
             List<AlertList> list = new List<AlertList>();
-            list.RemoveAll(HasNoToolData);
             ITradeAlertNew currentTool = null;
             try
             {
@@ -706,6 +705,7 @@ namespace Pelralix.TradeTiger.Chart
                 list = (from ser in AlertList.SerializedAlerts
                     where (ser.RequestId.Split(new char[] { '$' })[0] == TypeCaster.ToString(graphKey)) && (ser.RequestId.Split(new char[] { '$' })[1] == graphKey.Symbol)
                     select ser).ToList<AlertList>();
+                list.RemoveAll(HasNoToolData);
                 foreach (AlertList list2 in list)
                 {
                     // ToolDetails has the same layout as the server's data[2]: tool type first,
@@ -806,7 +806,7 @@ namespace Pelralix.TradeTiger.Chart
                                 else
                                 {
                                     startPosition = oGraphContainer.GetTimePosition(TypeCaster.ToInt32(strArray[5]), "");
-                                    endPosition = oGraphContainer.GetTimePosition(TypeCaster.ToInt32(strArray[5]), "");
+                                    endPosition = oGraphContainer.GetTimePosition(TypeCaster.ToInt32(strArray[8]), "");
                                 }
                                 float num17 = Math.Abs((float) TypeCaster.ToDouble(strArray[7]) - (float) TypeCaster.ToDouble(strArray[10]));
                                 foreach (float num18 in Globals.ChannelPercSelected.TimeRetracementLineSelected)
@@ -855,6 +855,30 @@ namespace Pelralix.TradeTiger.Chart
                             else if (source != null)
                             {
                                 currentTool = list4.FirstOrDefault<ReTracementLineNew>();
+                            }
+                            break;
+                        }
+                        case ToolType.FibonacciExtensionLine:
+                        {
+                            List<FibonacciExtensionLineNew> list6 = (from line in source.OfType<FibonacciExtensionLineNew>()
+                                where (line.x1.ToString() == strArray[4]) && (line.x2.ToString() == strArray[7])
+                                    && (line.y1.ToString() == strArray[6]) && (line.y2.ToString() == strArray[9])
+                                    && (line.toolType == tAlertType)
+                                select line).ToList<FibonacciExtensionLineNew>();
+                            if (list6.Count == 0)
+                            {
+                                string str8 = GetDateText(strArray[5]);
+                                string str10 = GetDateText(strArray[8]);
+                                string str11 = GetDateText(strArray[11]);
+                                int num31 = oGraphContainer.GetLineShortestTime(EnumParser.ParseInt32(strArray[10]), str11);
+                                int num30 = oGraphContainer.GetLineShortestTime(EnumParser.ParseInt32(strArray[4]), str8);
+                                int num42 = oGraphContainer.GetLineShortestTime(EnumParser.ParseInt32(strArray[7]), str10);
+                                currentTool = new FibonacciExtensionLineNew(num30, TypeCaster.ToFloat(strArray[6]), num42, TypeCaster.ToFloat(strArray[9]), TypeCaster.ToFloat(strArray[3]), num31, Globals.ChannelPercSelected.FibonacciExtensionSelected, strArray[1], Globals.ChannelPercSelected.FibonacciExtensionSelectedDefault, Globals.ChannelPercSelected.FibonacciExtensionLeftExtended, Globals.ChannelPercSelected.FibonacciExtensionRightExtended, Globals.ChannelPercSelected.FibonacciExtensionReversed, true, Globals.ChannelPercSelected.FibonacciExtensionPriceVisible, Globals.ChannelPercSelected.FibonacciExtensionLevelVisible, strArray[4], strArray[7], str8, str10, strArray[10], str11);
+                                liTool.Add(currentTool);
+                            }
+                            else if (source != null)
+                            {
+                                currentTool = list6.FirstOrDefault<FibonacciExtensionLineNew>();
                             }
                             break;
                         }
@@ -1044,8 +1068,9 @@ namespace Pelralix.TradeTiger.Chart
         /// <summary>
         /// Applies a server reply that assigns ids. data[12] holds tool details, data[3] is the
         /// value matched against each alert's tool type, data[9] the new request id, data[10] the
-        /// new tool type and data[13] the expiry date. The saved record is updated first, then the
-        /// matching alert on the tool in liTool.
+        /// new tool type and data[13] the expiry date. The saved record gets its request id and
+        /// expiry first, then the matching alert on the tool in liTool is updated, and the saved
+        /// record's tool type is changed last.
         /// </summary>
         public static void UpdateUniqueID(string[] data)
         {
@@ -1062,11 +1087,9 @@ namespace Pelralix.TradeTiger.Chart
                 if (list != null)
                 {
                     list.SetRequestId(data[9]);
-                    list.SetToolType(data[10]);
+                    // The expiry date is set only when a saved alert was found.
+                    list.SetExpiryDate(new DateTime?(Convert.ToDateTime(data[13], DateTimeFormatInfo.CurrentInfo)));
                 }
-                // This runs whether or not a saved alert was found. With no match it throws into
-                // the catch, and the tool's alert is then left unchanged.
-                list.SetExpiryDate(new DateTime?(Convert.ToDateTime(data[13], DateTimeFormatInfo.CurrentInfo)));
                 IEnumerable<ITradeAlertNew> enumerable = from tool in liTool
                     where tool.toolType == tt
                     select tool;
@@ -1184,6 +1207,10 @@ namespace Pelralix.TradeTiger.Chart
                         break;
                     }
                 }
+                if (list != null)
+                {
+                    list.SetToolType(data[10]);
+                }
             }
             catch (Exception exception)
             {
@@ -1206,12 +1233,12 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     Directory.CreateDirectory(path);
                 }
-                string str3 = path + @"Libraries\ToolData\" + Globals.UserId;
+                string str3 = path + Globals.UserId;
                 if (!Directory.Exists(str3))
                 {
                     Directory.CreateDirectory(str3);
                 }
-                string str4 = str3 + @"Libraries\ToolData\" + str2 + ".dat";
+                string str4 = str3 + @"\" + str2 + ".dat";
                 // Nothing is written when the chart has no tools and no file exists yet. If a file
                 // already exists, an empty tool list still overwrites it.
                 if (oGraphContainer.lstTools.Count == 0 && !File.Exists(str4))
@@ -1670,6 +1697,23 @@ namespace Pelralix.TradeTiger.Chart
                     break;
                 }
             }
+        }
+
+        /// <summary>
+        /// Turns a saved date token into the date text used for time lookups. "*" or an empty
+        /// token gives no date.
+        /// </summary>
+        private static string GetDateText(string token)
+        {
+            if ((token == "*") || (TypeCaster.ToString(token).Length == 0))
+            {
+                return string.Empty;
+            }
+            if (token.Length == 5)
+            {
+                return "*" + token.Substring(0, 1) + "/" + token.Substring(1, 2) + "/" + token.Substring(3, 2);
+            }
+            return token.Substring(0, 2) + "/" + token.Substring(2, 2) + "/" + token.Substring(4, 2);
         }
 
         /// <summary>
