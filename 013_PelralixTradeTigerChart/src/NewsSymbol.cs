@@ -365,12 +365,19 @@ namespace Pelralix.TradeTiger.Chart
         public bool IsSecondBoundModified { get { return _isSecondBoundModified; } set { _isSecondBoundModified = value; } }
 
         /// <summary>
-        /// Returns the current instance.
+        /// Returns a copy of the current instance with its own news and interval lists.
         /// </summary>
         /// <returns></returns>
         public object Clone()
         {
-            return this;
+            NewsSymbol copy = (NewsSymbol)this.MemberwiseClone();
+            if (LstNews != null)
+                copy.LstNews = new List<ChartNewsAndEvents>(LstNews);
+            if (_intervalsReplication != null)
+                copy._intervalsReplication = new List<string>(_intervalsReplication);
+            if (_specificIntervalsReplication != null)
+                copy._specificIntervalsReplication = new List<string>(_specificIntervalsReplication);
+            return copy;
         }
 
         /// <summary>
