@@ -48,8 +48,8 @@ namespace Pelralix.TradeTiger.Chart
                         }
                         else
                         {
-                            low = Convert.ToSingle(Convert.ToString(GenerateOHLC.MinGreaterValue(low, dataRow["LOW"])));
-                            high = Convert.ToSingle(Convert.ToString(GenerateOHLC.MaxSmallerValue(high, dataRow["HIGH"])));
+                            low = Convert.ToSingle(Convert.ToString(GenerateOHLC.MaxSmallerValue(low, dataRow["LOW"])));
+                            high = Convert.ToSingle(Convert.ToString(GenerateOHLC.MinGreaterValue(high, dataRow["HIGH"])));
                         }
                         close = Convert.ToSingle(Convert.ToString(dataRow["CLOSE"]));
                     }
@@ -69,7 +69,7 @@ namespace Pelralix.TradeTiger.Chart
                         if (date != currentDate)
                         {
                             currentDate = date;
-                            intervalEnd = Convert.ToInt64(35700f + timeInterval * 60f);
+                            intervalEnd = Convert.ToInt64(startTime + timeInterval * 60f);
                             continue;
                         }
                         while (time >= intervalEnd)
@@ -117,14 +117,14 @@ namespace Pelralix.TradeTiger.Chart
                     {
                         open = Convert.ToSingle(Convert.ToString(dataRow["OPEN"]));
                     }
-                    low = Convert.ToSingle(Convert.ToString(GenerateOHLC.MinGreaterValue(low, dataRow["LOW"])));
+                    low = Convert.ToSingle(Convert.ToString(count == 1 ? dataRow["LOW"] : GenerateOHLC.MaxSmallerValue(low, dataRow["LOW"])));
                     if (count == 1)
                     {
                         high = Convert.ToSingle(Convert.ToString(dataRow["HIGH"]));
                     }
                     else
                     {
-                        high = Convert.ToSingle(Convert.ToString(GenerateOHLC.MaxSmallerValue(high, dataRow["HIGH"])));
+                        high = Convert.ToSingle(Convert.ToString(GenerateOHLC.MinGreaterValue(high, dataRow["HIGH"])));
                     }
                     close = Convert.ToSingle(Convert.ToString(dataRow["CLOSE"]));
                     lastRow = dataRow;
@@ -177,14 +177,14 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     open = Convert.ToSingle(Convert.ToString(dataRow["OPEN"]));
                 }
-                low = Convert.ToSingle(Convert.ToString(GenerateOHLC.MinGreaterValue(low, dataRow["LOW"])));
+                low = Convert.ToSingle(Convert.ToString(count == 1 ? dataRow["LOW"] : GenerateOHLC.MaxSmallerValue(low, dataRow["LOW"])));
                 if (count == 1)
                 {
                     high = Convert.ToSingle(Convert.ToString(dataRow["HIGH"]));
                 }
                 else
                 {
-                    high = Convert.ToSingle(Convert.ToString(GenerateOHLC.MaxSmallerValue(high, dataRow["HIGH"])));
+                    high = Convert.ToSingle(Convert.ToString(GenerateOHLC.MinGreaterValue(high, dataRow["HIGH"])));
                 }
                 close = Convert.ToSingle(Convert.ToString(dataRow["CLOSE"]));
                 lastRow = dataRow;
