@@ -238,12 +238,13 @@ namespace Pelralix.TradeTiger.Chart
                             VerticalLineNew verticalLine = (VerticalLineNew)selTool;
                             VerticalLineNew verticalLineNew = verticalLine;
                             // FindIndex returns -1 when no bar has this time, so DataIndex becomes
-                            // "-1". The FirstOrDefault on the next line returns null in that case,
-                            // and reading DtShowTm then throws into the catch, so the chart is not
-                            // rebound.
+                            // "-1". In that case trendTimeLine keeps its previous value.
                             int index = Convert.ToInt32(lstPriceDataFut.FindIndex((GraphDataItem p) => p.Tm == verticalLine.dateTime));
                             verticalLineNew.DataIndex = index.ToString();
-                            verticalLine.trendTimeLine = Enumerable.FirstOrDefault<GraphDataItem>(Enumerable.Where<GraphDataItem>(lstPriceDataFut, (GraphDataItem p) => p.Tm == verticalLine.dateTime)).DtShowTm.ToString();
+                            if (Enumerable.FirstOrDefault<GraphDataItem>(Enumerable.Where<GraphDataItem>(lstPriceDataFut, (GraphDataItem p) => p.Tm == verticalLine.dateTime)) != null)
+                            {
+                                verticalLine.trendTimeLine = Enumerable.FirstOrDefault<GraphDataItem>(Enumerable.Where<GraphDataItem>(lstPriceDataFut, (GraphDataItem p) => p.Tm == verticalLine.dateTime)).DtShowTm.ToString();
+                            }
                             oToolHolder.BindToolToChart(this);
                             this.UpdateApplicationAnalytics(this, false);
                             return;
@@ -344,20 +345,28 @@ namespace Pelralix.TradeTiger.Chart
                             FibonacciExtensionLineNew fibonacciExtensionLine = (FibonacciExtensionLineNew)selTool;
                             FibonacciExtensionLineNew fibonacciExtensionLine3 = fibonacciExtensionLine;
                             // The three extension anchors are resolved in order: first, second,
-                            // third. None of the display-time lookups is null-checked, so a
-                            // missing anchor throws at its DtShowTm read. Anchors already set stay
-                            // updated, the later ones are skipped, and no rebind takes place.
+                            // third. A missing anchor gets DataIndex "-1" and keeps its previous
+                            // display time; the other anchors are still resolved.
                             int index = Convert.ToInt32(lstPriceDataFut.FindIndex((GraphDataItem p) => p.Tm == fibonacciExtensionLine.firstdateTime));
                             fibonacciExtensionLine3.DataIndex1 = index.ToString();
-                            fibonacciExtensionLine.trendTimeLine = Enumerable.FirstOrDefault<GraphDataItem>(Enumerable.Where<GraphDataItem>(lstPriceDataFut, (GraphDataItem p) => p.Tm == fibonacciExtensionLine.firstdateTime)).DtShowTm.ToString();
+                            if (Enumerable.FirstOrDefault<GraphDataItem>(Enumerable.Where<GraphDataItem>(lstPriceDataFut, (GraphDataItem p) => p.Tm == fibonacciExtensionLine.firstdateTime)) != null)
+                            {
+                                fibonacciExtensionLine.trendTimeLine = Enumerable.FirstOrDefault<GraphDataItem>(Enumerable.Where<GraphDataItem>(lstPriceDataFut, (GraphDataItem p) => p.Tm == fibonacciExtensionLine.firstdateTime)).DtShowTm.ToString();
+                            }
                             FibonacciExtensionLineNew fibonacciExtensionLine4 = fibonacciExtensionLine;
                             index = Convert.ToInt32(lstPriceDataFut.FindIndex((GraphDataItem p) => p.Tm == fibonacciExtensionLine.seconddateTime));
                             fibonacciExtensionLine4.DataIndex2 = index.ToString();
-                            fibonacciExtensionLine.seconddateTimeLine = Enumerable.FirstOrDefault<GraphDataItem>(Enumerable.Where<GraphDataItem>(lstPriceDataFut, (GraphDataItem p) => p.Tm == fibonacciExtensionLine.seconddateTime)).DtShowTm.ToString();
+                            if (Enumerable.FirstOrDefault<GraphDataItem>(Enumerable.Where<GraphDataItem>(lstPriceDataFut, (GraphDataItem p) => p.Tm == fibonacciExtensionLine.seconddateTime)) != null)
+                            {
+                                fibonacciExtensionLine.seconddateTimeLine = Enumerable.FirstOrDefault<GraphDataItem>(Enumerable.Where<GraphDataItem>(lstPriceDataFut, (GraphDataItem p) => p.Tm == fibonacciExtensionLine.seconddateTime)).DtShowTm.ToString();
+                            }
                             FibonacciExtensionLineNew fibonacciExtensionLine5 = fibonacciExtensionLine;
                             index = Convert.ToInt32(lstPriceDataFut.FindIndex((GraphDataItem p) => p.Tm == fibonacciExtensionLine.thirddateTime));
                             fibonacciExtensionLine5.DataIndex3 = index.ToString();
-                            fibonacciExtensionLine.thirddateTimeLine = Enumerable.FirstOrDefault<GraphDataItem>(Enumerable.Where<GraphDataItem>(lstPriceDataFut, (GraphDataItem p) => p.Tm == fibonacciExtensionLine.thirddateTime)).DtShowTm.ToString();
+                            if (Enumerable.FirstOrDefault<GraphDataItem>(Enumerable.Where<GraphDataItem>(lstPriceDataFut, (GraphDataItem p) => p.Tm == fibonacciExtensionLine.thirddateTime)) != null)
+                            {
+                                fibonacciExtensionLine.thirddateTimeLine = Enumerable.FirstOrDefault<GraphDataItem>(Enumerable.Where<GraphDataItem>(lstPriceDataFut, (GraphDataItem p) => p.Tm == fibonacciExtensionLine.thirddateTime)).DtShowTm.ToString();
+                            }
                             oToolHolder.BindToolToChart(this);
                             this.UpdateApplicationAnalytics(this, false);
                             return;
