@@ -22,8 +22,8 @@ namespace Pelralix.TradeTiger.Chart
     {
         /// <summary>
         /// Draws one line per value series of a study for the bar at index. Series keyed
-        /// "Indicator" or "IndyName" and empty series are skipped. Every line is drawn at the same
-        /// Y offset below the data window top, so the running vert total does not move the text.
+        /// "Indicator" or "IndyName" and empty series are skipped. Each drawn line is placed one
+        /// label height below the previous one, using the running vert total.
         /// </summary>
         public void DrawDataWindowPR(Graphics dc, GraphDesigner gr, int index)
         {
@@ -56,10 +56,9 @@ namespace Pelralix.TradeTiger.Chart
 
                             string s1 = k;
 
-                            // A bar at or after the last Day, or more than one bar before the
-                            // first Day, is skipped. With first = 10 and last = 50, indexes 9
-                            // through 49 are drawn.
-                            if (a >= last || (a + 1) < first)
+                            // A bar after the last Day, or before the first Day, is skipped.
+                            // With first = 10 and last = 50, indexes 10 through 50 are drawn.
+                            if (a > last || a < first)
                             {
                                 continue;
                             }
@@ -71,21 +70,21 @@ namespace Pelralix.TradeTiger.Chart
 
                                     // Last() on the matching points throws
                                     // InvalidOperationException when no point has Day == index.
-                                    // That can happen inside the range if the series has gaps, or
-                                    // at index = first - 1. The general catch below logs it, and
+                                    // That can happen inside the range if the series has gaps.
+                                    // The general catch below logs it, and
                                     // drawing continues with the next key.
-                                    dc.DrawString(s1.ToString() + ": " + i.ValuesCollection[k].Where(x => x.Day == a).Select(x => x.Value.ToString("N2")).Last().ToString(), this.fontLabel, sbr, (this.parent.Width - this.parent.DataWindowXAddition), (this.DataWindowYAddition + this.fontLabel.Height + this.FontHeight));
+                                    dc.DrawString(s1.ToString() + ": " + i.ValuesCollection[k].Where(x => x.Day == a).Select(x => x.Value.ToString("N2")).Last().ToString(), this.fontLabel, sbr, (this.parent.Width - this.parent.DataWindowXAddition), (this.DataWindowYAddition + this.fontLabel.Height + this.FontHeight + vert));
                                 }
                                 else
                                 {
                                     sbr = new SolidBrush(this.GraphColor);
 
-                                    dc.DrawString(s1.ToString() + ": " + i.ValuesCollection[k].Where(x => x.Day == a).Select(x => x.Value.ToString("N2")).Last().ToString(), this.fontLabel, sbr, (this.parent.Width - this.parent.DataWindowXAddition), (this.DataWindowYAddition + this.fontLabel.Height + this.FontHeight));
+                                    dc.DrawString(s1.ToString() + ": " + i.ValuesCollection[k].Where(x => x.Day == a).Select(x => x.Value.ToString("N2")).Last().ToString(), this.fontLabel, sbr, (this.parent.Width - this.parent.DataWindowXAddition), (this.DataWindowYAddition + this.fontLabel.Height + this.FontHeight + vert));
                                 }
                             }
 
-                            // vert grows by one label height per drawn series but is never used
-                            // for placement.
+                            // vert grows by one label height per drawn series and offsets the
+                            // next line.
                             vert += this.fontLabel.Height;
                         }
                         catch (ArgumentNullException ex)
