@@ -299,12 +299,27 @@ namespace Pelralix.TradeTiger.Chart
         public bool IsSecondBoundModified { get; set; }
         
         /// <summary>
-        /// Returns this same instance, not a copy, so changes through the "clone" change the
-        /// original tool.
+        /// Returns a copy of this tool with its own alert, level, series and interval lists; the
+        /// items in them are shared with the original. A specific-interval list that is the
+        /// interval list itself (graph "3-3") stays the same list in the copy.
         /// </summary>
         public object Clone()
         {
-            return this;
+            PitchFork copy = (PitchFork)this.MemberwiseClone();
+            if (alerts != null)
+            {
+                copy.alerts = new ObservableCollectionEx<AlertList>();
+                foreach (AlertList alert in alerts)
+                    copy.alerts.Add(alert);
+            }
+            if (lstPFLevels != null) copy.lstPFLevels = new List<PFLevelData>(lstPFLevels);
+            if (PitchForkSeries != null) copy.PitchForkSeries = new List<float>(PitchForkSeries);
+            if (PitchForkLineSeries != null) copy.PitchForkLineSeries = new List<ChartLine>(PitchForkLineSeries);
+            if (IntervalsReplication != null) copy.IntervalsReplication = new List<string>(IntervalsReplication);
+            if (SpecificIntervalsReplication != null)
+                copy.SpecificIntervalsReplication = SpecificIntervalsReplication == IntervalsReplication
+                    ? copy.IntervalsReplication : new List<string>(SpecificIntervalsReplication);
+            return copy;
         }
         
 
