@@ -510,12 +510,22 @@ namespace Pelralix.TradeTiger.Chart
         }
 
         /// <summary>
-        /// Returns the same instance, not a copy, so changes made to the "clone" also change the
-        /// original.
+        /// Returns a new instance with the same values; the level, price, alert and interval lists
+        /// are copied so changes made to the clone do not change the original.
         /// </summary>
         public object Clone()
         {
-            return this;
+            var copy = (ReTracementLineNew)this.MemberwiseClone();
+            copy.RetacementFibSeries = new List<float>(RetacementFibSeries);
+            copy.hRTLinePrices = new Dictionary<float, string>(hRTLinePrices);
+            if (IntervalsReplication != null) copy.IntervalsReplication = new List<string>(IntervalsReplication);
+            if (SpecificIntervalsReplication != null) copy.SpecificIntervalsReplication = new List<string>(SpecificIntervalsReplication);
+            if (lstAlert != null)
+            {
+                copy.lstAlert = new ObservableCollectionEx<AlertList>();
+                foreach (var alert in lstAlert) copy.lstAlert.Add(alert);
+            }
+            return copy;
         }
 
         #endregion
@@ -545,9 +555,8 @@ namespace Pelralix.TradeTiger.Chart
                 }
                 var co = other as ReTracementLineNew;
 
-                // Exchange.ToString() throws on a null exchange; the catch below then logs and
-                // reports not equal.
-                if (co != null && this.Exchange.ToString() == co.Exchange &&
+                // Exchanges are compared directly, so two unset exchanges match.
+                if (co != null && this.Exchange == co.Exchange &&
                    this.EndDate == co.EndDate &&
                    Math.Round(Convert.ToDouble(this.StartPrice), 2).ToString() == Math.Round(Convert.ToDouble(co.StartPrice), 2).ToString() &&
                    Math.Round(Convert.ToDouble(this.EndPrice), 2).ToString() == Math.Round(Convert.ToDouble(co.EndPrice), 2).ToString() &&
