@@ -379,12 +379,21 @@ namespace Pelralix.TradeTiger.Chart
         }
 
         /// <summary>
-        /// Returns the same instance, not a copy, so changes to the result also change the
-        /// original.
+        /// Returns a copy of this tool with its own interval lists, so changes to the result do
+        /// not change the original.
         /// </summary>
         public object Clone()
         {
-            return this;
+            SymbolNew copy = (SymbolNew)this.MemberwiseClone();
+            if (IntervalsReplication != null)
+            {
+                copy.IntervalsReplication = new List<string>(IntervalsReplication);
+            }
+            if (SpecificIntervalsReplication != null)
+            {
+                copy.SpecificIntervalsReplication = new List<string>(SpecificIntervalsReplication);
+            }
+            return copy;
         }
 
         # endregion
