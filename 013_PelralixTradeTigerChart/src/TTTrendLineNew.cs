@@ -416,12 +416,23 @@ namespace Pelralix.TradeTiger.Chart
         }
         public string Mode { get; set; }
         /// <summary>
-        /// Returns this same instance, not a copy. Changes made through the "clone" also change the
-        /// original.
+        /// Returns a member-wise copy of this instance, with its own copies of the interval and
+        /// alert lists.
         /// </summary>
         public object Clone()
         {
-            return this;
+            TTTrendLineNew clone = (TTTrendLineNew)this.MemberwiseClone();
+            if (this.IntervalsReplication != null)
+                clone.IntervalsReplication = new List<string>(this.IntervalsReplication);
+            if (this.SpecificIntervalsReplication != null)
+                clone.SpecificIntervalsReplication = new List<string>(this.SpecificIntervalsReplication);
+            if (this._alerts != null)
+            {
+                clone._alerts = new ObservableCollectionEx<AlertList>();
+                foreach (var alert in this._alerts)
+                    clone._alerts.Add(alert);
+            }
+            return clone;
         }
         /// <summary>
         /// The hash comes from the base class, while Equals compares field values. Two lines that
