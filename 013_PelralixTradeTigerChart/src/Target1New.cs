@@ -387,7 +387,7 @@ namespace Pelralix.TradeTiger.Chart
         /// </summary>
         public override int GetHashCode()
         {
-            float val = this.Thickness;
+            double val = Math.Round(Convert.ToDouble(this.Thickness), 2);
             return val.GetHashCode() ^ (int)this.ToolType;
         }
         public override bool Equals(object other)
