@@ -80,13 +80,14 @@ namespace Pelralix.TradeTiger.Chart
 
                 WinFormChartConstant.GraphIntervalType currEngineIntervalType = this.GetEngineInterval(oGraphContainer);
 
-                    System.IO.Stream oStream = File.Open(currFileName, FileMode.Create, FileAccess.Write);
+                    System.IO.MemoryStream oStream = new System.IO.MemoryStream();
                     try
                     {
                         this[currEngineIntervalType] = (Hashtable)oGraphContainer.hGraphObj.Clone();
 
                         System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf = new BinaryFormatter();
                         bf.Serialize(oStream, (ToolHolder)this);
+                        File.WriteAllBytes(currFileName, oStream.ToArray());
 
                         oStream.Close();
                         bf = null;
