@@ -544,6 +544,8 @@ namespace Pelralix.TradeTiger.Chart.UserControl
                                     }
                                 }
 
+                                ITool oRemoveTool = oHideUnHide.oToolHolder.FirstOrDefault(p => p.TradeCode == chk.Tag.ToString());
+                                oHideUnHide.oToolHolder.Remove(oRemoveTool);
                                 DrawingBL.SetGraphContainerData(oHideUnHide.oToolHolder, oHideUnHide);
                             }
                         }
@@ -608,7 +610,6 @@ namespace Pelralix.TradeTiger.Chart.UserControl
                 {
                     // Passes null sender and args, which btnOk_Click does not read.
                     btnOk_Click(null, null);
-                    this.Close();
                 }
                 if (e.Key == Key.Escape)
                 {
