@@ -121,7 +121,7 @@ namespace Pelralix.TradeTiger.Chart.UserControl
 
                 foreach (CheckBox chk in stackPanel1.Children.OfType<CheckBox>())
                 {
-                    if (chk.Name != "chkAll")
+                    if (chk != chkHideUnhideAllStudies)
                     {
                         if (chk.IsChecked == true)
                         {
@@ -157,7 +157,7 @@ namespace Pelralix.TradeTiger.Chart.UserControl
                 {
                     if (chk.Name != "Price")
                     {
-                        if (chk.Name != "chkAll")
+                        if (chk != chkHideUnhideAllStudies)
                         {
                             GraphDesigner _gd = (GraphDesigner)chk.DataContext;
 
@@ -224,9 +224,9 @@ namespace Pelralix.TradeTiger.Chart.UserControl
                                 }
                             }
 
-                            // This runs once per study box, so the last box processed sets the
-                            // menu state.
-                            graphInstance.mnuVolume.Checked = Convert.ToBoolean(chk.IsChecked);
+                            // The menu state follows only the volume study's own box.
+                            if (_gd.GraphType == WinFormChartConstant.GraphType.Volume)
+                                graphInstance.mnuVolume.Checked = Convert.ToBoolean(chk.IsChecked);
 
                             // Options, changes flag, legend and volume panel are refreshed after
                             // each study so later ones see the updated layout.
