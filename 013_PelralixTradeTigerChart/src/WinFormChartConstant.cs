@@ -249,8 +249,8 @@ namespace Pelralix.TradeTiger.Chart
                 _dicChartTools.Add(IndicatorType.HorizontalLine.ToString(), "Horizontal Line");
                 _dicChartTools.Add(IndicatorType.TrendLine.ToString(), "Trend Line");
                 _dicChartTools.Add(IndicatorType.RetracementLine.ToString(), "Fibo Retracement Line");
-                // This literal key and IndicatorType.FibFan.ToString() further down must differ,
-                // or the Add throws. They give two menu entries, "Fib Fan" and "Fibo Fan".
+                // This literal key equals IndicatorType.FibFan.ToString(), so the later entry
+                // further down sets its text to "Fibo Fan" and gives a single menu entry.
                 _dicChartTools.Add("FibFan", "Fib Fan");
                 _dicChartTools.Add(IndicatorType.FiboExtensionLine.ToString(), "Fibo Extension Line");
                 _dicChartTools.Add(IndicatorType.Symbol.ToString(), "Symbol");
@@ -266,9 +266,9 @@ namespace Pelralix.TradeTiger.Chart
                 _dicChartTools.Add(IndicatorType.Stoploss.ToString(), "Stoploss");
                 _dicChartTools.Add(IndicatorType.Target1.ToString(), "Target");
                 _dicChartTools.Add(IndicatorType.PitchFork.ToString(), "Pitchfork");
-                // This Add throws if IndicatorType.FibFan.ToString() returns "FibFan", the literal
-                // key added earlier.
-                _dicChartTools.Add(IndicatorType.FibFan.ToString(), "Fibo Fan");
+                // IndicatorType.FibFan.ToString() returns "FibFan", the literal key added earlier,
+                // so this assignment replaces that entry's text.
+                _dicChartTools[IndicatorType.FibFan.ToString()] = "Fibo Fan";
                 _dicChartTools.Add(IndicatorType.FibArc.ToString(), "Fibo Arc");
                 _dicChartTools.Add(IndicatorType.MeasureTool.ToString(), "Measure Tool");
                 _dicChartTools.Add(IndicatorType.FibTime.ToString(), "Fibo Time Zone");
