@@ -156,7 +156,7 @@ namespace Pelralix.TradeTiger.Chart
                 this.IntervalsReplication = new List<string>();
 
             // The drawn interval is always the first entry. Intervals from lstTRIntervals are
-            // appended after it with no duplicate check, so the drawn interval can appear twice.
+            // appended after it, skipping the drawn interval so it does not appear twice.
             if (!this.IntervalsReplication.Contains(this.DrawnInterval))
                 this.IntervalsReplication.Add(this.DrawnInterval);
 
@@ -164,7 +164,8 @@ namespace Pelralix.TradeTiger.Chart
             {
                 foreach (var interval1 in lstTRIntervals)
                 {
-                    this.IntervalsReplication.Add(interval1);
+                    if (!string.Equals(interval1, this.DrawnInterval))
+                        this.IntervalsReplication.Add(interval1);
                 }
             }
             else
@@ -471,7 +472,18 @@ namespace Pelralix.TradeTiger.Chart
 
         public object Clone()
         {
-            return this;
+            ZoneRectangleNew copy = (ZoneRectangleNew)this.MemberwiseClone();
+            if (this.IntervalsReplication != null)
+                copy.IntervalsReplication = new List<string>(this.IntervalsReplication);
+            if (this.SpecificIntervalsReplication != null)
+                copy.SpecificIntervalsReplication = new List<String>(this.SpecificIntervalsReplication);
+            if (this._alerts != null)
+            {
+                copy._alerts = new ObservableCollectionEx<AlertList>();
+                foreach (var alert in this._alerts)
+                    copy._alerts.Add(alert);
+            }
+            return copy;
         }
 
         #endregion IClonable Implimentation
@@ -590,7 +602,18 @@ namespace Pelralix.TradeTiger.Chart
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            unchecked
+            {
+                int hash = 17;
+                hash = hash * 31 + (StartDate ?? string.Empty).GetHashCode();
+                hash = hash * 31 + (EndDate ?? string.Empty).GetHashCode();
+                hash = hash * 31 + Math.Round(StartPrice, 2).ToString().GetHashCode();
+                hash = hash * 31 + Math.Round(EndPrice, 2).ToString().GetHashCode();
+                hash = hash * 31 + (DrawnInterval ?? string.Empty).GetHashCode();
+                hash = hash * 31 + (StartTime ?? string.Empty).GetHashCode();
+                hash = hash * 31 + (EndTime ?? string.Empty).GetHashCode();
+                return hash;
+            }
         }
 
 
