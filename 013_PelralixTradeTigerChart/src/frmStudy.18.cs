@@ -315,9 +315,8 @@ namespace Pelralix.TradeTiger.Chart
                     foreach (KeyValuePair<int, float> item in colorFillandGradient)
                     {
                         buildsettings += (item.Key.ToString() + keyStringformat);
-                        // The last-entry test counts against nn, not against the freshly built
-                        // dictionary.
-                        if (Count == nn.Keys.Count - 1)
+                        // The last-entry test counts against the freshly built dictionary.
+                        if (Count == colorFillandGradient.Count - 1)
                         {
                             buildsettings += (item.Value);
                         }
