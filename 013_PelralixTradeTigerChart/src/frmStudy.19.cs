@@ -437,7 +437,7 @@ namespace Pelralix.TradeTiger.Chart
                     var dirInfo = Directory.CreateDirectory(infoPath);
                 }
 
-                infoPath = infoPath + param.GetStudyCodeShort() + "4Study";
+                infoPath = infoPath + @"\Renko4RenkoStudy";
 
                 var paramType = Constants.StudyType.Renko;
 
@@ -446,19 +446,19 @@ namespace Pelralix.TradeTiger.Chart
                 stObj.AddStudy(StudyConstants.AddStudy.Rate);
 
                 var isPeriodUpdate = stObj.GetType().UpdatePropertyValues("Period",
-                    typeof(int).CastValue(param.GetType().GetProperty("Period")));
+                    typeof(int).CastValue(param.GetType().GetProperty("Period").GetValue(param, null)));
 
                 var isBrickSizeUpdate = stObj.GetType().UpdatePropertyValues("BrickSize",
-                    typeof(string).CastValue(param.GetType().GetProperty("BrickSize")));
+                    typeof(string).CastValue(param.GetType().GetProperty("BrickSize").GetValue(param, null)));
 
                 var isATRLengthUpdate = stObj.GetType().UpdatePropertyValues("ATRLength",
-                    typeof(string).CastValue(param.GetType().GetProperty("ATRLength")));
+                    typeof(string).CastValue(param.GetType().GetProperty("ATRLength").GetValue(param, null)));
 
                 var isPrcDiffUpdate = stObj.GetType().UpdatePropertyValues("PrcDiff",
-                    typeof(float).CastValue(param.GetType().GetProperty("PrcDiff")));
+                    typeof(float).CastValue(param.GetType().GetProperty("PrcDiff").GetValue(param, null)));
 
                 var isATRUpdate = stObj.GetType().UpdatePropertyValues("ATR",
-                    typeof(float).CastValue(param.GetType().GetProperty("ATR")));
+                    typeof(float).CastValue(param.GetType().GetProperty("ATR").GetValue(param, null)));
 
 
                 using (System.IO.Stream stream = new FileStream(infoPath, FileMode.Create, FileAccess.Write))
