@@ -14,10 +14,10 @@ namespace Pelralix.TradeTiger.Chart
         {
             try
             {
-                // The hour is the number after the first '-' in the exchange time joined to the
-                // slot text, so text without a '-' or a non-numeric part throws and is logged by
-                // the catch below.
-                int hourval = Convert.ToInt32((Constants.ExchangeTime + this.mx.Text).Split('-')[1].Trim());
+                // The hour is the number before the ':' that follows the first '-' in the exchange
+                // time joined to the slot text, so text without a '-' or a non-numeric hour throws
+                // and is logged by the catch below.
+                int hourval = Convert.ToInt32((Constants.ExchangeTime + this.mx.Text).Split('-')[1].Split(':')[0].Trim());
                 bool IsCompleteTime = false;
 
                 TextBox TxtParameter = null;
@@ -42,18 +42,19 @@ namespace Pelralix.TradeTiger.Chart
                     if (lstTextboxs != null && lstTextboxs.Count > 0)
                     {
                         TxtParameter = lstTextboxs.First();
-                        // When a row for this key already exists, only the first collected box is
-                        // refreshed from its own Tag, and no new panel is made.
+                        // When a row for this key already exists, that row's box is refreshed
+                        // from its own Tag, and no new panel is made.
                         if (lstTextboxs.Any(a => a.Name.Split('_').Last() == currentKey.ToString()))
                         {
+                            TextBox existingBox = lstTextboxs.First(a => a.Name.Split('_').Last() == currentKey.ToString());
                             // The Tag holds the key the box was built for. Once that key has left
                             // the dictionary, the box is left as it is.
-                            if (!this.nn.ContainsKey(int.Parse(lstTextboxs[0].Tag.ToString())))
+                            if (!this.nn.ContainsKey(int.Parse(existingBox.Tag.ToString())))
                                 continue;
-                            lstTextboxs[0].Text = this.nn[int.Parse(lstTextboxs[0].Tag.ToString())].ToString();
+                            existingBox.Text = this.nn[int.Parse(existingBox.Tag.ToString())].ToString();
                             // A stored value of -1 is shown as an empty box.
-                            if (lstTextboxs[0].Text == "-1")
-                                lstTextboxs[0].Text = "";
+                            if (existingBox.Text == "-1")
+                                existingBox.Text = "";
                             continue;
                         }
                     }
@@ -123,8 +124,8 @@ namespace Pelralix.TradeTiger.Chart
                     if (IsCompleteTime)
                         panel.Controls.Add(btnLink);
                     this.na.Controls.Add(panel);
-                    // The new box joins the list, so a later key that matches it refreshes the
-                    // first box instead of adding a duplicate row.
+                    // The new box joins the list, so a later key that matches it refreshes that
+                    // box instead of adding a duplicate row.
                     lstTextboxs.Add(TxtVariables);
                 }
 
@@ -220,15 +221,15 @@ namespace Pelralix.TradeTiger.Chart
         }
 
         /// <summary>
-        /// Numbers the panels from 1 in ordinal name order. Because "pnl_" names compare as text,
-        /// keys of different digit counts do not sort numerically.
+        /// Numbers the panels from 1 in numeric order of the key at the end of their names.
+        /// Panels without a numeric key come first, in ordinal name order.
         /// </summary>
         private void M()
         {
             try
             {
                 int poscounter = 1;
-                foreach (Panel currentPanel in this.na.Controls.OfType<Panel>().OrderBy(a => a.Name).ToList())
+                foreach (Panel currentPanel in this.na.Controls.OfType<Panel>().OrderBy(a => this.PanelKey(a)).ThenBy(a => a.Name).ToList())
                 {
                     currentPanel.TabIndex = poscounter;
                     poscounter++;
@@ -241,6 +242,12 @@ namespace Pelralix.TradeTiger.Chart
             }
         }
 
+        private int PanelKey(Panel panel)
+        {
+            int key;
+            return int.TryParse(panel.Name.Split('_').Last(), out key) ? key : int.MinValue;
+        }
+
         /// <summary>
         /// Builds the rows into mz. Keys are walked in ascending order, and key 18 is again
         /// skipped.
@@ -249,7 +256,7 @@ namespace Pelralix.TradeTiger.Chart
         {
             try
             {
-                int hourval = Convert.ToInt32((Constants.ExchangeTime + this.mx.Text).Split('-')[1].Trim());
+                int hourval = Convert.ToInt32((Constants.ExchangeTime + this.mx.Text).Split('-')[1].Split(':')[0].Trim());
                 bool IsCompleteTime = false;
 
                 TextBox TxtParameter = null;
@@ -278,13 +285,14 @@ namespace Pelralix.TradeTiger.Chart
                             TxtParameter = lstTextboxs.Last();
                             if (lstTextboxs.Any(a => a.Name.Split('_').Last() == currentKey.ToString()))
                             {
-                                // Only the first collected box is refreshed, using the key in its
+                                // The box of the matching row is refreshed, using the key in its
                                 // Tag.
-                                if (!this.nn.ContainsKey(int.Parse(lstTextboxs[0].Tag.ToString())))
+                                TextBox existingBox = lstTextboxs.First(a => a.Name.Split('_').Last() == currentKey.ToString());
+                                if (!this.nn.ContainsKey(int.Parse(existingBox.Tag.ToString())))
                                     continue;
-                                lstTextboxs[0].Text = this.nn[int.Parse(lstTextboxs[0].Tag.ToString())].ToString();
-                                if (lstTextboxs[0].Text == "-1")
-                                    lstTextboxs[0].Text = "";
+                                existingBox.Text = this.nn[int.Parse(existingBox.Tag.ToString())].ToString();
+                                if (existingBox.Text == "-1")
+                                    existingBox.Text = "";
                                 continue;
                             }
                         }
@@ -392,7 +400,7 @@ namespace Pelralix.TradeTiger.Chart
         }
 
         /// <summary>
-        /// Any "btnLink_" button removes every key except 18 from the dictionary, together with the
+        /// A "btnLink_" button in na removes every key except 18 from the dictionary, together with the
         /// panels in na whose name ends in that key.
         /// </summary>
         private void RB(object sender, EventArgs e)
@@ -400,7 +408,7 @@ namespace Pelralix.TradeTiger.Chart
             try
             {
                 Button button = (Button)sender;
-                if (button.Name.StartsWith("btnLink_"))
+                if (button.Name.StartsWith("btnLink_") && button.Parent != null && button.Parent.Parent == this.na)
                 {
                     foreach (int nKey in this.nn.Keys.Where(a => a != 18).OrderBy(a => a).ToList())
                     {
