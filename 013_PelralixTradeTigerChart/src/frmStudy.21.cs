@@ -51,7 +51,7 @@ namespace Pelralix.TradeTiger.Chart
 				if (sessionTime != string.Empty)
 				{
 					// For NSE a time inside the session text or later than the opening value gets
-					// a trailing "*"; an earlier time leaves line.Text as it was.
+					// a trailing "*"; an earlier time gets the plain text.
 					if (cmbSymbol.Text == "NSE")
 					{
 						if (sessionTime.Contains(time))
@@ -61,6 +61,10 @@ namespace Pelralix.TradeTiger.Chart
 						else if (Convert.ToInt32(time) > Convert.ToInt32(sessionTime.Split('-')[0].Trim()))
 						{
 							line.Text = cmbSymbol.Text + Constants.HorizontalLineSuffix + time + "*";
+						}
+						else
+						{
+							line.Text = cmbSymbol.Text + Constants.HorizontalLineSuffix + time;
 						}
 					}
 					else if (cmbSymbol.Text == "MCX")
@@ -129,9 +133,9 @@ namespace Pelralix.TradeTiger.Chart
 						.ToList())
 					{
 						// Unlike the CPR loop, the MMI labels are rebuilt with the new symbol only
-						// and get no session "*" check; the kept substring starts at the suffix
-						// itself.
-						line.Text = cmbSymbol.Text + Constants.HorizontalLineSuffix + line.Text.Substring(line.Text.IndexOf(Constants.HorizontalLineSuffix)).Trim();
+						// and get no session "*" check; the kept substring starts just after the
+						// suffix.
+						line.Text = cmbSymbol.Text + Constants.HorizontalLineSuffix + line.Text.Substring(line.Text.IndexOf(Constants.HorizontalLineSuffix) + Constants.HorizontalLineSuffix.Length).Trim();
 					}
 					foreach (TextBox item in pnl2.Controls.OfType<TextBox>())
 					{
