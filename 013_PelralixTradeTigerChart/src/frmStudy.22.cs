@@ -165,7 +165,7 @@ namespace Pelralix.TradeTiger.Chart
 
         private void rbPB1Graph_CheckedChanged(object sender, EventArgs e)
         {
-            aah.Visible = aai.Enabled;
+            aah.Visible = aai.Checked;
         }
 
         private void rbInterval_CheckedChanged(object sender, EventArgs e)
