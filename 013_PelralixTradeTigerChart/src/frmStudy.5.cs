@@ -171,12 +171,14 @@ namespace Pelralix.TradeTiger.Chart
 					if (fixedBrickSize)
 					{
 						this.txbRenkoBrickSize.Visible = true;
+						this.numericATRlength.Visible = false;
 						this.ka.Visible = false;
 						this.numericPerATR.Visible = false;
 					}
 					else
 					{
 						this.numericATRlength.Visible = true;
+						this.txbRenkoBrickSize.Visible = false;
 						this.ka.Visible = true;
 						this.numericPerATR.Visible = true;
 					}
