@@ -414,9 +414,13 @@ namespace Pelralix.TradeTiger.Chart
 					functionReturnValue = true;
 					// The three levels must rise strictly and the step may not exceed the middle
 					// level. With levels 10, 20 and 30: level 1 must be 1–20, level 2 must be
-					// 11–30, level 3 must be 21–765, and the step must be 1–20. Convert.ToInt32
-					// throws on empty or non-integer text, and this sits outside the try below, so
-					// the exception goes to the caller.
+					// 11–30, level 3 must be 21–765, and the step must be 1–20. Empty or
+					// non-integer level text fails validation.
+					int adxLevel1, adxLevel2, adxLevel3;
+					if (!int.TryParse(txtLevel1.Text, out adxLevel1) || !int.TryParse(txtLevel2.Text, out adxLevel2) || !int.TryParse(txtLevel3.Text, out adxLevel3)) {
+						functionReturnValue = false;
+						break;
+					}
 					if (!(Colorvalidate(txtLevel1, 1, Convert.ToInt32(txtLevel2.Text)))) {
 						functionReturnValue = false;
 						break;
@@ -530,10 +534,10 @@ namespace Pelralix.TradeTiger.Chart
 				// A null Owner, or an Owner that is not a GraphContainer, throws here. The catch
 				// below logs it and the method returns false.
 				GraphContainer ObjGGraphContainer = (GraphContainer)this.Owner;
-				int temprowcount = ObjGGraphContainer.graphInstContainer.Keys.Where(x => x.ToLower() == "strategy").ToList().Count;
+				int temprowcount = ObjGGraphContainer.graphInstContainer.Values.Where(x => x.Type.ToLower() == "strategy").ToList().Count;
 				
 				// The single & evaluates both sides. The study count is checked against the limit
-				// only when IsCallFromMaxStudy is set; entries keyed "strategy" are not counted.
+				// only when IsCallFromMaxStudy is set; strategy entries are not counted.
 				if ((ObjGGraphContainer.graphInstContainer.Count - temprowcount >= availablegraph) & IsCallFromMaxStudy) {
 					var result = MessageBoxBase.Show("Maximum number of studies per chart is 8, please delete/disable existing studies to apply new study.", "Study Editor", MessageBoxBase.MessageBoxButton.OK, MessageBoxBase.MessageBoxIcon.Warning, MessageBoxBase.SetButtonFocus.Button1);
 					return false;
@@ -541,12 +545,11 @@ namespace Pelralix.TradeTiger.Chart
 				
 				int temp = 0;
 				
-				// A strategy entry ends the check at once with true. Only enabled non-strategy
-				// studies met before the first strategy count toward the limit. For example, ten
-				// enabled studies ahead of any strategy return false here.
+				// Strategy entries are skipped. Only enabled non-strategy studies count toward
+				// the limit. For example, ten enabled studies return false here.
 				foreach (GraphDesigner item in ObjGGraphContainer.graphInstContainer.Values) {
 					if (item.Type == "strategy") {
-						return true;
+						continue;
 					} else if (!item.IsDisabled) {
 						temp = temp + 1;
 					}
