@@ -169,11 +169,11 @@ namespace Pelralix.TradeTiger.Data
                     var nonPrimary = NonPrimaryList(graphKey);
                     if (nonPrimary.Count() > 0)
                     {
-                        // Indexed without a ContainsKey check, so a buffer removed since the list
-                        // was built throws and stops the remaining buffers from getting this item.
+                        // Looked up with TryGetValue, so a buffer removed since the list was built
+                        // is skipped and the remaining buffers still get this item.
                         foreach (var item in nonPrimary)
                         {
-                            Data[item].Add(graphDataItem, previousItem);
+                            if (Data.TryGetValue(item, out ChartBuffer addBuffer)) { addBuffer.Add(graphDataItem, previousItem); }
                         }
                     }
                 }
@@ -537,10 +537,9 @@ namespace Pelralix.TradeTiger.Data
                         }
                         if (m_SenderList.Keys.Count > 0)
                         {
-                            // Matching here uses type, symbol and date range but not exchange, so
-                            // senders of the same symbol and range on other exchanges are reloaded
-                            // too.
-                            var lstseen = m_SenderList.Keys.Where(x => x.GraphDataType == graphKey.GraphDataType && x.Symbol == graphKey.Symbol && x.FromDate == graphKey.FromDate && x.ToDate == graphKey.ToDate).ToList();
+                            // Matching here uses exchange, type, symbol and date range, so only
+                            // senders of the restarted buffer's instrument and range are reloaded.
+                            var lstseen = m_SenderList.Keys.Where(x => x.Exchange == graphKey.Exchange && x.GraphDataType == graphKey.GraphDataType && x.Symbol == graphKey.Symbol && x.FromDate == graphKey.FromDate && x.ToDate == graphKey.ToDate).ToList();
                             if (lstseen.Count > 0)
                             {
                                 lstseen.ForEach(s =>
