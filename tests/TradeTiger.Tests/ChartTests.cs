@@ -412,5 +412,23 @@ namespace TradeTiger.Tests
             Assert.Equal(100f, HorizontalLineTool.Draw(Pane(bars), new Point(70, 100)).Val, 3);
             Assert.Null(TrendLineTool.Draw(Pane(bars), bars, new Point(40, 60), new Point(42, 60)));
         }
+
+        [Fact]
+        public void AToolReplicatedToAnotherChartIsACopySoMarkingTheCopyLeavesTheDrawnToolAlone()
+        {
+            // TradeTigerClient.Graph_OnMultiGraphToolsDraw: the other chart takes the tool's Clone and marks where it was drawn.
+            var zone = new Pelralix.TradeTiger.Chart.ZoneRectangleNew { Name = "Zone1", IntervalsReplication = new List<string> { "5 Min" } };
+            var fibo = new Pelralix.TradeTiger.Chart.ReTracementLineNew { Name = "Fibo1", IntervalsReplication = new List<string> { "5 Min" } };
+
+            foreach (Pelralix.TradeTiger.Chart.ITool tool in new Pelralix.TradeTiger.Chart.ITool[] { zone, fibo })
+            {
+                var copy = (Pelralix.TradeTiger.Chart.ITool)tool.Clone();
+                copy.OriginallyDrawnGraphName = "NSE|22|5 Min";
+                copy.IntervalsReplication.Add("15 Min");
+
+                Assert.Null(tool.OriginallyDrawnGraphName);
+                Assert.Equal(new List<string> { "5 Min" }, tool.IntervalsReplication);
+            }
+        }
     }
 }
