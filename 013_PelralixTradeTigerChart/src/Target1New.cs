@@ -304,12 +304,23 @@ namespace Pelralix.TradeTiger.Chart
             return sb.ToString();
         }
         /// <summary>
-        /// Returns the same instance, not a copy, so changes to the result also change the
-        /// original.
+        /// Returns a copy of this tool with its own interval and alert lists, so changes to the
+        /// result do not change the original.
         /// </summary>
         public object Clone()
         {
-            return this;
+            Target1New copy = (Target1New)this.MemberwiseClone();
+            if (IntervalsReplication != null)
+                copy.IntervalsReplication = new List<string>(IntervalsReplication);
+            if (SpecificIntervalsReplication != null)
+                copy.SpecificIntervalsReplication = new List<string>(SpecificIntervalsReplication);
+            if (lstAlert != null)
+            {
+                copy.lstAlert = new ObservableCollectionEx<AlertList>();
+                foreach (AlertList alert in lstAlert)
+                    copy.lstAlert.Add(alert);
+            }
+            return copy;
         }
 
         #endregion
