@@ -359,12 +359,26 @@ namespace Pelralix.TradeTiger.Chart
         #region ICloneable Members
 
         /// <summary>
-        /// Returns the same instance, not a copy, so any edit made through the "clone" also changes
-        /// this arc.
+        /// Returns a new instance with its own copies of the level, alert and interval lists.
         /// </summary>
         public object Clone()
         {
-            return this;
+            FibonacciArc copy = (FibonacciArc)MemberwiseClone();
+            if (lstAlert != null)
+            {
+                copy.lstAlert = new ObservableCollectionEx<AlertList>();
+                foreach (AlertList alert in lstAlert)
+                    copy.lstAlert.Add(alert);
+            }
+            if (arcFibSeries != null)
+                copy.arcFibSeries = new List<float>(arcFibSeries);
+            if (hRTLinePrices != null)
+                copy.hRTLinePrices = new Dictionary<float, string>(hRTLinePrices);
+            if (IntervalsReplication != null)
+                copy.IntervalsReplication = new List<string>(IntervalsReplication);
+            if (SpecificIntervalsReplication != null)
+                copy.SpecificIntervalsReplication = new List<string>(SpecificIntervalsReplication);
+            return copy;
         }
 
         #endregion
