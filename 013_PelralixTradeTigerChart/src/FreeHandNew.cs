@@ -419,12 +419,25 @@ namespace Pelralix.TradeTiger.Chart
         #region ICloneable Members
 
         /// <summary>
-        /// Returns this same instance, not a copy. Changes made through the "clone" also change the
-        /// original.
+        /// Returns a copy with its own point, alert and interval lists; the points and alerts in
+        /// them are shared with the original.
         /// </summary>
         public object Clone()
         {
-            return this;
+            FreeHandNew copy = (FreeHandNew)this.MemberwiseClone();
+            if (this.LstPoint != null)
+                copy.LstPoint = new List<FreeHandPoints>(this.LstPoint);
+            if (this.IntervalsReplication != null)
+                copy.IntervalsReplication = new List<string>(this.IntervalsReplication);
+            if (this.SpecificIntervalsReplication != null)
+                copy.SpecificIntervalsReplication = new List<string>(this.SpecificIntervalsReplication);
+            if (this._Alerts != null)
+            {
+                copy._Alerts = new ObservableCollectionEx<AlertList>();
+                foreach (AlertList alert in this._Alerts)
+                    copy._Alerts.Add(alert);
+            }
+            return copy;
         }
 
         #endregion
