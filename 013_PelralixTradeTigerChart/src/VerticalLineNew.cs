@@ -248,12 +248,17 @@ namespace Pelralix.TradeTiger.Chart
 
 
         /// <summary>
-        /// Returns this same instance, not a copy. Changes made through the "clone" also change the
-        /// original.
+        /// Returns a copy with its own interval lists, so changes made through the clone do not
+        /// change the original.
         /// </summary>
         public object Clone()
         {
-            return this;
+            VerticalLineNew copy = (VerticalLineNew)this.MemberwiseClone();
+            if (this.IntervalsReplication != null)
+                copy.IntervalsReplication = new List<string>(this.IntervalsReplication);
+            if (this.SpecificIntervalsReplication != null)
+                copy.SpecificIntervalsReplication = new List<string>(this.SpecificIntervalsReplication);
+            return copy;
         }
     }
 }
