@@ -377,11 +377,20 @@ namespace Pelralix.TradeTiger.Chart
         }
 
         /// <summary>
-        /// Returns this same instance, not a copy.
+        /// Returns a copy with its own level, price and interval lists.
         /// </summary>
         public object Clone()
         {
-            return this;
+            FibonacciTime copy = (FibonacciTime)MemberwiseClone();
+            if (fibTimeSeries != null)
+                copy.fibTimeSeries = new List<int>(fibTimeSeries);
+            if (hRTLinePrices != null)
+                copy.hRTLinePrices = new Dictionary<float, string>(hRTLinePrices);
+            if (IntervalsReplication != null)
+                copy.IntervalsReplication = new List<string>(IntervalsReplication);
+            if (SpecificIntervalsReplication != null)
+                copy.SpecificIntervalsReplication = new List<string>(SpecificIntervalsReplication);
+            return copy;
         }
 
         /// <summary>
