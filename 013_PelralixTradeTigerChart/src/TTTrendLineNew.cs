@@ -435,12 +435,11 @@ namespace Pelralix.TradeTiger.Chart
             return clone;
         }
         /// <summary>
-        /// The hash comes from the base class, while Equals compares field values. Two lines that
-        /// are Equals may still give different hash codes in hashed collections.
+        /// Hashes the start and end index, which Equals compares, so equal lines share a hash.
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return this.startindex ^ this.endindex;
         }
         /// <summary>
         /// Equal only when the exact type is TTTrendLineNew, so subclasses never match. The fields
