@@ -430,5 +430,28 @@ namespace TradeTiger.Tests
                 Assert.Equal(new List<string> { "5 Min" }, tool.IntervalsReplication);
             }
         }
+
+        [Fact]
+        public void ACopyOfADrawnLineMovesAndTakesAlertsWithoutTheLineDrawn()
+        {
+            List<GraphDataItem> bars = Bars();
+            var trend = TrendLineTool.Draw(Pane(bars), bars, new Point(5, 150), new Point(95, 50));
+            var level = HorizontalLineTool.Draw(Pane(bars), new Point(70, 100));
+            var bar = VerticalLineTool.Draw(Pane(bars), bars, new Point(45, 10));
+
+            var trendCopy = (Pelralix.TradeTiger.Chart.TTTrendLineNew)trend.Clone();
+            trendCopy.Endindex = 5;
+            trendCopy.AddAlert(new Pelralix.TradeTiger.Global.AlertList());
+            var levelCopy = (Pelralix.TradeTiger.Chart.HorizontalLineNew)level.Clone();
+            levelCopy.Val = 104f;
+            levelCopy.AddAlert(new Pelralix.TradeTiger.Global.AlertList());
+            ((Pelralix.TradeTiger.Chart.VerticalLineNew)bar.Clone()).Verticalindex = 7;
+
+            Assert.Equal(9, trend.Endindex);
+            Assert.Empty(trend.Alerts);
+            Assert.Equal(100f, level.Val, 3);
+            Assert.Empty(level.Alerts);
+            Assert.Equal(4, bar.Verticalindex);
+        }
     }
 }
