@@ -250,7 +250,7 @@ namespace Pelralix.TradeTiger.Chart
                     GraphBaseContainer ctn = null;
                     if (this.InvokeRequired)
                     {
-                        IAsyncResult res = this.BeginInvoke(new MethodInvoker(() =>
+                        this.Invoke(new MethodInvoker(() =>
                         {
                             ctn = this.Parent.Parent.Parent as GraphBaseContainer;
                         }));
