@@ -404,10 +404,10 @@ namespace Pelralix.TradeTiger.Chart
                             #endregion
                         }
 
-                        // After the removal, the LetterNew object held in letobj is put back if no
-                        // LetterNew is left in the list, so a chart never ends up without it when
+                        // After the removal, the LetterNew object held in letobj is put back if it
+                        // is no longer in the list, so a chart never ends up without it when
                         // letobj is set.
-                        if (lstTools.Count(p => p is LetterNew) == 0 && letobj != null)
+                        if (letobj != null && !lstTools.Contains(letobj))
                         {
                             lstTools.Add(letobj);
                         }
