@@ -928,9 +928,9 @@ namespace Pelralix.TradeTiger.Chart
                         }
                         else
                         {
-                            // DATR is not moved. Its values are written into the first matching
-                            // Letter tool instead.
-                            LetterNew letter = (LetterNew)Enumerable.FirstOrDefault<ITool>(state.bgd.lstTools, new Func<ITool, bool>(frmStudy.b.bgh.B));
+                            // DATR is not moved. Its values are written into the chart's DATR
+                            // letter (letobj) instead, never into a text tool of the user's own.
+                            LetterNew letter = state.bgd.letobj;
                             DATR datr = (DATR)JTG.A(editState.bgg);
                             PivotData pivot = GVG.A(PivotLevels.DicPivotValues, JKG.A(NTG.A(MTG.A(FTG.A(this))), HVG.A(MTG.A(FTG.A(this)))));
                             string[] labelParts = new string[11];
@@ -951,8 +951,11 @@ namespace Pelralix.TradeTiger.Chart
                             labelParts[8] = BVG.A(datr).ToString();
                             labelParts[9] = JJG.A(4532);
                             labelParts[10] = (CVG.A(pivot) * (BVG.A(datr) / 100f)).ToString();
-                            ZUG.A(letter, string.Concat(labelParts));
-                            YUG.A(letter, XRG.A(this.dy));
+                            if (letter != null)
+                            {
+                                ZUG.A(letter, string.Concat(labelParts));
+                                YUG.A(letter, XRG.A(this.dy));
+                            }
                         }
                         // This list includes Bar, which the add-path switch does not. All four
                         // pens take the numericUpDownForcom width.
