@@ -207,7 +207,7 @@ namespace Pelralix.TradeTiger.Chart
         private void DrawVolumeGraph(Graphics g, GraphDataHolder data)
         {
             List<GraphDataItem> bars = this.parent.ChartBaseData;
-            Dictionary<int, float> line = this.ResultLines().FirstOrDefault();
+            Dictionary<int, float> line = this.ResultLines().FirstOrDefault(l => l.Count > 0);
             float found;
             Func<int, float?> value = line != null ? (Func<int, float?>)(i => line.TryGetValue(i, out found) ? found : (float?)null) : i => bars[i].Quantity;
             List<float> values = this.Shown(data).Select(value).Where(v => v.HasValue).Select(v => v.Value).ToList();
@@ -322,8 +322,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             return study.ResultData.Values.Where(results => results != null)
                 .Select(results => results.Where(result => !float.IsNaN(result.Result) && result.Result != -9999)
-                    .GroupBy(result => result.Index - 1).ToDictionary(group => group.Key, group => group.Last().Result))
-                .Where(line => line.Count > 0).ToList();
+                    .GroupBy(result => result.Index - 1).ToDictionary(group => group.Key, group => group.Last().Result)).ToList();
         }
 
         /// <summary>
