@@ -23,10 +23,10 @@ namespace Pelralix.TradeTiger.Chart
         /// </summary>
         public void SaveChartDrawings(GraphContainer container, string fileName)
         {
-            using (Stream theStream = new FileStream(fileName, FileMode.Create, FileAccess.Write))
+            using (MemoryStream theStream = new MemoryStream())
             {
                 Constants.CONFIGURATION_SERIALIZER.Serialize(theStream, new List<ITool>(container.oToolHolder));
-                theStream.Close();
+                File.WriteAllBytes(fileName, theStream.ToArray());
             }
         }
 
