@@ -923,9 +923,9 @@ namespace Pelralix.TradeTiger.Chart
                 // file at the same time.
                 lock (this.serialProcess)
                 {
-                    // FileMode.Create truncates any existing file, so an exception during
-                    // Serialize can leave the file partly written.
-                    using (Stream fStream = File.Open(serializedPathName, FileMode.Create, FileAccess.Write))
+                    // The holder is serialized in memory first, so an exception during
+                    // Serialize leaves the existing file as it was.
+                    using (MemoryStream fStream = new MemoryStream())
                     {
                         #region To Serialize Object...
 
@@ -934,6 +934,7 @@ namespace Pelralix.TradeTiger.Chart
                         // oGraphContainer.oToolHolder. Every object reachable from it must be
                         // marked serializable, or SerializationException is thrown.
                         serializer.Serialize(fStream, this);
+                        File.WriteAllBytes(serializedPathName, fStream.ToArray());
 
                         #endregion
                     }
