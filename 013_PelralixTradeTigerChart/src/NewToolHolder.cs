@@ -1249,12 +1249,13 @@ namespace Pelralix.TradeTiger.Chart
                 // only.
                 lock (serialProcess)
                 {
-                    // FileMode.Create truncates any earlier file, so each save fully replaces the
-                    // previous one.
-                    using (Stream stream = new FileStream(str4, FileMode.Create, FileAccess.Write))
+                    // The holder is serialized in memory first, so each save fully replaces the
+                    // previous file and a failed one leaves it as it was.
+                    using (MemoryStream stream = new MemoryStream())
                     {
                         BinaryFormatter formatter = new BinaryFormatter();
                         formatter.Serialize(stream, this);
+                        File.WriteAllBytes(str4, stream.ToArray());
                     }
                 }
             }
