@@ -125,7 +125,7 @@ namespace Pelralix.TradeTiger.Chart
             try
             {
                 if (InvokeRequired)
-                    this.BeginInvoke(new MethodInvoker(() =>
+                    this.Invoke(new MethodInvoker(() =>
                     {
                         // The chart book sits three parents up, inside the GraphBaseContainer.
                         // While the graph is maximized, this control is reparented, so the
@@ -158,7 +158,7 @@ namespace Pelralix.TradeTiger.Chart
             try
             {
                 if (InvokeRequired)
-                    this.BeginInvoke(new MethodInvoker(() =>
+                    this.Invoke(new MethodInvoker(() =>
                     {
                         containerObj = this.Parent.Parent.Parent as GraphBaseContainer;
                     }));
@@ -737,7 +737,7 @@ namespace Pelralix.TradeTiger.Chart
 
                 object containerObj = null;
                 if (InvokeRequired)
-                    this.BeginInvoke(new MethodInvoker(() => { containerObj = this.Parent.Parent.Parent as GraphBaseContainer; }));
+                    this.Invoke(new MethodInvoker(() => { containerObj = this.Parent.Parent.Parent as GraphBaseContainer; }));
                 else
                     containerObj = this.Parent.Parent.Parent as GraphBaseContainer;
 
