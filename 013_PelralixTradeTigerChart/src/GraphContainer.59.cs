@@ -341,7 +341,7 @@ namespace Pelralix.TradeTiger.Chart
                                         // up. An intermediate parent that is null throws; a
                                         // non-matching type only logs.
                                         var cont = this.Parent.Parent.Parent as GraphBaseContainer;
-                                        if (cont != null)
+                                        if (cont != null && cont.ChartBookControl != null)
                                         {
                                             if (string.Equals(DataStorage.Reference.StudyoptionShown, "1") &&
                                                 (!cont.ChartBookControl.CheckIsTabLoading()) &&
@@ -574,7 +574,7 @@ namespace Pelralix.TradeTiger.Chart
                         IAsyncResult result = this.BeginInvoke(new MethodInvoker(delegate ()
                         {
                             GraphBaseContainer graphBaseContainer = this.Parent.Parent.Parent as GraphBaseContainer;
-                            if (graphBaseContainer is not null)
+                            if (graphBaseContainer is not null && graphBaseContainer.ChartBookControl is not null)
                             {
                                 graphBaseContainer.ChartBookControl.prUpdateLiveDurationFilterMessage(
                                     graphBaseContainer, this, chartBuffer.GraphDatatype);
