@@ -365,11 +365,7 @@ namespace Pelralix.TradeTiger.Chart
         {
             FibonacciArc copy = (FibonacciArc)MemberwiseClone();
             if (lstAlert != null)
-            {
-                copy.lstAlert = new ObservableCollectionEx<AlertList>();
-                foreach (AlertList alert in lstAlert)
-                    copy.lstAlert.Add(alert);
-            }
+                copy.lstAlert = new ObservableCollectionEx<AlertList>(lstAlert);
             if (arcFibSeries != null)
                 copy.arcFibSeries = new List<float>(arcFibSeries);
             if (hRTLinePrices != null)

@@ -472,11 +472,7 @@ namespace Pelralix.TradeTiger.Chart
             if (RetacementFibSeries != null) copy.RetacementFibSeries = new List<float>(RetacementFibSeries);
             if (IntervalsReplication != null) copy.IntervalsReplication = new List<string>(IntervalsReplication);
             if (SpecificIntervalsReplication != null) copy.SpecificIntervalsReplication = new List<string>(SpecificIntervalsReplication);
-            if (lstAlert != null)
-            {
-                copy.lstAlert = new ObservableCollectionEx<AlertList>();
-                foreach (AlertList alert in lstAlert) copy.lstAlert.Add(alert);
-            }
+            if (lstAlert != null) copy.lstAlert = new ObservableCollectionEx<AlertList>(lstAlert);
             return copy;
         }
 

@@ -463,11 +463,7 @@ namespace Pelralix.TradeTiger.Chart
         {
             FibonacciFan copy = (FibonacciFan)MemberwiseClone();
             if (lstAlert != null)
-            {
-                copy.lstAlert = new ObservableCollectionEx<AlertList>();
-                foreach (AlertList alert in lstAlert)
-                    copy.lstAlert.Add(alert);
-            }
+                copy.lstAlert = new ObservableCollectionEx<AlertList>(lstAlert);
             if (RetacementFibSeries != null)
                 copy.RetacementFibSeries = new List<float>(RetacementFibSeries);
             if (hRTLinePrices != null)

@@ -228,11 +228,7 @@ namespace Pelralix.TradeTiger.Chart
             if (this.SpecificIntervalsReplication != null)
                 copy.SpecificIntervalsReplication = new List<string>(this.SpecificIntervalsReplication);
             if (this._Alerts != null)
-            {
-                copy._Alerts = new ObservableCollectionEx<AlertList>();
-                foreach (AlertList alert in this._Alerts)
-                    copy._Alerts.Add(alert);
-            }
+                copy._Alerts = new ObservableCollectionEx<AlertList>(this._Alerts);
             return copy;
         }
 

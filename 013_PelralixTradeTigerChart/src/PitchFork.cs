@@ -306,12 +306,7 @@ namespace Pelralix.TradeTiger.Chart
         public object Clone()
         {
             PitchFork copy = (PitchFork)this.MemberwiseClone();
-            if (alerts != null)
-            {
-                copy.alerts = new ObservableCollectionEx<AlertList>();
-                foreach (AlertList alert in alerts)
-                    copy.alerts.Add(alert);
-            }
+            if (alerts != null) copy.alerts = new ObservableCollectionEx<AlertList>(alerts);
             if (lstPFLevels != null) copy.lstPFLevels = new List<PFLevelData>(lstPFLevels);
             if (PitchForkSeries != null) copy.PitchForkSeries = new List<float>(PitchForkSeries);
             if (PitchForkLineSeries != null) copy.PitchForkLineSeries = new List<ChartLine>(PitchForkLineSeries);

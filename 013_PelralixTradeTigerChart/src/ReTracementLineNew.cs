@@ -520,11 +520,7 @@ namespace Pelralix.TradeTiger.Chart
             copy.hRTLinePrices = new Dictionary<float, string>(hRTLinePrices);
             if (IntervalsReplication != null) copy.IntervalsReplication = new List<string>(IntervalsReplication);
             if (SpecificIntervalsReplication != null) copy.SpecificIntervalsReplication = new List<string>(SpecificIntervalsReplication);
-            if (lstAlert != null)
-            {
-                copy.lstAlert = new ObservableCollectionEx<AlertList>();
-                foreach (var alert in lstAlert) copy.lstAlert.Add(alert);
-            }
+            if (lstAlert != null) copy.lstAlert = new ObservableCollectionEx<AlertList>(lstAlert);
             return copy;
         }
 

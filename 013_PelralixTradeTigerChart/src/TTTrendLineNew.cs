@@ -427,11 +427,7 @@ namespace Pelralix.TradeTiger.Chart
             if (this.SpecificIntervalsReplication != null)
                 clone.SpecificIntervalsReplication = new List<string>(this.SpecificIntervalsReplication);
             if (this._alerts != null)
-            {
-                clone._alerts = new ObservableCollectionEx<AlertList>();
-                foreach (var alert in this._alerts)
-                    clone._alerts.Add(alert);
-            }
+                clone._alerts = new ObservableCollectionEx<AlertList>(this._alerts);
             return clone;
         }
         /// <summary>

@@ -315,11 +315,7 @@ namespace Pelralix.TradeTiger.Chart
             if (SpecificIntervalsReplication != null)
                 copy.SpecificIntervalsReplication = new List<string>(SpecificIntervalsReplication);
             if (lstAlert != null)
-            {
-                copy.lstAlert = new ObservableCollectionEx<AlertList>();
-                foreach (AlertList alert in lstAlert)
-                    copy.lstAlert.Add(alert);
-            }
+                copy.lstAlert = new ObservableCollectionEx<AlertList>(lstAlert);
             return copy;
         }
 

@@ -478,11 +478,7 @@ namespace Pelralix.TradeTiger.Chart
             if (this.SpecificIntervalsReplication != null)
                 copy.SpecificIntervalsReplication = new List<String>(this.SpecificIntervalsReplication);
             if (this._alerts != null)
-            {
-                copy._alerts = new ObservableCollectionEx<AlertList>();
-                foreach (var alert in this._alerts)
-                    copy._alerts.Add(alert);
-            }
+                copy._alerts = new ObservableCollectionEx<AlertList>(this._alerts);
             return copy;
         }
 
