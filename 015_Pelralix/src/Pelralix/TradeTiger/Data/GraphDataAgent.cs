@@ -80,7 +80,7 @@ namespace Pelralix.TradeTiger.Data
                 {
                     var text = string.Empty;
                     var xceed = new CXceed();
-                    lock (chartDataFile)
+                    lock (string.Intern(chartDataFile))
                     {
                         text = File.ReadAllText(chartDataFile);
                     }
@@ -99,7 +99,7 @@ namespace Pelralix.TradeTiger.Data
                 {
                     var text2 = string.Empty;
                     var xceed = new CXceed();
-                    lock (dataFile)
+                    lock (string.Intern(dataFile))
                     {
                         text2 = File.ReadAllText(dataFile);
                     }
@@ -127,7 +127,7 @@ namespace Pelralix.TradeTiger.Data
                     {
                         try
                         {
-                            lock (zipFile)
+                            lock (string.Intern(zipFile))
                             {
                                 // Only types accepted by GraphDataBinder can come out of this
                                 // stream; anything else throws SerializationException, which the
@@ -170,7 +170,7 @@ namespace Pelralix.TradeTiger.Data
                             {
                                 var data = string.Empty;
                                 var xceed = new CXceed();
-                                lock (temparray[i])
+                                lock (string.Intern(temparray[i]))
                                 {
                                     data = File.ReadAllText(temparray[i]);
                                 }
@@ -303,7 +303,7 @@ namespace Pelralix.TradeTiger.Data
                     // The key is the five characters after the separator: four day digits and one
                     // block digit, which is the name PrepareFiles writes. A file name that does
                     // not fit makes int.Parse throw, and the whole list comes back empty.
-                    hours.Add(int.Parse(foundFiles[i].Substring(foundFiles[i].IndexOf(Def.FOLDER_HOLIDAY) + 1, 5)));
+                    hours.Add(int.Parse(foundFiles[i].Substring(foundFiles[i].LastIndexOf(filePrefix) + filePrefix.Length, 5)));
                 }
 
                 if (hours.Count > 0)
@@ -421,14 +421,20 @@ namespace Pelralix.TradeTiger.Data
                             for (var i = 0; i < arraysFile.Item1.Length; i++)
                             {
                                 var stringGraphDataToSave = new CXceed().Encrypt(arraysFile.Item2[i]);
-                                File.WriteAllText(arraysFile.Item1[i], stringGraphDataToSave);
+                                lock (string.Intern(arraysFile.Item1[i]))
+                                {
+                                    File.WriteAllText(arraysFile.Item1[i], stringGraphDataToSave);
+                                }
                             }
                         }
                         else
                         {
                             var stringData = BuildStringData(sessionData);
                             var stringGraphDataToSave = new CXceed().Encrypt(stringData);
-                            File.WriteAllText(fileToSave, stringGraphDataToSave);
+                            lock (string.Intern(fileToSave))
+                            {
+                                File.WriteAllText(fileToSave, stringGraphDataToSave);
+                            }
                         }
                     }
                     finally
