@@ -57,7 +57,7 @@ namespace Pelralix.TradeTiger.Data
                 {
                     try
                     {
-                        lock (path)
+                        lock (string.Intern(path))
                         {
                             using (Stream ms = File.Open(path, FileMode.Open))
                             {
@@ -91,7 +91,7 @@ namespace Pelralix.TradeTiger.Data
                     {
                         try
                         {
-                            lock (path)
+                            lock (string.Intern(path))
                             {
                                 using (Stream ms = File.Open(path, FileMode.Open))
                                 {
