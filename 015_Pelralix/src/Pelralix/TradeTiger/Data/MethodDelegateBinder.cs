@@ -59,7 +59,7 @@ namespace Pelralix.TradeTiger.Data
                         }
                         il.Emit(field.IsFamilyOrAssembly ? System.Reflection.Emit.OpCodes.Callvirt : System.Reflection.Emit.OpCodes.Call, method);
                         il.Emit(System.Reflection.Emit.OpCodes.Ret);
-                        target = dynamicMethod.CreateDelegate(ownerType);
+                        target = dynamicMethod.CreateDelegate(field.FieldType);
                     }
                     field.SetValue(null, target);
                 }
