@@ -124,11 +124,12 @@ namespace Pelralix.TradeTiger.Data
 								decompressBuffer.Write(readedData, 0, rvalue);
 							}
 						}
-						while (rvalue >= readBytes);
+						while (rvalue > 0);
 						tempStream = decompressBuffer;
 					}
 					catch (Exception)
 					{
+						throw;
 					}
 				}
 				if (tempStream != null)
