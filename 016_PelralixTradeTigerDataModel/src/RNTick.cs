@@ -40,7 +40,7 @@ namespace Pelralix.TradeTiger.DataModel
                 FeedClose = MarketF.SafeDecimal(data[28]);
                 FeedLotQty = MarketI.SafeInt16(data[9]);
 
-                FeedTBQ = MarketI.SafeInt16(data[10]);
+                FeedTBQ = MarketI.SafeInt64(data[10]);
                 FeedTSQ = MarketI.SafeInt64(data[11]);
                 FeedLTP = MarketF.SafeDecimal(data[12]);
                 FeedLTT = data[13];
@@ -177,9 +177,8 @@ namespace Pelralix.TradeTiger.DataModel
                 FeedBQ = Convert.ToDecimal(feedData.BQ) / 10000;
                 FeedSQ = Convert.ToDecimal(feedData.SQ) / 10000;
                 FeedExchangeTime = FeedLocalTime.ToLocalTime().ToString();
-                // The binary path rounds value to a whole number, unlike the 4 places used by the
-                // text path.
-                FeedValue = Math.Round(Convert.ToDecimal(FeedTSQ * FeedLTQ) / 100000.00m, 0);
+                // The binary path rounds value to 4 places, the same as the text path.
+                FeedValue = Math.Round(Convert.ToDecimal(FeedTSQ * FeedLTQ) / 100000.00m, 4);
                 // A zero low makes this division throw, and the packet is marked as failed.
                 FeedPricePercChange = (FeedLTP - FeedLow) / FeedLow * 100f;
                 FeedOPP = 0;
@@ -203,8 +202,8 @@ namespace Pelralix.TradeTiger.DataModel
                 FeedLastTradeQty = feedData.LastTradeQty;
                 FeedBV = feedData.BV;
                 FeedSV = feedData.SV;
-                // The auction price is divided by 100, not by the 10000 used for the other prices.
-                FeedAuctionPrice = feedData.AuctionPrice / 100f;
+                // The auction price is divided by the 10000 used for the other prices.
+                FeedAuctionPrice = feedData.AuctionPrice / 10000f;
 
                 IsMarketFeedDLL = true;
             }
