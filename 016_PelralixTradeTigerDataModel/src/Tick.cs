@@ -1011,10 +1011,8 @@ namespace Pelralix.TradeTiger.DataModel
             set
             {
                 this.MarketWatchNewsHeadline = value;
-                // The event name raised here is "MarketWatchNewsHeadline", not this property's
-                // name "MARKETWATCHNEWS". A binding to MARKETWATCHNEWS will not refresh unless a
-                // listener maps that name.
-                RaisePropertyChanged("MarketWatchNewsHeadline");
+                // The event name raised here is this property's name "MARKETWATCHNEWS".
+                RaisePropertyChanged("MARKETWATCHNEWS");
             }
         }
         #endregion
@@ -1093,9 +1091,8 @@ namespace Pelralix.TradeTiger.DataModel
         {
             try
             {
-                // This guard admits a length of 13, but data[13] is then read. A 13-element
-                // message sets open, high, low and close, then throws IndexOutOfRangeException at
-                // the quantity, which is logged, and the pivot levels are not recomputed.
+                // This guard admits a length of 13. The quantity in data[13] is read only when
+                // present, so a 13-element message still recomputes the pivot levels.
                 if (data.Length >= 13)
                 {
                     PrevDayOpen = Convert.ToSingle(data[9]);
@@ -1108,7 +1105,7 @@ namespace Pelralix.TradeTiger.DataModel
                     {
                         Close = PrevDayClose;
                     }
-                    PrevDayQuantity = Convert.ToInt64(data[13]);
+                    PrevDayQuantity = data.Length > 13 ? Convert.ToInt64(data[13]) : PrevDayQuantity;
                     //Calculate Pivot, resistance and support levels
                     Pivot = (PrevDayHigh + PrevDayClose + PrevDayLow) / 3.0f;
                     PvtResistance3 = PrevDayHigh + 2 * (Pivot - PrevDayLow);
@@ -1158,15 +1155,15 @@ namespace Pelralix.TradeTiger.DataModel
         {
             try
             {
-                // As in the other overload, a 13-element array passes this check and then fails
-                // reading data[13], before the pivots are computed.
+                // As in the other overload, a 13-element array passes this check and data[13] is
+                // read only when present, so the pivots are still computed.
                 if (data.Length >= 13)
                 {
                     PrevDayOpen = Convert.ToSingle(data[9]);
                     PrevDayHigh = Convert.ToSingle(data[10]);
                     PrevDayLow = Convert.ToSingle(data[11]);
                     PrevDayClose = Convert.ToSingle(data[12]);
-                    PrevDayQuantity = Convert.ToInt64(data[13]);
+                    PrevDayQuantity = data.Length > 13 ? Convert.ToInt64(data[13]) : PrevDayQuantity;
                     //Calculate Pivot, resistance and support levels
                     Pivot = (PrevDayHigh + PrevDayClose + PrevDayLow) / 3.0f;
                     PvtResistance3 = PrevDayHigh + 2 * (Pivot - PrevDayLow);
@@ -1257,10 +1254,9 @@ namespace Pelralix.TradeTiger.DataModel
             // caller.
             int index = dprData[9].IndexOf('-');
 
-            // The date is read from field 6, but as above the " 00:00:00" format makes LUTime the
-            // constant " 00:00:00" regardless of the parsed date.
+            // The date is read from field 6, and LUTime takes it with its time of day.
             DateTime updatedDate = Utility.GetDateFromCimInt(dprData[6]);
-            this.LUTime = updatedDate.ToString(" 00:00:00");
+            this.LUTime = updatedDate.ToString(Constants.DateTimeFormat);
 
             // LUTime is assigned before the band is parsed, so a malformed band still leaves
             // LUTime changed while the circuit limits keep their old values.
