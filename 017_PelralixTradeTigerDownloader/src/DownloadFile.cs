@@ -105,6 +105,7 @@ public static class DownloadFile {
 				}
 			} catch (Exception ex) {
 				GeneralEvents.Reference.InvokeEvents (GeneralMessages.DownloadFile_ReadDownloadFileInfoFromFile__, ex);
+				throw;
 			}
 			return lsDownloadInfoInFiles;
 		}
@@ -148,7 +149,7 @@ public static class DownloadFile {
 				foreach (DownloadInfo downloadInfo in lsDownloadFileInfo) {
 					DownloadFileFromServer (downloadInfo, NoOfDownloadFail);
 				} {
-					// Second pass: each failed entry has its flag cleared and any partial file
+					// Second pass: each failed entry has its flags cleared and any partial file
 					// removed, then it is fetched again once. Entries that fail again are not
 					// retried.
 					var lsFailedDownload = lsDownloadFileInfo.Where (downloadinfo => downloadinfo.IsFileDownloadFail == true).ToList ( );
@@ -157,6 +158,7 @@ public static class DownloadFile {
 							foreach (DownloadInfo downloadinfo in lsFailedDownload) {
 								GeneralEvents.Reference.InvokeEvents (null, GeneralMessages.DownloadFile_RemoveFileFailedInSecondAttempt + downloadinfo.LocalSavedLocation);
 								downloadinfo.IsFileDownloadFail = false;
+								downloadinfo.IsFileDownloadSuccessful = false;
 								string filePath = Path.Combine (downloadinfo.LocalSaveFileDirectory, downloadinfo.LocalSavedLocation);
 								if (File.Exists (filePath)) {
 									File.Delete (filePath);
@@ -385,7 +387,7 @@ public static class DownloadFile {
 						GeneralEvents.Reference.InvokeEvents (GeneralMessages.DownloadFile_DownloadFileFromServer__HeadException, exHead);
 						GeneralEvents.Reference.InvokeEvents (null, GeneralMessages.DownloadFile_DownloadFileFromServer__ExceptionOccuredWhileDownloadTheFileOnServerSo + downloadInfo.LocalSavedLocation +
 							GeneralMessages.DownloadFile_DownloadFileFromServer__StoredDownloadPercentageIs +
-							downloadInfo.TotalFileSizeInMB + GeneralMessages.DownloadFile_DownloadFileFromServer__RemoteFileLengthIs + fs.Length);
+							downloadInfo.TotalFileSizeInMB + GeneralMessages.DownloadFile_DownloadFileFromServer__RemoteFileLengthIs + (fs != null && fs.CanSeek ? fs.Length.ToString ( ) : string.Empty));
 						string filepath = Path.Combine (downloadInfo.LocalSaveFileDirectory, downloadInfo.LocalSavedLocation);
 						if (httpWebResponse != null)
 							httpWebResponse.Close ( );
@@ -526,7 +528,7 @@ public static class DownloadFile {
 					string path = DownloadFilePath;
 					if (File.Exists (path)) {
 						using (FileStream fs = new FileStream (path, FileMode.Open, FileAccess.Read, FileShare.Read)) {
-							using (StreamReader sr = new StreamReader (fs, Encoding.Default)) {
+							using (StreamReader sr = new StreamReader (fs, Encoding.UTF8)) {
 								string strLine;
 								while ((strLine = sr.ReadLine ( )) != null) {
 									string [] splittedElement = strLine.Split (GeneralMessages.PipeSeparator.ToCharArray ( ));
@@ -587,10 +589,10 @@ public static class DownloadFile {
 				if (File.Exists (filePath)) {
 					File.SetAttributes (filePath, FileAttributes.Normal);
 					string [] existingfileContents = File.ReadAllLines (filePath);
-					// An index file that exists but has no lines causes a return without writing
-					// the new content.
+					// An index file that exists but has no lines is treated as holding no old
+					// lines, and the new content is still written.
 					if (existingfileContents == null || existingfileContents.Length == 0)
-						return;
+						existingfileContents = new string [0];
 					List < string > lsFileContent = existingfileContents.ToList ( );
 					foreach (string eachLine in existingfileContents) {
 						if (!string.IsNullOrEmpty (eachLine)) {
@@ -619,9 +621,9 @@ public static class DownloadFile {
 					// CreateNew throws if the file exists, which is why the old index is deleted
 					// above.
 					using (FileStream fs = new FileStream (filePath, FileMode.CreateNew)) {
-						// The content is written as ASCII, so any non-ASCII character in a path
-						// becomes '?'.
-						byte[] writableContent = Encoding.ASCII.GetBytes (content);
+						// The content is written as UTF-8, so non-ASCII characters in a path are
+						// kept.
+						byte[] writableContent = Encoding.UTF8.GetBytes (content);
 						fs.Write (writableContent, 0, writableContent.Length);
 					}
 					File.SetAttributes (filePath, File.GetAttributes (filePath) | FileAttributes.Hidden | FileAttributes.ReadOnly);
