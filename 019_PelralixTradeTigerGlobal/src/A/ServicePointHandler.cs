@@ -124,7 +124,10 @@ namespace A
                 {
                     byte[] requestBytes = GBE.A().GetBytes(current.B);
                     AXD.A(GeneralEvents.Reference, "ServicePointHandler", "Req. : " + current.A.ToString() + ":" + current.ajy.ToString());
-                    webRequest.GetRequestStream().Write(requestBytes, 0, requestBytes.Length);
+                    using (Stream requestStream = webRequest.GetRequestStream())
+                    {
+                        requestStream.Write(requestBytes, 0, requestBytes.Length);
+                    }
                     AXD.A(GeneralEvents.Reference, "ServicePointHandler", "Reqest end.  : " + current.A.ToString() + ":" + current.ajy.ToString());
                     ByteInfo.A(ReqResType.Request, requestBytes.Length);
                 }
@@ -134,10 +137,9 @@ namespace A
                 // read at the same time.
                 lock (requestQueue)
                 {
-                    // The head of the queue is assumed to be the current request; if
-                    // ClearRequestQueue ran meanwhile, the count may be zero and nothing is
-                    // dequeued.
-                    if (requestQueue.Count > 0)
+                    // The head of the queue is dequeued only when it is the current request; if
+                    // ClearRequestQueue ran meanwhile, nothing is dequeued.
+                    if (requestQueue.Count > 0 && requestQueue.Peek().Equals(current))
                     {
                         requestQueue.Dequeue();
                         AXD.A(GeneralEvents.Reference, "ServicePointHandler", "Request dequeued " + current.A.ToString() + ":" + current.ajy.ToString());
@@ -257,6 +259,10 @@ namespace A
                 {
                     current.aka(current.A, current.ajy, current.C, ex);
                 }
+                if (ex.Response != null)
+                {
+                    ex.Response.Close();
+                }
             }
             catch (TimeoutException ex)
             {
@@ -291,7 +297,7 @@ namespace A
                 {
                     lock (requestQueue)
                     {
-                        if (requestQueue.Count > 0)
+                        if (requestQueue.Count > 0 && requestQueue.Peek().Equals(current))
                         {
                             requestQueue.Dequeue();
                             AXD.A(GeneralEvents.Reference, "ServicePointHandler", "Request queued " + current.A.ToString() + ":" + current.ajy.ToString());
@@ -339,7 +345,10 @@ namespace A
                     {
                         byte[] requestBytes = GBE.A().GetBytes(current.B);
                         AXD.A(GeneralEvents.Reference, "ServicePointHandler", "Req. : " + current.A.ToString() + ":" + current.ajy.ToString());
-                        webRequest.GetRequestStream().Write(requestBytes, 0, requestBytes.Length);
+                        using (Stream requestStream = webRequest.GetRequestStream())
+                        {
+                            requestStream.Write(requestBytes, 0, requestBytes.Length);
+                        }
                         AXD.A(GeneralEvents.Reference, "ServicePointHandler", "Reqest end.  : " + current.A.ToString() + ":" + current.ajy.ToString());
                     }
                     using (HttpWebResponse webResponse = (HttpWebResponse)webRequest.GetResponse())
@@ -382,6 +391,10 @@ namespace A
                 if (current.akb.Length > index)
                 {
                     AXD.A(GeneralEvents.Reference, "ServicePointHandler-AllocateRequest", "Exception. Req. : " + HYE.A(OXE.A(current.akb, index), ServerConstant.ahy, ServerConstant.ahz));
+                }
+                if (ex.Response != null)
+                {
+                    ex.Response.Close();
                 }
                 result = string.Empty;
             }
@@ -426,7 +439,10 @@ namespace A
                     if (current.B != null)
                     {
                         byte[] requestBytes = GBE.A().GetBytes(current.B);
-                        webRequest.GetRequestStream().Write(requestBytes, 0, requestBytes.Length);
+                        using (Stream requestStream = webRequest.GetRequestStream())
+                        {
+                            requestStream.Write(requestBytes, 0, requestBytes.Length);
+                        }
                     }
                     using (HttpWebResponse webResponse = (HttpWebResponse)webRequest.GetResponse())
                     {
@@ -451,6 +467,10 @@ namespace A
                 if (current.akb.Length > index)
                 {
                     AXD.A(GeneralEvents.Reference, "HandleSynRequest", "Exception. Req. : " + HYE.A(OXE.A(current.akb, index), ServerConstant.ahy, ServerConstant.ahz));
+                }
+                if (ex.Response != null)
+                {
+                    ex.Response.Close();
                 }
             }
             catch (Exception ex)
