@@ -991,7 +991,7 @@ namespace Pelralix.TradeTiger.Global.DFT
 		{
 			try
 			{
-				Req = 9191L;
+				Req = 8191L;
 				Digits = 13;
 				Custid = WME.A(data.GetValueOrDefault(VVD.A(4236)));
 				qty = WME.A(data.GetValueOrDefault(VVD.A(20626)));
