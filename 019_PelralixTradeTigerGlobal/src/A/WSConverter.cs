@@ -38,9 +38,8 @@ namespace A
 				{
 					'|'
 				});
-				// This tests the whole string, not the field count, so a short line throws on
-				// indexing and the partly filled result is still returned after logging.
-				if (e.Length > 0)
+				// A line with fewer than five fields leaves the default result unfilled.
+				if (array.Length > 4)
 				{
 					Tuple<WSTransCode, TUD> tuple = ToWSTransCode(Utility.ParseEnumValue<RequestTranCode>(array[2].Trim(), true));
 					result.TransCode = tuple.Item1;
