@@ -31,6 +31,7 @@ namespace Pelralix.TradeTiger.Global
             set
             {
                 time = value;
+                OnPropertyChanged("Time");
             }
         }
 
@@ -44,6 +45,7 @@ namespace Pelralix.TradeTiger.Global
             set
             {
                 exchange = value;
+                OnPropertyChanged("Exchange");
             }
         }
 
@@ -57,6 +59,7 @@ namespace Pelralix.TradeTiger.Global
             set
             {
                 scripName = value;
+                OnPropertyChanged("ScripName");
             }
         }
 
@@ -70,6 +73,7 @@ namespace Pelralix.TradeTiger.Global
             set
             {
                 price = value;
+                OnPropertyChanged("Price");
             }
         }
 
@@ -83,12 +87,19 @@ namespace Pelralix.TradeTiger.Global
             set
             {
                 action = value;
+                OnPropertyChanged("Action");
             }
         }
         #endregion
 
         #region INotifyPropertyChanged Members
         public event PropertyChangedEventHandler PropertyChanged;
+        private void OnPropertyChanged(string propertyName)
+        {
+            PropertyChangedEventHandler handler = PropertyChanged;
+            if (handler != null)
+                handler(this, new PropertyChangedEventArgs(propertyName));
+        }
         #endregion
     }
 }
