@@ -67,9 +67,10 @@ namespace Pelralix.TradeTiger.Global
         }
       }
 
-      // This runs even when parsing failed. This constructor seeds no defaults, so the getters
-      // throw KeyNotFoundException if CustomerName, LoginID or S2KID was absent.
-      this.DisplayName = this.FillDisplayNameAndProductServiceID(this.CustomerName) + "," + this.LoginID + "," + this.S2KID;
+      // This runs even when parsing failed. This constructor seeds no defaults, so DisplayName
+      // is left unset if CustomerName, LoginID or S2KID was absent.
+      if (this.data.ContainsKey(Global.G("AdminUserInfo.CustomerName")) && this.data.ContainsKey(Global.G("AdminUserInfo.LoginID")) && this.data.ContainsKey(Global.G("AdminUserInfo.S2KID")))
+        this.DisplayName = this.FillDisplayNameAndProductServiceID(this.CustomerName) + "," + this.LoginID + "," + this.S2KID;
     }
 
     public bool IsParsed { get; set; }
