@@ -24,6 +24,8 @@ namespace Pelralix.TradeTiger.Global
 
     private static ObservableCollectionEx<AlertList> alertHolderData = new ObservableCollectionEx<AlertList>();
 
+    private static int orderid = 1;
+
     public static event AddAlertHandler OnAddAlert;
     /// <summary>
     /// Each entry of alertdata is one alert whose fields are split on any of the separator
@@ -49,7 +51,6 @@ namespace Pelralix.TradeTiger.Global
         alert.PriceCondition = Global.GetConstantDisplayString((Constants.PriceCondition)Convert.ToInt32(d[3]));
         alert.ToolValue = d[5];
         alert.ToolConditionValue = Convert.ToInt32(d[4]);
-        int orderid = 1;
         alert.OrderID = Global.IncrementInt(ref orderid);
         alert.Message = d[15];
         alert.Recipient = d[16];
@@ -92,13 +93,13 @@ namespace Pelralix.TradeTiger.Global
 
     public static IEnumerable<AlertList> GetAlert(GraphKey graphKey)
     {
-      return alertHolderData.AsParallel().Where(e => e.GraphKey.GetHashCode() == graphKey.ToString().GetHashCode());
+      return alertHolderData.AsParallel().Where(e => string.Equals(e.GraphKey, graphKey.ToString()));
     }
 
     public static IEnumerable<AlertList> GetAlert(string graphKey, string toolKey)
     {
-      return alertHolderData.AsParallel().Where(e => e.ToolKey.GetHashCode() == toolKey.GetHashCode()
-                                        && e.GraphKey.GetHashCode() == graphKey.GetHashCode());
+      return alertHolderData.AsParallel().Where(e => string.Equals(e.ToolKey, toolKey)
+                                        && string.Equals(e.GraphKey, graphKey));
     }
 
     public delegate void AddAlertHandler(string graphKey, IEnumerable<AlertList> addAlerts);
