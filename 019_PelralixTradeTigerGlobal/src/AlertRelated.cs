@@ -90,9 +90,8 @@ namespace Pelralix.TradeTiger.Global
         public string Toolkey
         {
             get { return toolkey; }
-            // Unlike the other setters, this one raises no PropertyChanged, even though
-            // DisplayCondition reads toolkey.
-            set { toolkey = value; }
+            // DisplayCondition reads toolkey, so it is notified here as well.
+            set { toolkey = value; Notify("Toolkey"); Notify("DisplayCondition"); }
         }
 
         public int RemindMe
