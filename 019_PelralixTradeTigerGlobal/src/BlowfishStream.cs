@@ -187,7 +187,7 @@ namespace Pelralix.TradeTiger.Global
 			{
 				int num2 = nLen - nLen % 8;
 				int num3 = this.ReadFully(buf, nOfs, num2);
-				if (num2 > num3)
+				if (num2 > num3 || this.IsEndOfStream())
 				{
 					if (num3 % 8 != 0)
 					{
@@ -245,8 +245,8 @@ namespace Pelralix.TradeTiger.Global
 
 		public override void WriteByte(byte bData)
 		{
-			this.buffer[8] = bData;
-			this.Write(this.buffer, 8, 1);
+			this.buffer[this.buffer.Length - 1] = bData;
+			this.Write(this.buffer, this.buffer.Length - 1, 1);
 		}
 
 		public override void Write(byte[] buf, int nOfs, int nLen)
