@@ -53,6 +53,7 @@ namespace Pelralix.TradeTiger.Global
         /// </summary>
         public override string ToString()
         {
+            string entryOrderId = OrderID;
             try
             {
                 StringBuilder sb = new StringBuilder();
@@ -119,9 +120,9 @@ namespace Pelralix.TradeTiger.Global
                               "Quantity : " + (Quantity.ToString()) +
                               "_Qty= ");
                     // Besides writing the side, B/BM set OrderID to the ordered status and S/SS/SM
-                    // set it to the pending status. This changes the object, so a second ToString
-                    // call prints that status as the OrderId. TSL, BKT, IgControl and None write
-                    // no side and leave OrderID unchanged.
+                    // set it to the pending status. The entry value is put back before the method
+                    // returns, so a second ToString call prints the same OrderId. TSL, BKT,
+                    // IgControl and None write no side and leave OrderID unchanged.
                     switch (OrderTradeType)
                     {
                         case Constants.OrderTradeType.B:
@@ -446,6 +447,7 @@ namespace Pelralix.TradeTiger.Global
                 }
                 #endregion
 
+                OrderID = entryOrderId;
                 return sb.ToString();
             }
             catch (Exception ex)
@@ -455,6 +457,7 @@ namespace Pelralix.TradeTiger.Global
                 Logger.Logger.LogError(GeneralEvents.Reference, this,
                     "ToString() : " + ex.StackTrace + ex.Message);
 
+                OrderID = entryOrderId;
                 return string.Empty;
             }
         }
