@@ -37,10 +37,13 @@ namespace Pelralix.TradeTiger.Global
 					{
 						' '
 					})[0];
-					this.Series = array[2].Split(new char[]
+					if (array[2].IndexOf(' ') >= 0)
 					{
-						' '
-					})[1];
+						this.Series = array[2].Split(new char[]
+						{
+							' '
+						})[1];
+					}
 					this.CompanyName = array[3].ToUpper();
 					this.IndexList = string.Concat(array[4], StringTable.Get(24035));
 				}
