@@ -43,8 +43,8 @@ namespace Pelralix.TradeTiger.Global
                     this.CompanyIndexGroup = Convert.ToSingle(sdata[7].Trim());
 
                     // The optional index and price fields are read only when there are more than
-                    // nine fields. Index 12 must exist here, or the parse falls into the catch.
-                    if (sdata.Length > 9)
+                    // twelve fields, so index 12 always exists here.
+                    if (sdata.Length > 12)
                     {
                         this.Indices = sdata[8].Trim();
                         this.WeightageIndices = Convert.ToSingle(sdata[9].Trim());
