@@ -64,11 +64,11 @@ namespace Pelralix.TradeTiger.Global
                         }
                         else
                         {
-                            // Builds the text as the last two characters of PubDate, then "20",
-                            // then everything before those two characters, and parses it with the
+                            // Builds the text as everything before the last two characters of
+                            // PubDate, then "20", then those last two characters, and parses it with the
                             // current culture. The result is cached in pubDateT only when it
                             // differs from default(DateTime).
-                            return pubDateT = Convert.ToDateTime(this.PubDate.Substring(this.PubDate.Length - 2) + "20" + this.PubDate.Substring(0, this.PubDate.Length - 2));
+                            return pubDateT = Convert.ToDateTime(this.PubDate.Substring(0, this.PubDate.Length - 2) + "20" + this.PubDate.Substring(this.PubDate.Length - 2));
                         }
                     }
                     else
