@@ -219,7 +219,7 @@ namespace Pelralix.TradeTiger.Global
         /// value, so this always picks the second address. Assigning AppID later does not change
         /// this string.
         /// </summary>
-        public static string DftAddrress = AppID == AppIDs.COMM ? "https://surveillance-comm.example/reports/InstaTradeTiger.aspx?l=4&amp;exa=1001&amp;tt=1" : "https://surveillance.example/reports/InstaTradeTiger.aspx?l=4&amp;exa=1001&amp;tt=1";
+        public static string DftAddrress = AppID == AppIDs.COMM ? "https://surveillance-comm.example" : "https://surveillance.example";
         /// <summary>
         /// Every URL built from DftAddrress is fixed when the type initialises. Changing
         /// DftAddrress afterwards leaves these values pointing at the old host, so they must be
@@ -463,7 +463,7 @@ namespace Pelralix.TradeTiger.Global
 
         public static List<string> DataLog = new List<string>();
         public static int ExceptionCount = 100;
-        public static string ExceptionLogServer = UrlhttpStart + DftAddrress + "/reports/TTExceptionLog/addExceptionLog.aspx";
+        public static string ExceptionLogServer = DftAddrress + "/reports/TTExceptionLog/addExceptionLog.aspx";
         /// <summary>
         /// Length of the path part alone. With the value above, "/reports/TTDataService.aspx" gives
         /// 27 characters whatever host DftAddrress holds.
