@@ -186,11 +186,14 @@ namespace Pelralix.TradeTiger.Global
                     // FeatureControl key itself is absent.
                     if (regk.GetValue(KeyName) == null)
                     {
-                        regk = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Microsoft\Internet Explorer\Main\FeatureControl\FEATURE_BROWSER_EMULATION");
-                        // 11001 is the browser-emulation value for IE11 edge mode in this registry
-                        // feature.
-                        regk.SetValue(KeyName, 11001);
+                        using (RegistryKey createdKey = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Microsoft\Internet Explorer\Main\FeatureControl\FEATURE_BROWSER_EMULATION"))
+                        {
+                            // 11001 is the browser-emulation value for IE11 edge mode in this registry
+                            // feature.
+                            createdKey.SetValue(KeyName, 11001);
+                        }
                     }
+                    regk.Close();
                 }
             }
             catch (UnauthorizedAccessException str)
@@ -245,6 +248,7 @@ namespace Pelralix.TradeTiger.Global
                     }
 
                     bool returnValue = process.Start();
+                    process.Dispose();
                     GeneralEvents.Write(GeneralEvents.Reference, null, Resources.Constant_WC133);
                     // Returns true once the helper is launched; it does not wait for the
                     // registration to finish.
@@ -834,16 +838,15 @@ namespace Pelralix.TradeTiger.Global
 
                 DFTWebResponse response = JsonParser.ConverToObject<DFTWebResponse>(WebServiceRequest.DftAES.Decrypt(dftResponse.skRes));
 
-                // This dereferences response before the null check below, so a null response
-                // throws here and is only logged by the outer catch. An empty ResData returns
-                // silently.
-                if (response.ResData == null || response.ResData.Length == 0) return;
+                // A null response falls through to the null branch below. An empty ResData
+                // returns silently.
+                if (response != null && (response.ResData == null || response.ResData.Length == 0)) return;
 
                 if (response == null)
                 {
                     MessageBoxResult msg = MessageBox.Show(Resources.UI_NULL, Resources.UI_NULL, MessageBoxButton.OK, MessageBoxImage.Information);
                     MessageBoxResult msgNoData = MessageBox.Show(Resources.UI_NORESPONSE, Resources.Warning_WC34, MessageBoxButton.OK, MessageBoxImage.Information);
-                    if (response.stat == Const.Not_Ok)
+                    if (response != null && response.stat == Const.Not_Ok)
                     {
                         XSKAuth = null;
                         GeneralEvents.Write(GeneralEvents.Reference, null, Resources.UI_XSKAuth + XSKAuth);
