@@ -803,21 +803,25 @@ namespace Pelralix.TradeTiger.Global
             {
                 Microsoft.Win32.RegistryKey regKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("Software\\Microsoft\\Internet Explorer");
 
+                using (regKey)
                 if (regKey != null)
                 {
                     var IeVersion = regKey.GetValue("svcVersion");
 
                     if (IeVersion != null)
                     {
-                        // Reads svcVersion as major.minor. A major below 9 is rejected, and a
-                        // minor below 10 is rejected even when the major is higher, so "11.0.9600"
-                        // returns false. A value with no dot passes the major check and falls
+                        // Reads svcVersion as major.minor. A major below 9 is rejected and a major
+                        // above 9 is accepted; for major 9 a minor below 10 is rejected. A value
+                        // "9" with no dot passes the major check and falls
                         // through to the false at the end. A part that is not a number throws, the
                         // exception is traced, and the result is false.
                         var versionTemp = IeVersion.ToString().Split(new char[] { '.' });
 
                         if (Convert.ToInt32(versionTemp[0]) < 9)
                             return false;
+
+                        if (Convert.ToInt32(versionTemp[0]) > 9)
+                            return true;
 
                         if (versionTemp.Length > 1)
                         {
