@@ -44,7 +44,7 @@ namespace Pelralix.TradeTiger.Global
                         }
                         // Only values that pass both tests are added. A value equal to the marker
                         // string is treated the same as an empty slot.
-                        if (dpId.ToString() != "UNREADABLE" && !string.IsNullOrEmpty(dpId))
+                        if (!string.IsNullOrEmpty(dpId) && dpId.ToString() != "UNREADABLE")
                         {
                             Constants.lstDpIDNormal.Add(dpId);
                         }
