@@ -269,10 +269,9 @@ namespace Pelralix.TradeTiger.Global
                     GlobalLoggers.Logger(GeneralEvents.Reference, "NewsData Parsing", "Error ---  " + ex.Message);
                 }
 
-                // Records from a packet flagged as last still add to the batch count but are not
-                // returned to the caller.
-                if (!news.IsLastPacket)
-                    list.Add(news);
+                // Records from a packet flagged as last add to the batch count and are returned to
+                // the caller as well.
+                list.Add(news);
             }
             return list;
         }
@@ -408,6 +407,23 @@ namespace Pelralix.TradeTiger.Global
 
                 other.IsLastPacket = data[9].ToBoolean();
 
+                switch ((Constants.HeckylConditionCode)data[8].ToInt32())
+                {
+                    case Constants.HeckylConditionCode.Downgrade:
+                    case Constants.HeckylConditionCode.Upgrade:
+                        count_4++;
+                        break;
+                    case Constants.HeckylConditionCode.StakeBuySell:
+                        count_3++;
+                        break;
+                    case Constants.HeckylConditionCode.FundActivity:
+                        count_2++;
+                        break;
+                    case Constants.HeckylConditionCode.Events:
+                        count_1++;
+                        break;
+                }
+
                 try
                 {
                     other.ScripCode = data[ts + 13];
@@ -428,9 +444,9 @@ namespace Pelralix.TradeTiger.Global
                     other.IsParsed = true;
                     other.Version = Convert.ToInt64(data[12].ToInt32());
 
-                    // This counter is incremented only inside the last-packet branch, so the
-                    // comparison with data[10] sees one added to the stored value. The counter is
-                    // reset right after the comparison.
+                    // Each record adds to its counter at the start of the loop, so the comparison
+                    // with data[10] sees the whole batch. The counter is reset right after the
+                    // comparison.
                     if (other.IsLastPacket && i == TC - 1)
                     {
                         var indresult = other.ConditionCode;
@@ -438,7 +454,6 @@ namespace Pelralix.TradeTiger.Global
                         switch (indresult)
                         {
                             case Constants.HeckylConditionCode.Downgrade:
-                                count_4++;
 
                                 if (data[10].ToInt32() != count_4)
                                 {
@@ -448,7 +463,6 @@ namespace Pelralix.TradeTiger.Global
                                 break;
 
                             case Constants.HeckylConditionCode.Upgrade:
-                                count_4++;
 
                                 if (data[10].ToInt32() != count_4)
                                 {
@@ -458,7 +472,6 @@ namespace Pelralix.TradeTiger.Global
                                 break;
 
                             case Constants.HeckylConditionCode.StakeBuySell:
-                                count_3++;
 
                                 if (data[10].ToInt32() != count_3)
                                 {
@@ -468,7 +481,6 @@ namespace Pelralix.TradeTiger.Global
                                 break;
 
                             case Constants.HeckylConditionCode.FundActivity:
-                                count_2++;
 
                                 if (data[10].ToInt32() != count_2)
                                 {
@@ -478,7 +490,6 @@ namespace Pelralix.TradeTiger.Global
                                 break;
 
                             case Constants.HeckylConditionCode.Events:
-                                count_1++;
 
                                 if (data[10].ToInt32() != count_1)
                                 {
@@ -495,8 +506,7 @@ namespace Pelralix.TradeTiger.Global
                     GlobalLoggers.Logger(GeneralEvents.Reference, "OtherNewsData", "Error ---  " + ex.Message);
                 }
 
-                if (!other.IsLastPacket)
-                    list.Add(other);
+                list.Add(other);
             }
             return list;
         }
@@ -618,6 +628,7 @@ namespace Pelralix.TradeTiger.Global
             for (int i = 0; i < TC; i++)
             {
                 count_1++;
+                len = (data.Length - 13) / TC;
                 ts = i * len;
 
                 CorpActionData corpAct = new CorpActionData();
@@ -661,8 +672,7 @@ namespace Pelralix.TradeTiger.Global
                     corpAct.IsParsed = false;
                 }
 
-                if (!corpAct.IsLastPacket)
-                    list.Add(corpAct);
+                list.Add(corpAct);
             }
             return list;
         }
@@ -821,6 +831,7 @@ namespace Pelralix.TradeTiger.Global
                 // This counter is static and is shared across packets until the last packet of a
                 // batch resets it.
                 count_1++;
+                len = (data.Length - 13) / TC;
                 ts = i * len;
 
                 EventTimer evt = new EventTimer();
@@ -856,8 +867,7 @@ namespace Pelralix.TradeTiger.Global
                     evt.IsParsed = false;
                 }
 
-                // Unlike the other stores, records from a packet flagged as last are returned here
-                // as well.
+                // As in News, records from a packet flagged as last are returned here as well.
                 list.Add(evt);
             }
             return list;
