@@ -104,7 +104,7 @@ namespace Pelralix.TradeTiger.Global
 
                         // Every downloaded record should be either kept or counted as a duplicate.
                         // A mismatch logs the records added in this download for inspection.
-                        if (NoOfRecordDownloaded != lstCADerived.Count + NoOfRecordDownloadedWithDuplicate)
+                        if (NoOfRecordDownloaded != lstCADerivedTmp.Count + NoOfRecordDownloadedWithDuplicate)
                         {
                             PrintCaLocationCaseList();
                         }
@@ -123,6 +123,7 @@ namespace Pelralix.TradeTiger.Global
                     // and consistency checks from zero.
                     NoOfRecordDownloaded = 0;
                     NoOfRecordDownloadedWithDuplicate = 0;
+                    lstCADerivedTmp.Clear();
                 }
             }
             catch (Exception e1)
@@ -161,9 +162,8 @@ namespace Pelralix.TradeTiger.Global
         {
             try
             {
-                // File.Exists is given the folder path, not the file inside it, so this check
-                // fails for a directory and the cache is only read when the path names a file.
-                if (File.Exists(file))
+                // The cache file inside the given folder is read only when it exists.
+                if (File.Exists(file + @"/tmp.dat"))
                 {
                     using (Stream fs = new FileStream(file + @"/tmp.dat", FileMode.Open, FileAccess.Read))
                     {
