@@ -51,10 +51,17 @@ namespace Pelralix.TradeTiger.Global
                 // non-ASCII text takes more than one byte each.
                 req.ContentLength = bytes.Length;
                 req.ContentType = "application/x-www-form-urlencoded";
-                (req.GetRequestStream()).Write(bytes, 0, bytes.Length);
+                using (var reqStream = req.GetRequestStream())
+                {
+                    reqStream.Write(bytes, 0, bytes.Length);
+                }
                 // The response is read with the system default encoding, not UTF-8.
-                var result = new StreamReader(req.GetResponse().GetResponseStream(), Encoding.Default)
-                    .ReadToEnd();
+                string result;
+                using (var response = req.GetResponse())
+                using (var reader = new StreamReader(response.GetResponseStream(), Encoding.Default))
+                {
+                    result = reader.ReadToEnd();
+                }
                 
                 var token = "\"";
                 var replace = "";
