@@ -50,13 +50,13 @@ namespace Pelralix.TradeTiger.Global.DFT
                             var origRec = (Array)fieldInfo.GetValue(obj);
                             for (var i = 0; i < origRec.Length; i++)
                             {
-                                totSize += Marshal.SizeOf(origRec.GetValue(i));
+                                totSize += ConvertToByte(origRec.GetValue(i), isBse64Encoding, isLittleEndian, false).Length;
                             }
                         }
                     }
                     else if (fieldInfo.FieldType != typeof(string))
                     {
-                        totSize += Marshal.SizeOf(fieldInfo.FieldType);
+                        totSize += Marshal.SizeOf(GetWriteType(fieldInfo.FieldType));
                     }
                     else
                     {
@@ -93,9 +93,9 @@ namespace Pelralix.TradeTiger.Global.DFT
                     if (field.FieldType.IsArray)
                     {
                         var rec = (Array) field.GetValue(obj);
-                        for (var j = 0; j < rec.Length; j++)
+                        for (var j = 0; rec != null && j < rec.Length; j++)
                         {
-                            var tempRec = ConvertToByte(rec.GetValue(j), true, true, false);
+                            var tempRec = ConvertToByte(rec.GetValue(j), true, isLittleEndian, false);
                             listBytes.Add(tempRec);
                         }
 
@@ -120,8 +120,9 @@ namespace Pelralix.TradeTiger.Global.DFT
                     }
                     else
                     {
-                        recordBufferLen = (short) Marshal.SizeOf(field.FieldType);
-                        var cnv = field.GetValue(obj);
+                        var fieldType = GetWriteType(field.FieldType);
+                        recordBufferLen = (short) Marshal.SizeOf(fieldType);
+                        var cnv = fieldType == field.FieldType ? field.GetValue(obj) : Convert.ChangeType(field.GetValue(obj), fieldType);
                         arrRecord = (byte[]) (BitConverter.GetBytes((dynamic) cnv));
 
                         if (isLittleEndian)
@@ -137,6 +138,7 @@ namespace Pelralix.TradeTiger.Global.DFT
             catch (Exception ex)
             {
                 GblMethods.WriteLog(GeneralEvents.Reference, null, "BSConverter:" + ex.ToString());
+                buffer = null;
             }
             return buffer;
         }
@@ -233,13 +235,14 @@ namespace Pelralix.TradeTiger.Global.DFT
                     {
                         objStruct = (T) Activator.CreateInstance(objType);
                     }
+                    object boxedStruct = objStruct;
                     var fields = objStruct.GetType().GetFields();
 
                     foreach (var field in fields)
                     {
                         if (bData.Length == offSet)
                         {
-                            return objStruct;
+                            return (T) boxedStruct;
                         }
 
                         var newOff = 0;
@@ -249,7 +252,7 @@ namespace Pelralix.TradeTiger.Global.DFT
                             var tempObj
                                 = ConvertToStruct<object[]>(bData, ref offSet, field.FieldType, isOldStructLen,
                                     isOldStructLen ? 2 : recCountLength, isOldStructLen ? 2 : recSizeLength);
-                            field.SetValue(objStruct, tempObj);
+                            field.SetValue(boxedStruct, tempObj);
                         }
                         else
                         {
@@ -271,7 +274,7 @@ namespace Pelralix.TradeTiger.Global.DFT
                                 offSet = offSet + 4;
                                 var tempObj = ConvertToStruct<object>(bData, ref offSet, field.FieldType, isOldStructLen,
                                     isOldStructLen ? 2 : recCountLength, isOldStructLen ? 2 : recSizeLength);
-                                field.SetValue(objStruct, tempObj);
+                                field.SetValue(boxedStruct, tempObj);
                                 continue;
                             }
                             else if (field.FieldType.IsEnum)
@@ -293,10 +296,11 @@ namespace Pelralix.TradeTiger.Global.DFT
                                     Array.Reverse(tempByt);
                                 }
                             }
-                            field.SetValue(objStruct, TypeConversion(tempByt, field.FieldType));
+                            field.SetValue(boxedStruct, TypeConversion(tempByt, field.FieldType));
                             offSet = offSet + newOff;
                         }
                     }
+                    objStruct = (T) boxedStruct;
                 }
 
                 return objStruct;
@@ -321,6 +325,20 @@ namespace Pelralix.TradeTiger.Global.DFT
                 throw new ArgumentOutOfRangeException("length");
             }
             return length;
+        }
+
+        /// <summary>
+        /// this method is used to provide the type written for a field value
+        /// </summary>
+        /// <param name="type"></param>
+        /// <returns></returns>
+        private static Type GetWriteType(Type type)
+        {
+            if (type.IsEnum)
+            {
+                return type.GetEnumUnderlyingType();
+            }
+            return type == typeof(bool) ? typeof(int) : type;
         }
 
         /// <summary>
@@ -414,6 +432,7 @@ namespace Pelralix.TradeTiger.Global.DFT
             catch (Exception ex)
             {
                 GblMethods.WriteLog(GeneralEvents.Reference, null, "BSConverter:" + ex.ToString());
+                buffer = null;
             }
 
             return buffer;
@@ -532,6 +551,7 @@ namespace Pelralix.TradeTiger.Global.DFT
                     recordBufferLen = (short) Marshal.SizeOf(prop.PropertyType);
                     var cnv = prop.GetValue(obj, null);
                     arrRecord = (byte[])(BitConverter.GetBytes((dynamic)cnv));
+                    Array.Resize(ref arrRecord, recordBufferLen);
 
                     if (isLittleEndian)
                     {
@@ -575,9 +595,10 @@ namespace Pelralix.TradeTiger.Global.DFT
                     {
                         Array.Reverse(bData, offSet, recCountLength);
                     }
-                    var recordCount = recCountLength == 4
+                    var recordCount = CheckLength(recCountLength == 4
                         ? BitConverter.ToInt32(bData, offSet)
-                        : BitConverter.ToInt16(bData, offSet);
+                        : BitConverter.ToInt16(bData, offSet),
+                        (bData.Length - offSet - recCountLength) / Math.Max(recSizeLength, 1));
                     objStruct = (T)Activator.CreateInstance(objType ?? typeof(T), new object[] { recordCount });
                     offSet = offSet + recCountLength;
                     for (var i = 0; i < recordCount; i++)
@@ -757,9 +778,10 @@ namespace Pelralix.TradeTiger.Global.DFT
                     {
                         Array.Reverse(bData, offSet, recCountLength);
                     }
-                    var recordCount = recCountLength == 4
+                    var recordCount = CheckLength(recCountLength == 4
                         ? BitConverter.ToInt32(bData, offSet)
-                        : BitConverter.ToInt16(bData, offSet);
+                        : BitConverter.ToInt16(bData, offSet),
+                        (bData.Length - offSet - recCountLength) / Math.Max(recSizeLength, 1));
                     objStruct = (T)Activator.CreateInstance(objType ?? typeof(T), new object[] { recordCount });
                     offSet = offSet + recCountLength;
                     for (var i = 0; i < recordCount; i++)
@@ -949,7 +971,7 @@ namespace Pelralix.TradeTiger.Global.DFT
                         
                         var tempObj = ConvertToStructPropWS<object>(tempByt, ref tempOffSet,
                             objStruct.GetType().GetElementType(), isOldStructLen,
-                            isOldStructLen ? 2 : recCountLength, isOldStructLen ? 2 : recSizeLength);
+                            isOldStructLen ? 2 : recCountLength, isOldStructLen ? 2 : recSizeLength, isSkipProp: isSkipProp);
 
                         offSet = offSet + tempOffSet;
 
@@ -977,7 +999,7 @@ namespace Pelralix.TradeTiger.Global.DFT
 
                     var properties1 = objStruct.GetType().GetProperties(BindingFlags.Instance |
                                                 BindingFlags.Public |
-                                                BindingFlags.NonPublic);
+                                                BindingFlags.NonPublic).Where(q => q.CanWrite).ToArray();
 
                     var properties = (isSkipProp) ?
                         properties1.Where(q => (q.GetCustomAttributes(typeof(SkipPropertyAttribute), true).Length == 0)).ToArray()
@@ -996,7 +1018,7 @@ namespace Pelralix.TradeTiger.Global.DFT
                         {
                             var tempObj
                                 = ConvertToStructPropWS<object[]>(bData, ref offSet, prop.PropertyType, isOldStructLen,
-                                    isOldStructLen ? 2 : recCountLength, isOldStructLen ? 2 : recSizeLength);
+                                    isOldStructLen ? 2 : recCountLength, isOldStructLen ? 2 : recSizeLength, isSkipProp: isSkipProp);
                             prop.SetValue(objStruct, tempObj);
                         }
                         else
@@ -1017,7 +1039,7 @@ namespace Pelralix.TradeTiger.Global.DFT
                             else if (prop.PropertyType.IsClass)
                             {
                                 var tempObj = ConvertToStructPropWS<object>(bData, ref offSet, prop.PropertyType, isOldStructLen,
-                                    isOldStructLen ? 2 : recCountLength, isOldStructLen ? 2 : recSizeLength);
+                                    isOldStructLen ? 2 : recCountLength, isOldStructLen ? 2 : recSizeLength, isSkipProp: isSkipProp);
                                 prop.SetValue(objStruct, tempObj);
                                 continue;
                             }
