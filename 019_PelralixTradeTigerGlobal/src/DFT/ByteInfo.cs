@@ -110,9 +110,10 @@ namespace Pelralix.TradeTiger.Global.DFT
 
         private static void RaiseUpdateCount(ReqResType type, long size)
         {
-            if (_action != null)
+            Action<ReqResType, long, bool> handler = _action;
+            if (handler != null)
             {
-                _action(type, size, _isActive);
+                handler(type, size, _isActive);
             }
         }
 
@@ -122,7 +123,7 @@ namespace Pelralix.TradeTiger.Global.DFT
             decimal number = (decimal)bytes;
             try
             {
-                while (Math.Round(number / 1024) >= 1.0m)
+                while (number / 1024 >= 1.0m)
                 {
                     number = number / 1024;
                     counter++;
