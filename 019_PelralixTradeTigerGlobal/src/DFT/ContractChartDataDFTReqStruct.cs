@@ -57,7 +57,7 @@ namespace Pelralix.TradeTiger.Global.DFT
                 // Same strike scaling as the PCR request: 10000 times the strike when
                 // IdcUtility.IsSecMgr is true, otherwise 100 times. For example, 150 becomes
                 // 1500000 or 15000.
-                StrikePrice = IdcUtility.IsSecMgr(exchg) ? 10000 * Int32.Parse(reqStruct[6]) : 100 * Int32.Parse(reqStruct[6]);
+                StrikePrice = IdcUtility.IsSecMgr(exchg) ? Convert.ToInt32(10000 * Decimal.Parse(reqStruct[6])) : Convert.ToInt32(100 * Decimal.Parse(reqStruct[6]));
 
                 // Option type is looked up by the enum's description text, not its name.
                 OptionType = (Int16)Utility.GetEnumValueFromDescription<OptionTypeCode>(reqStruct[7]);
