@@ -7,7 +7,7 @@ namespace Pelralix.TradeTiger.Global.DFT
     /// </summary>
     public enum DFTContentType
     {
-        [Description("Json")]
+        [Description("application/json")]
         Json,
         [Description("text/plain")]
         TextOrPlain,
