@@ -110,8 +110,7 @@ namespace Pelralix.TradeTiger.Global.DFT
         {
             try
             {
-                _key = key;
-                return Encrypt(plainText);
+                return Encrypt(plainText, key, _iv);
             }
             catch (Exception ex)
             {
@@ -188,7 +187,7 @@ namespace Pelralix.TradeTiger.Global.DFT
             {
                 GeneralEvents.Reference.Fire(null, "EncryptText" + ex.ExceptionAsString());
             }
-            return text;
+            return null;
         }
 
         public static string Encryp(string text,string keys,string ivs)
@@ -207,7 +206,7 @@ namespace Pelralix.TradeTiger.Global.DFT
             {
                 GeneralEvents.Reference.Fire(null, "EncryptText" + ex.ExceptionAsString());
             }
-            return text;
+            return null;
         }
 
         private string DecryptText(string text)
@@ -221,9 +220,9 @@ namespace Pelralix.TradeTiger.Global.DFT
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.Fire(null, "EncryptText" + ex.ExceptionAsString());
+                GeneralEvents.Reference.Fire(null, "DecryptText" + ex.ExceptionAsString());
             }
-            return text;
+            return null;
         }
 
         public static byte[] EncryptWithKey(byte[] messageToEncrypt, byte[] key, byte[] nonSecretPayload=null)
@@ -254,7 +253,7 @@ namespace Pelralix.TradeTiger.Global.DFT
             catch (Exception ex)
             {
                 GeneralEvents.Reference.Fire(null, "EncrypWithKey" + ex.ExceptionAsString());
-                return messageToEncrypt;
+                return null;
             }
         }
 
