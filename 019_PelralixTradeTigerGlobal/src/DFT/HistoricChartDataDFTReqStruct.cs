@@ -32,7 +32,7 @@ namespace Pelralix.TradeTiger.Global.DFT
                     Exchange = (short)exchange;
                     Scripcode = data[1].TryParseInt();
                     // The dates are optional. Without them StartIdx and EndIdx stay 0.
-                    if (data.Length > 2)
+                    if (data.Length > 3)
                     {
                         StartIdx = data[2].ConvertToHost(Constants.DFT_DATE_TYPE);
                         EndIdx = data[3].ConvertToHost(Constants.DFT_DATE_TYPE);
