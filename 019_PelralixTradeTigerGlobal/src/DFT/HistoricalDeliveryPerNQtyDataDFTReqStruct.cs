@@ -40,12 +40,13 @@ namespace Pelralix.TradeTiger.Global.DFT
 
                 Exchange = (Int16)Utility.ParseEnumValue<ExchangeCode>(reqStruct[0], true);
                 ScripCode = Int32.Parse(reqStruct[1]);
-                // With exactly three elements, reading reqStruct[3] throws after StartDate is set,
-                // so EndDate stays 0.
+                // With exactly three elements, EndDate defaults to the current exchange time.
                 if ( reqStruct.Length > 2 )
                 {
                     StartDate = Utility.TimeSpantoNum(reqStruct[2], "MM/dd/yyyy");
-                    EndDate = Utility.TimeSpantoNum( reqStruct[3] , "MM/dd/yyyy" );
+                    EndDate = reqStruct.Length > 3
+                        ? Utility.TimeSpantoNum( reqStruct[3] , "MM/dd/yyyy" )
+                        : Utility.ConvertDateTimetoNum( Constants.ExchangeTime );
                 }
                 // When no start date is supplied, or it parsed to 0, StartDate stays 0 and EndDate
                 // defaults to the current exchange time.
