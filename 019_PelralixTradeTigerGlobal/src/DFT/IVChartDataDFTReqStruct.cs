@@ -32,12 +32,13 @@ namespace Pelralix.TradeTiger.Global.DFT
                 ChannelID = 1001;
                 Exchange = (Int16)Utility.ParseEnumValue<ExchangeCode>(reqStruct[0], true);
                 ScripCode = Int32.Parse(reqStruct[1]);
-                // With exactly three elements, reading reqStruct[3] throws. StartDate is then
-                // already set but EndDate is not.
+                // With exactly three elements, EndDate falls back to the current exchange time.
                 if (reqStruct.Length > 2)
                 {
                     StartDate = Utility.TimeSpantoNum(reqStruct[2], "MM/dd/yyyy");
-                    EndDate = Utility.TimeSpantoNum(reqStruct[3], "MM/dd/yyyy");
+                    EndDate = reqStruct.Length > 3
+                        ? Utility.TimeSpantoNum(reqStruct[3], "MM/dd/yyyy")
+                        : Utility.ConvertDateTimetoNum(Constants.ExchangeTime);
                 }
                 // When no start date was given, or it parsed to 0, StartDate stays 0 and EndDate
                 // falls back to the current exchange time.
