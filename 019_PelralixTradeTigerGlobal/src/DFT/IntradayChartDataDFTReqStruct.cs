@@ -15,7 +15,7 @@ namespace Pelralix.TradeTiger.Global.DFT
 
         /// <summary>
         /// data holds exchange name, scrip code, and optionally start and end time-of-day. When
-        /// data has 3 items, reading data[3] throws and the error is logged.
+        /// data has fewer than 4 items, no start or end time is set.
         /// </summary>
         public IntradayChartDataDFTReqStruct(ChartIntervalType interval, string[] data, string reqId = null)
         {
@@ -31,7 +31,7 @@ namespace Pelralix.TradeTiger.Global.DFT
                 Scripcode = data[1].TryParseInt();
                 Interval = (int)interval;
 
-                if (data.Length > 2)
+                if (data.Length > 3)
                 {
                     // For example, a DFT-format exchange date plus " 09:15" gives a full timestamp
                     // before conversion to a host index.
