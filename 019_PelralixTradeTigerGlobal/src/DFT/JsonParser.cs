@@ -95,7 +95,7 @@ namespace Pelralix.TradeTiger.Global.DFT
                 {
                     // Array elements that are strings or value types are quoted as text; other
                     // elements recurse.
-                    if (list.GetValue(i).GetType() == typeof(string) ||
+                    if (list.GetValue(i) == null || list.GetValue(i).GetType() == typeof(string) ||
                         !list.GetValue(i).GetType().IsClass)
                     {
                         json.Append(string.Format("\"{0}\"", list.GetValue(i)));
@@ -126,13 +126,13 @@ namespace Pelralix.TradeTiger.Global.DFT
                 json.Append("\"" + fld.Name + "\":");
 
 
-                if (fld.FieldType != typeof(string) && fld.FieldType.IsClass)
+                if (fld.FieldType != typeof(string) && fld.FieldType.IsClass && fld.GetValue(obj) != null)
                 {
                     ConvertToString(json, fld.GetValue(obj));
                 }
                 else
                 {
-                    json.Append("\"" + fld.GetValue(obj) + "\"");
+                    json.Append(JsonConvert.ToString(Convert.ToString(fld.GetValue(obj))));
                 }
 
                 json.Append(",");
@@ -186,6 +186,10 @@ namespace Pelralix.TradeTiger.Global.DFT
                 {
                     if (instart == -1)
                     {
+                        if (json[i] == '}')
+                        {
+                            return i;
+                        }
                         if (json[i] == '"')
                         {
                             instart = i;
@@ -235,6 +239,10 @@ namespace Pelralix.TradeTiger.Global.DFT
                             }
                             fieldName = null;
                         }
+                        if (json[i] == '}')
+                        {
+                            return i;
+                        }
                     }
                 }
                 else if (json[i] == '{')
@@ -257,6 +265,7 @@ namespace Pelralix.TradeTiger.Global.DFT
                         obj.GetType().GetField(fieldName).SetValue(obj, objValue);
                     }
                     fieldName = null;
+                    instart = inend = -1;
                 }
                 ++i;
             }
