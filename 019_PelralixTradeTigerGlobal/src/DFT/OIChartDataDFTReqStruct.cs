@@ -29,7 +29,9 @@ namespace Pelralix.TradeTiger.Global.DFT
                    if (data.Length > 2)
                     {
                         StartDate = data[2].ConvertToHost(Constants.DFT_DATE_TYPE);
-                        EndDate = data[3].ConvertToHost(Constants.DFT_DATE_TYPE);
+                        EndDate = data.Length > 3
+                            ? data[3].ConvertToHost(Constants.DFT_DATE_TYPE)
+                            : Constants.ExchangeTime.ConvertToHost();
 
                     }
                     // With no start date given, EndDate falls back to the current exchange time
