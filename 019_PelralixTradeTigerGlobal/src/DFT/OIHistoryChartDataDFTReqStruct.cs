@@ -29,10 +29,11 @@ namespace Pelralix.TradeTiger.Global.DFT
                     // A value longer than 6 characters is treated as a full date. Otherwise both
                     // are taken as times of day, such as "09:15" or "15:30:0", on today's exchange
                     // date. If either one is long, both are parsed as dates.
-                    if (data[2].Length > 6 || data[3].Length > 6)
+                    if (data[2].Length > 6 || (data.Length > 3 && data[3].Length > 6))
                     {
                         StartIndex = data[2].ConvertToHost(Constants.DFT_DATE_TYPE);
-                        EndIndex = data[3].ConvertToHost(Constants.DFT_DATE_TYPE);
+                        if (data.Length > 3)
+                            EndIndex = data[3].ConvertToHost(Constants.DFT_DATE_TYPE);
                     }
                     else
                     {
@@ -41,7 +42,8 @@ namespace Pelralix.TradeTiger.Global.DFT
                         ChartType = 0;
                         StartIndex = (Constants.ExchangeTime.Date.ToString(Constants.DFT_DATE_TYPE) + @" " + data[2])
                             .ConvertToHost();
-                        EndIndex =(Constants.ExchangeTime.Date.ToString(Constants.DFT_DATE_TYPE) + @" " + data[3]).ConvertToHost();
+                        if (data.Length > 3)
+                            EndIndex =(Constants.ExchangeTime.Date.ToString(Constants.DFT_DATE_TYPE) + @" " + data[3]).ConvertToHost();
                     }
 
                 }
