@@ -40,11 +40,11 @@ namespace Pelralix.TradeTiger.Global.DFT
                 if ( reqStruct.Length != 0 && !string.IsNullOrWhiteSpace( reqStruct[0].Trim() ) )
                 {
                     // Each pair becomes the exchange's numeric code followed directly by the scrip
-                    // code, then a comma. An odd element count makes reqStruct[i + 1] throw, and
-                    // that exception is only logged.
+                    // code, then a comma. With an odd element count the unpaired last element is
+                    // skipped.
                     for ( int i = 0 ; i < reqStruct.Length ; i += 2 )
                     {
-                        if ( reqStruct.Length >= (i + 1) )
+                        if ( reqStruct.Length > (i + 1) )
                         {
                             sb.Append(((short)Utility.ParseEnumValue<ExchangeCode>(reqStruct[i], true))).Append(reqStruct[i + 1]).Append(",");  
                         }
