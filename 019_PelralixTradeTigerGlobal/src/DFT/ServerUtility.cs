@@ -344,7 +344,7 @@ namespace Pelralix.TradeTiger.Global.DFT
 				var lastIndex = index + 1;
 				// If fewer than n occurrences exist, the loop returns the position after the last
 				// one found.
-				while (lastIndex < fullString.Length)
+				while (lastIndex <= fullString.Length)
 				{
 					// A value of 0 or below never matches here, so the search runs to the last
 					// occurrence.
