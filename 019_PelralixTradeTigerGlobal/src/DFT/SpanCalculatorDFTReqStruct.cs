@@ -38,12 +38,11 @@ namespace Pelralix.TradeTiger.Global.DFT
                 Custid = reqStruct[@"Customer ID"].ToLong();
                 DPid = reqStruct[@"DP ID"].ToLong();
                 Dpclientid = reqStruct[@"DP Client ID"].ToLong();
-                var arr = reqStruct.Keys;
-                string last = arr.Last();
-                // Scripcount is taken from the last character of the last key in enumeration
-                // order, so only counts 0 to 9 fit. "Order Price3" gives 3, and "Order Price12"
-                // gives 2.
-                int scount = last.Substring(last.Length - 1, 1).TryParseInt();
+                // Scripcount is the number of consecutive legs, numbered from 1, that have a
+                // "Scrip Name" key, such as "Scrip Name1" to "Scrip Name12".
+                int scount = 0;
+                while (reqStruct.ContainsKey(string.Format("Scrip Name{0}", scount + 1)))
+                    scount++;
                 Scripcount =scount;
                 // This must run after Scripcount is set, because the loop reads it. An exception
                 // before this point, such as a missing key, leaves the basket empty and is only
@@ -120,6 +119,8 @@ namespace Pelralix.TradeTiger.Global.DFT
                 }
             }catch(System.Exception ex)
             {
+                _spanRequestDataList.Clear();
+                Scripcount = 0;
                 GeneralLogger.SendToLogFile(GeneralEvents.Reference, @"Error at SpanCalculatorDFTReqStruct GetDetails constructor.", ex);
             }
         }
@@ -131,8 +132,8 @@ namespace Pelralix.TradeTiger.Global.DFT
     public class SpanCalcDFTReqData
     {
         /// <summary>
-        /// Fills one leg of the basket from keys suffixed with index. A missing key throws, is
-        /// logged, and leaves the remaining fields at their defaults.
+        /// Fills one leg of the basket from keys suffixed with index. A missing key throws; the
+        /// exception is logged and rethrown.
         /// </summary>
         public SpanCalcDFTReqData(Dictionary<string, string> reqStruct, int index)
         {
@@ -155,6 +156,7 @@ namespace Pelralix.TradeTiger.Global.DFT
             catch (System.Exception ex)
             {
                 GeneralLogger.SendToLogFile(GeneralEvents.Reference, @"Error at SpanCalcDFTReqData constructor.", ex);
+                throw;
             }
         }
 
