@@ -41,12 +41,14 @@ namespace Pelralix.TradeTiger.Global.DFT
                 ContinuousChart = 0;
                 Exchange = (short)Utility.ParseEnumValue<ExchangeCode>(reqStruct[0], true);
                 ScripCode = Int32.Parse( reqStruct[1] );
-                // Dates are optional and must come as a pair in MM/dd/yyyy. A third element
-                // without a fourth throws, and that exception is only logged.
+                // Dates are optional, in MM/dd/yyyy. A third element without a fourth takes the
+                // current exchange time as EndDate.
                 if ( reqStruct.Length > 2 )
                 {
                     StartDate = Utility.TimeSpantoNum( reqStruct[2] , "MM/dd/yyyy" );
-                    EndDate = Utility.TimeSpantoNum(reqStruct[3], "MM/dd/yyyy");
+                    EndDate = reqStruct.Length > 3
+                        ? Utility.TimeSpantoNum(reqStruct[3], "MM/dd/yyyy")
+                        : Utility.ConvertDateTimetoNum( Constants.ExchangeTime );
                 }
                 // A missing or zero start date leaves StartDate at 0 and sets EndDate to the
                 // current exchange time.
@@ -58,9 +60,9 @@ namespace Pelralix.TradeTiger.Global.DFT
             }
             catch ( Exception ex )
             {
-                // After a logged failure the object still exists, with the remaining fields at
-                // their defaults.
+                // A failure is logged and rethrown, so no partially built request is used.
                 GlobalConstant.WriteToReferenceLog("Error while creating request string for volatility chart data - " + ex );
+                throw;
             }
         }
         #endregion 
