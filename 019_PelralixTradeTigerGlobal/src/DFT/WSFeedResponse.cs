@@ -1207,8 +1207,8 @@ namespace Pelralix.TradeTiger.Global.DFT
 
                 index.Append(Exchange);
                 // The index record places a constant 1 and then an empty field after the scrip
-                // code, so prices begin at the fifth field. YrHigh is the decimal value while
-                // yrLow is the raw integer, so the two yearly fields are not on the same scale.
+                // code, so prices begin at the fifth field. Both yearly fields are raw integers,
+                // on the same scale as the other prices.
                 index.Append(Delimiter)
                     .Append(ScripCode)
                     .Append(Delimiter)
@@ -1228,7 +1228,7 @@ namespace Pelralix.TradeTiger.Global.DFT
                     .Append(Delimiter)
                     .Append(rsChange)
                     .Append(Delimiter)
-                    .Append(YrHigh)
+                    .Append(yrHigh)
                     .Append(Delimiter)
                     .Append(yrLow)
                     .Append(Delimiter)                   
@@ -1265,7 +1265,7 @@ namespace Pelralix.TradeTiger.Global.DFT
                         .Append(Delimiter)
                         .Append(rsChange)
                         .Append(Delimiter)
-                        .Append(YrHigh)
+                        .Append(yrHigh)
                         .Append(Delimiter)
                         .Append(yrLow)
                         .Append(Delimiter)
@@ -1304,7 +1304,7 @@ namespace Pelralix.TradeTiger.Global.DFT
                      .Append(Delimiter)
                      .Append(rsChange)
                      .Append(Delimiter)
-                     .Append(YrHigh)
+                     .Append(yrHigh)
                      .Append(Delimiter)
                      .Append(yrLow)
                      .Append(Delimiter)
