@@ -102,7 +102,7 @@ namespace Pelralix.TradeTiger.Global.DFT
                         // item is queued.
                         iRetryCount = 3;
                         cts = new CancellationTokenSource();
-                        ThreadPool.QueueUserWorkItem(new WaitCallback(StartRetry));
+                        ThreadPool.QueueUserWorkItem(new WaitCallback(StartRetry), cts.Token);
                         // Returning here skips the normal-disconnect log. IsConnected stays false
                         // until a CONNECT reply sets it again.
                         return;
@@ -329,6 +329,7 @@ namespace Pelralix.TradeTiger.Global.DFT
                                 if (cts != null)
                                 {
                                     cts.Cancel();
+                                    cts.Dispose();
                                     cts = null;
                                 }
 
@@ -649,9 +650,9 @@ namespace Pelralix.TradeTiger.Global.DFT
 
         private void StartRetry(object obj)
         {
-            // cts is read when the pool thread runs. If a CONNECT reply has already cleared it,
-            // this line throws on a pool thread, outside any try block.
-            StartRetrycount(cts.Token);
+            // The token is taken from cts when the work item is queued, so a CONNECT reply
+            // clearing cts before this runs does not affect it.
+            StartRetrycount(obj);
         }
     }
 }
