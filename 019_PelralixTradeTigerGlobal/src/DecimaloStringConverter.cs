@@ -28,9 +28,9 @@ namespace Pelralix.TradeTiger.Global
                                                                                  object parameter, CultureInfo culture)
         {
             var sValue = (string)value;
-            // The empty case returns an int 0 while the other case returns a decimal.
+            // The empty case returns a decimal 0, as does the other case.
             // Convert.ToDecimal uses the current culture and throws on text it cannot parse.
-            return string.IsNullOrEmpty(sValue) ? (object)0 : System.Convert.ToDecimal(sValue);
+            return string.IsNullOrEmpty(sValue) ? (object)0m : System.Convert.ToDecimal(sValue);
         }
         #endregion
     }
