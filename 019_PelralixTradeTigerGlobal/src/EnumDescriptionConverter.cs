@@ -25,9 +25,8 @@ namespace Pelralix.TradeTiger.Global
             {
                 var fieldInfo = enumObj.GetType().GetField(enumObj.ToString());
 
-                // Only the first attribute is looked at. If that first attribute is some other
-                // kind, the result is an empty string even when a description exists further
-                // along.
+                // The first description attribute found is used. If no attribute is a
+                // description, the result is an empty string.
                 var attribArray = fieldInfo.GetCustomAttributes(false);
 
                 // With no attributes at all, the enum name itself is shown.
@@ -35,7 +34,7 @@ namespace Pelralix.TradeTiger.Global
                 {
                     return enumObj.ToString();
                 }
-                var attrib = attribArray[0] as DescriptionAttribute;
+                var attrib = attribArray.OfType<DescriptionAttribute>().FirstOrDefault();
                 if (attrib == null)
                 {
                     return String.Empty;
@@ -72,9 +71,8 @@ namespace Pelralix.TradeTiger.Global
         {
             if (value == null)
                 return String.Empty;
-            // This is a reference comparison with String.Empty, so a different empty string
-            // instance falls through and fails in the Enum cast below.
-            if (value == string.Empty)
+            // Any value that is not an enum, including an empty string, gives an empty string.
+            if (!(value is Enum))
                 return String.Empty;
             return EnumDescription((Enum) value);
         }
