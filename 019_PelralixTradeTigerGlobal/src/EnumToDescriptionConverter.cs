@@ -19,7 +19,7 @@ public class EnumToDescriptionConverter : EnumConverter
 	/// The descriptions list stays null if the type has no public fields or if reflection throws.
 	/// </summary>
 	public EnumToDescriptionConverter(Type type)
-		: base(type.GetType())
+		: base(type)
 	{
 		try
 		{
@@ -55,7 +55,7 @@ public class EnumToDescriptionConverter : EnumConverter
 			{
 				return GetEnumValue(myVal, (string)value);
 			}
-			if (value.GetType() == typeof(Enum))
+			if (value is Enum)
 			{
 				return GetEnumDescription((Enum)value);
 			}
