@@ -211,8 +211,8 @@ namespace Pelralix.TradeTiger.Global
         }
         /// <summary>
         /// Returns this object for the current symbol. For any other symbol it returns a shallow
-        /// copy with its own settings pointed at the first expiry and strike. The lists are shared,
-        /// and GetExpiryDates rewrites them on this instance too.
+        /// copy with its own settings pointed at the first expiry and strike. The copy gets its own
+        /// expiry and strike lists, so this instance's lists are left as they were.
         /// </summary>
         public EzyOptionSettingVM GetSetting(string symbol)
         {
@@ -221,11 +221,13 @@ namespace Pelralix.TradeTiger.Global
                 if (GetSymbol == symbol)
                     return this;
                 var oem = this.Clone() as EzyOptionSettingVM;
+                oem.expiryDates = null;
+                oem.strikePrices = new List<string>();
                 var setting = oem.EzyOptionSetting.Clone() as EzyOptionSetting;
                 setting.Symbol = symbol;
-                var expiryNew = GetExpiryDates(symbol);
+                var expiryNew = oem.GetExpiryDates(symbol);
                 setting.Expiry = (expiryNew == null || expiryNew.Length == 0) ? string.Empty : expiryNew[0];
-                var strikeNew = GetStrikePrices(setting.Symbol, setting.Expiry);
+                var strikeNew = oem.GetStrikePrices(setting.Symbol, setting.Expiry);
                 setting.StrikePrice = (strikeNew == null || strikeNew.Length == 0) ? null : strikeNew[0];
                 // The two bank index symbols always get the 100 step; other symbols keep the
                 // copied step.
