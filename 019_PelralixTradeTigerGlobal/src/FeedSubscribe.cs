@@ -26,8 +26,8 @@ namespace Pelralix.TradeTiger.Global
         {
             try
             {
-                // The feed request is sent even when the window is already registered; only the
-                // first list given for a window name is recorded, later lists are not merged.
+                // The feed request is sent even when the window is already registered; later lists
+                // given for a window name are merged into its recorded list.
                 if (lstWatchItem.Count > 0)
                     SendFeedReqPerformance(lstWatchItem, true);
 
@@ -39,6 +39,8 @@ namespace Pelralix.TradeTiger.Global
                     lstNew.AddRange(lstWatchItem.Distinct());
                     dicSubScrips.Add(ToolWndName, lstNew);
                 }
+                else
+                    dicSubScrips[ToolWndName].AddRange(lstWatchItem.Distinct());
                 
             }
             catch (System.Exception ex)
@@ -78,7 +80,7 @@ namespace Pelralix.TradeTiger.Global
                                 {
                                     MarketWatchItem CurrItem = lstWatchItem.FirstOrDefault(x => x.TTToken == item.TTToken && x.ExchCode == item.ExchCode);
                                     if (CurrItem != null)
-                                        lstWatchItem.Remove(CurrItem);
+                                        lstWatchItem.RemoveAll(x => x.TTToken == item.TTToken && x.ExchCode == item.ExchCode);
                                 }
                             }
                         }
