@@ -56,6 +56,13 @@ namespace Pelralix.TradeTiger.Global
                         child.IsChecked = value;
                     }
                 }
+                if (_childrenDetailsL1 != null)
+                {
+                    foreach (var child in _childrenDetailsL1)
+                    {
+                        child.IsChecked = value;
+                    }
+                }
                 if (Parent != null)
                     Parent.ValidateCheckBoxStatus();
             }
@@ -63,11 +70,12 @@ namespace Pelralix.TradeTiger.Global
 
         public void ValidateCheckBoxStatus()
         {
-            if (_ChildDetails != null)
+            if (_ChildDetails != null || _childrenDetailsL1 != null)
             {
-                if (_ChildDetails.Count(x => true == x.IsChecked) == _ChildDetails.Count)
+                var children = (_ChildDetails ?? Enumerable.Empty<FolderDetails>()).Concat(_childrenDetailsL1 ?? Enumerable.Empty<FolderDetails>()).ToList();
+                if (children.Count(x => true == x.IsChecked) == children.Count)
                     _isChecked = true;
-                else if (_ChildDetails.Any(x => null == x.IsChecked || true == x.IsChecked))
+                else if (children.Any(x => null == x.IsChecked || true == x.IsChecked))
                     _isChecked = null;
                 else
                     _isChecked = false;
