@@ -200,7 +200,7 @@ namespace Pelralix.TradeTiger.Global
 
 
         /// <summary>
-        /// The caption argument is not forwarded. Subscribers always receive an empty caption, and
+        /// The caption argument is forwarded to subscribers, and
         /// the text comes through customMsg.
         /// </summary>
         public void RaiseOnShowMessageBox(object sender, string caption,
@@ -208,7 +208,7 @@ namespace Pelralix.TradeTiger.Global
         {
             var buttonIcon = GetMsbButtonAndIcon(buttons, icon);
             if (OnShowMessageBoxCustMg != null)
-                OnShowMessageBoxCustMg(sender, "", buttonIcon.Item1, buttonIcon.Item2, customMsg);
+                OnShowMessageBoxCustMg(sender, caption, buttonIcon.Item1, buttonIcon.Item2, customMsg);
         }
 
         #endregion
