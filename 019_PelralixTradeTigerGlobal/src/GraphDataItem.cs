@@ -79,10 +79,10 @@ namespace Pelralix.TradeTiger.Global
                 this.CPrice = Convert.ToSingle(price);
                 this.Quantity = Convert.ToInt64(qty);
                 this.TimeInSec = CommonFunctions.GetTimeInSec(this.Time);
-                // Turnover is computed as close times quantity in float and only then converted to
-                // decimal. Large products lose precision before the conversion, e.g. 1234.55 ×
-                // 1000000.
-                this.TrdValue = Convert.ToDecimal(this.CPrice * this.Quantity);
+                // Turnover is computed as close times quantity, with close converted to decimal
+                // before the multiplication so large products such as 1234.55 × 1000000 keep
+                // their digits.
+                this.TrdValue = Convert.ToDecimal(this.CPrice) * this.Quantity;
                 this.Result = 0F;
                 this.IsParsed = true;
             }
@@ -114,7 +114,7 @@ namespace Pelralix.TradeTiger.Global
                 this.CPrice = Convert.ToSingle(price);
                 this.Quantity = Convert.ToInt64(qty);
                 this.TimeInSec = CommonFunctions.GetTimeInSec(this.Time);
-                this.TrdValue = Convert.ToDecimal(this.CPrice * this.Quantity);
+                this.TrdValue = Convert.ToDecimal(this.CPrice) * this.Quantity;
                 // AvgPrice is parsed after TrdValue, so a bad avg string leaves every other field
                 // filled but IsParsed false.
                 this.AvgPrice = Convert.ToSingle(avg);
@@ -190,7 +190,7 @@ namespace Pelralix.TradeTiger.Global
                 this.CPrice = Convert.ToSingle(close);
                 this.Quantity = Convert.ToInt64(qty);
                 this.TimeInSec = CommonFunctions.GetTimeInSec(this.Time);
-                this.TrdValue = Convert.ToDecimal(this.CPrice * this.Quantity);
+                this.TrdValue = Convert.ToDecimal(this.CPrice) * this.Quantity;
                 this.AvgPrice = Convert.ToSingle(avg);
                 this.Result = 0F;
                 this.IsParsed = true;
