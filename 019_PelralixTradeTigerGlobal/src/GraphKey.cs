@@ -42,6 +42,8 @@ namespace Pelralix.TradeTiger.Global
                 {
                     StartDate = Convert.ToInt64(arr[5]);
                     EndDate = Convert.ToInt64(arr[6]);
+                    if ((arr).Count() > 7)
+                        isContract = Convert.ToInt32(arr[7]);
                     if (DataType == Constants.GraphDataType.IntraDay)
                         noofDays = Utility.GetDaysDifference(StartDate, EndDate, Exchange) + 1;
                     else
