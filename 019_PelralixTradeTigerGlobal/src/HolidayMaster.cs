@@ -73,7 +73,7 @@ namespace Pelralix.TradeTiger.Global
                 {
                     try
                     {
-                        string[] holidayDataSplit = holidayDataList[index].Split(new string[] { "|" }, StringSplitOptions.RemoveEmptyEntries);
+                        string[] holidayDataSplit = holidayDataList[index].TrimStart('|').Split(new string[] { "|" }, StringSplitOptions.None);
                         exCode = ExCodeConvertor.GetExCode(holidayDataSplit[0]);
                         day = Convert.ToInt32(holidayDataSplit[1].Trim());
 
