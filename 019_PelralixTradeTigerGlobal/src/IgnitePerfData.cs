@@ -248,7 +248,7 @@ namespace Pelralix.TradeTiger.Global
 
                 for (int i = 0; i < fi.Length; i++)
                 {
-                    if (fi[i].Extension.Equals(Path.GetExtension(sFileName).Replace(".", "")))
+                    if (fi[i].Extension.Equals(Path.GetExtension(sFileName)))
                     {
                         System.IO.File.Delete(fi[i].FullName);
                     }
@@ -278,10 +278,10 @@ namespace Pelralix.TradeTiger.Global
                     // and if exists then comprese else skip this statement.
                     if (System.IO.File.Exists(sFileName))
                     {
-                        // The archive path is sFileName with every dot removed. For example,
+                        // The archive path is sFileName with every dot removed from the file name. For example,
                         // C:\Temp\DTuser.Bin becomes C:\Temp\DTuserBin. Load methods rebuild this
                         // same name to find the archive.
-                        XZipClass.Compress(sFileName.Replace(".", ""), sFileName, string.Empty, false, "", Xceed.Zip.EncryptionMethod.WinZipAes);
+                        XZipClass.Compress(Path.Combine(Path.GetDirectoryName(sFileName), Path.GetFileName(sFileName).Replace(".", "")), sFileName, string.Empty, false, "", Xceed.Zip.EncryptionMethod.WinZipAes);
                         // Deleting the plain file right after compressing leaves only the archive
                         // on disk.
                         System.IO.File.Delete(sFileName);
@@ -313,11 +313,11 @@ namespace Pelralix.TradeTiger.Global
             {
                 // Clears first, so if no archive exists or loading fails, the cache ends up empty
                 // rather than holding stale data.
-                _ignitePerformanceMasterData.Clear();
+                lock (_ignitePerformanceMasterData) { _ignitePerformanceMasterData.Clear(); }
                 string sFileName = System.IO.Path.GetTempPath() + "DT" + Utilities.Decrypt(Constants.LoginID) + ".Bin";
 
                 // Uses the same dot-stripped archive name that SerializeIgnitePerformance writes.
-                if (!System.IO.File.Exists(sFileName.Replace(".", "")))
+                if (!System.IO.File.Exists(Path.Combine(Path.GetDirectoryName(sFileName), Path.GetFileName(sFileName).Replace(".", ""))))
                 {
                     return;
                 }
@@ -531,7 +531,7 @@ namespace Pelralix.TradeTiger.Global
 
                 for (int i = 0; i < fi.Length; i++)
                 {
-                    if (fi[i].Extension.Equals(Path.GetExtension(sFileName).Replace(".", "")))
+                    if (fi[i].Extension.Equals(Path.GetExtension(sFileName)))
                     {
                         System.IO.File.Delete(fi[i].FullName);
                     }
@@ -558,7 +558,7 @@ namespace Pelralix.TradeTiger.Global
                     {
                         // The archive name follows the same dot-stripping rule. For example,
                         // DTuserClientSummary.Bin becomes DTuserClientSummaryBin.
-                        XZipClass.Compress(sFileName.Replace(".", ""), sFileName, string.Empty, false, "", Xceed.Zip.EncryptionMethod.WinZipAes);
+                        XZipClass.Compress(Path.Combine(Path.GetDirectoryName(sFileName), Path.GetFileName(sFileName).Replace(".", "")), sFileName, string.Empty, false, "", Xceed.Zip.EncryptionMethod.WinZipAes);
                         System.IO.File.Delete(sFileName);
                     }
                 }
@@ -589,7 +589,7 @@ namespace Pelralix.TradeTiger.Global
                 string sFileName = System.IO.Path.GetTempPath() + "DT" + Utilities.Decrypt(Constants.LoginID) + "ClientSummary.Bin";
 
                 // Returns quietly when no archive exists for this login.
-                if (!System.IO.File.Exists(sFileName.Replace(".", "")))
+                if (!System.IO.File.Exists(Path.Combine(Path.GetDirectoryName(sFileName), Path.GetFileName(sFileName).Replace(".", ""))))
                 {
                     return;
                 }
