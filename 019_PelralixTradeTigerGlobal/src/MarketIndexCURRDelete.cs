@@ -46,7 +46,7 @@ namespace Pelralix.TradeTiger.Global
                 // PriceChangeVal keeps the parsed number.
                 if (priceChange.Equals("+0.00") || priceChange.Equals(ApplicationDataConstants.MessageTags.PHSIGN_TAG))
                 {
-                    this.PriceChangeVal = Convert.ToSingle(priceChange);
+                    this.PriceChangeVal = 0;
                     this.PriceChange = priceChange;
                 }
                 else
