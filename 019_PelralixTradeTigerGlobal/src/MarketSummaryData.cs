@@ -49,10 +49,10 @@ namespace Pelralix.TradeTiger.Global
             }
             catch (Exception)
             {
-                // IsParsed is set to true here as well, inside the catch, so the flag does not
-                // separate failed rows from good ones. Fields after the failing one keep their
+                // IsParsed is set to false here, inside the catch, so the flag separates failed
+                // rows from good ones. Fields after the failing one keep their
                 // defaults.
-                this.IsParsed = true;
+                this.IsParsed = false;
             }
         }
 
