@@ -84,9 +84,10 @@ namespace Pelralix.TradeTiger.Global
                 return null;
 
             decimal dvalue;
-            // A failed parse is ignored, leaving dvalue at zero, so "abc" becomes 0m instead of a
-            // binding error. Parsing uses the current culture, not the culture argument.
-            decimal.TryParse(value.ToString(), out dvalue);
+            // A failed parse returns UnsetValue, so "abc" is reported as a binding conversion
+            // error. Parsing uses the current culture, not the culture argument.
+            if (!decimal.TryParse(value.ToString(), out dvalue))
+                return DependencyProperty.UnsetValue;
 
             return dvalue;
         }
