@@ -49,19 +49,19 @@ namespace Pelralix.TradeTiger.Global
                     // whatever the Bob flags are.
                     if (objResearch.BlnIsStockAction )
                     {
-                        uri = new Uri("Images/BlueLeftArrow.png", UriKind.Absolute);
+                        uri = new Uri("Images/BlueLeftArrow.png", UriKind.Relative);
                     }
                     else if (!objResearch.BlnIsBob)
                     {
-                        uri = new Uri("Images/BlueRightArrow.png", UriKind.Absolute);
+                        uri = new Uri("Images/BlueRightArrow.png", UriKind.Relative);
                     }
                     else if (objResearch.BlnIsBobAction)
                     {
-                        uri = new Uri("Images/BobLeftArrow.png", UriKind.Absolute);
+                        uri = new Uri("Images/BobLeftArrow.png", UriKind.Relative);
                     }
                     else
                     {
-                        uri = new Uri("Images/BobRightArrow.png", UriKind.Absolute);
+                        uri = new Uri("Images/BobRightArrow.png", UriKind.Relative);
                     }
                 }
 
