@@ -114,19 +114,19 @@ namespace Pelralix.TradeTiger.Global
                     // action, then the Bob right arrow.
                     if (objResearch.BlnIsStockAction)
                     {
-                        src.UriSource = new Uri("Images/BlueLeftArrow.png", UriKind.Absolute);
+                        src.UriSource = new Uri("Images/BlueLeftArrow.png", UriKind.Relative);
                     }
                     else if (!objResearch.BlnIsBob)
                     {
-                        src.UriSource = new Uri("Images/BlueRightArrow.png", UriKind.Absolute);
+                        src.UriSource = new Uri("Images/BlueRightArrow.png", UriKind.Relative);
                     }
                     else if (objResearch.BlnIsBobAction)
                     {
-                        src.UriSource = new Uri("Images/BobLeftArrow.png", UriKind.Absolute);
+                        src.UriSource = new Uri("Images/BobLeftArrow.png", UriKind.Relative);
                     }
                     else
                     {
-                        src.UriSource = new Uri("Images/BobRightArrow.png", UriKind.Absolute);
+                        src.UriSource = new Uri("Images/BobRightArrow.png", UriKind.Relative);
                     }
                 }
 
