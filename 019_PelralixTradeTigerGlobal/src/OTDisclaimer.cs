@@ -40,7 +40,7 @@ namespace Pelralix.TradeTiger.Global
             {
                 // Deseralize Object from tcc file
 
-                string filename = (TT_Config.Path.TTOutputFolder) + "\\" + TcDirectory.Trim() + "\\" + partFileName + ".tcc";
+                string filename = (TT_Config.Path.TTOutputFolder) + "\\" + TcDirectory.Trim() + "\\" + partFileName + ".tct";
 
                 if (File.Exists(System.IO.Path.ChangeExtension(filename, ".tcc")))
                 {
@@ -95,7 +95,7 @@ namespace Pelralix.TradeTiger.Global
                     OutputEnvironment.CreateDirectory(TEDirectory);
                 }
 
-                string filename = (TT_Config.Path.TTOutputFolder) + "\\" + TcDirectory.Trim() + "\\" + partFileName + ".tcc";
+                string filename = (TT_Config.Path.TTOutputFolder) + "\\" + TcDirectory.Trim() + "\\" + partFileName + ".tct";
 
                 // Remove previousfile
                 FileInfo[] playListFiles = OutputEnvironment.GetTcFiles(TEDirectory);
@@ -112,7 +112,7 @@ namespace Pelralix.TradeTiger.Global
                 //Write
                 if (OutputEnvironment.GetDictDisclaimerCount(dicDisclaimer) > 0)
                 {
-                    using (Stream stream = File.Open(filename + ".tct", FileMode.Create, FileAccess.Write))
+                    using (Stream stream = File.Open(filename, FileMode.Create, FileAccess.Write))
                     {
                         DataContractSerializer serializer = new DataContractSerializer(typeof(Dictionary<string, bool>));
                         serializer.WriteObject(stream, dicDisclaimer);
