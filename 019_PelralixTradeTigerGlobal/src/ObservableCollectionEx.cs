@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
+using System.ComponentModel;
 
 namespace Pelralix.TradeTiger.Global
 {
@@ -56,13 +57,13 @@ namespace Pelralix.TradeTiger.Global
                             {
                                 System.Windows.Threading.DispatcherObject dispObject = handlerItem.Target as System.Windows.Threading.DispatcherObject;
                                 // A handler whose target is a dispatcher object on another thread
-                                // is queued to that thread and receives the original event args.
+                                // is queued to that thread and receives Reset.
                                 if (dispObject != null && !dispObject.CheckAccess())
                                 {
                                     // BeginInvoke returns immediately, so a queued handler can run
-                                    // after later changes and see a collection that has already
-                                    // moved on.
-                                    dispObject.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.DataBind, handlerItem, this, e);
+                                    // after later changes; Reset makes it rebuild from the current
+                                    // collection instead of applying a stale item delta.
+                                    dispObject.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.DataBind, handlerItem, this, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
                                 }
                                 else
                                 {
@@ -98,6 +99,8 @@ namespace Pelralix.TradeTiger.Global
                 this.Items.Add(itm);
             }
 
+            this.OnPropertyChanged(new PropertyChangedEventArgs("Count"));
+            this.OnPropertyChanged(new PropertyChangedEventArgs("Item[]"));
             this.OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
         }
 
@@ -112,6 +115,8 @@ namespace Pelralix.TradeTiger.Global
                 var temp = this.Items.Remove(itm);
             }
 
+            this.OnPropertyChanged(new PropertyChangedEventArgs("Count"));
+            this.OnPropertyChanged(new PropertyChangedEventArgs("Item[]"));
             this.OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
         }
 
@@ -133,6 +138,8 @@ namespace Pelralix.TradeTiger.Global
                 this.Items.Add(itm);
             }
 
+            this.OnPropertyChanged(new PropertyChangedEventArgs("Count"));
+            this.OnPropertyChanged(new PropertyChangedEventArgs("Item[]"));
             this.OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
         }
     }
