@@ -114,6 +114,9 @@ namespace Pelralix.TradeTiger.Global
                     case ExchangeNames.NSEFuture:
                     case ExchangeNames.FO:
                         return true;
+                    case ExchangeNames.BSEFuture:
+                    case ExchangeNames.BFUT:
+                        return true;
                     case ExchangeNames.BSE:
                     case ExchangeNames.BSECurrencyFuture:
                     case ExchangeNames.NSECurrencyFuture:
