@@ -145,6 +145,8 @@ namespace Pelralix.TradeTiger.Global
 				AppendQuantityRows(sb);
 				sb.Append(GetOrderTypeDetails(OrderType));
 				AppendLotRows(sb);
+				sb.Append(Res(26456));
+				AppendClientRows(sb);
 			}
 			else if (segment == Res(31261))
 			{
