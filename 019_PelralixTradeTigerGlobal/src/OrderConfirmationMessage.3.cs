@@ -136,7 +136,7 @@ namespace Pelralix.TradeTiger.Global {
 					// only when the symbol is XX or XX-.
 					if (Symbol.ToUpper().Equals("NIFTY") || Symbol.ToUpper().Equals("BANKNIFTY")) {
 						objStrBuilder.Append("strRollOverNiftyBuy").Append("</TQ_EXCHANGE>");
-					} else if ((Symbol.ToUpper().Equals("XX") || Symbol.ToUpper().Equals("XX-")) && InstrumentType.ToUpper().Equals("OC")) {
+					} else if ((Symbol.ToUpper().Equals("XX") || Symbol.ToUpper().Equals("XX-")) && "OC".Equals(InstrumentType?.ToUpper())) {
 						objStrBuilder.Append("strRollOverNiftyBuy").Append("</TQ_EXCHANGE>");
 					} else {
 						objStrBuilder.Append("strRollOverBuy").Append("</TQ_EXCHANGE>");
@@ -299,10 +299,10 @@ namespace Pelralix.TradeTiger.Global {
 							}
 						}
 						// The fields are written from the stored ids whether or not a lookup
-						// succeeded. A null DealerID throws and the pad comes back empty.
+						// succeeded. A null DealerID leaves the message field empty.
 						objStrBuilder.Append("<SPACE1>" + ClientCode + Constants.C_GET_LOGOUT_SPACE_PAD_SPACE);
 						objStrBuilder.Append("<SPACE2>" + PowerBrokerID + Constants.C_GET_LOGOUT_SPACE_PAD_SPACE);
-						objStrBuilder.Append("<MESSAGE>" + DealerID.ToUpper());
+						objStrBuilder.Append("<MESSAGE>" + DealerID?.ToUpper());
 					} else {
 						objStrBuilder.Append("<SPACE1>" + App.CONNECTOR.GetAdminUserInfoID() + Constants.C_GET_LOGOUT_SPACE_PAD_SPACE);
 						objStrBuilder.Append("<SPACE2>" + App.CONNECTOR.GetLoginUserID() + Constants.C_GET_LOGOUT_SPACE_PAD_SPACE);
