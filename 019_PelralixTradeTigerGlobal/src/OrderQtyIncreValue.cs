@@ -61,7 +61,7 @@ namespace Pelralix.TradeTiger.Global
                 if (this.cashQty != value)
                 {
                     this.cashQty = value;
-                    this.RaisePropertyChange("CashToQty");
+                    this.RaisePropertyChange("CashQty");
                 }
             }
         }
@@ -77,6 +77,7 @@ namespace Pelralix.TradeTiger.Global
                 {
                     settingExchang = value;
                     RaisePropertyChange("Exchange");
+                    RaisePropertyChange("SettingExchang");
                 }
             }
         }
