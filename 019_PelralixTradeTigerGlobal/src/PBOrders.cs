@@ -90,7 +90,7 @@ namespace Pelralix.TradeTiger.Global
                 String CombinedDatFileName = ApplicationSettings.GetUserBasePath() + "\\Logs\\" + ApplicationSettings.TradeLogDir + "\\" + orderCollFile + "\\" + Constants.ExchangeTime.ToString("ddMMyyyy") + ".dat";
                 // The .ok marker beside the data file must exist. Without it nothing is read and
                 // the ids in memory stay as they are.
-                if (!File.Exists(CombinedDatFileName.Replace(".dat", ".ok")))
+                if (!File.Exists(Path.ChangeExtension(CombinedDatFileName, ".ok")))
                 {
                     return;
                 }
