@@ -10,10 +10,10 @@ namespace Pelralix.TradeTiger.Global
 
         public static string RequestID(string transCode, string exchageCode)
         {
-            // Interlocked keeps the increment atomic across threads. The value is read again
-            // afterwards, so two concurrent callers can still get the same number.
-            global::System.Threading.Interlocked.Increment(ref gReqSeqNo);
-            return transCode + exchageCode +  gReqSeqNo;
+            // Interlocked keeps the increment atomic across threads. The value it returns is
+            // used directly, so each concurrent caller gets its own number.
+            long seqNo = global::System.Threading.Interlocked.Increment(ref gReqSeqNo);
+            return transCode + exchageCode +  seqNo;
         }
 
     }
