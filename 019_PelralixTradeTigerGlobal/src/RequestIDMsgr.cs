@@ -13,8 +13,8 @@ namespace Pelralix.TradeTiger.Global
         /// </summary>
         public static string RequestID(string loginID)
         {
-            global::System.Threading.Interlocked.Increment(ref gReqSeqNo);
-            return  loginID + "_" + DateTime.Now.ToString("yyyyMMdd") + "_"+gReqSeqNo;
+            long seq = global::System.Threading.Interlocked.Increment(ref gReqSeqNo);
+            return  loginID + "_" + DateTime.Now.ToString("yyyyMMdd") + "_"+seq;
         }
 
     }
