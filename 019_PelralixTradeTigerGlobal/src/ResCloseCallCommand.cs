@@ -46,11 +46,10 @@ namespace Pelralix.TradeTiger.Global
             };
         }
         /// <summary>
-        /// The dictionary is created here only when the array has at least 25 entries. This
-        /// constructor does not chain to the parameterless one, so a shorter array leaves _fields
-        /// unset.
+        /// This constructor chains to the parameterless one, so every key starts as an empty
+        /// string and a shorter array leaves those empty values in place.
         /// </summary>
-        public ResCloseCallCommand(string[] param)
+        public ResCloseCallCommand(string[] param) : this()
         {
             IsParsed = false;
             try
