@@ -141,7 +141,7 @@ namespace Pelralix.TradeTiger.Global
                     // incomplete triple is ignored. The name keeps only the text before the first
                     // "|@@@|".
                     data = data.Skip(12).ToArray();
-                    recordReceived += to;
+                    recordReceived += to - from + 1;
                     for (int i = 0; i < data.Length; i += 3)
                     {
                         if (i <= (data.Length - 3))
@@ -156,10 +156,10 @@ namespace Pelralix.TradeTiger.Global
                         }
                     }
                 }
-                // Rows gather across packets until recordReceived reaches from. The dictionary is
+                // Rows gather across packets until recordReceived reaches the server total. The dictionary is
                 // then rebuilt from every gathered row, saved with the server total, and the
                 // buffer is emptied.
-                if (recordReceived >= from)
+                if (recordReceived >= totalScrip)
                 {
                     recordReceived = 0;
                     dicScripBAN.Clear();
