@@ -62,7 +62,7 @@ namespace Pelralix.TradeTiger.Global
             }
 
             int j = startCharLength;
-            for (int i = 0; i < data.Length; i++)
+            for (int i = startCharLength; i < data.Length; i++)
             {
                 if (input.Length==j)
                 {
