@@ -21,7 +21,7 @@ namespace Pelralix.TradeTiger.Global
 
                 }
 
-                stream = File.OpenWrite(fileName);
+                stream = File.Create(fileName);
                 Protocol.formatter.Serialize(stream, serializeObject);
                 isSerialized = true;
             }
