@@ -38,9 +38,9 @@ namespace Pelralix.TradeTiger.Global
                     {
                         //Removing book type info
                         data = data.Skip(12).ToArray();
-                        // Counter grows by indices, yet completion compares it with packets; the
-                        // list is published once the running total reaches noOfPackets.
-                        counter += noOfIndices;
+                        // Counter grows by one per packet; the list is published once the
+                        // running total reaches noOfPackets.
+                        counter++;
                         //Parsing the stream
                         for (int i = 0; i < data.Length; i += 2)
                         {
@@ -77,13 +77,14 @@ namespace Pelralix.TradeTiger.Global
                 if (counter >= noOfPackets)
                 {
                     // Reset before publishing so the next download starts counting from zero;
-                    // lstSD itself is not cleared, so later batches append to it.
+                    // lstSD is replaced after publishing, so later batches start a new list.
                     counter = 0;
                     MarketData.SurveillanceMaster = lstSD;
                     //Serialize
                     SerializeSurveillanceData(lstSD);
                     //Filling market data
                     MasterServices.SurveillanceData(lstSD);
+                    lstSD = new List<SurveillanceData>();
                 }
             }
             catch (Exception ex)
