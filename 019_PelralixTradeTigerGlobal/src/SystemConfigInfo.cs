@@ -124,18 +124,24 @@ namespace Pelralix.TradeTiger.Global
         {
             // Lists installed runtimes from the registry. Results are added to the shared
             // dotNetVersions field, so repeated calls keep adding to the same list.
-            RegistryKey regkeyVersion = Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\NET Framework Setup\NDP"); ;
-
-            if (regkeyVersion != null)
+            using (RegistryKey regkeyVersion = Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\NET Framework Setup\NDP"))
             {
-                foreach (string strVersion in regkeyVersion.GetSubKeyNames())
+                if (regkeyVersion != null)
                 {
-                    // The same version can be marked installed on the version key and on its
-                    // Client and Full subkeys, so all three are checked and duplicates are
-                    // dropped.
-                    GetHighestVersion(regkeyVersion.OpenSubKey(strVersion), strVersion, dotNetVersions);
-                    GetHighestVersion(regkeyVersion.OpenSubKey(strVersion).OpenSubKey(@"Client"), strVersion, dotNetVersions);
-                    GetHighestVersion(regkeyVersion.OpenSubKey(strVersion).OpenSubKey(@"Full"), strVersion, dotNetVersions);
+                    foreach (string strVersion in regkeyVersion.GetSubKeyNames())
+                    {
+                        // The same version can be marked installed on the version key and on its
+                        // Client and Full subkeys, so all three are checked and duplicates are
+                        // dropped.
+                        using (RegistryKey versionKey = regkeyVersion.OpenSubKey(strVersion))
+                        using (RegistryKey clientKey = versionKey.OpenSubKey(@"Client"))
+                        using (RegistryKey fullKey = versionKey.OpenSubKey(@"Full"))
+                        {
+                            GetHighestVersion(versionKey, strVersion, dotNetVersions);
+                            GetHighestVersion(clientKey, strVersion, dotNetVersions);
+                            GetHighestVersion(fullKey, strVersion, dotNetVersions);
+                        }
+                    }
                 }
             }
             return dotNetVersions;
@@ -288,6 +294,14 @@ namespace Pelralix.TradeTiger.Global
                             sysInfo = null;
                         }
                     }
+                    if (sysInfo != null && sysInfo != this && sysInfo.usabilityReport != null)
+                    {
+                        foreach (KeyValuePair<string, string> entry in sysInfo.usabilityReport)
+                        {
+                            if (!usabilityReport.ContainsKey(entry.Key))
+                                usabilityReport[entry.Key] = entry.Value;
+                        }
+                    }
 
                     // When Plugin_Version is empty, nothing is sent and the file is left as it
                     // was.
@@ -321,11 +335,13 @@ namespace Pelralix.TradeTiger.Global
                             // a later exchange date.
                             sysInfo.updatedDate = Constants.ExchangeTime;
                             sysInfo.usabilityReport.Clear();
+                            usabilityReport.Clear();
                             // After the send, the report is seeded again with the current
                             // versions, so the next report starts from these three keys.
                             usabilityReport["FeedVersion"] = Constants.Feed_Version;
                             usabilityReport["ClientVersion"] = Constants.tradetigerVersion.ToString();
                             usabilityReport["PluginVersion"] = Constants.Plugin_Version;
+                            sysInfo.usabilityReport = usabilityReport;
                             // Truncates before writing. The stream was read from the start, and a
                             // shorter new document must not leave old bytes after it.
                             fs.SetLength(0);
@@ -350,7 +366,7 @@ namespace Pelralix.TradeTiger.Global
         /// </summary>
         public string GetSystemInfo(SysParameter sysParam)
         {
-            ManagementObjectCollection moc = (new ManagementClass(@"Win32_" + sysParam.ToString())).GetInstances();
+            ManagementObjectCollection moc = (new ManagementClass(sysParam.ToString())).GetInstances();
             string info = string.Empty;
             double totalRam = 0, ram = 0;
             bool isTaken = false;
