@@ -213,7 +213,7 @@ namespace Pelralix.TradeTiger.Global
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return (MasterResearchID ?? string.Empty).GetHashCode() ^ (ResearchUniqueID ?? string.Empty).GetHashCode();
         }
         #endregion
     }
@@ -335,17 +335,18 @@ namespace Pelralix.TradeTiger.Global
             {
                 try
                 {
-                    // A piece that is exactly "=" is skipped. Any other piece goes through the
-                    // split below.
-                    if (keyValuePair != "=")
+                    // A piece that is exactly "=" is skipped, as is a last piece with no '=', such
+                    // as the empty piece after a trailing '|' or the closing "000". Any other
+                    // piece goes through the split below.
+                    if (keyValuePair != "=" && (keyValuePair.IndexOf('=') >= 0 || keyValuePair != tickFields[tickFields.Length - 1]))
                     {
-                        // A value containing '=' keeps only the text before the second '='. For
-                        // example, "Message=a=b" stores "a" under Message.
-                        string[] keyValue = keyValuePair.Split('=');
+                        // Only the first '=' separates key from value. For example,
+                        // "Message=a=b" stores "a=b" under Message.
+                        string[] keyValue = keyValuePair.Split(new char[] { '=' }, 2);
                         // Keys and values are trimmed. A repeated key overwrites the earlier
                         // value, so the last one wins. A key outside the seeded set is still
-                        // stored, but no property reads it. A piece with no '=', including an
-                        // empty piece after a trailing '|', throws IndexOutOfRange here.
+                        // stored, but no property reads it. Any other piece with no '=' throws
+                        // IndexOutOfRange here.
                         data[keyValue[0].Trim()] = keyValue[1].Trim();
 
                         IsParsed = true;
@@ -355,8 +356,8 @@ namespace Pelralix.TradeTiger.Global
                 {
                     // The first bad piece stops parsing. Pairs stored before it stay in the
                     // dictionary, and any later pieces are ignored. The closing "000" that
-                    // ToString appends has no '=', so reparsing that output stores every field and
-                    // then ends here with IsParsed false.
+                    // ToString appends is skipped as the last piece, so reparsing that output
+                    // stores every field.
                     IsParsed = false;
                     break;
                 }
