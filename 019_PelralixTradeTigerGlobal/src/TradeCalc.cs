@@ -724,13 +724,12 @@ namespace Pelralix.TradeTiger.Global
                     di.Create();
                 }
                 var fileName = string.Concat(new string[] { Constants.ProgramPath, "\\", ProgramPath.Trim(), "\\", Constants.ExchangeTime.ToString("ddMMyyyy"), partFileName, ".SerD" });
-                // The existing zip for today is deleted before the new one is written. If the
-                // dictionary is empty, no new zip follows, so an empty cache also removes the
-                // saved file.
+                // If the dictionary is empty, the existing zip for today is deleted and no new zip
+                // follows, so an empty cache also removes the saved file.
                 FileInfo[] fileInfo = di.GetFiles();
                 for (int i = 0; i < fileInfo.Length; i++)
                 {
-                    if (fileInfo[i].Name == Path.GetFileName(fileName).Replace(".SerD", ".zip"))
+                    if (dicRSFromSaveFile.Count == 0 && fileInfo[i].Name == Path.GetFileName(fileName).Replace(".SerD", ".zip"))
 
                         File.Delete(fileInfo[i].FullName);
                 }
@@ -749,10 +748,20 @@ namespace Pelralix.TradeTiger.Global
                     {
                         // The plain .SerD file is zipped with WinZip AES encryption and then
                         // deleted, so between saves only the encrypted zip stays on disk.
+                        string zipName = savefileName.Replace(".SerD", ".zip");
+                        string tempZipName = zipName + ".tmp";
+                        if (File.Exists(tempZipName))
+                            File.Delete(tempZipName);
                         FileUtilities.File.CreateZipFile(
-                            savefileName.Replace(".SerD", ".zip"),
+                            tempZipName,
                             savefileName, string.Empty, false, "ZIP_PASSWORD_PLACEHOLDER".ToCharArray(), EncryptionMethod.WinZipAes);
                         File.Delete(savefileName);
+                        if (File.Exists(tempZipName))
+                        {
+                            if (File.Exists(zipName))
+                                File.Delete(zipName);
+                            File.Move(tempZipName, zipName);
+                        }
                     }
                 }
             }
