@@ -34,9 +34,15 @@ namespace Pelralix.TradeTiger.Global.UserActivity
         {
             StringBuilder sb = new StringBuilder();
             
-            // Appending the list writes its type name, not the page details; a null list gives an
-            // empty string.
-            sb.Append(this.lstChartPage);
+            // Each page's key and scrip name are appended in turn, each pipe-terminated; a
+            // null list gives an empty string.
+            if (this.lstChartPage != null)
+            {
+                foreach (ChartPage page in this.lstChartPage)
+                {
+                    sb.Append(page.PageKey).Append(Constants.PipeDelimiter).Append(page.ScripName).Append(Constants.PipeDelimiter);
+                }
+            }
            
             return sb.ToString();
         }
