@@ -56,9 +56,9 @@ namespace Pelralix.TradeTiger.Global.UserActivity
 
             sb.Append(this.ToolReplicationType).Append(Constants.PipeDelimiter);
 
-            // The list prints as its type name rather than its entries; a null list leaves an
+            // The list's entries are joined with commas; a null list leaves an
             // empty column.
-            sb.Append(SpecificIntervalsReplication).Append(Constants.PipeDelimiter);
+            sb.Append(SpecificIntervalsReplication == null ? null : string.Join(",", SpecificIntervalsReplication)).Append(Constants.PipeDelimiter);
 
             sb.Append(this.SettingType).Append(Constants.PipeDelimiter);
             return sb.ToString();
