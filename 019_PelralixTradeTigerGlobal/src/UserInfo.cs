@@ -535,13 +535,13 @@ namespace Pelralix.TradeTiger.Global
         public static string ErrorStatus
         {
             get { return dicUserInfo["ErrorStatus"]; }
-            set { dicUserInfo["ErrorFlag"] = value; }
+            set { dicUserInfo["ErrorStatus"] = value; }
         }
 
         public static string ErrorMsg
         {
             get { return dicUserInfo["ErrorMessage"]; }
-            set { dicUserInfo["RefMessage"] = value; }
+            set { dicUserInfo["ErrorMessage"] = value; }
         }
 
         private static bool isBTPlusServiceEnabled;
@@ -567,7 +567,7 @@ namespace Pelralix.TradeTiger.Global
         public static string FTPUser
         {
             get { return dicUserOption["FTPUser"]; }
-            set { dicUserOption["FTPUserName"] = value; }
+            set { dicUserOption["FTPUser"] = value; }
         }
 
         public static string FTPPwd
@@ -1545,7 +1545,7 @@ namespace Pelralix.TradeTiger.Global
                 {
                     if (!propertyInfo.Name.Equals("All", StringComparison.CurrentCulture))
                     {
-                        if (!propertyInfo.Name.Equals("Name", StringComparison.CurrentCulture))
+                        if (!propertyInfo.Name.Equals("Name", StringComparison.CurrentCulture) && !propertyInfo.Name.Equals("Address", StringComparison.CurrentCulture))
                         {
                             msg = msg + Convert.ToString(propertyInfo.GetValue(null, null)) + Constants.NextLineChar;
                         }
@@ -1602,8 +1602,8 @@ namespace Pelralix.TradeTiger.Global
                         UserInfo.AdminClientInfo.KYC_RECT_DUE_DATE = data[30];
                         UserInfo.AdminClientInfo.KYC_RECT_GRACE_DATE = data[29];
                         UserInfo.AdminClientInfo.KYC_UNIQUE_ID = data[31];
-                        CloneAdminClientInfo();
                         UserInfo.AdminClientInfo.IsShowFatcaMsg = Convert.ToBoolean(data[32]);
+                        CloneAdminClientInfo();
 
                     }
                 }
@@ -3573,7 +3573,7 @@ namespace Pelralix.TradeTiger.Global
             SwitchToFetchUserInfo? tupleAcess = null;
             try
             {
-                tupleAcess = UserInfo.GetKYCSubmittedFlag(null, false);
+                tupleAcess = UserInfo.GetKYCSubmittedFlag(customerId, false);
                 if (tupleAcess != null)
                 {
                     if (tupleAcess.Value.KYCIndicator == Constants.KYCIndicator.KYC_REFRESH)
