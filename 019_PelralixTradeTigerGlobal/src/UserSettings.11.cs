@@ -38,27 +38,27 @@ namespace Pelralix.TradeTiger.Global
                             e.NK_EnumKeyModifier = ModifierKeys.None;
                             e.NK_Enum_Key_Control = Key.None;
                         }
-                        else if(e.NK_EnumKeyModifier == ModifierKeys.Alt && e.KeyName != Constants.ActionName.FibonacciExtenssion)
+                        else if(e.NK_EnumKeyModifier == ModifierKeys.Alt && e.KeyName != Constants.ActionName.FibonacciExtenssion && e.KeyName != Constants.ActionName.BracketTrailingBuy && e.KeyName != Constants.ActionName.BracketTrailingSell && e.KeyName != Constants.ActionName.IgniteBuy && e.KeyName != Constants.ActionName.IgniteSell && e.KeyName != Constants.ActionName.Commodity_Order_Report)
                         {
                             e.NK_EnumKeyModifier = ModifierKeys.None;
                             e.NK_Enum_Key_Control = Key.None;
                         }
-                        else if (e.NK_EnumKeyModifier == ModifierKeys.Control && e.KeyName != Constants.ActionName.Hide_UnHide_Studies)
+                        else if (e.NK_EnumKeyModifier == ModifierKeys.Control && e.KeyName != Constants.ActionName.Hide_UnHide_Studies && e.KeyName != Constants.ActionName.BracketBuy && e.KeyName != Constants.ActionName.BracketSell)
                         {
                             e.NK_EnumKeyModifier = ModifierKeys.None;
                             e.NK_Enum_Key_Control = Key.None;
                         }
-                        else if (e.NK_EnumKeyModifier == ModifierKeys.Alt && e.KeyName != Constants.ActionName.BracketTrailingBuy)
+                        else if (e.NK_EnumKeyModifier == ModifierKeys.Alt && e.KeyName != Constants.ActionName.FibonacciExtenssion && e.KeyName != Constants.ActionName.BracketTrailingBuy && e.KeyName != Constants.ActionName.BracketTrailingSell && e.KeyName != Constants.ActionName.IgniteBuy && e.KeyName != Constants.ActionName.IgniteSell && e.KeyName != Constants.ActionName.Commodity_Order_Report)
                         {
                             e.NK_EnumKeyModifier = ModifierKeys.None;
                             e.NK_Enum_Key_Control = Key.None;
                         }
-                        else if (e.NK_EnumKeyModifier == ModifierKeys.Alt && e.KeyName != Constants.ActionName.BracketTrailingSell)
+                        else if (e.NK_EnumKeyModifier == ModifierKeys.Alt && e.KeyName != Constants.ActionName.FibonacciExtenssion && e.KeyName != Constants.ActionName.BracketTrailingBuy && e.KeyName != Constants.ActionName.BracketTrailingSell && e.KeyName != Constants.ActionName.IgniteBuy && e.KeyName != Constants.ActionName.IgniteSell && e.KeyName != Constants.ActionName.Commodity_Order_Report)
                         {
                             e.NK_EnumKeyModifier = ModifierKeys.None;
                             e.NK_Enum_Key_Control = Key.None;
                         }
-                        else if (e.NK_EnumKeyModifier == ModifierKeys.Alt)
+                        else if (e.NK_EnumKeyModifier == ModifierKeys.Alt && e.KeyName != Constants.ActionName.FibonacciExtenssion && e.KeyName != Constants.ActionName.BracketTrailingBuy && e.KeyName != Constants.ActionName.BracketTrailingSell && e.KeyName != Constants.ActionName.IgniteBuy && e.KeyName != Constants.ActionName.IgniteSell && e.KeyName != Constants.ActionName.Commodity_Order_Report)
                         {
                             e.NK_EnumKeyModifier = ModifierKeys.None;
                             e.NK_Enum_Key_Control = Key.None;
@@ -103,12 +103,12 @@ namespace Pelralix.TradeTiger.Global
                             e.NK_EnumKeyModifier = ModifierKeys.Shift;
                             e.NK_Enum_Key_Control = Key.F11;
                         }
-                        else if (e.NK_EnumKeyModifier == ModifierKeys.Shift)
+                        else if (e.NK_EnumKeyModifier == ModifierKeys.Shift && e.KeyName != Constants.ActionName.Exit_Graph)
                         {
                             e.NK_EnumKeyModifier = ModifierKeys.None;
                             e.NK_Enum_Key_Control = Key.None;
                         }
-                        else if (e.NK_EnumKeyModifier == ModifierKeys.Shift)
+                        else if (e.NK_EnumKeyModifier == ModifierKeys.Shift && e.KeyName != Constants.ActionName.Exit_Graph)
                         {
                             e.NK_EnumKeyModifier = ModifierKeys.None;
                             e.NK_Enum_Key_Control = Key.None;
@@ -133,7 +133,7 @@ namespace Pelralix.TradeTiger.Global
                             e.NK_EnumKeyModifier = ModifierKeys.None;
                             e.NK_Enum_Key_Control = Key.None;
                         }
-                        else if (e.NK_Enum_Key_Control == Key.OemTilde)
+                        else if (e.NK_Enum_Key_Control == Key.OemTilde && e.KeyName != Constants.ActionName.ShortSell)
                         {
                             e.NK_EnumKeyModifier = ModifierKeys.None;
                             e.NK_Enum_Key_Control = Key.None;
@@ -163,7 +163,7 @@ namespace Pelralix.TradeTiger.Global
                             e.NK_EnumKeyModifier = ModifierKeys.None;
                             e.NK_Enum_Key_Control = Key.None;
                         }
-                        else if (e.NK_EnumKeyModifier == ModifierKeys.Alt)
+                        else if (e.NK_EnumKeyModifier == ModifierKeys.Alt && e.KeyName != Constants.ActionName.FibonacciExtenssion && e.KeyName != Constants.ActionName.BracketTrailingBuy && e.KeyName != Constants.ActionName.BracketTrailingSell && e.KeyName != Constants.ActionName.IgniteBuy && e.KeyName != Constants.ActionName.IgniteSell && e.KeyName != Constants.ActionName.Commodity_Order_Report)
                         {
                             e.NK_EnumKeyModifier = ModifierKeys.None;
                             e.NK_Enum_Key_Control = Key.None;
