@@ -127,7 +127,7 @@ namespace Pelralix.TradeTiger.Global
 							var TIMEColumn = userSettings.MktColumnCollection.FirstOrDefault(col => (col.MWFields == "TIME"));
 							if (TIMEColumn == null)
 							{
-								BindingList<MktWatchColumn> liiiisss = new BindingList<MktWatchColumn>(userSettings.MktColumnCollection);
+								BindingList<MktWatchColumn> liiiisss = new BindingList<MktWatchColumn>(userSettings.MktColumnCollection.ToList());
 								TIMEColumn = new MktWatchColumn();
 								TIMEColumn.Width = 5;
 								TIMEColumn.IsVisible = true;
@@ -309,7 +309,7 @@ namespace Pelralix.TradeTiger.Global
                             Action = Constants.ActionName.FibFan,
                             ModifierKey = ModifierKeys.Alt | ModifierKeys.Control,
                             Key = Key.F,
-                            Shortcut = "Alt + F"
+                            Shortcut = "Alt + Ctrl + F"
                         });
                     }
                     if (userSettings.ShortCutsColleciton.FirstOrDefault(x => x.Action.Contains(Constants.ActionName.FibonacciExtenssion)) == null)
@@ -403,6 +403,7 @@ namespace Pelralix.TradeTiger.Global
                         {
                             if (rectangle.Key == Key.Insert && userSettings.ShortCutsColleciton.FirstOrDefault(x => x.Action.Contains(Constants.ActionName.SmartSearch)) == null)
                             {
+                                rectangle.ModifierKey = ModifierKeys.Alt | ModifierKeys.Control;
                                 rectangle.Key = Key.B;
                                 rectangle.Shortcut = "Alt + Ctrl + B";
                             }
@@ -429,7 +430,7 @@ namespace Pelralix.TradeTiger.Global
                             Action = Constants.ActionName.SmartSearch,
                             ModifierKey = ModifierKeys.Control,
                             Key = Key.Insert,
-                            Shortcut = "Alt + Ctrl + B"
+                            Shortcut = "Ctrl + Insert"
                         });
                     }
                     reference = userSettings;
@@ -547,7 +548,7 @@ namespace Pelralix.TradeTiger.Global
                         }
                         if (userSettings.ShortCutsColleciton.FirstOrDefault(x => x.Action.Contains(Constants.ActionName.BBTPlusTsl)) == null)
                         {
-                            this.ShortCutsColleciton.Add(new ShortCuts
+                            userSettings.ShortCutsColleciton.Add(new ShortCuts
                             {
                                 Module = Constants.TTModules.General,
                                 ActionDescription = "BBT+ Tsl",
@@ -559,7 +560,7 @@ namespace Pelralix.TradeTiger.Global
                         }
                         if (userSettings.ShortCutsColleciton.FirstOrDefault(x => x.Action.Contains(Constants.ActionName.SBTPlusTsl)) == null)
                         {
-                            this.ShortCutsColleciton.Add(new ShortCuts
+                            userSettings.ShortCutsColleciton.Add(new ShortCuts
                             {
                                 Module = Constants.TTModules.General,
                                 ActionDescription = "SBT+ Tsl",
