@@ -85,7 +85,7 @@ namespace Pelralix.TradeTiger.Global
             GeneralSettings.Instance.ShowIndicatorInMW = local.ShowIndicatorInMW;
             GeneralSettings.Instance.ShowSeparateReportsWnd = local.ShowSeparateReportsWnd;
             // A null saved value turns trade sounds on rather than off.
-            GeneralSettings.Instance.SoundOnTrade = local.SoundOnTrade == null ? true : SoundOnTrade.GetValueOrDefault();
+            GeneralSettings.Instance.SoundOnTrade = local.SoundOnTrade == null ? true : local.SoundOnTrade.GetValueOrDefault();
             GeneralSettings.Instance.SoundTitle = local.SoundTitle;
             GeneralSettings.Instance.BeepEnable = local.BeepEnable;
             GeneralSettings.Instance.DoNotShowMsgOrderConfirmation = local.DoNotShowMsgOrderConfirmation;
