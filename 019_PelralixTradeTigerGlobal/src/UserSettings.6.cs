@@ -746,7 +746,7 @@ namespace Pelralix.TradeTiger.Global
                             KeyString = "Alt+Ctrl+B"
                         });
 
-                    if (ShorCutsSettingsObj.ShortCutsColleciton.FirstOrDefault(_ShorCuts => _ShorCuts.ActionName == Constants.ActionName.CopyToMyAnalysis) == null && Segregation.IsBracketTslEnabled)
+                    if (ShorCutsSettingsObj.ShortCutsColleciton.FirstOrDefault(_ShorCuts => _ShorCuts.ActionName == Constants.ActionName.BracketTrailingBuy) == null && Segregation.IsBracketTslEnabled)
                     {
                         ShorCutsSettingsObj.ShortCutsColleciton.Add(new ShortCuts()
                         {
@@ -1175,7 +1175,7 @@ namespace Pelralix.TradeTiger.Global
                         }
                     }
 
-                    if (ShorCutsSettingsObj.ShortCutsColleciton.FirstOrDefault(_ShorCuts => _ShorCuts.ActionName == Constants.ActionName.PaintStudy_Pencil) == null)
+                    if (ShorCutsSettingsObj.ShortCutsColleciton.FirstOrDefault(_ShorCuts => _ShorCuts.ActionName == Constants.ActionName.Pencil) == null)
                         ShorCutsSettingsObj.ShortCutsColleciton.Add(new ShortCuts()
                         {
                             ModuleName = Constants.TTModules.Graph,
@@ -1213,7 +1213,7 @@ namespace Pelralix.TradeTiger.Global
                     }
 
 
-                    if (smartsearch == null)
+                    if (smartsearch == null && ShorCutsSettingsObj.ShortCutsColleciton.FirstOrDefault(_ShorCuts => _ShorCuts.ActionName == Constants.ActionName.AddBlankRow) == null)
                     {
                         ShorCutsSettingsObj.ShortCutsColleciton.Add(new ShortCuts()
                         {
@@ -1754,6 +1754,8 @@ namespace Pelralix.TradeTiger.Global
             {
                 Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.FormatException(eee));
             }
+            try
+            {
             NewsNEventsSettings nRdr = null;
             // Check if the settings file exists
             if (File.Exists(Constants.config_File_Path + Constants.NwsEvntsSettingFile))
@@ -1783,6 +1785,15 @@ namespace Pelralix.TradeTiger.Global
             else
             {
                 this.UpdateNewsNEventSettingToDefault();
+            }
+            }
+            catch (SerializationException ee)
+            {
+                Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.FormatException(ee));
+            }
+            catch (Exception eee)
+            {
+                Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.FormatException(eee));
             }
         }
     }
