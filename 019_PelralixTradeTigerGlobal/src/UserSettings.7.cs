@@ -46,7 +46,7 @@ namespace Pelralix.TradeTiger.Global
                 UserSettings.Reference.ANTextColor = SystemColors.DefaultTextColor;
                 UserSettings.Reference.ANTextFont = SystemFonts.DefaultReportFont;
                 UserSettings.Reference.ANUpColorBrush = new SolidColorBrush(System.Windows.Media.Color.FromArgb(UserSettings.Reference.ANUPColor.A, UserSettings.Reference.ANUPColor.R, UserSettings.Reference.ANUPColor.G, UserSettings.Reference.ANUPColor.B));
-                UserSettings.Reference.DownColorBrush = new SolidColorBrush(System.Windows.Media.Color.FromArgb(UserSettings.Reference.ANDownColor.A, UserSettings.Reference.ANDownColor.R, UserSettings.Reference.ANDownColor.G, UserSettings.Reference.ANDownColor.B));
+                UserSettings.Reference.ANDownColorBrush = new SolidColorBrush(System.Windows.Media.Color.FromArgb(UserSettings.Reference.ANDownColor.A, UserSettings.Reference.ANDownColor.R, UserSettings.Reference.ANDownColor.G, UserSettings.Reference.ANDownColor.B));
             }
             catch (Exception ex)
             {
