@@ -174,14 +174,13 @@ namespace Pelralix.TradeTiger.Global
                 {
                     try
                     {
-                        // Seconds are added first, so if minutes or hours fail to parse, the parts
-                        // already added are kept. For "x:02:03", 3 + 120 = 123 is returned after
-                        // the error is logged.
+                        // Seconds are added first. If minutes or hours fail to parse, the parts
+                        // already added are discarded and 0 is returned after the error is logged.
                         intParam = int.Parse(lstParam[2].Trim());
                         intParam += int.Parse(lstParam[1].Trim()) * 60;
                         intParam += int.Parse(lstParam[0].Trim()) * 60 * 60;
                     }
-                    catch (Exception ex) { LogHelper.ErrorLogger(GeneralEvents.Reference, null, ex.DecodeError()); }
+                    catch (Exception ex) { intParam = 0; LogHelper.ErrorLogger(GeneralEvents.Reference, null, ex.DecodeError()); }
                 }
                 return intParam;
             }
