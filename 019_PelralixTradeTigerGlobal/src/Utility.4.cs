@@ -252,10 +252,9 @@ namespace Pelralix.TradeTiger.Global
             StringBuilder sbldData = new StringBuilder();
             try
             {
-                // Splitting on single spaces yields empty items when spaces repeat or the text
-                // starts or ends with a space. Substring(0, 1) then throws, and the output stops
-                // at that word.
-                foreach (var item in data.Split(' '))
+                // Empty items from repeated, leading or trailing spaces are dropped, so the words
+                // are joined by single spaces.
+                foreach (var item in data.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
                 {
                     sbldData.Append(item.Substring(0, 1).ToUpper());
                     sbldData.Append(item.Substring(1, item.Length - 1).ToLower());
