@@ -250,8 +250,9 @@ namespace Pelralix.TradeTiger.Global
         {
             try
             {
-                // This takes the second resolved address. A host with only one address gives "".
-                string clientListen = Dns.GetHostEntry(Dns.GetHostName()).AddressList[1].ToString();
+                // This takes the first IPv4 address the host resolves to. A host with none gives "".
+                IPAddress ipv4Address = Dns.GetHostEntry(Dns.GetHostName()).AddressList.FirstOrDefault(address => address.AddressFamily == AddressFamily.InterNetwork);
+                string clientListen = ipv4Address != null ? ipv4Address.ToString() : string.Empty;
                 return clientListen;
             }
             catch (SocketException ex)
@@ -384,7 +385,7 @@ namespace Pelralix.TradeTiger.Global
                 jsonRequest = Constants.UrlhttpStart + ISPname + Constants.UrlhttpLBEnd;
                 try
                 {
-                    string jsonResponse = Utility.LDRequestResponse(jsonRequest, Strings.SecureStringToString(UserId), timeoutValue.ToString());
+                    string jsonResponse = Utility.LDRequestResponse(jsonRequest, Strings.SecureStringToString(UserId), ISPname);
                     
                     loadBalancerResponse = PrivoLin.JsonParser.GetJsonObject<LoadBalancerResponse>(jsonResponse);
                     if (loadBalancerResponse == null)
@@ -412,14 +413,14 @@ namespace Pelralix.TradeTiger.Global
                         
                         // The found servers are added to the existing lists without clearing them
                         // first. Call ClearLDTempList before a new lookup to avoid duplicates.
-                        uv.AddRange((proxySet.Where(servers => servers.ServerType == "T")).ToList());
-                        uw.AddRange((proxySet.Where(servers => servers.ServerType == "F")).ToList());
+                        uv.AddRange((proxySet.Where(servers => servers.ServerType == "F")).ToList());
+                        uw.AddRange((proxySet.Where(servers => servers.ServerType == "T")).ToList());
                         
                     }
 
                     else
                     {
-                        if (loadBalancerResponse.GetEncryptionApplied == "101")
+                        if (loadBalancerResponse.GetEncryptionApplied != "Y")
                         {
                             GeneralEvents.Debugg(null, "CriticalWebException captured in LoadBalancer module --> "
                             + loadBalancerResponse.ResponseData);
@@ -427,7 +428,7 @@ namespace Pelralix.TradeTiger.Global
                         else
                         {
                             jsonResponse = jsonResponse + '-';
-                            string decdata = uo.CallSimpleAESDecryptFuncFromXcedDLL(loadBalancerResponse.ResponseData);
+                            string decdata = uo.CallSimpleAESDecryptFuncFromXcedDLL(loadBalancerResponse.ResponseData + '-');
                             GeneralEvents.Debugg(null, "CriticalWebException captured in LoadBalancer module --> "
                             + decdata);
                         }
@@ -517,14 +518,13 @@ namespace Pelralix.TradeTiger.Global
                 // write will fail.
                 httpWebRequest.ContentLength = uu.Length;
 
-                writeDataToStream = httpWebRequest.GetRequestStream();
-                writeDataToStream.Write(uu, 0, uu.Length);
-
-                // The protocol setting is process-wide and is set only after the request stream is
-                // open, so the first connection of a run may be made before this line takes
-                // effect.
+                // The protocol setting is process-wide and is set before the request stream is
+                // opened, so it applies to this connection.
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls |
                     SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
+
+                writeDataToStream = httpWebRequest.GetRequestStream();
+                writeDataToStream.Write(uu, 0, uu.Length);
 
                 var httpResponse1 = httpWebRequest.GetResponse() as HttpWebResponse;
 
@@ -599,7 +599,7 @@ namespace Pelralix.TradeTiger.Global
                 switch (failedServer)
                 {
                     case Constants.BestServer.Feed:
-                        // The Feed case reads the list filled with ServerType "T" entries in
+                        // The Feed case reads the list filled with ServerType "F" entries in
                         // GetBestServer.
                         if (uv.Count > 0)
                         {
@@ -617,7 +617,7 @@ namespace Pelralix.TradeTiger.Global
                         inCurrentListServer = null;
                         break;
                     case Constants.BestServer.Trade:
-                        // The Trade case reads the list filled with ServerType "F" entries.
+                        // The Trade case reads the list filled with ServerType "T" entries.
                         if (uw.Count > 0)
                         {
                             var inCurrentList = uw.FirstOrDefault(entry => entry.IsCurrentlyInUse == false);
