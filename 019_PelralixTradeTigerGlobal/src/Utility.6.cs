@@ -102,9 +102,10 @@ namespace Pelralix.TradeTiger.Global
                     {
                         // Half the gap between the strikes either side, cut to whole numbers. For
                         // strikes 100 and 110 this gives 5, so the band starts at row num4 unless
-                        // the target reaches 115, and then two rows higher.
+                        // the target reaches 105, and then two rows higher. A target below every
+                        // strike leaves num2 at 0 and keeps row num4.
                         float num5 = Math.Abs(Convert.ToInt32(num2) - Convert.ToInt32(num3)) * 50f / 100f;
-                        index1 = (double) num1 >= (double) num3 + (double) num5 ? num4 + 2 : num4;
+                        index1 = (double) num2 > 0.0 && (double) num1 >= (double) num2 + (double) num5 ? num4 + 2 : num4;
                     }
                     if ((double) strikeRange > 2.0)
                     {
