@@ -766,13 +766,15 @@ namespace Pelralix.TradeTiger.Global
                             if (type.IsGenericType && (type.GetGenericTypeDefinition().Equals(typeof(List<>)) ||
                                                        type.GetGenericTypeDefinition().Equals(typeof(IEnumerable<>))))
                             {
-                                // Element j is compared only when list 2 is non-empty. A shorter
-                                // non-empty list 2 throws on indexing and the result is false. An
-                                // empty list 2 matches any list 1. A property declared as
-                                // IEnumerable<T> that does not implement IList fails the cast and
-                                // the result is false.
+                                // Counts must match, and then element j is compared. A property
+                                // declared as IEnumerable<T> that does not implement IList fails
+                                // the cast and the result is false.
                                 IList propList1 = (IList)props[i].GetValue(obj1, null);
                                 IList propList2 = (IList)props2[i].GetValue(obj2, null);
+                                if (propList1.Count != propList2.Count)
+                                {
+                                    return false;
+                                }
                                 for (int j = 0; j < propList1.Count; j++)
                                 {
                                     if (propList2.Count > 0)
@@ -791,13 +793,21 @@ namespace Pelralix.TradeTiger.Global
                                 IDictionary dicProp1 = (IDictionary)props[i].GetValue(obj1, null);
                                 IDictionary dicProp2 = (IDictionary)props2[i].GetValue(obj2, null);
 
-                                // Entries are looked up with the int keys 0..Count-1. A missing
-                                // key gives null, and pairs where either side is null are skipped.
+                                // Counts must match and every key of the first must exist in the
+                                // second. Pairs where either value is null are skipped.
                                 var first = dicProp1.Count;
-                                for (int j = 0; j < first; j++)
+                                if (first != dicProp2.Count)
                                 {
-                                    var a = dicProp1[j];
-                                    var b = dicProp2[j];
+                                    return false;
+                                }
+                                foreach (DictionaryEntry entry in dicProp1)
+                                {
+                                    if (!dicProp2.Contains(entry.Key))
+                                    {
+                                        return false;
+                                    }
+                                    var a = entry.Value;
+                                    var b = dicProp2[entry.Key];
                                     if (a != null && b != null)
                                     {
                                         if (!IsEqualObject(a, b))
@@ -810,17 +820,23 @@ namespace Pelralix.TradeTiger.Global
                             //comparing Array
                             else if (type.IsArray)
                             {
-                                // Arrays of value types are not object[], so "as" yields null and
-                                // their contents are not compared.
-                                object[] aprop1 = props[i].GetValue(obj1, null) as object[];
-                                object[] aprop2 = props2[i].GetValue(obj2, null) as object[];
+                                // Arrays of any element type are copied to object[]. Value-type
+                                // elements compare with Equals.
+                                Array arr1 = props[i].GetValue(obj1, null) as Array;
+                                Array arr2 = props2[i].GetValue(obj2, null) as Array;
+                                object[] aprop1 = arr1 == null ? null : arr1.Cast<object>().ToArray();
+                                object[] aprop2 = arr2 == null ? null : arr2.Cast<object>().ToArray();
                                 //length of both aprop1 & aprop2 always equals,by this
 
                                 if (aprop1 != null && aprop2 != null)
                                 {
+                                    if (aprop1.Length != aprop2.Length)
+                                    {
+                                        return false;
+                                    }
                                     for (int j = 0; j < aprop1.Length; j++)
                                     {
-                                        if (!IsEqualObject(aprop1[j], aprop2[j]))
+                                        if (aprop1[j] is ValueType ? !aprop1[j].Equals(aprop2[j]) : !IsEqualObject(aprop1[j], aprop2[j]))
                                         {
                                             return false;
                                         }
