@@ -25,7 +25,7 @@ namespace Pelralix.TradeTiger.GraphSettings
                 }
                 else
                 {
-                    _visibility = Visibility.Collapsed;
+                    _visibility = Visibility.Hidden;
                 }
             }
             catch (Exception ee)
