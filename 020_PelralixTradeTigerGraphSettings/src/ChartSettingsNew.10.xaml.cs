@@ -234,7 +234,7 @@ namespace Pelralix.TradeTiger.GraphSettings
                             }
                             else if (item.CurrentChartPage == null)
                             {
-                                if (item.Destination.Length == 0)
+                                if (string.IsNullOrEmpty(item.Destination))
                                 {
                                     lstDestinationPortaAlert.Add(item);
                                 }
