@@ -89,7 +89,7 @@ namespace Pelralix.TradeTiger.GraphSettings
                     // option keeps the earlier choice.
                     if (dk.Text.Length == 0)
                         BrowseTemplatePath();
-                    dl.IsEnabled = true;
+                    dl.IsEnabled = dj.IsChecked == true;
                 }
                 else
                 {
