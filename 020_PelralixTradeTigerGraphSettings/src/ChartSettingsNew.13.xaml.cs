@@ -66,7 +66,7 @@ namespace Pelralix.TradeTiger.GraphSettings
                     {
                         // Only one RSI alert is queued through this branch. Once any RSI alert is
                         // in liDeleteAlert, later RSI deletions are not added here.
-                        if (liDeleteAlert.Count(x => x.SelectedTefa.ToUpper().Equals("RSI")) == 0)
+                        if (liDeleteAlert.Count(x => x.SelectedTefa != null && x.SelectedTefa.ToUpper().Equals("RSI")) == 0)
                         {
                             liDeleteAlert.Add(ToDelete_Alert);
                         }
@@ -142,7 +142,9 @@ namespace Pelralix.TradeTiger.GraphSettings
 
                 if (!string.IsNullOrEmpty(SelAlert_Alert.SelectedExpiry))
                 {
-                    if (SelAlert_Alert.SelectedExpiry.ToUpper().Equals("RSI"))
+                    // Only a yyyyMMdd date is read here; "RSI" and the condition tags matched
+                    // further down are left to the combo.
+                    if (SelAlert_Alert.SelectedExpiry.Length >= 8)
                     {
                         int year = Convert.ToInt32(SelAlert_Alert.SelectedExpiry.Substring(0, 4));
                         int month = Convert.ToInt32(SelAlert_Alert.SelectedExpiry.Substring(4, 2));
