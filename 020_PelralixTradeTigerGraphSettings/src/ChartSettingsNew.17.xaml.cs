@@ -387,10 +387,9 @@ namespace Pelralix.TradeTiger.GraphSettings
                         // does not parse throws, and the catch below reports it.
                         if (!ListBoxCheck(tempFibFanSeries, float.Parse(txtFanSeries.Text)))
                         {
-                            // The new value goes in at the selected position, but the Sort on the
-                            // next line sets the final order, so that position does not decide
-                            // where it ends up.
-                            tempFibFanSeries.Insert(focusIndex, float.Parse(txtFanSeries.Text));
+                            // The new value replaces the selected one, and the Sort on the next
+                            // line sets the final order.
+                            tempFibFanSeries[focusIndex] = float.Parse(txtFanSeries.Text);
                             tempFibFanSeries.Sort();
                             // The list is a plain collection that raises no change notifications,
                             // so ItemsSource is cleared and reassigned to make the view redraw.
@@ -520,9 +519,9 @@ namespace Pelralix.TradeTiger.GraphSettings
                             tempFibonacciFanLineStyle = System.Drawing.Drawing2D.DashStyle.Solid;
                             break;
                     }
-                    if (fhTool != null)
+                    if (fanTool != null)
                     {
-                        if (fhToolBackground != null && fhToolForeground != null)
+                        if (fanToolBackground != null && fanToolForeground != null)
                         {
                             if (v.Length > 0)
                             {
@@ -733,7 +732,7 @@ namespace Pelralix.TradeTiger.GraphSettings
                     {
                         if (!ListBoxCheck(tempFibArcSeries, float.Parse(txtArcSeries.Text)))
                         {
-                            tempFibArcSeries.Insert(focusIndex, float.Parse(txtArcSeries.Text));
+                            tempFibArcSeries[focusIndex] = float.Parse(txtArcSeries.Text);
                             tempFibArcSeries.Sort();
                             lvArcSeries.ItemsSource = null;
                             lvArcSeries.Items.Refresh();
@@ -803,7 +802,7 @@ namespace Pelralix.TradeTiger.GraphSettings
                 _KeyEvent.TBoxPreviewKeyDownHandlerForTextBox(txtArcSeries, e, IsDotEnable);
                 if (e.Key == Key.Return)
                 {
-                    btnSave_Click(null, null);
+                    btnArcSeriesOK_Click(null, null);
                     e.Handled = true;
                 }
             }
