@@ -17,6 +17,7 @@ public partial class ChartSettingsNew : Window
 		try
 		{
 			ab = "Add";
+			ah = "Add";
 			pm.Text = "";
 			pl.Header = StringTable.Get(15606);
 			pl.Visibility = Visibility.Visible;
