@@ -590,22 +590,22 @@ namespace Pelralix.TradeTiger.GraphSettings
           case 0:
             K = System.Drawing.Drawing2D.DashStyle.Dash;
             tempDashStyle = System.Drawing.Drawing2D.DashStyle.Dash;
-            colorVal = "#FFFF7474";
+            colorVal = "2 2";
             break;
           case 1:
             K = System.Drawing.Drawing2D.DashStyle.DashDot;
             tempDashStyle = System.Drawing.Drawing2D.DashStyle.DashDot;
-            colorVal = "#FF33FF33";
+            colorVal = "2 2 0 2";
             break;
           case 2:
             K = System.Drawing.Drawing2D.DashStyle.DashDotDot;
             tempDashStyle = System.Drawing.Drawing2D.DashStyle.DashDotDot;
-            colorVal = "#FFebf598";
+            colorVal = "2 2 0 2 0 2";
             break;
           case 3:
             K = System.Drawing.Drawing2D.DashStyle.Dot;
             tempDashStyle = System.Drawing.Drawing2D.DashStyle.Dot;
-            colorVal = "#FF69d9f9";
+            colorVal = "0 2";
             break;
           case 4:
           default:
