@@ -447,15 +447,14 @@ namespace Pelralix.TradeTiger.GraphSettings
                                             List<AlertList> liAlert = new List<AlertList>();
                                             if (((ITradeAlertNew)ChartMain).TradeAlert.Count() > 0)
                                             {
-                                                // Every alert is copied into liAlert, not only the
-                                                // ones on this level, so the loop after this one
-                                                // removes all trade alerts from the chart, not only
-                                                // the matched ones.
+                                                // Only alerts on this level are copied into liAlert,
+                                                // so the loop after this one removes just the
+                                                // matched trade alerts from the chart.
                                                 foreach (AlertList objAlert in ((ITradeAlertNew)ChartMain).TradeAlert)
                                                 {
-                                                    liAlert.Add(objAlert);
                                                     if (objAlert.TT_Series == (float)lvRetSeries.SelectedItem)
                                                     {
+                                                        liAlert.Add(objAlert);
                                                         DateTime chartTime = Convert.ToDateTime(Constants.ExchangeTime);
                                                         string sTime = chartTime.ToString("HH:mm");
                                                         displayString = new StringBuilder();
@@ -491,17 +490,18 @@ namespace Pelralix.TradeTiger.GraphSettings
                                                         {
                                                             deleteAlertHandler(this, displayString.ToString());
                                                         }
-                                                        // This removal runs inside the alert loop, once per
-                                                        // matching alert. With two alerts on the same level,
-                                                        // the second pass removes whatever item is selected
-                                                        // at that point, which can be a different level.
-                                                        tempRetSeries.RemoveAt(lvRetSeries.SelectedIndex);
-                                                        lvRetSeries.ItemsSource = null;
-                                                        lvRetSeries.ItemsSource = tempRetSeries;
-                                                        RetSeriesData.ItemsSource = null;
-                                                        RetSeriesData.ItemsSource = tempRetSeries;
-                                                        txtRetVal.Text = "";
                                                     }
+                                                }
+                                                // The level is removed once, after every alert on it
+                                                // has been handled.
+                                                if (liAlert.Count > 0)
+                                                {
+                                                    tempRetSeries.RemoveAt(lvRetSeries.SelectedIndex);
+                                                    lvRetSeries.ItemsSource = null;
+                                                    lvRetSeries.ItemsSource = tempRetSeries;
+                                                    RetSeriesData.ItemsSource = null;
+                                                    RetSeriesData.ItemsSource = tempRetSeries;
+                                                    txtRetVal.Text = "";
                                                 }
                                                 // The alerts are removed after the foreach finishes,
                                                 // because removing them from TradeAlert while
