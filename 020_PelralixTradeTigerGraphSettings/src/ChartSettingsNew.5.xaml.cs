@@ -473,7 +473,7 @@ namespace Pelralix.TradeTiger.GraphSettings
                     {
                         GlobalChartSettings.DrawingSettings.DashArray = GlobalChartSettings.DrawingSettings.RayDashArray.Clone();
                     }
-                    this.chkRayLock.IsChecked = GlobalChartSettings.DrawingSettings.LockTrendLine;
+                    this.chkRayLock.IsChecked = GlobalChartSettings.DrawingSettings.LockRay;
                 }
                 else if (objectType == ResourceStrings.Get(1347))
                 {
