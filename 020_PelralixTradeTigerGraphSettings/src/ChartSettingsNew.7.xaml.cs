@@ -411,8 +411,10 @@ namespace Pelralix.TradeTiger.GraphSettings
             catch (Exception ex)
             {
                 // A bad entry, such as text that does not parse as a colour, ends the save here.
-                // The message and inner exception are logged and nothing is shown or rethrown.
+                // The message and inner exception are logged and the user is told to correct the
+                // inputs.
                 GeneralEvents.Reference.GetFunctionHistory(this, "The valus given are in Invalid format, Please give the valid inputs!" + "\n\n" + ex.Message + "" + ex.InnerException);
+                MessageBox.Show(this, "The valus given are in Invalid format, Please give the valid inputs!" + "\n\n" + ex.Message);
             }
         }
     }
