@@ -88,7 +88,7 @@ namespace Pelralix.TradeTiger.GraphSettings
                 GlobalChartSettings.chartSettingValues.SelectionColor = System.Drawing.Color.FromArgb(clr.A, clr.R, clr.G, clr.B);
 
                 clr = (System.Windows.Media.Color)ColorConverter.ConvertFromString(this.txtSelectionBorderColor.Text);
-                GlobalChartSettings.chartSettingValues.SelectionColor = System.Drawing.Color.FromArgb(clr.A, clr.R, clr.G, clr.B);
+                GlobalChartSettings.chartSettingValues.SelectionBorderColor = System.Drawing.Color.FromArgb(clr.A, clr.R, clr.G, clr.B);
 
                 GlobalChartSettings.chartSettingValues.LineSize = Convert.ToInt32(this.lineSelector.SelectedLine.Size);
                 GlobalChartSettings.chartSettingValues.LineType = this.lineSelector.SelectedLine.Type;
@@ -123,7 +123,7 @@ namespace Pelralix.TradeTiger.GraphSettings
 
                 if (!string.IsNullOrEmpty(txtEntryType.Text))
                 {
-                    if (Convert.ToInt32(txtEntryType.Text) < 1 || Convert.ToInt32(txtEntryType.Text) > 3)
+                    if (Convert.ToInt32(txtEntryType.Text) >= 1 && Convert.ToInt32(txtEntryType.Text) <= 3)
                     {
                         GlobalChartSettings.SelectedEntryTpe = Convert.ToInt32(txtEntryType.Text);
                         DefaultModeOfEntry = true;
