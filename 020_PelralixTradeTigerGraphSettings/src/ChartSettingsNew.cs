@@ -792,11 +792,11 @@ namespace Pelralix.TradeTiger.GraphSettings
         {
             try
             {
-                // Once the name is longer than 99 characters, every key except Delete is blocked
-                // with a message. Backspace is blocked as well.
+                // Once the name is longer than 99 characters, every key except Delete, Backspace
+                // and the navigation keys is blocked with a message.
                 if (txtHorName.Text.Length > 99)
                 {
-                    if (e.Key != Key.Delete)
+                    if (e.Key != Key.Delete && e.Key != Key.Back && e.Key != Key.Left && e.Key != Key.Right && e.Key != Key.Up && e.Key != Key.Down && e.Key != Key.Home && e.Key != Key.End && e.Key != Key.Tab)
                     {
                         CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(Properties.Resources.HORIZLINENAME_TEXT_MSG);
                         e.Handled = true;
