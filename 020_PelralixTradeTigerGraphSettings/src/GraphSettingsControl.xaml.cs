@@ -107,6 +107,40 @@ namespace Pelralix.TradeTiger.GraphSettings
                     rdoDefaultTemplate.IsChecked = settings.SaveChartWithDefaultTemplate;
                     rdoSavedSettings.IsChecked = settings.SaveChartWithChartTemplate;
                     chkShowPreOpenData.IsChecked = settings.ShowPreOpenData;
+
+                    cmbFiboColorPicker.BackColor = System.Windows.Media.Color.FromArgb(settings.FibonacciColor.A, settings.FibonacciColor.R, settings.FibonacciColor.G, settings.FibonacciColor.B);
+                    chkFiboShowLabel.IsChecked = tempFibShowLabel = settings.FibShowLabel;
+                    chkFiboShowPercent.IsChecked = tempFibShowPercent = settings.FibShowPercentage;
+                    chkFiboShowPrice.IsChecked = tempFibShowPrice = settings.FibShowPrice;
+                    chkFiboSnap2Price.IsChecked = tempFibSnapToPrice = settings.FibSnapToPrice;
+                    lbFiboLevel1.ItemsSource = tempFiboSeries = settings.FiboSeries == null ? null : new System.Collections.Generic.List<float>(settings.FiboSeries);
+
+                    cmbRetColorPicker.BackColor = System.Windows.Media.Color.FromArgb(settings.RetracementColor.A, settings.RetracementColor.R, settings.RetracementColor.G, settings.RetracementColor.B);
+                    chkSnap2Price.IsChecked = tempRetSnapToPrice = settings.SnapToPrice;
+                    chkShowLabel.IsChecked = tempRetShowLabel = settings.ShowLabel;
+                    chkShowPercent.IsChecked = tempRetShowPercent = settings.ShowPercentage;
+                    chkShowPrice.IsChecked = tempRetShowPrice = settings.ShowPrice;
+                    lbRetSeries.ItemsSource = tempRetSeries = settings.RetSeries == null ? null : new System.Collections.Generic.List<float>(settings.RetSeries);
+
+                    cmbHorizontalColorPicker.BackColor = System.Windows.Media.Color.FromArgb(settings.HorizontalLineColor.A, settings.HorizontalLineColor.R, settings.HorizontalLineColor.G, settings.HorizontalLineColor.B);
+                    bdrHorizontalColor.Background = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb(settings.HorizontalLineColor.A, settings.HorizontalLineColor.R, settings.HorizontalLineColor.G, settings.HorizontalLineColor.B));
+                    bdrVerticalColor.Background = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb(settings.VerticalLineColor.A, settings.VerticalLineColor.R, settings.VerticalLineColor.G, settings.VerticalLineColor.B));
+                    cmbVerticalColorPicker.BackColor = System.Windows.Media.Color.FromArgb(settings.VerticalLineColor.A, settings.VerticalLineColor.R, settings.VerticalLineColor.G, settings.VerticalLineColor.B);
+
+                    cmbTLineColorPicker.BackColor = System.Windows.Media.Color.FromArgb(settings.TrendLineColor.A, settings.TrendLineColor.R, settings.TrendLineColor.G, settings.TrendLineColor.B);
+                    bdrTrendColor.Background = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb(settings.TrendLineColor.A, settings.TrendLineColor.R, settings.TrendLineColor.G, settings.TrendLineColor.B));
+                    chkTLeftExt.IsChecked = tempTLeftExt = settings.IsTLineLeftExtended;
+                    chkTRightExt.IsChecked = tempTRightExt = settings.IsTLineRightExtended;
+                    chkTrendSnapToPrice.IsChecked = tempTrendSnapToPrice = settings.IsTLineSnapToPrice;
+
+                    cmbTextFontFamily.SelectedValue = settings.TextFontName;
+                    cmbTextFontStyle.SelectedValue = Enum.GetName(typeof(System.Drawing.FontStyle), settings.TextFontStyle);
+                    cmbTextFontSize.SelectedValue = settings.TextFontSize.ToString();
+                    cmbTextColorPicker.BackColor = System.Windows.Media.Color.FromArgb(settings.TextColor.A, settings.TextColor.R, settings.TextColor.G, settings.TextColor.B);
+                    bdrTextColor.Background = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb(settings.TextColor.A, settings.TextColor.R, settings.TextColor.G, settings.TextColor.B));
+
+                    bdrSymbolColor.Background = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb(settings.SymbolColor.A, settings.SymbolColor.R, settings.SymbolColor.G, settings.SymbolColor.B));
+                    cmbSymbolColorPicker.BackColor = System.Windows.Media.Color.FromArgb(settings.SymbolColor.A, settings.SymbolColor.R, settings.SymbolColor.G, settings.SymbolColor.B);
                 }
                 else if (Pelralix.TradeTiger.Global.GlobalChartSettings.selectedObjectType == "HorizontalLine")
                 {
@@ -130,8 +164,8 @@ namespace Pelralix.TradeTiger.GraphSettings
                 {
                     ShowOnlyTab(tbRetracement);
 
-                    // This assignment is superseded by the one a few lines below. Both store a
-                    // reference to the settings list, not a copy.
+                    // This assignment is superseded by the one a few lines below. The first stores
+                    // a reference to the settings list, the second a copy of it.
                     tempRetSeries = Pelralix.TradeTiger.Global.GlobalChartSettings.ChartSettingValues.RetSeries;
                     cmbRetColorPicker.BackColor = System.Windows.Media.Color.FromArgb(settings.RetracementColor.A, settings.RetracementColor.R, settings.RetracementColor.G, settings.RetracementColor.B);
                     tempColor = settings.RetracementColor;
@@ -139,7 +173,7 @@ namespace Pelralix.TradeTiger.GraphSettings
                     chkShowLabel.IsChecked = tempRetShowLabel = settings.ShowLabel;
                     chkShowPercent.IsChecked = tempRetShowPercent = settings.ShowPercentage;
                     chkShowPrice.IsChecked = tempRetShowPrice = settings.ShowPrice;
-                    lbRetSeries.ItemsSource = tempRetSeries = settings.RetSeries;
+                    lbRetSeries.ItemsSource = tempRetSeries = settings.RetSeries == null ? null : new System.Collections.Generic.List<float>(settings.RetSeries);
                 }
                 else if (Pelralix.TradeTiger.Global.GlobalChartSettings.selectedObjectType == "Fibonacci")
                 {
@@ -151,7 +185,7 @@ namespace Pelralix.TradeTiger.GraphSettings
                     chkFiboShowPercent.IsChecked = tempFibShowPercent = settings.FibShowPercentage;
                     chkFiboShowPrice.IsChecked = tempFibShowPrice = settings.FibShowPrice;
                     chkFiboSnap2Price.IsChecked = tempFibSnapToPrice = settings.FibSnapToPrice;
-                    lbFiboLevel1.ItemsSource = tempFiboSeries = settings.FiboSeries;
+                    lbFiboLevel1.ItemsSource = tempFiboSeries = settings.FiboSeries == null ? null : new System.Collections.Generic.List<float>(settings.FiboSeries);
                 }
                 else if (Pelralix.TradeTiger.Global.GlobalChartSettings.selectedObjectType == "TrendLine")
                 {
@@ -457,9 +491,8 @@ namespace Pelralix.TradeTiger.GraphSettings
             {
                 try
                 {
-                    // tempRetSeries is the same list instance as settings.RetSeries, assigned
-                    // during initialisation, so deleting here changes the stored settings at once,
-                    // even if the dialog is then cancelled.
+                    // tempRetSeries is a copy of settings.RetSeries made during initialisation,
+                    // so deleting here reaches the stored settings only when the dialog is applied.
                     tempRetSeries.RemoveAt(lbRetSeries.SelectedIndex);
                     lbRetSeries.ItemsSource = null;
                     lbRetSeries.ItemsSource = tempRetSeries;
@@ -499,8 +532,8 @@ namespace Pelralix.TradeTiger.GraphSettings
             {
                 try
                 {
-                    // tempFiboSeries is the FiboSeries list from the settings, not a copy, so
-                    // removal affects the settings object immediately.
+                    // tempFiboSeries is a copy of settings.FiboSeries, as tempRetSeries is of
+                    // RetSeries, so removal reaches the settings only when the dialog is applied.
                     tempFiboSeries.RemoveAt(lbFiboLevel1.SelectedIndex);
                     lbFiboLevel1.ItemsSource = null;
                     lbFiboLevel1.ItemsSource = tempFiboSeries;
@@ -521,9 +554,10 @@ namespace Pelralix.TradeTiger.GraphSettings
         {
             if (reltemp == "Edit")
             {
-                if (lbRetSeries.SelectedIndex > -1)
+                double retValue;
+                if (lbRetSeries.SelectedIndex > -1 && double.TryParse(txtRetSeries.Text, out retValue))
                 {
-                    tempRetSeries[lbRetSeries.SelectedIndex] = (float)Convert.ToDouble(txtRetSeries.Text);
+                    tempRetSeries[lbRetSeries.SelectedIndex] = (float)retValue;
                     tempRetSeries.Sort();
 
                     // Resetting ItemsSource to null and back makes the ListBox re-read the list. A
@@ -564,9 +598,10 @@ namespace Pelralix.TradeTiger.GraphSettings
         {
             if (relFiboTemp == "Edit")
             {
-                if (lbFiboLevel1.SelectedIndex > -1)
+                double fibValue;
+                if (lbFiboLevel1.SelectedIndex > -1 && double.TryParse(txtFibSeries.Text, out fibValue))
                 {
-                    tempFiboSeries[lbFiboLevel1.SelectedIndex] = (float)Convert.ToDouble(txtFibSeries.Text);
+                    tempFiboSeries[lbFiboLevel1.SelectedIndex] = (float)fibValue;
                     tempFiboSeries.Sort();
                     lbFiboLevel1.ItemsSource = null;
                     lbFiboLevel1.ItemsSource = tempFiboSeries;
