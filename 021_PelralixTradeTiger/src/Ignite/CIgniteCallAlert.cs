@@ -189,9 +189,9 @@ namespace Pelralix.TradeTiger.Ignite
             builder.Append(Convert.ToByte(IsExitPrice)).Append("^");
             builder.Append(Convert.ToByte(IsNewLog)).Append("^");
             builder.Append(IgcCallStatusID).Append("^");
-            // Uses the current culture here while parsing uses invariant culture; the fixed
-            // numeric pattern is what keeps the two compatible.
-            builder.Append(UpdateDateTime.ToString(@"yyyy-MM-dd HH:mm:ss"));
+            // Uses invariant culture here as parsing does; together with the fixed numeric
+            // pattern this keeps the two compatible.
+            builder.Append(UpdateDateTime.ToString(@"yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture));
 
             return builder.ToString();
         }
