@@ -173,7 +173,7 @@ namespace Pelralix.TradeTiger.Ignite
             builder.Append(IgcStatusID).Append("^");
             // The fixed numeric pattern produces text that the ParseExact in the constructor
             // accepts.
-            builder.Append(UpdateDateTime.ToString(@"yyyy-MM-dd HH:mm:ss"));
+            builder.Append(UpdateDateTime.ToString(@"yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture));
 
             return builder.ToString();
         }
