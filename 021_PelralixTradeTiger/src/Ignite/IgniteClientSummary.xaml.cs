@@ -105,7 +105,10 @@ namespace Pelralix.TradeTiger.Ignite
             {
                 cmbCustId.Items.Clear();
 
-                var entityCostId = lstAllData.Select(x => x.CustomerID).Distinct().ToArray();
+                // Read under the lock ProcessData writes the cache with, as ApplySummaryOnData does.
+                string[] entityCostId;
+                lock (lstSelecetedOrder)
+                    entityCostId = lstAllData.Select(x => x.CustomerID).Distinct().ToArray();
                 if (!cmbCustId.Items.Contains(Constants.AllMenu))
                 {
                     var intIndex = cmbCustId.Items.Add(Constants.AllMenu);
@@ -288,7 +291,7 @@ namespace Pelralix.TradeTiger.Ignite
                         {
                             // Each branch clears the pending queue before sending, so replies
                             // still due from an earlier Show no longer hold back the redraw.
-                            lstSelecetedOrder.Clear();
+                            lock (lstSelecetedOrder) { lstSelecetedOrder.Clear(); }
                             DateTime dt = Utility.ConvertDate(mentorEndDate);
                             dt = dt.AddDays(1);
                             int from = Convert.ToInt32(dt.ToString(Constants.FormatDate));
@@ -296,7 +299,7 @@ namespace Pelralix.TradeTiger.Ignite
                         }
                         else if (ToDate < mentorStartDate)
                         {
-                            lstSelecetedOrder.Clear();
+                            lock (lstSelecetedOrder) { lstSelecetedOrder.Clear(); }
                             DateTime dt = Utility.ConvertDate(mentorStartDate);
                             dt = dt.AddDays(-1);
                             int to = Convert.ToInt32(dt.ToString(Constants.FormatDate));
@@ -308,7 +311,7 @@ namespace Pelralix.TradeTiger.Ignite
                         }
                         else if (FromDate < mentorStartDate && ToDate <= mentorEndDate)
                         {
-                            lstSelecetedOrder.Clear();
+                            lock (lstSelecetedOrder) { lstSelecetedOrder.Clear(); }
                             DateTime dt = Utility.ConvertDate(mentorStartDate);
                             dt = dt.AddDays(-1);
                             int to = Convert.ToInt32(dt.ToString(Constants.FormatDate));
@@ -316,7 +319,7 @@ namespace Pelralix.TradeTiger.Ignite
                         }
                         else if (FromDate >= mentorStartDate && ToDate > mentorEndDate)
                         {
-                            lstSelecetedOrder.Clear();
+                            lock (lstSelecetedOrder) { lstSelecetedOrder.Clear(); }
                             DateTime dt = Utility.ConvertDate(mentorEndDate);
                             dt = dt.AddDays(1);
                             int from = Convert.ToInt32(dt.ToString(Constants.FormatDate));
@@ -324,7 +327,7 @@ namespace Pelralix.TradeTiger.Ignite
                         }
                         else if (FromDate < mentorStartDate && ToDate > mentorEndDate)
                         {
-                            lstSelecetedOrder.Clear();
+                            lock (lstSelecetedOrder) { lstSelecetedOrder.Clear(); }
                             DateTime dt = Utility.ConvertDate(mentorStartDate);
                             dt = dt.AddDays(-1);
                             int to = Convert.ToInt32(dt.ToString(Constants.FormatDate));
@@ -337,7 +340,7 @@ namespace Pelralix.TradeTiger.Ignite
                     }
                     else
                     {
-                        lstSelecetedOrder.Clear();
+                        lock (lstSelecetedOrder) { lstSelecetedOrder.Clear(); }
                         SendTradeRequest(FromDate, ToDate);
                     }
                 }
@@ -349,17 +352,20 @@ namespace Pelralix.TradeTiger.Ignite
         }
 
         /// <summary>
-        /// Replaces the whole cache with each reply. When a range is split into two requests, the
-        /// second reply overwrites the first, so only the last batch is summarised. The summary is
+        /// Adds each reply to the cache, replacing cached entries within the reply's date span.
+        /// When a range is split into two requests, both replies are kept. The summary is
         /// drawn only once every pending request has been answered.
         /// </summary>
         public void ProcessData(List<IgniteSummaryData> lstNewData)
         {
-            lstAllData.Clear();
+            bool allReplied = false;
             lock (lstSelecetedOrder)
             {
                 if (lstNewData != null && lstNewData.Count > 0)
                 {
+                    int newFrom = lstNewData.Min(x => x.StartDate);
+                    int newTo = lstNewData.Max(x => x.StartDate);
+                    lstAllData.RemoveAll(x => x.StartDate >= newFrom && x.StartDate <= newTo);
                     lstAllData.AddRange(lstNewData);
                 }
                 // Each reply retires one pending entry, oldest first. An empty or null reply still
@@ -370,8 +376,12 @@ namespace Pelralix.TradeTiger.Ignite
                 }
                 if (lstSelecetedOrder.Count == 0)
                 {
-                    ApplySummaryOnData();
+                    allReplied = true;
                 }
+            }
+            if (allReplied)
+            {
+                ApplySummaryOnData();
             }
         }
 
@@ -387,7 +397,10 @@ namespace Pelralix.TradeTiger.Ignite
                 var tradesByCustomer = lstAllData.Where(item => (item.StartDate >= FromDate) && (item.StartDate <= ToDate) &&
                                                      (item.CustomerID == TradeCustId || TradeCustId == Constants.AllMenu)).GroupBy(x => x.CustomerID);
 
-                var grandTotalData = tradesByCustomer.Select(drSingle => new SummaryDisplayData
+                // The cache is read under the same lock that ProcessData writes it with.
+                List<SummaryDisplayData> grandTotalData;
+                lock (lstSelecetedOrder)
+                    grandTotalData = tradesByCustomer.Select(drSingle => new SummaryDisplayData
                 {
                     CustomerID = drSingle.Key,
                     StartDate = Utility.ConvertDate(drSingle.Min(t => t.StartDate)).ToString(Constants.SummaryDate),
