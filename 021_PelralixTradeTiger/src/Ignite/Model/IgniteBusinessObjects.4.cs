@@ -266,6 +266,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
             catch (Exception ex)
             {
                 GeneralEvents.Reference.LogErrorMessage("DeserializeFile : ", ex);
+                return false;
             }
 
             Constants.IgniteSceDown = true;
@@ -279,7 +280,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
         {
             try
             {
-                var dataArr = data.Split("||".ToCharArray());
+                var dataArr = data.Split(new string[] { "||" }, 2, StringSplitOptions.None);
                 string mainType = dataArr[0];
                 string[] tradeTypeList = dataArr[1].Split(Constants.DollarSeperator[0].ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
 
