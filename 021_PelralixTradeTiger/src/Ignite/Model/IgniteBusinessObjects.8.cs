@@ -463,12 +463,13 @@ namespace Pelralix.TradeTiger.Ignite.Model
                     }
                 }
 
-                // Product type and the requested side are written last, after any handler choice
-                // or side prompt above.
+                // Product type and the side are written last, after any handler choice or side
+                // prompt above. Reaching here means the sides match or the opposite side was
+                // accepted, so the call's side is used.
                 if (Execp != null)
                 {
                     Execp.ProductTypee = productType;
-                    Execp.BuySellType = buySellType1;
+                    Execp.BuySellType = buySellType;
                     // With no Ignite call, the OrderData overload builds the result. Otherwise the
                     // call fills it and no watch item is passed.
                     if (igniteInfo == null)
