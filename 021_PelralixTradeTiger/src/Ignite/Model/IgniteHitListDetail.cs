@@ -117,18 +117,16 @@ namespace Pelralix.TradeTiger.Ignite.Model
             // so re-parsing them depends on running under the same culture.
             sb.Append(StartDate).Append(Constants.TabDelimiter);
             sb.Append(EndDate).Append(Constants.TabDelimiter);
-            // hh is the 12-hour clock with no AM/PM marker, so 21:15 and 09:15 both come out as
-            // 09:15.
-            sb.Append(IghdUpdateDateTime.ToString(@"yyyy-MM-dd hh:mm:ss")).Append(Constants.TabDelimiter);
+            // HH is the 24-hour clock, so 21:15 and 09:15 stay distinct.
+            sb.Append(IghdUpdateDateTime.ToString(@"yyyy-MM-dd HH:mm:ss")).Append(Constants.TabDelimiter);
             sb.Append(IghdUpdateFlag);
             return sb.ToString();
         }
 
         DateTime ConvertToDateTime(string value)
         {
-            // Same pattern as ToString, so a value written there parses back here, apart from
-            // losing the hour above 12.
-            return DateTime.ParseExact(value, @"yyyy-MM-dd hh:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
+            // Same pattern as ToString, so a value written there parses back here.
+            return DateTime.ParseExact(value, @"yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
         }
 
         #region Overrides
