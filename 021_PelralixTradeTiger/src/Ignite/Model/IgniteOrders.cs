@@ -194,9 +194,8 @@ namespace Pelralix.TradeTiger.Ignite.Model
                 if (OrderService.IsRecommended(orderInfo) || pd.BuySellType == pd.BuySellTypeValue)
                 {
                     // Price1 may be a range. If it contains '-', only the first piece of a split
-                    // on Strings.Colon is used, so the split characters differ from the test
-                    // character. An empty or blank value gives 0.
-                    var slAlert = Utility.IsEmptyorWhiteSpace(SelectedIgniteCall.Price1) ? 0m : Convert.ToDecimal(SelectedIgniteCall.Price1.Contains('-') ? SelectedIgniteCall.Price1.Split(Strings.Colon.ToCharArray(), StringSplitOptions.RemoveEmptyEntries)[0] : SelectedIgniteCall.Price1);
+                    // on '-' is used. An empty or blank value gives 0.
+                    var slAlert = Utility.IsEmptyorWhiteSpace(SelectedIgniteCall.Price1) ? 0m : Convert.ToDecimal(SelectedIgniteCall.Price1.Contains('-') ? SelectedIgniteCall.Price1.Split(new[] { '-' }, StringSplitOptions.RemoveEmptyEntries)[0] : SelectedIgniteCall.Price1);
 
                     OrderService.SetSLAlertValue(orderInfo, slAlert);
 
