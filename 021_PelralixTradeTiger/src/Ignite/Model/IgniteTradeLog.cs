@@ -27,7 +27,9 @@ namespace Pelralix.TradeTiger.Ignite.Model
             set
             {
                 logDetail = value;
-                PropertyChanged(this, new PropertyChangedEventArgs("LogDetail"));
+                PropertyChangedEventHandler handler = PropertyChanged;
+                if (handler != null)
+                    handler(this, new PropertyChangedEventArgs("LogDetail"));
             }
         }
         #endregion
@@ -87,8 +89,8 @@ namespace Pelralix.TradeTiger.Ignite.Model
         #region PropertyChanged
 
         /// <summary>
-        /// The empty-delegate initializer lets the LogDetail setter raise the event without a null
-        /// check. Handlers are kept out of serialization.
+        /// The empty-delegate initializer gives the event a default handler; deserialization leaves
+        /// it null, so the LogDetail setter checks before raising. Handlers are kept out of serialization.
         /// </summary>
         [field: NonSerialized]
         public event PropertyChangedEventHandler PropertyChanged = delegate { };
