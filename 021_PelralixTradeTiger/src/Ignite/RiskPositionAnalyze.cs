@@ -184,7 +184,7 @@ namespace Pelralix.TradeTiger.Ignite
             this.Focus = "RiskPerTradePercentage";
             // The window must be a RiskPositionAnalyzer, because the raw text of its boxes is read
             // to tell an empty box from a zero value.
-            if (Convert.ToString(((RiskPositionAnalyzer)param).RiskPerTradePercenrage.Text) == string.Empty || this.RiskPerTradePercenrage < 1000)
+            if (Convert.ToString(((RiskPositionAnalyzer)param).RiskPerTradePercenrage.Text) == string.Empty || this.RiskPerTradePercenrage < 0)
             {
                 CustomMessageBox.CustomMessageBox.MessageBoxResult status = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show("Incorrect value!", "Ignite", Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                 ((RiskPositionAnalyzer)param).RiskPerTradePercenrage.Text = "0";
@@ -206,9 +206,9 @@ namespace Pelralix.TradeTiger.Ignite
                 return false;
             }
 
-            // Compares capital allocation with the percentage value, not with the amount, although
-            // the message names the amount in rupees.
-            if (CapitalAllocation >= RiskPerTradePercenrage)
+            // Compares capital allocation with the risk amount in rupees, which must stay below
+            // the capital.
+            if (CapitalAllocation <= RiskPerTradeRupees)
             {
                 CustomMessageBox.CustomMessageBox.MessageBoxResult status = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show("Capital allocation is greater than Risk per Trade (Rs.)", "Ignite", Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                 this.Focus = "CapitalAllocationFocus";
