@@ -330,15 +330,14 @@ namespace Pelralix.TradeTiger.Ignite
                         var getWins = lstData.Where(x => x.ProfitLoss > 0).Select(p => p.ProfitLoss);
                         if (getWins.Count() > 0)
                         {
-                            // decimal.Round with no digit count rounds to a whole number using
-                            // banker's rounding, e.g. 2.5 becomes 2. The later Round(avgWin, 2)
-                            // therefore always shows .00.
-                            avgWin = decimal.Round(getWins.Average());
+                            // The average keeps its fractional part; the later Round(avgWin, 2)
+                            // shows it to two decimals.
+                            avgWin = getWins.Average();
                         }
                         var getLosses = lstData.Where(x => x.ProfitLoss < 0).Select(p => p.ProfitLoss);
                         if (getLosses.Count() > 0)
                         {
-                            avgLoss = decimal.Round(getLosses.Average());
+                            avgLoss = getLosses.Average();
                         }
 
                         // The ratio is computed only when there are both wins and losses, which
@@ -484,7 +483,7 @@ namespace Pelralix.TradeTiger.Ignite
                 // searching the chosen file name for ".pdf" or ".csv". Any other name is written
                 // as XLS.
                 saveFileDialog1.FileName = FoldersPath.Reference.ExportPath + exporttype + "_" + Pelralix.TradeTiger.Global.Constants.ClientID + "_" + Pelralix.TradeTiger.Global.Constants.ExchangeTime.ToString("ddMMyyyy");
-                saveFileDialog1.DefaultExt = "xls";
+                saveFileDialog1.DefaultExt = exporttype == "CSV" ? "csv" : "xls";
 
                 if (saveFileDialog1.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
@@ -606,9 +605,12 @@ namespace Pelralix.TradeTiger.Ignite
             {
                 // Empties the list of outstanding replies before a new load begins, so that
                 // leftovers from an earlier request cannot hold back binding for this one. The
-                // Clear here runs without taking the lock that ProcessData and
+                // Clear here takes the same lock that ProcessData and
                 // SendTradeReportRequest use.
-                tradePerfHeaderIDs.Clear();
+                lock (tradePerfHeaderIDs)
+                {
+                    tradePerfHeaderIDs.Clear();
+                }
                 SendTradeReportRequest(_frmDate, _toDate, _custId);
             }
             catch (Exception ex)
