@@ -170,6 +170,8 @@ namespace Pelralix.TradeTiger.Ignite.View
         /// </summary>
         private void btnOrderType_Click(object sender, RoutedEventArgs e)
         {
+            if (mIgniteCall == null)
+                return;
             if (Constants.IsNewOrderControl)
             {
                 if (OnIgniteOrderPlaceNew != null)
