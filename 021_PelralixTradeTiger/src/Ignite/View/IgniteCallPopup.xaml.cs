@@ -121,15 +121,15 @@ public partial class IgniteCallPopup : WPFTaskBarNotifier
 					object obj = Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(() =>
 					{
 						btnPrev.IsEnabled = callsView.CurrentPosition != 0;
-						// Next stays enabled unless the position is the last index of the source
-						// collection. For example, with 5 calls it is disabled at position 4.
-						btnNext.IsEnabled = callsView.CurrentPosition != ((ObservableCollectionEx<IgniteCall>)callsView.SourceCollection).Count - 1;
+						// Next stays enabled unless the position is the last index of the filtered
+						// view. For example, with 5 calls shown it is disabled at position 4.
+						btnNext.IsEnabled = callsView.CurrentPosition != callsView.Cast<object>().Count() - 1;
 					}));
 				}
 				else
 				{
 					btnPrev.IsEnabled = callsView.CurrentPosition != 0;
-					btnNext.IsEnabled = callsView.CurrentPosition != ((ObservableCollectionEx<IgniteCall>)callsView.SourceCollection).Count - 1;
+					btnNext.IsEnabled = callsView.CurrentPosition != callsView.Cast<object>().Count() - 1;
 				}
 			}
 		}
@@ -301,7 +301,7 @@ public partial class IgniteCallPopup : WPFTaskBarNotifier
 			RaiseCallPropertiesChanged();
 			// Stepping forward always leaves a call before the current one.
 			btnPrev.IsEnabled = true;
-			btnNext.IsEnabled = callsView.CurrentPosition != ((ObservableCollectionEx<IgniteCall>)callsView.SourceCollection).Count - 1;
+			btnNext.IsEnabled = callsView.CurrentPosition != callsView.Cast<object>().Count() - 1;
 		}
 		catch (Exception pException)
 		{
