@@ -48,12 +48,13 @@ namespace Pelralix.TradeTiger.Ignite.View
         {
             try
             {
-                // Holds at most four book names; a fifth book throws on the write and is logged by
-                // the outer catch, so no tab is shown.
+                // Starts with room for four book names and grows when more books are configured.
                 string[] ordertype = new string[4];
                 int i = 0;
                 foreach (var trade in IgniteVM.IgHlBooks)
                 {
+                    if (i == ordertype.Length)
+                        Array.Resize(ref ordertype, ordertype.Length * 2);
                     ordertype[i] = trade.ToString();
                     i++;
                 }
