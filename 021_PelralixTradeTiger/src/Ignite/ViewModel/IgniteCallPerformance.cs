@@ -57,7 +57,7 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
                 ScripCode = Convert.ToInt32(actualData[6]);
                 ScripName = actualData[7];
                 RecoID = Convert.ToByte(actualData[8]);
-                CMP = Convert.ToSingle(actualData[9]);
+                CMP = Convert.ToSingle(actualData[9], CultureInfo.InvariantCulture);
                 // The entry price is either a single value or a range written as "low-high"; for
                 // 100-105, RecoPriceOne is 100 and RecoPriceTwo is 105. A single value leaves
                 // RecoPriceTwo at zero, which RecoRange in the bindable version reads as "no
@@ -67,14 +67,14 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
                 // be split on.
                 if (RecoPrice.Contains('-'))
                 {
-                    RecoPriceOne = Convert.ToDecimal(RecoPrice.Split('-')[0]);
-                    RecoPriceTwo = Convert.ToDecimal(RecoPrice.Split('-')[1]);
+                    RecoPriceOne = Convert.ToDecimal(RecoPrice.Split('-')[0], CultureInfo.InvariantCulture);
+                    RecoPriceTwo = Convert.ToDecimal(RecoPrice.Split('-')[1], CultureInfo.InvariantCulture);
                 }
                 else
-                    RecoPriceOne = Convert.ToDecimal(RecoPrice);
-                TargetOne = Convert.ToSingle(actualData[11]);
-                TargetTwo = Convert.ToSingle(actualData[12]);
-                StopLoss = Convert.ToSingle(actualData[13]);
+                    RecoPriceOne = Convert.ToDecimal(RecoPrice, CultureInfo.InvariantCulture);
+                TargetOne = Convert.ToSingle(actualData[11], CultureInfo.InvariantCulture);
+                TargetTwo = Convert.ToSingle(actualData[12], CultureInfo.InvariantCulture);
+                StopLoss = Convert.ToSingle(actualData[13], CultureInfo.InvariantCulture);
                 // Fields 14 and 15 are joined into one comma-separated value, so two chart types
                 // "A" and "B" become "A,B"; when field 15 is empty only field 14 is kept.
                 ChartType = string.IsNullOrEmpty(actualData[15]) ? actualData[14] : actualData[14] + GeneralEvents.Comma + actualData[15];
@@ -82,7 +82,7 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
                 // culture, so the user's regional settings do not change them.
                 InitDateTime = ParseDateTime(actualData[16]);
                 UpdDateTime = ParseDateTime(actualData[17]);
-                ExitPrice = Convert.ToDecimal(actualData[18]);
+                ExitPrice = Convert.ToDecimal(actualData[18], CultureInfo.InvariantCulture);
                 EntryType = actualData[19];
                 // The user name sits at index 20 for a selected-record response but at index 21
                 // for a change response, which also brings a log count at 22; other codes set
@@ -323,12 +323,13 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
                   .Append(ScripName).Append(GeneralEvents.SpaceWithSlash)
                   .Append(RecoID).Append(GeneralEvents.SpaceWithSlash)
                   .Append(CMP).Append(GeneralEvents.SpaceWithSlash)
+                  .Append(RecoPriceOne).Append(GeneralEvents.SpaceWithSlash)
                   .Append(TargetOne).Append(GeneralEvents.SpaceWithSlash)
                   .Append(TargetTwo).Append(GeneralEvents.SpaceWithSlash)
                   .Append(StopLoss).Append(GeneralEvents.SpaceWithSlash)
                   .Append(ChartType).Append(GeneralEvents.SpaceWithSlash)
-                  .Append(InitDateTime.ToString("yyyyMMddHHmmss")).Append(GeneralEvents.SpaceWithSlash)
-                  .Append(UpdDateTime.ToString("yyyyMMddHHmmss")).Append(GeneralEvents.SpaceWithSlash)
+                  .Append(InitDateTime.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture)).Append(GeneralEvents.SpaceWithSlash)
+                  .Append(UpdDateTime.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture)).Append(GeneralEvents.SpaceWithSlash)
                   .Append(ExitPrice).Append(GeneralEvents.SpaceWithSlash)
                   .Append(EntryType).Append(GeneralEvents.SpaceWithSlash);
             }
