@@ -75,8 +75,8 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
                 RecoID = Convert.ToByte(actualData[8]);
                 CMP = Convert.ToSingle(actualData[9]);
                 var RecoPrice = actualData[10];
-                // A single price leaves RecoPriceTwo unchanged rather than resetting it to zero,
-                // so an update from a range to a single price keeps the old upper bound.
+                // A single price resets RecoPriceTwo to zero, so an update from a range to a
+                // single price drops the old upper bound.
                 if (RecoPrice.Contains('-'))
                 {
                     // RecoPriceOne and RecoPriceTwo set their fields directly, so bindings to
@@ -85,7 +85,10 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
                     RecoPriceTwo = Convert.ToDecimal(RecoPrice.Split('-')[1]);
                 }
                 else
+                {
                     RecoPriceOne = Convert.ToDecimal(RecoPrice);
+                    RecoPriceTwo = decimal.Zero;
+                }
                 TargetOne = Convert.ToSingle(actualData[11]);
                 TargetTwo = Convert.ToSingle(actualData[12]);
                 StopLoss = Convert.ToSingle(actualData[13]);
@@ -291,9 +294,9 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
                             // live price. Entry 100 and CMP 110 gives 10.
                             return CallStatusID == 1 ? (ExitPrice - RecoPriceOne) : ((decimal)CMP - RecoPriceOne);
                         case 1:
-                            // Short: TradeID, not CallStatusID, chooses between exit price and
-                            // live price here. Entry 100 and CMP 90 gives 10.
-                            return TradeID == 1 ? (RecoPriceOne - ExitPrice) : (RecoPriceOne - (decimal)CMP);
+                            // Short: the exit price is used once call status is 1, otherwise the
+                            // live price. Entry 100 and CMP 90 gives 10.
+                            return CallStatusID == 1 ? (RecoPriceOne - ExitPrice) : (RecoPriceOne - (decimal)CMP);
                         default:
                             return decimal.Zero;
                     }
