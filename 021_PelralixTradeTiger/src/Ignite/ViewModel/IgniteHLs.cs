@@ -86,7 +86,7 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
         public string DemandPriceOne
         {
             get { return _demandPriceOne; }
-            set { _demandPriceOne = value; }
+            set { NotifyPropertyChanged(nameof(DemandPriceOne), ref _demandPriceOne, value); }
         }
 
         public string DemandPriceTwo
