@@ -103,7 +103,7 @@ namespace Pelralix.TradeTiger.TradeHunter
                 // ZoneDataItem and are added as null.
                 for (int i = 0; i < grdLevelWatch.VisibleRowCount; i++)
                 {
-                    ZoneDataItem obj = grdLevelWatch.GetRow(i) as ZoneDataItem;
+                    ZoneDataItem obj = grdLevelWatch.GetRow(grdLevelWatch.GetRowHandleByVisibleIndex(i)) as ZoneDataItem;
                     obsInstrument.Add(obj);
                 }
                 return obsInstrument;
@@ -131,8 +131,8 @@ namespace Pelralix.TradeTiger.TradeHunter
                     System.Windows.Forms.SaveFileDialog saveFileDialog = new System.Windows.Forms.SaveFileDialog();
                     saveFileDialog.Filter = Global.Constants.ExcelFilter;
                     saveFileDialog.InitialDirectory = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Global.Constants.ReportFolderName, FolderName);
-                    // DefaultExt and FileName both reuse the report folder name.
-                    saveFileDialog.DefaultExt = FolderName;
+                    // FileName reuses the report folder name; DefaultExt matches the Excel export.
+                    saveFileDialog.DefaultExt = "xls";
                     saveFileDialog.FileName = FolderName;
 
 
