@@ -1,5 +1,6 @@
 using Pelralix.TradeTiger.Global;
 using System;
+using System.Collections.Generic;
 using System.Windows.Controls;
 using System.Windows;
 using Pelralix.TradeTiger.TradeHunter;
@@ -38,15 +39,15 @@ namespace Pelralix.TradeTiger.TradeHunter
         {
             try
             {
-                // Holds only four names; a fifth trade throws, and the outer catch logs it, ending
+                // Holds every name; an error here is logged by the outer catch, ending
                 // the pass before any tab is shown.
-                string[] strStrategyName = new string[4];
+                List<string> strStrategyName = new List<string>();
                 int num = 0;
                 foreach (THTradeDetails tHTradeDetail in TradeHunterBusinessObjects.Reference.GetAllTradeName(eStrategyType.LevelHunter))
                 {
                     // Names come from every LevelHunter trade, originating or not, so some may
                     // have no tab.
-                    strStrategyName[num] = tHTradeDetail.ThStrategyName;
+                    strStrategyName.Add(tHTradeDetail.ThStrategyName);
                     num++;
                 }
                 foreach (string str in strStrategyName)
