@@ -29,17 +29,17 @@ namespace Pelralix.TradeTiger.XltOption
                     case "forecolor":
                         return new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb(XltOptCore.Instance.TextColor.A, XltOptCore.Instance.TextColor.R, XltOptCore.Instance.TextColor.G, XltOptCore.Instance.TextColor.B));
                     case "fontstyle":
-                        // Only a style that is exactly Italic counts; a combined style such as
-                        // Bold plus Italic gives Normal here.
-                        return (XltOptCore.Instance.TextFont.Style == System.Drawing.FontStyle.Italic) ? FontStyles.Italic : FontStyles.Normal;
+                        // Any style that includes Italic counts, so a combined style such as
+                        // Bold plus Italic gives Italic here.
+                        return ((XltOptCore.Instance.TextFont.Style & System.Drawing.FontStyle.Italic) != 0) ? FontStyles.Italic : FontStyles.Normal;
                     case "fontsize":
                         return XltOptCore.Instance.TextFont.Size.ToString();
                     case "fontfamily":
                         return  XltOptCore.Instance.TextFont.Name;
 
                     case "fontweight":
-                        // Same exact test: Bold plus Italic does not give Bold.
-                        return (XltOptCore.Instance.TextFont.Style == System.Drawing.FontStyle.Bold) ? FontWeights.Bold : FontWeights.Normal;
+                        // Same flag test: Bold plus Italic gives Bold.
+                        return ((XltOptCore.Instance.TextFont.Style & System.Drawing.FontStyle.Bold) != 0) ? FontWeights.Bold : FontWeights.Normal;
                     default:
                         return null;         
                 }
