@@ -25,7 +25,7 @@ namespace Pelralix.TradeTiger.XltOption
         {
             // IsMatch searches anywhere, so text containing any matching character passes whole;
             // Handled drops the rest.
-            if (!Regex.IsMatch(e.Text, "-|[0-9|.]"))
+            if (!Regex.IsMatch(e.Text, "-|[0-9.]"))
             {
                 e.Handled = true;
             }
