@@ -270,6 +270,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
 						if (ROS.A(selection.ll) == null)
 						{
 							BOS.A(selection.ll, USR.A(17895));
+							CPS.A(this.cmbBarFromDateAxis, ROS.A(selection.ll));
 						}
 						else
 						{
