@@ -180,9 +180,11 @@ namespace Pelralix.TradeTiger.IgniteScanner
                     if (value != StockShortName.NA)
                     {
                         rightOperandValue = value;
-                        // Renames the shared Study object itself, so any other condition holding
-                        // the same instance sees the new name.
-                        if (RightOperand != null) RightOperand.DisplayName = value;
+                        // A Study from GeneralList is replaced by a new one holding a new name; any
+                        // other Study is renamed, so another condition holding the same instance
+                        // sees the new name.
+                        if (RightOperand != null && RightOperand.DisplayName != value && ConditionManager.GeneralList.Contains(RightOperand)) RightOperand = new Study { DisplayName = value };
+                        else if (RightOperand != null) RightOperand.DisplayName = value;
                         PropertyChange("RightOperandValue");
 
                     }
@@ -217,9 +219,14 @@ namespace Pelralix.TradeTiger.IgniteScanner
             // so a new Condition starts with no operators.
             filteredComparisionOperator = new ObservableCollection<string>(ConditionManager.ComparisionOperator);
             FilteredComparisionOperator = new ObservableCollection<string>();
-            // The static ConditionList keeps a reference to every Condition created this way
-            // through this handler.
-            ConditionManager.ConditionList.CollectionChanged += new NotifyCollectionChangedEventHandler(ConditionList_CollectionChanged);
+            // The static ConditionList holds one shared handler that keeps no reference to any
+            // Condition.
+            ConditionManager.ConditionList.CollectionChanged -= new NotifyCollectionChangedEventHandler(SharedConditionListChanged);
+            ConditionManager.ConditionList.CollectionChanged += new NotifyCollectionChangedEventHandler(SharedConditionListChanged);
+        }
+
+        private static void SharedConditionListChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
         }
 
         void ConditionList_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
