@@ -188,7 +188,11 @@ namespace Pelralix.TradeTiger.IgniteScanner
         public void CancelEdit()
         {
             // Needs BeginEdit to have run first; backupData is null otherwise, and again after a
-            // cancel, so a second CancelEdit throws.
+            // cancel, so a second CancelEdit does nothing.
+            if (backupData == null)
+            {
+                return;
+            }
             Conditions.Clear();
             for (int i = 0; i < backupData.Count; i++)
             {
