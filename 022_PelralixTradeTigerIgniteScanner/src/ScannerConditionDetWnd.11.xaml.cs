@@ -121,14 +121,14 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                     cond = new Condition();
                                     // Each rule is expected to be wrapped in one outer character
                                     // on each side and to read like "X(Y) Z". For "[A(B) C]" this
-                                    // gives firstKey "A", middleKey "B)" (which the Trim match
-                                    // must tolerate) and lastKey "C". A rule with no '(' or ')'
+                                    // gives firstKey "A", middleKey "B"
+                                    // and lastKey "C". A rule with no '(' or ')'
                                     // throws and ends the whole save.
                                     string text = part.Remove(0, 1);
                                     text = text.Remove(text.Length - 1, 1);
                                     string firstKey = text.Substring(0, text.IndexOf('('));
-                                    string middleKey = text.Substring(firstKey.Length + 1, text.IndexOf(')') - firstKey.Length);
-                                    string lastKey = text.Substring(text.IndexOf(')') + 2, text.Length - text.IndexOf(')') - 3);
+                                    string middleKey = text.Substring(firstKey.Length + 1, text.IndexOf(')') - firstKey.Length - 1);
+                                    string lastKey = text.Substring(text.IndexOf(')') + 2, text.Length - text.IndexOf(')') - 2);
                                     // The StudyMap key lookups fall back to null values when a key
                                     // is missing, so Parameter or ConditionStudy can end up null
                                     // without any error.
@@ -162,8 +162,8 @@ namespace Pelralix.TradeTiger.IgniteScanner
                             string text = fe[6].Trim().Remove(0, 1);
                             text = text.Remove(text.Length - 1, 1);
                             string firstKey = text.Substring(0, text.IndexOf('('));
-                            string middleKey = text.Substring(firstKey.Length + 1, text.IndexOf(')') - firstKey.Length);
-                            string lastKey = text.Substring(text.IndexOf(')') + 2, text.Length - text.IndexOf(')') - 3);
+                            string middleKey = text.Substring(firstKey.Length + 1, text.IndexOf(')') - firstKey.Length - 1);
+                            string lastKey = text.Substring(text.IndexOf(')') + 2, text.Length - text.IndexOf(')') - 2);
                             cond.Parameter = ScannerConstant.StudyMap
                                 .FirstOrDefault(pair => pair.Key.Trim() == firstKey.Trim()).Value;
                             cond.Study = ConditionManager.GeneralList
@@ -190,9 +190,10 @@ namespace Pelralix.TradeTiger.IgniteScanner
                         }
                         else
                         {
-                            // A set is created only when none matched fe[11]. That new set gets no
-                            // name of its own, only the parent group.
+                            // A set is created only when none matched fe[11]. That new set is
+                            // named fe[11] and takes the parent group.
                             set = new ConditionSet();
+                            set.Name = fe[11];
                             set.ParentGroup = conditions.ParentGroup;
                             set.ConditionCollection.Add(conditions);
                             igMain.ConditionSets.Add(set);
