@@ -30,7 +30,10 @@ namespace Pelralix.TradeTiger.Global
                 byte[] postData = Encoding.ASCII.GetBytes(queryString.ToString());
                 webreq.ContentLength = postData.Length;
                 webreq.ContentType = "application/x-www-form-urlencoded";
-                webreq.GetRequestStream().Write(postData, 0, postData.Length);
+                using (Stream requestStream = webreq.GetRequestStream())
+                {
+                    requestStream.Write(postData, 0, postData.Length);
+                }
 
                 string returResult = new StreamReader(webreq.GetResponse().GetResponseStream()).ReadToEnd();
 
@@ -62,6 +65,7 @@ namespace Pelralix.TradeTiger.Global
             catch (Exception ex)
             {
                 TTTrace.Write(GeneralEvents.Reference, "PelralixTradeTiger-APIProcess-GetAnnualUploadDocument", ex.ToString());
+                (ex as WebException)?.Response?.Close();
             }
             // Reached after an exception or a null parse result: failure with no link and no
             // message.
@@ -94,7 +98,10 @@ namespace Pelralix.TradeTiger.Global
                 // before GetRequestStream.
                 byte[] postData = Encoding.ASCII.GetBytes(postdata);
                 webreq.ContentLength = postData.Length;
-                webreq.GetRequestStream().Write(postData, 0, postData.Length);
+                using (Stream requestStream = webreq.GetRequestStream())
+                {
+                    requestStream.Write(postData, 0, postData.Length);
+                }
                 string strReadData = new StreamReader(webreq.GetResponse().GetResponseStream()).ReadToEnd();
                 Object obj = JsonConvert.DeserializeObject<T>(strReadData);
                 return (T)obj;
@@ -102,6 +109,7 @@ namespace Pelralix.TradeTiger.Global
             catch (Exception ex)
             {
                 TTTrace.Write(GeneralEvents.Reference, "PelralixTradeTiger-APIProcess-GetPostDataResponce", ex.ToString());
+                (ex as WebException)?.Response?.Close();
             }
             return default(T);
         }
