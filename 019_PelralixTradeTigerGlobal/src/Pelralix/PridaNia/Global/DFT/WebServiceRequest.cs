@@ -143,7 +143,10 @@ namespace Pelralix.PridaNia.Global.DFT
                     var bytes = Encoding.UTF8.GetBytes(data);
                     // The body is written before GetResponse, so the request is sent with its
                     // payload. A null body sends none, whatever the method.
-                    httpWebRequest.GetRequestStream().Write(bytes, 0, bytes.Length);
+                    using (var requestStream = httpWebRequest.GetRequestStream())
+                    {
+                        requestStream.Write(bytes, 0, bytes.Length);
+                    }
                 }
                 GeneralEvents.Reference.InfoEvent(this, "Uri : " + uri);
                 var httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse();
@@ -182,6 +185,7 @@ namespace Pelralix.PridaNia.Global.DFT
             {
                 GeneralEvents.Reference.InfoEvent(this, "Send failed sender=" + uri + ", exception=" + e.ToString() +
                     ". Voila is down. Will attempt re-connect after 5 seconds");
+                (e as WebException)?.Response?.Close();
             }
             return null;
         }
