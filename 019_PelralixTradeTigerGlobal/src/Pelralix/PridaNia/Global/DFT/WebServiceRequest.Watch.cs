@@ -35,7 +35,10 @@ namespace Pelralix.PridaNia.Global.DFT
                 {
                     // POST http body append correct format of data 
                     var bytes = Encoding.UTF8.GetBytes(data);
-                    httpWebRequest.GetRequestStream().Write(bytes, 0, bytes.Length);
+                    using (var requestStream = httpWebRequest.GetRequestStream())
+                    {
+                        requestStream.Write(bytes, 0, bytes.Length);
+                    }
                     GeneralEvents.Reference.InfoEvent(this, "POST Data Size= " + bytes.Length);
                 }
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
@@ -71,6 +74,7 @@ namespace Pelralix.PridaNia.Global.DFT
             catch (Exception e)
             {
                 GeneralEvents.Reference.InfoEvent(this, "Send failed exception=" + e.ToString());
+                (e as WebException)?.Response?.Close();
                 return null;
             }
         }
@@ -158,7 +162,10 @@ namespace Pelralix.PridaNia.Global.DFT
                     {
                         // POST http body append correct format of data 
                         var bytes = Encoding.UTF8.GetBytes(tuple.Item5);
-                        httpWebRequest.GetRequestStream().Write(bytes, 0, bytes.Length);
+                        using (var requestStream = httpWebRequest.GetRequestStream())
+                        {
+                            requestStream.Write(bytes, 0, bytes.Length);
+                        }
                     }
                     ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
                     GeneralEvents.Reference.InfoEvent(this, "WebRequest Gets Response stream");
@@ -191,6 +198,7 @@ namespace Pelralix.PridaNia.Global.DFT
                 catch (Exception e)
                 {
                     GeneralEvents.Reference.ErrorEvent(this, "Send failed sender=" + tuple.Item2 + ", exception=" + e.ToString());
+                    (e as WebException)?.Response?.Close();
                     // On failure the callback still runs exactly once, with null for both the
                     // response and methodParam.
                     tuple.Item1.Invoke(null, null);
