@@ -93,6 +93,7 @@ namespace Pelralix.TradeTiger.Global
             catch (Exception ex)
             {
                 Logger.Logger.LogError(GeneralEvents.Reference, "GetDDPILink", ex);
+                (ex as WebException)?.Response?.Close();
             }
 
             // Reached after an exception or when parsing gives null; in both cases the result
