@@ -465,6 +465,10 @@ namespace Pelralix.TradeTiger.Tools
             }
             catch (WebException wexp)
             {
+                if (wexp.Response != null)
+                {
+                    wexp.Response.Close();
+                }
                 // This compares against the exact English text of a 502 error. Any other
                 // WebException, including a 502 reported in other words, gets the generic error.
                 if (Convert.ToString(wexp.Message) == "The remote server returned an error: (502) Bad Gateway.")
