@@ -51,6 +51,7 @@ namespace Pelralix.TradeTiger
             catch (Exception ex)
             {
                 Logger.Logger.Reference.LogToFile("CreateWebWindowPostNow: " + ex.ToString());
+                (ex as WebException)?.Response?.Close();
             }
         }
         private void TermsAndConditions_Click(object sender, RoutedEventArgs e)
