@@ -188,6 +188,7 @@ namespace Pelralix.TradeTiger.TraderLibrary
             catch (WebException webExp)
             {
                 httpWebResponse?.Close();
+                webExp.Response?.Close();
                 string destPaths = destPath + Constants.ScripMaster_LocalExtensionName + exchangename;
                 if (fileStream != null) { fileStream.Close(); }
                 if (File.Exists(destPaths)) { File.Delete(destPaths); }
