@@ -194,7 +194,7 @@ namespace TradeTiger.Tests
         }
 
         [Fact]
-        public void PreviousDayOhlcSetsPivotLevelsAndAMessageWithoutQuantityLeavesThemAlone()
+        public void PreviousDayOhlcSetsPivotLevelsAlsoFromAMessageWithoutQuantity()
         {
             // "520|$|OHLC|$|NSE|..." split on "|$|": open, high, low, close and quantity in fields 9 to 13.
             string[] ohlc = "520|OHLC|NSE|TATAMOTORS|C|I|N|S|EQ|100|110|90|100|5000".Split('|');
@@ -207,12 +207,12 @@ namespace TradeTiger.Tests
             Assert.Equal(5000, tick.PrevDayQuantity);
             Assert.Equal(100f, tick.Close);
 
-            // Thirteen fields pass the length check, but reading the quantity fails: the open,
-            // high, low and close are taken, the pivots are not recomputed.
+            // Thirteen fields pass the length check: the open, high, low and close are taken and
+            // the pivots are recomputed.
             string[] noQuantity = "520|OHLC|NSE|TATAMOTORS|C|I|N|S|EQ|200|220|180|200".Split('|');
             tick.UpdateOHLC(noQuantity);
             Assert.Equal(220f, tick.PrevDayHigh);
-            Assert.Equal(100f, tick.Pivot);
+            Assert.Equal(200f, tick.Pivot);
         }
     }
 }
