@@ -158,13 +158,15 @@ namespace Pelralix.TradeTiger.Global
 					{
 						' '
 					})[0].ToUpper();
-					// Requires a space in field 2, where the symbol comes before the space and the
-					// series after it; without one this throws and the remaining fields stay
-					// unset.
-					this.Series = array[2].Split(new char[]
+					// The symbol comes before the space in field 2 and the series after it; without
+					// a space the series stays unset and the remaining fields are still read.
+					if (array[2].IndexOf(' ') >= 0)
 					{
-						' '
-					})[1];
+						this.Series = array[2].Split(new char[]
+						{
+							' '
+						})[1];
+					}
 					// The company name comes from the line only when the leading type code is 1;
 					// otherwise a fixed string is used.
 					if (Convert.ToInt16(sdata.Split(new char[]
