@@ -124,6 +124,7 @@ namespace Pelralix.TradeTiger.Global.DFT
                         recordBufferLen = (short) Marshal.SizeOf(fieldType);
                         var cnv = fieldType == field.FieldType ? field.GetValue(obj) : Convert.ChangeType(field.GetValue(obj), fieldType);
                         arrRecord = (byte[]) (BitConverter.GetBytes((dynamic) cnv));
+                        Array.Resize(ref arrRecord, recordBufferLen);
 
                         if (isLittleEndian)
                         {
