@@ -98,7 +98,7 @@ namespace Pelralix.TradeTiger.Global.DFT
                     if (list.GetValue(i) == null || list.GetValue(i).GetType() == typeof(string) ||
                         !list.GetValue(i).GetType().IsClass)
                     {
-                        json.Append(string.Format("\"{0}\"", list.GetValue(i)));
+                        json.Append(JsonConvert.ToString(Convert.ToString(list.GetValue(i))));
                     }
                     else
                     {
