@@ -52,10 +52,10 @@ namespace Pelralix.TradeTiger.Global.DFT
                 Exchange = (short)exchg;
                 Symbol = data[1];
 
-                // Strike in data[2] must be a whole number. It is scaled by 10000 when
+                // Strike in data[2] may have a fractional part. It is scaled by 10000 when
                 // IdcUtility.IsSecMgr is true and by 100 otherwise, so 250 becomes 2500000 or
                 // 25000. Int32 overflows above 214748 in the first case.
-                StrikePrice = IdcUtility.IsSecMgr( exchg ) ? 10000 * Int32.Parse(data[2]) : 100 * Int32.Parse(data[2]); 
+                StrikePrice = IdcUtility.IsSecMgr( exchg ) ? Convert.ToInt32(10000 * Decimal.Parse(data[2])) : Convert.ToInt32(100 * Decimal.Parse(data[2])); 
 
                 // data[3], data[4] and data[5] must already be numeric date values, because they
                 // are not parsed from a date format here.
