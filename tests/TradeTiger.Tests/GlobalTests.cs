@@ -5,6 +5,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Pelralix.TradeTiger.Global;
 using Xunit;
+using ScripMasterRequests = Pelralix.TradeTiger.MasterRequestScripMaster;
 
 namespace TradeTiger.Tests
 {
@@ -170,6 +171,45 @@ namespace TradeTiger.Tests
             Assert.Equal("4201", response.transCode);
             Assert.Equal(new byte[] { 1, 2, 3 }, response.ResData);
             Assert.Null(response.ResType);
+        }
+
+        // A web request's text goes out as JSON whatever it holds: a quote or a backslash (a Windows path in an error
+        // report's stack trace) is escaped in a field and in an array alike.
+        [Fact]
+        public void AWebRequestEscapesTheQuotesAndBackslashesOfItsText()
+        {
+            var request = new TTWebRequest { AppRequest = new AppRequest { transCode = "4201", apiKey = "", reqData = "at C:\\TT\\Log.cs \"Send\"", reqID = "R9" } };
+
+            Assert.Equal("{\"AppRequest\":{\"transCode\":\"4201\",\"apiKey\":\"\",\"reqData\":\"at C:\\\\TT\\\\Log.cs \\\"Send\\\"\",\"reqID\":\"R9\"}}",
+                Pelralix.TradeTiger.Global.DFT.JsonParser.ConvertToString(request));
+            Assert.Equal("[\"C:\\\\TT\",\"7\"]", Pelralix.TradeTiger.Global.DFT.JsonParser.ConvertToString(new object[] { "C:\\TT", 7 }));
+        }
+
+        // The scrip master request (MainWindow.WebAgent) goes out as its count and channel, then every master request it
+        // holds field for field, big-endian, under a length that counts them all.
+        [Fact]
+        public void TheScripMasterRequestGoesOutWithEveryMasterRequestItHolds()
+        {
+            var request = ScripMasterRequests.GenerateMasterScripRequestParentObj(Pelralix.TradeTiger.PSEndian.Big, Pelralix.TradeTiger.DFTMsgCode.ScripMasterRequest);
+            request.cashscripMasterReq[0] = ScripMasterRequests.GenerateCashScripMasterRequestObj(Pelralix.TradeTiger.CashSeg.DFTCashNSE, 1);
+            request.cashscripMasterReq[1] = ScripMasterRequests.GenerateCashScripMasterRequestObj(Pelralix.TradeTiger.CashSeg.DFTCashBSE, 2);
+            request.companyMasterReq[0] = ScripMasterRequests.GenerateDummyCompanyMasterRequest(3);
+            request.derscripMasterReq[0] = ScripMasterRequests.GenerateDerScripMasterRequestObj(Pelralix.TradeTiger.DerSeg.DFTDerivativeNSEFAO, 4);
+            request.derscripMasterReq[1] = ScripMasterRequests.GenerateDerScripMasterRequestObj(Pelralix.TradeTiger.DerSeg.DFTDerivativeBSEFAO, 5);
+            request.derscripMasterReq[2] = ScripMasterRequests.GenerateDerScripMasterRequestObj(Pelralix.TradeTiger.DerSeg.DFTDerivativeMCXSXFAO, 6);
+            request.derscripMasterReq[3] = ScripMasterRequests.GenerateDerScripMasterRequestObj(Pelralix.TradeTiger.DerSeg.DFTDerivativeMCXCOMMFAO, 7);
+            request.derscripMasterReq[4] = ScripMasterRequests.GenerateDerScripMasterRequestObj(Pelralix.TradeTiger.DerSeg.DFTDerivativeCurrenyNCXFAO, 8);
+            request.mfscripMasterReq[0] = ScripMasterRequests.GenerateMFMasterRequestObj(9);
+
+            byte[] bytes = Pelralix.TradeTiger.Global.DFT.BSConverter.ConvertToByte(request, true, true, true);
+            Func<int, int> int32At = i => (bytes[i] << 24) | (bytes[i + 1] << 16) | (bytes[i + 2] << 8) | bytes[i + 3];
+
+            // Length, count and channel, two cash (18 bytes each), one company (18), five derivative (42 each), one mutual fund (18).
+            Assert.Equal(2 + 2 + 2 + 2 * 18 + 18 + 5 * 42 + 18, bytes.Length);
+            Assert.Equal(bytes.Length, (bytes[0] << 8) | bytes[1]);
+            Assert.Equal(new[] { 9, 1001 }, new[] { (bytes[2] << 8) | bytes[3], (bytes[4] << 8) | bytes[5] });
+            Assert.Equal(new[] { 11, 1 }, new[] { (bytes[6] << 8) | bytes[7], int32At(6 + 2 + 8) });
+            Assert.Equal(new[] { 9, 5557 }, new[] { int32At(bytes.Length - 18), (bytes[bytes.Length - 14] << 8) | bytes[bytes.Length - 13] });
         }
     }
 }
