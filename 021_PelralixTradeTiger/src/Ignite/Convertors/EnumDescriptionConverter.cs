@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Globalization;
+using System.Linq;
 using System.Windows.Data;
 using Pelralix.TradeTiger.Ignite.Model;
 
@@ -25,9 +26,10 @@ namespace Pelralix.TradeTiger.Ignite.Convertors
             var enumDescription = value.GetType().GetField(value.ToString()).GetCustomAttributes(false);
             // No attribute at all: the enum name itself is shown.
             if (0 == enumDescription.Length){ return value.ToString(); }
-            // Only the first attribute is checked; if it is some other attribute the text is
-            // empty, even when a Description exists further on.
-            return (enumDescription[0] as DescriptionAttribute) == null ? string.Empty : ((DescriptionAttribute)enumDescription[0]).Description;
+            // The first Description found is used; when no attribute is a Description the text is
+            // empty.
+            DescriptionAttribute description = enumDescription.OfType<DescriptionAttribute>().FirstOrDefault();
+            return description == null ? string.Empty : description.Description;
         }
         #endregion
 
@@ -43,7 +45,9 @@ namespace Pelralix.TradeTiger.Ignite.Convertors
         /// <returns></returns>
         object IValueConverter.Convert(object value, System.Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            // A null or non-enum value throws here; nothing in this method catches it.
+            // A null or non-enum value, such as an empty string, gives an empty text.
+            if (!(value is Enum))
+                return string.Empty;
             var _enum = (Enum)value;
             return GetEnumDescription(_enum);
         }
