@@ -31,7 +31,9 @@ namespace Pelralix.TradeTiger.Global
                 return "Incr";
 
             // Unlike EnumDescriptionConverter, there is no try here. A value that is not an enum
-            // throws.
+            // gives an empty string.
+            if (!(value is Enum))
+                return string.Empty;
             return EnumDescription((Enum)(OrderSetting)value);
         }
 
@@ -67,9 +69,9 @@ namespace Pelralix.TradeTiger.Global
             {
                 return enumObj.ToString();
             }
-            var attrib = attribArray[0] as DescriptionAttribute;
-            // The same first-attribute rule applies: a first attribute that is not a
-            // DescriptionAttribute gives an empty string.
+            var attrib = attribArray.OfType<DescriptionAttribute>().FirstOrDefault();
+            // The same rule applies: the first DescriptionAttribute found is used, and with none
+            // the result is an empty string.
             return attrib == null ? string.Empty : attrib.Description;
         }
 
