@@ -118,9 +118,9 @@ namespace Pelralix.TradeTiger.Research
         }
 
         /// <summary>
-        /// Each window is recorded only on its first call; a second call for the same window still
-        /// subscribes the current items but does not merge them into the recorded list, so they are
-        /// not unsubscribed when that window closes.
+        /// Each window is recorded on its first call; a second call for the same window subscribes
+        /// the current items and merges them into the recorded list, so they are unsubscribed when
+        /// that window closes.
         /// </summary>
         public void SendFeedSubscription(string ToolWndName)
         {
@@ -140,6 +140,8 @@ namespace Pelralix.TradeTiger.Research
                         lstWatchItem1.AddRange(cn.Distinct());
                         DicScripItems.Add(ToolWndName, lstWatchItem1);
                     }
+                    else
+                        DicScripItems[ToolWndName].AddRange(cn.Distinct());
                     cn.Clear();
                 }
             }
@@ -169,6 +171,8 @@ namespace Pelralix.TradeTiger.Research
                     lstWatchItem1.AddRange(lstWatchItem.Distinct());
                     DicScripItems.Add(ToolWndName, lstWatchItem1);
                 }
+                else
+                    DicScripItems[ToolWndName].AddRange(lstWatchItem.Distinct());
             }
             catch (Exception ex)
             {
@@ -359,8 +363,8 @@ namespace Pelralix.TradeTiger.Research
         }
 
         /// <summary>
-        /// Same steps as the today's-call subscription: subscribe everything now, and record the
-        /// window only the first time it is seen.
+        /// Same steps as the today's-call subscription: subscribe everything now, record the
+        /// window the first time it is seen and merge later lists into its record.
         /// </summary>
         public void SendFeedSubscripPerformance(string ToolWndName, List<MarketWatchItem> lstWatchItem)
         {
@@ -376,6 +380,8 @@ namespace Pelralix.TradeTiger.Research
                     lstWatchItem1.AddRange(lstWatchItem.Distinct());
                     DicScripItems.Add(ToolWndName, lstWatchItem1);
                 }
+                else
+                    DicScripItems[ToolWndName].AddRange(lstWatchItem.Distinct());
             }
             catch (Exception ex)
             {
@@ -410,7 +416,7 @@ namespace Pelralix.TradeTiger.Research
                                     // same instrument.
                                     MarketWatchItem value = lstWatchItem.FirstOrDefault(x => x.ProductCode == workItem.ProductCode);
                                     if (value != null)
-                                        lstWatchItem.Remove(value);
+                                        lstWatchItem.RemoveAll(x => x.ProductCode == workItem.ProductCode);
                                 }
                             }
                         }
