@@ -43,12 +43,13 @@ namespace Pelralix.Chat
                                 if (dispatcherObject != null && dispatcherObject.CheckAccess() == false)
                                 {
                                     // The handler is queued and runs after this method returns, so
-                                    // exceptions it throws are not caught here.
+                                    // exceptions it throws are not caught here. It gets Reset, as
+                                    // the collection may have changed again by the time it runs.
                                     dispatcherObject.Dispatcher.BeginInvoke(
                                         DispatcherPriority.DataBind, 
                                         del, 
                                         this, 
-                                        e);
+                                        new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
                                 }
                                 else
                                     (del as NotifyCollectionChangedEventHandler)(this, e);
