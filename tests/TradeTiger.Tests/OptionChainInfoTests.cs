@@ -38,6 +38,43 @@ namespace TradeTiger.Tests
 
             Assert.Equal(new[] { GeneralMessages.Futures, GeneralMessages.FutureIndex, GeneralMessages.Options, GeneralMessages.GreeksOption }, categories);
         }
+        // A BSE future offers the option chain by its name as it does by its code (its action watch, tick query and
+        // market summary menus, and the option chain key).
+        [Fact]
+        public void ABseFutureOffersTheOptionChainByNameAsByCode()
+        {
+            Assert.True(OptionChainInfo.IsEnableOptionChain(ExchangeNames.BSEFuture, "1"));
+            Assert.True(OptionChainInfo.IsEnableOptionChainScripName(ExchangeNames.BSEFuture, "OCTSENSEX"));
+            Assert.True(OptionChainInfo.IsEnableOptionChainScripName(ExchangeNames.BFUT, "OCTSENSEX"));
+        }
+
+        // The option chain's scrip box (SmartOption) takes another scrip's settings through GetSetting: that scrip's
+        // first expiry and strike, while the saved settings, whose lists the settings window shows, keep their own.
+        [Fact]
+        public void AnotherScripsChainSettingsLeaveTheSavedScripsLists()
+        {
+            MarketData.NFScripmaster["OCT-E1"] = new DerScripMaster { Name = "OCTNIFTY", Expiry = "25-Apr-2024", StrikePrice = 22000 };
+            MarketData.NFScripmaster["OCT-E2"] = new DerScripMaster { Name = "OCTNIFTY", Expiry = "02-May-2024", StrikePrice = 22100 };
+            MarketData.NFScripmaster["OCT-E3"] = new DerScripMaster { Name = "OCTBANK", Expiry = "24-Apr-2024", StrikePrice = 48000 };
+            EzyOptionSettingVM saved = EzyOptionSettingVM.Instance;
+            try
+            {
+                saved.InitializeEzyOptionSetting(new EzyOptionSetting { Symbol = "OCTNIFTY", Expiry = "02-May-2024", StrikePrice = "22100" });
+
+                EzyOptionSettingVM other = saved.GetSetting("OCTBANK");
+
+                Assert.Equal(new[] { "OCTBANK", "24-Apr-2024", "48000" }, new[] { other.GetSymbol, other.GetExpiry, other.GetStrikePrice });
+                Assert.Equal(new[] { "OCTNIFTY", "02-May-2024", "22100" }, new[] { saved.GetSymbol, saved.GetExpiry, saved.GetStrikePrice });
+                Assert.Equal(new[] { "25-Apr-2024", "02-May-2024" }, saved.GetExpiryDates());
+                Assert.Equal(new[] { "22100" }, saved.GetStrikePrices());
+            }
+            finally
+            {
+                Clear(MarketData.NFScripmaster);
+                saved.ClearEzyOptionSetting();
+            }
+        }
+
         private static void Contract(Dictionary<string, DerScripMaster> master, string code, string name, string expiry, string optionType, float strike)
         {
             master["OCT-" + code] = new DerScripMaster { ScripCode = code, Name = name, ExpiryDate = expiry, OptionType = optionType, StrikePrice = strike };
