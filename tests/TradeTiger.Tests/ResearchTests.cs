@@ -150,6 +150,18 @@ namespace TradeTiger.Tests
             Assert.Null(master.objResIntraday.GetCall("R-901"));
         }
 
+        // A research message is read whole when its text holds '=' and when its record ends with the separator: it
+        // counts as parsed (GETExchange keeps only parsed messages) and its call keeps the whole text.
+        [Fact]
+        public void AResearchMessageClosedByItsSeparatorKeepsATextThatHoldsAnEqualsSign()
+        {
+            ResearchResponse message = new ResearchResponse("MasterResearchID=R-910|ProductType=" + Research_Constants.BTST + "|ScripCode=2885|Recommendation=BUY|Status=Open|Message=Exit below 2400, SL=2380|");
+
+            Assert.True(message.IsParsed);
+            ResearchMaster.OBJResearchMasterHolder.UpdateResearchCalls(new[] { message });
+            Assert.Equal("Exit below 2400, SL=2380", ResearchMaster.OBJResearchMasterHolder.objResBTST.GetCall("R-910").Message);
+        }
+
         // A multi-leg call goes out as one research message a leg (the call's fields with each leg's, the leg's side as
         // the Recommendation) and the messages of its legs make the call again, as a multi-leg holder takes it.
         [Fact]

@@ -159,6 +159,18 @@ namespace TradeTiger.Tests
             Assert.Empty(Search("  ", false));
         }
 
+        // A text that no symbol or name holds whole finds the company names that begin with its first three letters and
+        // hold the rest after them: "SSRR" finds SSRELIANCE INDUSTRIES (an R in INDUSTRIES), not SSRELIANCE CAPITAL, whose
+        // only R stands in those first three letters.
+        [Fact]
+        public void TheLettersAfterTheFirstThreeAreSoughtAfterThemInTheName()
+        {
+            var names = Search("ssrr", true).Select(r => r.ScripName).ToList();
+
+            Assert.Contains("SSRELIANCE", names);
+            Assert.DoesNotContain("SSRELCAP", names);
+        }
+
         // The window's buttons search the last text again with other columns; a module that never searched lists nothing.
         [Fact]
         public void PerformSearchRepeatsTheLastSearchWithTheColumnsAsked()
