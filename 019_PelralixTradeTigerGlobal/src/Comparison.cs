@@ -2,6 +2,7 @@ using Pelralix.TradeTiger.Global;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace Pelralix.TradeTiger.Global
@@ -118,11 +119,12 @@ namespace Pelralix.TradeTiger.Global
                                 {
                                     IList lst1 = (IList)props1[propCount].GetValue(obj1, null);
                                     IList lst2 = (IList)props2[propCount].GetValue(obj2, null);
-                                    // Items are compared by index up to the length of the first
-                                    // list. If the second list is shorter this throws and the
-                                    // result is false. If it is longer, the extra items are never
-                                    // looked at.
+                                    // Counts must match, and then items are compared by index.
                                     int count = lst1.Count;
+                                    if (count != lst2.Count)
+                                    {
+                                        return false;
+                                    }
                                     for (int i = 0; i < lst1.Count; i++)
                                     {
                                         if (!IsEqualObject(lst1[i], lst2[i]))
@@ -141,13 +143,20 @@ namespace Pelralix.TradeTiger.Global
                                     IDictionary lst1 = (IDictionary)props1[propCount].GetValue(obj1, null);
                                     IDictionary lst2 = (IDictionary)props2[propCount].GetValue(obj2, null);
                                     int count = lst1.Keys.Count;
-                                    for (int i = 0; i < count; i++)
+                                    if (count != lst2.Count)
                                     {
-                                        // The dictionary is indexed with the position i used as a
-                                        // key, not by walking its real keys. Pairs where either
-                                        // lookup returns null are skipped.
-                                        object key1 = lst1[i];
-                                        object key2 = lst2[i];
+                                        return false;
+                                    }
+                                    foreach (DictionaryEntry entry in lst1)
+                                    {
+                                        // Every key of the first must exist in the second. Pairs
+                                        // where either value is null are skipped.
+                                        if (!lst2.Contains(entry.Key))
+                                        {
+                                            return false;
+                                        }
+                                        object key1 = entry.Value;
+                                        object key2 = lst2[entry.Key];
 
                                         if (key1 != null && key2 != null)
                                         {
@@ -163,17 +172,22 @@ namespace Pelralix.TradeTiger.Global
 
                             if (myType.IsArray)
                             {
-                                object[] lst1 = props1[propCount].GetValue(obj1, null) as object[];
-                                object[] lst2 = props2[propCount].GetValue(obj2, null) as object[];
+                                Array arr1 = props1[propCount].GetValue(obj1, null) as Array;
+                                Array arr2 = props2[propCount].GetValue(obj2, null) as Array;
+                                object[] lst1 = arr1 == null ? null : arr1.Cast<object>().ToArray();
+                                object[] lst2 = arr2 == null ? null : arr2.Cast<object>().ToArray();
 
-                                // Arrays of value types such as int[] do not cast to object[], so
-                                // both sides become null and their contents are never compared.
-                                // Only the first array's length drives the loop.
+                                // Arrays of any element type are copied to object[]. Lengths must
+                                // match, and value-type elements compare with Equals.
                                 if (lst1 != null && lst2 != null)
                                 {
+                                    if (lst1.Length != lst2.Length)
+                                    {
+                                        return false;
+                                    }
                                     for (int i = 0; i < lst1.Length; i++)
                                     {
-                                        if (!IsEqualObject(lst1[i], lst2[i]))
+                                        if (lst1[i] is ValueType ? !lst1[i].Equals(lst2[i]) : !IsEqualObject(lst1[i], lst2[i]))
                                         {
                                             return false;
                                         }
