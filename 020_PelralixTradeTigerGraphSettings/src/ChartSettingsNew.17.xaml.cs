@@ -301,6 +301,7 @@ namespace Pelralix.TradeTiger.GraphSettings
             try
             {
                 seriesMode = "Add";
+                sqlMode = "Add";
                 txtFanSeries.Text = "";
                 spinnerEditFanSeries.Text = "0.00";
                 spinnerEditFanSeries.Visibility = System.Windows.Visibility.Visible;
@@ -649,6 +650,7 @@ namespace Pelralix.TradeTiger.GraphSettings
             try
             {
                 seriesMode = "Add";
+                sqlMode = "Add";
                 txtArcSeries.Text = "";
                 spinnerEditArcSeries.Text = "0.00";
                 spinnerEditArcSeries.Visibility = System.Windows.Visibility.Visible;
