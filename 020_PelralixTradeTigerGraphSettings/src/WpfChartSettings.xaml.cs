@@ -819,11 +819,12 @@ namespace Pelralix.TradeTiger.GraphSettings
 
             if (state_fiboseriesview.Equals("edit"))
             {
-                if (lvFiboSeries.SelectedIndex > -1)
+                double fiboValue;
+                if (lvFiboSeries.SelectedIndex > -1 && double.TryParse(txtFiboSeries.Text, out fiboValue))
                 {
                     tempfiboSeries.RemoveAt(lvFiboSeries.SelectedIndex);
                     tempfiboSeries.Insert(lvFiboSeries.SelectedIndex,
-                             (float)Convert.ToDouble(txtFiboSeries.Text));
+                             (float)fiboValue);
                     tempfiboSeries.Sort();
                     lvFiboSeries.ItemsSource = null;
                     lvFiboSeries.ItemsSource = tempfiboSeries;
