@@ -73,7 +73,7 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
                 ScripCode = Convert.ToInt32(actualData[6]);
                 ScripName = actualData[7];
                 RecoID = Convert.ToByte(actualData[8]);
-                CMP = Convert.ToSingle(actualData[9]);
+                CMP = Convert.ToSingle(actualData[9], CultureInfo.InvariantCulture);
                 var RecoPrice = actualData[10];
                 // A single price resets RecoPriceTwo to zero, so an update from a range to a
                 // single price drops the old upper bound.
@@ -81,21 +81,21 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
                 {
                     // RecoPriceOne and RecoPriceTwo set their fields directly, so bindings to
                     // RecoRange, ProfitLoss and Returns are not told when they change.
-                    RecoPriceOne = Convert.ToDecimal(RecoPrice.Split('-')[0]);
-                    RecoPriceTwo = Convert.ToDecimal(RecoPrice.Split('-')[1]);
+                    RecoPriceOne = Convert.ToDecimal(RecoPrice.Split('-')[0], CultureInfo.InvariantCulture);
+                    RecoPriceTwo = Convert.ToDecimal(RecoPrice.Split('-')[1], CultureInfo.InvariantCulture);
                 }
                 else
                 {
-                    RecoPriceOne = Convert.ToDecimal(RecoPrice);
+                    RecoPriceOne = Convert.ToDecimal(RecoPrice, CultureInfo.InvariantCulture);
                     RecoPriceTwo = decimal.Zero;
                 }
-                TargetOne = Convert.ToSingle(actualData[11]);
-                TargetTwo = Convert.ToSingle(actualData[12]);
-                StopLoss = Convert.ToSingle(actualData[13]);
+                TargetOne = Convert.ToSingle(actualData[11], CultureInfo.InvariantCulture);
+                TargetTwo = Convert.ToSingle(actualData[12], CultureInfo.InvariantCulture);
+                StopLoss = Convert.ToSingle(actualData[13], CultureInfo.InvariantCulture);
                 ChartType = string.IsNullOrEmpty(actualData[15]) ? actualData[14] : actualData[14] + GeneralEvents.Comma + actualData[15];
                 InitDateTime = ParseDateTime(actualData[16]);
                 UpdDateTime = ParseDateTime(actualData[17]);
-                ExitPrice = Convert.ToDecimal(actualData[18]);
+                ExitPrice = Convert.ToDecimal(actualData[18], CultureInfo.InvariantCulture);
                 EntryType = actualData[19];
                 switch (transCode)
                 {
