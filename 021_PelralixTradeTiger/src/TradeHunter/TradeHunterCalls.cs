@@ -232,7 +232,7 @@ namespace Pelralix.TradeTiger.TradeHunter
                 ObservableCollectionEx<THCallDetails> MyCallDetails = new ObservableCollectionEx<THCallDetails>();
                 for (int i = 0; i < gvDetailTable.VisibleRowCount; i++)
                 {
-                    THCallDetails row = gvDetailTable.GetRow(i) as THCallDetails;
+                    THCallDetails row = gvDetailTable.GetRow(gvDetailTable.GetRowHandleByVisibleIndex(i)) as THCallDetails;
                     MyCallDetails.Add(row);
                 }
                 return MyCallDetails;
