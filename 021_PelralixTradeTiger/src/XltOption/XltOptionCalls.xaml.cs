@@ -383,7 +383,7 @@ namespace Pelralix.TradeTiger.XltOption
             ObservableCollectionEx<XltOptCall> list = new ObservableCollectionEx<XltOptCall>();
             for (int i = 0; i < grdDetail.VisibleRowCount; i++)
             {
-                XltOptCall refcontent = grdDetail.GetRow(i) as XltOptCall;
+                XltOptCall refcontent = grdDetail.GetRow(grdDetail.GetRowHandleByVisibleIndex(i)) as XltOptCall;
                 list.Add(refcontent);
             }
 
