@@ -264,7 +264,7 @@ namespace Pelralix.TradeTiger.TradeHunter
                     dlg.Filter = "Text File (.xls)|*.xls";
                     dlg.InitialDirectory = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Reports", fileFullName);
                     dlg.FileName = fileFullName;
-                    dlg.DefaultExt = fileFullName;
+                    dlg.DefaultExt = "xls";
                     if (dlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                     {
                         PrintableControlLink link = new PrintableControlLink(grdDetail.View as TableView);
