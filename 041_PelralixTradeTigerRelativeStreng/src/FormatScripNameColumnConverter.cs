@@ -25,16 +25,16 @@ namespace Pelralix.TradeTiger.RelativeStrength
         case "TextColor":
           return new SolidColorBrush(Color.FromArgb(MKTSettings.Reference.TextColor.A, MKTSettings.Reference.TextColor.R, MKTSettings.Reference.TextColor.G, MKTSettings.Reference.TextColor.B));
         case "TextFontStyle":
-          // Only an exact Italic style maps to italic; a combined style such as Bold|Italic yields
-          // Normal.
-          return (MKTSettings.Reference.TextFont.Style == System.Drawing.FontStyle.Italic) ? FontStyles.Italic : FontStyles.Normal;
+          // Any style that includes Italic maps to italic, so a combined style such as Bold|Italic
+          // yields Italic.
+          return ((MKTSettings.Reference.TextFont.Style & System.Drawing.FontStyle.Italic) != 0) ? FontStyles.Italic : FontStyles.Normal;
         case "TextFont":
           return new FontFamily(MKTSettings.Reference.TextFont.Name);
         case "TextFontSize":
           return MKTSettings.Reference.TextFont.Size;
         case "FontWeight":
-          // Same exact comparison: Bold combined with Italic or Underline yields Normal weight.
-          return (MKTSettings.Reference.TextFont.Style == System.Drawing.FontStyle.Bold) ? FontWeights.Bold : FontWeights.Normal;
+          // Same flag test: Bold combined with Italic or Underline yields Bold weight.
+          return ((MKTSettings.Reference.TextFont.Style & System.Drawing.FontStyle.Bold) != 0) ? FontWeights.Bold : FontWeights.Normal;
         default:
           break;
       }
