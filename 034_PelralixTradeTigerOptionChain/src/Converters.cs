@@ -36,17 +36,17 @@ namespace Pelralix.TradeTiger.OptionChain
                     case "TextColor":
                         return new SolidColorBrush(System.Windows.Media.Color.FromArgb(MKTSettings.Reference.TextColor.A, MKTSettings.Reference.TextColor.R, MKTSettings.Reference.TextColor.G, MKTSettings.Reference.TextColor.B));
                     case "TextItalic":
-                        // The style is compared with ==, so a font that is both bold and italic
-                        // yields Normal here.
-                        return MKTSettings.Reference.TextFont.Style == System.Drawing.FontStyle.Italic ? FontStyles.Italic : FontStyles.Normal;
+                        // The Italic flag is tested, so a font that is both bold and italic
+                        // yields Italic here.
+                        return (MKTSettings.Reference.TextFont.Style & System.Drawing.FontStyle.Italic) != 0 ? FontStyles.Italic : FontStyles.Normal;
                     case "TextFamily":
                         return new System.Windows.Media.FontFamily(MKTSettings.Reference.TextFont.Name);
                     case "TextStyle":
                         return MKTSettings.Reference.TextFont.ToString();
                     case "TextBold":
-                        // The same exact match applies, so bold combined with italic gives
-                        // Regular.
-                        return MKTSettings.Reference.TextFont.Style == System.Drawing.FontStyle.Bold ? FontWeights.Bold : FontWeights.Regular;
+                        // The same flag test applies, so bold combined with italic gives
+                        // Bold.
+                        return (MKTSettings.Reference.TextFont.Style & System.Drawing.FontStyle.Bold) != 0 ? FontWeights.Bold : FontWeights.Regular;
                 }
 
                 // An unknown key yields null.
