@@ -33,9 +33,9 @@ namespace Pelralix.TradeTiger.Research.Controls
                     case "TEXT":
                         return new SolidColorBrush(System.Windows.Media.Color.FromArgb(MKTSettings.Reference.TextColor.A, MKTSettings.Reference.TextColor.R, MKTSettings.Reference.TextColor.G, MKTSettings.Reference.TextColor.B));
                     case "ISITALIC":
-                        // A style that combines italic with another flag does not equal Italic, so
-                        // it returns false.
-                        if (MKTSettings.Reference.TextFont.Style == FontStyle.Italic)
+                        // A style that combines italic with another flag still has the Italic
+                        // flag, so it returns true.
+                        if ((MKTSettings.Reference.TextFont.Style & FontStyle.Italic) != 0)
                             return true;
                         return false;
                     case "FONTCOLOR":
@@ -44,9 +44,9 @@ namespace Pelralix.TradeTiger.Research.Controls
                         // The size is returned as stored in the settings, with no unit conversion.
                         return MKTSettings.Reference.TextFont.Size;
                     case "FONTSTYLE":
-                        // A style that combines bold with another flag does not equal Bold, so it
-                        // maps to normal weight.
-                        if (MKTSettings.Reference.TextFont.Style == FontStyle.Bold)
+                        // A style that combines bold with another flag still has the Bold flag,
+                        // so it maps to bold weight.
+                        if ((MKTSettings.Reference.TextFont.Style & FontStyle.Bold) != 0)
                             return System.Windows.FontWeights.Bold;
                         return System.Windows.FontWeights.Normal;
                     // Unknown parameters return null, leaving the property at its default.
