@@ -55,9 +55,9 @@ namespace Pelralix.TradeTiger.AdminReport
                     // font units.
                     return MKTSettings.Reference.TextFont.Size;
                 case "CARRYFORWARD":
-                    // Only exactly Bold counts. A combined style such as bold italic falls back to
-                    // Normal.
-                    if (MKTSettings.Reference.TextFont.Style == System.Drawing.FontStyle.Bold)
+                    // Any style with the Bold flag counts, so a combined style such as bold
+                    // italic gives Bold.
+                    if ((MKTSettings.Reference.TextFont.Style & System.Drawing.FontStyle.Bold) != 0)
                     {
                         return FontWeights.Bold;
                     }
