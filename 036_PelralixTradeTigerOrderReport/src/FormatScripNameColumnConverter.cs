@@ -74,7 +74,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     return MKTSettings.Reference.TextFont.Size;
 
                 case StaticConstants.CDS:
-                    if (MKTSettings.Reference.TextFont.Style == System.Drawing.FontStyle.Bold)
+                    if ((MKTSettings.Reference.TextFont.Style & System.Drawing.FontStyle.Bold) != 0)
                     {
                         return FontWeights.Bold;
                     }
