@@ -118,7 +118,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
             sb.Append(StartDate).Append(Constants.TabDelimiter);
             sb.Append(EndDate).Append(Constants.TabDelimiter);
             // HH is the 24-hour clock, so 21:15 and 09:15 stay distinct.
-            sb.Append(IghdUpdateDateTime.ToString(@"yyyy-MM-dd HH:mm:ss")).Append(Constants.TabDelimiter);
+            sb.Append(IghdUpdateDateTime.ToString(@"yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture)).Append(Constants.TabDelimiter);
             sb.Append(IghdUpdateFlag);
             return sb.ToString();
         }
