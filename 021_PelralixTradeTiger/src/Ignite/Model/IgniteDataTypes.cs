@@ -185,8 +185,8 @@ namespace Pelralix.TradeTiger.Ignite.Model
 
         /// <summary>
         /// Writes the same pipe-separated field order that the string[] constructor reads, so the
-        /// two must change together. The dates use the same pattern GetDateTime parses, but the
-        /// culture is the current one, not the serialization instance.
+        /// two must change together. The dates use the same pattern GetDateTime parses; the
+        /// update time also uses its invariant culture, the start and end dates the current one.
         /// </summary>
         public override string ToString()
         {
@@ -201,7 +201,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
             sb.Append(this.ZoneLevelTwo).Append("|");
             sb.Append(this.ZoneStartDate.ToString("dd/MM/yyyy hh:mm:ss tt")).Append("|");
             sb.Append(this.ZoneEndDate.ToString("dd/MM/yyyy hh:mm:ss tt")).Append("|");
-            sb.Append(this.ZoneUpdateDatetime.ToString("dd/MM/yyyy hh:mm:ss tt")).Append("|");
+            sb.Append(this.ZoneUpdateDatetime.ToString("dd/MM/yyyy hh:mm:ss tt", CultureInfo.InvariantCulture)).Append("|");
             sb.Append(this.UpdateFlag);
 
 
