@@ -70,6 +70,39 @@ namespace TradeTiger.Tests
 
             Assert.Equal("45", condition.RightOperandValue);
         }
+
+        // A cancel with no edit begun (or a second cancel) leaves the collection's conditions as they are.
+        [Fact]
+        public void CancelWithNoEditBegunKeepsTheConditions()
+        {
+            ConditionCollection collection = new ConditionCollection { Name = "Momentum", TradeType = "Intraday" };
+            collection.Conditions.Add(RsiAbove("70"));
+
+            collection.CancelEdit();
+
+            Assert.Equal("70", collection.Conditions.Single().RightOperandValue);
+        }
+
+        // Typing a value over a study picked from the shared general list changes this condition alone, not the list.
+        [Fact]
+        public void RightOperandTextLeavesTheSharedStudyItsName()
+        {
+            Study shared = new Study { DisplayName = "Previous Volume", studyType = StudyType.Price };
+            ConditionManager.GeneralList.Add(shared);
+            try
+            {
+                Condition condition = RsiAbove("70");
+                condition.RightOperand = shared;
+                condition.RightOperandValue = "50";
+
+                Assert.Equal("50", condition.RightOperandValue);
+                Assert.Equal("Previous Volume", shared.DisplayName);
+            }
+            finally
+            {
+                ConditionManager.GeneralList.Remove(shared);
+            }
+        }
     }
 
     // A scan registered and run with the scanner's requests on the trading link (TradeTigerClient's

@@ -117,6 +117,18 @@ namespace TradeTiger.Tests
             Assert.NotEqual(level, new IgniteHitListDetail("8|31|Supply|Daily|101.5|99.25|2|Near support|2021-02-01|2021-02-05|2021-02-03 02:30:00|1".Split('|')));
         }
 
+        // A level updated in the afternoon: the hit list reply's reader (IgniteReplyParsers.HitList) keeps its hour, and the
+        // row the hit list generator sends back (IgniteHitListDetail.ToString) carries the same time.
+        [Fact]
+        public void HitListLevelUpdatedAfterNoonKeepsItsHourBothWays()
+        {
+            List<IgniteHitListDetail> rows;
+            Pelralix.TradeTiger.IgniteReplyParsers.HitList("$8|31|Demand|Daily|101.5|99.25|2|Near support|2021-02-01|2021-02-05|2021-02-03 14:30:00|1#!", out rows);
+
+            Assert.Equal(new DateTime(2021, 2, 3, 14, 30, 0), rows.Single().IghdUpdateDateTime);
+            Assert.Equal("2021-02-03 14:30:00", rows.Single().ToString().Split('\t')[10]);
+        }
+
         // TradeHunter call lists: a scrip is kept once per token and exchange, whatever its name.
         [Fact]
         public void ItemsWithTheSameTokenAndExchangeAreOneScrip()
@@ -247,6 +259,16 @@ namespace TradeTiger.Tests
             IgniteCallPerformanceVM call = new IgniteCallPerformanceVM(row, Constants.TradeRequestTranCode.TickerSelectedIgniteCallRecord_Response);
 
             Assert.Equal(25m, call.ProfitLoss);
+        }
+
+        // A closed short call of a trade type other than 1 gains from its entry to its exit price, not to the live price.
+        [Fact]
+        public void IgnitePerformanceRowOfAClosedShortCallGainsFromEntryToExit()
+        {
+            string[] row = { "12", "1", "2", "2", "1", "NSE", "2885", "RELIANCE", "1", "95", "100", "90", "80", "110", "Daily", "", "20240102091500", "20240105153000", "90", "A", "user" };
+            IgniteCallPerformanceVM call = new IgniteCallPerformanceVM(row, Constants.TradeRequestTranCode.TickerSelectedIgniteCallRecord_Response);
+
+            Assert.Equal(10m, call.ProfitLoss);
         }
 
         // Ignite trade performance (the report and its chart share IgnitePerfData): a customer's trades of one plan in the date range, by order date.
