@@ -122,7 +122,7 @@ namespace Pelralix.TradeTiger.Data
 			try
 			{
 				string fileName = string.Concat(GetChartDataDirPath(chartType, type), "\\", exchangeScrip, ".dat");
-				lock (fileName)
+				lock (string.Intern(fileName))
 				{
 					// FileMode.Create truncates any earlier .dat of the same name, so each save
 					// fully replaces the previous one.
@@ -193,7 +193,7 @@ namespace Pelralix.TradeTiger.Data
 			try
 			{
 				fileName = string.Concat(GetChartDataDirPath(chartType, type), "\\", exchangeScrip, ".dat");
-				lock (fileName)
+				lock (string.Intern(fileName))
 				{
 					using (Stream memoryBank = File.Open(fileName, FileMode.Create, FileAccess.Write, FileShare.Write))
 					{
