@@ -753,9 +753,9 @@ namespace Pelralix.TradeTiger.IgniteScanner
 			}
 			internal bool B(Study e)
 			{
-				// The study name here is trimmed but not folded, while the condition's name is
-				// both; a study with upper-case letters therefore may not match.
-				return IVR.A(KTR.A(ZUR.A(e)), KTR.A(XVR.A(ZUR.A(KUR.A(this.nc)))));
+				// The study name and the condition's name both go through XVR and are trimmed
+				// before they are compared.
+				return IVR.A(KTR.A(XVR.A(ZUR.A(e))), KTR.A(XVR.A(ZUR.A(KUR.A(this.nc)))));
 			}
 		}
 		private sealed class HSR
