@@ -572,7 +572,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                     ComboBoxEdit _editor = (ComboBoxEdit)sender;
                     // dy stops re-entry. Calling Focus can raise this handler again for the same
                     // editor before the flag is reset.
-                    if (!_editor.IsInitialized && !dy)
+                    if (_editor.IsInitialized && !dy)
                     {
                         dy = true;
 
