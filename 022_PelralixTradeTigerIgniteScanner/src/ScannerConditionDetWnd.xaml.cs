@@ -150,26 +150,25 @@ namespace Pelralix.TradeTiger.IgniteScanner
                 {
                     // This runs only when the number of selected indices is at least the number of
                     // available indices, meaning every index is checked. The display text is
-                    // blanked, and the combo text is cleared unless this value is the last
-                    // selected item.
+                    // set to All Index Selected, and so is the combo text unless this value is
+                    // the last selected item.
                     if (checkedComboBox.SelectedItems.Count >= iSelItemsCount)
                     {
                         if (((IndexCode)checkedComboBox.SelectedItems[iSelItemsCount - 1]).IndexName != ((IndexCode)e.Value).IndexName)
                         {
-                            e.DisplayText = "";
-                            checkedComboBox.Text = "";
+                            e.DisplayText = "All Index Selected";
+                            checkedComboBox.Text = "All Index Selected";
                         }
                         else
                         {
-                            e.DisplayText = "";
+                            e.DisplayText = "All Index Selected";
                         }
-                        // The event is marked handled so the editor keeps the blank display text
+                        // The event is marked handled so the editor keeps this display text
                         // instead of building its own list of names.
                         e.Handled = true;
                         return;
                     }
                 }
-                checkedComboBox.Text = "All Index Selected";
             }
             catch (Exception exc)
             {
