@@ -159,6 +159,7 @@ namespace Pelralix.TradeTiger.Indicators
 
                   return (builder
                           .Append("ABI")
+                          .Append("(")
                           .Append(Constants.BracketClose)).ToString();
       }
     }
