@@ -215,9 +215,8 @@ namespace Pelralix.TradeTiger.Indicators
                 lock (this.data)
                 {
                     this.data.Add(data);
+                    PerformCalculations(data);
                 }
-
-                PerformCalculations(data);
             }
             catch (Exception exception)
             {
@@ -393,7 +392,7 @@ namespace Pelralix.TradeTiger.Indicators
                     mfVal = 0;
                 }
 
-                if (index > 1)
+                if (index > 2)
                 {
                     // The running total is rebuilt from the stored value of the previous bar, not
                     // from prevADVal. After an update prevADVal already holds the newest bar's
