@@ -224,7 +224,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // Index Count - (value + 1) counts back from the latest value, which is value 0.
                 // With 5 values and value 2, element 2 is returned.
-                if (this.ResultData[key].Count >= value)
+                if (this.ResultData[key].Count > value)
                     return Convert.ToSingle(this.ResultData[key].ElementAt(this.ResultData[key].Count - (value + 1)).Result);
 
                 return 0;
