@@ -4,6 +4,7 @@ namespace Pelralix.TradeTiger.Indicators
     using System.Collections.Generic;
     using System.ComponentModel;
     using System.Linq;
+    using System.Runtime.Serialization;
     using System.Text;
     using System.Threading;
     using Pelralix.TradeTiger.Global;
@@ -72,6 +73,16 @@ namespace Pelralix.TradeTiger.Indicators
             // This adds through dicResultData, which returns dj, so dj must be created on the line
             // above first.
             this.dicResultData.Add(key, new Dictionary<int, ResultData>());
+        }
+
+        [OnDeserialized]
+        private void OnDeserialized(StreamingContext context)
+        {
+            this.dataItems = new List<GraphDataItem>();
+            di = new Dictionary<string, List<ResultData>>();
+            di.Add(key, new List<ResultData>());
+            this.dj = new Dictionary<string, Dictionary<int, ResultData>>();
+            this.dj.Add(key, new Dictionary<int, ResultData>());
         }
         /// <summary>
         /// Gets or sets entire study data
@@ -427,7 +438,7 @@ namespace Pelralix.TradeTiger.Indicators
 
                 // The bar is calculated outside the dataItems lock, so only the list append is
                 // serialized.
-                this.CalculateData(data);
+                this.CalculateNext(data);
             }
             catch (Exception ex)
             {
@@ -483,6 +494,8 @@ namespace Pelralix.TradeTiger.Indicators
             // A full recalculation starts from an empty window, so bars left over from earlier
             // incremental calls do not shift the positions.
             this.tempList = new List<GraphDataItem>();
+            this.index = 1;
+            this.ClearResultData();
             lock (this.dataItems)
             {
                 try
@@ -575,7 +588,7 @@ namespace Pelralix.TradeTiger.Indicators
                     // Enumerable.Last throws when dataItems is empty. That exception is caught
                     // below.
                     GraphDataItem af = this.dataItems.Last();
-                    this.CalculateData(af);
+                    this.CalculateNext(af);
                 }
                 else
                 {
@@ -707,8 +720,7 @@ namespace Pelralix.TradeTiger.Indicators
         private void CalculateNext(GraphDataItem af)
         {
             this.CalculateData(af);
-            // The index advances only on the full recalculation path. AddData(GraphDataItem) and
-            // Calculate(true) call CalculateData directly and reuse the current index.
+            // The index advances once per calculated bar, on both the full and incremental paths.
             Interlocked.Increment(ref this.index);
         }
 
