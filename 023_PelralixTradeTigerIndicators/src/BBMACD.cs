@@ -85,6 +85,7 @@ namespace Pelralix.TradeTiger.Indicators
 
                 this.CalculateStudyData(graphDataItem);
                 this.index++;
+                this.HasResultData = true;
             }
             catch (Exception ex)
             {
@@ -411,14 +412,14 @@ namespace Pelralix.TradeTiger.Indicators
         public string ErrorLog { get; set; }
 
         /// <summary>
-        /// value 0 gives the newest entry and value 1 the one before it. Fewer than value entries
-        /// gives 0.
+        /// value 0 gives the newest entry and value 1 the one before it. value entries or fewer
+        /// give 0.
         /// </summary>
         public float NthPrevious(string key, int value)
         {
             try
             {
-                if (this.ResultData[key].Count >= value)
+                if (this.ResultData[key].Count > value)
                     return this.ResultData[key].ElementAt<ResultData>(this.ResultData[key].Count - (value + 1)).Result;
                 else
                     return 0f;
@@ -771,6 +772,10 @@ namespace Pelralix.TradeTiger.Indicators
                         // The window takes every MACD value, starting before the signal average
                         // has a value, so it already holds earlier values when the first band is
                         // drawn.
+                        // Once bands have been produced, each new value is matched by the removal
+                        // of the oldest one, so the window length stays fixed from then on.
+                        if (this.resultData["BandHigh"].Count > 0)
+                            this.temp.RemoveAt(0);
                         this.temp.Add(MACD);
                         if (this.MvgAvg.LastResultData[this.MvgAvg.StudyKey].Count > 0)
                         {
@@ -798,10 +803,6 @@ namespace Pelralix.TradeTiger.Indicators
                                 this.dicResultData["BandHigh"].Add(this.index,
                                     new ResultData(this.index, graphDataItem.Date.ToString() + " " + graphDataItem.Time, highBand, false, 0f));
                             }
-
-                            // Once bands are produced, each new value is matched by the removal of
-                            // the oldest one, so the window length stays fixed from then on.
-                            this.temp.RemoveAt(0);
                         }
                     }
                 }
