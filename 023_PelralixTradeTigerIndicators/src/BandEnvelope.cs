@@ -20,9 +20,9 @@ namespace Pelralix.TradeTiger.Indicators
         private List<GraphDataItem> dataItems;
 
         /// <summary>
-        /// Sequence number for result entries, starting at 1. Only CalculateNext advances it,
-        /// during a full recalculation. Bars added one at a time through AddData(GraphDataItem)
-        /// reuse the current value, so their resultsByIndex entries overwrite the previous ones.
+        /// Sequence number for result entries, starting at 1. CalculateNext advances it during a
+        /// full recalculation, and AddData(GraphDataItem) advances it after each bar added one at
+        /// a time.
         /// </summary>
         int index = 1;
 
@@ -336,6 +336,7 @@ namespace Pelralix.TradeTiger.Indicators
                     this.dataItems.Add(data);
                 }
                 txtCal(data);
+                System.Threading.Interlocked.Increment(ref this.index);
 
             }
             catch (Exception ex)
@@ -394,8 +395,11 @@ namespace Pelralix.TradeTiger.Indicators
                 {
                     try
                     {
-                        // Recomputes every bar in order through CalculateNext. Entries are
-                        // appended to the existing result lists, which are not emptied here.
+                        // Recomputes every bar in order through CalculateNext, starting from
+                        // empty result lists and a fresh moving average.
+                        this.ClearResultData();
+                        this.index = 1;
+                        this.ValidateParamter();
                         dataItems.ForEach(CalculateNext);
 
                     }
@@ -452,13 +456,9 @@ namespace Pelralix.TradeTiger.Indicators
                         results[key].Add(new ResultData(this.index, Data.Date.ToString() + " " + Data.Time, MvgAvgLast, false, 0.0f));
                     }
 
-                    // Integer division in 100 / factor means the band is the average divided by a
-                    // whole number. Factor 5 gives 100 / 5 = 20, so an average of 200 gives a half
-                    // width of 10, upper 210 and lower 190. Factor 3 gives 100 / 3 = 33, so the
-                    // band is about 3.03% and not 3%. A factor of 0, or one above 100, makes the
-                    // divisor 0; the DivideByZeroException is caught below and this bar gets no
-                    // band entries, although the middle line has already been added.
-                    factorLast = MvgAvgLast / (100 / factor);
+                    // The half width is factor percent of the average. Factor 5 with an average
+                    // of 200 gives a half width of 10, upper 210 and lower 190.
+                    factorLast = MvgAvgLast * factor / 100f;
 
                     upperEnv = MvgAvgLast + factorLast;
                     lowerEnv = MvgAvgLast - factorLast;
