@@ -194,7 +194,10 @@ namespace Pelralix.TradeTiger.Indicators
                 // Reloads the candle body from the parameter set, so a parameter set swapped in
                 // through Parameter wins over the field. A missing or non-numeric entry throws and
                 // validation returns false.
-                this.candleBody = Convert.ToInt32(this.Parameter.GetValue(DisplayNames.CandleBody));
+                int body = Convert.ToInt32(this.Parameter.GetValue(DisplayNames.CandleBody));
+                if (body < 1)
+                    return false;
+                this.candleBody = body;
 
                 return true;
             }
