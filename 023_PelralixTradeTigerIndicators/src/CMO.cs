@@ -297,10 +297,11 @@ namespace Pelralix.TradeTiger.Indicators
             try
             {
                 this.period = this.period != 0 ? this.period : 1;
-                // Full recalculation rebuilds only the list. index, the windows and dicResultData
+                // Full recalculation rebuilds the list and dicResultData. index and the windows
                 // are not reset here, so callers are expected to reset through Calculate(false) or
                 // ClearResultData beforehand.
                 this.resultData[key] = new List<ResultData>();
+                this.dicResultData[key] = new Dictionary<int, ResultData>();
                 lock (data)
                 {
                     if (this.data.Count > 0)
@@ -372,9 +373,8 @@ namespace Pelralix.TradeTiger.Indicators
                             float neg = this.tempNegative.Sum();
                             // CMO = (up - down) / (up + down) * 100, with range -100 to 100.
                             // Example: period 3 with changes +2, -1, +3 gives pos 5 and neg 1, so
-                            // (5 - 1) / 6 * 100 = 66.67. If either sum is zero the result is 0,
-                            // not +100 or -100, so a run of only rises or only falls plots as 0.
-                            float calc = (pos != 0 && neg != 0) ? (pos - neg) / (pos + neg) * 100 : 0;
+                            // (5 - 1) / 6 * 100 = 66.67. If both sums are zero the result is 0.
+                            float calc = (pos + neg) != 0 ? (pos - neg) / (pos + neg) * 100 : 0;
 
                             lock (this.resultData[key])
                             {
@@ -436,7 +436,7 @@ namespace Pelralix.TradeTiger.Indicators
                             {
                                 float pos = this.tempPositive.Sum();
                                 float neg = this.tempNegative.Sum();
-                                float calc = (pos != 0 && neg != 0) ? (pos - neg) / (pos + neg) * 100 : 0;
+                                float calc = (pos + neg) != 0 ? (pos - neg) / (pos + neg) * 100 : 0;
 
                                 ResultData res;
                                 lock (this.resultData[key])
