@@ -292,6 +292,7 @@ namespace Pelralix.TradeTiger.Indicators
                     this.data.Add(item: data);
 
                 ProcessData(data);
+                index = ++index;
             }
             catch (Exception ex)
             {
@@ -458,6 +459,7 @@ namespace Pelralix.TradeTiger.Indicators
                     // list throws, which is caught and reported below.
                     GraphDataItem data = this.data.Last();
                     ProcessData(data);
+                    index = ++index;
                 }
                 else
                     this.Calculate();
