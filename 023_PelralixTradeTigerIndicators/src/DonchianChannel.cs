@@ -353,7 +353,12 @@ namespace Pelralix.TradeTiger.Indicators
                     lock (Data)
                     {
                         var data = Data.Last();
-                        CalculateSingleData(data);
+                        if (index - 1 >= Data.Count)
+                            Calculate(data);
+                        else
+                        {
+                            CalculateSingleData(data); index++;
+                        }
                     }
                 }
                 else
