@@ -2,14 +2,15 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using System.Runtime.Serialization;
 using Pelralix.TradeTiger.Global;
 
 namespace Pelralix.TradeTiger.Indicators
 {
     /// <summary>
-    /// Ease of Movement study. The bars and the result containers are excluded from serialization,
-    /// so after deserializing they stay null until ClearResultData or Calculate rebuilds the
-    /// results, and the bar list is not rebuilt by either.
+    /// Ease of Movement study. The bars and the result containers are excluded from serialization;
+    /// after deserializing, the bar list starts empty and the result containers stay null until
+    /// ClearResultData or Calculate rebuilds the results.
     /// </summary>
     [Serializable]
     public class EaseOfMovement : IStudy
@@ -51,6 +52,12 @@ namespace Pelralix.TradeTiger.Indicators
             this.dicresultData["EOMMidPoint"] = new Dictionary<int, ResultData>();
             this.dicresultData["EOMHigh"] = new Dictionary<int, ResultData>();
             this.dicresultData["EOMLow"] = new Dictionary<int, ResultData>();
+            this.dicresultData[this.key] = new Dictionary<int, ResultData>();
+        }
+        [OnDeserialized]
+        private void OnDeserialized(StreamingContext context)
+        {
+            this.gST = new List<GraphDataItem>();
         }
         #region IStudy Members
         [System.ComponentModel.Browsable(false)]
@@ -316,7 +323,7 @@ namespace Pelralix.TradeTiger.Indicators
                 {
                     this.gST.Add(data);
                 }
-                InternalAddData(data);
+                InternalCalculate(data);
             }
             catch (Exception ex)
             {
@@ -404,8 +411,8 @@ namespace Pelralix.TradeTiger.Indicators
                 pass = this.MvgAvg.Parameter.Add("Input", new Param(typeof(string), TRTConstants.CLOSE));
  
                 bool readyToCalculate = this.MvgAvg.ValidateParamter();
-                // Returns true whatever the moving average's own validation reports.
-                return true;
+                // Returns the moving average's own validation result.
+                return readyToCalculate;
             }
             catch (Exception ex)
             {
@@ -425,6 +432,11 @@ namespace Pelralix.TradeTiger.Indicators
                     // Result series and index are reset, so a full recalculation always starts
                     // again from the first bar and index 1.
                     ClearResultData();
+                    if (this.MvgAvg != null)
+                    {
+                        this.MvgAvg.AddData(new List<GraphDataItem>());
+                        this.MvgAvg.ClearResultData();
+                    }
                     this.gST.ForEach(af => InternalCalculate(af));
                 }
                 catch (System.Exception ex)
