@@ -304,7 +304,7 @@ namespace Pelralix.TradeTiger.Indicators
         }
 
         /// <summary>
-        /// When lastData is true, only the newest bar is calculated and appended, and index is not
+        /// When lastData is true, only the newest bar is calculated and appended, and index is
         /// advanced. When it is false, everything is recalculated.
         /// </summary>
         public void Calculate(bool lastData)
@@ -317,6 +317,7 @@ namespace Pelralix.TradeTiger.Indicators
                     {
                         GraphDataItem _data = this.Data.Last();
                         CalculateSingleData(_data);
+                        index++;
                     }
                 }
                 else
