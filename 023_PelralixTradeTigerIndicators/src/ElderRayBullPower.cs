@@ -271,9 +271,8 @@ namespace Pelralix.TradeTiger.Indicators
 
                 isValid &= ERAvg.ValidateParamter();
 
-                // Returns true whenever no exception occurs, regardless of the individual isValid
-                // results.
-                return true;
+                // Returns the combined isValid result when no exception occurs.
+                return isValid;
             }
             catch (Exception ex)
             {
