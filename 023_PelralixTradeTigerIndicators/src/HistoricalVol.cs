@@ -610,7 +610,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 float currentval = dataItem.GetValueByName(input);
                 #region ShortPeriod
-                if (index - 1 > 0)
+                if (index - 1 > 0 && Dataitems.Count > 1)
                 {
                     // The previous bar is read from Dataitems, not prevVal, because prevVal
                     // already holds the earlier version of the bar being replaced.
