@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
+using System.Runtime.Serialization;
 using Pelralix.TradeTiger.Global;
 using PredefineMinuteConverter = Pelralix.TradeTiger.WpfChart.Tools.ToolConstants.PredefineMinuteConverter;
 
@@ -19,8 +20,8 @@ namespace Pelralix.TradeTiger.Indicators
         private Constants.AverageType ltype;
         
         /// <summary>
-        /// hp, hq and hr are not serialized, so after deserialization they are null until the
-        /// constructor logic runs again. Calls that index them will throw.
+        /// hp, hq and hr are not serialized. After deserialization hp and hq are rebuilt empty,
+        /// and hr stays null until the next calculation.
         /// </summary>
         [NonSerialized]
         private Dictionary<string, List<ResultData>> hp;
@@ -48,13 +49,26 @@ namespace Pelralix.TradeTiger.Indicators
             StudyKey = "Market";
             Parameter = new Parameters();
             data = new List<GraphDataItem>();
-            // These defaults are set straight into the fields, so Parameter has no SPeriod or
-            // LPeriod entry until a setter runs.
-            speriod = 10;
-            lperiod = 13;
+            // These defaults go through the setters, so Parameter holds the period and type entries.
+            SPeriod = 10;
+            LPeriod = 13;
+            SType = stype;
+            LType = ltype;
             Input = "Close";
             hp = new Dictionary<string, List<ResultData>>();
             // "REF" holds the long average. StudyKey ("Market") holds the short one.
+            hp.Add(StudyKey, new List<ResultData>());
+            hp.Add("REF", new List<ResultData>());
+            hq = new Dictionary<string, Dictionary<int, ResultData>>();
+            hq.Add(StudyKey, new Dictionary<int, ResultData>());
+            hq.Add("REF", new Dictionary<int, ResultData>());
+        }
+
+        [OnDeserialized]
+        private void RestoreAfterDeserialization(StreamingContext context)
+        {
+            data = new List<GraphDataItem>();
+            hp = new Dictionary<string, List<ResultData>>();
             hp.Add(StudyKey, new List<ResultData>());
             hp.Add("REF", new List<ResultData>());
             hq = new Dictionary<string, Dictionary<int, ResultData>>();
@@ -357,7 +371,7 @@ namespace Pelralix.TradeTiger.Indicators
         }
 
         /// <summary>
-        /// The bar is appended under lock, but it is calculated outside the lock.
+        /// The bar is appended and calculated under lock.
         /// </summary>
         public void AddData(GraphDataItem dataItem)
         {
@@ -366,11 +380,11 @@ namespace Pelralix.TradeTiger.Indicators
                 lock (this.data)
                 {
                     this.data.Add(dataItem);
+                    CalculateSingleData(dataItem);
+                    // index is incremented even when the calculation failed and was logged, so later
+                    // points skip that index.
+                    index++;
                 }
-                CalculateSingleData(dataItem);
-                // index is incremented even when the calculation failed and was logged, so later
-                // points skip that index.
-                index++;
             }
             catch (Exception ex)
             {
@@ -429,6 +443,8 @@ namespace Pelralix.TradeTiger.Indicators
                 index = 1;
                 hp[StudyKey] = new List<ResultData>();
                 hp["REF"] = new List<ResultData>();
+                hq[StudyKey] = new Dictionary<int, ResultData>();
+                hq["REF"] = new Dictionary<int, ResultData>();
 
                 if (tempMvgAvgS != null)
                 {
