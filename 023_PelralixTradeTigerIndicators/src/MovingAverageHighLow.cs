@@ -549,7 +549,7 @@ namespace Pelralix.TradeTiger.Indicators
                         // Recomputes only the newest bar without advancing index. Last() throws on
                         // an empty list, and the catch below logs it.
                         var dataItem = this.Data.Last();
-                        this.CalculateSingleData(dataItem);
+                        this.CalculateFirstLast(dataItem);
                     }
                 }
                 else
