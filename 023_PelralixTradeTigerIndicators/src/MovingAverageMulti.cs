@@ -179,14 +179,13 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                // A value larger than Count returns 0 without reading, so 0 also stands for "not
-                // enough history".
-                if (m_clResultData[key].Count >= value)
+                // A value equal to or larger than Count returns 0 without reading, so 0 also stands
+                // for "not enough history".
+                if (m_clResultData[key].Count > value)
                 {
                     // The element at Count - (value + 1) is the value-th bar before the latest, so
                     // value 0 gives the last bar. Example: with 5 results and value 2, index 2 is
-                    // read. When value equals Count the index is -1, so ElementAt throws and the
-                    // catch returns 0.
+                    // read.
                     return (float)m_clResultData[key].ElementAt<ResultData>(m_clResultData[key].Count - (value + 1)).Result;
                 }
 
