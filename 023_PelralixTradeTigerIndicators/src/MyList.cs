@@ -21,9 +21,9 @@ namespace Pelralix.TradeTiger.Indicators
         public void AddData(T item)
         {
             base.Add(item);
-            // Removal follows the add, so at most allowedCount minus one items remain, e.g. 3
-            // keeps 2.
-            if (this.Count >= allowedCount)
+            // Removal follows the add, so at most allowedCount items remain, e.g. 3
+            // keeps 3.
+            if (this.Count > allowedCount)
             {
                 RemoveAt(0);
             }
