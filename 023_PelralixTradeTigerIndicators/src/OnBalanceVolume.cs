@@ -352,8 +352,8 @@ namespace Pelralix.TradeTiger.Indicators
         }
 
         /// <summary>
-        /// With lastData true, only the newest stored bar is appended, using the current pclose and
-        /// index. Neither pclose nor index is advanced here, so the caller must keep both in step.
+        /// With lastData true, only the newest stored bar is appended, compared against the close of
+        /// the bar before it, and index is then advanced.
         /// </summary>
         public void Calculate(bool lastData)
         {
@@ -364,7 +364,12 @@ namespace Pelralix.TradeTiger.Indicators
                     // Last() throws on an empty list; the exception is caught and logged below and
                     // lastResult is not refreshed.
                     GraphDataItem data = this.lstalldata.Last<GraphDataItem>();
+                    if (this.lstalldata.Count > 1)
+                    {
+                        this.pclose = this.lstalldata[this.lstalldata.Count - 2].Close;
+                    }
                     this.CalculateforData(data);
+                    int num = Interlocked.Increment(ref this.index);
                 }
                 else
                 {
