@@ -60,6 +60,7 @@ namespace Pelralix.TradeTiger.Indicators
             pivotdic.Add("CPR", new Pelralix.TradeTiger.Global.ResultData());
             pivotdic.Add("TC", new Pelralix.TradeTiger.Global.ResultData());
             pivotdic.Add("BC", new Pelralix.TradeTiger.Global.ResultData());
+            this.dicResultdata = new Dictionary<string, List<ResultData>>();
 
             
             // This per-index dictionary is keyed by level name like pivotdic. Nothing in this
@@ -715,24 +716,34 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 this.pivotdic[key] = new ResultData(this.index, data.Date.ToString() + " " + data.Time, value, false, 0f);
             }
+            lock (this.dicResultdata)
+            {
+                if (!this.dicResultdata.ContainsKey(key))
+                    this.dicResultdata.Add(key, new List<ResultData>());
+                this.dicResultdata[key].Add(this.pivotdic[key]);
+            }
+            this.HasResultData = true;
         }
 
         /// <summary>
-        /// Empties the lists returned by the ResultData getter. That getter returns copies made by
-        /// ToSerializableDictionary, so whether the stored lists are cleared depends on that copy.
+        /// Empties the stored result lists and restarts the index.
         /// Also resets the draw index and HasResultData.
         /// </summary>
         public void ClearResultData()
         {
             try
             {
-                if (this.ResultData != null)
+                if (this.dicResultdata != null)
                 {
-                    foreach (var data in this.ResultData.Values)
+                    lock (this.dicResultdata)
                     {
-                        data.Clear();
+                        foreach (var data in this.dicResultdata.Values)
+                        {
+                            data.Clear();
+                        }
                     }
                 }
+                this.index = 1;
                 this.pivotDrawIndex = 0;
                 this.HasResultData = false;
             }
