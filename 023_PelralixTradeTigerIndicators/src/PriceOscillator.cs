@@ -335,8 +335,7 @@ namespace Pelralix.TradeTiger.Indicators
                     this.Data.Add(data);
                     this.CalculateSingleData(data);
                     // CalculateSingleData has already incremented index for this bar, so a bar
-                    // added here advances index by two.
-                    Interlocked.Increment(ref this.index);
+                    // added here advances index by one.
                 }
             }
             catch (Exception ex)
@@ -349,10 +348,11 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                // Index restarts at 1, but the existing result lists are not cleared here and the
-                // child averages keep their earlier data, so a second full run appends on top of
-                // the first.
+                // Index restarts at 1, the existing result lists are cleared and the child
+                // averages are created afresh, so a second full run starts from empty results.
                 this.index = 1;
+                this.ClearResultData();
+                this.ValidateParamter();
                 lock (this.Data)
                 {
                     this.Data.ForEach(f => this.CalculateSingleData(f));
@@ -497,9 +497,8 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 if (this.ResultData != null)
                 {
-                    // Iterates over a copy of dataA, so clearing these lists does not empty dataA
-                    // itself; only the dicResultData lists below are cleared in place.
-                    foreach (var item in this.ResultData.Values)
+                    // Clears the dataA lists and the dicResultData lists below in place.
+                    foreach (var item in this.dataA.Values)
                     {
                         item.Clear();
                     }
