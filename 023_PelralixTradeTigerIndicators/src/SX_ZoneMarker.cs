@@ -220,7 +220,6 @@ namespace Pelralix.TradeTiger.Indicators
             get { return isOE1; }
             set
             {
-                value = isOE1;
                 this.isOE1 = value;
                 this.param.SetValue("IsOE1", value);
             }
@@ -234,7 +233,6 @@ namespace Pelralix.TradeTiger.Indicators
             get { return isOE2; }
             set
             {
-                value = isOE2;
                 this.isOE2 = value;
                 this.param.SetValue("IsOE2", value);
             }
@@ -248,7 +246,6 @@ namespace Pelralix.TradeTiger.Indicators
             get { return isOE3; }
             set
             {
-                value = isOE3;
                 this.isOE3 = value;
                 this.param.SetValue("IsOE3", value);
             }
@@ -262,7 +259,6 @@ namespace Pelralix.TradeTiger.Indicators
             get { return isOE4; }
             set
             {
-                value = isOE4;
                 this.isOE4 = value;
                 this.param.SetValue("IsOE4", value);
             }
@@ -276,7 +272,6 @@ namespace Pelralix.TradeTiger.Indicators
             get { return isConditionNameVisible; }
             set
             {
-                value = isConditionNameVisible;
                 this.isConditionNameVisible = value;
                 this.param.SetValue("isConditionNameVisible", value);
             }
