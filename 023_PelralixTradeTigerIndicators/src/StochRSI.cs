@@ -16,8 +16,8 @@ namespace Pelralix.TradeTiger.Indicators
         #region Study Parameters
         private int index = 1;
         private int period = 14;
-        private decimal overBought = 0.20m;
-        private decimal oversold = 0.80m;
+        private decimal overBought = 0.80m;
+        private decimal oversold = 0.20m;
         private decimal middle = 0.50m;
         private string StochRSIlLine = @"Fast-k";
         private bool ischecked = false;
@@ -333,8 +333,8 @@ namespace Pelralix.TradeTiger.Indicators
                 lock (Data)
                 {
                     // Results are cleared before the full pass so the index restarts at 1 and no
-                    // duplicate dictionary keys occur. The RSI study itself is not reset here and
-                    // keeps any bars it was given earlier.
+                    // duplicate dictionary keys occur. The RSI study is reset as well so it starts
+                    // again from no bars.
                     ClearResultData();
                     Data.ForEach(x =>
                     {
@@ -536,6 +536,11 @@ namespace Pelralix.TradeTiger.Indicators
                     }
                 }
                 lstRsiVal.Clear();
+                lock (rsiStudy.Data)
+                {
+                    rsiStudy.Data.Clear();
+                    rsiStudy.ClearResultData();
+                }
                 rsiHigh = 0;
                 rsiLow = 0;
                 HasResultData = false;
