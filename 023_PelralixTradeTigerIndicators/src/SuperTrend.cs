@@ -383,7 +383,7 @@ namespace Pelralix.TradeTiger.Indicators
                 MvgAvg.Parameter.Add("Input", new Param(typeof(object), "CandleStick"));
 
                 bool flag = MvgAvg.ValidateParamter();
-                return true;
+                return flag;
             }
             catch (Exception ex)
             {
