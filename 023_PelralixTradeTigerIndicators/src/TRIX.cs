@@ -599,6 +599,7 @@ namespace Pelralix.TradeTiger.Indicators
 					item.Clear();
 				}
 				HasResultData = false;
+				bool rebuild = singleMvgAvg != null;
 				if (singleMvgAvg != null)
 				{
 					singleMvgAvg.ClearResultData();
@@ -613,6 +614,10 @@ namespace Pelralix.TradeTiger.Indicators
 				{
 					tripleMvgAvg.ClearResultData();
 					tripleMvgAvg = null;
+				}
+				if (rebuild)
+				{
+					ValidateParamter();
 				}
 			}
 			catch (Exception ex)
