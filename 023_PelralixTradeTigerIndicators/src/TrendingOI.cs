@@ -162,9 +162,9 @@ namespace Pelralix.TradeTiger.Indicators
                         foreach (var item in this.lstFilteredStrikeScripDetails)
                         {
                             // Caption entries are comma separated with no trailing comma, so the
-                            // check for "strike," matches every earlier entry but never the last
-                            // one added.
-                            if (!this.selectedStrikePiceCaption.Contains(item.StrikePrice + ","))
+                            // caption is wrapped in commas and the check matches whole entries
+                            // only.
+                            if (!("," + this.selectedStrikePiceCaption + ",").Contains("," + item.StrikePrice + ","))
                             {
                                 if (string.IsNullOrEmpty(this.selectedStrikePiceCaption))
                                 {
@@ -272,9 +272,8 @@ namespace Pelralix.TradeTiger.Indicators
             try
             {
                 // A value of 0 reads the last entry, and 1 reads the one before it. When Count
-                // equals value, the position is -1, which throws and is turned into 0 by the
-                // catch.
-                if (dicStudyResultData[key].Count() >= value)
+                // does not exceed value, 0 is returned.
+                if (dicStudyResultData[key].Count() > value)
                     return dicStudyResultData[key].ElementAt(dicStudyResultData[key].Count() - (value + 1)).Result;
                 else return 0;
 
@@ -620,14 +619,14 @@ namespace Pelralix.TradeTiger.Indicators
                     if (lstTotalPutCallOI.Last().ScripData.ScripCode == this.graphData[lastIndex].ScripCode)
                     {
                         // If the series already holds an entry beyond the last bar, nothing
-                        // changes. Last() on an empty list throws, and the catch below swallows
-                        // it, so a live update does nothing until at least one entry exists.
-                        if (dicStudyResultData[key].Last().Index <= lastIndex)
+                        // changes. An empty series takes a new entry.
+                        if (dicStudyResultData[key].Count == 0 || dicStudyResultData[key].Last().Index <= lastIndex)
                         {
                             // If the last entry is for an earlier bar, a new entry is appended. If
                             // it is for this bar, it is overwritten, so repeated ticks on one bar
                             // keep a single entry.
-                            if (dicStudyResultData[key].Last().Index < lastIndex)
+                            lock (this.dicStudyResultData[key])
+                            if (dicStudyResultData[key].Count == 0 || dicStudyResultData[key].Last().Index < lastIndex)
                             {
                                 this.dicStudyResultData[key].Add(new ResultData(lastIndex, this.graphData[lastIndex].ScripCode + ":" + this.graphData[lastIndex].Time, TotalCallOINumber, false, 0));
                             }
@@ -639,7 +638,8 @@ namespace Pelralix.TradeTiger.Indicators
 
                             // Step1 and Step2 are checked on their own indexes, since they can
                             // differ in length from the key series.
-                            if (dicStudyResultData["Step1"].Last().Index < lastIndex)
+                            lock (this.dicStudyResultData["Step1"])
+                            if (dicStudyResultData["Step1"].Count == 0 || dicStudyResultData["Step1"].Last().Index < lastIndex)
                             {
                                 this.dicStudyResultData["Step1"].Add(new ResultData(lastIndex, this.graphData[lastIndex].ScripCode + ":" + this.graphData[lastIndex].Time, TotalPutOINumber, false, 0));
                             }
@@ -649,7 +649,8 @@ namespace Pelralix.TradeTiger.Indicators
                             }
 
 
-                            if (dicStudyResultData["Step2"].Last().Index < lastIndex)
+                            lock (this.dicStudyResultData["Step2"])
+                            if (dicStudyResultData["Step2"].Count == 0 || dicStudyResultData["Step2"].Last().Index < lastIndex)
                             {
                                 this.dicStudyResultData["Step2"].Add(new ResultData(lastIndex, this.graphData[lastIndex].ScripCode + ":" + this.graphData[lastIndex].Time, diffValue, false, 0));
                             }
@@ -658,9 +659,12 @@ namespace Pelralix.TradeTiger.Indicators
                                 this.dicStudyResultData["Step2"][dicStudyResultData["Step2"].Count - 1] = new ResultData(lastIndex, this.graphData[lastIndex].ScripCode + ":" + this.graphData[lastIndex].Time, diffValue, false, 0);
                             }
 
-                            this.dicGraphResultData[key][lastIndex] = new ResultData(lastIndex, this.graphData[lastIndex].ScripCode + ":" + this.graphData[lastIndex].Time, TotalCallOINumber, false, 0);
-                            this.dicGraphResultData["Step1"][lastIndex] = new ResultData(lastIndex, this.graphData[lastIndex].ScripCode + ":" + this.graphData[lastIndex].Time, TotalPutOINumber, false, 0);
-                            this.dicGraphResultData["Step2"][lastIndex] = new ResultData(lastIndex, this.graphData[lastIndex].ScripCode + ":" + this.graphData[lastIndex].Time, diffValue, false, 0);
+                            lock (this.dicGraphResultData[key])
+                                this.dicGraphResultData[key][lastIndex] = new ResultData(lastIndex, this.graphData[lastIndex].ScripCode + ":" + this.graphData[lastIndex].Time, TotalCallOINumber, false, 0);
+                            lock (this.dicGraphResultData["Step1"])
+                                this.dicGraphResultData["Step1"][lastIndex] = new ResultData(lastIndex, this.graphData[lastIndex].ScripCode + ":" + this.graphData[lastIndex].Time, TotalPutOINumber, false, 0);
+                            lock (this.dicGraphResultData["Step2"])
+                                this.dicGraphResultData["Step2"][lastIndex] = new ResultData(lastIndex, this.graphData[lastIndex].ScripCode + ":" + this.graphData[lastIndex].Time, diffValue, false, 0);
                         }
 
                     }
@@ -678,10 +682,13 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // Duplicates are detected by Index alone. A second snapshot with the same time is
                 // dropped even if its scrip differs, and the first one received is kept.
-                TotalOIData tmp_data = this.lstTotalPutCallOI.FirstOrDefault(O => O.Index == toiData.Index);
-                if (tmp_data == null)
+                lock (this.graphData)
                 {
-                    this.lstTotalPutCallOI.Add(toiData);
+                    TotalOIData tmp_data = this.lstTotalPutCallOI.FirstOrDefault(O => O.Index == toiData.Index);
+                    if (tmp_data == null)
+                    {
+                        this.lstTotalPutCallOI.Add(toiData);
+                    }
                 }
             }
             catch (System.Exception ex)
