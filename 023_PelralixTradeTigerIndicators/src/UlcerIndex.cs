@@ -283,6 +283,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // A live item is appended to the data and immediately folded into the rolling
                 // state. It relies on that state matching the items already processed.
                 AddDataAndCalculate(data);
+                Interlocked.Increment(ref index);
             }
             catch (Exception ex)
             {
@@ -320,6 +321,7 @@ namespace Pelralix.TradeTiger.Indicators
             // A full recalculation must reset the window and all three result lists. Otherwise
             // drawdowns and highs from the previous pass would carry into the first items.
             this.DDSList = new List<float>();
+            this.index = 1;
             this.dicResults = new Dictionary<string, List<ResultData>>();
             this.dicResults.Add(key, new List<ResultData>());
             this.dicResults.Add("HighestPriceKey", new List<ResultData>());
@@ -333,8 +335,7 @@ namespace Pelralix.TradeTiger.Indicators
                     {
                         AddDataAndCalculate(data);
                         // The index is advanced after each item and stamped on every result as its
-                        // Index. It is not reset here, so a second full pass continues from the
-                        // previous count.
+                        // Index. It is reset at the start of each full pass.
                         Interlocked.Increment(ref index);
                     });
                 }
@@ -408,9 +409,9 @@ namespace Pelralix.TradeTiger.Indicators
                 // nothing is emitted and the window keeps growing.
                 if (this.DDSList.Count() == period)
                 {
-                    // This is the square root of the summed squared drawdowns, not of their mean.
-                    // For example, squared drawdowns 0, 100 and 25 give sqrt(125), about 11.18.
-                    AvgDD = Convert.ToSingle(Math.Pow(this.DDSList.Sum(), 0.5));
+                    // This is the square root of the mean of the squared drawdowns.
+                    // For example, squared drawdowns 0, 100 and 25 give sqrt(125 / 3), about 6.45.
+                    AvgDD = Convert.ToSingle(Math.Pow(this.DDSList.Average(), 0.5));
                     lock (this.dicResults[key]) this.dicResults[key].Add(new ResultData(index, graphItem.Date.ToString() + ":" + graphItem.Time, AvgDD, false, 0F));
                     // The oldest squared drawdown is removed after the value is written, which
                     // keeps a rolling window of period - 1 entries between calls.
