@@ -252,9 +252,8 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                // The element read is Count - (value + 1). When value equals Count this index is
-                // -1, so ElementAt throws and the catch returns 0.
-                if (ResultData[key].Count() >= value)
+                // The element read is Count - (value + 1), so value must be less than Count.
+                if (ResultData[key].Count() > value)
                 {
                     return ResultData[key].ElementAt((int)(ResultData[key].Count() - (value + 1))).Result;
                 }
@@ -403,6 +402,16 @@ namespace Pelralix.TradeTiger.Indicators
                 tempTRM.Add(TR);
                 tempBPL.Add(BP);
                 tempTRL.Add(TR);
+                if (tempBPM.Count > MPeriod)
+                {
+                    tempBPM.RemoveAt(0);
+                    tempTRM.RemoveAt(0);
+                }
+                if (tempBPL.Count > LPeriod)
+                {
+                    tempBPL.RemoveAt(0);
+                    tempTRL.RemoveAt(0);
+                }
                 // Until SPeriod values have built up, nothing is stored for the bar. The result
                 // list can therefore be shorter than Data, and results are matched to bars by
                 // index, not by list position.
@@ -417,7 +426,7 @@ namespace Pelralix.TradeTiger.Indicators
                     }
                     // A zero true-range sum would divide by zero. Instead the previous UO is
                     // stored again, which is 0 if no full value has been computed yet, and the
-                    // medium and long windows are not advanced for this bar.
+                    // medium and long values are not computed for this bar.
                     if (tempTRS.Sum() == 0)
                     {
                         lock (resultData[ProcessKey])
@@ -436,9 +445,8 @@ namespace Pelralix.TradeTiger.Indicators
                     // BPS is the buying-pressure share over the short window, between 0 and 1
                     // because BP never exceeds TR. Example: sums 3 and 6 give 0.5.
                     decimal BPS = tempBPS.Sum() / tempTRS.Sum();
-                    // The medium and long windows are only trimmed inside the short branch. If
-                    // SPeriod is larger than MPeriod or LPeriod, those lists grow past their
-                    // period until SPeriod is reached.
+                    // The medium and long windows are trimmed as each value is added, so they
+                    // never hold more than their own period.
                     if (tempBPM.Count >= MPeriod)
                     {
                         if (tempBPM.Count > MPeriod)
