@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
+using System.Runtime.Serialization;
 
 using Pelralix.TradeTiger.Global;
 #endregion
@@ -166,6 +167,16 @@ namespace Pelralix.TradeTiger.Indicators
             dicResultData.Add(vWAPLine, new Dictionary<int, ResultData>());
         }
 
+        [OnDeserialized]
+        private void OnDeserialized(StreamingContext context)
+        {
+            data = new List<GraphDataItem>();
+            resultData = new Dictionary<string, List<ResultData>>();
+            resultData.Add(vWAPLine, new List<ResultData>());
+            resultDataByIndex = new Dictionary<string, Dictionary<int, ResultData>>();
+            resultDataByIndex.Add(vWAPLine, new Dictionary<int, ResultData>());
+        }
+
         #endregion Constructor
 
         #region Public Methods
@@ -226,10 +237,9 @@ namespace Pelralix.TradeTiger.Indicators
                 {
                     // The incoming tick replaces the newest bar, not a new one. AddData is what
                     // opens a new bar.
-                    this.data[this.data.Count - 1] = data;
-
                     if (this.data.Count > 0)
                     {
+                        this.data[this.data.Count - 1] = data;
                         UpdateSingleData(data);
                         this.HasResultData = true;
                     }
@@ -482,9 +492,9 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                if (ResultData != null)
+                if (resultData != null)
                 {
-                    foreach (var list in ResultData.Values)
+                    foreach (var list in resultData.Values)
                     {
                         list.Clear();
                     }
