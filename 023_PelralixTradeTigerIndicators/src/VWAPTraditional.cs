@@ -171,7 +171,7 @@ namespace Pelralix.TradeTiger.Indicators {
                 lock (this.data) {
                     this.data.Add(data);
                     if (this.data.Count > 1) {
-                        CalculateSingleData(this.data[this.data.Count - 2], this.data[this.data.Count - 1]);
+                        CalculateSingleData(this.data[this.data.Count - 1], this.data[this.data.Count - 2]);
                     }
                     else {
                         // The only bar is compared with itself, so no date reset is triggered.
@@ -262,6 +262,7 @@ namespace Pelralix.TradeTiger.Indicators {
                     lock (this.data) {
                         GraphDataItem data = this.data.Last<GraphDataItem>();
                         CalculateSingleData(data);
+                        index++;
                     }
                 }
                 else {
