@@ -307,7 +307,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // Weighted close is (2*close + high + low) / 4, so the close counts twice. For
                 // example, close 100, high 104 and low 96 give (200 + 104 + 96) / 4 = 100.
                 float val = (itemdata.CPrice * 2 + itemdata.HPrice + itemdata.LPrice) / 4;
-                lock (dicResult[key])
+                lock (dicResult)
                 {
                     // The result index runs from 1 upward and is never reset, not even by
                     // ClearResultData. A second Calculate run keeps numbering on from where the
