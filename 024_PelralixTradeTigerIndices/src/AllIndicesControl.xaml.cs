@@ -220,40 +220,33 @@ namespace Pelralix.TradeTiger.Indices
                     }
                 }
 
-                for (int i = 0; i < MarketIndexCollection.Count; i++)
-                {
-                    // Rows are matched by scrip code, and the incoming object replaces the old one
-                    // rather than being copied into it.
-                    if (MarketIndexCollection[i].TTScripCode.Equals(marketIndex.TTScripCode))
-                    {
-                        // Changes to the bound collection are posted to the grid's dispatcher
-                        // thread so the grid is only changed on its own thread.
-                        grdAllIndices.Dispatcher.BeginInvoke(
-                             System.Windows.Threading.DispatcherPriority.Normal,
-                             new System.Threading.ThreadStart(delegate
+                // Changes to the bound collection are posted to the grid's dispatcher
+                // thread so the grid is only read and changed on its own thread.
+                grdAllIndices.Dispatcher.BeginInvoke(
+                     System.Windows.Threading.DispatcherPriority.Normal,
+                     new System.Threading.ThreadStart(delegate
+                     {
+                         for (int i = 0; i < MarketIndexCollection.Count; i++)
+                         {
+                             // Rows are matched by scrip code, and the incoming object replaces the old one
+                             // rather than being copied into it.
+                             if (MarketIndexCollection[i].TTScripCode.Equals(marketIndex.TTScripCode))
                              {
                                  MarketIndexCollection[i] = marketIndex;
-                             }));
-                        // Returning right away keeps i fixed at the matched index that the posted
-                        // delegate captured.
-                        return;
-                    }
-                }
+                                 return;
+                             }
+                         }
 
-                // Add to grid, if not present.
-                if (marketIndex.LTP > 0 && marketIndex.PreviousClosePrice > 0 && marketIndex.ChangePoints > 0 && marketIndex.ChangePercent > 0 || marketIndex.Product.Equals("IN"))
-                {
-                    if (marketIndex.TTScripCode != null && !marketIndex.TTScripCode.Equals(string.Empty))
-                    {
-                        grdAllIndices.Dispatcher.BeginInvoke(
-                            System.Windows.Threading.DispatcherPriority.Normal,
-                            new System.Threading.ThreadStart(delegate
-                            {
-                                MarketIndexCollection.Add(marketIndex);
-                                grdAllIndices.RefreshData();
-                            }));
-                    }
-                }
+                         // Add to grid, if not present.
+                         if (marketIndex.LTP > 0 && marketIndex.PreviousClosePrice > 0 && marketIndex.ChangePoints > 0 && marketIndex.ChangePercent > 0 || marketIndex.Product.Equals("IN"))
+                         {
+                             if (marketIndex.TTScripCode != null && !marketIndex.TTScripCode.Equals(string.Empty))
+                             {
+                                 MarketIndexCollection.Add(marketIndex);
+                                 grdAllIndices.RefreshData();
+                             }
+                         }
+                     }));
             }
             catch (Exception Ex)
             {
@@ -524,7 +517,7 @@ namespace Pelralix.TradeTiger.Indices
                 }
                 else
                 {
-                    if (grdAllIndices.GetSelectedRowHandles().Count() >= 0)
+                    if (grdAllIndices.GetFocusedRow() != null)
                     {
                         // Only the focused row is sent, not the whole selection; a right click
                         // sets the focus in grdView_MouseRightButtonDown.
@@ -562,7 +555,7 @@ namespace Pelralix.TradeTiger.Indices
             List<MarketWatchItem> glObjMWIL = new List<MarketWatchItem>();
             try
             {
-                if (grdAllIndices.GetSelectedRowHandles().Count() >= 0)
+                if (grdAllIndices.GetFocusedRow() != null)
                 {
                     MarketWatchItem glMWI_Obj = new MarketWatchItem();
                     MarketIndex gridRowIndices = (MarketIndex)grdAllIndices.GetFocusedRow();
