@@ -290,7 +290,9 @@ namespace Pelralix.TradeTiger.MarketDepth
 
         public void SetLtpData(MarketWatchVO marketWatcVo)
         {
-                ((DepthVO)mdGrid.DataContext).SetLTPTick(marketWatcVo);
+                DepthVO depth = mdGrid.DataContext as DepthVO;
+                if (depth != null)
+                    depth.SetLTPTick(marketWatcVo);
         }
         #endregion       
         /// <summary>
