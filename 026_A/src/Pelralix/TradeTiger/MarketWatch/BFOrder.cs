@@ -129,13 +129,13 @@ namespace Pelralix.TradeTiger.MarketWatch
                     // switch further down.
                     case (Int16)Constants.OrderType.Sor:
                         advOrd.ProRataQty = Constants.OpenString;
-                        if (string.IsNullOrEmpty(Constants.LimitPrice))
+                        if (string.IsNullOrEmpty(orderInfo.LimitPrice))
                         {
                             advOrd.LimitPrice = Constants.Config.TrueorFalse;
                         }
                         else
                         {
-                            advOrd.LimitPrice = Constants.LimitPrice;
+                            advOrd.LimitPrice = orderInfo.LimitPrice;
                         }
                         break;
                     case (Int16)Constants.OrderType.MIT:
