@@ -278,8 +278,8 @@ namespace Pelralix.TradeTiger.MarketWatch
                 GeneralEvents.Reference.InfoText(null, "Deserializing from File:" + desPath);
                 string homeDefaultFile = FoldersPath.Reference.SettingsFolder + @"Default-ColorSettings.ts";
                 // Load order: the user's file first, then the shipped default file, then the
-                // built-in defaults. If a file exists but fails to read, ColorSettings keeps its
-                // previous contents, because Deserialize only logs the error.
+                // built-in defaults. If a file exists but fails to read, Deserialize logs the
+                // error and falls back to the built-in defaults.
                 if (File.Exists(desPath))
                 {
                     Deserialize(desPath);
@@ -314,7 +314,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                 try
                 {
                     // ColorSettings is replaced before the repair loop runs. If conversion throws
-                    // partway through, the list stays half repaired.
+                    // partway through, the list is replaced with the built-in defaults.
                     ColorSettings = (List<ColorSetting>)binaryFormatter.Deserialize(stream);
                     int count = 0;
                     foreach (var setting in ColorSettings)
@@ -407,6 +407,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                     GeneralEvents.Reference.ErrorText(null,
                     "while serializing the list of Default ColorSettings, Some Error Occurred:" + exe.ToString()
                     );
+                    ColorSettings = DefaultSettings();
                 }
                 finally
                 {
@@ -461,7 +462,7 @@ namespace Pelralix.TradeTiger.MarketWatch
             {
                 string desPath = FoldersPath.Reference.SettingsFolder + @"ColorSettingsForRs.ts";
                 // Unlike the main list, there is no default-file fallback and no repair of older
-                // sets. A read failure leaves ColorSettingsForRs as it was.
+                // sets. A read failure resets ColorSettingsForRs to the built-in defaults.
                 if (File.Exists(desPath))
                 {
                     BinaryFormatter binaryFormatter = new BinaryFormatter();
@@ -481,6 +482,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                         GeneralEvents.Reference.ErrorText(null,
                         "ColorSettingsForRs.ts, Some Error Occurred:" + exe.ToString()
                         );
+                        ColorSettingsForRs = DefaultSettingsForRs();
                     }
                     finally
                     {
