@@ -54,12 +54,12 @@ namespace Pelralix.TradeTiger.MarketWatch
                     }
                 }
 
-                // This flips each tick's current flag rather than setting it from IsLocked, so it
-                // relies on every tick sharing the same state before the toggle.
+                // This sets each tick's flag from IsLocked, so a locked tick takes no updates
+                // whatever state it held before.
                 foreach (Tick item in marketWatchItems)
                 {
                     if (item != null)
-                        item.IsTickUpdateEnabled = !item.IsTickUpdateEnabled;
+                        item.IsTickUpdateEnabled = IsLocked != true;
                 }
 
                 // RefreshData makes the grid re-query the unbound lock column, which reads its
@@ -78,7 +78,7 @@ namespace Pelralix.TradeTiger.MarketWatch
 
         /// <summary>
         /// The lock column is unbound. Its displayed value is membership of the row's Token in
-        /// TickListForUpdate, and an edit adds or removes that Token and flips IsTickUpdateEnabled.
+        /// TickListForUpdate, and an edit adds or removes that Token and sets IsTickUpdateEnabled.
         /// </summary>
         private void gridControl_CustomUnboundColumnData(object sender, GridColumnDataEventArgs e)
         {
@@ -103,11 +103,11 @@ namespace Pelralix.TradeTiger.MarketWatch
                             // null, which is then passed to Remove.
                             if (Equals(e.Value, true) && !TickListForUpdate.Any(mwData => mwData.Token == tick.Token))
                                 TickListForUpdate.Add(tick);
-                            else
+                            else if (!Equals(e.Value, true))
                                 TickListForUpdate.Remove(TickListForUpdate.Where(mwData => mwData.Token == tick.Token).FirstOrDefault());
-                            // The update flag is toggled on every set, so it stays the inverse of
-                            // its value before the edit.
-                            tick.IsTickUpdateEnabled = !tick.IsTickUpdateEnabled;
+                            // The update flag is set from the edited value, so a row in the list
+                            // takes no updates.
+                            tick.IsTickUpdateEnabled = !Equals(e.Value, true);
                         }
                     }
                 }
@@ -143,7 +143,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                     {
                         TickListForUpdate.Remove(TickListForUpdate.Where(tk => tk.Token == tick.Token).FirstOrDefault());
                     }
-                    tick.IsTickUpdateEnabled = !tick.IsTickUpdateEnabled;
+                    tick.IsTickUpdateEnabled = !Equals(e.Value, true);
                     gridControl.View.PostEditor();
                 }
             }
