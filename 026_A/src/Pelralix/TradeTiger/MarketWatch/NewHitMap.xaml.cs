@@ -71,6 +71,7 @@ namespace Pelralix.TradeTiger.MarketWatch
         String prevSeg = string.Empty;
 
         bool isBack = false;
+        volatile bool isDisposed = false;
 
         TreeView tvConditions;
         List<String> lstSortOptions;
@@ -136,8 +137,7 @@ namespace Pelralix.TradeTiger.MarketWatch
 
                 EnableRights();
                 base.Loaded += new RoutedEventHandler(NewHitMap_Loaded);
-                // Starts a background thread that loops for the life of the process. Dispose does
-                // not stop it.
+                // Starts a background thread that loops until Dispose is called. Dispose ends it.
                 Thread ThTime = new Thread(TimeExchange) { IsBackground = true, Name = "HM_TimeExchangeLoop_New" };
                 ThTime.Start();
             }
@@ -182,21 +182,24 @@ namespace Pelralix.TradeTiger.MarketWatch
         /// </summary>
         void TimeExchange()
         {
-            while (true)
+            while (!isDisposed)
             {
                 Thread.Sleep(2000);
                 try
                 {
-                    // Runs every two seconds for the control's lifetime on a background thread,
-                    // with no lock. A tile whose ExTime is older than the exchange clock loses its
+                    // Runs every two seconds until Dispose on a background thread, holding
+                    // objSyncContext. A tile whose ExTime is older than the exchange clock loses its
                     // up or down marker.
-                    for (int k = 0; k < lstMap.Count; k++)
+                    lock (objSyncContext)
                     {
-                        // While lstMap is still unset, the NullReferenceException is caught and
-                        // logged every cycle.
-                        if (lstMap[k].ExTime < Constants.ExchangeTime)
+                        for (int k = 0; k < lstMap.Count; k++)
                         {
-                            lstMap[k].upDown = null;
+                            // While lstMap is still unset, the NullReferenceException is caught and
+                            // logged every cycle.
+                            if (lstMap[k].ExTime < Constants.ExchangeTime)
+                            {
+                                lstMap[k].upDown = null;
+                            }
                         }
                     }
                 }
@@ -245,7 +248,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                     if (serObj != null)
                     {
                         // A saved layout with a grid length of zero restores the index and sort
-                        // but does not call Show. In that case Custom maps to entry 1, not 2.
+                        // but does not call Show. Sort entries map the same way as below.
                         if (serObj.gridLength == 0)
                         {
                             foreach (var item in cmbIndex.Items)
@@ -257,10 +260,10 @@ namespace Pelralix.TradeTiger.MarketWatch
                             }
                             if (serObj.sortBy == "Custom")
                             {
-                                cmbSort.SelectedIndex = 1;
+                                cmbSort.SelectedIndex = 2;
                                 return;
                             }
-                            cmbSort.SelectedIndex = 0;
+                            cmbSort.SelectedIndex = serObj.sortBy.StartsWith("By Change%") ? 0 : 1;
                             return;
                         }
 
@@ -504,6 +507,10 @@ namespace Pelralix.TradeTiger.MarketWatch
         /// <param name="marketWatchItems"></param>
         public void AddItemsInHitmap(List<MarketWatchItem> marketWatchItems)
         {
+            if (marketWatchItems == null)
+            {
+                marketWatchItems = new List<MarketWatchItem>();
+            }
             GeneralEvents.Reference.LogUserActivity(this, "AddItemsinHeatmap hit the point count : " + marketWatchItems.Count.ToString());
             bool status = ThreadPool.QueueUserWorkItem(new WaitCallback(AddItemsInHistMap), marketWatchItems);
         }
@@ -1067,8 +1074,8 @@ namespace Pelralix.TradeTiger.MarketWatch
                 /// Derivative
                 if (cmbMarSeg.Text == "Derivative")
                 {
-                    // A null result, from an unknown index or a caught error, makes the logging in
-                    // AddItemsInHitmap throw on the worker thread.
+                    // A null result, from an unknown index or a caught error, is shown by
+                    // AddItemsInHitmap as an empty map.
                     List<MarketWatchItem> lstDerItems = GetScripForDer(cmbIndex.Text);
                     AddItemsInHitmap(lstDerItems);
                 }
@@ -1288,6 +1295,7 @@ namespace Pelralix.TradeTiger.MarketWatch
 
         public void Dispose()
         {
+            isDisposed = true;
             bool status = HitMapList.Remove(this);
         }
 
@@ -1466,6 +1474,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                     // onto the stack.
                     isBack = true;
                     btnShow_Click(null, null);
+                    isBack = false;
 
                     currentItem = prevIndex;
                     CurrSeg = Seg;
