@@ -319,6 +319,11 @@ namespace Pelralix.TradeTiger.MarketWatch
                             }
 
 
+                            if (string.IsNullOrEmpty(order.TriggerPrice))
+                            {
+                                order.TriggerPrice = Strings.ErrorMgg[1374];
+                            }
+
                             //'Validation for order price
                             if (!string.IsNullOrEmpty(order.CEorPE))
                             {
@@ -397,8 +402,8 @@ namespace Pelralix.TradeTiger.MarketWatch
                                 order.ErrorFlag = true;
                             }
 
-                            // An empty trigger is replaced with ErrorMgg[1374] only after the
-                            // price checks above have run.
+                            // An empty trigger was already replaced with ErrorMgg[1374] before the
+                            // price checks above.
                             if (string.IsNullOrEmpty(order.TriggerPrice))
                             {
                                 order.TriggerPrice = Strings.ErrorMgg[1374];
@@ -646,10 +651,10 @@ namespace Pelralix.TradeTiger.MarketWatch
             }
             else
             {
-                // For an unknown exchange the status text is written into OrderPrice, and the
-                // original price is lost.
+                // For an unknown exchange the status text is written into RmsConfirm, and the
+                // original price is kept.
                 order.Error = order.Error + (Strings.ErrorMgg[8357]);
-                order.OrderPrice = Strings.ErrorMgg[7289];
+                order.RmsConfirm = Strings.ErrorMgg[7289];
                 order.ErrorFlag = true;
             }
 
