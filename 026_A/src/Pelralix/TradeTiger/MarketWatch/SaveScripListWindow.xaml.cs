@@ -240,7 +240,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                 }
                 // When the joined text starts with "://", its first two characters are removed.
                 // For example, "://12:EQ" becomes "/12:EQ".
-                if (CMWscriptCollection.Substring(0, 3) == "://")
+                if (CMWscriptCollection.StartsWith("://"))
                 {
                     CMWscriptCollection = CMWscriptCollection.Substring(2, (CMWscriptCollection.Length - 2));
                 }
