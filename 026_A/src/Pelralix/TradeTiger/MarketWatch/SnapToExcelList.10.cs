@@ -30,26 +30,26 @@ namespace Pelralix.TradeTiger.MarketWatch
                 if (Helper.GetExchangeID(tick.Exchange) < 0) return;
                 var exchangeRange = new ExchangeRange(worksheet, iRow);
 
-                // Each coloured field is found by its position in eo plus one; for example,
-                // LastTradedPrice at index 2 becomes column 3 for GetColumnName, giving a cell
-                // such as C plus the row number.
+                // Each coloured field is found by its position in eo plus two, as column A holds
+                // the exchange id; for example, LastTradedPrice at index 2 becomes column 4 for
+                // GetColumnName, giving a cell such as D plus the row number.
                 if (eo.Contains(TagsValue.LastTradedPrice))
-                    exchangeRange.ExchangeMethod(ExchangeRange.ValueTypes.LastTradedPrice, GetColumnName(string.Empty, eo.IndexOf(TagsValue.LastTradedPrice) + 1), tick);
+                    exchangeRange.ExchangeMethod(ExchangeRange.ValueTypes.LastTradedPrice, GetColumnName(string.Empty, eo.IndexOf(TagsValue.LastTradedPrice) + 2), tick);
 
                 if (eo.Contains(TagsValue.NetChageAmount))
-                    exchangeRange.ExchangeMethod(ExchangeRange.ValueTypes.NetChageAmount, GetColumnName(string.Empty, eo.IndexOf(TagsValue.NetChageAmount) + 1), tick);
+                    exchangeRange.ExchangeMethod(ExchangeRange.ValueTypes.NetChageAmount, GetColumnName(string.Empty, eo.IndexOf(TagsValue.NetChageAmount) + 2), tick);
 
                 if (eo.Contains(TagsValue.NetChagePercentage))
-                    exchangeRange.ExchangeMethod(ExchangeRange.ValueTypes.NetChangePercentage, GetColumnName(string.Empty, eo.IndexOf(TagsValue.NetChagePercentage) + 1), tick);
+                    exchangeRange.ExchangeMethod(ExchangeRange.ValueTypes.NetChangePercentage, GetColumnName(string.Empty, eo.IndexOf(TagsValue.NetChagePercentage) + 2), tick);
 
                 if (eo.Contains(TagsValue.Price))
-                    exchangeRange.ExchangeMethod(ExchangeRange.ValueTypes.Price, GetColumnName(string.Empty, eo.IndexOf(TagsValue.Price) + 1), tick);
+                    exchangeRange.ExchangeMethod(ExchangeRange.ValueTypes.Price, GetColumnName(string.Empty, eo.IndexOf(TagsValue.Price) + 2), tick);
 
                 if (eo.Contains(TagsValue.Volume))
-                    exchangeRange.ExchangeMethod(ExchangeRange.ValueTypes.Volume, GetColumnName(string.Empty, eo.IndexOf(TagsValue.Volume) + 1), tick);
+                    exchangeRange.ExchangeMethod(ExchangeRange.ValueTypes.Volume, GetColumnName(string.Empty, eo.IndexOf(TagsValue.Volume) + 2), tick);
 
                 if (eo.Contains(TagsValue.AskPrice))
-                    exchangeRange.ExchangeMethod(ExchangeRange.ValueTypes.AskPrice, GetColumnName(string.Empty, eo.IndexOf(TagsValue.AskPrice) + 1), tick);
+                    exchangeRange.ExchangeMethod(ExchangeRange.ValueTypes.AskPrice, GetColumnName(string.Empty, eo.IndexOf(TagsValue.AskPrice) + 2), tick);
 
             }
             catch (Exception ex)
@@ -92,11 +92,10 @@ namespace Pelralix.TradeTiger.MarketWatch
             worksheet.Range[@"A1".ToString(CultureInfo.InvariantCulture), @"A1".ToString(CultureInfo.InvariantCulture)].Value = "Exchange Id";
             foreach (var column in marketWatchControl1.grdView.Columns.Where(column => column.FieldName != "Exchange"))
             {
-                // VisibleIndex is shifted down by one on the assumption that "Exchange" holds
-                // visible index 0; a hidden column (VisibleIndex -1) or a different order would
-                // index outside the array.
-                oPhyResult[column.VisibleIndex - 1] = column.Header.ToString();
-                // The position of a field in eo sets its sheet column: index 0 maps to column 1 in
+                // Headers are placed in the same order as the fields are added to eo, whatever
+                // the visible position of each column.
+                oPhyResult[eo.Count] = column.Header.ToString();
+                // The position of a field in eo sets its sheet column: index 0 maps to column 2 in
                 // Value_Color, so eo must be rebuilt whenever the grid's columns change.
                 eo.Add(column.FieldName);
             }
