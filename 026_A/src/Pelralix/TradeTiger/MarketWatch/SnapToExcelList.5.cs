@@ -192,7 +192,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                         // OpenInterest is held in hundredths. For example, 12345 is shown as
                         // "123.45".
                         Drow[0]["OpenInterest"] = (iOrder.OpenInterest / 100d).ToString();
-                        UpdateOrdRespQueue.Enqueue(iOrder.OrderType.ToString());
+                        UpdateOrdRespQueue.Enqueue(sheruid.ToString());
                     }
                 }
 
@@ -306,7 +306,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                                 iOrder.AvgTradePrice = orderTrade.AvgPrice;
                                 // Completed is replaced, not added to, so each fill must carry the
                                 // cumulative traded quantity.
-                                iOrder.Completed = orderTrade.TradeQuantity;
+                                iOrder.Completed = orderTrade.Qty;
                                 // A fill always sets the status to "Trade", whatever the remaining
                                 // quantity is.
                                 iOrder.OrderStatus = "Trade";
