@@ -39,9 +39,9 @@ namespace Pelralix.TradeTiger.MarketWatch
 					}) : null;
 					if (array != null)
 					{
-						// This is reached only when list[3] is not null, and list[0] is then
-						// dereferenced without a check.
-						string text = list[0].ToString();
+						// This is reached only when list[3] is not null, and a null list[0] is
+						// then read as an empty source.
+						string text = (list[0] == null) ? "" : list[0].ToString();
 						switch (text)
 						{
 						case "Order Executed":
@@ -183,11 +183,10 @@ namespace Pelralix.TradeTiger.MarketWatch
 					dataRow2["TransactionType"] = orderFormat2.GetTransactionType();
 					dataRow2["Product"] = orderFormat2.GetProductCode();
 					dataRow2["Qty"] = orderFormat2.GetQuantity();
-					// Column QtyTraded is filled from the avg-price/trade-price field and
-					// Price/TrPrice from the traded-qty/trigger-price field, matching the order
-					// these values are set above.
-					dataRow2["QtyTraded"] = orderFormat2.GetAvgPricceTradePrice();
-					dataRow2["Price/TrPrice"] = orderFormat2.GetTotalTradedQtyTriggerPrice();
+					// Column QtyTraded is filled from the traded-qty/trigger-price field and
+					// Price/TrPrice from the avg-price/trade-price field.
+					dataRow2["QtyTraded"] = orderFormat2.GetTotalTradedQtyTriggerPrice();
+					dataRow2["Price/TrPrice"] = orderFormat2.GetAvgPricceTradePrice();
 					dataRow2["AvgPrice"] = orderFormat2.GetAvgPrice();
 					dataRow2["ModifyCnt"] = orderFormat2.GetModifyCount();
 					dataRow2["user"] = orderFormat2.GetUser();
@@ -206,11 +205,11 @@ namespace Pelralix.TradeTiger.MarketWatch
 					dataRow2["Sheruid"] = orderFormat2.GetSheruid().ToString();
 					this.dtTemp.Rows.Add(dataRow2);
 					// Rows 0 and 1 of the new table are the blank row and the incoming order, so
-					// only rows from index 2 of the old table are carried over; the incoming order
-					// always lands at the top, above all earlier orders.
-					if (SnapToExcelList.dt.Rows.Count >= 3)
+					// rows from index 1 of the old table (past its blank row) are carried over; the
+					// incoming order always lands at the top, above all earlier orders.
+					if (SnapToExcelList.dt.Rows.Count >= 2)
 					{
-						for (int i = 2; i < SnapToExcelList.dt.Rows.Count; i++)
+						for (int i = 1; i < SnapToExcelList.dt.Rows.Count; i++)
 						{
 							DataRow dataRow3 = this.dtTemp.NewRow();
 							dataRow3["Source"] = SnapToExcelList.dt.Rows[i][0].ToString();
