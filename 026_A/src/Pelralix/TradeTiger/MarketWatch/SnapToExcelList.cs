@@ -188,14 +188,14 @@ namespace Pelralix.TradeTiger.MarketWatch
                         var l2count = marketWatchControl1.grdView.Columns.Count() - 1;
                         worksheet.Columns.NumberFormat = "@";
                         string[] arrColName2 = new string[l2count];
+                        int colPos = 0;
                         foreach (GridColumn column in marketWatchControl1.grdView.Columns)
                         {
                             if (column.FieldName != "Last.Symbol")
                             {
-                                // VisibleIndex - 1 assumes the skipped symbol column occupies
-                                // visible index 0; any other layout can go past the end of the
-                                // array.
-                                arrColName2[column.VisibleIndex - 1] = (string)column.HeaderCaption;
+                                // Headers are stored in grid column order, skipping the symbol
+                                // column.
+                                arrColName2[colPos++] = (string)column.HeaderCaption;
                                 displayColumnNameList.Add(column.FieldName);
                             }
                         }
@@ -288,9 +288,9 @@ namespace Pelralix.TradeTiger.MarketWatch
                             int rowNumber = snappedScripCodes.Count + 8;
                             range = MACworksheet.get_Range(columnText + rowNumber.ToString(), Missing.Value);
                             rowNumber = snappedScripCodes.Count + 8;
-                            // Each cell becomes a formula pointing at the same address, e.g.
-                            // "=B11", so this sheet mirrors the data sheet cell for cell.
-                            range.Value2 = string.Concat("=", columnText, rowNumber.ToString());
+                            // Each cell becomes a formula pointing at the same address on the
+                            // data sheet, so this sheet mirrors the data sheet cell for cell.
+                            range.Value2 = string.Concat("='", worksheet.Name, "'!", columnText, rowNumber.ToString());
                         }
                     }
                     break;
@@ -344,8 +344,8 @@ namespace Pelralix.TradeTiger.MarketWatch
                         int rowIndex = snappedScripCodes.IndexOf(myScripCode) + 9;
                         // The same row is deleted from both sheets with shift-up, so later rows
                         // move up one and stay aligned with their new index in snappedScripCodes.
-                        var deletedRow = ((Range)worksheet.Cells[rowIndex, Missing.Value]).Delete(XlDirection.xlUp);
-                        var deletedMacRow = ((Range)MACworksheet.Cells[rowIndex, Missing.Value]).Delete(XlDirection.xlUp);
+                        var deletedRow = ((Range)worksheet.Cells.Rows[rowIndex]).Delete(XlDirection.xlUp);
+                        var deletedMacRow = ((Range)MACworksheet.Cells.Rows[rowIndex]).Delete(XlDirection.xlUp);
                         // Remove the code only after both row deletions, because rowIndex is
                         // computed from its position in the list.
                         bool removed = snappedScripCodes.Remove(myScripCode);
