@@ -31,7 +31,7 @@ namespace Pelralix.TradeTiger.MarketWatch
         {
             try
             {
-                var colCount = marketWatch.grdView.Columns.Count;
+                var colCount = marketWatch.grdView.Columns.Cast<GridColumn>().Count(c => c.VisibleIndex >= 0);
                 // rowNos is the header row. Data rows start at rowNos + 1, which is the 9 used
                 // below.
                 const int rowNos = 8; int i;
@@ -40,10 +40,10 @@ namespace Pelralix.TradeTiger.MarketWatch
                 {
                     GeneralEvents.Reference.FireLogEvent(this, "Column : " + col.FieldName);
                     // Headers are placed by VisibleIndex, not by the order of Columns, so column A
-                    // of the sheet is the leftmost visible grid column. Every VisibleIndex has to
-                    // fall within 0..colCount-1, or SetValue throws and the catch below ends the
-                    // export.
-                    m_HeaderArr.SetValue(col.Header, col.VisibleIndex);
+                    // of the sheet is the leftmost visible grid column. Hidden columns have a
+                    // VisibleIndex of -1 and get no header.
+                    if (col.VisibleIndex >= 0)
+                        m_HeaderArr.SetValue(col.Header, col.VisibleIndex);
                     m_FieldNames.Add(col.FieldName);
                 }
 
@@ -146,6 +146,8 @@ namespace Pelralix.TradeTiger.MarketWatch
                     {
                         foreach (GridColumn col in marketWatch.grdView.Columns)
                         {
+                            if (col.VisibleIndex < 0)
+                                continue;
                             switch (col.FieldName)
                             {
                                 case "Exchange":
