@@ -179,8 +179,14 @@ namespace Pelralix.TradeTiger.MFMarketWatch
             try
             {
                 CheckBox sourceChkBox = (CheckBox)sender;
+                // Unticked from code while some rows stay ticked: the box is only being synced, so
+                // the rows are left as they are.
+                if (lvMFMarketwatchColumns.SelectedItems.Count != lvMFMarketwatchColumns.Items.Count)
+                {
+                    return;
+                }
                 _isEventFromSelectAll = true;
-                // Checks IsChecked rather than assuming false, so this body stays identical to the
+                // Checks IsChecked rather than assuming false, so the selection logic matches the
                 // Checked handler.
                 if (sourceChkBox.IsChecked == true)
                 {
