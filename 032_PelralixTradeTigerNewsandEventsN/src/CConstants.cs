@@ -61,20 +61,20 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
         public static DateTime DefaultDate = new DateTime();
         public static string EventsDateFormat = "dd/MM/yyyy";
         /// <summary>
-        /// Uses hh, the 12-hour clock with no AM/PM marker, so 14:00 is written as 02.
+        /// Uses HH, the 24-hour clock, so 14:00 is written as 14.
         /// </summary>
-        public static string EventOutFormat = "yyyy-MM-dd hh:mm:ss";
+        public static string EventOutFormat = "yyyy-MM-dd HH:mm:ss";
 
         public static string dateformat = "dd/MM/yyyy hh:mm:ss";
         /// <summary>
         /// Formats are tried in order and the first match wins. A date such as 03/04/2020 matches
-        /// dd/MM first, so it is read as 3 April. Only the ISO entry uses 24-hour HH and a K time
-        /// zone offset.
+        /// dd/MM first, so it is read as 3 April. The hour uses 24-hour HH; only the ISO entry has
+        /// a K time zone offset.
         /// </summary>
-        public static string[] DateFormats = new string[] { "dd/MM/yyyy hh:mm:ss", "yyyy-MM-dd hh:mm:ss", "MM/dd/yyyy hh:mm:ss", "yyyy-MM-dd'T'HH:mm:ssK", 
-        "yyyy-MM-dd hh:mm:ss", 
-        "ddMMyyyy" , "ddMMyyyy hh:mm:ss", "ddMMyy" ,"ddMMyy hh:mm:ss", "yyyyMMdd", "yyyyMMdd hh:mm:ss", "yyyyMMdd" ,"yyyyMMdd hh:mm:ss",
-        "ddMMyyhh:mm:ss" , "ddMMyyyyhh:mm:ss" ,"yyMMdd","yyMMdd hh:mm:ss"  , "yyyyMMddhh:mm:ss" ,"ddMMyyyy hh:mm:ss" ,"ddMMyyHH:mm:ss","ddMMyyyyhh:mm:ss"
+        public static string[] DateFormats = new string[] { "dd/MM/yyyy HH:mm:ss", "yyyy-MM-dd HH:mm:ss", "MM/dd/yyyy HH:mm:ss", "yyyy-MM-dd'T'HH:mm:ssK", 
+        "yyyy-MM-dd HH:mm:ss", 
+        "ddMMyyyy" , "ddMMyyyy HH:mm:ss", "ddMMyy" ,"ddMMyy HH:mm:ss", "yyyyMMdd", "yyyyMMdd HH:mm:ss", "yyyyMMdd" ,"yyyyMMdd HH:mm:ss",
+        "ddMMyyHH:mm:ss" , "ddMMyyyyHH:mm:ss" ,"yyMMdd","yyMMdd HH:mm:ss"  , "yyyyMMddHH:mm:ss" ,"ddMMyyyy HH:mm:ss" ,"ddMMyyHH:mm:ss","ddMMyyyyHH:mm:ss"
         };
 
         public const string Seperator = "|";
