@@ -56,12 +56,12 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                                 string[] qtrBasket = data[i].Split(',');
 
                                 thisQtr.QtrKey = qtrBasket[0];
-                                // An entry with two parts throws on index 2, and the catch then
-                                // drops every later entry in the record.
+                                // An entry with two parts sets QYear only and leaves QMYear unset.
                                 if (qtrBasket.Count() > 1)
                                 {
                                     thisQtr.QYear = FindQtrStartMonth(qtrBasket[1]);
-                                    thisQtr.QMYear = qtrBasket[2].ToString();
+                                    if (qtrBasket.Count() > 2)
+                                        thisQtr.QMYear = qtrBasket[2].ToString();
                                 }
                                     // The first entry seen for a key wins; later entries with the
                                     // same key are ignored, not merged.
