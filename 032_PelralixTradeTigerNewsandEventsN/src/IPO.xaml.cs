@@ -353,14 +353,14 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                     lstColumns[2].Header = Constants.OpenDate;
                     lstColumns[2].Binding = new Binding("OpnDt");
                     lstColumns[2].FieldName = "OpnDtText";
-                    lstColumns[2].UnboundType = UnboundColumnType.Decimal;
+                    lstColumns[2].UnboundType = UnboundColumnType.DateTime;
                     lstColumns[2].EditSettings = new TextEditSettings() { HorizontalContentAlignment = EditSettingsHorizontalAlignment.Right };
 
                     lstColumns[3].Name = "colCloseDate";
                     lstColumns[3].Header = Constants.CloseDate;
                     lstColumns[3].Binding = new Binding("CloseDt");
                     lstColumns[3].FieldName = "CloseDtText";
-                    lstColumns[3].UnboundType = UnboundColumnType.Decimal;
+                    lstColumns[3].UnboundType = UnboundColumnType.DateTime;
                     lstColumns[3].EditSettings = new TextEditSettings() { HorizontalContentAlignment = EditSettingsHorizontalAlignment.Right };
 
                     lstColumns[4].Name = "MinOrdQty";
@@ -407,7 +407,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                     lstColumns[3].Header = Constants.ListingDate;
                     lstColumns[3].Binding = new Binding("ListingDt");
                     lstColumns[3].FieldName = "ListingDt";
-                    lstColumns[3].EditSettings = new TextEditSettings() { Mask = "n2", MaskType = MaskType.Numeric, MaskUseAsDisplayFormat = true };
+                    lstColumns[3].EditSettings = new TextEditSettings() { Mask = "d", MaskType = MaskType.DateTime, MaskUseAsDisplayFormat = true };
 
                     lstColumns[4].Name = "colOpening";
                     lstColumns[4].Header = Constants.Opening;
