@@ -124,7 +124,7 @@ namespace Pelralix.TradeTiger.OptionCalculator
                     return;
                 }
 
-                if (this.txtVolatility.Text.Length == 0 || this.txtVolatility.Text.Trim() == "0")
+                if (this.txtVolatility.Text.Length == 0 || this.txtVolatility.Text.Trim() == "0" || !double.TryParse(this.txtVolatility.Text, out this.dVolatile))
                 {
                     CustomMessageBox.Show(Resource.E006, Global.Constants.AppName, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.SetButtonFocus.First);
                     this.txtVolatility.Focus();
@@ -223,7 +223,7 @@ namespace Pelralix.TradeTiger.OptionCalculator
                 // Vega and rho are divided by 100 so they show the change for a one percentage
                 // point move in volatility or rate.
                 this.vVega = (1 / Math.Sqrt((2 * Math.PI)) * Math.Exp(-1 * Math.Pow(this.d1, 2) / 2) * Math.Exp(-1 * this.dDaystoExp * this.dDidendenc) * this.dStockPrice * Math.Sqrt(this.dDaystoExp)) / 100;
-                this.vRho = this.dStrikePrice * this.dDaystoExp * Math.Exp(-1 * this.dInterest * this.dDaystoExp) * this.nD2 * Math.Exp(-1 * this.dDidendenc * this.dDaystoExp) / 100;
+                this.vRho = this.dStrikePrice * this.dDaystoExp * Math.Exp(-1 * this.dInterest * this.dDaystoExp) * this.nD2 / 100;
                 OptionCalcItem objcall = new OptionCalcItem();
                 objcall.OptType = Resource.Calltype;
                 // Each figure is rounded to two decimals by formatting and parsing back. The
@@ -277,11 +277,11 @@ namespace Pelralix.TradeTiger.OptionCalculator
                 this.d2 = (x + ((this.dInterest - this.dDidendenc) - (x1 / 2)) * this.dDaystoExp) / (this.dVolatile * x2);
                 this.nD1 = Cal_N(this.d1);
                 this.nD2 = Cal_N(this.d2);
-                double d1dash = this.dStockPrice * Cal_N(-this.d1);
+                double d1dash = this.dStockPrice * Math.Exp(-1 * this.dDidendenc * this.dDaystoExp) * Cal_N(-this.d1);
                 double d2dash = Cal_N(-this.d2);
                 double cnt = Math.Exp(-(this.dInterest * this.dDaystoExp));
-                // Put value: K*e^(-rT)*N(-d2) - S*N(-d1). Unlike the call, this term has no
-                // dividend discount on the share price.
+                // Put value: K*e^(-rT)*N(-d2) - S*e^(-qT)*N(-d1). As for the call, the share
+                // price carries the dividend discount.
                 this.vValue = (this.dStrikePrice * cnt * d2dash) - d1dash;
                 // Put delta is the call delta less the discounted dividend factor,
                 // e^(-qT)*(N(d1)-1), so it lies between -e^(-qT) and 0.
@@ -294,7 +294,7 @@ namespace Pelralix.TradeTiger.OptionCalculator
                 this.vGamma = (1 / Math.Sqrt((2 * Math.PI)) * Math.Exp(-1 * Math.Pow(this.d1, 2) / 2) * Math.Exp(-1 * this.dDaystoExp * this.dDidendenc)) / (this.dStockPrice * this.dVolatile * Math.Sqrt(this.dDaystoExp));
                 this.vVega = (1 / Math.Sqrt((2 * Math.PI)) * Math.Exp(-1 * Math.Pow(this.d1, 2) / 2) * Math.Exp(-1 * this.dDaystoExp * this.dDidendenc) * this.dStockPrice * Math.Sqrt(this.dDaystoExp)) / 100;
                 // Put rho is negative: a higher rate lowers the put value.
-                this.vRho = -1 * this.dStrikePrice * this.dDaystoExp * Math.Exp(-1 * this.dInterest * this.dDaystoExp) * Cal_N(-1 * this.d2) * Math.Exp(-1 * this.dDidendenc * this.dDaystoExp) / 100;
+                this.vRho = -1 * this.dStrikePrice * this.dDaystoExp * Math.Exp(-1 * this.dInterest * this.dDaystoExp) * Cal_N(-1 * this.d2) / 100;
                 OptionCalcItem objcall = new OptionCalcItem();
                 objcall.OptType = Resource.Puttype;
                 objcall.OptValue = Convert.ToDouble(this.vValue.ToString("#,###,###,##0.00"));
