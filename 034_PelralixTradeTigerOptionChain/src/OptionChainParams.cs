@@ -120,11 +120,12 @@ namespace Pelralix.TradeTiger.OptionChain
 
         /// <summary>
         /// Two selections are equal only when all five fields match. Strings compare by value, and
-        /// the float strike compares exactly. Either side being null throws NullReferenceException,
-        /// including a check against null.
+        /// the float strike compares exactly. A null side is equal only to another null.
         /// </summary>
         public static bool operator ==(OptionChainParams obj1, OptionChainParams obj2)
         {
+            if (ReferenceEquals(obj1, null) || ReferenceEquals(obj2, null))
+                return ReferenceEquals(obj1, obj2);
             if (obj1.StrikePrice == obj2.StrikePrice)
                 if (obj1.Segment == obj2.Segment)
                     if (obj1.Scrip == obj2.Scrip)
@@ -140,6 +141,8 @@ namespace Pelralix.TradeTiger.OptionChain
         /// </summary>
         public static bool operator !=(OptionChainParams obj1, OptionChainParams obj2)
         {
+            if (ReferenceEquals(obj1, null) || ReferenceEquals(obj2, null))
+                return !ReferenceEquals(obj1, obj2);
             if (obj1.StrikePrice == obj2.StrikePrice)
                 if (obj1.Segment == obj2.Segment)
                     if (obj1.Scrip == obj2.Scrip)
