@@ -33,9 +33,9 @@ namespace Pelralix.TradeTiger.OptionChain
             {
                 if (optionChainFilterCriteria == null || optionChainFilterCriteria.Exchange == null)
                     return;
-                // The exchange is upper-cased only for this switch. The filter methods compare it
-                // as passed, so a code in any other case matches here but can then fall through to
-                // a null list.
+                // The exchange is upper-cased for this switch and the derivative filter's switch.
+                // The currency filter compares it as passed, so a code in any other case matches
+                // here but can then fall through to a null list.
                 switch (optionChainFilterCriteria.Exchange.ToUpper())
                 {
                     case "NF":
@@ -86,7 +86,7 @@ namespace Pelralix.TradeTiger.OptionChain
 
                 #endregion
 
-                switch (optionChainFilterCriteria.Exchange)
+                switch (optionChainFilterCriteria.Exchange.ToUpper())
                 {
                     case "NF":
                     case "MW":
@@ -341,7 +341,7 @@ namespace Pelralix.TradeTiger.OptionChain
                                 // Any chain row found here is taken out of the chain collection
                                 // and kept aside, so its call and put can be re-added to the
                                 // market watch.
-                                DerivativeOptionChain derivativeOptionChain = es.Where(derOptFilter => derOptFilter.StrikePrice == issueSymbol).FirstOrDefault();
+                                DerivativeOptionChain derivativeOptionChain = es.Where(derOptFilter => derScripMasterList.Any(derScrip => derScrip.Token == issueSymbol && derScrip.StrikePrice == derOptFilter.StrikePrice)).FirstOrDefault();
 
                                 if (derivativeOptionChain != null)
                                 {
