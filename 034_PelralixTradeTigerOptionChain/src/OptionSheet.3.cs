@@ -114,14 +114,14 @@ namespace Pelralix.TradeTiger.OptionChain
                 repoList = derivativeScrips.Select(c => new MarketWatchItem { ScripCode = c.ScripCode }).ToList();
                 // The spot instrument identifier is "Spot" followed by the filter's expiry.
                 var spotInstrument = string.Concat("Spot", optionChainFilterCriteria.Expiry);
-                if (!string.IsNullOrWhiteSpace(spotInstrument))
+                if (!string.IsNullOrWhiteSpace(optionChainFilterCriteria.Expiry))
                 {
                     repoList.Add(new MarketWatchItem
                         { ExchangeCode = CommonTools.GetExchangeCode("Spot"), Exchange = "Spot", InstrumentIdentifier = spotInstrument.ToString() });
                     fg.SpotToken = spotInstrument;
                 }
 
-                if (string.IsNullOrWhiteSpace(spotInstrument))
+                if (string.IsNullOrWhiteSpace(optionChainFilterCriteria.Expiry))
                 {
                     if (fg.FutureToken.ScripCode > 0)
                     {
@@ -544,12 +544,12 @@ namespace Pelralix.TradeTiger.OptionChain
                                 callOrPut = matchedOption.Puts;
                             }
 
-                            // The previous open interest and volume are kept to find out whether
-                            // this tick changed them.
-                            var previousOpenInterest = callOrPut.OpenInterest;
-                            var previousVolume = (decimal)callOrPut.TotalQtyTraded;
                             if (callOrPut != null)
                             {
+                                // The previous open interest and volume are kept to find out whether
+                                // this tick changed them.
+                                var previousOpenInterest = callOrPut.OpenInterest;
+                                var previousVolume = (decimal)callOrPut.TotalQtyTraded;
                                 if (callOrPut.LTP == 0f && tick.LTP > 0f)
                                 {
                                     isFirstPrice = true;
