@@ -125,7 +125,7 @@ namespace Pelralix.TradeTiger.OptionChain
                 }
           
                //RI_3172
-                Movement.IV = (float)(double)Math.Round(newIV / 100, 2);
+                Movement.IV = (float)(double)Math.Round(newIV * 100, 2);
                 //RI_3138
                 Movement.Reward = 100 - Movement.IV;
 
