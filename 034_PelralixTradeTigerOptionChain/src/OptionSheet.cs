@@ -391,7 +391,7 @@ namespace Pelralix.TradeTiger.OptionChain
                             if (!items.Any<string>(delegate (string g) {
                                 if (!g.Contains("SP"))
                                 {
-                                    return g.Contains("JUN-2020");
+                                    return g.Contains(data.AmoExpiry);
                                 }
                                 return false;
                             }))
