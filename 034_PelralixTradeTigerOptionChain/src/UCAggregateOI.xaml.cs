@@ -324,7 +324,10 @@ namespace Pelralix.TradeTiger.OptionChain
             {
                 try
                 {
-                    this.InvalidateVisual();
+                    Dispatcher.BeginInvoke(DispatcherPriority.Normal, (ThreadStart) delegate
+                        {
+                            this.InvalidateVisual();
+                        });
                 }
                 catch (Exception ex)
                 {
@@ -513,9 +516,9 @@ namespace Pelralix.TradeTiger.OptionChain
                     {
                         lstRemove.Add(new MarketWatchItem()
                         {
-                            InstrumentType = StringHelper.RemoveExpiryMonthFromInstrumentName("FUTSTK"),
-                            Exchange = "FUTSTK",
-                            Token = Convert.ToString(scripDetails.Token)
+                            InstrumentType = StringHelper.RemoveExpiryMonthFromInstrumentName("OPTSTK"),
+                            Exchange = "OPTSTK",
+                            Token = item.LinkingFuturesToken
                         });
                     }
                 }
