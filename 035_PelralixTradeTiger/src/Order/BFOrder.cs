@@ -416,9 +416,9 @@ namespace Pelralix.TradeTiger.Order
                         orderInfo.Combination = Constants.ZERO_ZERO;
                     }
                     bulkOrder.combination = orderInfo.Combination;
-                    // This appends to the header's existing request code, so a hyphen and branch
-                    // are added for every order in the list that has a positive BranchID.
-                    orderReportHeader.RequestTypeCode = orderReportHeader.RequestTypeCode + (orderInfo.BranchID > 0 ? Constants.HYPHEN + Convert.ToString(orderInfo.BranchID) : string.Empty);
+                    // The request code is rebuilt from the request type and session ID for each
+                    // order, with a hyphen and branch added when this order's BranchID is positive.
+                    orderReportHeader.RequestTypeCode = orderReportHeader.RequestTypeID + orderReportHeader.SessionID + (orderInfo.BranchID > 0 ? Constants.HYPHEN + Convert.ToString(orderInfo.BranchID) : string.Empty);
                     bulkOrder.ProductType = orderInfo.ProductType;
 
                     DerScripMaster scripDetail = (DerScripMaster)Constants.Scrips.GetScripDetails(Constants.EXCHANGE_FNO, orderInfo.Scripcode);
@@ -566,7 +566,7 @@ namespace Pelralix.TradeTiger.Order
 
                     // The same growing item list is registered again under the current request
                     // code on every pass.
-                    Constants.pushedOrdersComm.Add(orderReportHeader.RequestTypeCode, bulkOrderLst);
+                    Constants.pushedOrdersComm[orderReportHeader.RequestTypeCode] = bulkOrderLst;
                     BFOrderMsgManager.addInOrderStr(orderReportHeader.RequestTypeCode, orderInfo);
                 }
 
