@@ -191,9 +191,9 @@ namespace Pelralix.TradeTiger.Order
                 // The cast assumes the scrip master returned for this exchange is a commodity
                 // scrip.
                 CommScripMaster scrip = (CommScripMaster)ScripMasterCommService.GetScripMaster(Constants.CommodityExchange, orderInfo.ScripCode);
-                // When the found scrip's expiry equals the exchange scrip code, the scrip code is
+                // When the found scrip's expiry differs from the exchange scrip code, the scrip code is
                 // looked up again by symbol and expiry and the scrip is reloaded.
-                if (string.Equals(scrip.ExpiryDate, orderInfo.ExchangeScripCode))
+                if (!string.Equals(scrip.ExpiryDate, orderInfo.ExchangeScripCode))
                 {
                     orderInfo.ScripCode = ScripMasterCommService.GetScripCode(ScripMasterCommService.GetScripsBySymbol(orderInfo.Symbol), orderInfo.ExchangeScripCode);
                     scrip = (CommScripMaster)ScripMasterCommService.GetScripMaster(Constants.CommodityExchange, orderInfo.ScripCode);
