@@ -566,7 +566,7 @@ namespace Pelralix.TradeTiger.Order
                             }
                             else if (orgBracketOrder == null && bracketOrder != null)
                             {
-                                if (order.BuySell == BuySellType.Sell)
+                                if (order.BuySell != BuySellType.Sell)
                                 {
                                     bracketOrder.SellLegPrice = null;
                                     bracketOrder.BuyLegPrice = new decimal?(0);
