@@ -93,7 +93,7 @@ namespace Pelralix.TradeTiger.Order
                             return false;
                         }
                         else if (spnTriggerPrice.Value == 0
-                            && (_decLTP.ToString() == txtStopLossPrice.Text || _decLTP.ToString() == txtTargetPrice.Text)
+                            && (Convert.ToDecimal(_decLTP) == Convert.ToDecimal(txtStopLossPrice.Text) || Convert.ToDecimal(_decLTP) == Convert.ToDecimal(txtTargetPrice.Text))
                             && spnTriggerPrice.IsEnabled)
                         {
                             ShowAlert(Constants.ErrorMessages.Price.LTP_SAME_AS_TARGET_OR_STOPLOSS);
@@ -247,7 +247,7 @@ namespace Pelralix.TradeTiger.Order
                                 if (stopLossLimitPrice >= Convert.ToDecimal(txtStopLossPrice.Text))
                                 {
                                     ShowAlert(string.Concat(Constants.ErrorMessages.Price.STOPLOSS_LIMIT_PRICE_PREFIX, cmbStopLossOrderType.Text, Constants.ErrorMessages.Price.BUY_STOPLOSS_LIMIT_ABOVE_STOPLOSS));
-                                    txtCoverTriggerPrice.Focus();
+                                    txtStopLossLimitPrice.Focus();
                                     return false;
                                 }
 
