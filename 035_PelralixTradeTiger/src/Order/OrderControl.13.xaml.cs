@@ -71,7 +71,7 @@ namespace Pelralix.TradeTiger.Order
                                     date = Constants.ExchangeTime.AddSeconds(1.0);
                                     this.js.MinValue = date.Date;
                                 }
-                                this.js.MaxValue = Constants.ExchangeTime.AddSeconds(30.0);
+                                this.js.MaxValue = Constants.ExchangeTime.AddDays(30.0);
                             }
                         }
                     }
