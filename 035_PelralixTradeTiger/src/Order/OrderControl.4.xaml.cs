@@ -56,9 +56,9 @@ namespace Pelralix.TradeTiger.Order
         {
             try
             {
-                // If nothing is selected, SelectedValue is null and ToString throws. The catch
-                // block logs it and leaves the broker-ID fields as they were.
-                string exchange = cmbExchange.SelectedValue.ToString();
+                // If nothing is selected, SelectedValue is null and exchange is left null, so it
+                // is not treated as an option exchange.
+                string exchange = cmbExchange.SelectedValue != null ? cmbExchange.SelectedValue.ToString() : null;
                 bool isOptionExchange;
                 if (exchange != null &&
                     (exchange == Parameter.OMFOption || exchange == Parameter.OMCFOption))
@@ -96,10 +96,9 @@ namespace Pelralix.TradeTiger.Order
             try
             {
                 OrderTradeType tradeType = OrderTradeType.None;
-                // If there is no selection, ToString throws before the null check runs, and the
-                // method returns None from the catch block. The null branch further down only runs
-                // if ToString returns null.
-                string exchange = cmbExchange.SelectedValue.ToString();
+                // If there is no selection, exchange is left null and the null branch further
+                // down picks the trade type from the market alone.
+                string exchange = cmbExchange.SelectedValue != null ? cmbExchange.SelectedValue.ToString() : null;
 
                 if (exchange != null)
                 {
