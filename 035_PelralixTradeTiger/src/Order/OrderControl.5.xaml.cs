@@ -142,9 +142,9 @@ namespace Pelralix.TradeTiger.Order
                 else if (exchange == strCurrencyExchangeCode)
                 {
                     // The scrip is looked up under the exchange's master key followed by the
-                    // basket text. The check only fails when the record has no ScripName.
+                    // basket text. The check fails when no record is found or it has no ScripName.
                     CurrencyScripMaster currencyScrip = (CurrencyScripMaster)Functions.GetScripMaster(strCurrencyMasterKey, string.Concat(Functions.GetMasterKey(cmbExchange.SelectedValue.ToString()), cmbBasket.Text));
-                    if (currencyScrip.ScripName == null)
+                    if (currencyScrip == null || currencyScrip.ScripName == null)
                     {
                         CustomMessageBox.CustomMessageBox.Show(ResourceOrderManager.GetString("ErrorCurrencyScripNotFound"), "Order Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                         CommonFunctions.SetFocus(cmbBasket);
@@ -194,10 +194,10 @@ namespace Pelralix.TradeTiger.Order
                         // This holiday check always looks up strHolidayCheckExchange, not the
                         // exchange that is selected. It runs only when a disclosed quantity is
                         // given.
-                        if (dtValidityDate.Visibility == Visibility.Visible)
+                        if (dtValidityDate.Visibility == Visibility.Visible && dtValidityDate.SelectedDate.HasValue)
                         {
-                            // SelectedDate.Value throws if the visible picker has no date. The
-                            // catch block then turns that into a silent false.
+                            // A visible picker with no date skips this check. The validity
+                            // checks further down report the missing date.
                             DateTime validityDate = dtValidityDate.SelectedDate.Value;
                             if (Functions.IsExchangeHoliday(strHolidayCheckExchange, Convert.ToInt64(validityDate.ToString(strHolidayDateFormat))))
                             {
@@ -261,7 +261,7 @@ namespace Pelralix.TradeTiger.Order
                 }
                 // A limit price of zero is turned into a market order. Both the order and the text
                 // box are rewritten, and later checks read that rewritten text.
-                if (Convert.ToSingle(txtOrderLimitPrice.Text) == 0f)
+                if (txtOrderLimitPrice.Text != ("Market Price") && Convert.ToSingle(txtOrderLimitPrice.Text) == 0f)
                 {
                     objOrder.OrderPrice = ("Market Price");
                     txtOrderLimitPrice.Text = ("Market Price");
@@ -379,7 +379,7 @@ namespace Pelralix.TradeTiger.Order
                     // For currency exchanges the trigger-with-disclosed conflict is reported here,
                     // before the currency-specific trigger and market-order checks. All other
                     // exchanges reach the same check later, after the validity checks.
-                    if (Convert.ToSingle(txtTrigPrice.Text) > 0f && Convert.ToDouble(UIDisclosedQty.Text) > 0d)
+                    if (Convert.ToSingle(txtTrigPrice.Text) > 0f && objOrder.DisclosedQuantity > 0)
                     {
                         CustomMessageBox.CustomMessageBox.Show(ResourceOrderManager.GetString("DisclosedQtyWithTriggerError"), ResourceOrderManager.GetString("Validation"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                         CommonFunctions.SetFocus(UIDisclosedQty);
@@ -521,9 +521,8 @@ namespace Pelralix.TradeTiger.Order
                     }
                 }
                 // A trigger price and a disclosed quantity cannot be used together. This check
-                // reads UIDisclosedQty.Text directly, so an empty box makes the conversion throw,
-                // and the catch block returns false.
-                if (Convert.ToSingle(txtTrigPrice.Text) > 0f && Convert.ToDouble(UIDisclosedQty.Text) > 0d)
+                // reads the DisclosedQuantity stored above, so an empty box counts as zero.
+                if (Convert.ToSingle(txtTrigPrice.Text) > 0f && objOrder.DisclosedQuantity > 0)
                 {
                     CustomMessageBox.CustomMessageBox.Show(ResourceOrderManager.GetString("DisclosedQtyWithTriggerError"), ResourceOrderManager.GetString("Validation"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                     CommonFunctions.SetFocus(UIDisclosedQty);
