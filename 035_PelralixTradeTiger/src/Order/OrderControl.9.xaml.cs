@@ -370,10 +370,13 @@ namespace Pelralix.TradeTiger.Order
                                     // example, "B1-T2-U3" gives branch "B1", trader "T2" and user
                                     // "U3", and the full text is kept in hn.
                                     string[] CustID = cmbPBCustID.Text.Split('-');
-                                    gw.BranchCode = CustID[0];
-                                    gw.TraderID = CustID[1];
-                                    gw.UserID = CustID[2];
-                                    hn = cmbPBCustID.Text;
+                                    if (CustID.Length > 2)
+                                    {
+                                        gw.BranchCode = CustID[0];
+                                        gw.TraderID = CustID[1];
+                                        gw.UserID = CustID[2];
+                                        hn = cmbPBCustID.Text;
+                                    }
                                 }
                             }
 
