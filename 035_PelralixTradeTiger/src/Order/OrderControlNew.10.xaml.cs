@@ -42,13 +42,12 @@ namespace Pelralix.TradeTiger.Order
                             return Tuple.Create(false, "AMO Trigger Price / AMO Limit Price cannot be zero.",
                                 (UIElement)cg);
 
-                        // IndexOf(...) > 0 treats a match at position 0 as not found, so a
-                        // TradeType that starts with one of these markers does not count as
-                        // trailing.
-                        bool isAdditionalRationAttributeTrue = CurrentOrder.TradeType.IndexOf("IsTrailCSCO") > 0 ||
-                                                               CurrentOrder.TradeType.IndexOf("IsTrailISCO") > 0 ||
-                                                               CurrentOrder.TradeType.IndexOf("IsTrailCBCO") > 0 ||
-                                                               CurrentOrder.TradeType.IndexOf("IsTrailISIO") > 0;
+                        // A TradeType that contains any of these markers, at any position,
+                        // counts as trailing.
+                        bool isAdditionalRationAttributeTrue = CurrentOrder.TradeType.IndexOf("IsTrailCSCO") >= 0 ||
+                                                               CurrentOrder.TradeType.IndexOf("IsTrailISCO") >= 0 ||
+                                                               CurrentOrder.TradeType.IndexOf("IsTrailCBCO") >= 0 ||
+                                                               CurrentOrder.TradeType.IndexOf("IsTrailISIO") >= 0;
 
                         // && binds tighter than ||, so the "no trail attribute" condition applies
                         // only to the MCX branch. An NSE currency order with an empty market
