@@ -21,7 +21,7 @@ namespace Pelralix.TradeTiger.Order
 			{
 				if (KIEB.A(UCEB.A(this)) > 0)
 				{
-					if (XDEB.A(UCEB.A(this)) - KIEB.A(UCEB.A(this)) - XDEB.A(UCEB.A(this)) != 0)
+					if (KIEB.A(UCEB.A(this)) - XDEB.A(UCEB.A(this)) > 0)
 					{
 						this.CreateMarginMsg();
 						NHEB.A(this.bb.mg, CSEB.A(ref this.bc));
@@ -32,7 +32,7 @@ namespace Pelralix.TradeTiger.Order
 						num = KIEB.A(UCEB.A(this));
 						NHEB.A(c, WPDB.A(ref num));
 						TextBlock d = this.bb.D;
-						num = XDEB.A(UCEB.A(this)) - KIEB.A(UCEB.A(this)) - XDEB.A(UCEB.A(this));
+						num = KIEB.A(UCEB.A(this)) - XDEB.A(UCEB.A(this));
 						NHEB.A(d, WPDB.A(ref num));
 						Nullable<bool> nullable = CPEB.A(this.bb);
 						// A dialog result of null, as when the dialog is closed without choosing,
@@ -42,7 +42,7 @@ namespace Pelralix.TradeTiger.Order
 					}
 				}
 				// Reached when the first amount is not positive or the shortfall expression is
-				// zero; the order goes ahead without a dialog.
+				// not positive; the order goes ahead without a dialog.
 				flag = true;
 			}
 			catch (Exception exception)
