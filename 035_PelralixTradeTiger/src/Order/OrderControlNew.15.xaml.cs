@@ -516,11 +516,12 @@ namespace Pelralix.TradeTiger.Order
 
         private void spDisQty_PreviewDrop(object sender, DragEventArgs e)
         {
-            // The drop is left unhandled when the dropped text fails the numeric check. The cast
+            // The drop is cancelled when the dropped text fails the numeric check. The cast
             // assumes the drag data is a DataObject.
             if (!ControlValidationHelper.CommonHelper.TextBoxValidation("Numeric", (e.Data as System.Windows.DataObject).GetText()))
             {
-                e.Handled = false;
+                e.Effects = DragDropEffects.None;
+                e.Handled = true;
             }
         }
 
