@@ -275,7 +275,7 @@ namespace Pelralix.TradeTiger.Order
                                 DateTime timetoset = DateTime.ParseExact(strarr[1], "HH:mm:ss", DtPicker.MaskCulture);
                                 // The parsed time carries today's date, because ParseExact fills
                                 // in the current date when only a time is given.
-                                DtPicker.MaxValue = timetoset.Add(date.TimeOfDay);
+                                DtPicker.MaxValue = date.Add(timetoset.TimeOfDay);
                             }
                         }
 
@@ -484,18 +484,17 @@ namespace Pelralix.TradeTiger.Order
                         }
 
                         string instrumentType = DerivativeOrderDataModel.InstrumentType;
-                        // IndexOf > 0 matches only when the code appears after the first
-                        // character. A type string that starts with OPTIDX and so on is not
-                        // treated as an option.
-                        bool isOption = instrumentType.IndexOf("OPTIDX") > 0
-                            || instrumentType.IndexOf("OPTSTK") > 0
-                            || instrumentType.IndexOf("OPTCUR") > 0
-                            || instrumentType.IndexOf("OPTFUT") > 0;
+                        // IndexOf >= 0 matches the code anywhere in the type string, including
+                        // at its start.
+                        bool isOption = instrumentType.IndexOf("OPTIDX") >= 0
+                            || instrumentType.IndexOf("OPTSTK") >= 0
+                            || instrumentType.IndexOf("OPTCUR") >= 0
+                            || instrumentType.IndexOf("OPTFUT") >= 0;
 
                         decimal squareOffPrice = bracketOrder.SqrOffPrice;
                         // PendingQuantity is converted directly, so it must hold a number. A null
-                        // value counts as 0, while any non-numeric text throws and is traced.
-                        int totalQuantity = DerivativeOrderDataModel.Quantity + Convert.ToInt32(DerivativeOrderDataModel.PendingQuantity);
+                        // or empty value counts as 0, while any non-numeric text throws and is traced.
+                        int totalQuantity = DerivativeOrderDataModel.Quantity + (string.IsNullOrEmpty(DerivativeOrderDataModel.PendingQuantity) ? 0 : Convert.ToInt32(DerivativeOrderDataModel.PendingQuantity));
 
                         if (isOption)
                         {
@@ -520,7 +519,7 @@ namespace Pelralix.TradeTiger.Order
                                 // The rates are given in basis points, so they are divided by
                                 // 10000. Example: a rate of 5 on a span of 20000 over 1 lot gives
                                 // 10.
-                                decimal brokerage = (CurrentTickDetail.MarginRate / 10000) * (marginPerLot * (Convert.ToDecimal(totalQuantity) / tickDetails.MarketLot));
+                                decimal brokerage = (CurrentTickDetail.MarginRate / 10000) * (marginPerLot * (tickDetails == null ? 1 : Convert.ToDecimal(totalQuantity) / tickDetails.MarketLot));
                                 decimal total = sellMargin + brokerage;
                                 this.ModifyOrderText = total.ToString("0.00");
                             }
