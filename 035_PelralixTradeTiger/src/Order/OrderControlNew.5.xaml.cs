@@ -302,7 +302,10 @@ namespace Pelralix.TradeTiger.Order
                         // The reference segment is taken as the text after the first '=' in the
                         // fourth '|'-separated field of the returned service detail. For example,
                         // "a|b|c|Ref=123|d" registers "123".
-                        RegisterOrder(serviceDetail.Split('|')[3].Split('=')[1], splitOrders.Item1[0], InvokeType);
+                        string[] detailFields = string.IsNullOrEmpty(serviceDetail) ? new string[0] : serviceDetail.Split('|');
+                        string[] refParts = detailFields.Length > 3 ? detailFields[3].Split('=') : new string[0];
+                        if (refParts.Length > 1)
+                            RegisterOrder(refParts[1], splitOrders.Item1[0], InvokeType);
 
                         if (!string.IsNullOrEmpty(serviceDetail))
                         {
