@@ -101,16 +101,16 @@ namespace Pelralix.TradeTiger.Order
         }
 
         /// <summary>
-        /// Must agree with Equals: case is folded with ToUpper for both strings, and null hashes to
-        /// 0, the same as "" only if that string's hash is 0.
+        /// Must agree with Equals: case is folded with ToUpper for both strings, and null hashes the
+        /// same as "".
         /// </summary>
         public override int GetHashCode()
         {
             // XOR of the enum values, so two keys with swapped values across these fields can
             // collide; Equals still separates them.
             int hash = (int)BuySell ^ (int)Exchange ^ (int)ProductType;
-            int customerHash = CustomerID != null ? CustomerID.ToUpper().GetHashCode() : 0;
-            return hash ^ customerHash ^ (ScripName == null ? 0 : ScripName.ToUpper().GetHashCode());
+            int customerHash = (CustomerID ?? "").ToUpper().GetHashCode();
+            return hash ^ customerHash ^ (ScripName ?? "").ToUpper().GetHashCode();
         }
 
         #endregion
