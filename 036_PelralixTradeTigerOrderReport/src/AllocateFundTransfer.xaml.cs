@@ -58,7 +58,7 @@ namespace Pelralix.TradeTiger.OrderReport
             {
                 lblCurrNseTitle.Text = "COMMODITY TO EQUITY";
                 lblCurr.Text = "Commodity";
-                lblNseCurrBalLbl.Text = "(from Equity to Commodity)";
+                lblNseCurrBalLbl.Text = "(from Commodity to Equity)";
             }
         }
 
