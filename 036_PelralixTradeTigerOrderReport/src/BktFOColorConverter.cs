@@ -92,7 +92,7 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             if (Type.Trim().Equals(StaticConstants.StatusBact))
             {
-                if (Type.Trim().Equals(StaticConstants.RejectBack))
+                if (TradeStatus.Trim().Equals(StaticConstants.RejectBack))
                 {
                     return StaticConstants.EmptyString;
                 }
