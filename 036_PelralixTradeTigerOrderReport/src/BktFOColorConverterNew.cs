@@ -82,11 +82,10 @@ namespace Pelralix.TradeTiger.OrderReport
 
         private static object REQ_Status(string Status, string orderTrStatus, string StatusColor)
         {
-               // The inner test can never be true inside this branch, so this block never returns.
-               if (StatusColor.Trim() == "255_000_000")
+               // Either of these two status colours suppresses the brush.
+               if (StatusColor.Trim() == "255_000_000" || StatusColor.Trim() == "255_000_102")
                {
-                   if (StatusColor.Trim() == "255_000_102")
-                       return string.Empty;
+                   return string.Empty;
                }
                // These request statuses always suppress the colour, whatever orderTrStatus holds.
                if (Status.Equals("ARJ") || Status.Equals("BARJ") || Status.Equals("AARJ") || Status.Equals("CRJ"))
