@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Windows;
@@ -37,6 +38,12 @@ namespace Pelralix.TradeTiger.OrderReport
         string strCNNorderNo = string.Empty;
 
         string strCoverOrderId = string.Empty;
+
+        /// <summary>
+        /// Columns that currently carry the value-changed handlers, so they can be detached before
+        /// the next population attaches them again.
+        /// </summary>
+        List<GridColumn> hookedColumns = new List<GridColumn>();
         #endregion
 
         #region Contructor
@@ -782,8 +789,17 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             try
             {
+                foreach (var oldCol in hookedColumns)
+                {
+                    System.ComponentModel.DependencyPropertyDescriptor.FromProperty(DevExpress.Xpf.Grid.BaseColumn.ActualWidthProperty, typeof(GridColumn)).RemoveValueChanged(oldCol, View_ActualWidthColumnsChanged);
+                    System.ComponentModel.DependencyPropertyDescriptor.FromProperty(DevExpress.Xpf.Grid.BaseColumn.VisibleProperty, typeof(GridColumn)).RemoveValueChanged(oldCol, View_VisibleColumnsChanged);
+                    System.ComponentModel.DependencyPropertyDescriptor.FromProperty(DevExpress.Xpf.Grid.BaseColumn.VisibleIndexProperty, typeof(GridColumn)).RemoveValueChanged(oldCol, View_VisibleIndexColumnsChanged);
+                }
+                hookedColumns.Clear();
+
                 for (int i = 0; i < view.Columns.Count; i++)
                 {
+                    hookedColumns.Add(view.Columns[i]);
                     // AddValueChanged attaches to each column instance, so columns created by a
                     // later population need this call again.
                     System.ComponentModel.DependencyPropertyDescriptor.FromProperty(DevExpress.Xpf.Grid.BaseColumn.ActualWidthProperty, typeof(GridColumn)).AddValueChanged(view.Columns[i], View_ActualWidthColumnsChanged);
