@@ -149,7 +149,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         ReportsHelper.SetDateEditsValue(ph, new DateTime?(ReportsHelper.GetExchangeTimewithadjust(ref Constants.ExchangeTime, 1)));
                         ReportsHelper.SetGridControlDate(ph, ReportsHelper.GetDateEditsValue(ph));
                         ReportsHelper.SetDateEditsValue(pi, new DateTime?(ReportsHelper.GetExchangeTimewithadjust(ref Constants.ExchangeTime, 1)));
-                        ReportsHelper.SetGridControlDate(pi, ReportsHelper.GetDateEditsValue(ph));
+                        ReportsHelper.SetGridControlDate(pi, ReportsHelper.GetDateEditsValue(pi));
                         this.InitializeOrderColumnChooserQuickTrade();
                         break;
                     case ReportsName.CommodityQuickTrade:
@@ -160,7 +160,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         ReportsHelper.SetGridControlDate(ph, ReportsHelper.GetDateEditsValue(ph));
                         ReportsHelper.SetDateEditsMaxValue(pi, new DateTime?(Constants.ExchangeTime));
                         ReportsHelper.SetDateEditsValue(pi, new DateTime?(ReportsHelper.GetExchangeTimewithadjust(ref Constants.ExchangeTime, -5)));
-                        ReportsHelper.SetGridControlDate(pi, ReportsHelper.GetDateEditsEditValue(ph));
+                        ReportsHelper.SetGridControlDate(pi, ReportsHelper.GetDateEditsEditValue(pi));
                         this.InitializeOrderColumnChooserForCommodityTrade();
                         break;
                     case ReportsName.EquityUnsettledPos:
