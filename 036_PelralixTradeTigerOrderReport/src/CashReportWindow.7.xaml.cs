@@ -48,10 +48,9 @@ namespace Pelralix.TradeTiger.OrderReport
 							grid.Columns["IntradayStampDuty"].VisibleIndex = 7;
 							grid.Columns["IntradayOtherTransactionCharges"].VisibleIndex = 8;
 							// Columns tested for null before use may be absent from the bound
-							// data. Their SortIndex is set to the same number as VisibleIndex.
+							// data. Only their VisibleIndex is set, so row order is not changed.
 							if (grid.Columns["IntradayTotalMargin"] != null)
 							{
-								grid.Columns["IntradayTotalMargin"].SortIndex = 9;
 								grid.Columns["IntradayTotalMargin"].VisibleIndex = 9;
 							}
 							grid.Columns["IntradayTotalBrokerage"].VisibleIndex = 10;
@@ -68,22 +67,18 @@ namespace Pelralix.TradeTiger.OrderReport
 							grid.Columns["SharesSecuitiesLimit"].VisibleIndex = 21;
 							if (grid.Columns["AllowedInventorySecurities"] != null)
 							{
-								grid.Columns["AllowedInventorySecurities"].SortIndex = 22;
 								grid.Columns["AllowedInventorySecurities"].VisibleIndex = 22;
 							}
 							if (grid.Columns["UtilizedSharesValueSecuritites"] != null)
 							{
-								grid.Columns["UtilizedSharesValueSecuritites"].SortIndex = 23;
 								grid.Columns["UtilizedSharesValueSecuritites"].VisibleIndex = 23;
 							}
 							if (grid.Columns["UtilizedInventorySecuritites"] != null)
 							{
-								grid.Columns["UtilizedInventorySecuritites"].SortIndex = 24;
 								grid.Columns["UtilizedInventorySecuritites"].VisibleIndex = 24;
 							}
 							if (grid.Columns["TotalValueOptions"] != null)
 							{
-								grid.Columns["TotalValueOptions"].SortIndex = 25;
 								grid.Columns["TotalValueOptions"].VisibleIndex = 25;
 							}
 							// SharesSecuitiesLimit was already placed at 21 and is moved here to
@@ -91,27 +86,22 @@ namespace Pelralix.TradeTiger.OrderReport
 							// index has no effect.
 							if (grid.Columns["SharesSecuitiesLimit"] != null)
 							{
-								grid.Columns["SharesSecuitiesLimit"].SortIndex = 26;
 								grid.Columns["SharesSecuitiesLimit"].VisibleIndex = 26;
 							}
 							if (grid.Columns["SharesOptions"] != null)
 							{
-								grid.Columns["SharesOptions"].SortIndex = 27;
 								grid.Columns["SharesOptions"].VisibleIndex = 27;
 							}
 							if (grid.Columns["UtilizedValueOptions"] != null)
 							{
-								grid.Columns["UtilizedValueOptions"].SortIndex = 28;
 								grid.Columns["UtilizedValueOptions"].VisibleIndex = 28;
 							}
 							if (grid.Columns["UtilizedSharesOptions"] != null)
 							{
-								grid.Columns["UtilizedSharesOptions"].SortIndex = 29;
 								grid.Columns["UtilizedSharesOptions"].VisibleIndex = 29;
 							}
 							if (grid.Columns["CommodityTotalValue"] != null)
 							{
-								grid.Columns["CommodityTotalValue"].SortIndex = 30;
 								grid.Columns["CommodityTotalValue"].VisibleIndex = 30;
 							}
 							// UtilizedInventoryCommodity is hidden whenever present. It gets no
@@ -278,9 +268,11 @@ namespace Pelralix.TradeTiger.OrderReport
 						grid.Columns["IntradayMtm"].Header = "MTM";
 						grid.Columns["IntradayTotalLoss"].Header = "Total Loss";
 						grid.Columns["IntradayTotalProfit"].Header = "Total Profit";
-						// CommodityTotalValue is unguarded here even though it is null-checked in
-						// the layout block, so a column set without it stops at this line.
-						grid.Columns["CommodityTotalValue"].Header = "Commodity Total Value";
+						// CommodityTotalValue may be absent, as in the layout block.
+						if (grid.Columns["CommodityTotalValue"] != null)
+						{
+							grid.Columns["CommodityTotalValue"].Header = "Commodity Total Value";
+						}
 						grid.Columns["DefaultAmount"].Header = "Default Amount";
 						grid.Columns["HoldingValue"].Header = "Holding Value";
 						grid.Columns["FreeFunds"].Header = "Free Funds";
