@@ -102,10 +102,17 @@ namespace Pelralix.TradeTiger.OrderReport
 							global::A.UUHB.A(global::A.OYGB.A(global::A.PYGB.A(grid), global::A.NEGB.A(9522)), global::A.VUHB.A(110.0));
 							global::A.UUHB.A(global::A.OYGB.A(global::A.PYGB.A(grid), global::A.NEGB.A(9543)), global::A.VUHB.A(90.0));
 							global::A.UUHB.A(global::A.OYGB.A(global::A.PYGB.A(grid), global::A.NEGB.A(9323)), global::A.VUHB.A(100.0));
-							// Unlike the index and KSHB blocks, these two width calls for the
-							// optional columns have no null guard.
-							global::A.UUHB.A(global::A.OYGB.A(global::A.PYGB.A(grid), global::A.NEGB.A(9566)), global::A.VUHB.A(110.0));
-							global::A.UUHB.A(global::A.OYGB.A(global::A.PYGB.A(grid), global::A.NEGB.A(9589)), global::A.VUHB.A(90.0));
+							// Same optional pair as above, guarded the same way.
+							bool flag10 = global::A.OYGB.A(global::A.PYGB.A(grid), global::A.NEGB.A(9566)) != null;
+							if (flag10)
+							{
+								global::A.UUHB.A(global::A.OYGB.A(global::A.PYGB.A(grid), global::A.NEGB.A(9566)), global::A.VUHB.A(110.0));
+							}
+							bool flag11 = global::A.OYGB.A(global::A.PYGB.A(grid), global::A.NEGB.A(9589)) != null;
+							if (flag11)
+							{
+								global::A.UUHB.A(global::A.OYGB.A(global::A.PYGB.A(grid), global::A.NEGB.A(9589)), global::A.VUHB.A(90.0));
+							}
 							global::A.UUHB.A(global::A.OYGB.A(global::A.PYGB.A(grid), global::A.NEGB.A(9105)), global::A.VUHB.A(120.0));
 							global::A.UUHB.A(global::A.OYGB.A(global::A.PYGB.A(grid), global::A.NEGB.A(9130)), global::A.VUHB.A(80.0));
 							global::A.UUHB.A(global::A.OYGB.A(global::A.PYGB.A(grid), global::A.NEGB.A(2004)), global::A.VUHB.A(100.0));
@@ -160,17 +167,23 @@ namespace Pelralix.TradeTiger.OrderReport
 						global::DevExpress.Xpf.Grid.GridColumn secondColumn = global::A.OYGB.A(global::A.PYGB.A(grid), global::A.NEGB.A(9589));
 						global::DevExpress.Xpf.Editors.Settings.TextEditSettings secondSettings = global::A.UGIB.A();
 						global::A.WGIB.A(secondSettings, global::A.NEGB.A(3596));
-						global::A.SGIB.A(secondColumn, secondSettings);
+						if (secondColumn != null)
+						{
+							global::A.SGIB.A(secondColumn, secondSettings);
+						}
 						global::DevExpress.Xpf.Grid.GridColumn thirdColumn = global::A.OYGB.A(global::A.PYGB.A(grid), global::A.NEGB.A(9654));
 						global::DevExpress.Xpf.Editors.Settings.TextEditSettings thirdSettings = global::A.UGIB.A();
 						global::A.WGIB.A(thirdSettings, global::A.NEGB.A(3596));
 						global::A.SGIB.A(thirdColumn, thirdSettings);
-						// This lookup and the one for key 9589 are not null-checked here, even
-						// though earlier blocks treat those columns as optional.
+						// This lookup and the one for key 9589 may return null, as earlier blocks
+						// treat those columns as optional, so their settings are applied only when found.
 						global::DevExpress.Xpf.Grid.GridColumn fourthColumn = global::A.OYGB.A(global::A.PYGB.A(grid), global::A.NEGB.A(9566));
 						global::DevExpress.Xpf.Editors.Settings.TextEditSettings fourthSettings = global::A.UGIB.A();
 						global::A.WGIB.A(fourthSettings, global::A.NEGB.A(3596));
-						global::A.SGIB.A(fourthColumn, fourthSettings);
+						if (fourthColumn != null)
+						{
+							global::A.SGIB.A(fourthColumn, fourthSettings);
+						}
 						global::DevExpress.Xpf.Grid.GridColumn fifthColumn = global::A.OYGB.A(global::A.PYGB.A(grid), global::A.NEGB.A(9680));
 						global::DevExpress.Xpf.Editors.Settings.TextEditSettings fifthSettings = global::A.UGIB.A();
 						global::A.WGIB.A(fifthSettings, global::A.NEGB.A(3596));
