@@ -97,7 +97,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception generalException)
             {
-                General.Error(GeneralEvents.Reference, "BindCashBookDataGrid", string.Concat(generalException.Message, " : ", generalException.Message));
+                General.Error(GeneralEvents.Reference, "BindCashBookDataGrid", string.Concat(generalException.Message, " : ", generalException.StackTrace));
             }
         }
 
@@ -229,7 +229,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     _securityLeadgerDataGrid.Columns["Exchange"].Header = "Exchange";
                     _securityLeadgerDataGrid.Columns["Exchange"].AllowEditing = DevExpress.Utils.DefaultBoolean.False;
                     _securityLeadgerDataGrid.Columns["Exchange"].Visible = false;
-                    _securityLeadgerDataGrid.Columns["ISINCode"].ReadOnly = false;
+                    _securityLeadgerDataGrid.Columns["Exchange"].ReadOnly = false;
                 }
 
                 if (_securityLeadgerDataGrid.Columns["SummaryDetails"] != null)
@@ -287,7 +287,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception generalException)
             {
-                General.Error(GeneralEvents.Reference, "BindSecurityDataGrid: ", string.Concat(generalException.Message, " : ", generalException.Message));
+                General.Error(GeneralEvents.Reference, "BindSecurityDataGrid: ", string.Concat(generalException.Message, " : ", generalException.StackTrace));
             }
         }
 
@@ -350,7 +350,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception generalException)
             {
-                General.Error(GeneralEvents.Reference, "BindLedgerDataGrid", string.Concat(generalException.Message, " : ", generalException.Message));
+                General.Error(GeneralEvents.Reference, "BindLedgerDataGrid", string.Concat(generalException.Message, " : ", generalException.StackTrace));
             }
         }
 
