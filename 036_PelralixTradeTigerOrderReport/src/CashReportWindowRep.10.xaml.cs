@@ -651,14 +651,14 @@ namespace Pelralix.TradeTiger.OrderReport
                             TradeRptResponse(RequestID,listTradeDetails);
                         }
                         ));
+                    return;
                 }
                 else
                 {
                     UpdateTrade(RequestID, listTradeDetails);
                 }
 
-                // GetTrademe runs after either branch, so on a background call it runs once from
-                // the marshalled call and once more here on the calling thread.
+                // GetTrademe runs only on the UI thread, once per response.
                 GetTrademe(listTradeDetails);
             }
             catch (IndexOutOfRangeException ex)
