@@ -49,26 +49,24 @@ namespace Pelralix.TradeTiger.OrderReport {
                 }
                 else if (userType == Constants.User.Customer)
                 {
-                    // The same rule applies to customers, with the checks in a different order.
-                    // Contains on a null value is harmless, and the IsNullOrEmpty test still
-                    // rejects null before it is added.
-                    if (!hx.Items.Contains(Constants.CustomerDPId1) && Constants.CustomerDPId1.ToString() != "" && !string.IsNullOrEmpty(Constants.CustomerDPId1))
+                    // The same rule applies to customers.
+                    if (!string.IsNullOrEmpty(Constants.CustomerDPId1) && !hx.Items.Contains(Constants.CustomerDPId1) && Constants.CustomerDPId1.ToString() != "")
                     {
                         hx.Items.Add(Constants.CustomerDPId1);
                     }
-                    if (!hx.Items.Contains(Constants.CustomerDPId2) && Constants.CustomerDPId2.ToString() != "" && !string.IsNullOrEmpty(Constants.CustomerDPId2))
+                    if (!string.IsNullOrEmpty(Constants.CustomerDPId2) && !hx.Items.Contains(Constants.CustomerDPId2) && Constants.CustomerDPId2.ToString() != "")
                     {
                         hx.Items.Add(Constants.CustomerDPId2);
                     }
-                    if (!hx.Items.Contains(Constants.CustomerDPId3) && Constants.CustomerDPId3.ToString() != "" && !string.IsNullOrEmpty(Constants.CustomerDPId3))
+                    if (!string.IsNullOrEmpty(Constants.CustomerDPId3) && !hx.Items.Contains(Constants.CustomerDPId3) && Constants.CustomerDPId3.ToString() != "")
                     {
                         hx.Items.Add(Constants.CustomerDPId3);
                     }
-                    if (!hx.Items.Contains(Constants.CustomerDPId4) && Constants.CustomerDPId4.ToString() != "" && !string.IsNullOrEmpty(Constants.CustomerDPId4))
+                    if (!string.IsNullOrEmpty(Constants.CustomerDPId4) && !hx.Items.Contains(Constants.CustomerDPId4) && Constants.CustomerDPId4.ToString() != "")
                     {
                         hx.Items.Add(Constants.CustomerDPId4);
                     }
-                    if (!hx.Items.Contains(Constants.CustomerDPId5) && Constants.CustomerDPId5.ToString() != "" && !string.IsNullOrEmpty(Constants.CustomerDPId5))
+                    if (!string.IsNullOrEmpty(Constants.CustomerDPId5) && !hx.Items.Contains(Constants.CustomerDPId5) && Constants.CustomerDPId5.ToString() != "")
                     {
                         hx.Items.Add(Constants.CustomerDPId5);
                     }
