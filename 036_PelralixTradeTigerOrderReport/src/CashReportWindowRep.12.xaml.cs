@@ -395,7 +395,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                     }
                                     else
                                     {
-                                        orderInfo.OrderQuantity = gridControl.GetRowCellValue(currentRowHandle, "OrderQuantity").ToString().ToDouble() - gridControl.GetFocusedRowCellValue("FilledQty").ToString().ToDouble();
+                                        orderInfo.OrderQuantity = gridControl.GetRowCellValue(currentRowHandle, "OrderQuantity").ToString().ToDouble() - gridControl.GetRowCellValue(currentRowHandle, "FilledQty").ToString().ToDouble();
                                     }
                                     // Nothing is sent when isCalculateRMS is true or tradeType
                                     // lacks "Buy". The order is still returned either way.
@@ -418,7 +418,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                     // ordered with 30 filled gives 70.
                                     if (orderStatus.ToUpper().Contains("COMPLETED"))
                                     {
-                                        orderInfo.OrderQuantity = gridControl.GetRowCellValue(currentRowHandle, "OrderQuantity").ToString().ToDouble() - gridControl.GetFocusedRowCellValue("FilledQty").ToString().ToDouble();
+                                        orderInfo.OrderQuantity = gridControl.GetRowCellValue(currentRowHandle, "OrderQuantity").ToString().ToDouble() - gridControl.GetRowCellValue(currentRowHandle, "FilledQty").ToString().ToDouble();
                                     }
                                     else
                                     {
@@ -436,7 +436,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                             {
                                                 case "TRIGGERPENDING":
                                                 case "RMS PENDING":
-                                                    orderInfo.OrderQuantity = gridControl.GetRowCellValue(currentRowHandle, "OrderQuantity").ToString().ToDouble() - gridControl.GetFocusedRowCellValue("FilledQty").ToString().ToDouble();
+                                                    orderInfo.OrderQuantity = gridControl.GetRowCellValue(currentRowHandle, "OrderQuantity").ToString().ToDouble() - gridControl.GetRowCellValue(currentRowHandle, "FilledQty").ToString().ToDouble();
                                                     break;
                                                 default:
                                                     orderInfo.OrderQuantity = gridControl.GetRowCellValue(currentRowHandle, "OrderQuantity").ToString().ToDouble();
