@@ -59,7 +59,8 @@ namespace Pelralix.TradeTiger.OrderReport
             // collapsed group are never modified.
             for (int i = 0; i < gridControl.VisibleRowCount; i++)
             {
-               DataRowView dataRow = gridControl.GetRow(i) as DataRowView;
+               int rowHandle = gridControl.GetRowHandleByVisibleIndex(i);
+               DataRowView dataRow = gridControl.GetRow(rowHandle) as DataRowView;
                if (dataRow == null) continue;
                string strSegment = dataRow[ColumnsDictionary.Segment].ToString();
                string strOrderType = dataRow[ColumnsDictionary.OrderType].ToString().ToUpper();
@@ -71,11 +72,11 @@ namespace Pelralix.TradeTiger.OrderReport
                if (((strSegment == Constants.Intraday) || (strSegment == Constants.TryNBuy)) && strOrderType == OrderTypeString.NRML.ToUpper())
                {
                   StringBuilder sbQuery = new StringBuilder();
-                  // The Guid is appended without quotes, so the filter expression only parses if
-                  // the value is valid as a bare DataTable literal. Note that sbQueryColumn and
+                  // The Guid is appended in quotes, so the filter expression treats it as a string
+                  // literal. Note that sbQueryColumn and
                   // sbParentOrderFilter are the same builder as sbQuery, because Append returns
                   // its own instance.
-                  StringBuilder sbQueryColumn = sbQuery.Append(ColumnsDictionary.Guid + " = ").Append(gridControl.GetCellValue(i, ColumnsDictionary.Guid).ToString());
+                  StringBuilder sbQueryColumn = sbQuery.Append(ColumnsDictionary.Guid + " = '").Append(gridControl.GetCellValue(rowHandle, ColumnsDictionary.Guid).ToString()).Append("'");
                   StringBuilder sbParentOrderFilter = sbQuery.Append(" AND OrderTypeInt = 100");
                   DataRow[] lstOrders = dtReportChild.Select(sbQuery.ToString());
                   // If there is no matching child row, this grid row is skipped rather than
@@ -150,18 +151,18 @@ namespace Pelralix.TradeTiger.OrderReport
             if (OrdersWithGTT.Length > 0)
             {
                result = CustomMessageBox.Show(Constants.KillSwitchMsg, MessageDictionary.AllOrders, CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.MessageBoxIcon.Exclamation);
-               // Both Yes and No return, so whenever any GTT order exists the whole batch is
-               // abandoned regardless of the answer.
-               if (result == CustomMessageBox.MessageBoxResult.No || result == CustomMessageBox.MessageBoxResult.Yes)
+               // Only No returns; Yes continues with the batch.
+               if (result == CustomMessageBox.MessageBoxResult.No)
                { return; }
             }
             List<IOrder> orders = new List<IOrder>();
 
             for (int rowHandle = 0; rowHandle < gridControl.VisibleRowCount; rowHandle++)
             {
-               // A rowHandle here equals the loop index. AddNormalOrder may return null for a row,
-               // and that row is simply left out.
-               IOrder orderData = AddNormalOrder(rowHandle, OrderType.Normal, OrderInvoke.ProcessAll, true);
+               // The loop index is a visible index and is mapped to its row handle. AddNormalOrder may return null for a row,
+               // and that row is simply left out. Group rows carry no order and are skipped.
+               if (gridControl.IsGroupRowHandle(gridControl.GetRowHandleByVisibleIndex(rowHandle))) continue;
+               IOrder orderData = AddNormalOrder(gridControl.GetRowHandleByVisibleIndex(rowHandle), OrderType.Normal, OrderInvoke.ProcessAll, true);
                if (orderData != null)
                {
                   orders.Add(orderData);
