@@ -96,7 +96,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                         case Exchange.NSE:
                                             return G.GetisDealerVisibleSReportCoverNSE();
                                         case Exchange.BSE:
-                                            return G.GetisDealerVisibleSReportCoverNSE();
+                                            return G.GetisDealerVisibleSReportCoverBSE();
                                     }
                                     return true;
                                 case Constants.User.RM:
