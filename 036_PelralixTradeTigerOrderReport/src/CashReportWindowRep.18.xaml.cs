@@ -116,14 +116,20 @@ namespace Pelralix.TradeTiger.OrderReport
                             // Sorting is turned off for the export, and any open cell edit is
                             // committed, so the written rows match what is shown.
                             tableView.AllowSorting = false;
-                            tableView.CloseEditor();
-                            tableView.ExportToXls(objSaveFileDialog.FileName, new DevExpress.XtraPrinting.XlsExportOptions() { ShowGridLines = true });
-                            tableView.AllowSorting = true;
+                            try
+                            {
+                                tableView.CloseEditor();
+                                tableView.ExportToXls(objSaveFileDialog.FileName, new DevExpress.XtraPrinting.XlsExportOptions() { ShowGridLines = true });
+                            }
+                            finally
+                            {
+                                tableView.AllowSorting = true;
 
-                            // The layout restore can bring back columns the user had unticked, so
-                            // they are hidden again afterwards.
-                            gridControl.RestoreLayoutFromStream(stream);
-                            HideUnTickedColumns(gridControl);
+                                // The layout restore can bring back columns the user had unticked, so
+                                // they are hidden again afterwards.
+                                gridControl.RestoreLayoutFromStream(stream);
+                                HideUnTickedColumns(gridControl);
+                            }
                         }
                     }
                 }
