@@ -543,12 +543,13 @@ namespace Pelralix.TradeTiger.OrderReport
                                 // missing.
                                 if (OrdersFactory.GetOrders().dtFetch_OrderReport_Currency == null) return;
 
-                                // Unlike the equity and derivative cases, the column is not
-                                // null-checked here. A fetched name the grid lacks throws and
-                                // stops the loop. Convert.ToBoolean on the visible flag also
-                                // throws on text other than true or false.
+                                // As in the equity and derivative cases, names the grid lacks
+                                // are skipped. Convert.ToBoolean on the visible flag throws on
+                                // text other than true or false.
                                 for (Int32 i = 0; i <= OrdersFactory.GetOrders().dtFetch_OrderReport_Currency.Length - 1; i++)
                                 {
+                                    if (p_DataGrid.Columns[OrdersFactory.GetOrders().dtFetch_OrderReport_Currency[i].ColumnNames] == null)
+                                        continue;
                                     p_DataGrid.Columns[OrdersFactory.GetOrders().dtFetch_OrderReport_Currency[i].ColumnNames].VisibleIndex = Convert.ToInt32(OrdersFactory.GetOrders().dtFetch_OrderReport_Currency[i].ColumnIndex);
                                     p_DataGrid.Columns[OrdersFactory.GetOrders().dtFetch_OrderReport_Currency[i].ColumnNames].Visible = Convert.ToBoolean(OrdersFactory.GetOrders().dtFetch_OrderReport_Currency[i].ColumnVisible);
                                 }
