@@ -466,7 +466,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                 ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oNetposition.totalCrntRecdCountNCNet = 0;
                                 // gs holds the name of the counter that was just reset, and it is
                                 // passed to Data_In together with the request code.
-                                gs = nameof(InfoReader) + ".oNetposition.totalCrntRecdCountNC";
+                                gs = nameof(InfoReader) + ".oNetposition.totalCrntRecdCountNCNet";
                             }
                             // Data_In is called outside the lock so the request does not hold the
                             // grid lock while it runs.
