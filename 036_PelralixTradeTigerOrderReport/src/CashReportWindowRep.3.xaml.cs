@@ -338,7 +338,7 @@ namespace Pelralix.TradeTiger.OrderReport
                             {
                                 global::A.FYX.A(hp, Visibility.Visible);
                                 global::A.FYX.A(iq, Visibility.Visible);
-                                global::A.FYX.A(hw, Visibility.Visible);
+                                global::A.FYX.A(hw, Visibility.Collapsed);
                                 global::A.FYX.A(iu, Visibility.Visible);
                                 global::A.FYX.A(ix, Visibility.Collapsed);
                                 global::A.FYX.A(iy, Visibility.Visible);
