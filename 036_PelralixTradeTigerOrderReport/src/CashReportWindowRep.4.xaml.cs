@@ -178,9 +178,10 @@ namespace Pelralix.TradeTiger.OrderReport
                             gridControl.ItemsSource = gx;
                             gridControl.ClearSorting();
                             ConfigureReport(this, StringConstants.CLIENT_FILTER_PREFIX + hk.SelectedValue.ToString() + StringConstants.CLIENT_FILTER_SUFFIX);
-                            // This window starts one day after the exchange time. Only the
-                            // minimums are set here, so any maximum left from case 4 still
-                            // applies.
+                            // This window starts one day after the exchange time. Any maximum
+                            // left from case 4 is lifted so the range stays valid.
+                            io.MaxValue = DateTime.MaxValue;
+                            ip.MaxValue = DateTime.MaxValue;
                             io.MinValue = Constants.ExchangeTime.AddDays(1);
                             io.EditValue = io.MinValue;
                             ip.MinValue = Constants.ExchangeTime.AddDays(1);
