@@ -28,22 +28,25 @@ namespace Pelralix.TradeTiger.OrderReport
                 hb.Clear();
                 for (int i = 0; i < gridControl.VisibleRowCount; i++)
                 {
+                    int rowHandle = gridControl.GetRowHandleByVisibleIndex(i);
+                    if (gridControl.IsGroupRowHandle(rowHandle))
+                        continue;
                     try
                     {
                         MarketWatchItem marketWatchItem= new MarketWatchItem();
-                        marketWatchItem.Exchange = (Convert.ToString( gridControl.GetCellValue(i, "Exchange")));
+                        marketWatchItem.Exchange = (Convert.ToString( gridControl.GetCellValue(rowHandle, "Exchange")));
                         marketWatchItem.InstrumentToken = Convert.ToString(mwExchangeToken.ConcateToken(Convert.ToString (marketWatchItem.Exchange))  );
                         // For the derivatives segment the grid's Symbol column holds the contract,
                         // so the underlying name becomes the symbol and the contract goes into
                         // Series.
                         if (hk.Text == "NSE_DER")
                         {
-                            marketWatchItem.Symbol = Convert.ToString(gridControl.GetCellValue(i, "UnderlyingAssetName"));
-                            marketWatchItem.Series = Convert.ToString(gridControl.GetCellValue(i, "Symbol"));
+                            marketWatchItem.Symbol = Convert.ToString(gridControl.GetCellValue(rowHandle, "UnderlyingAssetName"));
+                            marketWatchItem.Series = Convert.ToString(gridControl.GetCellValue(rowHandle, "Symbol"));
                         }
                         else
                         {
-                            marketWatchItem.Symbol = Convert.ToString(gridControl.GetCellValue(i, "Symbol"));
+                            marketWatchItem.Symbol = Convert.ToString(gridControl.GetCellValue(rowHandle, "Symbol"));
                             // Outside derivatives the series is looked up from the symbol and the
                             // token built on the line above, so the token must be set before this
                             // line.
