@@ -208,8 +208,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                         break;
 
-                    // Index 6 does not set mnuOpenPriceHistory, so its visibility stays as the
-                    // last case left it.
+                    // Index 6 keeps the execute button visible and hides the price history item.
                     case 6:
                         btnExecuteReport.IsVisible = true;
                         btnModifyLimit.IsEnabled = false;
@@ -217,6 +216,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         mnuExecute.IsVisible = false;
                         mnuExecuteTransaction.IsVisible = false;
                         mnuExecuteConfirmation.IsVisible = false;
+                        mnuOpenPriceHistory.IsVisible = false;
 
                         break;
                 }
