@@ -54,8 +54,8 @@ namespace Pelralix.TradeTiger.OrderReport
                 Pelralix.TradeTiger.Global.SimulatorAddCCBRequest SimulatorAddCCBRequest = new Pelralix.TradeTiger.Global.SimulatorAddCCBRequest();
                 SimulatorAddCCBRequest.Header = header;
                 SimulatorAddCCBRequest.Segment = "Cash";
-                SimulatorAddCCBRequest.RequestTime = Constants.ExchangeTime.Hour.ToString() + ":" + Constants.ExchangeTime.Minute + Constants.ExchangeTime.Second + Constants.ExchangeTime.Millisecond;
-                SimulatorAddCCBRequest.ExchangeTime = Constants.ExchangeTime.Hour.ToString() + ":";
+                SimulatorAddCCBRequest.RequestTime = Constants.ExchangeTime.Hour.ToString() + ":" + Constants.ExchangeTime.Minute + ":" + Constants.ExchangeTime.Second + ":" + Constants.ExchangeTime.Millisecond;
+                SimulatorAddCCBRequest.ExchangeTime = Constants.ExchangeTime.Hour.ToString() + ":" + Constants.ExchangeTime.Minute + ":" + Constants.ExchangeTime.Second;
                 SimulatorAddCCBRequest.CCBValue = Convert.ToString(hl.Text);
                 SimulatorAddCCBRequest.QryTime = GetQryTime();
                 SimulatorAddCCBRequest.Filler1 = "";
