@@ -303,7 +303,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         // quotes.
                         if (this.iu.Text != Constants.TextAll)
                         {
-                            this.gridControl.FilterCriteria = CriteriaOperator.Parse(Constants.TextDoubleQuotes + Constants.textScripName + Constants.TextDoubleQuotes + Constants.TextEqual + Constants.SingleQuote + this.iu.Text + Constants.SingleQuote);
+                            this.gridControl.FilterCriteria = CriteriaOperator.And(this.gridControl.FilterCriteria, CriteriaOperator.Parse(Constants.TextDoubleQuotes + Constants.textScripName + Constants.TextDoubleQuotes + Constants.TextEqual + Constants.SingleQuote + this.iu.Text + Constants.SingleQuote));
                         }
 
                         if (this.iv.Text != Constants.TextAll)
@@ -337,7 +337,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                 }
                             }
 
-                            this.gridControl.FilterCriteria = CriteriaOperator.Parse(Constants.TextDoubleQuotes + Constants.TextINSTRUMENT + Constants.TextDoubleQuotes + Constants.TextEqual + Constants.SingleQuote + temp + Constants.SingleQuote);
+                            this.gridControl.FilterCriteria = CriteriaOperator.And(this.gridControl.FilterCriteria, CriteriaOperator.Parse(Constants.TextDoubleQuotes + Constants.TextINSTRUMENT + Constants.TextDoubleQuotes + Constants.TextEqual + Constants.SingleQuote + temp + Constants.SingleQuote));
                         }
 
                         if (this.ix.Text != Constants.TextAll)
@@ -373,12 +373,12 @@ namespace Pelralix.TradeTiger.OrderReport
                                 temp = this.ix.Text;
                             }
 
-                            this.gridControl.FilterCriteria = CriteriaOperator.Parse(Constants.TextDoubleQuotes + Constants.TextSERIES + Constants.TextDoubleQuotes + Constants.TextEqual + Constants.SingleQuote + temp + Constants.SingleQuote);
+                            this.gridControl.FilterCriteria = CriteriaOperator.And(this.gridControl.FilterCriteria, CriteriaOperator.Parse(Constants.TextDoubleQuotes + Constants.TextSERIES + Constants.TextDoubleQuotes + Constants.TextEqual + Constants.SingleQuote + temp + Constants.SingleQuote));
                         }
 
                         if (this.iy.Text != Constants.TextAll)
                         {
-                            this.gridControl.FilterCriteria = CriteriaOperator.Parse(Constants.TextDoubleQuotes + Constants.textEXCHANGE + Constants.TextDoubleQuotes + Constants.TextEqual + Constants.SingleQuote + this.iy.Text + Constants.SingleQuote);
+                            this.gridControl.FilterCriteria = CriteriaOperator.And(this.gridControl.FilterCriteria, CriteriaOperator.Parse(Constants.TextDoubleQuotes + Constants.textEXCHANGE + Constants.TextDoubleQuotes + Constants.TextEqual + Constants.SingleQuote + this.iy.Text + Constants.SingleQuote));
                         }
 
                         if (this.iz.Text != Constants.TextAll)
@@ -447,12 +447,12 @@ namespace Pelralix.TradeTiger.OrderReport
                     {
                         if (this.iu.Text != Constants.TextAll)
                         {
-                            this.gridControl.FilterCriteria = CriteriaOperator.Parse(Constants.TextDoubleQuotes + Constants.TextSCRIP + Constants.TextDoubleQuotes + Constants.TextEqual + Constants.SingleQuote + this.iu.Text + Constants.SingleQuote);
+                            this.gridControl.FilterCriteria = CriteriaOperator.And(this.gridControl.FilterCriteria, CriteriaOperator.Parse(Constants.TextDoubleQuotes + Constants.TextSCRIP + Constants.TextDoubleQuotes + Constants.TextEqual + Constants.SingleQuote + this.iu.Text + Constants.SingleQuote));
                         }
 
                         if (this.iy.Text != Constants.TextAll)
                         {
-                            this.gridControl.FilterCriteria = CriteriaOperator.Parse(Constants.TextDoubleQuotes + Constants.textEXCHANGE + Constants.TextDoubleQuotes + Constants.TextEqual + Constants.SingleQuote + this.iy.Text + Constants.SingleQuote);
+                            this.gridControl.FilterCriteria = CriteriaOperator.And(this.gridControl.FilterCriteria, CriteriaOperator.Parse(Constants.TextDoubleQuotes + Constants.textEXCHANGE + Constants.TextDoubleQuotes + Constants.TextEqual + Constants.SingleQuote + this.iy.Text + Constants.SingleQuote));
                         }
 
                         if (this.ix.Text != Constants.TextAll)
@@ -473,7 +473,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                 }
                             }
 
-                            this.gridControl.FilterCriteria = CriteriaOperator.Parse(Constants.TextDoubleQuotes + Constants.TextSETTLEMENT + Constants.TextDoubleQuotes + Constants.TextEqual + Constants.SingleQuote + temp + Constants.SingleQuote);
+                            this.gridControl.FilterCriteria = CriteriaOperator.And(this.gridControl.FilterCriteria, CriteriaOperator.Parse(Constants.TextDoubleQuotes + Constants.TextSETTLEMENT + Constants.TextDoubleQuotes + Constants.TextEqual + Constants.SingleQuote + temp + Constants.SingleQuote));
                         }
 
                         // The summary report is always sorted by scrip name in ascending order
@@ -487,12 +487,12 @@ namespace Pelralix.TradeTiger.OrderReport
                     {
                         if (this.iu.Text != Constants.TextAll)
                         {
-                            this.gridControl.FilterCriteria = CriteriaOperator.Parse(Constants.TextDoubleQuotes + Constants.textScripName + Constants.TextDoubleQuotes + Constants.TextEqual + Constants.SingleQuote + this.iu.Text + Constants.SingleQuote);
+                            this.gridControl.FilterCriteria = CriteriaOperator.And(this.gridControl.FilterCriteria, CriteriaOperator.Parse(Constants.TextDoubleQuotes + Constants.textScripName + Constants.TextDoubleQuotes + Constants.TextEqual + Constants.SingleQuote + this.iu.Text + Constants.SingleQuote));
                         }
 
                         if (this.iy.Text != Constants.TextAll)
                         {
-                            this.gridControl.FilterCriteria = CriteriaOperator.Parse(Constants.TextDoubleQuotes + Constants.textEXCHANGE + Constants.TextDoubleQuotes + Constants.TextEqual + Constants.SingleQuote + this.iy.Text + Constants.SingleQuote);
+                            this.gridControl.FilterCriteria = CriteriaOperator.And(this.gridControl.FilterCriteria, CriteriaOperator.Parse(Constants.TextDoubleQuotes + Constants.textEXCHANGE + Constants.TextDoubleQuotes + Constants.TextEqual + Constants.SingleQuote + this.iy.Text + Constants.SingleQuote));
                         }
                     }
                 }
@@ -563,7 +563,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     // export.
                     if (dlg.FileName.IndexOf(Constants.TextXlsxExtension) > 0)
                     {
-                        printableControl.ExportToXls(dlg.FileName);
+                        printableControl.ExportToXlsx(dlg.FileName);
                     }
                     else
                     {
