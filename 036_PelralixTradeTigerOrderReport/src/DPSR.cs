@@ -403,8 +403,12 @@ namespace Pelralix.TradeTiger.OrderReport
                         // Add throws and the confirmation is dropped.
                         DataRow newRow = newDataRows.Add(temp);//add DPSRRow
 
-                        //Clear DataTable
-                        dtDPSRReport.Clear();
+                        //Remove the existing row of this record
+                        DataRow oldRow = dtDPSRReport.Rows.Find(newData.PrimaryKey.Select(c => newRow[c]).ToArray());
+                        if (oldRow != null)
+                        {
+                            dtDPSRReport.Rows.Remove(oldRow);
+                        }
 
                         //Merge DPSRReport rows together
                         dtDPSRReport.Merge(newData);
@@ -447,7 +451,7 @@ namespace Pelralix.TradeTiger.OrderReport
                             PelraLixCode = ReportUtil.GetCashSrno(Symbol) + Series,
                             Symbol = Symbol,
                             Key = ReportUtil.GetCashSrno(Symbol),
-                            KeyPelraLixCode = ReportUtil.LinkJoin(ReportUtil.GetCashSrno(Symbol), tempItemToMarketWatch.KeyPelraLixCode)
+                            KeyPelraLixCode = ReportUtil.LinkJoin(ReportUtil.GetCashSrno(Symbol), Series)
                         };
 
                         if (tempItemToMarketWatch != null)
@@ -582,6 +586,8 @@ namespace Pelralix.TradeTiger.OrderReport
                             temp = new MarketWatchItem();
                             temp.PelraLixCode = ReportUtil.GetCashSrno(dr[OrderReportMarketConstants.NC_AlphaCode].ToString())
                                 + dr[OrderReportMarketConstants.NC_ExchSgmentCode].ToString();
+                            temp.KeyPelraLixCode = ReportUtil.LinkJoin(ReportUtil.GetCashSrno(dr[OrderReportMarketConstants.NC_AlphaCode].ToString()),
+                                dr[OrderReportMarketConstants.NC_ExchSgmentCode].ToString());
 
                             if (temp.KeyPelraLixCode == null)
                             {
@@ -790,11 +796,12 @@ namespace Pelralix.TradeTiger.OrderReport
                 {
                     if (!ReportUtil.IsEmpty(exchange))
                     {
+                        string pelraLixCode = ReportUtil.GetCashSrno(scripcode) + exchange;
                         //presence check on who's present
-                        compiledStatus = marketNewsMarketWatchItems != null ? (marketNewsMarketWatchItems.Any(item => item.PelraLixCode == exchange)) ? Constants.M : "" : null;
-                        compiledStatus = compiledStatus + (highLowMarketWatchItems != null ? (highLowMarketWatchItems.Any(item => item.PelraLixCode == exchange)) ? Constants.H : "" : null);
-                        compiledStatus = compiledStatus + (priceshockersPriceFreezeMarketWatchItems != null ? (priceshockersPriceFreezeMarketWatchItems.Any(item => item.PelraLixCode == exchange)) ? Constants.F : "" : null);
-                        compiledStatus = compiledStatus + (fullRangePriceRangeMarketWatchItems != null ? (fullRangePriceRangeMarketWatchItems.Any(item => item.PelraLixCode == exchange)) ? Constants.V : "" : null);
+                        compiledStatus = marketNewsMarketWatchItems != null ? (marketNewsMarketWatchItems.Any(item => item.PelraLixCode == pelraLixCode)) ? Constants.M : "" : null;
+                        compiledStatus = compiledStatus + (highLowMarketWatchItems != null ? (highLowMarketWatchItems.Any(item => item.PelraLixCode == pelraLixCode)) ? Constants.H : "" : null);
+                        compiledStatus = compiledStatus + (priceshockersPriceFreezeMarketWatchItems != null ? (priceshockersPriceFreezeMarketWatchItems.Any(item => item.PelraLixCode == pelraLixCode)) ? Constants.F : "" : null);
+                        compiledStatus = compiledStatus + (fullRangePriceRangeMarketWatchItems != null ? (fullRangePriceRangeMarketWatchItems.Any(item => item.PelraLixCode == pelraLixCode)) ? Constants.V : "" : null);
 
                         //Returns the Status of which type of news it is from..
                     }
