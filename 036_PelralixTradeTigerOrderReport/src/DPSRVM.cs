@@ -160,9 +160,10 @@ namespace Pelralix.TradeTiger.OrderReport
                 if (null != mDPList)
                     mDPList.Clear();
 
-                // A new collection is assigned here, and no property change is raised for
-                // DPSRDPList, so a binding made earlier keeps the old instance.
+                // A new collection is assigned here, and a property change is raised for
+                // DPSRDPList, so a binding made earlier picks up the new instance.
                 mDPList = GetDpList();
+                NotifyPropertyChanged("DPSRDPList");
 
                 // GetDpList catches its own exceptions and always returns a collection, so Count
                 // is safe here; when no account qualifies, the previous selection is left
