@@ -54,8 +54,11 @@ namespace Pelralix.TradeTiger.OrderReport
                 // until it reaches totalcount and is reset below.
                 totalCrntRecdCountNFTradeDet = totalCrntRecdCountNFTradeDet + count;
 
-                // If the running total overshoots totalcount, the rows in this message are
-                // skipped, and the reset below never fires because equality is never reached.
+                // If the running total overshoots totalcount, it is held at totalcount so the
+                // rows in this message are still parsed and the reset below fires.
+                if (totalCrntRecdCountNFTradeDet > totalcount)
+                    totalCrntRecdCountNFTradeDet = totalcount;
+
                 if (totalCrntRecdCountNFTradeDet <= totalcount)
                 {
                     int hdrIndex;
@@ -229,7 +232,8 @@ namespace Pelralix.TradeTiger.OrderReport
 
 
                 // Rescaling and symbol lookup run only once, when the final batch brings the
-                // running total exactly to totalcount. Running them earlier would divide rows that
+                // running total to totalcount (an overshoot is held at totalcount above). Running
+                // them earlier would divide rows that
                 // already arrived a second time.
                 if (totalCrntRecdCountNFTradeDet == totalcount)
                 {
