@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.IO;
@@ -23,6 +24,7 @@ namespace Pelralix.TradeTiger.OrderReport
         private UCParameters _ucParam;
         private string _strColumnLayoutPath = string.Empty;
         private bool _isDataChanged = false;
+        private readonly List<GridColumn> _trackedColumns = new List<GridColumn>();
 
         #region Constructor
         /// <summary>
@@ -84,7 +86,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     case ReportsName.TradeReport:
                         if (!_ucParam.IsRdReport)
                             _ucParam.IsRdReport = true;
-                        else
+                        else if (IsSafeTransaction(_ucParam.IsTransactionModified))
                             Prepare_NFOrderData();
                         break;
                 }
@@ -421,8 +423,16 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             try
             {
+                foreach (var col in _trackedColumns)
+                {
+                    DependencyPropertyDescriptor.FromProperty(BaseColumn.ActualWidthProperty, typeof(GridColumn)).RemoveValueChanged(col, View_ActualWidthColumnsChanged);
+                    DependencyPropertyDescriptor.FromProperty(BaseColumn.VisibleProperty, typeof(GridColumn)).RemoveValueChanged(col, View_VisibleColumnsChanged);
+                    DependencyPropertyDescriptor.FromProperty(BaseColumn.VisibleIndexProperty, typeof(GridColumn)).RemoveValueChanged(col, View_VisibleIndexColumnsChanged);
+                }
+                _trackedColumns.Clear();
                 for (int i = 0; i < grid.Columns.Count; i++)
                 {
+                    _trackedColumns.Add(grid.Columns[i]);
                     // Handlers are added once per populated column. Any change of width,
                     // visibility or position marks the layout as changed.
                     DependencyPropertyDescriptor.FromProperty(BaseColumn.ActualWidthProperty, typeof(GridColumn)).AddValueChanged(grid.Columns[i], View_ActualWidthColumnsChanged);
