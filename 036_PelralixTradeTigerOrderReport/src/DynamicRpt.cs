@@ -22,6 +22,7 @@ namespace Pelralix.TradeTiger.OrderReport
         private static readonly object Refferencelocker = new object();
         private static DynamicRpt _dynamicrpt;
         private Thread t;
+        private volatile bool stopRequested;
 
         /// <summary>
         /// The arrow buttons start collapsed, while every segment panel below starts visible.
@@ -203,8 +204,8 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             if (t == null)
             {
-                // The thread is bound to this instance's DisplayData, so it keeps pushing values
-                // into this object even after Dispose.
+                // The thread is bound to this instance's DisplayData, and it ends after Dispose
+                // marks this instance as stopped.
                 t = new Thread(DisplayData);
                 t.Name = "DynamicRptThread";
                 // As a background thread the endless loop does not keep the process alive at
@@ -218,7 +219,7 @@ namespace Pelralix.TradeTiger.OrderReport
         }
         private void DisplayData()
         {
-            while (true)
+            while (!stopRequested)
             {
                 try
                 {
@@ -590,14 +591,16 @@ namespace Pelralix.TradeTiger.OrderReport
         }
 
         /// <summary>
-        /// This only drops the shared reference. A thread already started keeps running and keeps
-        /// updating the old instance, and the next Refference access builds a new instance whose
+        /// This drops the shared reference. A thread already started ends after its current pass,
+        /// and the next Refference access builds a new instance whose
         /// refresh has not started.
         /// </summary>
         public static void Dispose()
         {
             lock (Refferencelocker)
             {
+                if (_dynamicrpt != null)
+                    _dynamicrpt.stopRequested = true;
                 _dynamicrpt = null;
             }
         }
