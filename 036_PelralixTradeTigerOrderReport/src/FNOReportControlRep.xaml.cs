@@ -414,7 +414,7 @@ namespace Pelralix.TradeTiger.OrderReport {
                 Converter.UserInputs(YBWebServices.YBServer.oReqId, Serialization.GetRequestId(header), func);
                 bm = Serialization.DynPreReqHeaderToString(oHeader);
 
-                YBWebServices.YBServer.DefRequest(oHeader.ToString());
+                YBWebServices.YBServer.DefRequest(bm);
             }
             catch (Exception e)
             {
