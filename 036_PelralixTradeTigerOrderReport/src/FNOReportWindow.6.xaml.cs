@@ -30,7 +30,7 @@ namespace Pelralix.TradeTiger.OrderReport
             try
             {
                 if (UserInfo.UserId != Constants.User.Admin
-                    || GstTTExtension.ReportName == ReportsName.TickByTick
+                    || GstTTExtension.ReportName != ReportsName.TickByTick
                     || GeneralDataTransfer.CurrentDetails == null 
                     || !Global.UserSettings.GetInstance().IsAdvanceOrderEnabled) return null;
                 
