@@ -232,9 +232,9 @@ namespace Pelralix.TradeTiger.OrderReport
                                 // group from being set as the filter.
                                 if (lstExchanges.Length > 0)
                                 {
-                                    // This replaces any product type filter set above, so when
-                                    // both apply only the exchange filter stays on the grid.
-                                    gcReports.FilterCriteria = groupOperator;
+                                    // This is joined by And with any product type filter set
+                                    // above, so when both apply both stay on the grid.
+                                    gcReports.FilterCriteria = CriteriaOperator.And(gcReports.FilterCriteria, groupOperator);
                                 }
                             }
                         }
@@ -282,8 +282,8 @@ namespace Pelralix.TradeTiger.OrderReport
                                 }
                                 if (lstExchanges.Length > 0)
                                 {
-                                    // As in the Turnover case, this replaces the product filter
-                                    // set earlier in this case.
+                                    // This replaces the product filter set earlier in this
+                                    // case.
                                     gcReports.FilterCriteria = groupOperator;
                                 }
                             }
@@ -360,9 +360,8 @@ namespace Pelralix.TradeTiger.OrderReport
                     }
                     if (!string.IsNullOrWhiteSpace(statusFilter))
                     {
-                        // This replaces the product type filter; the order of the blocks below
-                        // decides which single filter survives.
-                        gc.FilterCriteria = CriteriaOperator.Parse(string.Format("[Order Status]={0}{1}{0}", '"', statusFilter));
+                        // This is joined by And with the product type filter.
+                        gc.FilterCriteria = CriteriaOperator.And(gc.FilterCriteria, CriteriaOperator.Parse(string.Format("[Order Status]={0}{1}{0}", '"', statusFilter)));
                     }
                 }
 
@@ -380,8 +379,8 @@ namespace Pelralix.TradeTiger.OrderReport
                         }
                         if (lstExchanges.Length > 0)
                         {
-                            // This replaces any product or status filter set above.
-                            gc.FilterCriteria = groupOperator;
+                            // This is joined by And with any product or status filter set above.
+                            gc.FilterCriteria = CriteriaOperator.And(gc.FilterCriteria, groupOperator);
                         }
                     }
                 }
@@ -407,8 +406,8 @@ namespace Pelralix.TradeTiger.OrderReport
                     }
                     if (!string.IsNullOrWhiteSpace(orderTypeFilter))
                     {
-                        // This replaces any earlier product, status or exchange filter.
-                        gc.FilterCriteria = CriteriaOperator.Parse(string.Format("[Order Type]={0}{1}{0}", '"', orderTypeFilter));
+                        // This is joined by And with any earlier product, status or exchange filter.
+                        gc.FilterCriteria = CriteriaOperator.And(gc.FilterCriteria, CriteriaOperator.Parse(string.Format("[Order Type]={0}{1}{0}", '"', orderTypeFilter)));
                     }
                 }
 
@@ -754,16 +753,26 @@ namespace Pelralix.TradeTiger.OrderReport
             try
             {
                 bool isLoading=false;
-                // The whole loop runs synchronously on the grid's UI thread. isLoading is set but
-                // SetGridLoaded is never called here.
+                // The whole loop runs synchronously on the grid's UI thread. SetGridLoaded is
+                // called when SetGridLoading set isLoading.
                 grid.Dispatcher.Invoke(new System.Action(() =>
                 {
-                    GeneralController.SetGridLoading(grid, ref isLoading);
-                    // VisibleRowCount is read on every pass, so rows shown by expanding earlier
-                    // ones are also visited.
-                    for (int i = 0; i < grid.VisibleRowCount; i++)
+                    try
                     {
-                        grid.ExpandMasterDetailHierarchy(i, true);
+                        GeneralController.SetGridLoading(grid, ref isLoading);
+                        // VisibleRowCount is read on every pass, so rows shown by expanding earlier
+                        // ones are also visited.
+                        for (int i = 0; i < grid.VisibleRowCount; i++)
+                        {
+                            grid.ExpandMasterDetailHierarchy(i, true);
+                        }
+                    }
+                    finally
+                    {
+                        if (isLoading)
+                        {
+                            GeneralController.SetGridLoaded(grid);
+                        }
                     }
                 }));
 
