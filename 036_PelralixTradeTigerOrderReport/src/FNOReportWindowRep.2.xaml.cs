@@ -45,6 +45,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     else
                         dj.SelectedItem = getExchange(exchange);
 
+                    dh.SelectedIndex = 0;
                     di.SelectedIndex = 0;
                     dk.SelectedIndex = 0;
                     LoadReport(reportName);
