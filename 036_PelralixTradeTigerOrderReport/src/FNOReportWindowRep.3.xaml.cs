@@ -123,9 +123,8 @@ namespace Pelralix.TradeTiger.OrderReport
                 {
                     if (co.SelectedIndex > -1)
                     {
-                        // This log line prints LastCashRequestID, not the F&O request ID tested
-                        // above.
-                        E("Last Request had not been responded:" + co.Items[co.SelectedIndex].ToString() + ReportData.LastCashRequestID);
+                        // This log line prints the F&O request ID tested above.
+                        E("Last Request had not been responded:" + co.Items[co.SelectedIndex].ToString() + ReportData.LastNseFnoRequestID);
                     }
 
                     CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Your last request response has not been received, Are you sure still want to proceed ?", "Pending Request", CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
