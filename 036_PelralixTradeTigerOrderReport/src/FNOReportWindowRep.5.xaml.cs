@@ -322,6 +322,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 }
                 else
                 {
+                    bv.Insert(0, "--All--");
                     dh.SelectedItem = "--All--";
                 }
             }
@@ -394,7 +395,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     #endregion
                     #region case Exercise Report
                     case "Exercise Report":
-                        // Columns are added on every call without removing earlier ones, so they
+                        // Columns are added on the first call only, so they do not
                         // accumulate each time this report is populated.
                         this.UpdateGvExerciseColumn();
                         lock (dq)
@@ -475,6 +476,8 @@ namespace Pelralix.TradeTiger.OrderReport
         /// </summary>
         private void UpdateGvExerciseColumn()
         {
+            if (dq.Columns.Any(c => c.FieldName == Language.GetLangaugeTextByIndex(15544)))
+                return;
             DevExpress.Xpf.Grid.GridColumn column1 = Helper.GetGridColumn();
             column1.Header = Language.GetLangaugeTextByIndex(15544);
             column1.FieldName = Language.GetLangaugeTextByIndex(15544);
@@ -523,6 +526,8 @@ namespace Pelralix.TradeTiger.OrderReport
         /// </summary>
         private void UpdateGvPosAnalysisColumn()
         {
+            if (dq.Columns.Any(c => c.FieldName == Language.GetLangaugeTextByIndex(15707)))
+                return;
             DevExpress.Xpf.Grid.GridColumn column1 = Helper.GetGridColumn();
             column1.Header = Language.GetLangaugeTextByIndex(15707);
             column1.FieldName = Language.GetLangaugeTextByIndex(15707);
