@@ -345,9 +345,9 @@ namespace Pelralix.TradeTiger.OrderReport
                         dx.KeyGesture = new KeyGesture(Key.S, ModifierKeys.Alt);
 
                         dz.Content = "MULTIPLE_SPREADORDER";
-                        // In the spread view the multiple-order item shows the Alt+Q gesture,
-                        // which the keyboard handler uses for exit, not for spread orders.
-                        dz.KeyGesture = new KeyGesture(Key.Q, ModifierKeys.Alt);
+                        // In the spread view the multiple-order item keeps the Alt+N gesture
+                        // used by the order view.
+                        dz.KeyGesture = new KeyGesture(Key.N, ModifierKeys.Alt);
 
                         dx.IsEnabled = true;
                         // In the spread view only dx and dz are enabled. ec ends up enabled
