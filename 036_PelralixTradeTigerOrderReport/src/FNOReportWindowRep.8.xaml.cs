@@ -282,11 +282,10 @@ namespace Pelralix.TradeTiger.OrderReport {
 
                         order.AccountCode = drRow["AccountCode"].ToString();
 
-                        // The order quantity is the row's Quantity minus its DisclosedQty; for
-                        // example Quantity 500 with DisclosedQty 100 gives 400. Both columns must
-                        // parse as integers or the catch below logs the error and null is
-                        // returned.
-                        order.Quantity = global::System.Convert.ToInt32(drRow["Quantity"].ToString()) - global::System.Convert.ToInt32(drRow["DisclosedQty"].ToString());
+                        // The order quantity is the row's Quantity; for example Quantity 500 with
+                        // DisclosedQty 100 gives 500. The column must parse as an integer or the
+                        // catch below logs the error and null is returned.
+                        order.Quantity = global::System.Convert.ToInt32(drRow["Quantity"].ToString());
 
                         if ((order.AdvOrderType == Pelralix.TradeTiger.Global.AdvOrderType.BracketCover)) {
                             Pelralix.TradeTiger.OrderServices.IBracketOrder bracketOrder = order as Pelralix.TradeTiger.OrderServices.IBracketOrder;
@@ -566,12 +565,12 @@ namespace Pelralix.TradeTiger.OrderReport {
 
         /// <summary>
         /// The two buttons db and dc are shown only when co is "NSE" and dj is CA, CM, SF or CP;
-        /// every other choice, or no exchange selected, collapses them. dj must have a selected
-        /// item whenever co reads "NSE", or ToString on null throws.
+        /// every other choice, or no exchange or segment selected, collapses them.
         /// </summary>
         private void cmbExchange_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e) {
             if ((this.co.SelectedItem != null)) {
                 if ((this.co.SelectedItem.ToString().Equals("NSE") 
+                            && (this.dj.SelectedItem != null) 
                             && (this.dj.SelectedItem.ToString().Equals("CA") 
                             || (this.dj.SelectedItem.ToString().Equals("CM") 
                             || (this.dj.SelectedItem.ToString().Equals("SF") 
