@@ -732,7 +732,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     // printable link without the ungrouping step below.
                     if (dlg.FileName.IndexOf(".xlsx") > 0)
                     {
-                        pcl.ExportToXls(dlg.FileName);
+                        pcl.ExportToXlsx(dlg.FileName);
                     }
                     else
                     {
@@ -749,15 +749,20 @@ namespace Pelralix.TradeTiger.OrderReport
                             // the export a flat table instead of grouped rows.
                             view.FreezeGrouping = false;
                             view.UnGroup();
-                            TableView tableview = view as TableView;
-                            DevExpress.XtraPrinting.XlsExportOptions options = new DevExpress.XtraPrinting.XlsExportOptions();
-                            options.ShowGridLines = true;
-                            tableview.ExportToXls(dlg.FileName, options);
-                            // Freezing is turned back on before the layout is restored. If the
-                            // export throws, this step and the restore are skipped, and the grid
-                            // stays ungrouped.
-                            view.FreezeGrouping = true;
-                            eh.RestoreLayoutFromStream(ms);
+                            try
+                            {
+                                TableView tableview = view as TableView;
+                                DevExpress.XtraPrinting.XlsExportOptions options = new DevExpress.XtraPrinting.XlsExportOptions();
+                                options.ShowGridLines = true;
+                                tableview.ExportToXls(dlg.FileName, options);
+                            }
+                            finally
+                            {
+                                // Freezing is turned back on before the layout is restored. This
+                                // also runs if the export throws, so the grouping comes back.
+                                view.FreezeGrouping = true;
+                                eh.RestoreLayoutFromStream(ms);
+                            }
                         }
                     }
                 }
