@@ -166,7 +166,7 @@ namespace Pelralix.TradeTiger.OrderReport
             catch (Exception ex)
             {
                 DataConnectionManager.WriteError(GeneralEvents.Reference, "----Error in FnoWindowRep.cs SetData 697------", ex);
-
+                order = null;
             }
 
             return order;
@@ -286,7 +286,7 @@ namespace Pelralix.TradeTiger.OrderReport
             catch (Exception ex)
             {
                 DataConnectionManager.WriteError(GeneralEvents.Reference, "----Error in FnoWindowRep.cs SetData 697------", ex);
-
+                order = null;
             }
             return order;
         }
