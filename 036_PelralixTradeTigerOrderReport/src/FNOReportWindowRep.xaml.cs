@@ -117,6 +117,13 @@ namespace Pelralix.TradeTiger.OrderReport
 
         private void Dispatcher_UnhandledException(object sender, System.Windows.Threading.DispatcherUnhandledExceptionEventArgs e)
         {
+            // A window that a newer one has replaced unhooks itself here, so each exception is
+            // logged once, by the latest window.
+            if (objRequestMatserHolder != this)
+            {
+                this.Dispatcher.UnhandledException -= Dispatcher_UnhandledException;
+                return;
+            }
             Pelralix.TradeTiger.Global.GeneralEvents.Reference.WriteLog(this, "FNOReportWindowRep : " + e.Exception);
             e.Handled = true;
         }
