@@ -127,11 +127,14 @@ namespace Pelralix.TradeTiger.OrderReport
                 if (gridColumn != null)
                     view.FocusedColumn = gridColumn;
 
-                // ActiveEditor is read right after ShowEditor, so this assumes the editor opens
-                // synchronously.
+                // ActiveEditor is read right after ShowEditor; the layout is updated first when the
+                // editor has not been created yet.
                 view.ShowEditor();
 
-                view.ActiveEditor.EditValue = value;
+                if (view.ActiveEditor == null)
+                    view.UpdateLayout();
+                if (view.ActiveEditor != null)
+                    view.ActiveEditor.EditValue = value;
             }
         }
     }
