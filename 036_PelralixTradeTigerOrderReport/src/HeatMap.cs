@@ -88,9 +88,9 @@ namespace Pelralix.TradeTiger.OrderReport
                 catch (Exception oEx)
                 {
                     GeneralEvents.Reference.EventLog(Constants.MsgConst[32311], (Constants.MsgConst[32394] + oEx.Source) + (Constants.MsgConst[1664] + oEx.StackTrace));
-                    // The first bad row stops the loop. The rows read before it are still
-                    // returned, so for example a failure on row 3 of 10 passes on two items.
-                    return lstMarketWatchItems;
+                    // A bad row is logged and skipped. The remaining rows are still read,
+                    // so for example a failure on row 3 of 10 passes on nine items.
+                    continue;
                 }
             }
             return lstMarketWatchItems;
