@@ -97,7 +97,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         // The field holding the separator is trimmed of three characters. Here j
                         // is not advanced, so the next field overwrites this slot.
                         string str = inData[i].Remove(inData[i].IndexOf(ReportServices.Common.COLUMN_DELIMITER), 3);
-                        if (!string.IsNullOrEmpty(str) && str == "F&O")
+                        if (!string.IsNullOrEmpty(str) && str != "F&O")
                             updatelimitItem[j] = str;
                         else
                             updatelimitItem[j] = Constants.NotAvailable;
@@ -129,9 +129,9 @@ namespace Pelralix.TradeTiger.OrderReport
                                 // slot give 60.
                                 for (int index = 1; index <= updatelimitItem.GetUpperBound(0) - 1; index++)
                                     Total += Convert.ToDecimal(updatelimitItem[index].ToString());
-                                // The total goes into the row at rowData.Count - 2, so it depends
-                                // on how many header fields were collected.
-                                dataRow = dtLimitReport.Rows[rowData.Count - 2];
+                                // The total goes into the row at updatelimitItem.Length - 2, which
+                                // follows the header length.
+                                dataRow = dtLimitReport.Rows[updatelimitItem.Length - 2];
                                 dataRow[1] = Decimal.Round(Total, 2).ToString();
                                 dtLimitReport.AcceptChanges();
                                 ReportServices.RequestUtilityNew.ObjRequestUtilityNew.cashLmt = updatelimitItem[1].ToString();
@@ -154,7 +154,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                 for (int index = 1; index <= updatelimitItem.GetUpperBound(0) - 1; index++)
                                     Total += Convert.ToDecimal(updatelimitItem[index].ToString());
                             }
-                            dataRow = dtLimitReport.Rows[rowData.Count - 2];
+                            dataRow = dtLimitReport.Rows[updatelimitItem.Length - 2];
                             dataRow[1] = Decimal.Round(Total, 2).ToString();
                             dtLimitReport.AcceptChanges();
                             break;
@@ -354,16 +354,19 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             try
             {
+                lock (dtLimitReport)
                 if (dtLimitReport.Rows.Count != 0)
                 {
                     decimal sum = 0;
                     DataRow[] drLimitrow = dtLimitReport.Select("Description = 'EQ-MTM'");                        
                     if (drLimitrow.Length > 0)
                     {
-                        // When slot 9 is null it is seeded with "F&O", which Convert.ToDecimal
-                        // then fails to parse, so the update stops and goes to the error log.
-                        if (updatelimitItem == null || updatelimitItem[9] == null)
-                            updatelimitItem[9] = "F&O";
+                        // When slot 9 is null it is seeded with 0; without an item array there
+                        // is nothing to update.
+                        if (updatelimitItem == null)
+                            return;
+                        if (updatelimitItem[9] == null)
+                            updatelimitItem[9] = 0;
                         if (Convert.ToDecimal(updatelimitItem[9].ToString()) == 0)
                             updatelimitItem[9] = 0;
 
