@@ -78,7 +78,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     if (dataRows != null && dataRows.Length > 0)
                     {
                         decimal Target = 0;
-                        if (dataRows[0][StaticConstants.FCTriggerPrice] != null)
+                        if (dataRows[0][StaticConstants.FCTriggerPrice] != null && dataRows[0][StaticConstants.FCTriggerPrice] != DBNull.Value)
                         {
                             Target = System.Convert.ToDecimal(dataRows[0][StaticConstants.FCTriggerPrice].ToString());
                         }
