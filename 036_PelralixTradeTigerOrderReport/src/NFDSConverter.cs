@@ -46,9 +46,14 @@ namespace Pelralix.TradeTiger.OrderReport
 
                             if (FNOReportWindowRep.dtNFOrderReportChild.DefaultView.Count == 0)
                             {
-                                // Collapsing here leaves the tab header unchanged from the
-                                // previous selection.
-                                return Visibility.Collapsed;
+                                // No matching rows: the tab shows the plural caption and the
+                                // grid gets an empty table.
+                                TabItem emptyTabItem = values[2] as TabItem;
+                                if (emptyTabItem != null)
+                                {
+                                    emptyTabItem.Header = "Child Orders";
+                                }
+                                return FNOReportWindowRep.dtNFOrderReportChild.DefaultView.ToTable();
                             }
 
                             // values[2] is optional; when it is not a TabItem the data is still
