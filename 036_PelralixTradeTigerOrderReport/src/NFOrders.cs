@@ -435,11 +435,13 @@ namespace Pelralix.TradeTiger.OrderReport
                         if (Convert.ToString(RowData[0]) == UserInfo.LoginId)
                         {
 
-                            DataRow newDataRow = dtCancelledOrder.Rows.Add(RowData);
+                            // The copy's rows are accepted first: LoadDataRow looks the key up among
+                            // the original rows only, so an order already in the table is updated.
+                            dtCancelledOrder.AcceptChanges();
+                            DataRow newDataRow = dtCancelledOrder.LoadDataRow(RowData, true);
 
-                            // Post-processing runs over every row of the copy, not only the
-                            // confirmation just added.
-                            foreach (System.Data.DataRow newOrderDataRow in dtCancelledOrder.Rows)
+                            // Post-processing runs only over the confirmation just added.
+                            foreach (System.Data.DataRow newOrderDataRow in new DataRow[] { newDataRow })
                             {
                                 switch (Convert.ToString(newOrderDataRow["OrderType"]))
                                 {
@@ -458,9 +460,9 @@ namespace Pelralix.TradeTiger.OrderReport
                                         break;
                                 }
                             }
-                            // For rows of at least 51 columns, the text in column 52 saying that
+                            // For rows that have a column 52, the text in it saying that
                             // all orders are cancelled keeps the live table as it was.
-                            if (RowData.Length >= 51)
+                            if (RowData.Length > 52)
                             {
                                 if (!Convert.ToString(RowData[52]).ToUpper().Equals("ALL ORDERS PLACED ARE CANCELLED"))
                                 {
