@@ -235,9 +235,8 @@ namespace Pelralix.TradeTiger.OrderReport
                         case "TriggerPrice":
                             ReportColumns[CCount].SetReportCaption("TriggerPrice");
                             ReportColumns[CCount].SetIsVisible(true);
-                            // TriggerPrice is given order 31, the same value as Isin, and Price is
-                            // given 32.
-                            ReportColumns[CCount].SetSetOrderofCol(31);
+                            // TriggerPrice is given order 33, right after Price at 32.
+                            ReportColumns[CCount].SetSetOrderofCol(33);
                             break;
                         // A field with no case stays hidden and gets no SetSetOrderofCol call, so
                         // its caption is just the raw field name.
