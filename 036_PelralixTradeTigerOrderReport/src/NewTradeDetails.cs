@@ -36,7 +36,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 if (Convert.ToString(GetResponseResult(response)) == cEQRES_FAILURE)
                     return;
                 // The total is kept across replies. When it passes the announced total, no rows
-                // are parsed and it is never reset.
+                // are parsed and it is reset below.
                 totalCrntRecdCountNCTradeDet += crntRecdCnt;
                 if (totalCrntRecdCountNCTradeDet <= totalRecdCnt)
                 {
@@ -136,8 +136,8 @@ namespace Pelralix.TradeTiger.OrderReport
                         }
                     }
                 }
-                // Exact completion clears the total and LastCashRequestID.
-                if (totalCrntRecdCountNCTradeDet == totalRecdCnt)
+                // Completion or overrun clears the total and LastCashRequestID.
+                if (totalCrntRecdCountNCTradeDet >= totalRecdCnt)
                 {
                     totalCrntRecdCountNCTradeDet = 0;
                     ReportData.LastCashRequestID = string.Empty;
