@@ -64,10 +64,9 @@ namespace Pelralix.TradeTiger.OrderReport
         //Execute Method
         public void Execute(object parameter)
         {
-            // A null parameter routes to the parameterless action, so a command built with the
-            // ParameterDel constructor must always be invoked with a non-null parameter, and one
-            // built with the Action constructor with a null parameter.
-            if (parameter == null)
+            // The delegate given to the constructor is run: a ParameterDel receives the parameter,
+            // null included, and a parameterless action ignores it.
+            if (_executeWithParameter == null)
             {
                 _execute();
                 return;
