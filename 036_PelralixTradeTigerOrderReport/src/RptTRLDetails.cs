@@ -89,8 +89,8 @@ namespace Pelralix.TradeTiger.OrderReport
 
                 DataRow row = RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport.NewRow();
                 row.ItemArray = CurrentRow.ItemArray;
-                // CurrentRow itself is passed to the handler.
-                TSHelper.CheckNullAndInvoke(OnGetTRLDetails, ReportsName.TRLDetails, CurrentRow);
+                // A detached copy of CurrentRow is passed to the handler.
+                TSHelper.CheckNullAndInvoke(OnGetTRLDetails, ReportsName.TRLDetails, row);
             }
             catch (Exception ex)
             {
