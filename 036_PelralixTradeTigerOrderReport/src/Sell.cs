@@ -413,8 +413,8 @@ namespace Pelralix.TradeTiger.OrderReport
                 CustomMsg msg = Utility.CreateCustomMessage(MessageInfo.ScripRemberWarrning + str + MessageInfo.ScripRemberQuestion);
                 CustomMessageBox.CustomMessageBox custom = CustomMessageBox.CustomMessageBox.Show(Utility.AttachedHandle, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo | CustomMessageBox.CustomMessageBox.MessageBoxButton.Question, msg);
 
-                // Any result other than OK cancels the bulk sell.
-                if (custom.Result != CustomMessageBox.CustomMessageBox.MessageBoxResult.OK)
+                // Any result other than Yes cancels the bulk sell.
+                if (custom.Result != CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
                 {
                     return false;
                 }
