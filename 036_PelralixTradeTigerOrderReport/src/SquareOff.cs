@@ -183,7 +183,7 @@ namespace Pelralix.TradeTiger.OrderReport
             catch (Exception ex)
             {
                 GlobalLogger.LogError(GeneralEvents.Reference, Config.ErrorAddPosition, ex);
-                return order;
+                return null;
             }
         }
 
