@@ -219,6 +219,7 @@ namespace Pelralix.TradeTiger.OrderReport
             catch (Exception ex)
             {
                 GlobalLogger.LogError(GeneralEvents.Reference, Config.ErrorSquareOffAll_OrderPlace, ex);
+                lstOrder.Clear();
             }
 
             return Tuple.Create(boption, lstOrder);
