@@ -82,7 +82,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                 string lastField = fetchData[i].Remove(fetchData[i].IndexOf((char)31), 3);
                                 rowData.Add(lastField);
                                 recordcount++;
-                                dtUnSettledPos.Rows.Add(rowData);
+                                dtUnSettledPos.Rows.Add(rowData.ToArray());
                                 ReportData.FiillArrayVal(this, "CATUSP");
                                 nextbuildIndex = nextbuildIndex + rowData.Count;
                                 break;
