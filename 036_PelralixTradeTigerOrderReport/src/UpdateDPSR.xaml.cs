@@ -38,9 +38,8 @@ namespace Pelralix.TradeTiger.OrderReport
                 return false;
             }
 
-            // Text that passed the blank check above is never empty, so this message is not
-            // reached.
-            if (txtBoxPurpose.Text.Length == 0)
+            // Text that passed the blank check above must also meet the minimum length.
+            if (txtBoxPurpose.Text.Length < 10)
             {
                 CustomMessageBox.CustomMessageBox.Show("Purpose should be atleast 10 character long.", Global.GeneralParameters.ApplicationTitle);
                 return false;
