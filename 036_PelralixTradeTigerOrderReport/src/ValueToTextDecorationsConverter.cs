@@ -36,10 +36,10 @@ namespace Pelralix.TradeTiger.OrderReport
                     return System.Windows.TextDecorations.Strikethrough;
                 case "COMPEL":
                     return System.Windows.TextDecorations.Strikethrough;
-                // INSERTED is in the struck-through set together with the closed and finished
-                // statuses.
+                // INSERTED is a newly placed, still open order, so it keeps the default
+                // decoration.
                 case "INSERTED":
-                    return System.Windows.TextDecorations.Strikethrough;
+                    return null;
                 case "EXPIRED":
                     return System.Windows.TextDecorations.Strikethrough;
                 case "REJECTED":
