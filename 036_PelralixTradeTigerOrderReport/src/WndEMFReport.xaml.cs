@@ -150,6 +150,7 @@ namespace Pelralix.TradeTiger.OrderReport
         /// </summary>
         void BindColateralReports(EMFColateralResponseStructure[] data)
         {
+            if (_reportsName != ReportsName.EMFColateralReport && _reportsName != ReportsName.EMFCollateral) return;
             _listColateral.Clear();
             for (int i = 0; i < data.Length; i++) // run for multple records
             {
@@ -164,6 +165,7 @@ namespace Pelralix.TradeTiger.OrderReport
         /// </summary>
         void BindHoldingReports(EMFHoldingResponseStructure[] data)
         {
+            if (_reportsName != ReportsName.EMFHoldingReport && _reportsName != ReportsName.EMFDetails) return;
             _listHolding.Clear();
             for (int i = 0; i < data.Length; i++) // run for multple records
             {
