@@ -604,7 +604,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
           // The key is set after all columns are added. Setting it fails if existing rows already
           // have duplicate values in that column.
-          dtmXLimitStatement.PrimaryKey = new DataColumn[] { dtmXLimitStatement.Columns["PartFilledQty"] };
+          dtmXLimitStatement.PrimaryKey = new DataColumn[] { dtmXLimitStatement.Columns[1] };
           break;
         case "":
         case "TradeBook":
@@ -629,7 +629,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
           }
 
-          dtmXLimitStatement.PrimaryKey = new DataColumn[] { dtmXLimitStatement.Columns["PartFilledQty"] };
+          dtmXLimitStatement.PrimaryKey = new DataColumn[] { dtmXLimitStatement.Columns[1] };
           break;
         }
       }
@@ -679,7 +679,7 @@ namespace Pelralix.TradeTiger.OrderReport
     /// </de>
     public override DataTable GetReport(int indx)
     {
-      return dtMXLimitStatement;
+      return dtmXLimitStatement;
     }
 
     protected override void ProcessReport(string[] Data)
