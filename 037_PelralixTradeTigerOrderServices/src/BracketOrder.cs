@@ -149,10 +149,6 @@ namespace Pelralix.TradeTiger.OrderServices
             this.ProductType = productType;
             this.AdvOrderType = AdvOrderType.Bracket;
             this.ProductID = 0;
-            // The productType argument is overwritten here, so every new order starts as
-            // DematDelivery and fires ProductType change notices; the argument still feeds the
-            // IsValidOrder check below.
-            this.ProductType = ProductType.DematDelivery;
             if (plan != null)
             {
                 // IgPlan has already set this flag and raised PlanName, so for a non-null plan the
@@ -165,8 +161,7 @@ namespace Pelralix.TradeTiger.OrderServices
             // price band.
             this.LowerPrice = default(decimal);
             this.UpperPrice = default(decimal);
-            // This uses the constructor argument, not the stored ProductType, so the result can
-            // differ from what the ProductType setter would compute for DematDelivery.
+            // This uses the constructor argument, which matches the stored ProductType.
             this.IsValidOrder = EnumHelper.IsOrderValid(exchange, productType);
         }
 
