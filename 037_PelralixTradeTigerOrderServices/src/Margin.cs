@@ -474,7 +474,7 @@ namespace Pelralix.TradeTiger.OrderServices
             {
                 GeneralEvents.Reference.Raise("OSE-4218",
                     exp.StackTrace + TTUILabelConstants.OSE_LBL_SPACE + exp.Message);
-                header = header.Remove(0, header.ToString().Length - 1);
+                header = header.Remove(0, header.ToString().Length);
             }
             return header.ToString();
         }
