@@ -961,20 +961,19 @@ namespace Pelralix.TradeTiger.OrderServices
         public OrderTradeType GetChildOrderTradeType()
         {
             OrderTradeType orderTradeType = default(OrderTradeType);
-            // The child leg uses ChildBuySell, not BuySell. Only CNC maps to the CNC codes here,
-            // so PNCA gives the NCNC codes for the child leg even though GetOrderTradeType gives
-            // CNC for it. SAM and currency are not considered for the child leg.
+            // The child leg uses ChildBuySell, not BuySell. CNC and PNCA map to the CNC codes here,
+            // as they do in GetOrderTradeType. SAM and currency are not considered for the child leg.
             switch (ChildBuySell)
             {
                 case BuySellType.BUY:
-                    if (_productType == ProductType.CNC)
+                    if (_productType == ProductType.CNC || _productType == ProductType.PNCA)
                         return OrderTradeType.NFBRACBUYCNC;
                     else
                         return OrderTradeType.NFBRACBUYNCNC;
 
                 case BuySellType.SELL:
 
-                    if (_productType == ProductType.CNC)
+                    if (_productType == ProductType.CNC || _productType == ProductType.PNCA)
                         return OrderTradeType.NFBRACSELLCNC;
                     else
                         return OrderTradeType.NFBRACSELLNCNC;
