@@ -730,9 +730,9 @@ namespace Pelralix.TradeTiger.OrderServices
         {
             get
             {
-                // The price type comes only from TriggerPrice: zero means Market and any other
-                // value means Limit. OrderPrice plays no part.
-                if (TriggerPrice == 0)
+                // The price type comes only from OrderPrice: zero means Market and any other
+                // value means Limit. TriggerPrice plays no part.
+                if (OrderPrice == 0)
                     return OrderPriceType.Market;
                 else
                     return OrderPriceType.Limit;
