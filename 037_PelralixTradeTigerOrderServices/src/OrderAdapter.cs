@@ -205,6 +205,8 @@ namespace Pelralix.TradeTiger.OrderServices
 				order = TradePlatform.OrderAdd(bulkOrder.Exchange, advOrder, null, productType);
 
 				order.UID = bulkOrder.ParentOrderUID;
+				order.Symbol = bulkOrder.Symbol;
+				order.SecurityId = bulkOrder.SecurityId;
 				order.BuySellType = bulkOrder.BuySellType;
 				// Dealers always get the application defaults for trade type and update type,
 				// whatever the sheet row holds.
@@ -219,7 +221,7 @@ namespace Pelralix.TradeTiger.OrderServices
 				// Only values from 0 to 10 are kept, and anything else becomes 0. With the >= 0
 				// test in place, Math.Abs has no effect.
 				order.GoodTillDays = bulkOrder.GoodTillDays.HasValue && Math.Abs(bulkOrder.GoodTillDays.Value) <= 10 && bulkOrder.GoodTillDays.Value >= 0 ? bulkOrder.GoodTillDays.Value : 0;
-				order.DisclosedQuantity = bulkOrder.DisclosedQuantity.HasValue && !bulkOrder.Exchange.IsDisclosedQuantityRestricted() && Math.Abs(bulkOrder.DisclosedQuantity.Value) <= 10 && bulkOrder.DisclosedQuantity.Value >= 0 ? bulkOrder.DisclosedQuantity.Value : 0;
+				order.DisclosedQuantity = bulkOrder.DisclosedQuantity.HasValue && !bulkOrder.Exchange.IsDisclosedQuantityRestricted() && bulkOrder.DisclosedQuantity.Value >= 0 ? bulkOrder.DisclosedQuantity.Value : 0;
 				order.UpdateType = AppDefaults.UserType == Constants.UserType.Dealer ? AppDefaults.DefaultUpdateType : bulkOrder.UpdateType;
 
 				// A validity is applied only when the market allows it for this exchange and
