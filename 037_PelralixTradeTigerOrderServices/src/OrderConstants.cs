@@ -18,10 +18,9 @@ namespace Pelralix.TradeTiger.OrderServices
         /// </summary>
         static Dictionary<string, Tuple<IOrder, OrderInvoke>> dicOrderHistory = new Dictionary<string, Tuple<IOrder, OrderInvoke>>();
         /// <summary>
-        /// Reused buffer returned by TakeFirst5Order, so callers all receive the same list instance
-        /// and a later call clears what an earlier caller holds.
+        /// Keys of dicOrderHistory in insertion order; guarded by objLock.
         /// </summary>
-        static List<IOrder> orders = new List<IOrder>();
+        static List<string> orderKeys = new List<string>();
         static object objLock = new object();
 
         /// <summary>
@@ -60,7 +59,11 @@ namespace Pelralix.TradeTiger.OrderServices
             lock (objLock)
             {
                 // A duplicate key is ignored, so the first order stored under a key is kept.
-                if (!IsOrderExists(key)) dicOrderHistory.Add(key, Tuple.Create(order, orderInvoke));
+                if (!IsOrderExists(key))
+                {
+                    dicOrderHistory.Add(key, Tuple.Create(order, orderInvoke));
+                    orderKeys.Add(key);
+                }
             }
         }
 
@@ -68,24 +71,25 @@ namespace Pelralix.TradeTiger.OrderServices
         {
             lock (objLock)
             {
-                if (IsOrderExists(key)) dicOrderHistory.Remove(key);
+                if (IsOrderExists(key))
+                {
+                    dicOrderHistory.Remove(key);
+                    orderKeys.Remove(key);
+                }
             }
         }
 
         public static List<IOrder> TakeFirst5Order()
         {
-            // Cleared outside the lock, so two concurrent callers can interleave on the shared
-            // list.
-            orders.Clear();
+            // Each call builds its own list, so concurrent callers do not share results.
+            List<IOrder> orders = new List<IOrder>();
 
             try
             {
                 lock (objLock)
                 {
-                    // Relies on Dictionary enumeration order to stand for insertion order; that
-                    // holds only while nothing has been removed, since removed slots get reused by
-                    // later adds.
-                    foreach (var item in dicOrderHistory.Reverse().Take<KeyValuePair<string, Tuple<IOrder, OrderInvoke>>>(5)) orders.Add(item.Value.Item1);
+                    // orderKeys holds keys in insertion order, so the newest entries come last.
+                    foreach (var key in Enumerable.Reverse(orderKeys).Take(5)) orders.Add(dicOrderHistory[key].Item1);
                 }
 
                 return orders;
