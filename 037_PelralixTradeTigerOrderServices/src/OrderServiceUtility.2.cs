@@ -330,7 +330,7 @@ namespace Pelralix.TradeTiger.OrderServices
                                     num = 0x51a;
                                     header.ExMsgID = num.ToString();
                                     num = 0x51a;
-                                    header.ReportReceivedBy = num.ToString() + "R";
+                                    header.ReportReceivedBy = num.ToString() + "C";
                                 }
                                 else
                                 {
@@ -430,7 +430,7 @@ namespace Pelralix.TradeTiger.OrderServices
                                     num = 0x51b;
                                     header.ExMsgID = num.ToString();
                                     num = 0x51b;
-                                    header.ReportReceivedBy = num.ToString() + "R";
+                                    header.ReportReceivedBy = num.ToString() + "C";
                                     return header;
                                 }
                                 num = 0x516;
