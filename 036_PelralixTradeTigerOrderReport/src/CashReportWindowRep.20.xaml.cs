@@ -588,7 +588,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     // default .xls name, go through the trailRequest view with grid lines shown.
                     if (SaveDialog.FileName.IndexOf(Constants.Xlsx) > 0)
                     {
-                        PrintLink.ExportToXls(SaveDialog.FileName);
+                        PrintLink.ExportToXlsx(SaveDialog.FileName);
                     }
                     else
                     {
