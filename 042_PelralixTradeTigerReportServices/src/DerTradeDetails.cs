@@ -55,9 +55,12 @@ namespace Pelralix.TradeTiger.ReportServices
                 else
                 {
                     // The running count is kept across packets and only reset on completion. A
-                    // packet that pushes it past the total adds no rows.
+                    // packet that pushes it past the total holds it at the total, so its rows are
+                    // still added and the completion below runs.
                     this.totalCrntRecdCountNFTradeDet = this.totalCrntRecdCountNFTradeDet +
                                                         packetRecordCount;
+                    if (this.totalCrntRecdCountNFTradeDet > totalRecordCount)
+                        this.totalCrntRecdCountNFTradeDet = totalRecordCount;
                     if (this.totalCrntRecdCountNFTradeDet <= totalRecordCount)
                     {
                         // An "O" in field 9 marks a header packet. The column names end at the
