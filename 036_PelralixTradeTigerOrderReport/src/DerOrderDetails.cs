@@ -48,8 +48,11 @@ namespace Pelralix.TradeTiger.OrderReport
                 }
 
                 // The running total is kept across calls and is reset only when it equals
-                // totalcount exactly.
+                // totalcount exactly. If it overshoots totalcount, it is held at totalcount so
+                // the rows in this message are still parsed and the reset below fires.
                 totalCrntRecdCountNFOrdDet = totalCrntRecdCountNFOrdDet + count;
+                if (totalCrntRecdCountNFOrdDet > totalcount)
+                    totalCrntRecdCountNFOrdDet = totalcount;
 
                 if (totalCrntRecdCountNFOrdDet <= totalcount)
                 {
