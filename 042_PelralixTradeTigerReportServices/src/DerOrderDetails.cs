@@ -59,10 +59,12 @@ namespace Pelralix.TradeTiger.ReportServices
                 else
                 {
                     // The running count is kept across packets and only reset when the report
-                    // completes. A packet that pushes it past the total is skipped, and the count
-                    // is then never equal to the total, so completion is not signalled.
+                    // completes. A packet that pushes it past the total holds it at the total, so
+                    // its rows are still added and completion is signalled.
                     this.totalCrntRecdCountNFOrdDet = this.totalCrntRecdCountNFOrdDet +
                                                       packetRecordCount;
+                    if (this.totalCrntRecdCountNFOrdDet > totalRecordCount)
+                        this.totalCrntRecdCountNFOrdDet = totalRecordCount;
                     if (this.totalCrntRecdCountNFOrdDet <= totalRecordCount)
                     {
                         // An "O" in field 9 marks a header packet. Its column names run until the
