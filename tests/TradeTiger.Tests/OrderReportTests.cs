@@ -134,5 +134,29 @@ namespace TradeTiger.Tests
             table.Columns.Remove("Exchange");
             Assert.Equal(2, new NFOrderVM { Exchange = "NCDEX" }.ExchangeRows(table).Count);
         }
+
+        // A derivative trade details page (DerTradeDetails, as RequestUtility hands it on): nine header fields, then the
+        // column-name row and its trades, each row closed by the field that carries '\r'; the table is keyed on TradeNo.
+        private static string[] TradeDetailsPage(int records, int total, params string[] tradeNos)
+        {
+            var page = new System.Collections.Generic.List<string> { "Recordcount=" + records, "TotalNumberOfRecord=" + total,
+                "", "", "", "", "", "", "", "ScripName", "SegmentType", "TradePrice", "StrikePrice", "TradeNo", "Quantity\r" };
+            foreach (string tradeNo in tradeNos)
+                page.AddRange(new[] { "NIFTY", "RO", "1250000", "0", tradeNo, "500\r" });
+            return page.ToArray();
+        }
+
+        [Fact]
+        public void AResentTradeDetailsPageLetsTheNextReportFillTheTable()
+        {
+            var details = new DerTradeDetails();
+            details.setMemberVariables(TradeDetailsPage(2, 3, "T1", "T2"));
+            // The same page comes again, so the counts add up past the stated total.
+            details.setMemberVariables(TradeDetailsPage(2, 3, "T1", "T2"));
+
+            details.setMemberVariables(TradeDetailsPage(1, 1, "T9"));
+
+            Assert.NotNull(details.dtNFTradeDetail.Rows.Find("T9"));
+        }
     }
 }
