@@ -80,7 +80,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                 string lastField = fetchData[i].Remove(fetchData[i].IndexOf((char)31), 3);
                                 rowData.Add(lastField);
                                 recordcount++;
-                                dtNCTradeReport.Rows.Add(rowData);
+                                dtNCTradeReport.Rows.Add(rowData.ToArray());
                                 ReportData.FiillArrayVal(this, "IF");
                                 // The next record then starts right after the fields just used,
                                 // for example 9 + 12 = 21 when the row took 12 fields.
