@@ -212,9 +212,9 @@ namespace Pelralix.TradeTiger.OrderReport
                     }
                 }
 
-                // After the last expected record, the counter and the last request id are cleared
+                // At or past the last expected record, the counter and the last request id are cleared
                 // so the next download starts again from zero.
-                if (totalCrntRecdCountNCTradeDet == totalRecd)
+                if (totalCrntRecdCountNCTradeDet >= totalRecd)
                 {
                     totalCrntRecdCountNCTradeDet = 0;
                     ReportData.LastCashRequestID = string.Empty;
