@@ -57,7 +57,7 @@ namespace Pelralix.TradeTiger.ReportServices
 
                 // The running count is kept across calls, so paged packets add up until they reach
                 // the header's total. If the sum passes the total, the packet is dropped and the
-                // counter is never reset.
+                // counter is reset below.
                 totalCrntRecdCountNCTradeDet += currestRecordCount;
 
                 if (totalCrntRecdCountNCTradeDet <= totalRecordCount)
@@ -175,9 +175,9 @@ namespace Pelralix.TradeTiger.ReportServices
                 }
 
 
-                // The refresh and notification fire only when the sum lands exactly on the total.
+                // The refresh and notification fire when the sum reaches or passes the total.
                 // The counter is then cleared for the next request.
-                if (totalCrntRecdCountNCTradeDet == totalRecordCount)
+                if (totalCrntRecdCountNCTradeDet >= totalRecordCount)
                 {
                     totalCrntRecdCountNCTradeDet = 0;
 
