@@ -158,5 +158,39 @@ namespace TradeTiger.Tests
 
             Assert.NotNull(details.dtNFTradeDetail.Rows.Find("T9"));
         }
+
+        // An administrator's confirmation of an order already in the F&O order report (NFOrders' confirmation
+        // step): the report holds a commodity order, whose prices the finished report showed in rupees (12345
+        // paise -> 123.45), and a cash order that the confirmation then modifies.
+        [Fact]
+        public void AConfirmationUpdatesItsOrderAndLeavesTheOtherOrdersPrices()
+        {
+            Constants.User user = UserInfo.UserId;
+            string login = UserInfo.LoginId;
+            try
+            {
+                UserInfo.UserId = Constants.User.Administrator;
+                UserInfo.LoginId = "ADM1";
+                var orders = new NFOrders();
+                orders.Init(ReportsName.NCFOOrderReport);
+                orders.PreRexponceFromServer(new[] { "ExCode=NCT", "Message=L", "DataRecordCnt=2", "TotalRecordCnt=2", "", "", "", "", "",
+                    "13230", "ClOrdId", "Exchange", "OrderType", "AvgTradePrice", "Price", "TriggerPrice", "REF",
+                    "ADM1", "C100", "MX", AccessCode.EquitySubProductCode.COMMODITY_MIS_SUBPRODUCT_CODE, "12345", "12345", "0", "RE1",
+                    "ADM1", "C101", "NF", "CASH", "0", "200", "0", "RE2" });
+
+                orders.ProcessUpdateReportFromConfirmationRep(new[] { "", "", "", "", "", "", "", "", "", "", "", "",
+                    "ADM1", "C101", "NF", "CASH", "0", "210", "0", "RE3" });
+
+                System.Data.DataTable table = orders.dtNFOrderReport;
+                Assert.Equal(2, table.Rows.Count);
+                Assert.Equal("210", Convert.ToString(table.Rows.Find("C101")["Price"]));
+                Assert.Equal(123.45m, Convert.ToDecimal(table.Rows.Find("C100")["Price"]));
+            }
+            finally
+            {
+                UserInfo.UserId = user;
+                UserInfo.LoginId = login;
+            }
+        }
     }
 }
