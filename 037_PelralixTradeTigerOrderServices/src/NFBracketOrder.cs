@@ -707,9 +707,8 @@ namespace Pelralix.TradeTiger.OrderServices
         }
 
         /// <summary>
-        /// Exit-leg trade type, driven by ChildBuySell rather than BuySell. Only MTF maps to the
-        /// MIS types here; TimeTrigger and the CO segment are not considered, so a TimeTrigger
-        /// child leg gets NormalBuy or NormalSell.
+        /// Exit-leg trade type, driven by ChildBuySell rather than BuySell. MTF and TimeTrigger map
+        /// to the MIS types here, as they do in GetOrderTradeType; the CO segment is not considered.
         /// </summary>
         public OrderTradeType GetChildOrderTradeType()
         {
@@ -717,12 +716,12 @@ namespace Pelralix.TradeTiger.OrderServices
             switch (_childBuySell)
             {
                 case BuySellType.Buy:
-                    if (this._productType == ProductType.MTF)
+                    if (this._productType == ProductType.MTF || this._productType == ProductType.TimeTrigger)
                         return OrderTradeType.MISBuy;
                     else
                         return OrderTradeType.NormalBuy;
                 case BuySellType.Sell:
-                    if (this._productType == ProductType.MTF)
+                    if (this._productType == ProductType.MTF || this._productType == ProductType.TimeTrigger)
                         return OrderTradeType.MISSell;
                     else
                         return OrderTradeType.NormalSell;
