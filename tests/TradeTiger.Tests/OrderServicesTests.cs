@@ -41,6 +41,19 @@ namespace TradeTiger.Tests
         }
 
         [Fact]
+        public void AnOrderWithAnOrderPriceIsALimitOrderAndOneWithoutIsAMarketOrder()
+        {
+            var order = OrderFactory.GetOrderObject(Exchange.NSE, AdvOrderType.Normal, null, ProductType.Delivery);
+            order.OrderPrice = 1250.50m;
+            Assert.Equal(OrderPriceType.Limit, order.OrderPriceType);
+
+            // A stop-loss market order: a trigger price but no order price.
+            order.OrderPrice = 0m;
+            order.TriggerPrice = 1240m;
+            Assert.Equal(OrderPriceType.Market, order.OrderPriceType);
+        }
+
+        [Fact]
         public void ATrailingStopLossOrderTakesItsMarginKindFromItsExchangeAndDropsAStaleMargin()
         {
             var order = new TSLOrder(Exchange.NSE, ProductType.Futures, null);
