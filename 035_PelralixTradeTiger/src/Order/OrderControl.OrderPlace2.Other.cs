@@ -835,11 +835,12 @@ namespace Pelralix.TradeTiger.Order
 
         private void txtDiscQty_PreviewDrop(object sender, DragEventArgs e)
         {
-            // The drop is checked as a paste into the disclosed quantity field, and Handled is set
-            // to false when that check fails.
+            // The drop is checked as a paste into the disclosed quantity field, and is cancelled
+            // when that check fails.
             if (!CommonFunctions.IsPasting(KeyboardCaptions.NM_DisclosedQty, Convert.ToString(e.Data.GetData(DataFormats.Text))))
             {
-                e.Handled = false;
+                e.Effects = DragDropEffects.None;
+                e.Handled = true;
             }
         }
 
