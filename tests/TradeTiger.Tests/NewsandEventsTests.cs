@@ -4,6 +4,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using Pelralix.TradeTiger.NewsandEventsNew;
@@ -24,6 +25,18 @@ namespace TradeTiger.Tests
 
             Assert.Equal(header + "NC\x0001\x0001NEWS\x00017\x0001500325" + CConstants.EndDataDelimeter, request.ToString());
             Assert.Equal(header + "\x0001\x0001\x0001\x0001" + CConstants.EndDataDelimeter, new NewEvents().ToString());
+        }
+
+        // A news search reply's date (NewsEvents.UpdateData reads it with MarketWatchConstants.DateFormatConvert) is read on
+        // the 24-hour clock: an afternoon time keeps its hour, and noon stays 12.
+        [Fact]
+        public void ASearchReplysAfternoonDateKeepsItsHour()
+        {
+            MethodInfo convert = typeof(CConstants).Assembly.GetType("Pelralix.TradeTiger.NewsandEventsNew.MarketWatchConstants")
+                .GetMethod("DateFormatConvert", BindingFlags.NonPublic | BindingFlags.Static);
+
+            Assert.Equal(new DateTime(2026, 12, 21, 14, 5, 0), convert.Invoke(null, new object[] { "21/12/2026 14:05:00" }));
+            Assert.Equal(new DateTime(2026, 12, 21, 12, 30, 0), convert.Invoke(null, new object[] { "21/12/2026 12:30:00" }));
         }
     }
 
