@@ -476,8 +476,11 @@ namespace Pelralix.TradeTiger.OrderReport
 
             for (int dataIndex = 0; dataIndex < this.gridControl.VisibleRowCount; dataIndex++)
             {
-                string inst = Convert.ToString(this.gridControl.GetCellValue(dataIndex, Constants.ScripCode));
-                string symbol = GeneralMethods.RemoveForwardSlash(Convert.ToString(this.gridControl.GetCellValue(dataIndex, Constants.Symbol)));
+                int rowHandle = this.gridControl.GetRowHandleByVisibleIndex(dataIndex);
+                if (this.gridControl.IsGroupRowHandle(rowHandle))
+                    continue;
+                string inst = Convert.ToString(this.gridControl.GetCellValue(rowHandle, Constants.ScripCode));
+                string symbol = GeneralMethods.RemoveForwardSlash(Convert.ToString(this.gridControl.GetCellValue(rowHandle, Constants.Symbol)));
                 // This key uses MarketWatchManager with the segment name from the symbol. The
                 // chart book builds its keys with GeneralMethods.CreateKey instead, so the two key
                 // formats can differ.
@@ -528,10 +531,13 @@ namespace Pelralix.TradeTiger.OrderReport
 
             for (int dataIndex = 0; dataIndex < this.gridControl.VisibleRowCount; dataIndex++)
             {
+                int rowHandle = this.gridControl.GetRowHandleByVisibleIndex(dataIndex);
+                if (this.gridControl.IsGroupRowHandle(rowHandle))
+                    continue;
                 try
                 {
                     MarketWatchItem item = new MarketWatchItem();
-                    item.Segment = Convert.ToString(this.gridControl.GetCellValue(dataIndex, Constants.Symbol));
+                    item.Segment = Convert.ToString(this.gridControl.GetCellValue(rowHandle, Constants.Symbol));
                     item.Name = GeneralMethods.RemoveForwardSlash(item.Segment);
 
                     // This branch compares the combo box Text with cCO, while the switch above
@@ -539,12 +545,12 @@ namespace Pelralix.TradeTiger.OrderReport
                     // constant for that report to use its own key format.
                     if (this.cmbReportType.Text == Constants.cCO)
                     {
-                        item.Inst = Convert.ToString(this.gridControl.GetCellValue(dataIndex, Constants.NSESymbol));
-                        item.IndexKey = Convert.ToString(this.gridControl.GetCellValue(dataIndex, Constants.ScripCode));
+                        item.Inst = Convert.ToString(this.gridControl.GetCellValue(rowHandle, Constants.NSESymbol));
+                        item.IndexKey = Convert.ToString(this.gridControl.GetCellValue(rowHandle, Constants.ScripCode));
                     }
                     else
                     {
-                        item.Inst = Convert.ToString(this.gridControl.GetCellValue(dataIndex, Constants.ScripCode));
+                        item.Inst = Convert.ToString(this.gridControl.GetCellValue(rowHandle, Constants.ScripCode));
                         item.IndexKey = GeneralMethods.CreateKey(item.Name, item.Inst);
                     }
 
@@ -566,8 +572,11 @@ namespace Pelralix.TradeTiger.OrderReport
 
             for (int dataIndex = 0; dataIndex < this.gridControl.VisibleRowCount; dataIndex++)
             {
-                string inst = Convert.ToString(this.gridControl.GetCellValue(dataIndex, Constants.ScripCode));
-                string symbol = GeneralMethods.RemoveForwardSlash(Convert.ToString(this.gridControl.GetCellValue(dataIndex, Constants.Symbol)));
+                int rowHandle = this.gridControl.GetRowHandleByVisibleIndex(dataIndex);
+                if (this.gridControl.IsGroupRowHandle(rowHandle))
+                    continue;
+                string inst = Convert.ToString(this.gridControl.GetCellValue(rowHandle, Constants.ScripCode));
+                string symbol = GeneralMethods.RemoveForwardSlash(Convert.ToString(this.gridControl.GetCellValue(rowHandle, Constants.Symbol)));
                 string skey = MarketWatchManager.CreateKey(GeneralMethods.GetSegmentName(symbol), inst);
 
                 selectedItemList.Add(new MarketWatchItem
