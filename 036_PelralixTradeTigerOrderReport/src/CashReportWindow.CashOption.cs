@@ -215,7 +215,7 @@ namespace Pelralix.TradeTiger.OrderReport
 		{
 			for (int rowHandle = 0; rowHandle < this.gridOtherReports.VisibleRowCount; rowHandle++)
 			{
-				DataRowView rowView = this.gridOtherReports.GetRow(rowHandle) as DataRowView;
+				DataRowView rowView = this.gridOtherReports.GetRow(this.gridOtherReports.GetRowHandleByVisibleIndex(rowHandle)) as DataRowView;
 				if (rowView != null && Convert.ToString(rowView.Row["OrderNo"]) == orderNo)
 				{
 					return rowView.Row;
@@ -245,7 +245,7 @@ namespace Pelralix.TradeTiger.OrderReport
 			List<MarketWatchItem> items = new List<MarketWatchItem>();
 			for (int rowHandle = 0; rowHandle < this.gridOtherReports.VisibleRowCount; rowHandle++)
 			{
-				DataRowView rowView = this.gridOtherReports.GetRow(rowHandle) as DataRowView;
+				DataRowView rowView = this.gridOtherReports.GetRow(this.gridOtherReports.GetRowHandleByVisibleIndex(rowHandle)) as DataRowView;
 				if (rowView == null)
 				{
 					continue;
@@ -271,7 +271,7 @@ namespace Pelralix.TradeTiger.OrderReport
 		{
 			for (int rowHandle = 0; rowHandle < this.gridOtherReports.VisibleRowCount; rowHandle++)
 			{
-				DataRowView rowView = this.gridOtherReports.GetRow(rowHandle) as DataRowView;
+				DataRowView rowView = this.gridOtherReports.GetRow(this.gridOtherReports.GetRowHandleByVisibleIndex(rowHandle)) as DataRowView;
 				if (rowView != null && rowView.Row.Table.Columns.Contains("OrderType") && Convert.ToString(rowView.Row["OrderType"]).ToUpper() == "BO")
 				{
 					return true;

@@ -457,7 +457,7 @@ namespace Pelralix.TradeTiger.OrderReport
 						DataRow[] orderRows = new DataRow[this.grdPending.VisibleRowCount];
 						for (int i = 0; i < this.grdPending.VisibleRowCount; i++)
 						{
-							orderRows[i] = ((DataRowView)this.grdPending.GetRow(i)).Row;
+							orderRows[i] = ((DataRowView)this.grdPending.GetRow(this.grdPending.GetRowHandleByVisibleIndex(i))).Row;
 						}
 						RptModifyCancelOrder popUpFormReqObj5 = popUpFormReportObj as RptModifyCancelOrder;
 						if (popUpFormReqObj5 == null)
@@ -837,11 +837,11 @@ namespace Pelralix.TradeTiger.OrderReport
 						return;
 					}
 					List<DataRow> allSquareOffRows = new List<DataRow>();
-					// Walks visible row handles 0..VisibleRowCount-1. For example, with 5 visible
-					// rows the handles are 0 to 4, regardless of which rows are selected.
+					// Walks the visible rows 0..VisibleRowCount-1 through their row handles. For
+					// example, with 5 visible rows all 5 are read, regardless of which are selected.
 					for (int rowHandle = 0; rowHandle < this.gridOtherReports.VisibleRowCount; rowHandle++)
 					{
-						oneSelectedrowview = (this.gridOtherReports.GetRow(rowHandle) as DataRowView);
+						oneSelectedrowview = (this.gridOtherReports.GetRow(this.gridOtherReports.GetRowHandleByVisibleIndex(rowHandle)) as DataRowView);
 						if (oneSelectedrowview == null)
 						{
 							continue;
