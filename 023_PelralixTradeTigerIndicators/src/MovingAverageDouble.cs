@@ -350,14 +350,14 @@ namespace Pelralix.TradeTiger.Indicators
         }
 
         /// <summary>
-        /// value 0 gives the last point and value 1 the one before it. When Count equals value the
-        /// position is -1, ElementAt throws, and the method logs and returns 0.
+        /// value 0 gives the last point and value 1 the one before it. When Count does not exceed
+        /// value, 0 is returned.
         /// </summary>
         public float NthPrevious(string key, int value)
         {
             try
             {
-                if (ResultData[key].Count >= value)
+                if (ResultData[key].Count > value)
                 {
                     return ResultData[key].ElementAt(ResultData[key].Count - (value + 1)).Result;
                 }
