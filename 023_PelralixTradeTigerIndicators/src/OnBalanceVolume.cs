@@ -706,15 +706,14 @@ namespace Pelralix.TradeTiger.Indicators
         }
 
         /// <summary>
-        /// value 0 returns the newest result and value 1 the one before it. When Count equals value
-        /// the computed position is -1; ElementAt throws, and the exception is logged and 0
-        /// returned.
+        /// value 0 returns the newest result and value 1 the one before it. When Count does not
+        /// exceed value, 0 is returned.
         /// </summary>
         public float NthPrevious(string key, int value)
         {
             try
             {
-                if (this.ResultData[key].Count >= value)
+                if (this.ResultData[key].Count > value)
                 {
                     return this.ResultData[key].ElementAt<ResultData>(this.ResultData[key].Count - (value + 1)).Result;
                 }
