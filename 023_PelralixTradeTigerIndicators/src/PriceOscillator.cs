@@ -311,10 +311,9 @@ namespace Pelralix.TradeTiger.Indicators
             try
             {
                 //Nth previous
-                if (this.ResultData[key].Count >= value)
+                if (this.ResultData[key].Count > value)
                 {
-                    // With Count equal to value, the position is -1 and ElementAt throws; the
-                    // catch then returns 0. Example: Count 5, value 2 gives position 2.
+                    // Example: Count 5, value 2 gives position 2.
                     return this.ResultData[key].ElementAt(this.ResultData[key].Count - (value + 1)).Result;
                 }
                 return 0;
