@@ -203,9 +203,8 @@ namespace Pelralix.TradeTiger.Indicators
 		{
 			try
 			{
-				// When the list holds exactly `value` items, the position computed here is -1, and
-				// ElementAt then throws. The catch turns that into 0.
-				if (resultData[key].Count >= value)
+				// When the list holds no more than `value` items, 0 is returned.
+				if (resultData[key].Count > value)
 				{
 					return resultData[key].ElementAt((resultData[key].Count - 1) - value).Result;
 				}
