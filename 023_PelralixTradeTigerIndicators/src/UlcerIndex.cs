@@ -185,10 +185,10 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                if (ResultData[key].Count >= value)
+                if (ResultData[key].Count > value)
                 {
                     // This returns the element value positions before the last, with 0 meaning the
-                    // last. When Count equals value, the index becomes -1 and the catch returns 0.
+                    // last. When Count does not exceed value, 0 is returned.
                     return Convert.ToSingle(ResultData[key].ElementAt(ResultData[key].Count - (value + 1)).Result);
                 }
                 else return 0F;
