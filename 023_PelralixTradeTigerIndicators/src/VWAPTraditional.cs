@@ -418,7 +418,7 @@ namespace Pelralix.TradeTiger.Indicators {
                 // value counts back from the newest entry. A value of 0 gives the last entry and 1
                 // gives the one before it. Example: with 5 entries and value 2, this reads the
                 // entry at position 2.
-                if (this.resultData[key].Count >= value) {
+                if (this.resultData[key].Count > value) {
                     return this.resultData[key].ElementAt<ResultData>(this.resultData[key].Count - (value + 1)).Result;
                 }
                 return 0;
