@@ -244,11 +244,10 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                if (dicResult[key].Count >= value)
+                if (dicResult[key].Count > value)
                 {
                     // This returns the element value + 1 places back from the end, so 0 gives the
-                    // last result. When Count equals value the position is -1, ElementAt throws,
-                    // and the catch returns 0.
+                    // last result. When Count does not exceed value, 0 is returned.
                     return dicResult[key].ElementAt(dicResult[key].Count - (value + 1)).Result;
                 }
                 return 0;
