@@ -586,9 +586,9 @@ namespace Pelralix.TradeTiger.Indicators
 		{
 			try
 			{
-				if (ResultData != null)
+				if (resultData != null)
 				{
-					foreach (var x in ResultData.Values)
+					foreach (var x in resultData.Values)
 					{
 						x.Clear();
 					}
