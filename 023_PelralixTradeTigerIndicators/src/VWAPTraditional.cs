@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
+using System.Runtime.Serialization;
 
 namespace Pelralix.TradeTiger.Indicators {
 
@@ -51,6 +52,15 @@ namespace Pelralix.TradeTiger.Indicators {
             this.data = new List<GraphDataItem>();
             this.Parameter = new Parameters();
 
+            this.resultData = new Dictionary<string, List<ResultData>>();
+            resultData.Add(vWAPLine, new List<ResultData>());
+            this.dicResultDataCol = new Dictionary<string, Dictionary<int, ResultData>>();
+            dicResultDataCol.Add(vWAPLine, new Dictionary<int, ResultData>());
+        }
+
+        [OnDeserialized]
+        private void OnDeserialized(StreamingContext context) {
+            this.data = new List<GraphDataItem>();
             this.resultData = new Dictionary<string, List<ResultData>>();
             resultData.Add(vWAPLine, new List<ResultData>());
             this.dicResultDataCol = new Dictionary<string, Dictionary<int, ResultData>>();
@@ -203,10 +213,10 @@ namespace Pelralix.TradeTiger.Indicators {
         public void UpdateData(GraphDataItem data) {
             try {
                 lock (this.data) {
-                    // Replaces the live bar before its contribution is recalculated. This throws
-                    // on an empty list, and the exception is caught and logged below.
-                    this.data[this.data.Count - 1] = data;
+                    // Replaces the live bar before its contribution is recalculated. An empty list
+                    // is left as it is.
                     if (this.data.Count > 0) {
+                        this.data[this.data.Count - 1] = data;
                         CalculateLastData(data);
                         HasResultData = true;
                     }
@@ -444,8 +454,8 @@ namespace Pelralix.TradeTiger.Indicators {
         public void ClearResultData() {
 
             try {
-                if (this.ResultData != null) {
-                    foreach (List<ResultData> result in this.ResultData.Values) {
+                if (this.resultData != null) {
+                    foreach (List<ResultData> result in this.resultData.Values) {
                         result.Clear();
                     }
                 }
