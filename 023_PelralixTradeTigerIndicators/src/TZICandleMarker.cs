@@ -152,10 +152,6 @@ namespace Pelralix.TradeTiger.Indicators
             get { return isPattern; }
             set
             {
-                // The incoming value is overwritten with the current field before it is stored, so
-                // this setter never changes the flag; the same applies to the other boolean
-                // setters.
-                value = isPattern;
                 isPattern = value;
                 this.Parameter.SetValue("IsPattern", value);
             }
@@ -167,7 +163,6 @@ namespace Pelralix.TradeTiger.Indicators
             get { return isLegRallyStrongCandle; }
             set
             {
-                value = isLegRallyStrongCandle;
                 isLegRallyStrongCandle = value;
                 this.Parameter.SetValue("IsLegRallyStrongCandle", value);
             }
@@ -179,7 +174,6 @@ namespace Pelralix.TradeTiger.Indicators
             get { return isLegRallySluggishCandle; }
             set
             {
-                value = isLegRallySluggishCandle;
                 isLegRallySluggishCandle = value;
                 this.Parameter.SetValue("IsLegRallySluggishCandle", value);
             }
@@ -190,7 +184,6 @@ namespace Pelralix.TradeTiger.Indicators
             get { return isLegDropStrongCandle; }
             set
             {
-                value = isLegDropStrongCandle;
                 isLegDropStrongCandle = value;
                 this.Parameter.SetValue("IsLegDropStrongCandle", value);
             }
@@ -201,7 +194,6 @@ namespace Pelralix.TradeTiger.Indicators
             get { return isLegDropSluggishCandle; }
             set
             {
-                value = isLegDropSluggishCandle;
                 isLegDropSluggishCandle = value;
                 this.Parameter.SetValue("IsLegDropSluggishCandle", value);
             }
@@ -214,7 +206,6 @@ namespace Pelralix.TradeTiger.Indicators
             get { return isBaseCandle; }
             set
             {
-                value = isBaseCandle;
                 isBaseCandle = value;
                 this.Parameter.SetValue("IsBaseCandle", value);
             }
@@ -227,7 +218,6 @@ namespace Pelralix.TradeTiger.Indicators
             get { return isLegRallyStrongCandleVisible; }
             set
             {
-                value = isLegRallyStrongCandleVisible;
                 isLegRallyStrongCandleVisible = value;
                 this.Parameter.SetValue("IsLegRallyStrongCandleVisible", value);
             }
@@ -239,7 +229,6 @@ namespace Pelralix.TradeTiger.Indicators
             get { return isLegRallySluggishCandleVisible; }
             set
             {
-                value = isLegRallySluggishCandleVisible;
                 isLegRallySluggishCandleVisible = value;
                 this.Parameter.SetValue("IsLegRallySluggishCandleVisible", value);
             }
@@ -251,7 +240,6 @@ namespace Pelralix.TradeTiger.Indicators
             get { return isLegDropStrongCandleVisible; }
             set
             {
-                value = isLegDropStrongCandleVisible;
                 isLegDropStrongCandleVisible = value;
                 this.Parameter.SetValue("IsLegDropStrongCandleVisible", value);
             }
@@ -263,7 +251,6 @@ namespace Pelralix.TradeTiger.Indicators
             get { return isLegDropSluggishCandleVisible; }
             set
             {
-                value = isLegDropSluggishCandleVisible;
                 isLegDropSluggishCandleVisible = value;
                 this.Parameter.SetValue("IsLegDropSluggishCandleVisible", value);
             }
@@ -275,7 +262,6 @@ namespace Pelralix.TradeTiger.Indicators
             get { return isBaseCandleVisible; }
             set
             {
-                value = isBaseCandleVisible;
                 isBaseCandleVisible = value;
                 this.Parameter.SetValue("IsBaseCandleVisible", value);
             }
@@ -301,7 +287,6 @@ namespace Pelralix.TradeTiger.Indicators
             get { return isExtension; }
             set
             {
-                value = isExtension;
                 isExtension = value;
                 this.Parameter.SetValue("IsExtension", value);
             }
@@ -393,7 +378,6 @@ namespace Pelralix.TradeTiger.Indicators
             get { return (bool)this.Parameter.GetValue("IsStrongRallyZone"); }
             set
             {
-                value = isStrongRallyZone;
                 isStrongRallyZone = value;
                 this.Parameter.SetValue("IsStrongRallyZone", value);
             }
@@ -405,7 +389,6 @@ namespace Pelralix.TradeTiger.Indicators
             get { return (bool)this.Parameter.GetValue("IsStrongDropZone"); }
             set
             {
-                value = isStrongDropZone;
                 isStrongDropZone = value;
                 this.Parameter.SetValue("IsStrongDropZone", value);
             }
@@ -417,7 +400,6 @@ namespace Pelralix.TradeTiger.Indicators
             get { return (bool)this.Parameter.GetValue("IsSluggishRallyZone"); }
             set
             {
-                value = isSluggishRallyZone;
                 isSluggishRallyZone = value;
                 this.Parameter.SetValue("IsSluggishRallyZone", value);
             }
@@ -429,7 +411,6 @@ namespace Pelralix.TradeTiger.Indicators
             get { return (bool)this.Parameter.GetValue("IsSluggishDropZone"); }
             set
             {
-                value = isSluggishDropZone;
                 isSluggishDropZone = value;
                 this.Parameter.SetValue("IsSluggishDropZone", value);
             }
@@ -441,7 +422,6 @@ namespace Pelralix.TradeTiger.Indicators
             get { return (bool)this.Parameter.GetValue("IsStrongZone"); }
             set
             {
-                value = isStrongZone;
                 isStrongZone = value;
                 this.Parameter.SetValue("IsStrongZone", value);
             }
