@@ -239,9 +239,6 @@ namespace Pelralix.TradeTiger.Indicators
             get { return isLegRallyStrongCandle; }
             set
             {
-                // Overwriting value with the current field makes this setter keep the existing
-                // value; only the parameter entry is rewritten.
-                value = isLegRallyStrongCandle;
                 isLegRallyStrongCandle = value;
                 Parameter.SetValue("IsLegRallyStrongCandle", value);
             }
@@ -254,7 +251,6 @@ namespace Pelralix.TradeTiger.Indicators
             get { return isLegRallySluggishCandle; }
             set
             {
-                value = isLegRallySluggishCandle;
                 isLegRallySluggishCandle = value;
                 Parameter.SetValue("IsLegRallySluggishCandle", value);
             }
@@ -268,7 +264,6 @@ namespace Pelralix.TradeTiger.Indicators
             get { return isLegDropStrongCandle; }
             set
             {
-                value = isLegDropStrongCandle;
                 isLegDropStrongCandle = value;
                 Parameter.SetValue("IsLegDropStrongCandle", value);
             }
@@ -285,7 +280,6 @@ namespace Pelralix.TradeTiger.Indicators
             }
             set
             {
-                value = isLegDropSluggishCandle;
                 isLegDropSluggishCandle = value;
                 Parameter.SetValue("IsLegDropSluggishCandle", value);
             }
@@ -299,7 +293,6 @@ namespace Pelralix.TradeTiger.Indicators
             get { return isBaseCandle; }
             set
             {
-                value = isBaseCandle;
                 isBaseCandle = value;
                 Parameter.SetValue("IsBaseCandle", value);
             }
@@ -316,7 +309,6 @@ namespace Pelralix.TradeTiger.Indicators
             }
             set
             {
-                value = isLegRallyStrongCandleVisible;
                 isLegRallyStrongCandleVisible = value;
                 Parameter.SetValue("IsLegRallyStrongCandleVisible", value);
             }
@@ -330,7 +322,6 @@ namespace Pelralix.TradeTiger.Indicators
             get { return isLegRallySluggishCandleVisible; }
             set
             {
-                value = isLegRallySluggishCandleVisible;
                 isLegRallySluggishCandleVisible = value;
                 Parameter.SetValue("IsLegRallySluggishCandleVisible", value);
             }
@@ -344,7 +335,6 @@ namespace Pelralix.TradeTiger.Indicators
             get { return isLegDropStrongCandleVisible; }
             set
             {
-                value = isLegDropStrongCandleVisible;
                 isLegDropStrongCandleVisible = value;
                 Parameter.SetValue("IsLegDropStrongCandleVisible", value);
             }
@@ -358,7 +348,6 @@ namespace Pelralix.TradeTiger.Indicators
             get { return isLegDropSluggishCandleVisible; }
             set
             {
-                value = isLegDropSluggishCandleVisible;
                 isLegDropSluggishCandleVisible = value;
                 Parameter.SetValue("IsLegDropSluggishCandleVisible", value);
             }
@@ -375,7 +364,6 @@ namespace Pelralix.TradeTiger.Indicators
             }
             set
             {
-                value = isBaseCandleVisible;
                 isBaseCandleVisible = value;
                 Parameter.SetValue("IsBaseCandleVisible", value);
             }
@@ -408,7 +396,6 @@ namespace Pelralix.TradeTiger.Indicators
             }
             set
             {
-                value = isExtension;
                 isExtension = value;
                 Parameter.SetValue("Extension", value);
             }
@@ -487,7 +474,6 @@ namespace Pelralix.TradeTiger.Indicators
             get { return (bool)Parameter.GetValue("IsStrongRallyZone"); }
             set
             {
-                value = isStrongRallyZone;
                 isStrongRallyZone = value;
                 Parameter.SetValue("IsStrongRallyZone", value);
             }
@@ -500,7 +486,6 @@ namespace Pelralix.TradeTiger.Indicators
             get { return (bool)Parameter.GetValue("IsStrongDropZone"); }
             set
             {
-                value = isStrongDropZone;
                 isStrongDropZone = value;
                 Parameter.SetValue("IsStrongDropZone", value);
             }
@@ -513,7 +498,6 @@ namespace Pelralix.TradeTiger.Indicators
             get { return (bool)Parameter.GetValue("IsSluggishRallyZone"); }
             set
             {
-                value = isSluggishRallyZone;
                 isSluggishRallyZone = value;
                 Parameter.SetValue("IsSluggishRallyZone", value);
             }
@@ -526,7 +510,6 @@ namespace Pelralix.TradeTiger.Indicators
             get { return (bool)Parameter.GetValue("IsSluggishDropZone"); }
             set
             {
-                value = isSluggishDropZone;
                 isSluggishDropZone = value;
                 Parameter.SetValue("IsSluggishDropZone", value);
             }
