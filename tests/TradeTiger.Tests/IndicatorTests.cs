@@ -85,5 +85,36 @@ namespace TradeTiger.Tests
             Assert.Empty(average.ResultData[average.StudyKey]);
             Assert.Equal(0f, average.LastValue(average.StudyKey));
         }
+
+        [Fact]
+        public void TheUlcerIndexIsTheRootOfTheMeanSquaredDrawdown()
+        {
+            var ulcer = new UlcerIndex();
+            ulcer.Parameter.SetValue("Period", 3);
+            ulcer.Parameter.SetValue("Input", "CLOSE");
+            Assert.True(ulcer.ValidateParamter());
+            float[] closes = { 10, 10, 9, 8 };
+            for (int i = 0; i < closes.Length; i++)
+                ulcer.AddData(Bar(20240102 + i, closes[i]));
+
+            // The first close sets the high of 10; the next three draw down 0%, 10% and 20%.
+            List<ResultData> results = ulcer.ResultData[ulcer.StudyKey];
+            Assert.Single(results);
+            Assert.Equal((float)System.Math.Sqrt((0 + 100 + 400) / 3.0), results[0].Result, 3);
+        }
+
+        [Fact]
+        public void TheTraditionalVwapWeighsEachNewBarByItsVolume()
+        {
+            var vwap = new VWAPTraditional();
+            Assert.True(vwap.ValidateParamter());
+            vwap.AddData(Bar(20240102, 100, 100));
+            vwap.AddData(Bar(20240102, 110, 300));
+
+            List<ResultData> results = vwap.ResultData[vwap.StudyKey];
+            Assert.Equal(2, results.Count);
+            Assert.Equal(100f, results[0].Result, 3);
+            Assert.Equal((100f * 100 + 110f * 300) / 400, results[1].Result, 3);
+        }
     }
 }
