@@ -1114,8 +1114,8 @@ namespace Pelralix.TradeTiger.Indicators
             try
             {
                 // value counts back from the newest point: 0 gives the newest and 1 the one before
-                // it. When value equals Count, the element lookup fails, and the catch returns 0.
-                if (this.ResultData[key].Count >= value)
+                // it. When value is not below Count, 0 is returned.
+                if (this.ResultData[key].Count > value)
                 {
                     return this.ResultData[key].ElementAt(this.ResultData[key].Count - (value + 1)).Result;
                 }
