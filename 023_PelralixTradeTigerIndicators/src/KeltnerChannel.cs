@@ -1031,7 +1031,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                if (this.ResultData[key].Count >= value)
+                if (this.ResultData[key].Count > value)
                 {
                     // A value of 0 gives the last point and 1 the one before it. Any out-of-range
                     // access is caught and returns 0.
