@@ -299,8 +299,8 @@ namespace Pelralix.TradeTiger.Indicators
             try
             {
                 // `value` counts back from the last entry, where 0 is the newest. When `value`
-                // equals Count the index becomes -1 and the exception path returns 0.
-                if (this.ResultData[key].Count >= value)
+                // is not below Count, 0 is returned.
+                if (this.ResultData[key].Count > value)
                 {
                     return this.ResultData[key].ElementAt(this.ResultData[key].Count - (value + 1)).Result;
                 }
