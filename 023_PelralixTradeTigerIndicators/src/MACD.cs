@@ -379,7 +379,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                return dicOutputData[key].Count >= value ? dicOutputData[key].ElementAt(dicOutputData[key].Count - (value + 1)).Result : 0;
+                return dicOutputData[key].Count > value ? dicOutputData[key].ElementAt(dicOutputData[key].Count - (value + 1)).Result : 0;
             }
             catch (Exception Exception)
             {
