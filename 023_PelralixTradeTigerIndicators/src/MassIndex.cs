@@ -301,11 +301,10 @@ namespace Pelralix.TradeTiger.Indicators
             try
             {
                 // A count smaller than value gives 0 rather than an exception.
-                if (ResultData[key].Count >= value)
+                if (ResultData[key].Count > value)
                 {
                     // With value 0 this returns the last result and with value 1 the one before
-                    // it; when value equals the count the computed position is -1, which throws
-                    // and is caught, giving 0.
+                    // it. When value is not below the count, 0 is returned below.
                     return ResultData[key].ElementAt(ResultData[key].Count - (value + 1)).Result;
                 }
                 return 0.0f;
