@@ -254,7 +254,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                if (ResultData[key].Count() >= value)
+                if (ResultData[key].Count() > value)
                     return (ResultData[key]).ElementAt(ResultData[key].Count() - (value + 1)).Result;
                 else
                     return 0;
