@@ -304,8 +304,8 @@ namespace Pelralix.TradeTiger.Indicators
         }
 
         /// <summary>
-        /// value 0 gives the latest result and value 1 the one before it. When value equals Count,
-        /// the index works out to -1, ElementAt throws, and the catch returns 0.
+        /// value 0 gives the latest result and value 1 the one before it. When value is not below
+        /// Count, 0 is returned.
         /// </summary>
         public float NthPrevious(string key, int value)
         {
@@ -313,7 +313,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // Each ResultData access builds a fresh clone of all results, so this method
                 // clones the data three times per call.
-                if (ResultData[key].Count >= value)
+                if (ResultData[key].Count > value)
                 {
                     return ResultData[key].ElementAt(ResultData[key].Count - (value + 1)).Result;
                 }
