@@ -479,15 +479,15 @@ namespace Pelralix.TradeTiger.Indicators
         }
 
         /// <summary>
-        /// value 0 reads the last entry and value 1 the one before it. When Count equals value the
-        /// position is -1, so ElementAt throws and the catch returns 0. Each ResultData read builds
+        /// value 0 reads the last entry and value 1 the one before it. When Count does not exceed
+        /// value, 0 is returned. Each ResultData read builds
         /// a new dictionary copy.
         /// </summary>
         public float NthPrevious(string key, int value)
         {
             try
             {
-                if (this.ResultData[key].Count >= value)
+                if (this.ResultData[key].Count > value)
                 {
                     return this.ResultData[key].ElementAt(this.ResultData[key].Count - (value + 1)).Result;
                 }
