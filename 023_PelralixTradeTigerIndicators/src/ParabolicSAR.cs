@@ -630,13 +630,13 @@ namespace Pelralix.TradeTiger.Indicators
         }
         /// <summary>
         /// A value of 0 returns the latest entry and n returns the entry n places back. If there
-        /// are exactly n entries, the index becomes -1 and the catch returns 0.
+        /// are n entries or fewer, 0 is returned.
         /// </summary>
         public float NthPrevious(string key, int value)
         {
             try
             {
-                if (ResultData[key].Count >= value)
+                if (ResultData[key].Count > value)
                     return (ResultData[key].ElementAt(ResultData[key].Count - (value + 1))).Result;
 
                 return 0.0f;
