@@ -150,9 +150,8 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                // The check lets value equal Count. In that case the index is -1, ElementAt
-                // throws, and the catch returns 0.
-                if (resultData[key].Count >= value)
+                // When value is not below Count, 0 is returned.
+                if (resultData[key].Count > value)
                 {
                     // value 0 gives the newest result, and value 1 gives the one before it.
                     return Convert.ToSingle((resultData[key].ElementAt((resultData[key].Count - (value + 1)))).Result);
