@@ -285,9 +285,8 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 int count;
                 // The key must exist. value counts back from the newest entry, so 0 returns the
-                // last entry and 1 the one before it. A value equal to Count indexes past the
-                // start and throws, and that is caught and returns 0.
-                if (this.ResultData[key].Count() >= value)
+                // last entry and 1 the one before it. A value not below Count returns 0.
+                if (this.ResultData[key].Count() > value)
                 {
                     if (int.TryParse(value.ToString(), out count))
                     {
