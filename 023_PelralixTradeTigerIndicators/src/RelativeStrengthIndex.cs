@@ -286,7 +286,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                if (ResultData[key].Count >= value)
+                if (ResultData[key].Count > value)
                 {
                     var result = ResultData[key].ElementAt(ResultData[key].Count - (value + 1));
                     return result.Result;
