@@ -1387,7 +1387,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                if (this.resultData[key].Count >= value)
+                if (this.resultData[key].Count > value)
                 {
                     return this.resultData[key].ElementAt(this.resultData[key].Count - (value + 1)).Result;
                 }
@@ -1521,7 +1521,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                if (this.resultData[key].Count >= value)
+                if (this.resultData[key].Count > value)
                 {
                     return this.resultData[key].ElementAt(this.resultData[key].Count - ((value < int.MaxValue) ? (int)(value + 1) : (int)value)).Result;
                 }
