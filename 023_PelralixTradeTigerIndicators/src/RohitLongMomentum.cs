@@ -853,9 +853,8 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                // value 0 returns the last element, so a list of length equal to value would ask
-                // for position -1. That throws, and the catch then returns 0.
-                if (this.ResultData[key].Count() >= value)
+                // value 0 returns the last element. A list no longer than value returns 0.
+                if (this.ResultData[key].Count() > value)
                 {
 
                     return this.ResultData[key].ElementAt(this.ResultData[key].Count() - (value + 1)).Result;
