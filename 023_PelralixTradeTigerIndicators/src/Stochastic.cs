@@ -577,7 +577,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // value counts back from the last entry: 0 returns the last entry and 1 the one
                 // before it. An out-of-range position is reported through GeneralEvents, and 0 is
                 // returned.
-                if (ResultData[key].Count >= value)
+                if (ResultData[key].Count > value)
                 {
                     return Convert.ToSingle(ResultData[key].ElementAt(ResultData[key].Count - (value + 1)).Result);
                 }
