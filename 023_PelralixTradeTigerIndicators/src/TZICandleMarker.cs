@@ -579,11 +579,10 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                if (dicresultData[key].Count >= value)
+                if (dicresultData[key].Count > value)
                 {
                     // With value 0 this returns the last entry, and with value 1 the one before
-                    // it. If value equals Count the index is -1, which throws and is caught,
-                    // returning 0.
+                    // it. If value is not below Count, 0 is returned below.
                     return (float)dicresultData[key].ElementAt(dicresultData[key].Count - (value + 1)).Result;
                 }
                 return 0;
