@@ -682,9 +682,8 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                // With Count equal to value, the index is -1 and ElementAt throws; the catch
-                // returns 0.
-                if (dicResultDataList[key].Count >= value)
+                // With Count not above value, 0 is returned.
+                if (dicResultDataList[key].Count > value)
                 {
                     return dicResultDataList[key].ElementAt(dicResultDataList[key].Count - (value + 1)).Result;
                 }
