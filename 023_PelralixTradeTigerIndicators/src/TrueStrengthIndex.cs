@@ -141,9 +141,8 @@ namespace Pelralix.TradeTiger.Indicators
             try
             {
                 // value 0 returns the last result, and value n returns the result n bars back.
-                // When value equals Count, the index becomes -1 and ElementAt throws, so the catch
-                // returns 0.
-                if (this.ResultData[key].Count >= value) { return this.ResultData[key].ElementAt(this.ResultData[key].Count - (value + 1)).Result; }
+                // When value is not below Count, 0 is returned.
+                if (this.ResultData[key].Count > value) { return this.ResultData[key].ElementAt(this.ResultData[key].Count - (value + 1)).Result; }
                 return 0;
             }
             catch (Exception ex)
