@@ -434,9 +434,8 @@ namespace Pelralix.TradeTiger.Indicators
             try
             {
                 // Indexing counts back from the end: with 5 results and value 1 it reads position
-                // 3, the one before the latest. When value equals Count the position is -1,
-                // ElementAt throws and 0 is returned through the catch.
-                if (this.ResultData[key].Count >= value)
+                // 3, the one before the latest. When value is not below Count, 0 is returned.
+                if (this.ResultData[key].Count > value)
                 {
                     return Enumerable.ElementAt<ResultData>(this.ResultData[key], (this.ResultData[key].Count - (value + 1))).Result;
                 }
