@@ -614,7 +614,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // A value of 0 gives the last entry and a value of 1 the one before it, counting
                 // from the end.
-                if (this.ResultData[key].Count >= value)
+                if (this.ResultData[key].Count > value)
                     return this.ResultData[key].ElementAt(this.ResultData[key].Count - (value + 1)).Result;
                 else
                     return 0;
