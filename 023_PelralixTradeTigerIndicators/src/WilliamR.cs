@@ -482,9 +482,8 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                // With value equal to Count, the element index becomes -1 and ElementAt throws;
-                // the exception is reported and 0 is returned. A value of 0 gives the last point.
-                if (ResultData[key].Count >= value)
+                // With value not below Count, 0 is returned. A value of 0 gives the last point.
+                if (ResultData[key].Count > value)
                 {
                     return ResultData[key].ElementAt(ResultData[key].Count - (value + 1)).Result;
                 }
