@@ -460,11 +460,10 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                // ResultData returns clones, so clearing these lists does not empty the stored
-                // plot lists. The keyed dictionaries are cleared directly.
-                if (ResultData != null)
+                // The stored plot lists and the keyed dictionaries are cleared directly.
+                if (_dictionaryResultdatas != null)
                 {
-                    foreach (var result in ResultData.Values)
+                    foreach (var result in _dictionaryResultdatas.Values)
                     {
                         result.Clear();
                     }
