@@ -370,9 +370,9 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                if (this.ResultData != null)
+                if (this.resultData != null)
                 {
-                    foreach (List<ResultData> results in this.ResultData.Values)
+                    foreach (List<ResultData> results in this.resultData.Values)
                     {
                         results.Clear();
                     }
