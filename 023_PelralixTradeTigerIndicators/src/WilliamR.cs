@@ -519,11 +519,10 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                // ResultData returns copies, so clearing these lists does not empty `resultLines`.
-                // Only the keyed results, the window and the index are actually reset here.
-                if (ResultData != null)
+                // The result lines, the keyed results, the window and the index are reset here.
+                if (resultLines != null)
                 {
-                    foreach (var item in ResultData.Values)
+                    foreach (var item in resultLines.Values)
                     {
                         item.Clear();
                     }
