@@ -303,11 +303,11 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 lock (Data)
                 {
-                    // The last bar is overwritten before the count is checked, so an empty Data
-                    // throws here and the error is logged.
-                    Data[Data.Count - 1] = (GraphDataItem)data;
+                    // The last bar is overwritten only when there is one; an empty Data is left
+                    // as it is.
                     if (Data.Count > 0)
                     {
+                        Data[Data.Count - 1] = (GraphDataItem)data;
                         UpdateStudy(data);
                         HasResultData = true;
                     }
