@@ -249,11 +249,11 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 lock (Data)
                 {
-                    // The last bar is replaced before the count is checked; on an empty list this
-                    // indexer throws and the error is reported.
-                    dataItems[this.dataItems.Count - 1] = data;
+                    // The last bar is replaced only when there is one; an empty list is left as
+                    // it is.
                     if (this.dataItems.Count > 0)
                     {
+                        dataItems[this.dataItems.Count - 1] = data;
                         this.UpdateSingleData(data);
                         this.HasResultData = true;
                     }
