@@ -178,8 +178,8 @@ namespace Pelralix.TradeTiger.Indicators
 
         /// <summary>
         /// Reads Period from the parameter fields and builds a fresh EMA study over the same input
-        /// and period. The result of the inner validation is ignored, and the method returns true
-        /// unless an exception is thrown.
+        /// and period. It returns whether the EMA took its parameters and passed its own validation,
+        /// or false when an exception is thrown.
         /// </summary>
         public bool ValidateParamter()
         {
@@ -198,7 +198,7 @@ namespace Pelralix.TradeTiger.Indicators
 
                 bool validated = this.ERAvg.ValidateParamter();
 
-                return true;
+                return inputSet && periodSet && averageTypeSet && validated;
             }
             catch (Exception ex)
             {
