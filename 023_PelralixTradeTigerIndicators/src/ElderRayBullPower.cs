@@ -399,10 +399,11 @@ namespace Pelralix.TradeTiger.Indicators
                     
                     lock (this.data)
                     {
-                        // Recalculates only the newest bar without bumping index, and Last()
-                        // throws on an empty list, which is then logged.
+                        // Calculates only the newest bar and bumps index, and Last() throws on
+                        // an empty list, which is then logged.
                         data = this.data.Last();
                         CalculateSingleData(data);
+                        Interlocked.Increment(ref index);
                     }
                 }
                 else
