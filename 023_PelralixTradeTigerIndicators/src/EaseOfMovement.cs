@@ -698,10 +698,10 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 if (lastData)
                 {
-                    // Incremental path: only the newest bar is processed, and index is not
-                    // advanced here, unlike InternalCalculate.
+                    // Incremental path: only the newest bar is processed, and InternalCalculate
+                    // advances index past it.
                     GraphDataItem data = this.gST.Last();
-                    InternalAddData(data);
+                    InternalCalculate(data);
                 }
                 else
                 {
