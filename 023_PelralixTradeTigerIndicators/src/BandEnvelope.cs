@@ -21,8 +21,8 @@ namespace Pelralix.TradeTiger.Indicators
 
         /// <summary>
         /// Sequence number for result entries, starting at 1. CalculateNext advances it during a
-        /// full recalculation, and AddData(GraphDataItem) advances it after each bar added one at
-        /// a time.
+        /// full recalculation, and AddData(GraphDataItem) and Calculate(true) advance it after each
+        /// bar taken one at a time.
         /// </summary>
         int index = 1;
 
@@ -499,10 +499,11 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 if (lastData)
                 {
-                    // Only the newest bar is processed, and index is not advanced. Last() throws
-                    // on an empty list, and the catch below logs it.
+                    // Only the newest bar is processed, and index is advanced. Last() throws on
+                    // an empty list, and the catch below logs it.
                     GraphDataItem Data = this.dataItems.Last();
                     this.txtCal(Data);
+                    System.Threading.Interlocked.Increment(ref this.index);
                 }
                 else
                 {
