@@ -189,9 +189,8 @@ namespace Pelralix.TradeTiger.Indicators
             try
             {
                 // value 0 returns the newest entry and value 1 the one before it. When Count
-                // equals value, Count - (value + 1) is -1, so ElementAt throws and the catch
-                // returns 0.
-                if (outputData[key].Count >= value)
+                // is value or less there is no such entry, and 0 is returned.
+                if (outputData[key].Count > value)
                 {
                     return outputData[key].ElementAt(outputData[key].Count - (value + 1)).Result;
                 }
