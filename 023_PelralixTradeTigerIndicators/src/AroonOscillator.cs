@@ -406,9 +406,9 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                // A value of 0 returns the last entry. When value equals Count, the computed
-                // position is -1, ElementAt throws, and the catch returns 0.
-                if (this.di[key].Count >= value)
+                // A value of 0 returns the last entry. When value is Count or more, 0 is
+                // returned.
+                if (this.di[key].Count > value)
                 {
                     return this.di[key].ElementAt(di[key].Count - (value + 1)).Result;
                 }
