@@ -236,15 +236,14 @@ namespace Pelralix.TradeTiger.Indicators
 
         /// <summary>
         /// Counts from the newest entry, so value 0 gives the last result and value 1 the one
-        /// before it. When value equals Count the computed position is -1, ElementAt throws, and
-        /// the catch returns 0. Keys other than "lower", "upper" and the study key also throw and
-        /// return 0.
+        /// before it. When value is Count or more there is no such entry, and 0 is returned. Keys
+        /// other than "lower", "upper" and the study key throw, and the catch returns 0.
         /// </summary>
         public float NthPrevious(string key, int value)
         {
             try
             {
-                if (this.results[key].Count >= value)
+                if (this.results[key].Count > value)
                 {
                     return (this.results[key]).ElementAt(this.results[key].Count - (value + 1)).Result;
                 }
