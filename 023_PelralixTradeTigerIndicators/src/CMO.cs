@@ -594,8 +594,8 @@ namespace Pelralix.TradeTiger.Indicators
             try
             {
                 // value = 0 returns the newest result and value = 1 the one before it. When Count
-                // equals value, the index is -1, ElementAt throws, and the catch returns 0.
-                if (this.ResultData[key].Count >= value)
+                // is value or less there is no such result, and 0 is returned.
+                if (this.ResultData[key].Count > value)
                 {
                     return this.ResultData[key].ElementAt(this.ResultData[key].Count - (value + 1)).Result;
                 }
