@@ -315,9 +315,9 @@ namespace Pelralix.TradeTiger.Indicators
             try
             {
                 // value counts back from the latest entry: 0 is the last item and 1 the one
-                // before. When Count equals value the computed position is -1 and ElementAt
-                // throws, which the catch turns into 0.
-                if (this.result[key].Count >= value)
+                // before. When Count is value or less there is no such entry, and 0 is
+                // returned.
+                if (this.result[key].Count > value)
                 {
                     return this.result[key].ElementAt((this.result[key].Count - (value + 1))).Result;
                 }
