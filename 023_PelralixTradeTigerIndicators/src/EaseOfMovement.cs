@@ -257,9 +257,9 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                // With value equal to Count, the position becomes -1 and ElementAt throws, which
-                // is logged and returns 0. A value of 0 returns the last element.
-                if (gRD[key].Count >= value)
+                // With value equal to Count or more there is no such element, and 0 is
+                // returned. A value of 0 returns the last element.
+                if (gRD[key].Count > value)
                 {
                     return Convert.ToSingle(gRD[key].ElementAt(gRD[key].Count - (value + 1)).Result);
                 }
