@@ -436,14 +436,14 @@ namespace Pelralix.TradeTiger.Indicators
         }
 
         /// <summary>
-        /// A value of 0 returns the last entry and 1 returns the one before it. When the count
-        /// equals value, the computed position is -1 and the exception is caught, so 0 is returned.
+        /// A value of 0 returns the last entry and 1 returns the one before it. When the count is
+        /// value or less, 0 is returned.
         /// </summary>
         public float NthPrevious(string key, int value)
         {
             try
             {
-                if (this.ResultData[key].Count >= value)
+                if (this.ResultData[key].Count > value)
                 {
                     return this.ResultData[key].ElementAt(this.ResultData[key].Count - (value + 1)).Result;
                 }
