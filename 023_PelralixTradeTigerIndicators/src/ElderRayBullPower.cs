@@ -517,13 +517,13 @@ namespace Pelralix.TradeTiger.Indicators
 
         /// <summary>
         /// Returns the value value + 1 places from the end, e.g. value 0 is the last result; when
-        /// Count equals value the index is -1 and the catch returns 0.
+        /// Count is value or less, 0 is returned.
         /// </summary>
         public float NthPrevious(string key, int value)
         {
             try
             {
-                if (resultData[key].Count >= value)
+                if (resultData[key].Count > value)
                 {
                     return resultData[key][resultData[key].Count - (value + 1)].Result;
                 }
