@@ -304,7 +304,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                if (_resultData[key].Count >= value)
+                if (_resultData[key].Count > value)
                     return _resultData[key].ElementAt(_resultData[key].Count - (value + 1)).Result;
 
                 return 0.0f;
