@@ -36,6 +36,15 @@ namespace TradeTiger.Tests
             return rsi;
         }
 
+        private static CMO Cmo(uint period)
+        {
+            var cmo = new CMO();
+            cmo.Parameter.Add(Constants.ParameterPeriod, new Param(typeof(uint), period));
+            cmo.Parameter.Add(Constants.ParameterValue, new Param(typeof(string), "CLOSE"));
+            Assert.True(cmo.ValidateParamter());
+            return cmo;
+        }
+
         [Fact]
         public void ASimpleMovingAverageAveragesEachWindowOfCloses()
         {
@@ -115,6 +124,39 @@ namespace TradeTiger.Tests
             Assert.Equal(2, results.Count);
             Assert.Equal(100f, results[0].Result, 3);
             Assert.Equal((100f * 100 + 110f * 300) / 400, results[1].Result, 3);
+        }
+
+        [Fact]
+        public void CmoIsAHundredOverOnlyRisesAndMinusAHundredOverOnlyFalls()
+        {
+            var cmo = Cmo(3);
+            float[] closes = { 10, 11, 12, 13, 12, 11, 10 };
+            for (int i = 0; i < closes.Length; i++)
+                cmo.AddData(Bar(20240102 + i, closes[i]));
+
+            // Changes +1 +1 +1, then +1 +1 -1, +1 -1 -1 and -1 -1 -1.
+            List<ResultData> results = cmo.ResultData[cmo.StudyKey];
+            Assert.Equal(4, results.Count);
+            Assert.Equal(100f, results[0].Result, 3);
+            Assert.Equal(100f / 3, results[1].Result, 3);
+            Assert.Equal(-100f / 3, results[2].Result, 3);
+            Assert.Equal(-100f, results[3].Result, 3);
+        }
+
+        [Fact]
+        public void ALiveTickOnTheOnlyBarRecomputesItsAccumulationDistribution()
+        {
+            var adv = new AccumulationDistributionVolume();
+            adv.Parameter.Add("Input", new Param(typeof(string), "CLOSE"));
+            Assert.True(adv.ValidateParamter());
+
+            // Close 13 in a 10-14 range: ((13 - 10) - (14 - 13)) / 4 * 1000 = 500.
+            adv.AddData(new GraphDataItem(20240102, 10, 14, 10, 13, 1000, 0m));
+            Assert.Equal(500f, adv.ResultData[adv.StudyKey].Single().Result, 3);
+
+            // The tick closes the bar at its high: (4 - 0) / 4 * 1000 = 1000.
+            adv.UpdateData(new GraphDataItem(20240102, 10, 14, 10, 14, 1000, 0m));
+            Assert.Equal(1000f, adv.ResultData[adv.StudyKey].Single().Result, 3);
         }
     }
 }
