@@ -270,7 +270,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                if (this.resultData[key].Count >= value)
+                if (this.resultData[key].Count > value)
                 {
                     // value 0 means the latest entry. With 10 entries and value 2, element 7 is
                     // returned.
