@@ -166,9 +166,9 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                // With value equal to Count the computed position is -1, which throws and is
-                // logged, so 0 comes back. Value 0 gives the last element.
-                if (resultData[key].Count >= value)
+                // With value equal to Count or more, 0 comes back. Value 0 gives the last
+                // element.
+                if (resultData[key].Count > value)
                     return resultData[key].ElementAt(resultData[key].Count - (value + 1)).Result;
 
                 return 0;
