@@ -238,10 +238,9 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                // Returns the element value + 1 from the end, so 0 is the latest. When Count
-                // equals value the index is -1 and ElementAt throws, which is logged and returns
-                // 0.
-                if (this.resultData[key].Count >= value)
+                // Returns the element value + 1 from the end, so 0 is the latest. When Count is
+                // value or less, 0 is returned.
+                if (this.resultData[key].Count > value)
                 {
                     return this.resultData[key].ElementAt((this.resultData[key].Count - (value + 1))).Result;
                 }
