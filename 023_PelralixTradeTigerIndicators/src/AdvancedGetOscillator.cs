@@ -937,7 +937,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                if (LastResultData[key].Count >= value)
+                if (LastResultData[key].Count > value)
                     return LastResultData[key].ElementAt(LastResultData[key].Count - (value + 1)).Result;
                 else
                     return 0;
