@@ -252,9 +252,8 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                // The check allows Count == value, in which case Count - (value + 1) is -1 and
-                // ElementAt throws; the catch then returns 0.
-                if (resultData[key].Count >= value)
+                // When Count is value or less, 0 is returned.
+                if (resultData[key].Count > value)
                     return Convert.ToSingle(resultData[key].ElementAt((resultData[key].Count) - (value + 1)).Result);
                 else
                     return 0.0f;
