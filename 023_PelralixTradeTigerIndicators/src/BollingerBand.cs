@@ -323,9 +323,9 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                // value 0 returns the newest entry and 1 the one before. When value equals Count,
-                // the index becomes -1, the call throws, and 0 is returned after logging.
-                if (this.resultData[key].Count >= value)
+                // value 0 returns the newest entry and 1 the one before. When Count is value or
+                // less, 0 is returned.
+                if (this.resultData[key].Count > value)
                 {
                     return (float)this.resultData[key].ElementAt(this.resultData[key].Count - (value + 1)).Result;
                 }
