@@ -286,11 +286,10 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                if (resultData[key].Count >= value)
+                if (resultData[key].Count > value)
                 {
                     // Returns the value that many steps before the last one; value 0 gives the
-                    // last entry. When Count equals value the position is -1 and ElementAt throws,
-                    // which is logged and returns 0.
+                    // last entry. When Count is value or less, 0 is returned.
                     return resultData[key].ElementAt((resultData[key].Count - (value + 1))).Result;
                 }
                 return 0;
