@@ -241,7 +241,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                if (ResultDatas[key].Count >= value)
+                if (ResultDatas[key].Count > value)
                 {
                     // A value of 0 returns the latest result and 1 the one before it.
                     return ResultDatas[key].ElementAt((ResultDatas[key].Count - (value + 1))).Result;
