@@ -336,7 +336,7 @@ public  Parameters Parameter
 	try
         {
 
-        if(this.resultData[key].Count >= value)
+        if(this.resultData[key].Count > value)
         {
         return this.resultData[key].ElementAt<ResultData>(this.resultData[key].Count-(value+1)).Result;
         }
