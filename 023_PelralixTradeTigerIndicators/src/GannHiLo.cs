@@ -658,10 +658,9 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                // value 0 gives the latest entry and 1 the one before it. When value equals Count,
-                // the element index becomes -1, so ElementAt throws and 0 is returned through the
-                // catch.
-                if (this.resultData[key].Count >= value)
+                // value 0 gives the latest entry and 1 the one before it. When Count is value or
+                // less, 0 is returned.
+                if (this.resultData[key].Count > value)
                 {
                     return this.resultData[key].ElementAt<ResultData>(this.resultData[key].Count - (value + 1)).Result;
                 }
