@@ -932,7 +932,7 @@ namespace Pelralix.TradeTiger.Indicators
 			{
 				// With value n, this returns the item n + 1 places back from the end, so n = 0
 				// gives the last item.
-				if (StudyHelper.CloneResults(this.resultData)[key].Count >= value)
+				if (StudyHelper.CloneResults(this.resultData)[key].Count > value)
 				{
 					return (float)StudyHelper.CloneResults(this.resultData)[key].ElementAt(StudyHelper.CloneResults(this.resultData)[key].Count - (value + 1)).Result;
 				}
