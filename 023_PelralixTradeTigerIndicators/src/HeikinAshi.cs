@@ -197,9 +197,9 @@ namespace Pelralix.TradeTiger.Indicators
 			try
 			{
 				// A value of 0 returns the last entry and 1 the one before it. With 5 entries and
-				// value 2, element 5 - 3 = 2 is returned. When value equals the count, the index
-				// becomes -1 and ElementAt throws, which is logged and returns 0.
-				if (ResultData[key].Count >= value)
+				// value 2, element 5 - 3 = 2 is returned. When value is the count or more, 0 is
+				// returned.
+				if (ResultData[key].Count > value)
 				{
 					// At int.MaxValue the + 1 is skipped so the cast sum cannot overflow.
 					return ResultData[key].ElementAt(ResultData[key].Count - (value < int.MaxValue ? (int)value + 1 : (int)value)).Result;
@@ -706,7 +706,7 @@ namespace Pelralix.TradeTiger.Indicators
 		{
 			try
 			{
-				if (ResultData[key].Count >= value)
+				if (ResultData[key].Count > value)
 				{
 					// Same rule as the uint overload. A negative value passes the count check and
 					// lands past the end, which throws and returns 0.
