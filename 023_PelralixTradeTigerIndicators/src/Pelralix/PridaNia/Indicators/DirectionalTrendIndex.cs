@@ -413,10 +413,9 @@ namespace Pelralix.PridaNia.Indicators
         {
             try
             {
-                // A value of 0 returns the last item and 1 the one before it. A value equal to
-                // Count asks for element -1, which throws and falls through to the catch,
-                // returning 0.
-                if (dicResultDataList[key].Count() >= value)
+                // A value of 0 returns the last item and 1 the one before it. A value of Count
+                // or more returns 0.
+                if (dicResultDataList[key].Count() > value)
                 {
                     return dicResultDataList[key].ElementAt((dicResultDataList[key].Count()) - (value + 1)).Result;
                 }
