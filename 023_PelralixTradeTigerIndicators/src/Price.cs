@@ -279,7 +279,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // A value of 0 returns the latest result and 1 returns the one before it. When
                 // fewer than value results exist, 0 is returned.
-                return (_resultData[key].Count >= value) ? _resultData[key].ElementAt(_resultData[key].Count - (value + 1)).Result : 0;
+                return (_resultData[key].Count > value) ? _resultData[key].ElementAt(_resultData[key].Count - (value + 1)).Result : 0;
             }
             catch (Exception ex)
             {
