@@ -303,10 +303,10 @@ namespace Pelralix.TradeTiger.ReportServices
                     }
                 }
 
-                // Completion is detected only when the running count exactly equals the announced
+                // Completion is detected when the running count reaches or passes the announced
                 // total. It then resets for the next download. The reference flag is also cleared,
                 // so the next download must start with a "C" batch again.
-                if (totalCrntRecdCountNCOrder == totalCount)
+                if (totalCrntRecdCountNCOrder >= totalCount)
                 {
                     totalCrntRecdCountNCOrder = 0;
                     isFetchDataRefPresent = false;
