@@ -70,8 +70,8 @@ namespace Pelralix.TradeTiger.ReportServices
                 }
 
                 // The count is added before the range check. When the count is ahead of the total,
-                // all row parsing is skipped, but the equality test below can still fire on a
-                // later message.
+                // all row parsing is skipped, but the completion test below still fires and resets
+                // the count.
                 totalCrntRecdCountNCNet += incommingRecordCount;
 
                 if (totalCrntRecdCountNCNet <= totalRecordCount)
@@ -274,9 +274,9 @@ namespace Pelralix.TradeTiger.ReportServices
                     }
 
                 }
-                // Equality alone triggers completion. If the count overshoots the total, this
-                // branch never fires for the request.
-                if (totalCrntRecdCountNCNet == totalRecordCount)
+                // Reaching or passing the total triggers completion, so a count that overshoots
+                // the total is still reset here.
+                if (totalCrntRecdCountNCNet >= totalRecordCount)
                 {
                     // Counters and state are reset before publishing, so the next "4903" header
                     // starts a fresh download.
