@@ -101,7 +101,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 totalCrntRecdCountNCDpsr += intRequestRecords;
 
                 // Pages that would push the count past TotalRecords are skipped. They still reach
-                // the equality check below.
+                // the completion check below.
                 if (totalCrntRecdCountNCDpsr <= totalRecords)
                 {
                     // Header page. Fields from index 9 up to and including the one that carries
@@ -317,9 +317,9 @@ namespace Pelralix.TradeTiger.ReportServices
                     }
                 }
 
-                // Exact equality marks the last page. If the count overshoots because of duplicate
-                // pages, completion never fires here.
-                if (totalCrntRecdCountNCDpsr == totalRecords)
+                // Reaching or passing the total marks the last page, so a count that overshoots
+                // because of duplicate pages still completes and resets here.
+                if (totalCrntRecdCountNCDpsr >= totalRecords)
                 {
                     RequestUtilityNew.ObjRequestUtilityNew.RaiseOnRepCompleted();
                     // Both counters go back to zero, so the next report request starts fresh.
