@@ -209,9 +209,9 @@ namespace Pelralix.TradeTiger.ReportServices
                     }
                     #endregion
                 }
-                // Completion needs the sum to equal TotalPages exactly; a sum above it skips row
-                // parsing above and never completes.
-                if (totalCrntRecdCountNCUnset == tmp2)
+                // Completion needs the sum to reach TotalPages; a sum above it skips row parsing
+                // above but still completes and resets here.
+                if (totalCrntRecdCountNCUnset >= tmp2)
                 {
                     _headerStatus = false;
                     totalCrntRecdCountNCUnset = 0;
