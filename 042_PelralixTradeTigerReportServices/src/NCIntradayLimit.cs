@@ -79,7 +79,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 totalCrntRecdCountNCIntrLmt = totalCrntRecdCountNCIntrLmt + currentRecordCount;
 
                 // When the running total goes past the header total, nothing is parsed. The
-                // completion check further down then does not fire either.
+                // completion check further down still fires and resets the total.
                 if (totalCrntRecdCountNCIntrLmt <= totalRecordCount)
                 {
                     // "::" at index 9 marks a message that opens with column names. Any other
@@ -269,9 +269,9 @@ namespace Pelralix.TradeTiger.ReportServices
 
                 #region Responses for Intraday Limit are not received in continous stream. 
 
-                // Equality means every record has arrived. A later message pushes the total past
-                // the header total until the count is reset below.
-                if (totalCrntRecdCountNCIntrLmt == totalRecordCount)
+                // Reaching or passing the header total means every record has arrived (or a
+                // message came twice); the count is reset below.
+                if (totalCrntRecdCountNCIntrLmt >= totalRecordCount)
                 {
                     /*After the first execution, the record count would be greater than the total count value, hence this is place*/
                     isFirstMessage = false;
