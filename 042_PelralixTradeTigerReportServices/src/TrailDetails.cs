@@ -67,8 +67,8 @@ namespace Pelralix.TradeTiger.ReportServices
                 // both compare this total with the server total, so a batch must be counted
                 // exactly once.
                 totalCrntRecdCountNCTrailDet += num;
-                // A total past the server count skips parsing. It then also fails the equality
-                // test below, so the counter is not reset on that call.
+                // A total past the server count skips parsing. It still passes the completion
+                // test below, so the counter is reset on that call.
                 if (totalCrntRecdCountNCTrailDet <= num2)
                 {
                     // "PFRecords" at field 9 marks a batch that starts with column names. They are
@@ -210,10 +210,10 @@ namespace Pelralix.TradeTiger.ReportServices
                         j++;
                     }
                 }
-                // The report is complete only when the running total equals the server total
-                // exactly. The counter is cleared first so that the next download starts from
+                // The report is complete when the running total reaches or passes the server
+                // total. The counter is cleared first so that the next download starts from
                 // zero.
-                if (totalCrntRecdCountNCTrailDet == num2)
+                if (totalCrntRecdCountNCTrailDet >= num2)
                 {
                     totalCrntRecdCountNCTrailDet = 0;
                     if (flag)
