@@ -164,7 +164,7 @@ namespace Pelralix.TradeTiger.ReportServices
                         j++;
                     }
                 }
-                if (totalCrntRecdCountNCOrdDet == num2)
+                if (totalCrntRecdCountNCOrdDet >= num2)
                 {
                     totalCrntRecdCountNCOrdDet = 0;
                     if (flag)
