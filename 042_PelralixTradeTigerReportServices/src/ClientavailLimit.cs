@@ -84,13 +84,12 @@ namespace Pelralix.TradeTiger.ReportServices
                         return;
                     }
 
-                    // Running total across pages; once it equals the server's total count the
+                    // Running total across pages; once it reaches the server's total count the
                     // report is complete and the counter resets to zero.
                     totalCrntRecdCountClientavalLmt = totalCrntRecdCountClientavalLmt + numRecs;
 
                     // A page that would push the running total past the server total is not
-                    // parsed, and since the total can then never equal the server total no
-                    // completion notice goes out either.
+                    // parsed, but the completion below still runs and resets the total.
                     if (totalCrntRecdCountClientavalLmt <= totRecs)
                     {
                         // Field 9 marks the page holding the column names; from there fields are
@@ -258,7 +257,7 @@ namespace Pelralix.TradeTiger.ReportServices
 
                     // Completion: clears the header flag for the next download, resets the counter
                     // and tells the UI that the report is in sync.
-                    if (totalCrntRecdCountClientavalLmt == totRecs)
+                    if (totalCrntRecdCountClientavalLmt >= totRecs)
                     {
                         IsLastReceived = false;
                         totalCrntRecdCountClientavalLmt = 0;
