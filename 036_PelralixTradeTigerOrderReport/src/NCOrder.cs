@@ -275,10 +275,10 @@ namespace Pelralix.TradeTiger.OrderReport
                         }
                     }
                 }
-                // Runs only when the running total exactly equals the transferred count, meaning
+                // Runs when the running total reaches or passes the transferred count, meaning
                 // the whole transfer has arrived. The counter is reset here, so the next request
                 // starts from zero.
-                if (totalCrntRecdCountNCOrder == totalCurrentTransCount)
+                if (totalCrntRecdCountNCOrder >= totalCurrentTransCount)
                 {
                     totalCrntRecdCountNCOrder = 0;
 
