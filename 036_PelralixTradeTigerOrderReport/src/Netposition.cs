@@ -67,7 +67,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     return;
                 }
 
-                // This count runs across packets and is reset to zero only when it exactly reaches
+                // This count runs across packets and is reset to zero when it reaches or passes
                 // recievedRecords. Because of that, every packet of one download must go through
                 // this same instance.
                 totalCrntRecdCountNCNet = totalCrntRecdCountNCNet + recordCount;
@@ -264,7 +264,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                 // The summary rows are built only once the last expected record has arrived. The
                 // running count is then cleared for the next download.
-                if (totalCrntRecdCountNCNet == recievedRecords)
+                if (totalCrntRecdCountNCNet >= recievedRecords)
                 {
                     ReportData.LastCashRequestID = string.Empty;
 
