@@ -273,7 +273,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
 
                 //If no of Records=total received then..
-                if (totalCrntRecdCountNCDpsr == noOfRecords)
+                if (totalCrntRecdCountNCDpsr >= noOfRecords)
                 {
                     // Cleared first, so the next download starts counting from zero even if a
                     // later step throws.
