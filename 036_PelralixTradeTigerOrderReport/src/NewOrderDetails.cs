@@ -38,7 +38,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 if (Convert.ToString(GetResponseResult(response)) == cEQRES_FAILURE)
                     return;
                 // The total is kept across replies. Parsing happens only while it is at or below
-                // the announced total, and it is reset only when it is equal to that total.
+                // the announced total, and it is reset when it reaches or passes that total.
                 totalCrntRecdCountNCOrdDet += crntRecdCnt;
                 if (totalCrntRecdCountNCOrdDet <= totalRecdCnt)
                 {
@@ -141,9 +141,9 @@ namespace Pelralix.TradeTiger.OrderReport
                         }
                     }
                 }
-                // Exact completion clears the running total and LastCashRequestID for the next
-                // request.
-                if (totalCrntRecdCountNCOrdDet == totalRecdCnt)
+                // Completion or overrun clears the running total and LastCashRequestID for the
+                // next request.
+                if (totalCrntRecdCountNCOrdDet >= totalRecdCnt)
                 {
                     totalCrntRecdCountNCOrdDet = 0;
                     ReportData.LastCashRequestID = string.Empty;
