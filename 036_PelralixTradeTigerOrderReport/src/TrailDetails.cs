@@ -41,8 +41,8 @@ namespace Pelralix.TradeTiger.OrderReport
                 if (Convert.ToString(GetResponseResult(response)) == cEQRES_FAILURE)
                     return;
                 // The running total spans several replies. Rows are parsed only while it stays at
-                // or below the announced total, and it is reset only when it matches that total
-                // exactly.
+                // or below the announced total, and it is reset when it reaches or passes that
+                // total.
                 totalCrntRecdCountNCTrailDet += crntRecdCnt;
                 if (totalCrntRecdCountNCTrailDet <= totalRecdCnt)
                 {
@@ -165,9 +165,9 @@ namespace Pelralix.TradeTiger.OrderReport
                         }
                     }
                 }
-                // Only an exact match with the announced total ends the report. It then clears the
+                // Reaching or passing the announced total ends the report. It then clears the
                 // running total and LastCashRequestID so that the next request starts from zero.
-                if (totalCrntRecdCountNCTrailDet == totalRecdCnt)
+                if (totalCrntRecdCountNCTrailDet >= totalRecdCnt)
                 {
                     totalCrntRecdCountNCTrailDet = 0;
                     ReportData.LastCashRequestID = string.Empty;
