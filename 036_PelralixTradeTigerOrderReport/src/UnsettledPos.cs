@@ -197,9 +197,9 @@ namespace Pelralix.TradeTiger.OrderReport
                     }
                 }
 
-                // When the full total has arrived, the counters and the request id are cleared so
-                // the next request starts from zero.
-                if (totalCrntRecdCountNCUnset == totalRecd)
+                // When the full total has arrived or been passed, the counters and the request id
+                // are cleared so the next request starts from zero.
+                if (totalCrntRecdCountNCUnset >= totalRecd)
                 {
                     totalCrntRecdCountNCUnset = 0;
                     recordcount = 0;
