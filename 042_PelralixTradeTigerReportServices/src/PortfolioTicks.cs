@@ -438,11 +438,10 @@ namespace Pelralix.TradeTiger.ReportServices
                             }
                         }
                     }
-                // The count starts over only when the sum of CurrentRecord matches TotalRecords
-                // exactly. Example: packets of 50 and 50 against a total of 100 reset it, but if
-                // the sum goes past the total, parsing stops until the count is reset by something
-                // else.
-                if (TCT_RECIEVED_ROWCOUNT_TOTAL == totalRecord)
+                // The count starts over when the sum of CurrentRecord reaches or passes
+                // TotalRecords. Example: packets of 50 and 50 against a total of 100 reset it, and
+                // so does a sum that goes past the total.
+                if (TCT_RECIEVED_ROWCOUNT_TOTAL >= totalRecord)
                 {
                     TCT_RECIEVED_ROWCOUNT_TOTAL = 0;
                 }
@@ -611,7 +610,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     }
                 }
 
-                if (TCO_RECIEVED_ROWCOUNT_TOTAL == totalRecord)
+                if (TCO_RECIEVED_ROWCOUNT_TOTAL >= totalRecord)
                 {
                     TCO_RECIEVED_ROWCOUNT_TOTAL = 0;
                 }
@@ -787,7 +786,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     }
                 }
 
-                if (TD_RECIEVED_ROWCOUNT_TOTAL == totalRecord)
+                if (TD_RECIEVED_ROWCOUNT_TOTAL >= totalRecord)
                 {
                     TD_RECIEVED_ROWCOUNT_TOTAL = 0;
                 }
