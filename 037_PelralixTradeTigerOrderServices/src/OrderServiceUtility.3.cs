@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Text;
 using System.Diagnostics;
+using System.Globalization;
 using Pelralix.TradeTiger.Global;
 
 namespace Pelralix.TradeTiger.OrderServices
@@ -112,8 +113,8 @@ namespace Pelralix.TradeTiger.OrderServices
                 // Prices go out as whole hundredths: the value is multiplied by 100 and everything
                 // after the first '.' is dropped, so 123.456 gives 12345.6 and then "12345",
                 // truncated rather than rounded. A zero price is sent as the literal "0".
-                sbRequestString.Append(infoOrder.Price == decimal.Zero ? "0" : Convert.ToString(infoOrder.Price * 100).Split('.')[0]).Append(Constants.SEGMENT1_DELIMITER);
-                sbRequestString.Append(Constants.SEGMENT9_DELIMITER).Append(infoOrder.TriggerPrice == decimal.Zero ? "0" : Convert.ToString(infoOrder.TriggerPrice * 100).Split('.')[0]).Append(Constants.SEGMENT1_DELIMITER);
+                sbRequestString.Append(infoOrder.Price == decimal.Zero ? "0" : Convert.ToString(infoOrder.Price * 100, CultureInfo.InvariantCulture).Split('.')[0]).Append(Constants.SEGMENT1_DELIMITER);
+                sbRequestString.Append(Constants.SEGMENT9_DELIMITER).Append(infoOrder.TriggerPrice == decimal.Zero ? "0" : Convert.ToString(infoOrder.TriggerPrice * 100, CultureInfo.InvariantCulture).Split('.')[0]).Append(Constants.SEGMENT1_DELIMITER);
                 sbRequestString.Append(Constants.SEGMENT10_DELIMITER);
                 sbRequestString.Append(infoOrder.Exchange.ToModString());
                 sbRequestString.Append(Constants.SEGMENT11_DELIMITER).Append(Constants.SEGMENT12_DELIMITER).Append(Constants.SEGMENT13_DELIMITER).Append(Constants.SEGMENT1_DELIMITER);
@@ -157,12 +158,11 @@ namespace Pelralix.TradeTiger.OrderServices
                 sbOrderRequestBody.Append(Constants.SEGMENT23_DELIMITER).Append(infoOrder.ServiceCode).Append(Constants.SEGMENT1_DELIMITER).Append(Constants.SEGMENT8_DELIMITER);
 
                 // With no price, "0" is sent and the trigger follows for any exchange. With a
-                // price, only NSE and BSE append price and trigger here. For other exchanges with
-                // a nonzero price, nothing is appended at this step.
+                // price, the price and trigger are appended here for every exchange.
                 if (infoOrder.Price == decimal.Zero)
                 {
                     sbOrderRequestBody.Append("0").Append(Constants.SEGMENT1_DELIMITER);
-                    sbOrderRequestBody.Append(Constants.SEGMENT24_DELIMITER).Append(Convert.ToString(infoOrder.TriggerPrice * 100).Split('.')[0]);
+                    sbOrderRequestBody.Append(Constants.SEGMENT24_DELIMITER).Append(Convert.ToString(infoOrder.TriggerPrice * 100, CultureInfo.InvariantCulture).Split('.')[0]);
                 }
                 else
                 {
@@ -170,8 +170,9 @@ namespace Pelralix.TradeTiger.OrderServices
                     {
                         case Exchange.NSE:
                         case Exchange.BSE:
-                            sbOrderRequestBody.Append(Convert.ToString(infoOrder.Price * 100).Split('.')[0]).Append(Constants.SEGMENT1_DELIMITER);
-                            sbOrderRequestBody.Append(Constants.SEGMENT24_DELIMITER).Append(Convert.ToString(infoOrder.TriggerPrice * 100).Split('.')[0]);
+                        default:
+                            sbOrderRequestBody.Append(Convert.ToString(infoOrder.Price * 100, CultureInfo.InvariantCulture).Split('.')[0]).Append(Constants.SEGMENT1_DELIMITER);
+                            sbOrderRequestBody.Append(Constants.SEGMENT24_DELIMITER).Append(Convert.ToString(infoOrder.TriggerPrice * 100, CultureInfo.InvariantCulture).Split('.')[0]);
                             break;
                     }
                 }
@@ -199,11 +200,11 @@ namespace Pelralix.TradeTiger.OrderServices
                                     targetPoints = bracketOrder.TSLPT.HasValue ? bracketOrder.TSLPT.Value : decimal.Zero;
                                     stopLossPoints = bracketOrder.TSLPSL.HasValue ? bracketOrder.TSLPSL.Value : decimal.Zero;
                                     sbOrderRequestBody.Append(Constants.SEGMENT1_DELIMITER).Append(Constants.SEGMENT26_DELIMITER);
-                                    sbOrderRequestBody.Append(Convert.ToString(targetPoints * 100).Split('.')[0]).Append(Constants.SEGMENT1_DELIMITER);
-                                    sbOrderRequestBody.Append(Constants.SEGMENT27_DELIMITER).Append(Convert.ToString(stopLossPoints * 100).Split('.')[0]).Append(Constants.SEGMENT1_DELIMITER);
+                                    sbOrderRequestBody.Append(Convert.ToString(targetPoints * 100, CultureInfo.InvariantCulture).Split('.')[0]).Append(Constants.SEGMENT1_DELIMITER);
+                                    sbOrderRequestBody.Append(Constants.SEGMENT27_DELIMITER).Append(Convert.ToString(stopLossPoints * 100, CultureInfo.InvariantCulture).Split('.')[0]).Append(Constants.SEGMENT1_DELIMITER);
                                     // BackStepSize is scaled and truncated the same way as prices,
                                     // for example 0.05 gives 5.
-                                    sbOrderRequestBody.Append(Constants.SEGMENT28_DELIMITER).Append(Convert.ToString(bracketOrder.BackStepSize * 100).Split('.')[0]).Append(Constants.SEGMENT1_DELIMITER).Append(Constants.SEGMENT29_DELIMITER);
+                                    sbOrderRequestBody.Append(Constants.SEGMENT28_DELIMITER).Append(Convert.ToString(bracketOrder.BackStepSize * 100, CultureInfo.InvariantCulture).Split('.')[0]).Append(Constants.SEGMENT1_DELIMITER).Append(Constants.SEGMENT29_DELIMITER);
                                 }
                                 else
                                 {
@@ -222,7 +223,7 @@ namespace Pelralix.TradeTiger.OrderServices
                                 {
                                     // SLPrice and StepSize are both sent in hundredths with the
                                     // fraction dropped.
-                                    sbOrderRequestBody.Append(Constants.SEGMENT1_DELIMITER).Append(Constants.SEGMENT33_DELIMITER).Append(Convert.ToString(itslOrder.SLPrice * 100).Split('.')[0]).Append(Constants.SEGMENT1_DELIMITER).Append(Constants.SEGMENT34_DELIMITER).Append(Convert.ToString(itslOrder.StepSize * 100).Split('.')[0]).Append(Constants.SEGMENT32_DELIMITER);
+                                    sbOrderRequestBody.Append(Constants.SEGMENT1_DELIMITER).Append(Constants.SEGMENT33_DELIMITER).Append(Convert.ToString(itslOrder.SLPrice * 100, CultureInfo.InvariantCulture).Split('.')[0]).Append(Constants.SEGMENT1_DELIMITER).Append(Constants.SEGMENT34_DELIMITER).Append(Convert.ToString(itslOrder.StepSize * 100, CultureInfo.InvariantCulture).Split('.')[0]).Append(Constants.SEGMENT32_DELIMITER);
                                 }
                                 break;
                             case AdvOrderType.BOTSL:
@@ -233,15 +234,15 @@ namespace Pelralix.TradeTiger.OrderServices
                                 targetPoints = (iBOTSLOrder != null && iBOTSLOrder.TSLPT.HasValue) ? iBOTSLOrder.TSLPT.Value : decimal.Zero;
                                 stopLossPoints = (iBOTSLOrder != null && iBOTSLOrder.TSLPSL.HasValue) ? iBOTSLOrder.TSLPSL.Value : decimal.Zero;
                                 sbOrderRequestBody.Append(Constants.SEGMENT1_DELIMITER).Append(Constants.SEGMENT26_DELIMITER);
-                                sbOrderRequestBody.Append(Convert.ToString(targetPoints * 100).Split('.')[0]).Append(Constants.SEGMENT1_DELIMITER);
-                                sbOrderRequestBody.Append(Constants.SEGMENT27_DELIMITER).Append(Convert.ToString(stopLossPoints * 100).Split('.')[0]).Append(Constants.SEGMENT1_DELIMITER);
+                                sbOrderRequestBody.Append(Convert.ToString(targetPoints * 100, CultureInfo.InvariantCulture).Split('.')[0]).Append(Constants.SEGMENT1_DELIMITER);
+                                sbOrderRequestBody.Append(Constants.SEGMENT27_DELIMITER).Append(Convert.ToString(stopLossPoints * 100, CultureInfo.InvariantCulture).Split('.')[0]).Append(Constants.SEGMENT1_DELIMITER);
                                 if (iBOTSLOrder == null)
                                 {
                                     sbOrderRequestBody.Append(Constants.SEGMENT35_DELIMITER).Append(Constants.SEGMENT1_DELIMITER).Append(Constants.SEGMENT36_DELIMITER).Append(Constants.SEGMENT1_DELIMITER);
                                 }
                                 else
                                 {
-                                    sbOrderRequestBody.Append(Constants.SEGMENT28_DELIMITER).Append(Convert.ToString(iBOTSLOrder.BackStepSize * 100).Split('.')[0]).Append(Constants.SEGMENT1_DELIMITER).Append(Constants.SEGMENT37_DELIMITER).Append(Convert.ToString(iBOTSLOrder.SLPrice * 100).Split('.')[0]).Append(Constants.SEGMENT1_DELIMITER);
+                                    sbOrderRequestBody.Append(Constants.SEGMENT28_DELIMITER).Append(Convert.ToString(iBOTSLOrder.BackStepSize * 100, CultureInfo.InvariantCulture).Split('.')[0]).Append(Constants.SEGMENT1_DELIMITER).Append(Constants.SEGMENT37_DELIMITER).Append(Convert.ToString(iBOTSLOrder.SLPrice * 100, CultureInfo.InvariantCulture).Split('.')[0]).Append(Constants.SEGMENT1_DELIMITER);
                                 }
                                 break;
 
