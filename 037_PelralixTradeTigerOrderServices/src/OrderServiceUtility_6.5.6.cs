@@ -206,10 +206,10 @@ namespace Pelralix.TradeTiger.OrderServices
                     OrderString.Append("VALIDITYDAYS=").Append(order.ValidityTime);
                 }
 
-                // VALIDITYDAYS is not followed by a "~", so DPID follows its value directly. The
+                // A "~" separates the VALIDITYDAYS value from DPID. The
                 // "|" then ends the key/value section and starts a section of fields that are
                 // known only by their position.
-                OrderString.Append("DPID=").Append(dpId).Append("|");
+                OrderString.Append("~").Append("DPID=").Append(dpId).Append("|");
                 OrderString.Append(order.OrderType.ToString().ToUpper()).Append("~");
                 OrderString.Append(order.Exchange).Append("~").Append("0").Append("~").Append(Constants.LoginID.ToUpper()).Append("~");
                 // ToShortDateString follows the current culture, so the format of this field
