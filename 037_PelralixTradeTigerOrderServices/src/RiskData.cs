@@ -260,9 +260,10 @@ namespace Pelralix.TradeTiger.OrderServices
         private void OnPropertyChanged(string propertyName)
         {
             // Null means nobody is subscribed; raising it unchecked would throw.
-            if (PropertyChanged_Event != null)
+            PropertyChangedEventHandler handler = PropertyChanged_Event;
+            if (handler != null)
             {
-                PropertyChanged_Event(this, new PropertyChangedEventArgs(propertyName));
+                handler(this, new PropertyChangedEventArgs(propertyName));
             }
         }
 
