@@ -292,7 +292,7 @@ namespace Pelralix.TradeTiger.OrderServices
 
                 // Once all packets have arrived, the stored limits are cleared and rebuilt from
                 // the collected rows, then the buffer and counter are reset for the next batch.
-                if (TotalMQty >= IsLastPacket)
+                if (IsLastPacket > 0 && TotalMQty >= IsLastPacket)
                 {
                     TotalMQty = 0;
                     var result = SplitOrdersList.GroupBy(p => p.Exchange).Select(g => new { Exchange = g.Key, FreezeQty = g.ToList() });
