@@ -35,7 +35,10 @@ namespace Pelralix.TradeTiger.Portfolio
 
         private void rbAllPos_Checked(object sender, RoutedEventArgs e)
         {
-            OnAllPositionClick();
+            if (OnAllPositionClick != null)
+            {
+                OnAllPositionClick();
+            }
         }
 
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
