@@ -302,6 +302,10 @@ namespace Pelralix.TradeTiger.Portfolio
         {
             try
             {
+                PortfolioMarketWatchViewModel.LivePortfolioSelectionChanged -= PortfolioMWatchViewModel_LivePortfolioSelectionChanged;
+                PortfolioMarketWatchViewModel.LivePortfolioSelectionChanged += PortfolioMWatchViewModel_LivePortfolioSelectionChanged;
+                PortfolioMarketWatchViewModel.VirtualEquityPortfolioSelectionChanged -= PortfolioMWatchViewModel_VirtualEquityPortfolioSelectionChanged;
+                PortfolioMarketWatchViewModel.VirtualEquityPortfolioSelectionChanged += PortfolioMWatchViewModel_VirtualEquityPortfolioSelectionChanged;
                 // In live mode the two requests are raised first, and the live grid is then bound
                 // from LiveClientProfiles right away. In custom mode only the custom grid is
                 // filled.
@@ -408,6 +412,10 @@ namespace Pelralix.TradeTiger.Portfolio
                 {
 
                     gcCustomPortfolioMktWatch = gcPortfolioMktWatchCustom.FindName("cmbCustomPortfolioList") as GridControl;
+                    if (gcCustomPortfolioMktWatch != null)
+                    {
+                        gcCustomPortfolioMktWatch.ItemsSource = _portfolioMWatchViewModel.VirtualEquityScripwiseList;
+                    }
                     
                 }), DispatcherPriority.Render);
 
@@ -421,8 +429,6 @@ namespace Pelralix.TradeTiger.Portfolio
                 {
                     ProcessGetVirtualEquityDetailsScripwise(Constants.TradeRequestTranCode.VirtualEquityAllPositionRequest, Constants.SelectedPortfolioId, _customPortfolioRequest.ToString());
                 }
-
-                gcCustomPortfolioMktWatch.ItemsSource = _portfolioMWatchViewModel.VirtualEquityScripwiseList;
             }
             catch (Exception ex)
             {
@@ -441,6 +447,8 @@ namespace Pelralix.TradeTiger.Portfolio
             // Removes every subscriber. A view that is loaded again needs its handlers attached
             // again.
             OnOrderReportRequest = null;
+            PortfolioMarketWatchViewModel.LivePortfolioSelectionChanged -= PortfolioMWatchViewModel_LivePortfolioSelectionChanged;
+            PortfolioMarketWatchViewModel.VirtualEquityPortfolioSelectionChanged -= PortfolioMWatchViewModel_VirtualEquityPortfolioSelectionChanged;
         }
 
         /// <summary>
