@@ -30,7 +30,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
             InitializeComponent();
 
             dt = new DataTable();
-            DataColumn StrikePrice = new DataColumn("StrikePrice", typeof(string));
+            DataColumn StrikePrice = new DataColumn("StrikePrice", typeof(double));
             DataColumn BuyCost = new DataColumn("BuyCost", typeof(string));
             DataColumn SellCost = new DataColumn("SellCost", typeof(string));
             DataColumn AvgBuyCost = new DataColumn("AvgBuyCost", typeof(string));
@@ -59,13 +59,17 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
             DataView dv = null;
             try
             {
+                dt.Rows.Clear();
+                HashSet<int> filledStrikes = new HashSet<int>();
                 foreach (int strVal in cpay.PutStrikeList)
                 {
-                    FillPayOff(cpay, strVal);
+                    if (filledStrikes.Add(strVal))
+                        FillPayOff(cpay, strVal);
                 }
                 foreach (int strVal in cpay.CallStrikeList)
                 {
-                    FillPayOff(cpay, strVal);
+                    if (filledStrikes.Add(strVal))
+                        FillPayOff(cpay, strVal);
                 }
                 // The grid is unbound before rebinding so it picks up the new rows. When the table
                 // is empty, the grid is left with no source.
@@ -102,7 +106,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                 {
                     DataRow dr = dt.NewRow();
                     // Strikes are kept as integers scaled by 100, so 1050025 becomes 10500.25. The
-                    // column is typed string, so the value is stored as its text form.
+                    // column is typed double, so the value is stored as a number.
                     dr["StrikePrice"] = (Convert.ToDouble((object)iStrikePrice, CultureInfo.InvariantCulture) / 100d);
                     // Put values fill the buy columns and call values fill the sell columns. Both
                     // are scaled down by 100, like the strike.
@@ -151,6 +155,12 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
 
             //file is not locked
             return false;
+        }
+
+        private void ReportExportError(Exception ex)
+        {
+            GlobalLogger.LogException(MethodInfo.GetCurrentMethod().DeclaringType, MethodInfo.GetCurrentMethod().Name, ex);
+            Dispatcher.BeginInvoke(new Action(() => Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show("Export could not be completed. " + ex.Message, "Export")));
         }
 
         /// <summary>
@@ -227,8 +237,8 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                 }
                                 writetext.Close();
                             }
-                            catch (IOException) { }
-                            catch (Exception) { }
+                            catch (IOException ex) { ReportExportError(ex); }
+                            catch (Exception ex) { ReportExportError(ex); }
                         }
                     });
             Thread td = new Thread(thrstrt);
