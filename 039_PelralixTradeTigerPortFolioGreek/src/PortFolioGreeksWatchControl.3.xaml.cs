@@ -90,7 +90,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                         {
                             if (Modules == Constants.AlphaTradeModules)
                             {
-                                datarow[Constants.LotSize] = ModuleLotSize[Convert.ToInt32(scripCode, CultureInfo.InvariantCulture)];
+                                datarow[Constants.LotSize] = ktokenvLotSize[Convert.ToInt32(scripCode, CultureInfo.InvariantCulture)];
                             }
                             else
                             { 
@@ -183,9 +183,9 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                         dthedge.AcceptChanges();
 
                         gridHedgePortfolio.ItemsSource = dthedge;
-                        // Average price is recalculated only when ga has items, because
-                        // SelectedItem is read from it.
-                        if (ga.Items.Count > 0)
+                        // Average price is recalculated only when ga has items and a selection,
+                        // because SelectedItem is read from it.
+                        if (ga.Items.Count > 0 && ga.SelectedItem != null)
                         {
                             CalculateAvgPrice(this, ga.SelectedItem.ToString(), Constants.DtIsSelectedhedge);
                         }
