@@ -65,11 +65,12 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                     else
                     {
                         // For this expiry type, an underlying not listed in dn is refused with a
-                        // message and undlying keeps its old value. The strike load below still
-                        // runs for the selected item.
+                        // message and undlying keeps its old value. Nothing further is loaded
+                        // for the refused item.
                         if (this.et.SelectedItem.ToString() == StringTable.Get(1207) && PortFolioGreeksWatchControl.dn.Contains(this.eu.SelectedItem.ToString()) == false)
                         {
                             CustomMessageBox.CustomMessageBox.MessageBoxResult mr = CustomMessageBox.CustomMessageBox.Show(StringTable.Get(7594));
+                            return;
                         }
                         else
                         {
@@ -118,13 +119,13 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                     this.db = new List<int>();
                     if (this.et.SelectedItem.ToString() == StringTable.Get(1207))
                     {
-                        // This self-join pairs each matching option row with every row of the same
-                        // underlying and expiry. One strike can therefore be added several times,
-                        // once per matching row.
+                        // This self-join pairs each matching option row with every option row of
+                        // the same underlying and expiry. A strike already in the list is skipped.
                         foreach (var item in (from u in PortFolioGreeksWatchControl.rnScripMaster.Values
                                               join u2 in PortFolioGreeksWatchControl.rnScripMaster.Values
                                               on new { u.Underlying, u.Expiry } equals new { u2.Underlying, u2.Expiry }
                                               where u.OptionType == StringTable.Get(1393)
+                                              where u2.OptionType == StringTable.Get(1393)
                                               where u.Underlying == this.eu.SelectedItem.ToString()
                                               orderby u2.StrikePrice
                                               select new { Strike = u2.StrikePrice }))
@@ -132,7 +133,11 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                             // Strikes are kept as integers in hundredths, for example 152.5
                             // becomes 15250. Convert.ToInt32 rounds the float to the nearest
                             // integer rather than truncating.
-                            this.db.Add(Convert.ToInt32(item.Strike * 100f));
+                            int strike = Convert.ToInt32(item.Strike * 100f);
+                            if (this.db.Contains(strike) == false)
+                            {
+                                this.db.Add(strike);
+                            }
                         }
                     }
                     else
