@@ -23,7 +23,11 @@ namespace Pelralix.TradeTiger.PriceAlert
             KeyGesture shortCutBuy = new KeyGesture(Key.B, ModifierKeys.Alt);
             // BuyCommand is static and shared by every pop-up; the window's CommandBinding routes
             // Alt+B to MyCommandExecuted.
-            PriceAlertPopUp.BuyCommand.InputGestures.Add(shortCutBuy);
+            if (!_buyGestureAdded)
+            {
+                PriceAlertPopUp.BuyCommand.InputGestures.Add(shortCutBuy);
+                _buyGestureAdded = true;
+            }
             // Focus set before the window is shown may not take effect, so Loaded sets it again.
             Keyboard.Focus(btnChart);
          
@@ -43,6 +47,7 @@ namespace Pelralix.TradeTiger.PriceAlert
         #endregion
         #region Properties
         public static RoutedCommand BuyCommand = new RoutedCommand();
+        private static bool _buyGestureAdded;
         public string Exchange { get { return _exchange; } set { _exchange = value; } }
         public string ScripCode { get { return _scripCode; } set { _scripCode = value; } }
         private string _exchange;
