@@ -301,6 +301,8 @@ namespace Pelralix.TradeTiger.RelativeStrength
             finally
             {
                 // Runs on every selection change, including when an exception was logged.
+                chkSBullish.Checked -= chkSBullish_Checked;
+                chkSBullish.Unchecked -= chkSBullish_Unchecked;
                 chkSBullish.Checked += chkSBullish_Checked;
                 chkSBullish.Unchecked += chkSBullish_Unchecked;
             }
@@ -352,6 +354,8 @@ namespace Pelralix.TradeTiger.RelativeStrength
             }
             finally
             {
+                chkSBullishReversal.Checked -= chkSBullishReversal_Checked;
+                chkSBullishReversal.Unchecked -= chkSBullishReversal_Unchecked;
                 chkSBullishReversal.Checked += chkSBullishReversal_Checked;
                 chkSBullishReversal.Unchecked += chkSBullishReversal_Unchecked;
             }
@@ -401,6 +405,8 @@ namespace Pelralix.TradeTiger.RelativeStrength
             }
             finally
             {
+                chkSBearishReversal.Checked -= chkSBearishReversal_Checked;
+                chkSBearishReversal.Unchecked -= chkSBearishReversal_Unchecked;
                 chkSBearishReversal.Checked += chkSBearishReversal_Checked;
                 chkSBearishReversal.Unchecked += chkSBearishReversal_Unchecked;
             }
@@ -449,6 +455,8 @@ namespace Pelralix.TradeTiger.RelativeStrength
             }
             finally
             {
+                chkSBearish.Checked -= chkSBearish_Checked;
+                chkSBearish.Unchecked -= chkSBearish_Unchecked;
                 chkSBearish.Checked += chkSBearish_Checked;
                 chkSBearish.Unchecked += chkSBearish_Unchecked;
             }
