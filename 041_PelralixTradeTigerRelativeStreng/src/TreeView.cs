@@ -126,9 +126,10 @@ namespace Pelralix.TradeTiger.RelativeStrength
             else
                 if (new Regex("^[0-9]+$").IsMatch((string)value))
                 {
-                    // Convert.ToInt16 throws OverflowException when the digits exceed 32767, for
-                    // example "40000". Leading zeros pass, so "007" is accepted as 7.
-                    if (Convert.ToInt16(value) < 1)
+                    // Digits beyond 32767, for example "40000", do not parse and are rejected.
+                    // Leading zeros pass, so "007" is accepted as 7.
+                    short quantity;
+                    if (!short.TryParse((string)value, out quantity) || quantity < 1)
                     {
                         return new ValidationResult(false, "Enter Quantity!!");
                     }
@@ -167,9 +168,9 @@ namespace Pelralix.TradeTiger.RelativeStrength
                 if (new Regex("^[0-9]*\\.?[0-9]+$").IsMatch((string)value))
                 {
                     // The lower bound rejects zero, so "0.000" fails and "0.001" passes.
-                    // Convert.ToDecimal uses the current culture, so the "." must match its
-                    // decimal separator.
-                    if (Convert.ToDecimal(value) < 0.001M)
+                    // Convert.ToDecimal uses the invariant culture, so the "." is always read as
+                    // the decimal separator.
+                    if (Convert.ToDecimal(value, System.Globalization.CultureInfo.InvariantCulture) < 0.001M)
                     {
                         return new ValidationResult(false, "Enter Price!!");
                     }
