@@ -39,9 +39,8 @@ namespace Pelralix.TradeTiger.RelativeStrength
 
                     var lstStyle1 = Common.GetWatchItemList(TableName, new[] { GlobalVariables.Variant });
 
-                    // This is declared outside the strategy loop, so after the loop it holds only
-                    // the list built for the last strategy. The per-symbol step further down works
-                    // on that list alone.
+                    // This is declared outside the strategy loop and collects the lists built for
+                    // every strategy. The per-symbol step further down works on the combined list.
                     List<RSIDataSelective> oListData = null;
                     for (int ist = 0; ist < styleOptions.Length; ist++)
                     {
@@ -54,16 +53,17 @@ namespace Pelralix.TradeTiger.RelativeStrength
                         // A row is kept only if its SymbolCode matches an ExchangeToken in the
                         // watch list for this index and Variant, and it also belongs to the
                         // current index and strategy.
-                        oListData = lstData.Join(lstStyle1, itm => itm.SymbolCode, itm => itm.ExchangeToken, (itm, itm1) => new { Item = itm, WatchItem = itm1 }).Where(pair => ind11(pair.Item)).Select(pair => pair.Item).Distinct().ToList();
+                        List<RSIDataSelective> lstStyleData = lstData.Join(lstStyle1, itm => itm.SymbolCode, itm => itm.ExchangeToken, (itm, itm1) => new { Item = itm, WatchItem = itm1 }).Where(pair => ind11(pair.Item)).Select(pair => pair.Item).Distinct().ToList();
 
                         // The database call runs before the extra rows are merged in below, so it
                         // receives only the watch-list-matched rows.
-                        RSIDatabase.Instance.AddItemToRSIDBAndLiveRSI(TableName, Style, oListData);
+                        RSIDatabase.Instance.AddItemToRSIDBAndLiveRSI(TableName, Style, lstStyleData);
 
                         // This holds every row for this index and strategy, whether or not it is
                         // on the watch list.
                         List<RSIDataSelective> lstArg21 = lstData.Where(ind11).Distinct().ToList();
-                        Common.AddListItem1oFListItem2(oListData, lstArg21);
+                        Common.AddListItem1oFListItem2(lstStyleData, lstArg21);
+                        oListData = oListData == null ? lstStyleData : oListData.Union(lstStyleData).ToList();
                     }
 
                     // The check guards against an index with no strategy codes, where the loop
