@@ -17,28 +17,28 @@ namespace Pelralix.TradeTiger.RelativeStrength
         {
             try
             {
-                List<Pelralix.TradeTiger.Global.RSIDataSelective> ToUnLockData = null;
+                List<Pelralix.TradeTiger.Global.RSIDataSelective> ToUnLockData = new List<Pelralix.TradeTiger.Global.RSIDataSelective>();
                 // Only indices that also appear in cy are rewritten per index and per stock;
                 // Distinct gives each index one pass.
                 string[] distTickerList = (RSI.Join(cy, OuterKey => OuterKey.IndexValue, innerKey => innerKey.IndexCode, (OuterKey, innerKey) => OuterKey.IndexValue).Distinct()).ToArray();
                 List<MarketWatchItem> base_file = null;
                 foreach (var item in distTickerList)
                 {
-                    // Only the last processed index's records survive in ToUnLockData; if no index
-                    // matched cy it stays null and the AddRange near the end throws, so the method
-                    // returns null.
-                    ToUnLockData = new List<RSIDataSelective>(RSI.Where(x => x.IndexValue == item).Distinct().ToList());
+                    // Records of every processed index are collected in ToUnLockData; if no index
+                    // matched cy it stays empty.
+                    ToUnLockData.AddRange(RSI.Where(x => x.IndexValue == item).Distinct().ToList());
                     Global.FileHandling.DeleteProtectedData(Global.HashTables.RsIndicatorTablesHashTable(), item, RSI.Where(x => x.IndexValue == item).Distinct().ToList());
                     string[] TickerList = RSI.Where(x => x.IndexValue == item).Select(x => x.TickerId).Distinct().ToArray();
                     base_file = Global.FileHandling.ReadMarketWatchItems(item, new string[] { Global.FileAndFolderPaths.getTCSVFileExtentionPath() });
-                    List<RSIDataSelective> MWList = null;
+                    List<RSIDataSelective> MWList = new List<RSIDataSelective>();
                     foreach (var ticker in TickerList)
                     {
-                        MWList = RSI.Join(base_file, outerKeySelector => outerKeySelector.TickerId, innerKeySelector => innerKeySelector.NseCode, (outerKeySelector, innerKeySelector) => new { d1 = outerKeySelector, d2 = innerKeySelector }).Where(x => x.d1.TickerId == ticker).Select(x => x.d1).Distinct().ToList();
+                        List<RSIDataSelective> tickerMWList = RSI.Join(base_file, outerKeySelector => outerKeySelector.TickerId, innerKeySelector => innerKeySelector.NseCode, (outerKeySelector, innerKeySelector) => new { d1 = outerKeySelector, d2 = innerKeySelector }).Where(x => x.d1.TickerId == ticker).Select(x => x.d1).Distinct().ToList();
                         // Keeps one record per stock table for this ticker, so duplicate rows are
                         // not appended twice.
-                        MWList = MWList.GroupBy(x => x.stockTable).Select(g => g.First(x => x.TickerId == ticker)).ToList();
-                        Global.FileHandling.AppendProtectedData(Global.HashTables.RsIndicatorTablesHashTable(), item, ticker, MWList);
+                        tickerMWList = tickerMWList.GroupBy(x => x.stockTable).Select(g => g.First(x => x.TickerId == ticker)).ToList();
+                        Global.FileHandling.AppendProtectedData(Global.HashTables.RsIndicatorTablesHashTable(), item, ticker, tickerMWList);
+                        MWList.AddRange(tickerMWList);
                         List<RSIDataSelective> selectedRSI = RSI.Where(x => x.TickerId == ticker).Distinct().ToList();
                         // These records go into MWList after the append, so they are not written
                         // for this ticker but are still deleted by NseCode below.
