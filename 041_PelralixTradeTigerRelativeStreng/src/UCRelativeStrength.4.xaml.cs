@@ -54,8 +54,8 @@ namespace Pelralix.TradeTiger.RelativeStrength
                 {
                     string text = dataTable.Columns[i].ToString();
                     // Commas in a header are swapped for semicolons so the header keeps one field
-                    // per column. Row values are written unchanged, so a comma in a name or type
-                    // adds an extra field.
+                    // per column. Row values that contain a comma or a quote are written inside
+                    // quotes, with inner quotes doubled.
                     if (text.Contains(","))
                     {
                         text = text.Replace(',', ';');
@@ -77,7 +77,13 @@ namespace Pelralix.TradeTiger.RelativeStrength
                         // still written to keep the column count.
                         if (!Convert.IsDBNull(row[j]))
                         {
-                            streamWriter.Write(row[j].ToString());
+                            string value = row[j].ToString();
+                            if (value.Contains(",") || value.Contains("\""))
+                            {
+                                value = "\"" + value.Replace("\"", "\"\"") + "\"";
+                            }
+
+                            streamWriter.Write(value);
                         }
 
                         if (j < num - 1)
@@ -96,6 +102,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
                 // Only the source and stack trace are logged, not the message. Rows written before
                 // the failure stay in the file.
                 GeneralEvents.Reference.Log(null, string.Concat("SaveToCSV: ", ex.Source, " ", ex.StackTrace));
+                MessageBox.Show("The file could not be saved completely: " + ex.Message, "Save to CSV", MessageBoxButton.OK, MessageBoxImage.Error);
             }
             finally
             {
