@@ -203,7 +203,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
                             // c_string keep it for later lookups.
                             pc_string = _objTTICommon.AllSelectedDmdWon;
                             c_string = _objTTICommon.AllSelectedDmdWon;
-                            (cbFilter.Items[0] as ComboBoxItem).IsSelected = true;
+                            (cbFilter.Items[9] as ComboBoxItem).IsSelected = true;
                         }
                     }
                 }
@@ -336,7 +336,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
                             // Both strings keep the unlisted full-period index.
                             pc_string = _objTTICommon.AllSelectedDmdWon;
                             c_string = _objTTICommon.AllSelectedDmdWon;
-                            (cbFilter.Items[0] as ComboBoxItem).IsSelected = true;
+                            (cbFilter.Items[9] as ComboBoxItem).IsSelected = true;
                         }
                     }
                 }
