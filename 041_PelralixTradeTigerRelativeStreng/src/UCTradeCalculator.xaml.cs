@@ -503,6 +503,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
                 {
                     targetPriceValue = Convert.ToSingle(grdDetail.GetCellValue(gvDetail.FocusedRowHandle, "ExitPrice").ToString());
                     stopLossValue = Convert.ToSingle(grdDetail.GetCellValue(gvDetail.FocusedRowHandle, "StopLoss").ToString());
+                    buyPrice = Convert.ToSingle(grdDetail.GetCellValue(gvDetail.FocusedRowHandle, "BuyPrice").ToString());
 
                     if ((OrderTypes)Enum.Parse(typeof(OrderTypes), grdDetail.GetCellValue(gvDetail.FocusedRowHandle, "OrderType").ToString()) == OrderTypes.Long)
                     {
@@ -510,7 +511,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
                         {
                             CustomMessageBox.MessageBoxResult sucessMessage = CustomMessageBox.Show("Please enter valid Stop Loss", Constants.MsgHeader, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         }
-                        else if (stopLossValue <= targetPriceValue)
+                        else if (stopLossValue >= buyPrice)
                         {
                             CustomMessageBox.MessageBoxResult sucessMessage = CustomMessageBox.Show("Stop Loss cannot be greater than or equal to Buy Price", Constants.MsgHeader, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         }
@@ -521,7 +522,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
                         {
                             CustomMessageBox.MessageBoxResult sucessMessage = CustomMessageBox.Show("Please enter valid stop loss", Constants.MsgHeader, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         }
-                        else if (stopLossValue >= targetPriceValue)
+                        else if (stopLossValue <= buyPrice)
                         {
                             CustomMessageBox.MessageBoxResult sucessMessage = CustomMessageBox.Show("Stop Loss cannot be less than or equal to Buy Price", Constants.MsgHeader, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         }
@@ -964,6 +965,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
                     {
                         var backFromdiskObj = (ObservableCollection<TradeCalculator>)new BinaryFormatter().Deserialize(stream);
                         this.tcCollection = new ObservableCollection<TradeCalculator>(backFromdiskObj);
+                        tvCalculators.ItemsSource = this.tcCollection;
                         stream.Close();
                         File.Delete(dataFilePath);
                     }
@@ -1019,8 +1021,8 @@ namespace Pelralix.TradeTiger.RelativeStrength
 
                                 if (riskValue > 0 && riskValue <= 100)
                                 {
-                                    int val;
-                                    var isvalProper = int.TryParse(txtAccountSize.Text, out val);
+                                    float val;
+                                    var isvalProper = float.TryParse(txtAccountSize.Text, out val);
 
                                     riskValue = (val * riskValue) / 100;
                                 }
