@@ -37,12 +37,12 @@ namespace Pelralix.TradeTiger.ReportServices
             Pelralix.TradeTiger.Global.OrderCurrentStatus status;
             _btpSqrOffTable.Rows.Clear();
             RequestUtilityNew reference = RequestUtilityNew.ObjRequestUtilityNew;
-            string columnName = "Symbol";
-            // Scrip-wise reports filter the order data on TradeTime, and all other options filter
-            // on Symbol.
+            string columnName = "TradeTime";
+            // Scrip-wise reports filter the order data on Symbol, and all other options filter
+            // on TradeTime.
             if (reportOptions == ReportOptions.ScripWise)
             {
-                columnName = "TradeTime";
+                columnName = "Symbol";
             }
             DataRow[] rowArray = reference.GetData(columnName, selectedScripName);
             int index = 0;
@@ -104,8 +104,8 @@ namespace Pelralix.TradeTiger.ReportServices
             // their own price, "-" and remaining quantity.
             if (isSquareOff && ((rowArray != null) && (rowArray.Length > 0)))
             {
-                row["LimitPrice"] = rowArray[0]["RemainingQty"].ToString();
-                row["AfterOrderId"] = rowArray[0]["Status"].ToString();
+                row["LimitPrice"] = rowArray[0]["Price"].ToString();
+                row["AfterOrderId"] = rowArray[0]["RequestOrderId"].ToString();
                 row["AfterNetQty"] = rowArray[0]["NetQty"].ToString();
             }
             else
