@@ -133,7 +133,7 @@ namespace Pelralix.TradeTiger.ReportServices
                                 ProcessDataPending();
                             }
                         }
-                        else if (fetchData[9].Equals(ConstantStrings.TradeTigerConstantStrings.RESPONSE_CODE_901))
+                        else if (!fetchData[9].Equals(ConstantStrings.TradeTigerConstantStrings.RESPONSE_CODE_901))
                         {
                             if (IsLastReceived == false)
                             {
