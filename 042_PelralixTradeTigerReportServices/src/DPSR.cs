@@ -144,7 +144,9 @@ namespace Pelralix.TradeTiger.ReportServices
                             // Replays re-enter ProcessReport on this same instance while XMLlist
                             // is still locked. Every shared counter and field is changed during
                             // that re-entry.
+                            var headerRecordStart = dataColumnNunmberStart;
                             ProcessXMLDATA();
+                            dataColumnNunmberStart = headerRecordStart;
                         }
                     }
                     else
@@ -377,7 +379,12 @@ namespace Pelralix.TradeTiger.ReportServices
                                     else
                                         dtDPSRReportfOrSharing = dtDPSRReportTemp;
 
-                                    foreach (DataRow dr in dtDPSRReportfOrSharing.Rows)
+                                    DataRow[] sharingRows;
+                                    lock (dtDPSRReportfOrSharing)
+                                    {
+                                        sharingRows = dtDPSRReportfOrSharing.Rows.Cast<DataRow>().ToArray();
+                                    }
+                                    foreach (DataRow dr in sharingRows)
                                     {
                                         try
                                         {
