@@ -376,6 +376,9 @@ namespace Pelralix.TradeTiger.ReportServices
             {
                 // Write log for exception
                 GeneralEvents.Reference.OnLogError(null, new ErrorMessageEventArgs("FOTurnOverDataStorage.LoadStoredData", ex.Message, ex.StackTrace));
+
+                // Cached file unusable, so ask for fresh data instead
+                TSRequest.GetData.SendDataRequest();
             }
         }
 
