@@ -190,7 +190,7 @@ namespace Pelralix.TradeTiger.ReportServices
             try
             {
                 Dispose(true);
-                GC.SuppressFinalize(true);
+                GC.SuppressFinalize(this);
 
             }
             catch (Exception ex)
@@ -209,8 +209,8 @@ namespace Pelralix.TradeTiger.ReportServices
             {
                 if (isDisposing)
                 {
-                    NotifyRM.SetNotifyRM(DataStorage.FORankings.NotifyRM[0], false);
                     reference = null;
+                    NotifyRM.SetNotifyRM(DataStorage.FORankings.NotifyRM[0], false);
                 }
             }
             catch (Exception ex)
