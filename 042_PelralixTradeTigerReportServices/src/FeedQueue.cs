@@ -110,6 +110,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 if (_thread.ThreadState == ThreadState.Aborted || _thread.ThreadState == System.Threading.ThreadState.Stopped)
                 {
                     _thread = new Thread(FeedRequest);
+                    _thread.CurrentCulture = Constants.AppCulterInfo;
                     _thread.Name = "TT_FD_PELRALIXFEED";
                     _thread.IsBackground = true;
                     _thread.Start();
