@@ -71,11 +71,15 @@ namespace Pelralix.TradeTiger.ReportServices
                     {
                         if (inData[startposition].IndexOf(Common.NoInformation) < 0)
                         {
-                            // Empty names are skipped, so the name list can be shorter than the
-                            // number of fields read.
+                            // Empty names are kept as empty entries, so the name list stays
+                            // aligned with the fields read.
                             if (!string.IsNullOrEmpty(inData[startposition]))
                             {
                                 rowData.Add(inData[startposition]);
+                            }
+                            else
+                            {
+                                rowData.Add(string.Empty);
                             }
                             iBlankRecDRCount++;
                             recordcount++;
@@ -98,11 +102,11 @@ namespace Pelralix.TradeTiger.ReportServices
                 }
 
                 int i = 0;
-                // The value buffer is sized to the number of names, so a message with more values
-                // than names overruns it.
+                // The value buffer is sized to the number of names; values beyond the last name
+                // are not read.
                 recordcount = ReportsManager.MXLimitStatementReports.Count;
                 oLimitstate = new object[recordcount];
-                for (int j = dataColumnNunmberStart; j < inData.GetUpperBound(0); j++)
+                for (int j = dataColumnNunmberStart; j < inData.GetUpperBound(0) && i < oLimitstate.Length; j++)
                 {
                     if (inData[j].IndexOf(Common.NoInformation) < 0)
                     {
@@ -300,7 +304,10 @@ namespace Pelralix.TradeTiger.ReportServices
                         }
                         if (drUnrealisedSpl.Length != 0)
                         {
-                            drMTMSpl[0][1] = Bpl.ToString();
+                            if (drMTMSpl.Length != 0)
+                            {
+                                drMTMSpl[0][1] = Bpl.ToString();
+                            }
                             // The cached slots are overwritten too, so later recalculations use
                             // the live figures instead of the feed's values.
                             oLimitstate[7] = Bpl.ToString();
