@@ -105,7 +105,11 @@ namespace Pelralix.TradeTiger.ReportServices
                         // The replay runs only after isDtCreated is set. Each queued message then
                         // goes through the data-row branch instead of being queued again.
                         if (eventReports.Count > 0)
+                        {
+                            int headerDataStart = dataColumnNunmberStart;
                             UpdateReceivedRecord();
+                            dataColumnNunmberStart = headerDataStart;
+                        }
                     }
                     else
                     {
@@ -756,7 +760,7 @@ namespace Pelralix.TradeTiger.ReportServices
                         FC_ProcessCalculatedField(drFuture[0], tick);
                     }
 
-                    DataRow[] drOption = dtNFNetPostionReport.Select("Scripcode='" + tick.ScripCode + "' AND ContractType='" + DERContractType.Futcds + "'");
+                    DataRow[] drOption = dtNFNetPostionReport.Select("Scripcode='" + tick.ScripCode + "' AND " + NFNetPositionColumn.InstrumentName + "='" + Constants.Instrument.OPTCUR + "'");
                     if (drOption.Length != 0)
                     {
                         isCurrencyUpdated = true;
