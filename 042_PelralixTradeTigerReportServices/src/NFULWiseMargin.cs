@@ -120,9 +120,11 @@ namespace Pelralix.TradeTiger.ReportServices
                         isMsgDownloadCompleted = true;
                         if (lstPendingConfirmationMessages.Count > 0)
                         {
-                            // Confirmations that arrived before the header are replayed now that
+                            // Data messages that arrived before the header are replayed now that
                             // the column count is known.
+                            int headerColumnStart = dataColumnNunmberStart;
                             UpdateNFULWiseMarginReportWithUpdatedConfMsg();
+                            dataColumnNunmberStart = headerColumnStart;
                         }
                     }
                     else if (fetchData[9] != Common.TimeStamp)
@@ -400,9 +402,9 @@ namespace Pelralix.TradeTiger.ReportServices
                 {
                     foreach (var updatePendingConfMsg in lstPendingConfirmationMessages)
                     {
-                        // Replay runs through the same client-id filter, so queued messages for
-                        // other clients are dropped.
-                        ProcessConfirmation(updatePendingConfMsg);
+                        // Replay runs through the same report path, so each queued message is
+                        // parsed and counted as a data message.
+                        ProcessReport(updatePendingConfMsg, ReportsName.NFULWiseMargin);
                     }
                 }
                 catch (Exception ex)
