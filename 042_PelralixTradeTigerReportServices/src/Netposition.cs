@@ -281,12 +281,13 @@ namespace Pelralix.TradeTiger.ReportServices
                     // Counters and state are reset before publishing, so the next "4903" header
                     // starts a fresh download.
                     processStatus = false;
-                    totalCrntRecdCountNCNet = TemptotalCrntRecdCountNetPos = 0;
+                    TemptotalCrntRecdCountNetPos = 0;
                     ReportsUtility.RemoveLastReportReq(ReportsName.NET_POSITION_REPORTS);
 
                     // Moves any rows still in the temp table into the main table and rebuilds the
                     // turnover rows before the grid is refreshed.
                     ProcessingFullReportData(totalRecordCount);
+                    totalCrntRecdCountNCNet = 0;
 
                     DataTable dtNetPositionReport = null;
                     lock (dtNetTurnOverReport)
@@ -575,8 +576,8 @@ namespace Pelralix.TradeTiger.ReportServices
         {
             try
             {
-                // One array is reused for every row. If a row fails partway, the values left from
-                // the previous row are still added under the lock below.
+                // One array is reused for every row. A row that fails partway is skipped, so no
+                // partial or previous values are added under the lock below.
                 object[] values = new object[18];
                 string net;
                 string scripCode = Empty;
@@ -628,6 +629,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     catch (Exception ex)
                     {
                         GlobalLogger.LogWrite(GeneralEvents.Reference, "Netposition::GetCashEquityData()", ex.Message + " " + ex.StackTrace);
+                        continue;
                     }
                     lock (dtNetTurnOverReport)
                     {
@@ -703,6 +705,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     catch (Exception ex)
                     {
                         GlobalLogger.LogWrite(GeneralEvents.Reference, "Netposition::ProcessAddedList()", ex.Message + " " + ex.StackTrace);
+                        continue;
                     }
                     lock (dtNetTurnOverReport)
                     {
@@ -774,6 +777,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     catch (Exception ex)
                     {
                         GlobalLogger.LogWrite(GeneralEvents.Reference, "Netposition::ProcessFutureData():0", ex.Message + " " + ex.StackTrace);
+                        continue;
                     }
                     lock (dtNetTurnOverReport)
                     {
@@ -868,10 +872,9 @@ namespace Pelralix.TradeTiger.ReportServices
 
                     lock (dtNetTurnOverReport)
                     {
-                        // The filter reads from the cash-market pass's Asset column, and the local
-                        // variables appear to be swapped against the column names. Values that
-                        // contain a quote break the filter expression.
-                        DataRow[] turnOverRows = dtNetTurnOverReport.Select("SecurityCode = '" + exchange + "' and TradingSymbol='" + scripCode + "' and Asset = 'CASH MARKET'");
+                        // The filter matches the cash-market pass's CAPITALMARKET rows of the
+                        // instrument. Values that contain a quote break the filter expression.
+                        DataRow[] turnOverRows = dtNetTurnOverReport.Select("SecurityCode = '" + scripCode + "' and TradingSymbol='" + exchange + "' and Asset = 'CAPITALMARKET'");
                         if (turnOverRows.Length != 0)
                         {
                             turnOverRows[0].BeginEdit();
@@ -980,7 +983,7 @@ namespace Pelralix.TradeTiger.ReportServices
 
                     lock (dtNetTurnOverReport)
                     {
-                        DataRow[] turnOverRows = dtNetTurnOverReport.Select("SecurityCode = '" + net + "' and TradingSymbol='" + scripCode + "' and Asset = 'FORWARD OPTION CHANGE'");
+                        DataRow[] turnOverRows = dtNetTurnOverReport.Select("SecurityCode = '" + scripCode + "' and TradingSymbol='" + net + "' and Asset = 'FORWARDOPTIONCHANGE'");
                         if (turnOverRows.Length != 0)
                         {
                             turnOverRows[0].BeginEdit();
@@ -1095,9 +1098,9 @@ namespace Pelralix.TradeTiger.ReportServices
 
                     lock (dtNetTurnOverReport)
                     {
-                        // The Asset filter uses "FORWARDOPTIONCHANGE", so the lookup tests rows of
-                        // that segment. When nothing matches, a new FOREXFORWARD row is added.
-                        DataRow[] turnOverRows = dtNetTurnOverReport.Select("SecurityCode = '" + net + "' and TradingSymbol='" + scripCode + "' and Asset = 'FORWARDOPTIONCHANGE'");
+                        // The lookup tests FOREXFORWARD rows of the instrument. When nothing
+                        // matches, a new FOREXFORWARD row is added.
+                        DataRow[] turnOverRows = dtNetTurnOverReport.Select("SecurityCode = '" + scripCode + "' and TradingSymbol='" + net + "' and Asset = 'FOREXFORWARD'");
                         if (turnOverRows.Length != 0)
                         {
                             turnOverRows[0].BeginEdit();
@@ -1210,7 +1213,7 @@ namespace Pelralix.TradeTiger.ReportServices
 
                     lock (dtNetTurnOverReport)
                     {
-                        DataRow[] turnOverRows = dtNetTurnOverReport.Select("SecurityCode = '" + net + "' and TradingSymbol='" + scripCode + "' and Asset = 'FUTURE'");
+                        DataRow[] turnOverRows = dtNetTurnOverReport.Select("SecurityCode = '" + scripCode + "' and TradingSymbol='" + net + "' and Asset = 'FUTURE'");
                         if (turnOverRows.Length != 0)
                         {
                             turnOverRows[0].BeginEdit();
@@ -1260,7 +1263,7 @@ namespace Pelralix.TradeTiger.ReportServices
             {
                 lock (dtNetTurnOverReport)
                 {
-                    DataRow[] foundRows = (dtNetTurnOverReport).Select("SecurityCode='" + scripCode + "' and TradingSymbol='" + symbol + "' and Asset ='CASH MARKET'");
+                    DataRow[] foundRows = (dtNetTurnOverReport).Select("SecurityCode='" + scripCode + "' and TradingSymbol='" + symbol + "' and Asset ='CAPITALMARKET'");
                     try
                     {
                         if (foundRows.Length != 0)
@@ -1376,17 +1379,20 @@ namespace Pelralix.TradeTiger.ReportServices
         }
 
         /// <summary>
-        /// Subtracts orderQty from BackQueueQty on every matching cash row. This runs without
-        /// taking the turnover-table lock.
+        /// Subtracts orderQty from BackQueueQty on every matching cash row. This runs under the
+        /// turnover-table lock.
         /// </summary>
         public void UpdateBktQtyValue(string exchange, string scripCode, string orderQty)
         {
             try
             {
-                DataRow[] foundRows = dtNetTurnOverReport.Select("SecurityCode='" + scripCode + "' and TradingSymbol='" + exchange + "' and Asset ='CASH MARKET'");
-                foreach (var row in foundRows)
+                lock (dtNetTurnOverReport)
                 {
-                    row["BackQueueQty"] = Convert.ToInt32(row["BackQueueQty"]) - Convert.ToInt32(orderQty);
+                    DataRow[] foundRows = dtNetTurnOverReport.Select("SecurityCode='" + scripCode + "' and TradingSymbol='" + exchange + "' and Asset ='CAPITALMARKET'");
+                    foreach (var row in foundRows)
+                    {
+                        row["BackQueueQty"] = Convert.ToInt32(row["BackQueueQty"]) - Convert.ToInt32(orderQty);
+                    }
                 }
             }
             catch (Exception ex)
@@ -1477,6 +1483,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 catch (Exception ex)
                 {
                     GlobalLogger.LogWrite(GeneralEvents.Reference, "Netposition::ProcessData():0", ex.Message + " " + ex.StackTrace);
+                    continue;
                 }
                 lock (dtNetTurnOverReport)
                 {
