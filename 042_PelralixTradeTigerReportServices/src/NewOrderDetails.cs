@@ -181,10 +181,6 @@ namespace Pelralix.TradeTiger.ReportServices
                         // values that have not been adjusted yet.
                         ReportsUtility.OnDetailsReport(orderReportHeader.RequestId, ReportsName.NewOrderDetails, flag);
                         this.UpdatePriceIfTheOrderPending();
-                        // Runs after UpdatePriceIfTheOrderPending and works on LimitRate values
-                        // that call may already have changed. Changing the order changes the
-                        // results.
-                        SetLimitRate();
                     }
                 }
             }
