@@ -398,7 +398,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 _fnoTradeDetailsColumn[3].Header = @"Trade Time";
                 _fnoTradeDetailsColumn[3].TextAlignmentValue = TextAlignment.Left;
                 _fnoTradeDetailsColumn[3].TextColor = "WhiteTextLabel";
-                _fnoTradeDetailsColumn[4].Header = @"Trade Time";
+                _fnoTradeDetailsColumn[4].Header = @"Order Src.";
                 _fnoTradeDetailsColumn[4].TextAlignmentValue = TextAlignment.Left;
                 _fnoTradeDetailsColumn[4].TextColor = "WhiteTextLabel";
                 _fnoTradeDetailsColumn[5].Header = @"Expiry";
