@@ -49,9 +49,8 @@ namespace Pelralix.TradeTiger.ReportServices
                         B[count].ColumnType = "NUMERIC";
                         B[count].ColumnWidth = "70";
                     }
-                    // The switch compares the upper-cased name, so "ReferenceCode" and
-                    // "TB_AutoNumberIBT" can never match; those names keep only the name, type and
-                    // width set above, with no DisplayName or view position.
+                    // The switch compares the upper-cased name, so every case label is written in
+                    // upper case.
                     switch (i.ToUpper())
                     {
                         case "SCRIPNAME":
@@ -134,7 +133,7 @@ namespace Pelralix.TradeTiger.ReportServices
                             B[count].IsColEditable = true;
                             B[count].DisplayForView = 17;
                             break;
-                        case "ReferenceCode":
+                        case "REFERENCECODE":
                             B[count].DisplayName = "ReferenceCode";
                             B[count].IsColEditable = true;
                             B[count].DisplayForView = 18;
@@ -174,7 +173,7 @@ namespace Pelralix.TradeTiger.ReportServices
                             B[count].IsColEditable = true;
                             B[count].DisplayForView = 26;
                             break;
-                        case "TB_AutoNumberIBT":
+                        case "TB_AUTONUMBERIBT":
                             B[count].DisplayName = "TB_AutoNumberIBT";
                             B[count].IsColEditable = true;
                             B[count].DisplayForView = 27;
