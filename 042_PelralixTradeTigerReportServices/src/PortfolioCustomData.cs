@@ -179,6 +179,7 @@ namespace Pelralix.TradeTiger.ReportServices
             OnCrudStocks = null;
             OnAllPositionCompleted = null;
             OnEquityMFSummaryCompleted = null;
+            OnVirtualEquityDetailsScripwiseCompleted = null;
 
             _queData = null;
             _portfolioThread = null;
