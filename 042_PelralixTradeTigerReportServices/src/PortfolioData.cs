@@ -147,13 +147,15 @@ namespace Pelralix.TradeTiger.ReportServices
 
         public Portfolio GetLivePortfolio()
         {
-            // Throws if no portfolio data has arrived yet, since allPortfolio is then null.
-            return allPortfolio.FirstOrDefault(x => x.Portfolio_Type);
+            // Returns null if no portfolio data has arrived yet, since allPortfolio is then null.
+            Portfolio[] portfolios = allPortfolio;
+            return portfolios == null ? null : portfolios.FirstOrDefault(x => x.Portfolio_Type);
         }
 
         public IEnumerable<Portfolio> GetCustomPortfolio()
         {
-            return allPortfolio.Where(x => !x.Portfolio_Type);
+            Portfolio[] portfolios = allPortfolio;
+            return portfolios == null ? Enumerable.Empty<Portfolio>() : portfolios.Where(x => !x.Portfolio_Type);
         }
 
         public EquityTabAllPosition[] GetEquityAllPosition()
@@ -173,7 +175,8 @@ namespace Pelralix.TradeTiger.ReportServices
 
         public Portfolio GetPortfolioById(string portfolioId)
         {
-            return allPortfolio.FirstOrDefault(x => x.Portfolio_ID == portfolioId);
+            Portfolio[] portfolios = allPortfolio;
+            return portfolios == null ? null : portfolios.FirstOrDefault(x => x.Portfolio_ID == portfolioId);
         }
 
         #endregion
@@ -196,9 +199,9 @@ namespace Pelralix.TradeTiger.ReportServices
 new System.Runtime.Serialization.Json.DataContractJsonSerializer(
 typeof(EquityTabAllPosition[]));
 
-            // Encoded as ASCII, so non-ASCII characters become '?' before parsing.
+            // Encoded as UTF-8, so non-ASCII characters are kept intact for parsing.
             System.IO.MemoryStream ms = new System.IO.MemoryStream(
-       System.Text.Encoding.ASCII.GetBytes(JsonData));
+       System.Text.Encoding.UTF8.GetBytes(JsonData));
             ms.Position = 0;
             arrEquityAllPosition = (EquityTabAllPosition[])ser.ReadObject(ms);
 
