@@ -120,8 +120,8 @@ namespace Pelralix.TradeTiger.ReportServices
         /// </summary>
         public void ClearPortfolio()
         {
-            // Only ClearPortfolio and the tick thread take this lock. Add calls from the parser
-            // thread do not, so they can happen while a tick update is running.
+            // ClearPortfolio, the tick thread and the parser thread's Add calls all take this
+            // lock, so none of them runs while a tick update is running.
             lock (this)
             {
                 Clear();
@@ -136,8 +136,7 @@ namespace Pelralix.TradeTiger.ReportServices
             this.Clear();
             
             OnScripReq = null;
-            // Both worker threads keep looping. Once the queue fields are null, each DeQueue
-            // throws a NullReferenceException, which gets logged on every pass.
+            // Each worker thread leaves its loop once its queue field is null.
             reference = null;
             tradebookQueue = null;
             portfolioPermarketDataQueue = null;
@@ -172,7 +171,7 @@ namespace Pelralix.TradeTiger.ReportServices
         private void PortfolioTradebookThreadMethod()
         {
             Tuple<Constants.ReportType, string[]> result = null;
-            while (true)
+            while (tradebookQueue != null)
             {
                 try
                 {
@@ -212,7 +211,7 @@ namespace Pelralix.TradeTiger.ReportServices
         {
             Tick tick = null;
             PortfolioTick portfoliotick = null;
-            while (true)
+            while (portfolioPermarketDataQueue != null)
             {
                 try
                 {
@@ -261,10 +260,10 @@ namespace Pelralix.TradeTiger.ReportServices
             foreach (DataRow dataRow in dtTradebook.Rows)
             {
                 int quantity = Convert.ToInt32(dataRow["Qty"]);
+                transType = string.Empty;
                 if (Convert.ToInt32(dataRow["OfflineBuyQty"]) != 0 || Convert.ToInt32(dataRow["OfflineSellQty"]) != 0)
                 {
-                    // transType keeps its value from the previous row when a row has all four
-                    // quantities at zero.
+                    // transType stays empty when a row has all four quantities at zero.
                     transType = "Offline";
                 }
                 else if (Convert.ToInt32(dataRow["OnlineBuyQty"]) != 0 || Convert.ToInt32(dataRow["OnlineSellQty"]) != 0)
@@ -275,7 +274,10 @@ namespace Pelralix.TradeTiger.ReportServices
                 #region To do flow updates On Orders
 
                 tick = new PortfolioTick(Constants.ReportType.EQUITY);
-                tick.Rate = Convert.ToDouble(dataRow["Rate"]);
+                double rate;
+                if (!double.TryParse(Convert.ToString(dataRow["Rate"]), out rate))
+                    continue;
+                tick.Rate = rate;
                 tick.ScripCode = dataRow["ScripCode"].ToString();
                 tick.ScripName = dataRow["ScripName"].ToString();
                 tick.Quantity = quantity;
@@ -285,15 +287,18 @@ namespace Pelralix.TradeTiger.ReportServices
                 // The new tick is added only if no entry has the same ClientCode and ScripName.
                 // ClientCode is never set here, so the match relies on whatever PortfolioTick sets
                 // it to by default.
-                if (this.Where(pTick => pTick.ClientCode == tick.ClientCode && pTick.ScripName == tick.ScripName).Count() == 0)
+                lock (this)
                 {
-                    this.Add(tick);
+                    if (this.Where(pTick => pTick.ClientCode == tick.ClientCode && pTick.ScripName == tick.ScripName).Count() == 0)
+                    {
+                        this.Add(tick);
+                    }
                 }
                 #endregion
             }
 
-            // Scrip lists come from dtMarketData, and nothing shown here fills it. With no rows
-            // the list is empty and RaiseScripRequest does nothing.
+            // Scrip lists come from dtTradebook. With no rows the list is empty and
+            // RaiseScripRequest does nothing.
             RaiseScripRequest(GetPortfolioScrips(),true);
             RaiseScripRequest(GetPortfolioScrips(),true);
         }
@@ -313,7 +318,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 object[] column2 = null;
                 object[] column = null;
                 // Convert.ToInt32 throws on text that is not a number. The catch then logs the
-                // error and skips the packet without changing the counters.
+                // error, skips the packet and starts the running total over.
                 int currentRecord = Convert.ToInt32(tradeBookOrderRowHeader.CurrentRecord);
                 int totalRecord = Convert.ToInt32(tradeBookOrderRowHeader.TotalRecords);
 
@@ -449,6 +454,7 @@ namespace Pelralix.TradeTiger.ReportServices
             catch (Exception ex)
             {
                 GeneralEvents.Reference.OnDebugMessageRaised(this, ex.ToString());
+                TCT_RECIEVED_ROWCOUNT_TOTAL = 0;
             }
             finally
             {
@@ -464,6 +470,8 @@ namespace Pelralix.TradeTiger.ReportServices
 
             foreach (string columnName in lstColumns)
             {
+                if (dtTradebook.Columns.Contains(columnName))
+                    continue;
                 column = new DataColumn(columnName);
                 dtTradebook.Columns.Add(column);
             }
@@ -475,8 +483,8 @@ namespace Pelralix.TradeTiger.ReportServices
 
             PortfolioTick tick = null;
 
-            // Unlike the equity and demat paths, there is no duplicate check. dtDerivativesData
-            // keeps every row, so each packet adds the whole table to the collection again.
+            // dtDerivativesData keeps every row, so entries already held are skipped by the
+            // duplicate check below.
             foreach (DataRow dataRow in dtDerivativesData.Rows)
             {
                 int quantity = Convert.ToInt32(dataRow["NetQty"]);
@@ -484,13 +492,20 @@ namespace Pelralix.TradeTiger.ReportServices
                 // These entries are tagged DERIVATIVES, and that is the type ClearDematData
                 // removes.
                 tick = new PortfolioTick(Constants.ReportType.DERIVATIVES);
-                tick.Rate = Convert.ToDouble(dataRow["AvgRate"]);
+                double rate;
+                if (!double.TryParse(Convert.ToString(dataRow["AvgRate"]), out rate))
+                    continue;
+                tick.Rate = rate;
                 tick.ScripCode = dataRow["ScripCode"].ToString();
                 tick.ScripName = dataRow["ScripName"].ToString();
                 tick.Quantity = quantity;
                 tick.OrderType = "Offline";
                 tick.TransactionType = "";
-                this.Add(tick);
+                lock (this)
+                {
+                    if (this.Where(pTick => pTick.TradeType == Constants.ReportType.DERIVATIVES && pTick.ScripCode == tick.ScripCode && pTick.ScripName == tick.ScripName).Count() == 0)
+                        this.Add(tick);
+                }
             }
         }
 
@@ -618,6 +633,7 @@ namespace Pelralix.TradeTiger.ReportServices
             catch (Exception ex)
             {
                 GeneralEvents.Reference.OnDebugMessageRaised(this, ex.ToString());
+                TCO_RECIEVED_ROWCOUNT_TOTAL = 0;
             }
         }
 
@@ -627,6 +643,8 @@ namespace Pelralix.TradeTiger.ReportServices
 
             foreach (string columnName in lstColumns)
             {
+                if (dtDerivativesData.Columns.Contains(columnName))
+                    continue;
                 column = new DataColumn(columnName);
                 dtDerivativesData.Columns.Add(column);
             }
@@ -654,7 +672,10 @@ namespace Pelralix.TradeTiger.ReportServices
 
                 // Demat holdings are tagged EQUITY, so ClearDematData does not remove them.
                 portfoliotick = new PortfolioTick(Constants.ReportType.EQUITY);
-                portfoliotick.Rate = Convert.ToDouble(dataRow["Rate"]);
+                double rate;
+                if (!double.TryParse(Convert.ToString(dataRow["Rate"]), out rate))
+                    continue;
+                portfoliotick.Rate = rate;
                 portfoliotick.ScripCode = dataRow["ScripCode"].ToString();
                 portfoliotick.ScripName = dataRow["TD_SCRIPNAME"].ToString();
                 portfoliotick.Quantity = Convert.ToInt32(dataRow["TD_QUANTITY"]);
@@ -663,9 +684,12 @@ namespace Pelralix.TradeTiger.ReportServices
 
                 // The duplicate check works the same way as the equity path: by ClientCode and
                 // ScripName only.
-                if (this.Where(pTick => pTick.ClientCode == portfoliotick.ClientCode && pTick.ScripName == portfoliotick.ScripName).Count() == 0)
+                lock (this)
                 {
-                    this.Add(portfoliotick);
+                    if (this.Where(pTick => pTick.ClientCode == portfoliotick.ClientCode && pTick.ScripName == portfoliotick.ScripName).Count() == 0)
+                    {
+                        this.Add(portfoliotick);
+                    }
                 }
             }
             RaiseScripRequest(GetHoldingsScrip(), true);
@@ -742,11 +766,9 @@ namespace Pelralix.TradeTiger.ReportServices
                                 TC_COLUMN_INDEX = TC_COLUMN_INDEX + TCT_RECIEVED_ROWCOUNT_CURRENT;
                                 lock (dtDematData)
                                 {
-                                    // The key lookup uses fields 25 and 31 of the parsed row.
-                                    // Rows.Contains with a key needs dtDematData to have a
-                                    // PrimaryKey of two columns, or it throws and the catch drops
-                                    // the packet.
-                                    if (!dtDematData.Rows.Contains(new object[] { column2[25], column2[31] }))
+                                    // The key lookup uses fields 25 and 31 of the parsed row,
+                                    // compared with the same fields of the stored rows.
+                                    if (!dtDematData.Rows.Cast<DataRow>().Any(r => Equals(r[25], column2[25]) && Equals(r[31], column2[31])))
                                         dtDematData.Rows.Add(column2);
                                 }
                             }
@@ -794,6 +816,7 @@ namespace Pelralix.TradeTiger.ReportServices
             catch (Exception ex)
             {
                 GeneralEvents.Reference.OnDebugMessageRaised(this, ex.ToString());
+                TD_RECIEVED_ROWCOUNT_TOTAL = 0;
             }
             finally
             {
@@ -807,6 +830,8 @@ namespace Pelralix.TradeTiger.ReportServices
 
             foreach (string columnName in lstColumns)
             {
+                if (dtDematData.Columns.Contains(columnName))
+                    continue;
                 column = new DataColumn(columnName);
                 dtDematData.Columns.Add(column);
             }
@@ -830,7 +855,7 @@ namespace Pelralix.TradeTiger.ReportServices
         {
             MarketWatchItem objScripInfo = null;
             List<MarketWatchItem> lstScripInfo = new List<MarketWatchItem>();
-            foreach (DataRow row in dtMarketData.Rows)
+            foreach (DataRow row in dtTradebook.Rows)
             {
                 try
                 {
@@ -855,7 +880,7 @@ namespace Pelralix.TradeTiger.ReportServices
         {
             MarketWatchItem objScripInfo = null;
             List<MarketWatchItem> lstScripInfo = new List<MarketWatchItem>();
-            foreach (DataRow row in dtMarketData.Rows)
+            foreach (DataRow row in dtDematData.Rows)
             {
                 try
                 {
