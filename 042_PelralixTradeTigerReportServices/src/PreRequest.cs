@@ -1061,7 +1061,7 @@ namespace Pelralix.TradeTiger.ReportServices
         }
 
         /// <summary>
-        /// Adds the two break-even price columns as int if they are missing, so a repeated call
+        /// Adds the two break-even price columns as double if they are missing, so a repeated call
         /// leaves the table unchanged.
         /// </summary>
         private void CreateNetAvgPriceColumns()
@@ -1069,7 +1069,7 @@ namespace Pelralix.TradeTiger.ReportServices
             try
             {
                 DataColumn dcAvgPrice = new DataColumn("NetAvgBreakEvenPrice NSE");
-                dcAvgPrice.DataType = typeof(int);
+                dcAvgPrice.DataType = typeof(double);
                 lock (dtNFNetPostionReport)
                 {
                     if (!dtNFNetPostionReport.Columns.Contains("NetAvgBreakEvenPrice NSE"))
@@ -1079,7 +1079,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 }
 
                 dcAvgPrice = new DataColumn("NetAvgBreakEvenPrice NSE Others");
-                dcAvgPrice.DataType = typeof(int);
+                dcAvgPrice.DataType = typeof(double);
                 lock (dtNFNetPostionReport)
                 {
                     if (!dtNFNetPostionReport.Columns.Contains("NetAvgBreakEvenPrice NSE Others"))
