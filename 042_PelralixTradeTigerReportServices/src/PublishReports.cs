@@ -23,10 +23,10 @@ namespace Pelralix.TradeTiger.ReportServices
         {
             string str;
             int reportID = GetReportID(reportName);
-            // The id has the form "reportID|reportName" followed by the literal "yyMMddHHmmssfff",
-            // which is not formatted as a date here. For EMFHoldingRpt it is "1102|" plus the enum
-            // value and that literal, so repeat requests get the same id.
-            str = string.Concat(reportID.ToString(), "|", string.Concat(Convert.ToString((int)reportName), "yyMMddHHmmssfff"));
+            // The id has the form "reportID|reportName" followed by the current time formatted
+            // as "yyMMddHHmmssfff". For EMFHoldingRpt it is "1102|" plus the enum value and that
+            // timestamp, so requests made at different times get different ids.
+            str = string.Concat(reportID.ToString(), "|", string.Concat(Convert.ToString((int)reportName), DateTime.Now.ToString("yyMMddHHmmssfff")));
             // Overwriting the entry means only the most recent request for a report can be
             // matched.
             requestSentDictionary[reportName] = str;
