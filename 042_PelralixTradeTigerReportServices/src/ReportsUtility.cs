@@ -440,7 +440,10 @@ namespace Pelralix.TradeTiger.ReportServices
         public static string GetRptDetailsOrderId(string requestID)
         {
             string orderid = string.Empty;
-            bool valueFOund = RptDetailsOrderDict.TryGetValue(requestID, out orderid);
+            lock (RptDetailsOrderDict)
+            {
+                bool valueFOund = RptDetailsOrderDict.TryGetValue(requestID, out orderid);
+            }
             return orderid;
         }
 
@@ -839,7 +842,10 @@ namespace Pelralix.TradeTiger.ReportServices
         public static string GetRptDetailsOrderIdAdmin(string requestID)
         {
             string orderid = string.Empty;
-            bool valueFOund = RptDetailsOrderAdminDict.TryGetValue(requestID, out orderid);
+            lock (RptDetailsOrderAdminDict)
+            {
+                bool valueFOund = RptDetailsOrderAdminDict.TryGetValue(requestID, out orderid);
+            }
             return orderid;
         }
 
