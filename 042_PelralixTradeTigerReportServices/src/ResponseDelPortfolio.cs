@@ -5,6 +5,7 @@ namespace Pelralix.TradeTiger.ReportServices
     /// <summary>
     /// Reply to deleting a portfolio; status comes from "m_status".
     /// </summary>
+    [DataContract]
     public class ResponseDelPortfolio
     {
         public ResponseDelPortfolio()
