@@ -54,9 +54,9 @@ namespace Pelralix.TradeTiger.ReportServices
                     return;
                 }
 
-                // Running sum of page numbers compared against TotalPages, e.g. pages 1, 2 and 3
-                // of 6 sum to 6, the value that triggers completion.
-                totalCrntRecdCountNCUnset = totalCrntRecdCountNCUnset + tmp1;
+                // Running count of pages received compared against TotalPages, e.g. pages 1 and 2
+                // of 2 count to 2, the value that triggers completion.
+                totalCrntRecdCountNCUnset = totalCrntRecdCountNCUnset + 1;
 
                 if (totalCrntRecdCountNCUnset <= tmp2)
                 {
@@ -91,7 +91,7 @@ namespace Pelralix.TradeTiger.ReportServices
                         }
                         _headerStatus = true;
                         // Replays held data pages now that columns are known; each replay
-                        // re-enters ProcessReport and adds its own page number to the running sum.
+                        // re-enters ProcessReport and adds its own page to the running count.
                         if (_list.Count > 0)
                             saveUnsettledData();
 
@@ -100,9 +100,9 @@ namespace Pelralix.TradeTiger.ReportServices
                     {
                         if (!(_headerStatus))
                         {
-                            // The page number is taken back out because the page will be counted
+                            // The page is taken back out of the count because it will be counted
                             // again when it is replayed.
-                            totalCrntRecdCountNCUnset = totalCrntRecdCountNCUnset - tmp1;
+                            totalCrntRecdCountNCUnset = totalCrntRecdCountNCUnset - 1;
                             lock (_list)
                             {
                                 _list.Add(fetchData);
