@@ -310,10 +310,10 @@ namespace Pelralix.TradeTiger.ReportServices
                         }
                     }
                 }
-                // Once the full stated record count has arrived, the batch state is reset, so the
-                // next batch has to begin with a new "New_Call" record before its other records
-                // are added.
-                if (totalCrntRecdCountNCOrder == totalRecdNC)
+                // Once the full stated record count has arrived or been exceeded, the batch state
+                // is reset, so the next batch has to begin with a new "New_Call" record before its
+                // other records are added.
+                if (totalCrntRecdCountNCOrder >= totalRecdNC)
                 {
                     otoFlage = false;
                     totalCrntRecdCountNCOrder = 0;
@@ -375,7 +375,7 @@ namespace Pelralix.TradeTiger.ReportServices
         }
         public override DataTable GetReport(ReportsName rptName)
         {
-            return dtMXLimitStatement;
+            return dtLimitStatement;
         }
 
 
@@ -395,9 +395,10 @@ namespace Pelralix.TradeTiger.ReportServices
         {
             lock (listnobrack)
             {
+                string[][] pending = listnobrack.ToArray();
                 try
                 {
-                    foreach (string[] rep in listnobrack)
+                    foreach (string[] rep in pending)
                     {
                         // Process re-enters and may take lock(listnobrack) again; C# locks are
                         // reentrant on the same thread, so this does not deadlock. While otoFlage
@@ -412,11 +413,11 @@ namespace Pelralix.TradeTiger.ReportServices
                 }
                 finally
                 {
-                    // The list is always cleared after replay, even if one record throws, so the
-                    // same held records are never replayed twice.
+                    // The replayed records are always removed after replay, even if one record
+                    // throws, so the same held records are never replayed twice.
                     if (listnobrack != null)
                     {
-                        listnobrack.Clear();
+                        listnobrack.RemoveRange(0, pending.Length);
                     }
                 }
             }
