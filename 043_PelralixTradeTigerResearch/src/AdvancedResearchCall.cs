@@ -297,9 +297,11 @@ namespace Pelralix.TradeTiger.Research
             get { return _ResearchDataList; }
             set 
             {
+                if (_ResearchDataList != null && _ResearchDataList.Count > 0)
+                    _ResearchDataList[0].PropertyChanged -= new PropertyChangedEventHandler(AdvancedResearchCall_PropertyChanged);
                 _ResearchDataList = value;
                 // Listeners are notified before the first item is hooked, so a handler that reads
-                // Status during this notification still sees the old wiring.
+                // Status during this notification sees no item wired yet.
                 FirePropertyChanged("ResearchDataList");
                 if (_ResearchDataList != null)
                 {
