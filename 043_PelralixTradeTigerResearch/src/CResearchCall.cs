@@ -193,9 +193,9 @@ namespace Pelralix.TradeTiger.Research
         // COMMON HEADER
         OrderReportHeader oOrderReportHeader = new OrderReportHeader();
         oOrderReportHeader.SessionID = Constants.SessionID.ToString();
-        // The header message type is 15006, while the display string below is prefixed with 15002.
+        // The header message type is 15006, and the display string below is prefixed with 15006.
         oOrderReportHeader.MessageType = "15006";
-        oOrderReportHeader.DisplayString = "15002" + researchInfo.ToString();
+        oOrderReportHeader.DisplayString = "15006" + researchInfo.ToString();
         oOrderReportHeader.Exchange = ResearchSegment;
         oOrderReportHeader.Filler1 = ((short)RecordType.RESEARCH_HISTORY).ToString();
         oOrderReportHeader.Filler2 = ((short)RecordType.RESEARCH_HISTORY).ToString();
