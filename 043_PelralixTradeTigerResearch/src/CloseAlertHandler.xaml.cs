@@ -412,7 +412,21 @@ namespace Pelralix.TradeTiger.Research
 					RUE.A(storyboard, this, true);
 					return;
 				}
-				// This reduces to the Hidden case. Hiding takes no action in this method.
+				if (displayState == AlertDisplayState.Hiding)
+				{
+					int milliseconds = GetAnimationMilliseconds(hidingMilliseconds, hiddenTop);
+					if (milliseconds < 1)
+					{
+						DisplayState = AlertDisplayState.Hidden;
+						return;
+					}
+					UUE.A(topAnimation, new double?(hiddenTop));
+					TUE.A(topAnimation, new Duration(new TimeSpan(0, 0, 0, 0, milliseconds)));
+					SUE.A(storyboard, arrivedHiddenHandler);
+					RUE.A(storyboard, this, true);
+					return;
+				}
+				// This reduces to the Hidden case.
 				if (displayState != AlertDisplayState.Hiding && displayState == AlertDisplayState.Hidden)
 				{
 					PositionWindow(false, false);
