@@ -123,7 +123,15 @@ namespace Pelralix.TradeTiger.Research
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            unchecked
+            {
+                int hash = 17;
+                hash = hash * 31 + (ScripName != null ? ScripName.GetHashCode() : 0);
+                hash = hash * 31 + (MasterResearchID != null ? MasterResearchID.GetHashCode() : 0);
+                hash = hash * 31 + (CreatedDateTime != null ? CreatedDateTime.GetHashCode() : 0);
+                hash = hash * 31 + (UpdatedDateTime != null ? UpdatedDateTime.GetHashCode() : 0);
+                return hash;
+            }
         }
 
     }
