@@ -125,10 +125,9 @@ namespace Pelralix.TradeTiger.Research
                     }
                 }
 
-                // With a single call the first box wins regardless of exchange, so on the paired
-                // exchange a lone cash-segment call gets the first box's value even though the
-                // loop above gave it the second.
-                if (_objAdvResCall.ListResDetail.Count == 1)
+                // With a single call outside the paired exchange the first box wins; on the paired
+                // exchange the loop above has already set the stop loss by segment.
+                if (_objAdvResCall.ListResDetail.Count == 1 && _objAdvResCall.Exchange != Constants.EXCHANGE_NSEFO)
                 {
                     if (!string.IsNullOrEmpty(txtBuyUpTo.Text.ToString()))
                     {
@@ -257,25 +256,26 @@ namespace Pelralix.TradeTiger.Research
 
                 // Ids are trimmed on both sides before matching, so " 12 " and "12" select the
                 // same call. Only the first matching call of each segment is used; if no selected
-                // call has that segment the result is null and the live rate read below throws,
-                // which the catch only traces, leaving the rate labels as they were.
+                // call has that segment the result is null and that segment's rate, label and box
+                // are left empty.
                 ResearchCallBaseData objResearchDataNSFT = objAdvResCall.ListResDetail.Where(R => lstResUnqID.Select(A => A.Trim()).Contains(R.ResearchUniqueID.Trim()) && R.Segment == Constants.EXCHANGE_NFO).FirstOrDefault();
                 ResearchCallBaseData objResearchDataNSST = objAdvResCall.ListResDetail.Where(R => lstResUnqID.Select(A => A.Trim()).Contains(R.ResearchUniqueID.Trim()) && R.Segment == Constants.EXCHANGE_NSE).FirstOrDefault();
 
                 // These two rates are the context passed on by the two Market Depth links; if they
                 // stay empty the link click does nothing.
-                _strBuyCMP = objResearchDataNSFT.ResCallLIVERate;
-                _strSellCMP = objResearchDataNSST.ResCallLIVERate;
+                _strBuyCMP = (objResearchDataNSFT != null) ? objResearchDataNSFT.ResCallLIVERate : string.Empty;
+                _strSellCMP = (objResearchDataNSST != null) ? objResearchDataNSST.ResCallLIVERate : string.Empty;
 
-                // The quantity key comes from the first call in the full list, not from the
-                // selected ones, so it follows whatever call sits at index 0.
-                _strDefaultOrderQty = objAdvResCall.ListResDetail[0].OrderQty.ToUpper();
+                // The quantity key comes from the selected calls, the futures one first; only when
+                // none is found does it fall back to the first call in the full list.
+                ResearchCallBaseData objSelResData = objResearchDataNSFT ?? objResearchDataNSST ?? objAdvResCall.ListResDetail[0];
+                _strDefaultOrderQty = objSelResData.OrderQty.ToUpper();
 
                 lblCloseCall.Text = Constants.RESEARCH_CLOSE_CALL_MSG;
-                lblRate.Text = objResearchDataNSFT.ResLive;
-                lblRate1.Text = objResearchDataNSST.ResLive;
-                txtBuyUpTo.Text = objResearchDataNSFT.StopLoss;
-                txtSellAtLeast.Text = objResearchDataNSST.StopLoss;
+                lblRate.Text = (objResearchDataNSFT != null) ? objResearchDataNSFT.ResLive : string.Empty;
+                lblRate1.Text = (objResearchDataNSST != null) ? objResearchDataNSST.ResLive : string.Empty;
+                txtBuyUpTo.Text = (objResearchDataNSFT != null) ? objResearchDataNSFT.StopLoss : string.Empty;
+                txtSellAtLeast.Text = (objResearchDataNSST != null) ? objResearchDataNSST.StopLoss : string.Empty;
             }
             catch (Exception ex)
             {
@@ -312,8 +312,10 @@ namespace Pelralix.TradeTiger.Research
                     // decides the heading and whether the price row is shown.
                     strCallStatus = string.Join(" and ", objResearchDataList.ToArray());
 
-                    _strBuyCMP = objResCall.ListResDetail[0].ResCallLIVERate;
-                    _strDefaultOrderQty = objResCall.ListResDetail[0].OrderQty.ToUpper();
+                    ResearchCallBaseData objSelResData = objResCall.ListResDetail.Where(R => lstCloseCallResUnqID.Select(A => A.Trim()).Contains(R.ResearchUniqueID.Trim())).FirstOrDefault();
+                    if (objSelResData == null) objSelResData = objResCall.ListResDetail[0];
+                    _strBuyCMP = objSelResData.ResCallLIVERate;
+                    _strDefaultOrderQty = objSelResData.OrderQty.ToUpper();
 
                     if (objResearchDataList.Count() > 1)
                     {
@@ -447,8 +449,10 @@ namespace Pelralix.TradeTiger.Research
                             lblRate.Text = string.Empty;
                             txtReasonClose.Clear();
 
-                            // The BP and BL options are not cleared here, so a choice of either
-                            // can carry over to the next opening of the panel.
+                            // The BP and BL options are cleared with the others, so no choice
+                            // carries over to the next opening of the panel.
+                            rbtnMatchingBP.IsChecked = false;
+                            rbtnMatchingBL.IsChecked = false;
                             rbtnMatchingTA.IsChecked = false;
                             rbtnMatchingSL.IsChecked = false;
                             rbtnMatchingExit.IsChecked = false;
@@ -468,6 +472,8 @@ namespace Pelralix.TradeTiger.Research
                     lblRate.Text = string.Empty;
                     txtReasonClose.Clear();
 
+                    rbtnMatchingBP.IsChecked = false;
+                    rbtnMatchingBL.IsChecked = false;
                     rbtnMatchingTA.IsChecked = false;
                     rbtnMatchingSL.IsChecked = false;
                     rbtnMatchingExit.IsChecked = false;
@@ -496,7 +502,7 @@ namespace Pelralix.TradeTiger.Research
         /// </summary>
         private void textbox_PreviewDrop(object sender, DragEventArgs e)
         {
-            if (!ConstantsLogger.COPY_PASTE_ALLOWED.Equals(Convert.ToString(e.Data.GetData(DataFormats.Text)))) e.Handled = false;
+            if (!ConstantsLogger.COPY_PASTE_ALLOWED.Equals(Convert.ToString(e.Data.GetData(DataFormats.Text)))) e.Handled = true;
         }
         #endregion
 
@@ -507,7 +513,7 @@ namespace Pelralix.TradeTiger.Research
         private void textbox_PreviewKeyDown(object sender, KeyEventArgs e)
         {
             TextBox txtBox = sender as TextBox;
-            // Key filtering follows the order quantity key of the first call; a key outside both
+            // Key filtering follows the order quantity key of the selected call; a key outside both
             // lists leaves typing unfiltered.
             switch (_strDefaultOrderQty)
             {
