@@ -134,11 +134,11 @@ namespace Pelralix.TradeTiger.Research.Controls
                     // Errors while reading the row are logged and the section is hidden.
                     try
                     {
-                        var bindingList1 = grid.ItemsSource as BindingList<AdvancedResearchCall>;
-                        var row = tableView.Grid.GetRow(key) as System.Data.DataRowView;
+                        var bindingList1 = bindingList.OfType<AdvancedResearchCall>();
+                        var row = tableView.Grid.GetRow(key) as AdvancedResearchCall;
                         // The section shows only when at least one call in the list shares the
                         // row's recommendation group id.
-                        if (bindingList1.Where(e => e.RecommendationGroupId.ToString() == row["RecommendationGroupId"].ToString()).Count() == 0)
+                        if (bindingList1.Where(e => e.RecommendationGroupId.ToString() == row.RecommendationGroupId.ToString()).Count() == 0)
                         {
                             return Visibility.Collapsed;
                         }
