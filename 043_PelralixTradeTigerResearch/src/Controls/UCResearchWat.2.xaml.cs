@@ -197,8 +197,8 @@ namespace Pelralix.TradeTiger.Research.Controls
                 if (saveReportDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
                     GeneralEvents.Reference.RaiseInformation(this, LanguageManager.Reference.GetValue("RESEARCH005"));
-                    // Both branches test for ".zip", so the second branch can only run when the
-                    // first one does not.
+                    // The first branch tests for ".zip" and the second for ".htm", so the second
+                    // branch can only run when the first one does not.
                     if (saveReportDialog.FileName.IndexOf(".zip") > 0)
                     {
                         if (gridCon.Name == "AdvanceResMid")
@@ -214,7 +214,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                             gridView.ExportToXls(saveReportDialog.FileName);
                         }
                     }
-                    else if (saveReportDialog.FileName.IndexOf(".zip") > 0)
+                    else if (saveReportDialog.FileName.IndexOf(".htm") > 0)
                     {
                         if (gridCon.Name == "AdvanceResMid")
                         {
@@ -554,20 +554,20 @@ namespace Pelralix.TradeTiger.Research.Controls
             {
                 // Each template part is looked up by name and restyled only if it exists in the
                 // current template, so views without a given button are skipped.
-                if ((ControlTemplate)(g1.Template) != null && (((System.Windows.Controls.Button)g1.Template.FindName("PART_FilterButton", this))) != null)
+                if ((ControlTemplate)(g1.Template) != null && (((System.Windows.Controls.Button)g1.Template.FindName("PART_FilterButton", g1))) != null)
                 {
                     System.Windows.Controls.ControlTemplate objControlTemplate = ti.TryFindResource("UGC_FilterButtonControlTemplate") as System.Windows.Controls.ControlTemplate;
-                    (((System.Windows.Controls.Button)g1.Template.FindName("PART_FilterButton", this))).Template = objControlTemplate;
+                    (((System.Windows.Controls.Button)g1.Template.FindName("PART_FilterButton", g1))).Template = objControlTemplate;
                 }
-                if ((ControlTemplate)(g1.Template) != null && g1.Template.FindName("PART_ChangeColumnsButton", this) != null)
+                if ((ControlTemplate)(g1.Template) != null && g1.Template.FindName("PART_ChangeColumnsButton", g1) != null)
                 {
                     System.Windows.Style objControlStyle = ti.TryFindResource("UGC_ColButtonStyle") as System.Windows.Style;
-                    (((System.Windows.Controls.Button)g1.Template.FindName("PART_ChangeColumnsButton", this))).Style = objControlStyle;
+                    (((System.Windows.Controls.Button)g1.Template.FindName("PART_ChangeColumnsButton", g1))).Style = objControlStyle;
                 }
-                if ((ControlTemplate)(g1.Template) != null && g1.Template.FindName("PART_CloseFilterEditorButton", this) != null)
+                if ((ControlTemplate)(g1.Template) != null && g1.Template.FindName("PART_CloseFilterEditorButton", g1) != null)
                 {
                     System.Windows.Controls.ControlTemplate objControlTemplate = ti.TryFindResource("UGC_CloseFilterEditorButtonTemplate") as System.Windows.Controls.ControlTemplate;
-                    (((System.Windows.Controls.Button)g1.Template.FindName("PART_CloseFilterEditorButton", this))).Template = objControlTemplate;
+                    (((System.Windows.Controls.Button)g1.Template.FindName("PART_CloseFilterEditorButton", g1))).Template = objControlTemplate;
 
                 }
             }
