@@ -143,11 +143,17 @@ namespace Pelralix.TradeTiger.Research.Controls
 						// rows already added are still sent below.
 						try
 						{
-							// VisibleRowCount with handles 0..n-1 reads rows in display order; for
-							// 3 visible rows handles 0, 1 and 2 are read.
+							// Visible indexes 0..VisibleRowCount-1 are mapped to row handles so rows
+							// are read in display order; group rows, whose handles are negative, are
+							// skipped.
 							for (int i = 0; i < ti.VisibleRowCount; i++)
 							{
-								SimpleResearchCall rItem = (SimpleResearchCall)ti.GetRow(i);
+								int rowHandle = ti.GetRowHandleByVisibleIndex(i);
+								if (rowHandle < 0)
+								{
+									continue;
+								}
+								SimpleResearchCall rItem = (SimpleResearchCall)ti.GetRow(rowHandle);
 								newItem = new MarketWatchItem();
 								newItem.Symbol = rItem.ScripCode;
 								newItem.ScripCode = rItem.ScripCode.ToString();
@@ -191,7 +197,12 @@ namespace Pelralix.TradeTiger.Research.Controls
 								// ResearchCallBaseData, even with flag set.
 								for (int i = 0; i < parentView.VisibleRowCount; i++)
 								{
-									ResearchCallBaseData rItem = (ResearchCallBaseData)parentView.GetRow(i);
+									int rowHandle = parentView.GetRowHandleByVisibleIndex(i);
+									if (rowHandle < 0)
+									{
+										continue;
+									}
+									ResearchCallBaseData rItem = (ResearchCallBaseData)parentView.GetRow(rowHandle);
 									newItem = new MarketWatchItem();
 									newItem.Symbol = rItem.ScripCode;
 									newItem.ScripCode = rItem.ScripCode.ToString();
