@@ -496,7 +496,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                                 // raised.
                                 if (gr.Name == "ResearchCallBaseData")
                                 {
-                                    objDispResearchSharedGridItem = gr.GetRow(0) as ResearchCallBaseData;
+                                    objDispResearchSharedGridItem = gr.GetRow(hitInfo.RowHandle) as ResearchCallBaseData;
                                 }
                             }
                         }
