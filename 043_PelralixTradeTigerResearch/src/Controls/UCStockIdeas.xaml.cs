@@ -144,8 +144,6 @@ namespace Pelralix.TradeTiger.Research.Controls
                 mMenu.mnuAddScrip.Click += mnuAddScrip_Click;
                 mMenu.mnuAddAllScrip.Click += mnuAddAllScrip_Click;
 
-                mMenu.mnuAddScrip.Click += mnuAddScrip_Click;
-                mMenu.mnuAddAllScrip.Click += mnuAddAllScrip_Click;
                 mMenu.mnuSaveLayout.Click += mnuSaveLayout_Click;
                 mMenu.mnuRemoveLayout.Click += mnuRemoveLayout_Click;
                 mMenu.mnuItemSaveReport.Click += mnuItemSaveReport_Click;
@@ -1051,13 +1049,13 @@ namespace Pelralix.TradeTiger.Research.Controls
                 }
               if(newValue.Name=="cmbLookUpSecurityId")
                 {
-                    // A null edit value is stored as an empty string. SetFilter does not treat an
-                    // empty string as "all", so it is still written into the filter as a clause.
-                    mfilterobject[currentProductType].CmbLookUpSecurityId = newValue.EditValue == null ? string.Empty : newValue.EditValue.ToString();
+                    // A null edit value is stored as null, which SetFilter treats as "all" and
+                    // leaves out of the filter.
+                    mfilterobject[currentProductType].CmbLookUpSecurityId = newValue.EditValue == null ? null : newValue.EditValue.ToString();
                 }
                 else
                 {
-                    mfilterobject[currentProductType].CmbLookUpExchangeId = newValue.EditValue == null ? string.Empty : newValue.EditValue.ToString();
+                    mfilterobject[currentProductType].CmbLookUpExchangeId = newValue.EditValue == null ? null : newValue.EditValue.ToString();
                 }
 
                 SetFilter();
@@ -1309,7 +1307,6 @@ namespace Pelralix.TradeTiger.Research.Controls
                         }
                         if (memoryStream != null)
                         {
-                            memoryStream.Close();
                             memoryStream = null;
                         }
                     }
