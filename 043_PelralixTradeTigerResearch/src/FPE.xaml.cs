@@ -351,9 +351,9 @@ namespace Pelralix.TradeTiger.Research
                             // next.
                             OrderInfo modifyorder = CreateBlankOrderInfo(detailInfo.ResSqOffDataList[0].ScripCode);
                             ObservableCollection<OrderInfo> ordInfo = this.CreateOrderInfoList(detailInfo.ResSqOffDataList);
-                            // CreateBlankOrderInfo never returns null, so this condition holds
-                            // even when every item failed to convert and the list is empty.
-                            if (modifyorder != null || ordInfo.Count != 0)
+                            // CreateBlankOrderInfo never returns null, so this condition rests on
+                            // the list, and nothing is raised when every item failed to convert.
+                            if (modifyorder != null && ordInfo.Count != 0)
                             {
                                 this.RaiseBulkOrder(modifyorder, ordInfo.ToList(), true);
                             }
