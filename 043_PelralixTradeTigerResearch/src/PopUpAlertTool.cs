@@ -24,6 +24,8 @@ namespace Pelralix.TradeTiger.Research
         ResearchAlertTool resAlert;
         CloseResearchAlertTool closeResAlert;
         TestAlertTool testAlert;
+        Dispatcher popUpDispatcher;
+        ManualResetEvent popUpDispatcherReady = new ManualResetEvent(false);
         #endregion
         #region Constructor/Destructor
         // Constructor
@@ -33,8 +35,8 @@ namespace Pelralix.TradeTiger.Research
             try 
 	        {	        
 
-                // The poster thread only waits on the queue and hands each request to its own
-                // thread, so a slow pop-up never holds up the requests behind it.
+                // The poster thread only waits on the queue and hands each request to the shared
+                // pop-up dispatcher thread, so it never waits for a pop-up to finish.
                 posterThread = new Thread(new ThreadStart(PosterProcessCommand));
                 // WPF windows can only be created on an STA thread.
                 posterThread.SetApartmentState(ApartmentState.STA);
@@ -67,12 +69,17 @@ namespace Pelralix.TradeTiger.Research
                 {
                     // Blocks here until a request is queued.
                     object preData = queue.Dequeue();
+                   if (popUpDispatcher == null)
+                   {
                    //Load popup in WPF STA Thread
-                   Thread thrdWPF = new Thread(new ParameterizedThreadStart(ShowPopUpScreen));
+                   Thread thrdWPF = new Thread(new ThreadStart(RunPopUpDispatcher));
                    thrdWPF.SetApartmentState(ApartmentState.STA);
                    thrdWPF.IsBackground = true;
                    thrdWPF.Name = "PopUp";
-                   thrdWPF.Start(preData);
+                   thrdWPF.Start();
+                   popUpDispatcherReady.WaitOne();
+                   }
+                   popUpDispatcher.BeginInvoke(new Action<object>(ShowPopUpScreen), preData);
                 }
                 catch (ThreadAbortException ex)
                 {
@@ -88,9 +95,16 @@ namespace Pelralix.TradeTiger.Research
 
        
 
+        private void RunPopUpDispatcher()
+        {
+            popUpDispatcher = Dispatcher.CurrentDispatcher;
+            popUpDispatcherReady.Set();
+            Dispatcher.Run();
+        }
+
         /// <summary>
-        /// Runs on the per-request thread. The switch creates or reuses the matching alert window
-        /// and then pumps messages on this thread.
+        /// Runs on the shared pop-up dispatcher thread. The switch creates or reuses the matching
+        /// alert window.
         /// </summary>
         private void ShowPopUpScreen(object obj)
         {
@@ -146,9 +160,8 @@ namespace Pelralix.TradeTiger.Research
 
                     }
                 }
-                // Pumps messages so the window shown on this thread stays responsive. An unknown
-                // action still reaches this call, and so does its thread.
-                Dispatcher.Run();
+                // Windows shown here stay responsive because the shared dispatcher thread pumps
+                // their messages.
             }
             catch (ThreadAbortException ex)
             {
