@@ -355,6 +355,8 @@ namespace Pelralix.TradeTiger.Research
 			{
 				this._CloseCallType = value;
 				this.NotifyPropertyChanged("CloseCallType");
+				this.NotifyPropertyChanged("Remarks");
+				this.NotifyPropertyChanged("StatusForGrid");
 			}
 		}
 
@@ -381,6 +383,9 @@ namespace Pelralix.TradeTiger.Research
 			{
 				this._CallStatus = value;
 				this.NotifyPropertyChanged("CallStatus");
+				this.NotifyPropertyChanged("OpenQuantity");
+				this.NotifyPropertyChanged("Returns");
+				this.NotifyPropertyChanged("ToDateReturn");
 			}
 		}
 
@@ -566,6 +571,7 @@ namespace Pelralix.TradeTiger.Research
 			{
 				this._ProfitLoss = value;
 				this.NotifyPropertyChanged("ProfitLoss");
+				this.NotifyPropertyChanged("ProfitLossAvg");
 			}
 		}
 
@@ -622,6 +628,7 @@ namespace Pelralix.TradeTiger.Research
 			{
 				this._ExitPrice = value;
 				this.NotifyPropertyChanged("ExitPrice");
+				this.NotifyPropertyChanged("ToDateReturn");
 			}
 		}
 
