@@ -52,9 +52,9 @@ namespace Pelralix.TradeTiger.Research
                     if (string.IsNullOrEmpty(dtpExpireDate.Text)) { errorMessage = "Expire Date can not be blank"; controlToFocus = dtpExpireDate; return false; }
                     if (string.IsNullOrEmpty(dtpExpireTime.Text)) { errorMessage = "Expire Time can not be blank"; controlToFocus = dtpExpireTime; return false; }
                     if (string.IsNullOrEmpty(txtValidDays.Text)) { errorMessage = "Validity days can not be blank"; controlToFocus = txtValidDays; return false; }
-                    // A non-numeric value passes this check, because the comparison only runs when
-                    // the parse succeeds. Only a parsed value below 1 is rejected.
-                    if (int.TryParse(txtValidDays.Text, out validDays) && validDays < 1) { errorMessage = "Validity days should be greater than zero"; controlToFocus = txtValidDays; return false; }
+                    // A value that does not parse as a whole number, or a parsed value below 1, is
+                    // rejected.
+                    if (!int.TryParse(txtValidDays.Text, out validDays) || validDays < 1) { errorMessage = "Validity days should be greater than zero"; controlToFocus = txtValidDays; return false; }
                 }
 
                 double dCurrentPrice = 0;
@@ -202,7 +202,7 @@ namespace Pelralix.TradeTiger.Research
                         else if (cbBUYSell.SelectedIndex == 1 || cbBUYSell.SelectedIndex == 3)
                         {
                             if (dStopLoss <= dCurrentPrice) { errorMessage = "Stop Loss should be greater than current price"; controlToFocus = StopLoss; return false; }
-                            if (!string.IsNullOrEmpty(EntryLow.Text) && dStopLoss <= dEntryHigh) { errorMessage = "Stop Loss should be greater than Entry"; controlToFocus = StopLoss; return false; }
+                            if (!string.IsNullOrEmpty(EntryLow.Text) && dStopLoss <= dEntryLow) { errorMessage = "Stop Loss should be greater than Entry"; controlToFocus = StopLoss; return false; }
                             // The dEntryHigh > 0 guard skips this comparison when Entry High holds
                             // text that parses to zero.
                             if (!string.IsNullOrEmpty(EntryHigh.Text) && dEntryHigh > 0)
