@@ -28,9 +28,9 @@ namespace Pelralix.TradeTiger.Research
 
         private void textbox_PreviewDrop(object sender, DragEventArgs e)
         {
-            // Dropped data is marked unhandled unless its text is exactly "control", so WPF's
-            // default drop handling still runs for any other text.
-            if (!string.Equals("control", Convert.ToString(e.Data.GetData(DataFormats.Text)))) { e.Handled = false; }
+            // Dropped data is marked handled unless its text is exactly "control", so WPF's
+            // default drop handling is blocked for any other text.
+            if (!string.Equals("control", Convert.ToString(e.Data.GetData(DataFormats.Text)))) { e.Handled = true; }
         }
 
 
