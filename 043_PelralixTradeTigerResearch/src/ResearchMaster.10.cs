@@ -95,13 +95,12 @@ namespace Pelralix.TradeTiger.Research
                                         // before any display routing, so it is kept even when
                                         // every display setting is off.
                                         CommonApplication.AddResearch(objResIntradayComm, objResInComm);
-                                        // Unlike the other branches, the panel check here is not
-                                        // chained to the market-watch check. With CommIntraday on,
-                                        // the call can show in the panel and also in the market
-                                        // watch or the reports.
+                                        // As in the other branches, the panel check is chained to
+                                        // the market-watch check, so only one display receives the
+                                        // call.
                                         if (GlobalSettings.ResearchCalls.CommIntraday)
                                             AddResearchCall(objResInComm);
-                                        if (GlobalSettings.ResearchCalls.MWScrip)
+                                        else if (GlobalSettings.ResearchCalls.MWScrip)
                                             AddResearchCallMW(objResInComm);
                                         else if (GlobalSettings.ResearchCalls.ReportScrip)
                                             AddResearchCallReport(objResInComm);
