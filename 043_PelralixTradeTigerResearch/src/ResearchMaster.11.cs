@@ -83,7 +83,7 @@ namespace Pelralix.TradeTiger.Research
         private void MWScrip(AdvancedResearchCall e)
         {
             #region MasterWatch-ScripChanged
-            if (OnScripinMW != null)
+            if (OnScripinMWAdvCall != null)
             {
                 OnScripinMWAdvCall(e);
             }
