@@ -21,9 +21,9 @@ namespace Pelralix.TradeTiger.Research
                 var lstResearchId = Constants.ResIDLst;
 
                 var dicServiceCallList = GetResearchDataForSync(lstOpenCalls);
-                // With no calls at all, the method returns here, so neither the clearing pass nor
+                // With no sync data returned at all, the method returns here, so neither the clearing pass nor
                 // the square-off request runs and every list keeps what it showed before.
-                if (dicServiceCallList == null || dicServiceCallList.Count <= 0) return;
+                if (dicServiceCallList == null) return;
 
                 // Each product is handled on its own, and a later failure does not undo lists
                 // already synced in this loop.
