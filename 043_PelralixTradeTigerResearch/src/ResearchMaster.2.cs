@@ -134,11 +134,12 @@ namespace Pelralix.TradeTiger.Research
         {
             try
             {
-                // Clears and then replaces the whole store, so square-off data for every research
+                // Clears the whole store, so square-off data for every research
                 // product is discarded.
-                cm.Clear();
-                cm = null;
-                cm = new Dictionary<string, List<ResSqOffData>>();
+                lock (cm)
+                {
+                    cm.Clear();
+                }
 
             }
             catch (Exception ex)
@@ -158,23 +159,25 @@ namespace Pelralix.TradeTiger.Research
         {
             try
             {
+                List<MarketWatchItem> request = null;
                 lock (cn)
                 {
                     cn.Clear();
-                    // Replaces the list with a snapshot of the incoming collection. Later changes
+                    // Fills the list with the items of the incoming collection. Later changes
                     // to that ObservableCollection do not reach the request below.
-                    cn = tempScripReqList.ToList<MarketWatchItem>();
+                    cn.AddRange(tempScripReqList);
+                    request = cn.ToList<MarketWatchItem>();
                 }
 
 
                 // Nothing is sent when the incoming collection is empty.
-                if (cn.Count > 0)
+                if (request.Count > 0)
                 {
                     if (co != null)
                     {
                         // Passes another copy, so whatever receives the request cannot change the
                         // stored list.
-                        co(cn.ToList<MarketWatchItem>(), isSubscrib);
+                        co(request, isSubscrib);
                     }
                 }
             }
@@ -426,9 +429,9 @@ namespace Pelralix.TradeTiger.Research
                     for (int i = 0; i < tempMWItem.Count; i++)
                     {
 
-                        // Matches on Token alone, without the exchange code. An incoming item is
-                        // dropped when its token is already held for this window.
-                        MarketWatchItem MyMarketWatchItemList = lstMWItem.FirstOrDefault(MWINFO => MWINFO.Token == tempMWItem[i].Token);
+                        // Matches on Token and exchange code. An incoming item is
+                        // dropped when the same scrip is already held for this window.
+                        MarketWatchItem MyMarketWatchItemList = lstMWItem.FirstOrDefault(MWINFO => MWINFO.Token == tempMWItem[i].Token && MWINFO.ExchangeCode == tempMWItem[i].ExchangeCode);
                         if (MyMarketWatchItemList != null)
                         {
                             // Here the dictionary and list has the values for the current token
@@ -516,6 +519,7 @@ namespace Pelralix.TradeTiger.Research
                 this.objResNiftyPairTrading.SerializeData(fileName);
                 this.objResDerivativeIdea.SerializeData(fileName);
                 this.objResCommDTC.SerializeData(fileName);
+                this.objResAlphaDelivery.SerializeData(fileName);
                 this.objCurrPositional.SerializeData(fileName);
                 this.objDirectional.SerializeData(fileName);
                 this.objSpecialResearch.SerializeData(fileName);
