@@ -31,9 +31,9 @@ namespace Pelralix.TradeTiger.Research
                 foreach (var notification in uniqueNotifications)
                 {
                     // The name is trimmed before matching, so padded service names still hit their
-                    // case. A null ServiceName throws here, before the inner try, and is caught by
-                    // the outer handler, which ends the whole batch.
-                    var serviceName = notification.ServiceName.Trim();
+                    // case. A null ServiceName gives null here, and the entry is then logged and
+                    // skipped by the inner handler without ending the batch.
+                    var serviceName = notification.ServiceName?.Trim();
                     try
                     {
                         // The counter advances before any work, so entries that throw or hit
@@ -603,10 +603,9 @@ namespace Pelralix.TradeTiger.Research
                     // reaches it.
                     if (counter == uniqueNotifications.Count())
                     {
-                        // This compares the untrimmed service name from the distinct entry, so a
-                        // name with surrounding spaces takes the else branch even though the
-                        // trimmed name matched the "Nifty Futures" case.
-                        if (notification.ServiceName == "Nifty Futures")
+                        // This compares the trimmed service name, the same one matched by the
+                        // switch above.
+                        if (serviceName == "Nifty Futures")
                         {
                             // objAdvancedResearchCall is declared outside the loop, so it holds
                             // the last advanced call built by any advanced-call service in this
