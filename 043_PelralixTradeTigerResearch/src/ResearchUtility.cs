@@ -398,7 +398,7 @@ namespace Pelralix.TradeTiger.Research
                     PublishedTime = resCall.PublishedTime,
                     MessageTime = resCall.MessageTime,
                     CurrentTrendValue = resCall.CurrentTrendValue,
-                    TargetRsReached = resCall.ExitPrice,
+                    TargetRsReached = resCall.TargetRsReached,
                     CMP = resCall.CMP,
                     TrendSpottedRationale = resCall.TrendSpottedRationale
                 };
