@@ -300,14 +300,13 @@ namespace Pelralix.TradeTiger.Research
             }
         }
         /// <summary>
-        /// The event name "Timeframe" differs in case from the property, so a binding to TimeFrame
-        /// is not told of this change.
+        /// The event name matches the property, so a binding to TimeFrame is told of this change.
         /// </summary>
         public string TimeFrame
         {
             get { return _TimeFrame; }
             set { _TimeFrame = value;
-                OnPropertyChanged("Timeframe");
+                OnPropertyChanged("TimeFrame");
             }
         }
         public string Source
@@ -639,13 +638,13 @@ namespace Pelralix.TradeTiger.Research
             get { return _ProfitLoss; }
             set { _ProfitLoss = value; 
                 OnPropertyChanged("ProfitLoss");
+                OnPropertyChanged("ProfitLossAvg");
             }
         }
 
         /// <summary>
         /// ProfitLoss rounded to two places with a percent sign, e.g. "3.456" becomes "3.46 %".
-        /// Empty when ProfitLoss is blank. ProfitLoss's own setter does not raise this name; only
-        /// the CMP setter does.
+        /// Empty when ProfitLoss is blank. Both the ProfitLoss and CMP setters raise this name.
         /// </summary>
         public string ProfitLossAvg
         {
