@@ -66,7 +66,8 @@ namespace Pelralix.TradeTiger.Research
                             {
                                 // The comparison is case-insensitive. Only the first tab that
                                 // matches each subscription code is changed.
-                                if (ti.Header.ToString().ToLower() == sCode.ToLower())
+                                string sHeader = ti.Header is StackPanel ? ((TextBlock)((StackPanel)ti.Header).Children[1]).Text : ti.Header.ToString();
+                                if (sHeader.ToLower() == sCode.ToLower())
                                 {
                                     ti.Visibility = show;
                                     break;
