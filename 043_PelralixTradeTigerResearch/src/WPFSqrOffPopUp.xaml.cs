@@ -246,7 +246,7 @@ namespace Pelralix.TradeTiger.Research
                             case ResearchUtility.CloseCallStatus.T1:
                                 tbSqoffType.Text = Labels.VALUE_CLOSECALL_HALFSQF;
 
-                                Billnumber.Append(Labels.VALUE_CLOSECALL_HALFSQF);
+                                Billnumber.Append(Labels.VALUE_CLOSECALL_HALFSQUAREOFF).Append(tradeprice);
                                 tbRate.Foreground = Brushes.Green;
                                 break;
 
