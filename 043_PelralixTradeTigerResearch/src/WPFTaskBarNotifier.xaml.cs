@@ -635,7 +635,7 @@ namespace Pelralix.TradeTiger.Research
 
         static string DisplayTime(DateTime time)
         {
-            return time.ToString("hh: mm: ss");
+            return time.ToShortDateString();
         }
 
         static string CovertPriceToPreciseString(string price)
