@@ -29,6 +29,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
         public Dictionary<int, OrderTrade> dicTradeDetails = new Dictionary<int, OrderTrade>();
         public Dictionary<int, List<int>> dicTTSheruIdvFillNumbers = new Dictionary<int, List<int>>();
         public Dictionary<string, OrderResp1Leg> dicOrderExchResp1L = new Dictionary<string, OrderResp1Leg>();
+        private readonly object _orderSync = new object();
 
         public event OnExceptionHandler OnException;
         public event OnInfoHandler Oninfo;
@@ -183,9 +184,12 @@ namespace Pelralix.TradeTiger.SheruAmibroker
         {
             try
             {
-                objOrder.ExistingQty = objOrder.Units;
-                dic_1LOrders[objOrder.SheruID] = objOrder;
-                dicSheruIDvsUserID[objOrder.TTSheruID] = objOrder.SheruID;
+                lock (_orderSync)
+                {
+                    objOrder.ExistingQty = objOrder.Units;
+                    dic_1LOrders[objOrder.SheruID] = objOrder;
+                    dicSheruIDvsUserID[objOrder.TTSheruID] = objOrder.SheruID;
+                }
 
                 SendOrder(objOrder);
             }
@@ -229,9 +233,12 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                     if (item.OrderType == AmiBrokerConstants.OrderType.New ||
                         item.OrderType == AmiBrokerConstants.OrderType.SquareOff)
                     {
-                        item.ExistingQty = item.Units;
-                        dic_1LOrders[item.SheruID] = item;
-                        dicSheruIDvsUserID[item.TTSheruID] = item.SheruID;
+                        lock (_orderSync)
+                        {
+                            item.ExistingQty = item.Units;
+                            dic_1LOrders[item.SheruID] = item;
+                            dicSheruIDvsUserID[item.TTSheruID] = item.SheruID;
+                        }
                         objOrder = MapOrderInfo(item);
                     }
                     else if (item.OrderType == AmiBrokerConstants.OrderType.Cancel)
@@ -423,6 +430,23 @@ namespace Pelralix.TradeTiger.SheruAmibroker
         }
 
         /// <summary>
+        /// Shows a prompt on the UI dispatcher, or on its own STA thread when no WPF application
+        /// exists, so the caller goes on without waiting for the answer.
+        /// </summary>
+        private static void ShowPrompt(Action prompt)
+        {
+            if (System.Windows.Application.Current != null)
+                System.Windows.Application.Current.Dispatcher.BeginInvoke(prompt);
+            else
+            {
+                Thread promptThread = new Thread(() => prompt());
+                promptThread.SetApartmentState(ApartmentState.STA);
+                promptThread.IsBackground = true;
+                promptThread.Start();
+            }
+        }
+
+        /// <summary>
         /// Single consumer of order, trade and risk-check replies. An exception is logged, and the
         /// loop carries on with the next item.
         /// </summary>
@@ -433,19 +457,22 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                 try
                 {
                     CObject obj = Q.Dequeue();
-                    switch (obj.type)
+                    lock (_orderSync)
                     {
-                        case Constants.objecttype.Order:
-                            OrderResp1L(obj.Order);
-                            CheckNotMappedOrderResponse(obj.Order);
-                            break;
-                        case Constants.objecttype.Trade:
-                            TradeResp1L(obj.Trade);
-                            break;
-                        case Constants.objecttype.RMSConf:
-                            OrderRMSResp1L(obj.RMSConf);
-                            CheckNotMappedRMSResponse(obj.RMSConf);
-                            break;
+                        switch (obj.type)
+                        {
+                            case Constants.objecttype.Order:
+                                OrderResp1L(obj.Order);
+                                CheckNotMappedOrderResponse(obj.Order);
+                                break;
+                            case Constants.objecttype.Trade:
+                                TradeResp1L(obj.Trade);
+                                break;
+                            case Constants.objecttype.RMSConf:
+                                OrderRMSResp1L(obj.RMSConf);
+                                CheckNotMappedRMSResponse(obj.RMSConf);
+                                break;
+                        }
                     }
 
                 }
@@ -541,10 +568,9 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                             {
                                 StgID = ClsStrategyMctThread.Reference().dicUserIDvs1LStgyId[OrigSheruID];
                                 StrategyMasterLogger.Reference().LogInfo(StgID + "Cancel Rejected RMS(Order is still Pending)  -  " + objStgy1L.ExistingQty);
-                                // The dialog is marshalled to the UI dispatcher, or to the current
-                                // thread's dispatcher when no WPF application exists.
-                                Dispatcher dispatcher = System.Windows.Application.Current != null ? System.Windows.Application.Current.Dispatcher : Dispatcher.CurrentDispatcher;
-                                var result = dispatcher.BeginInvoke(new Action(() =>
+                                // The dialog is marshalled to the UI dispatcher, or shown on its
+                                // own STA thread when no WPF application exists.
+                                Action prompt = new Action(() =>
                                 {
                                     if (CustomMessageBox.CustomMessageBox.Show("Your Cancel order is Rejected by Risk Dept. because Order is still Pending. Do you want to Cancel only Pending Part??",
                                         "Pelralix AmiBroker Alert",
@@ -566,7 +592,8 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                                         objStgy1L.OrderFlag = 4;
                                         this.Order1LegResp(objStgy1L, 4);
                                     }
-                                }));
+                                });
+                                ShowPrompt(prompt);
                             }
                             else
                             {
@@ -748,11 +775,11 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                                     if (objOrder1Leg.NumberOfCancelTrials < 2)
                                     {
                                         // Uses the WPF application dispatcher when there is one,
-                                        // so the message box runs on the UI thread. BeginInvoke
-                                        // lets the queue worker continue without waiting for the
+                                        // so the message box runs on the UI thread, or its own
+                                        // STA thread when no WPF application exists. Either way
+                                        // the queue worker continues without waiting for the
                                         // user's answer.
-                                        Dispatcher dispatcher = System.Windows.Application.Current != null ? System.Windows.Application.Current.Dispatcher : Dispatcher.CurrentDispatcher;
-                                        var result = dispatcher.BeginInvoke(new Action(() =>
+                                        Action prompt = new Action(() =>
                                         {
                                             if (CustomMessageBox.CustomMessageBox.Show("Your Cancel order is Rejected by Risk Dept. because Order is still Pending. Do you want to Cancel only Pending Part??",
                                                 "Pelralix AmiBroker Alert",
@@ -774,7 +801,8 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                                                 objOrder1Leg.OrderFlag = 4;
                                                 this.Order1LegResp(objOrder1Leg, 4);
                                             }
-                                        }));
+                                        });
+                                        ShowPrompt(prompt);
                                     }
                                     else
                                     {
