@@ -623,9 +623,8 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                                         {
                                             if (!kStgyidvStrategyMaster.ContainsKey(stgy.StgyMasterId))
                                             {
-                                                // In this branch only the NFO, MCXO and RMF
-                                                // exchanges are checked. An NCM strategy never gets
-                                                // a valid token here and is not loaded.
+                                                // In this branch the NFO, MCXO, RMF and NCM
+                                                // exchanges are checked.
                                                 if (stgy.Exchange.Equals(Constants.bNFO))  //FNO
                                                 {
                                                     // An empty scrip master rejects the strategy instead
@@ -662,21 +661,30 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                                                         }
                                                     }
                                                 }
+                                                else if (stgy.Exchange.Equals(Constants.bNCM))
+                                                {
+                                                    if (MarketData.NCScripmaster.Count > 0)
+                                                    {
+                                                        if (MarketData.NCScripmaster.ContainsKey(stgy.Token.ToString()))
+                                                        {
+                                                            bValidToken = true;
+                                                        }
+                                                    }
+                                                }
 
                                                 // A strategy whose token is not in its exchange's
                                                 // master is left out of memory but stays in the
                                                 // file. It is not deleted here.
                                                 if (bValidToken)
                                                 {
-                                                    // dicStgyIDvSignalHistory.Add is a plain Add on a
-                                                    // map that this method never clears. An id that
-                                                    // already has an entry from an earlier load makes it
-                                                    // throw, and that is logged by the surrounding
-                                                    // catch.
+                                                    // dicStgyIDvSignalHistory is set through its
+                                                    // indexer on a map that this method never clears. An
+                                                    // id that already has an entry from an earlier load
+                                                    // gets a fresh empty list.
                                                     kStgyidvStrategyMaster.Add(stgy.StgyMasterId, stgy);
 
                                                     //Refresh signal history 
-                                                    dicStgyIDvSignalHistory.Add(stgy.StgyMasterId, new BindingList<SignalRequest>());
+                                                    dicStgyIDvSignalHistory[stgy.StgyMasterId] = new BindingList<SignalRequest>();
                                                 }
 
                                             }
@@ -741,15 +749,15 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                                         }
                                     }
 
-                                    // Here a failed Add on dicStgyIDvSignalHistory has no
-                                    // per-client try around it. The outer catch ends the whole
-                                    // load, and later records are not read.
+                                    // Here dicStgyIDvSignalHistory is also set through its
+                                    // indexer, so an id from an earlier load gets a fresh empty
+                                    // list.
                                     if (bValidToken)
                                     {
                                         kStgyidvStrategyMaster.Add(stgy.StgyMasterId, stgy);
 
                                         //Refresh signal history 
-                                        dicStgyIDvSignalHistory.Add(stgy.StgyMasterId, new BindingList<SignalRequest>());
+                                        dicStgyIDvSignalHistory[stgy.StgyMasterId] = new BindingList<SignalRequest>();
                                     }
 
                                 }
@@ -826,11 +834,11 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                         }
                         else if (_item.Exchange.Equals(Constants.bRMF)) //RM market
                         {
-                            // In this sweep, RMF tokens are checked against RMScripmaster, while
-                            // LoadFromXML checks RMF against NRScripmaster.
-                            if (MarketData.RMScripmaster.Count > 0)
+                            // In this sweep, RMF tokens are checked against NRScripmaster, as
+                            // LoadFromXML does.
+                            if (MarketData.NRScripmaster.Count > 0)
                             {
-                                if (MarketData.RMScripmaster.ContainsKey(_item.Token.ToString()))
+                                if (MarketData.NRScripmaster.ContainsKey(_item.Token.ToString()))
                                 {
 
                                 }
