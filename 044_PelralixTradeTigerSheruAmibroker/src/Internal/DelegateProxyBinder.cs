@@ -89,7 +89,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker.Internal
                             {
                                 for (int k = 4; k < num; k++)
                                 {
-                                    iLGenerator.Emit(OpCodes.Ldarg_S, k);
+                                    iLGenerator.Emit(OpCodes.Ldarg_S, (byte)k);
                                 }
                             }
                             // Fields marked family-or-assembly get a virtual call; all others get
