@@ -231,7 +231,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker.Internal
                     _f1 = ValueCalc;
 
                 // *************** Root Search rounded to 0.01 decimal **********
-                if (Math.Abs(Math.Round(objstrategyinfo.Ltp - _f1, 2)) == .01)
+                if (Math.Abs(Math.Round(objstrategyinfo.Ltp - _f1, 2)) <= .01)
                     {
                         objstrategyinfo.volatility = _sum;
                         objstrategyinfo.delta = delta;
@@ -368,7 +368,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker.Internal
                     _f1 = ValueCalc;
 
                     // *************** Root Search rounded to 0.01 decimal **********
-                    if (Math.Abs(Math.Round(objstrategyinfo.Ltp - _f1, 2)) == .01)
+                    if (Math.Abs(Math.Round(objstrategyinfo.Ltp - _f1, 2)) <= .01)
                     {
                         return _sum;
 
