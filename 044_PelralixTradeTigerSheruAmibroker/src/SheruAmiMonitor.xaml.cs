@@ -217,6 +217,8 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                             // is expected to pause while they are in this state.
                             GlobalConstants.dicTokenVsAmiTickReq[Token].IsTickJobRunning = false;
                             GlobalConstants.dicTokenVsAmiTickReq[Token].UpdateTickQueue = true;
+                            try
+                            {
 
                             // Bars are sorted by Time before sending, so the charting tool always
                             // receives them oldest first whatever order the buffer stored them in.
@@ -268,7 +270,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                                     }
 
                                     string strResponse = GlobalConstants.objPlugIn.PlugIn_SendData(result);
-                                    if (strResponse != "true")
+                                    if (strResponse == "true")
                                     {
                                         GlobalConstants.SheruAmiLogger.Info("Backfill response send to Ami for token: " + GlobalConstants.dicTokenVsAmiTickReq[Token] + " and response " + tempList.Count);
                                     }
@@ -279,10 +281,14 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                                 }
                             }
 
-                            // These flags are reset only on the normal path; an exception raised
-                            // above goes to the catch and leaves them in their paused state.
+                            }
+                            finally
+                            {
+                            // These flags are reset in a finally block, so an exception raised
+                            // above still restores them before going to the catch.
                             GlobalConstants.dicTokenVsAmiTickReq[Token].UpdateTickQueue = false;
                             GlobalConstants.dicTokenVsAmiTickReq[Token].IsTickJobRunning=true;
+                            }
 
                         }
 
@@ -320,6 +326,8 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                         {
                             GlobalConstants.dicTokenVsAmiTickReq[Token].IsTickJobRunning = false;
                             GlobalConstants.dicTokenVsAmiTickReq[Token].UpdateTickQueue = true;
+                            try
+                            {
                             // The strategy must already be in dic1LegStgys; a missing id throws
                             // here, and the exception is logged with no bars sent.
                             GlobalConstants.dic1LegStgys[stragyData.StgyMasterId].IsBackFillProcessing = true;
@@ -381,7 +389,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                                     }
 
                                     strResponse = GlobalConstants.objPlugIn.PlugIn_SendData(result);
-                                    if (strResponse != "true")
+                                    if (strResponse == "true")
                                     {
                                         GlobalConstants.SheruAmiLogger.Info("Backfill response send to Ami for token: " + GlobalConstants.dicTokenVsAmiTickReq[Token]);
                                     }
@@ -392,12 +400,15 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                                 }
                             }
                             // else we skip Ami update as already updated.
-
+                            }
+                            finally
+                            {
                             GlobalConstants.dicTokenVsAmiTickReq[Token].UpdateTickQueue = false;
                             GlobalConstants.dicTokenVsAmiTickReq[Token].IsTickJobRunning = true;
                             // IsBackFillProcessing brackets the fetch and send for this strategy;
-                            // like the tick flags it is only cleared on the normal path.
+                            // like the tick flags it is cleared in this finally block.
                             GlobalConstants.dic1LegStgys[stragyData.StgyMasterId].IsBackFillProcessing = false;
+                            }
                         }
                     }
                 }
@@ -413,13 +424,11 @@ namespace Pelralix.TradeTiger.SheruAmibroker
 
         /// <summary>
         /// Returns the strategy master object for the focused grid row. When no row is focused, the
-        /// id cell is empty, or the id is not in kStgyidvStrategyMaster, it returns a new empty
-        /// CAmiStrategyMaster rather than null, so callers' null checks never fire and their
-        /// changes land on a throwaway object.
+        /// id cell is empty, or the id is not in kStgyidvStrategyMaster, it returns null.
         /// </summary>
         public CAmiStrategyMaster GetCurrRow()
         {
-            CAmiStrategyMaster stgyobj = new CAmiStrategyMaster();
+            CAmiStrategyMaster stgyobj = null;
 
             try
             {
@@ -605,8 +614,8 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                     // Every strategy is appended to ACAmiStgyMaster on each rebuild.
                     DSGlobalConstants.ACAmiStgyMaster.Add(rowlist1.Value);
 
-                    string siduid = _amiStgyMst.StgyMasterId.ToString().Substring(0, 4);
-                    if (siduid == DateTime.Now.ToString("dd"))
+                    string siduid = _amiStgyMst.StgyMasterId.ToString();
+                    if (siduid.StartsWith(DateTime.Now.ToString("dd")))
                     {
                         AmiStgyProcess.StgyID = _amiStgyMst.StgyMasterId;
                     }
@@ -838,8 +847,8 @@ namespace Pelralix.TradeTiger.SheruAmibroker
         }
 
         /// <summary>
-        /// Because GetCurrRow never returns null, pressing Start with no row focused raises the
-        /// event with an empty strategy object.
+        /// GetCurrRow returns null when no row is focused, so pressing Start then raises no
+        /// event.
         /// </summary>
         private void btnstartstgy_Click(object sender, RoutedEventArgs e)
         {
@@ -1009,11 +1018,11 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             {
                 stgyobjtemp = GetCurrRow();
 
-                // GetCurrRow returns an empty object rather than null, so this branch is always
-                // taken and the success message shows even when nothing was sent.
-                if (stgyobjtemp != null)
+                // The success message shows only when a strategy is selected and the plug-in
+                // replied to the backfill.
+                string strResponse = stgyobjtemp != null ? GetData(stgyobjtemp) : string.Empty;
+                if (!string.IsNullOrEmpty(strResponse))
                 {
-                    string strResponse = GetData(stgyobjtemp);
                     CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("Back Fill completed for " + stgyobjtemp.ScripName, "Success", (CustomMessageBox.CustomMessageBox.MessageBoxButton)CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, (CustomMessageBox.CustomMessageBox.MessageBoxIcon)CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, (CustomMessageBox.CustomMessageBox.SetButtonFocus)CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                 }
                 else
