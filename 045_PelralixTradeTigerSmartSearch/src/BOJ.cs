@@ -295,7 +295,7 @@ namespace Pelralix.TradeTiger.SmartSearch {
 					CollectionViewSource source = new CollectionViewSource();
 					source.Source = this.results;
 					this.customView = source.View;
-					this.customView.Filter = d => global::KEM.A((SS_ChartBookModel)d) == SS_ChartBookType.PREDEFINE;
+					this.customView.Filter = d => d is SS_ChartBookModel m && global::KEM.A(m) == SS_ChartBookType.PREDEFINE;
 				}
 				return this.customView;
 			}
@@ -310,7 +310,7 @@ namespace Pelralix.TradeTiger.SmartSearch {
 					CollectionViewSource source = new CollectionViewSource();
 					source.Source = this.results;
 					this.savedView = source.View;
-					this.savedView.Filter = d => global::KEM.A((SS_ChartBookModel)d) == SS_ChartBookType.SAVEDMW;
+					this.savedView.Filter = d => d is SS_ChartBookModel m && global::KEM.A(m) == SS_ChartBookType.SAVEDMW;
 				}
 				return this.savedView;
 			}
