@@ -253,7 +253,10 @@ namespace Pelralix.TradeTiger.SmartSearch
             {
                 // All three stores are cleared before the new search, so rows, cached items and
                 // price-refresh entries from the last query are never mixed with the new ones.
-                this.marketWtachItem.Clear();
+                lock (this.marketWtachItem)
+                {
+                    this.marketWtachItem.Clear();
+                }
                 this.result.Clear();
                 this.tempMkt.Clear();
                 this.InputData = data;
@@ -490,7 +493,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                                     var dr = MarketData.RMScripmaster.Where(s => RelavanceMatchUtility.GetName(s.Value) == RelavanceMatchUtility.GetName(scrip)).Select(s => s.Value).FirstOrDefault();
                                     if (dr != null)
                                     {
-                                        if (dr.instrument_name != null && (dr.instrument_name == SSResource.MarketDepthFut || dr.instrument_name != SSResource.MarketDepthIdx))
+                                        if (dr.instrument_name == null || (dr.instrument_name != SSResource.MarketDepthFut && dr.instrument_name != SSResource.MarketDepthIdx))
                                         {
                                             // An LTP of 0 means a counterpart exists but has no
                                             // price yet. The -1 in the else branch means there is
@@ -521,7 +524,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                                     var dr = MarketData.NRScripmaster.Where(s => RelavanceMatchUtility.GetName(s.Value) == RelavanceMatchUtility.GetName(scrip)).Select(s => s.Value).FirstOrDefault();
                                     if (dr != null)
                                     {
-                                        if (dr.instrument_name != null && (dr.instrument_name == SSResource.MarketDepthFut || dr.instrument_name != SSResource.MarketDepthIdx))
+                                        if (dr.instrument_name == null || (dr.instrument_name != SSResource.MarketDepthFut && dr.instrument_name != SSResource.MarketDepthIdx))
                                         {
                                             m.NSE_LTP = 0;
                                             m.NSESymbol = dr.Token;
@@ -570,8 +573,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                 mkw.Exchange = sd.Exchange;
                 mkw.Symbol = sd.ScripCode;
                 mkw.ExchangeCode = MarketHelper.GetExchangeCode(sd.Exchange);
-                // ScripCode is the exchange code followed by the token. OnTickReceived builds the
-                // same key from a tick.
+                // ScripCode is the exchange code followed by the token.
                 mkw.ScripCode = mkw.ExchangeCode + mkw.Symbol;
 
                 return mkw;
@@ -591,9 +593,12 @@ namespace Pelralix.TradeTiger.SmartSearch
         /// <param name="list"></param>
         private void AddMarketWatchItem(string symbol, List<MarketWatchItem> list)
         {
-            if (this.marketWtachItem.ContainsKey(symbol) == false)
+            lock (this.marketWtachItem)
             {
-                this.marketWtachItem.Add(symbol, list);
+                if (this.marketWtachItem.ContainsKey(symbol) == false)
+                {
+                    this.marketWtachItem.Add(symbol, list);
+                }
             }
         }
 
@@ -637,13 +642,12 @@ namespace Pelralix.TradeTiger.SmartSearch
             {
                 SS_ScripModel item = null;
 
-                // Only nseFO and bseFO ticks are applied. The row is found by exchange code plus
-                // token, the same key that GetMarketWatchItemFromScripDetails builds.
+                // Only nseFO and bseFO ticks are applied. The row is found by the tick's token
+                // matched against the row's NSE or BSE token for that exchange.
                 if (data.exchange == Constants.ExCode.nseFO || data.exchange == Constants.ExCode.bseFO)
                 {
-                    string scripCode = data.ExchangeCode + data.Token;
                     // Rows are always SS_ScripModel, and the cast relies on that.
-                    item = this.result.Where(s => ((SS_ScripModel)s).ScripCode == scripCode).FirstOrDefault() as SS_ScripModel;
+                    item = this.result.Where(s => (data.exchange == Constants.ExCode.nseFO ? ((SS_ScripModel)s).NSESymbol : ((SS_ScripModel)s).BSESymbol) == data.Token).FirstOrDefault() as SS_ScripModel;
                 }
                 if (item != null)
                 {
@@ -848,7 +852,7 @@ namespace Pelralix.TradeTiger.SmartSearch
         private void UpdateUI(object data)
         {
             // This lock guards only against other code that locks the same dictionary.
-            // UpdateResult clears it without taking the lock.
+            // UpdateResult and AddMarketWatchItem take the same lock when changing it.
             lock (this.marketWtachItem)
             {
                 if (this.marketWtachItem.Count() > 0)
@@ -910,9 +914,9 @@ namespace Pelralix.TradeTiger.SmartSearch
                 // The visible range is found from the first visible item's ScripCode. If it is not
                 // found, IndexOf returns -1, and UpdateUI clamps the start at 0.
                 topvisiblerecord = this.result.IndexOf(this.result.OfType<SS_ScripModel>().FirstOrDefault(s => s.ScripCode == ((SS_ScripModel)visibleItems[0]).ScripCode));
-                // For example, a top of 3 with 4 visible items gives a bottom of 6. Because
-                // UpdateUI stops before the bottom, the last visible row is not refreshed.
-                bottomVisiblerecord = topvisiblerecord + visibleItems.Count - 1;
+                // For example, a top of 3 with 4 visible items gives a bottom of 7. Because
+                // UpdateUI stops before the bottom, rows 3 to 6 are refreshed.
+                bottomVisiblerecord = topvisiblerecord + visibleItems.Count;
             }
             catch (Exception ex)
             {
