@@ -138,9 +138,10 @@ namespace Pelralix.TradeTiger.SmartSearch
 
                     if (this.Result.Count > 0)
                     {
-                        // Unlike the other modules, GLOBALMARKETWATCH and the other market watch
-                        // modules are not in this list.
-                        if (this.InputData.IsFocusedModule || module == SS_Modules.MARKETDEPTH || module == SS_Modules.MARKETWATCH || module == SS_Modules.NEWORDER)
+                        // As in the other market watch modules, GLOBALMARKETWATCH and
+                        // LOCALMARKETWATCH are in this list; CHART runs the search but does not
+                        // show the panel.
+                        if (this.InputData.IsFocusedModule || module == SS_Modules.MARKETDEPTH || module == SS_Modules.MARKETWATCH || module == SS_Modules.LOCALMARKETWATCH || module == SS_Modules.GLOBALMARKETWATCH || module == SS_Modules.NEWORDER)
                         {
                             return Visibility.Visible;
                         }
@@ -199,6 +200,8 @@ namespace Pelralix.TradeTiger.SmartSearch
         }
 
         private bool isScripMatchedWithModuleName;
+
+        private Timer invalidScripTimer;
 
         /// <summary>
         /// Gets or sets a value indicating whether IsScripMachedWithModuleName
@@ -273,6 +276,8 @@ namespace Pelralix.TradeTiger.SmartSearch
                 // Old price-refresh items are cleared before the rows, so nothing keeps refreshing
                 // the previous query.
                 this.ClearMarketWatchItem();
+                this.m_MarketWatchItem = new List<MarketWatchItem>();
+                this.IsScripMatchedWithModuleName = false;
                 this.Result.Clear();
                 this.tempMkt.Clear();
                 this.InputData = data;
@@ -339,7 +344,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                     }
                 }
 
-                if (this.IsMoreClick)
+                if (isMoreClick)
                 {
                     this.IsMoreTextVisible = Visibility.Visible;
                 }
@@ -422,6 +427,7 @@ namespace Pelralix.TradeTiger.SmartSearch
         {
             try
             {
+                int firstNewItem = m_MarketWatchItem.Count;
                 foreach (var scrip in sm)
                 {
                     // At four rows the scroll is shown and adding stops, whether or not "more" was
@@ -429,7 +435,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                     if (this.Result.Count == 4)
                     {
                         this.IsScrollVisible = true;
-                        return; 
+                        break;
                     }
                     // Derivative exchanges are skipped, and rows are de-duplicated by instrument
                     // name.
@@ -449,9 +455,8 @@ namespace Pelralix.TradeTiger.SmartSearch
                             this.Result.Add(m);
 
 
-                            // The list is replaced for each new row, so only the last added
-                            // scrip's item reaches the price feed request below.
-                            m_MarketWatchItem = new List<MarketWatchItem>();
+                            // Each new row's item is kept, and the rows added in this call reach
+                            // the price feed request below.
                             m_MarketWatchItem.Add(new MarketWatchItem()
                             {
                                 LTP = scrip.Ltp,
@@ -482,9 +487,9 @@ namespace Pelralix.TradeTiger.SmartSearch
                                 if (scrip.Instrument == Constants.Instrument.CASH)
                                 {
                                     TimerCallback tmMarketwatch = RemovingInvalidMarketDepthScrip;
-                                    // The timer is not stored anywhere, so it may be collected
+                                    // The timer is kept in a field so it is not collected
                                     // before it fires.
-                                    new Timer(tmMarketwatch, null, 2000, Timeout.Infinite);
+                                    this.invalidScripTimer = new Timer(tmMarketwatch, null, 2000, Timeout.Infinite);
                                     //if the data is valid resetting time
                                     this.timerMarketWatch.Change(1, Timeout.Infinite);
                                 }
@@ -492,11 +497,10 @@ namespace Pelralix.TradeTiger.SmartSearch
                         }
                     }
                 }
-                if (this.Result.Count > 0)
+                if (m_MarketWatchItem.Count > firstNewItem)
                 {
-                    // This needs at least one row. If earlier calls added the rows and this call
-                    // added none, the list from an earlier call is requested again.
-                    Prices.ProcessPrice.Instance.RequestPriceAddfeed(m_MarketWatchItem);
+                    // Only the items for rows added in this call are requested.
+                    Prices.ProcessPrice.Instance.RequestPriceAddfeed(m_MarketWatchItem.GetRange(firstNewItem, m_MarketWatchItem.Count - firstNewItem));
                 }
             }
             catch (Exception ex)
