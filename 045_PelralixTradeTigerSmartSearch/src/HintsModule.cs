@@ -149,7 +149,7 @@ namespace Pelralix.TradeTiger.SmartSearch
 
         /// <summary>
         /// Rebuilds the hint rows for the typed text. The list is cleared before the null check, so
-        /// null RawText leaves an empty list and raises no IsVisible change.
+        /// null RawText leaves an empty list and raises an IsVisible change.
         /// </summary>
         public void UpdateResult(SmartSearchInput data, bool isMoreClick)
         {
@@ -160,6 +160,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             bool flag = data.RawText == null;
             if (flag)
             {
+                this.OnPropertyChanged("IsVisible");
                 return;
             }
             // The lookup key is the raw text upper-cased and trimmed, so " abc" and "ABC" find the
@@ -168,7 +169,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             if (flag3)
             {
                 bool flag4 = SearchData.DicHints.TryGetValue(data.RawText.ToUpper().Trim(), out text);
-                // A key mapped to null returns early, again without raising IsVisible.
+                // A key mapped to null returns early without raising IsVisible.
                 bool flag5 = text == null;
                 if (flag5)
                 {
