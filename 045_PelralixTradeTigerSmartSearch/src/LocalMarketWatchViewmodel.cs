@@ -541,10 +541,9 @@ namespace Pelralix.TradeTiger.SmartSearch
                     if (this.IsMoreClick)
                     {
 
-                        // Unlike the currency module, the index is not clamped here. A top of -1
-                        // or a bottom past the dictionary's size makes ElementAt throw, and the
-                        // exception leaves this method on the timer thread.
-                        for (int i = topvisiblerecord; i < bottomVisiblerecord; i++)
+                        // As in the currency module, the start is clamped at 0 and the loop stops
+                        // at the dictionary's size.
+                        for (int i = Math.Max(topvisiblerecord, 0); i < bottomVisiblerecord && i < this.marketWtachItem.Count; i++)
                         {
                             var item = this.marketWtachItem.ElementAt(i);
                             List<MarketWatchItem> gl = TryGetValueFromDictionary(ref item);
@@ -557,9 +556,9 @@ namespace Pelralix.TradeTiger.SmartSearch
                     }
                     else
                     {
-                        // This assumes the dictionary has at least as many entries as there are
-                        // rows. Otherwise ElementAt throws.
-                        for (int i = 0; i < this.Result.Count; i++)
+                        // The loop stops at the smaller of the row count and the dictionary's
+                        // size.
+                        for (int i = 0; i < Math.Min(this.Result.Count, this.marketWtachItem.Count); i++)
                         {
                             var item = this.marketWtachItem.ElementAt(i);
                             List<MarketWatchItem> gl = TryGetValueFromDictionary(ref item);
