@@ -47,6 +47,8 @@ namespace Pelralix.TradeTiger.SmartSearch
 
         private List<MarketWatchItem> m_MarketWatchItem;
 
+        private Timer invalidScripTimer;
+
         public string Header
         {
             get
@@ -359,6 +361,7 @@ namespace Pelralix.TradeTiger.SmartSearch
         {
             try
             {
+                int rowsBefore = this.Result.Count;
                 foreach (var scrip in sm)
                 {
                     // At four rows adding stops unless "more" was clicked, and the scroll flag is
@@ -387,9 +390,12 @@ namespace Pelralix.TradeTiger.SmartSearch
                             this.Result.Add(m);
 
 
-                            // The list is replaced for each new row, so the price feed request
-                            // covers only the last scrip added.
-                            m_MarketWatchItem = new List<MarketWatchItem>();
+                            // The list is replaced at the first new row of this call, so the price
+                            // feed request covers every scrip added here.
+                            if (this.Result.Count == rowsBefore + 1)
+                            {
+                                m_MarketWatchItem = new List<MarketWatchItem>();
+                            }
                             m_MarketWatchItem.Add(new MarketWatchItem()
                             {
                                 LTP = scrip.Ltp,
@@ -421,8 +427,9 @@ namespace Pelralix.TradeTiger.SmartSearch
                                     TimerCallback tmMarketwatch = RemovingInvalidMarketDepthScrip;
                                     // The one-shot 2-second timer runs
                                     // RemovingInvalidMarketDepthScrip only for cash scrips with
-                                    // the invalid LTP text.
-                                    new Timer(tmMarketwatch, null, 2000, Timeout.Infinite);
+                                    // the invalid LTP text. The timer is kept in a field so it
+                                    // is not collected before it fires.
+                                    this.invalidScripTimer = new Timer(tmMarketwatch, null, 2000, Timeout.Infinite);
                                     //if the data is valid resetting time
                                     this.timerMarketWatch.Change(1, Timeout.Infinite);
                                 }
