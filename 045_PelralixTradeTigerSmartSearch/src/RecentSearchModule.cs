@@ -226,6 +226,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
 
             RaisePropertyChanged("IsNoRecordsFound");
+            RaisePropertyChanged("IsVisible");
         }
 
         // To store recent search
