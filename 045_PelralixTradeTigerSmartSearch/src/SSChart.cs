@@ -443,7 +443,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                             if (Params.ContainsKey(SS_Params.ChartToolOptions))
                             {
                                 if ((SS_ChartToolOptions)Params[SS_Params.ChartToolOptions] != SS_ChartToolOptions.HIDETOOL
-                                    || (SS_ChartToolOptions)Params[SS_Params.ChartToolOptions] != SS_ChartToolOptions.REMOVETOOL)
+                                    && (SS_ChartToolOptions)Params[SS_Params.ChartToolOptions] != SS_ChartToolOptions.REMOVETOOL)
                                 {
                                     Params[SS_Params.ChartToolOptions] = ChartToolOptions;
                                 }
@@ -855,7 +855,7 @@ namespace Pelralix.TradeTiger.SmartSearch
         {
             if (commandDetails.ModuleName.Contains("Chart Indicators"))
             {
-                if (Params.ContainsKey(SS_Params.ChartType))
+                if (Params.ContainsKey(SS_Params.Indicators))
                 {
                     return true;
                 }
