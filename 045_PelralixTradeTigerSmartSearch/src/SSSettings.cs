@@ -26,8 +26,8 @@ namespace Pelralix.TradeTiger.SmartSearch
         {
             try
             {
-                // SearchParams lowercases each word before looking it up, so keys that contain
-                // capitals are found only by IsExixtsInModule.
+                // SearchParams lowercases each word before looking it up, so every key is
+                // written in lower case.
                 this.CommandList = new Dictionary<string, SS_Setting>();
                 this.CommandList.Add("theme", SS_Setting.GENERAL);
                 this.CommandList.Add("theme.", SS_Setting.GENERAL);
@@ -43,8 +43,8 @@ namespace Pelralix.TradeTiger.SmartSearch
                 this.CommandList.Add("legends", SS_Setting.RESEARCHLEGENDS);
                 this.CommandList.Add("colors settings", SS_Setting.LAYOUTCOLORS);
                 this.CommandList.Add("n&e theme", SS_Setting.NEWSANDEVENTS);
-                this.CommandList.Add("Mw settings", SS_Setting.MARKETWATCH);
-                this.CommandList.Add("Mw-column filter", SS_Setting.MARKETWATCH);
+                this.CommandList.Add("mw settings", SS_Setting.MARKETWATCH);
+                this.CommandList.Add("mw-column filter", SS_Setting.MARKETWATCH);
 
                 this.CommandList.Add("admin settings", SS_Setting.ADMINSETTING);
                 this.CommandList.Add("chart sh", SS_Setting.SHORTCUT);
@@ -174,7 +174,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                 this.CommandList.Add("chart previous c line", SS_Setting.CHARTPREVIOUSCLOSELINE);
                 this.CommandList.Add("chart previous o line", SS_Setting.CHARTPREVIOUSOPENLINE);
                 this.CommandList.Add("chart previous po line", SS_Setting.CHARTPREVIOUSOPENLINE);
-                this.CommandList.Add("chart previous po line.", SS_Setting.CHARTPREVIOUSHIGHLINE);
+                this.CommandList.Add("chart previous po line.", SS_Setting.CHARTPREVIOUSOPENLINE);
                 this.CommandList.Add("chart pr h line", SS_Setting.CHARTPREVIOUSHIGHLINE);
                 this.CommandList.Add("chart previous pl line.", SS_Setting.CHARTPREVIOUSLOWLINE);
                 this.CommandList.Add("chart previous l line", SS_Setting.CHARTPREVIOUSLOWLINE);
