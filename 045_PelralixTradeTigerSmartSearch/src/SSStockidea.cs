@@ -32,7 +32,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             // Dictionary.Add throws on a duplicate key, so each word may appear only once across
             // this table.
             stockideaStatus.Add("booked", SS_StockIdeaType.BOOKED);
-            stockideaStatus.Add("fresh", SS_StockIdeaType.BOOKED);
+            stockideaStatus.Add("fresh", SS_StockIdeaType.NEW);
             stockideaStatus.Add("expired", SS_StockIdeaType.BOOKED);
 
             stockideaStatus.Add("new", SS_StockIdeaType.NEW);
