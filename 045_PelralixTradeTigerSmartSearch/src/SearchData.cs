@@ -83,16 +83,13 @@ namespace Pelralix.TradeTiger.SmartSearch
                             // twice without clearing appends the same questions again.
                             if (!DicFAQs.ContainsKey(item.ToLower()))
                             {
-                                // The same list object is stored under every alias of this line,
-                                // so a later line that appends to one alias also appends to every
-                                // other alias sharing this list.
-                                DicFAQs.Add(item.ToLower(), FAQs);
+                                // Each alias gets its own copy of this line's list, so a later
+                                // line that appends to one alias leaves the other aliases alone.
+                                DicFAQs.Add(item.ToLower(), FAQs.ToList());
                             }
                             else
                             {
-                                // Copying with ToList lets the loop read FAQs while the stored
-                                // list grows. When FAQs is the very list stored under this key,
-                                // the copy keeps the loop from failing.
+                                // The line's questions are appended to the alias's own list.
                                 foreach (string faq in FAQs.ToList())
                                 {
                                     DicFAQs[item.ToLower()].Add(faq);
