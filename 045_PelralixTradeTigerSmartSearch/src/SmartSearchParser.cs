@@ -69,8 +69,8 @@ namespace Pelralix.TradeTiger.SmartSearch
             dicExchange.Add("NOTATIONALSTOCKEXCHANGEINDIALIMITED(D)", SS_Exchange.NF);
             dicExchange.Add("NOTATIONALSTOCKEXCHANGEINDIALIMITED(C)", SS_Exchange.NF);
             dicExchange.Add("NOTATIONALSTOCKEXCHANGEINDIALIMITED(CURRENCY)", SS_Exchange.NF);
-            dicExchange.Add("BSEFUTURES", SS_Exchange.NF);
-            dicExchange.Add("BSEFO", SS_Exchange.NF);
+            dicExchange.Add("BSEFUTURES", SS_Exchange.BF);
+            dicExchange.Add("BSEFO", SS_Exchange.BF);
             dicExchange.Add("BSECURRENCY", SS_Exchange.BF);
             dicExchange.Add("BSECURR", SS_Exchange.BF);
             dicExchange.Add("BOMBAYSTOCKEXCHANGELIMITED(D)", SS_Exchange.BF);
@@ -1540,7 +1540,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             {
                 // NF contracts are listed under the alias form, so the alias is converted back
                 // before the contract lookup.
-                sScripName = ConvertAliasName(objSearchWord.Word);
+                sScripName = ConvertAliasName(sScripName);
                 // Strikes are compared as floats with exact equality; the typed value must equal
                 // the stored strike.
                 if (MarketData.NFScripmaster.Values.Where(j => j.Name.ToUpper() == sScripName.ToUpper()).ToList().FirstOrDefault(j => j.StrikePrice == fData) != null)
