@@ -285,7 +285,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                             // or updated below.
                             if (sw.KeyWordType != KeyWordType.NONE && splitter.GetModuleSplit(sw.Word).IsProcessed)  /*search string entered as marketwatch all*/
                             {
-                                ProcessWithoutoutModules(ssi, SS_Modules.MARKETWATCH);
+                                ProcessWithoutoutModules(ssi, SS_Modules.LOCALMARKETWATCH);
                             }
                             stringname = sw.Word;
                             // Each module appears at most once in Modules; a repeat updates the
