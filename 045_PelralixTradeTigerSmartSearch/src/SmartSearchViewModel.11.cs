@@ -71,7 +71,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                             {
                                 foreach (string str in text.Split(new char[] { '-' }))
                                 {
-                                    if (int.TryParse(str.Substring(0, str.Length - param_name.Length).Trim(), out interval))
+                                    if (str.ToUpper().EndsWith(param_name) && int.TryParse(str.Substring(0, str.Length - param_name.Length).Trim(), out interval))
                                     {
                                         interval = Math.Abs(int.Parse(str.Substring(0, str.Length - param_name.Length)));
                                         lstChartIntervalInfo.Add(new ChartIntervalInfo() { Id = interval.ToString(), Alias = SS_DaysMinutesAlias.DAYS });
@@ -93,9 +93,9 @@ namespace Pelralix.TradeTiger.SmartSearch
                                         // The slice is chosen by which name appears first. Either
                                         // the text before this name, or the characters between the
                                         // other name and this one, are tried as the number.
-                                        if (text.ToUpper().IndexOf(param_name) < text.ToUpper().IndexOf(paraName))
+                                        if (text.ToUpper().IndexOf(param_name) <= text.ToUpper().IndexOf(paraName))
                                         {
-                                            hasValue = text.Substring(0, text.IndexOf(param_name));
+                                            hasValue = text.Substring(0, text.ToUpper().IndexOf(param_name));
                                         }
                                         else
                                         {
@@ -125,7 +125,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                                 interval = Math.Abs(int.Parse(text.Substring(0, text.Length - param_name.Length)));
                                 lstChartIntervalInfo.Add(new ChartIntervalInfo() { Id = interval.ToString(), Alias = SS_DaysMinutesAlias.MINUTES });
                             }
-                            else if (textIndex >= 0 && text.Contains(param_name) && text.Contains("-"))
+                            else if (textIndex >= 0 && text.ToUpper().Contains(param_name) && text.Contains("-"))
                             {
                                 foreach (string str in text.Split(new char[] { '-' }))
                                 {
