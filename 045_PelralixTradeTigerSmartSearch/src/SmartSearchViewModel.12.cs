@@ -560,7 +560,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                                 // Monitor.Wait releases the lock while blocked and takes it again
                                 // when pulsed, so OnSearchTextChanged can enter its own lock
                                 // block.
-                                bool dd = Monitor.Wait(yp);
+                                bool dd = yq == null && Monitor.Wait(yp);
                             }
                             continue;
                         }
