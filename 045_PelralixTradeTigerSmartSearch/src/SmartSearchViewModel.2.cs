@@ -185,10 +185,9 @@ namespace Pelralix.TradeTiger.SmartSearch
                                                     if (GetSelectedModule().Module == SS_Modules.SCRIP)
                                                     {
                                                         // FirstOrDefault returns null when no
-                                                        // OptionChainViewModel is open. The property access
-                                                        // that follows then throws, and the exception is
-                                                        // logged by the catch.
-                                                        OptionSubHeader optionColumn = this.OpenViewModels.OfType<OptionChainViewModel>().FirstOrDefault().ObservableOptionSubHeader[0] as OptionSubHeader;
+                                                        // OptionChainViewModel is open, and the header is
+                                                        // then absent.
+                                                        OptionSubHeader optionColumn = this.OpenViewModels.OfType<OptionChainViewModel>().FirstOrDefault()?.ObservableOptionSubHeader[0] as OptionSubHeader;
                                                         if (optionColumn != null)
                                                         {
                                                             if (optionColumn.OptionColumnSelection == SS_ColumnType.ALL)
@@ -288,7 +287,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                                                 {
                                                     if (GetSelectedModule().Module == SS_Modules.SCRIP)
                                                     {
-                                                        OptionSubHeader optionColumn = this.OpenViewModels.OfType<OptionChainViewModel>().FirstOrDefault().ObservableOptionSubHeader[0] as OptionSubHeader;
+                                                        OptionSubHeader optionColumn = this.OpenViewModels.OfType<OptionChainViewModel>().FirstOrDefault()?.ObservableOptionSubHeader[0] as OptionSubHeader;
                                                         if (optionColumn != null)
                                                         {
                                                             if (optionColumn.OptionColumnSelection == SS_ColumnType.ATM)
@@ -528,9 +527,8 @@ namespace Pelralix.TradeTiger.SmartSearch
                                         break;
                                     case Key.S:
                                         // Alt+S means square off on NETPOSITION and sell on every
-                                        // other module. This calls GetSelectedModule() again and
-                                        // reads its Module directly.
-                                        if (GetSelectedModule().Module == SS_Modules.NETPOSITION)
+                                        // other module, or when no module is selected.
+                                        if (selectedModule != null && selectedModule.Module == SS_Modules.NETPOSITION)
                                             DoActionOnModule(selectedModule, SS_ActionType.SquareOff);
                                         else 
                                             DoActionOnModule(selectedModule, SS_ActionType.Sell);
@@ -738,7 +736,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                                                                 {
                                                                     if (GetSelectedModule().Module == SS_Modules.SCRIP)
                                                                     {
-                                                                        OptionSubHeader optionColumn = this.OpenViewModels.OfType<OptionChainViewModel>().FirstOrDefault().ObservableOptionSubHeader[0] as OptionSubHeader;
+                                                                        OptionSubHeader optionColumn = this.OpenViewModels.OfType<OptionChainViewModel>().FirstOrDefault()?.ObservableOptionSubHeader[0] as OptionSubHeader;
                                                                         if (optionColumn != null && optionColumn.OptionColumnSelection == SS_ColumnType.ALL)
                                                                         {
                                                                             optionColumn.OptionColumnSelection = SS_ColumnType.ATM;
@@ -756,10 +754,10 @@ namespace Pelralix.TradeTiger.SmartSearch
                                                                 else
                                                                 {
                                                                     // Outside type 4, this also reads the first open
-                                                                    // option chain's header, which throws if none is
-                                                                    // open. When ATM is set, Right from type 1 jumps
+                                                                    // option chain's header, when one is open. When
+                                                                    // ATM is set, Right from type 1 jumps
                                                                     // straight to 4.
-                                                                    OptionSubHeader optionColumn = this.OpenViewModels.OfType<OptionChainViewModel>().FirstOrDefault().ObservableOptionSubHeader[0] as OptionSubHeader;
+                                                                    OptionSubHeader optionColumn = this.OpenViewModels.OfType<OptionChainViewModel>().FirstOrDefault()?.ObservableOptionSubHeader[0] as OptionSubHeader;
                                                                     // Example: type 1 with the header on ATM goes to 4.
                                                                     // Type 1 with the header on ALL goes to 2.
                                                                     if (optionColumn != null && optionColumn.OptionColumnSelection == SS_ColumnType.ATM && scripModel.ScripDisplayType == 1)
@@ -861,7 +859,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                                                                 {
                                                                     if (GetSelectedModule().Module == SS_Modules.SCRIP)
                                                                     {
-                                                                        OptionSubHeader optionColumn = this.OpenViewModels.OfType<OptionChainViewModel>().FirstOrDefault().ObservableOptionSubHeader[0] as OptionSubHeader;
+                                                                        OptionSubHeader optionColumn = this.OpenViewModels.OfType<OptionChainViewModel>().FirstOrDefault()?.ObservableOptionSubHeader[0] as OptionSubHeader;
                                                                         if (optionColumn != null && optionColumn.OptionColumnSelection == SS_ColumnType.ATM)
                                                                         {
                                                                             optionColumn.OptionColumnSelection = SS_ColumnType.ALL;
