@@ -136,7 +136,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                     command.ModuleName = System.Convert.ToString(Constants.CONS_BlankSpace);
                     command.IsSavedCommand = false;
 
-                    string[] cmds = Util.EditString(command.Command.Substring(0, 1), new char[] { '>' }).Split('/');
+                    string[] cmds = Util.EditString(command.Command, new char[] { '>' }).Split('/');
 
                     for (int i = 0; i < cmds.Length; i++)
                     {
