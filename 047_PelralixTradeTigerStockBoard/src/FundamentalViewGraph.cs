@@ -15,9 +15,9 @@ namespace Pelralix.TradeTiger.StockBoard
             this.ScripName = ret[1];
             this.RecoPrice = Convert.ToSingle(ret[2]);
             // A target that parses to zero is stored as "0-0", so it reads as an empty range.
-            // Convert.ToDecimal throws if the text is not a single number, so a range at index 3
-            // fails here.
-            this.Target = Convert.ToDecimal(ret[3]) == 0 ? "0-0" : ret[3];
+            // Text that is not a single number, such as a range at index 3, is kept as given.
+            decimal targetValue;
+            this.Target = (ret[3] == null || (decimal.TryParse(ret[3], out targetValue) && targetValue == 0)) ? "0-0" : ret[3];
             this.Stoploss = Convert.ToSingle(ret[4]);
             this.FundView = ret[5];
             this.Rating = ret[6];
