@@ -55,21 +55,20 @@ namespace Pelralix.TradeTiger.StockBoard
         }
 
         /// <summary>
-        /// Raises DisplayPriceRange rather than "Target", so a binding to Target itself is not
-        /// refreshed by this setter.
+        /// Raises "Target", so a binding to Target itself is refreshed by this setter.
         /// </summary>
         private float target;
         public float Target
         {
             get { return target; }
-            set { target = value; NotifyPropertyChanged("DisplayPriceRange"); }
+            set { target = value; NotifyPropertyChanged("Target"); }
         }
 
         private float stopLoss;
         public float StopLoss
         {
             get { return stopLoss; }
-            set { stopLoss = value; NotifyPropertyChanged("DisplayPriceRange"); }
+            set { stopLoss = value; NotifyPropertyChanged("StopLoss"); }
         }
 
         private DateTime recoDate;
