@@ -62,8 +62,8 @@ namespace Pelralix.TradeTiger.StockBoard
                 if (m_Bands == null) m_Bands = new ObservableCollection<Band>();
                 else m_Bands.Clear();
                 // The first row's ScripCode value is read as a flag that picks the band header
-                // source. An empty table throws here.
-                var DSNotRequired = m_DataSource.Rows[0].Field<bool>("ScripCode");
+                // source. An empty table reads as false.
+                var DSNotRequired = m_DataSource.Rows.Count > 0 && m_DataSource.Rows[0].Field<bool>("ScripCode");
 
                 var i = 0;
                 while (i < m_DataSource.Columns.Count)
@@ -87,7 +87,7 @@ namespace Pelralix.TradeTiger.StockBoard
                             // the part before '$'. Inequ == 1 hides that column.
                             var viewHeader = StockBoardModel.getInstance().FinancialViewHeaders.FirstOrDefault(HI.HColumn);
                             Header2 = viewHeader.ColumnName;
-                            if (viewHeader.Inequ == 1) { i++; continue; }
+                            if (viewHeader.Inequ == 1) { i += 2; continue; }
                         }
                         else
                             Header2 = HI.Headers[0];
