@@ -97,6 +97,7 @@ namespace Pelralix.TradeTiger.StockBoard
                     // own.
                     searchStock = string.Empty;
                     Filter();
+                    NotifyPropertyChanged("SearchStock");
                 }
                 catch (Exception ex)
                 {
@@ -170,11 +171,11 @@ namespace Pelralix.TradeTiger.StockBoard
             {
                 StockViewDashBoard rcmdr = item as StockViewDashBoard;
                 // Search text takes precedence over the view type. An empty search applies the
-                // view filter: index 0 keeps stocks ranked 10 or lower, index 2 keeps 52-week
-                // stocks, and index 1 keeps everything.
+                // view filter: index 1 keeps stocks ranked 10 or lower, index 2 keeps 52-week
+                // stocks, and index 0 keeps everything.
                 if (String.IsNullOrEmpty(searchStock))
                 {
-                    if (selectedDataViewIndex == 0)
+                    if (selectedDataViewIndex == 1)
                     {
                         return rcmdr != null && !(rcmdr.Ranking > 10);
                     }
