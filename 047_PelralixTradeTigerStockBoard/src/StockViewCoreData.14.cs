@@ -25,6 +25,7 @@ namespace Pelralix.TradeTiger.StockBoard
         private void UpdateNews(List<string> marketWatch)
         {
             NewsView rr = null;
+            NewsView lastNews = null;
             var NewsData = new List<MarketWatchItem>();
             lock (NewsViews)
             {
@@ -59,6 +60,7 @@ namespace Pelralix.TradeTiger.StockBoard
                                     });
                             }
                         }
+                        lastNews = rr;
                         rr = null;
                     }
                 }
@@ -67,7 +69,7 @@ namespace Pelralix.TradeTiger.StockBoard
             // the lock is released.
             var NewsViewsString = Global.Serializer.Serialize(NewsViews, Path.Combine(Global.Constants.AllUsersPath, "NewsViews.xml"));
             if (ViewedNewsManager != null)
-                ViewedNewsManager.AddNews(rr);
+                ViewedNewsManager.AddNews(lastNews);
             // NewDataHandler is called only when at least one item qualified. An empty batch
             // forwards nothing.
             if (NewsData.Count() > 0)
