@@ -26,6 +26,7 @@ namespace Pelralix.TradeTiger.StockBoard
 				if (isSubscribe)
 				{
 					List<MarketWatchItem> scrips = new List<MarketWatchItem>();
+					List<MarketWatchItem> retainedScrips = new List<MarketWatchItem>();
 					switch (eFeed)
 					{
 						case eStockViewFeed.DashBoard:
@@ -101,7 +102,7 @@ namespace Pelralix.TradeTiger.StockBoard
 								{
 									if (existingNewsScrips.Count > 0 && lstNews != null)
 									{
-										if (lstNews.Count > 0)
+										if (lstNews.Count >= 0)
 										{
 											// Scrips from the previous news set that are missing
 											// from the current set, e.g. existing {1,2,3} and
@@ -109,6 +110,26 @@ namespace Pelralix.TradeTiger.StockBoard
 											List<int> removedScrips = (from i in existingNewsScrips
 											where !lstNews.Contains(i)
 											select i).ToList<int>();
+											foreach (int retainedScripCode in existingNewsScrips)
+											{
+												if (!lstNews.Contains(retainedScripCode))
+												{
+													continue;
+												}
+												StockViewScripDetail retainedDetail = (from i in this._scripdetails
+												where i.ScripCode == retainedScripCode
+												select i).FirstOrDefault<StockViewScripDetail>();
+												if (retainedDetail != null)
+												{
+													retainedScrips.Add(new MarketWatchItem
+													{
+														Feed = KeyStore.K_IndicesOrScrip,
+														Exchange = KeyStore.K_NSE,
+														ScripCode = retainedDetail.CScripCode.ToString(),
+														StockToken = retainedDetail.StockToken
+													});
+												}
+											}
 											// After this lstNews keeps only the new codes, e.g.
 											// {2,4} becomes {4}, so scrips that stay subscribed
 											// are not sent again.
@@ -252,11 +273,11 @@ namespace Pelralix.TradeTiger.StockBoard
 					{
 						if (this.DicFeedScrips.ContainsKey((int)eFeed))
 						{
-							this.DicFeedScrips[(int)eFeed] = scrips.ToList<MarketWatchItem>();
+							this.DicFeedScrips[(int)eFeed] = retainedScrips.Concat(scrips).ToList<MarketWatchItem>();
 						}
 						else
 						{
-							this.DicFeedScrips.Add((int)eFeed, scrips.ToList<MarketWatchItem>());
+							this.DicFeedScrips.Add((int)eFeed, retainedScrips.Concat(scrips).ToList<MarketWatchItem>());
 						}
 						if (dn != null)
 						{
