@@ -35,8 +35,11 @@ namespace Pelralix.TradeTiger.StockBoard
                 }
                 // Both rows and columns are dropped, so columns from the previous scrip's column
                 // numbers do not remain.
-                this.fg.Rows.Clear();
-                this.fg.Columns.Clear();
+                lock (this.fg)
+                {
+                    this.fg.Rows.Clear();
+                    this.fg.Columns.Clear();
+                }
                 var peers = LstPeerStocks.Where(scripMaster => scripMaster.ParentScripCode == scripCode).ToList();
                 if (peers == null)
                     return null;
@@ -76,10 +79,12 @@ namespace Pelralix.TradeTiger.StockBoard
                 if (rowtoCopy.Count() == 0)
                     return null;
 
-                // The table is locked only while it is filled. The Clear calls above run outside
-                // this lock.
+                // The table is locked while it is cleared and filled, so a concurrent call cannot
+                // clear or mix into a fill in progress.
                 lock (this.fg)
                 {
+                    this.fg.Rows.Clear();
+                    this.fg.Columns.Clear();
                     I();
                     foreach (var fDt in ex)
                     {
