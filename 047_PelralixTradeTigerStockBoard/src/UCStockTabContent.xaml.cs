@@ -865,10 +865,9 @@ namespace Pelralix.TradeTiger.StockBoard
                             {
                                 if (lstTempItems.Count > 0)
                                 {
-                                    // After this assignment both fields refer to the same list
-                                    // object. The next lstTempItems.Clear() therefore also empties
-                                    // lstExistingItems.
-                                    lstExistingItems = lstTempItems;
+                                    // lstExistingItems takes a copy of the list, so the next
+                                    // lstTempItems.Clear() leaves it intact.
+                                    lstExistingItems = new List<MarketWatchItem>(lstTempItems);
                                 }
                             }
                         }
