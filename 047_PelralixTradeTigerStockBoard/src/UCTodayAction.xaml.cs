@@ -166,9 +166,8 @@ namespace Pelralix.TradeTiger.StockBoard
                         // Every cue, including the last, is followed by the "  -  " separator.
                         tempString = string.Concat(tempString, droppedString + "  -  ");
                     }
-                    // Cuts the text at the last '|'; if no cue contains '|', LastIndexOf returns
-                    // -1, Substring throws, and the catch leaves the ticker empty.
-                    tempString = tempString.Substring(0, tempString.LastIndexOf('|')).Trim();
+                    // Cuts the text at the last '-', which drops the trailing separator.
+                    tempString = tempString.Substring(0, tempString.LastIndexOf('-')).Trim();
                 }
                 else
                 {
@@ -270,8 +269,12 @@ namespace Pelralix.TradeTiger.StockBoard
             // Runs on the UI thread because LoadScroller touches the text block.
             DispatcherOperation temp = Dispatcher.BeginInvoke(new Action(() =>
             {
-                todaysCueList = LoadTodayCue();
-                LoadScroller();
+                List<string> updatedCueList = LoadTodayCue();
+                if (updatedCueList != null)
+                {
+                    todaysCueList = updatedCueList;
+                    LoadScroller();
+                }
             }));
         }
 
