@@ -23,9 +23,8 @@ namespace Pelralix.TradeTiger.StockBoard
             {
                 if (current != null)
                 {
-                    // IsSubclassOf excludes an element whose type is exactly T, so only derived
-                    // types are collected.
-                    if (current.GetType().IsSubclassOf(typeof(T)))
+                    // Elements whose type is exactly T or derived from T are collected.
+                    if (current is T)
                     {
                         collection.Add((T)current);
                     }
