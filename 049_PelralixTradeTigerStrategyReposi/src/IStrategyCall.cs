@@ -46,10 +46,10 @@ namespace Pelralix.TradeTiger.StrategyRepository
     {
         [System.ComponentModel.Description("Open")] Open = 1,
         /// <summary>
-        /// Open and Pending share the value 1, so the two compare equal, and converting 1 back to a
-        /// name or description can yield either one.
+        /// Pending has its own value, so it never compares equal to Open, and converting a value
+        /// back to a name or description yields a single member.
         /// </summary>
-        [System.ComponentModel.Description("Pending")] Pending = 1,
+        [System.ComponentModel.Description("Pending")] Pending = 2,
         /// <summary>
         /// TargetOneAchieved is 0, which makes it the default of an uninitialised Status field.
         /// </summary>
