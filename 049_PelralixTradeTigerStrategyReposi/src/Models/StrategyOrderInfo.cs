@@ -165,7 +165,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Models
             StringBuilder skOrderId = execprc.Append(this.SkOrderId).Append("||");
             StringBuilder orderStatus = skOrderId.Append(this.OrderStatus).Append("||");
             // Fixed format so that the reader's ParseExact on field 13 accepts it.
-            StringBuilder skOrderDateTime = orderStatus.Append(this.SKOrderDateTime.ToString("dd/MM/yyyy HH:mm:ss")).Append("||");
+            StringBuilder skOrderDateTime = orderStatus.Append(this.SKOrderDateTime.ToString("dd/MM/yyyy HH:mm:ss", CultureInfo.InvariantCulture)).Append("||");
             StringBuilder goodTill = skOrderDateTime.Append(this.GoodTill).Append("||");
             StringBuilder goodTillDate = goodTill.Append(this.GoodTillDate).Append("||");
             StringBuilder cuser = goodTillDate.Append(this.ChannelUser).Append("||");
@@ -205,7 +205,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Models
             StringBuilder execprc = execqty.Append(this.ExecPrice).Append("||");
             StringBuilder skOrderId = execprc.Append(this.SkOrderId).Append("||");
             StringBuilder orderStatus = skOrderId.Append(this.OrderStatus).Append("||");
-            StringBuilder skOrderDateTime = orderStatus.Append(this.SKOrderDateTime.ToString("dd/MM/yyyy HH:mm:ss")).Append("||");
+            StringBuilder skOrderDateTime = orderStatus.Append(this.SKOrderDateTime.ToString("dd/MM/yyyy HH:mm:ss", CultureInfo.InvariantCulture)).Append("||");
             StringBuilder sqoffQty = skOrderDateTime.Append(this.SqOffQty).Append("||");
             StringBuilder sqoffExecqty = sqoffQty.Append(this.SqOffExecQty).Append("||");
             StringBuilder sqOffPrice = sqoffExecqty.Append(this.SqOffPrice).Append("||");
