@@ -39,6 +39,7 @@ namespace Pelralix.PridaNia.StrategyRepository
                 this.alertPrice = strategyCall.alertPrice;
                 this.entryPriceOne = strategyCall.entryPriceOne;
                 this.entryPriceTwo = strategyCall.entryPriceTwo;
+                this.buySellUpto = strategyCall.buySellUpto;
                 this.targetOne = strategyCall.targetOne;
                 this.targetTwo = strategyCall.targetTwo;
                 this.stopLoss = strategyCall.stopLoss;
@@ -205,7 +206,7 @@ namespace Pelralix.PridaNia.StrategyRepository
         }
 
         /// <summary>
-        /// The notification name here is "detailStatusId", not the property name "DetailStatusId".
+        /// The notification is raised as "detailStatusId" and also as the property name "DetailStatusId".
         /// </summary>
         public int DetailStatusId
         {
@@ -214,6 +215,7 @@ namespace Pelralix.PridaNia.StrategyRepository
             {
                 this.detailStatusId = value;
                 base.NotifyPropertyChanged("detailStatusId");
+                base.NotifyPropertyChanged("DetailStatusId");
                 this.DetailStatusName = Template.CoreData.GetDetailStatusName(detailStatusId);
                 // The coloured name depends on recoType as well, so RecoType recomputes it when it
                 // changes.
