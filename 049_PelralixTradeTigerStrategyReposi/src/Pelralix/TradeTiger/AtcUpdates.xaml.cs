@@ -174,12 +174,13 @@ namespace Pelralix.TradeTiger
             {
                 if (OnClick != null)
                 {
-                    // The sender is a Label here; the DataContext is the row item, so converting
-                    // it to an integer can throw and end up in the catch.
+                    // The sender is a Label here; the DataContext is the row item, so the product
+                    // id is read from the row.
                     Control control = sender as Control;
+                    ATCDisplay row = control.DataContext as ATCDisplay;
                     // The second argument is true only for the new-calls label; the title and
                     // updates labels both pass false.
-                    OnClick(Convert.ToInt32(control.DataContext), control.Name == "txtNew");
+                    OnClick(row != null ? row.ProductId : Convert.ToInt32(control.DataContext), control.Name == "txtNew");
                 }
             }
             catch (Exception ex)
@@ -260,10 +261,11 @@ namespace Pelralix.TradeTiger
                 if (OnClick != null)
                 {
                     Label label = sender as Label;
+                    ATCDisplay row = label.DataContext as ATCDisplay;
 
                     // Only the updates label is wired to this handler, so the flag passed is
                     // always false from the shown markup.
-                    OnClick(Convert.ToInt32(label.DataContext), label.Name == "txtNew");
+                    OnClick(row != null ? row.ProductId : Convert.ToInt32(label.DataContext), label.Name == "txtNew");
                 }
             }
             catch (Exception ex)
