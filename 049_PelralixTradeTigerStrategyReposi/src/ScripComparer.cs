@@ -12,7 +12,11 @@ namespace Pelralix.TradeTiger.StrategyRepository
 
         public bool Equals(Scrip x, Scrip y)
         {
-            // Neither argument is checked for null, unlike GetHashCode below.
+            // Null arguments are handled, as in GetHashCode below.
+            if (ReferenceEquals(x, y))
+                return true;
+            if (ReferenceEquals(x, null) || ReferenceEquals(y, null))
+                return false;
             return x.ScripCode == y.ScripCode;
         }
 
