@@ -158,9 +158,8 @@ namespace Pelralix.TradeTiger.StrategyRepository
 
                 bool bnRetStrategyOrderInfos = Serializer.Serialize(this.StrategyOrderInfos, prefix + @"~StrategyOrderInfos");
                
-                // The three Serialize results are not checked; true is returned whenever no
-                // exception is thrown.
-                return true;
+                // True is returned only when all three Serialize calls succeed.
+                return bnRetStrategyCalls && bnRetActedStrategyCalls && bnRetStrategyOrderInfos;
 
 
             }
@@ -542,9 +541,11 @@ namespace Pelralix.TradeTiger.StrategyRepository
 
             try
             {
-                // This read takes no lock on lstSubscribeScrip, so a concurrent add can make the
-                // query throw, which returns 0.
-                resultSubscribeScripName = this.lstSubscribeScrip.Where(s => s.ProductID == productID);
+                // The matching entries are copied under the same lock the writers take.
+                lock (this.lstSubscribeScrip)
+                {
+                    resultSubscribeScripName = this.lstSubscribeScrip.Where(s => s.ProductID == productID).ToList();
+                }
                 if (resultSubscribeScripName.Count() == 0)
                 {
                     return 0;
