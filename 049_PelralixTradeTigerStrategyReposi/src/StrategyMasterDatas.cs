@@ -48,9 +48,8 @@ namespace Pelralix.TradeTiger.StrategyRepository
         {
             get
             {
-                // Counts calls whose status is neither new nor update, so the count excludes the
-                // very statuses its name suggests.
-                return StrategyCalls.Count(e => !(e.CallStatus == ApplicationConstants.CallStatus_NEWCALL || e.CallStatus == ApplicationConstants.CallStatus_UPDATECALL));
+                // Counts calls whose status is update.
+                return StrategyCalls.Count(e => e.CallStatus == ApplicationConstants.CallStatus_UPDATECALL);
             }
         }
 
@@ -112,11 +111,11 @@ namespace Pelralix.TradeTiger.StrategyRepository
         }
         private string GetActedLastupdateTime(int productId)
         {
-            // This locks and reads StrategyCalls, not ActedStrategyCalls, so the result matches
-            // GetLastupdateTime for the same product.
-            lock (StrategyCalls)
+            // This locks and reads ActedStrategyCalls, so the result reflects the acted calls
+            // for the product.
+            lock (ActedStrategyCalls)
             {
-                var calls = StrategyCalls.Where(e => e.ProductId == productId);
+                var calls = ActedStrategyCalls.Where(e => e.ProductId == productId);
                 if (calls.Count() > 0)
                 {
                     var dt = calls.Max(e => e.ServerDateTime);
