@@ -85,10 +85,12 @@ namespace Pelralix.TradeTiger.StrategyRepository
             avgLoss = Convert.ToDecimal(data[5]) / Convert.ToDecimal(loosingTrades);
             // Fields 7 and 8 are not read; Return comes straight from field 9.
             returns = Convert.ToDecimal(data[9]);
-            // No guard here, so a record with zero trades throws DivideByZeroException. Example: 3
+            // With zero trades both percentages stay 0. Example: 3
             // wins of 5 trades gives 60.
+            if (noOfTrades > 0)
             this.percentWin = (Convert.ToDecimal(winningTrades) / Convert.ToDecimal(noOfTrades)) * 100;
             // The two percentages add up to 100 only when wins plus losses equal the trade count.
+            if (noOfTrades > 0)
             this.percentLoss = (Convert.ToDecimal(loosingTrades) / Convert.ToDecimal(noOfTrades)) * 100;
             this.tradeStyle = StrategyMasterDatas.Reference.GetTradeNameByStrategyID(StrategyID);
             this.LstCalls = new ObservableCollection<Calls>();
