@@ -49,7 +49,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
         public int ProductID
         {
             get { return productID; }
-            // Every set triggers a full load, and the load adds its groups to StrategyGroups.
+            // Every set triggers a full load, which replaces the groups in StrategyGroups.
             set { productID = value; LoadStrategiesForProduct(); }
         }
 
@@ -136,6 +136,8 @@ namespace Pelralix.TradeTiger.StrategyRepository
                 if (TradeMaster == null)
                     return;
 
+                strategyGroups.Clear();
+
                 foreach (var tmster in TradeMaster)
                 {
 
@@ -164,7 +166,8 @@ namespace Pelralix.TradeTiger.StrategyRepository
                         StratGroup = StrategyManager.GetStrategies(StrategyManager.GetStrategyMaster()).FirstOrDefault(obj => obj.StrategyId == startmst.StrategyId && obj.ProductId == productID);
 
 
-                        if (StratGroup == null)
+                        bool isNewStrategy = StratGroup == null;
+                        if (isNewStrategy)
                         {
                             StratGroup = new Strategy(startmst.ProductId)
                             {
@@ -194,8 +197,11 @@ namespace Pelralix.TradeTiger.StrategyRepository
                         // Order matters here. The ATC indexes fill UniqueScrips first, so the
                         // best-scrip index built next finds and shares those Scrip objects instead
                         // of creating copies.
-                        LoadScripsForStrategy(StratGroup);
-                        LoadBestStrategyScrips(StratGroup);
+                        if (isNewStrategy)
+                        {
+                            LoadScripsForStrategy(StratGroup);
+                            LoadBestStrategyScrips(StratGroup);
+                        }
                     }
 
                     strategyGroups.Add(SGroup);
