@@ -35,8 +35,8 @@ namespace Pelralix.TradeTiger.OrderServices
                         // Prices are sent as whole numbers in hundredths of a rupee here: 123.45
                         // becomes 12345, and 123.4567 becomes 12345 because the digits after the
                         // point are cut off, not rounded.
-                        fDIGIT_LTP = (order.OrderPrice * 100).ToString().Split('.')[0];
-                        fDIGIT_TRIGGERdata = (order.TriggerPrice * 100).ToString().Split('.')[0];
+                        fDIGIT_LTP = (order.OrderPrice * 100).ToString(CultureInfo.InvariantCulture).Split('.')[0];
+                        fDIGIT_TRIGGERdata = (order.TriggerPrice * 100).ToString(CultureInfo.InvariantCulture).Split('.')[0];
                         // The disclosed quantity is scaled by the same factor as the price, so a
                         // disclosed quantity of 50 is sent as 5000 on the equity segments.
                         fDIGIT_AMOIT = (order.DisclosedQuantity * 100m).ToString().Split('.')[0];
@@ -46,8 +46,8 @@ namespace Pelralix.TradeTiger.OrderServices
                     case Exchange.COM:
                         // Commodity prices are scaled by 10000 rather than 100, so 123.4567 goes
                         // out as 1234567.
-                        fDIGIT_LTP = (order.OrderPrice * 10000).ToString().Split('.')[0];
-                        fDIGIT_TRIGGERdata = (order.TriggerPrice * 10000).ToString().Split('.')[0];
+                        fDIGIT_LTP = (order.OrderPrice * 10000).ToString(CultureInfo.InvariantCulture).Split('.')[0];
+                        fDIGIT_TRIGGERdata = (order.TriggerPrice * 10000).ToString(CultureInfo.InvariantCulture).Split('.')[0];
                         fDIGIT_AMOIT = (order.DisclosedQuantity * 10000m).ToString().Split('.')[0];
 
                         break;
@@ -131,7 +131,7 @@ namespace Pelralix.TradeTiger.OrderServices
                             // Unlike the derivatives branch above, this strike uses a configured
                             // multiplier and is cut off at the decimal point instead of rounded.
                             strikePrice = Convert.ToDecimal(order.StrikePrice) * Convert.ToDecimal(Constants.CurrStrikePriceMultiplier);
-                            OrderString.Append(strikePrice.ToString().Split('.')[0]);
+                            OrderString.Append(strikePrice.ToString(CultureInfo.InvariantCulture).Split('.')[0]);
                         }
                         break;
                     case Exchange.BFO:
@@ -156,7 +156,7 @@ namespace Pelralix.TradeTiger.OrderServices
                         strikePrice = Convert.ToDecimal(order.StrikePrice) * 100;
                         // With no format string, the scaled strike keeps any fractional digits, so
                         // 1500.255 is sent as 150025.5.
-                        OrderString.Append(strikePrice.ToString());
+                        OrderString.Append(strikePrice.ToString(CultureInfo.InvariantCulture));
                         break;
                 }
 
