@@ -2,6 +2,7 @@ using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.TS.Derivatives;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
 
 namespace Pelralix.TradeTiger.Order
@@ -71,13 +72,13 @@ namespace Pelralix.TradeTiger.Order
                             if (string.Compare(Convert.ToString(orderInfo.Rate).Trim(), Constants.ZERO_RATE) == 0)
                                 newOrder.OrderPrice = Constants.ZERO_ZERO;
                             else
-                                newOrder.OrderPrice = Convert.ToString(Convert.ToDecimal(orderInfo.Rate) * 100).Split('.')[0];
+                                newOrder.OrderPrice = Convert.ToString(Convert.ToDecimal(orderInfo.Rate) * 100, CultureInfo.InvariantCulture).Split('.')[0];
                             newOrder.CallOption = Constants.FUTIDX;
                             newOrder.StrikePrice = Constants.ZERO_STRIKE;
                         }
                         else
                         {
-                            newOrder.OrderPrice = Convert.ToString(Convert.ToDecimal(orderInfo.Rate) * 100).Split('.')[0];
+                            newOrder.OrderPrice = Convert.ToString(Convert.ToDecimal(orderInfo.Rate) * 100, CultureInfo.InvariantCulture).Split('.')[0];
                             newOrder.CallOption = scripDetails.OptionType;
                             // The strike price is scaled by 100 without truncation, so any
                             // fractional part of the product stays in the text.
@@ -90,7 +91,7 @@ namespace Pelralix.TradeTiger.Order
                         // The stop-loss rate uses the same times-100 truncation as the order
                         // price, but with no zero-rate shortcut. A rate of 0 becomes "0" rather
                         // than the ZERO_ZERO constant.
-                        newOrder.TriggerPrice = Convert.ToString(Convert.ToDecimal(orderInfo.StopLossRate) * 100).Split('.')[0];
+                        newOrder.TriggerPrice = Convert.ToString(Convert.ToDecimal(orderInfo.StopLossRate) * 100, CultureInfo.InvariantCulture).Split('.')[0];
                         newOrder.PartnerID = Constants.PARTNERID;
                         // Client and web-client logins act on their own behalf. Every other user
                         // type acts on behalf of the broker ID.
@@ -125,8 +126,8 @@ namespace Pelralix.TradeTiger.Order
                         if (string.Compare(Convert.ToString(orderInfo.Rate).Trim(), Constants.ZERO_RATE) == 0)
                             modifyOrder.OrderPrice = Constants.ZERO_ZERO;
                         else
-                            modifyOrder.OrderPrice = Convert.ToString(Convert.ToDecimal(orderInfo.Rate) * 100).Split('.')[0];
-                        modifyOrder.TriggerPrice = Convert.ToString(Convert.ToDecimal(orderInfo.StopLossRate) * 100).Split('.')[0];
+                            modifyOrder.OrderPrice = Convert.ToString(Convert.ToDecimal(orderInfo.Rate) * 100, CultureInfo.InvariantCulture).Split('.')[0];
+                        modifyOrder.TriggerPrice = Convert.ToString(Convert.ToDecimal(orderInfo.StopLossRate) * 100, CultureInfo.InvariantCulture).Split('.')[0];
                         modifyOrder.OrderRefNo = Convert.ToString(orderInfo.OrderReferenceID);
                         if (Constants.USERTYPE == Constants.UserType.CLIENT || Constants.USERTYPE == Constants.UserType.WCLIENT)
                             modifyOrder.OpOnBehalfuserid = Constants.LoginID;
@@ -232,9 +233,9 @@ namespace Pelralix.TradeTiger.Order
                 }
                 else
                 {
-                    bulkOrder.Rate = Convert.ToString(Convert.ToDecimal(orderInfo.Rate) * 100).Split('.')[0];
+                    bulkOrder.Rate = Convert.ToString(Convert.ToDecimal(orderInfo.Rate) * 100, CultureInfo.InvariantCulture).Split('.')[0];
                 }
-                bulkOrder.StopLossPrice = Convert.ToString(Convert.ToDecimal(orderInfo.StopLossRate) * 100).Split('.')[0];
+                bulkOrder.StopLossPrice = Convert.ToString(Convert.ToDecimal(orderInfo.StopLossRate) * 100, CultureInfo.InvariantCulture).Split('.')[0];
                 bulkOrder.DiscQty = Convert.ToString(orderInfo.DiscQty);
                 bulkOrder.OrderRefNo = orderInfo.OrderReferenceID;
                 // An empty trigger price is defaulted in orderInfo before the conversion, because
@@ -243,7 +244,7 @@ namespace Pelralix.TradeTiger.Order
                 {
                     orderInfo.TriggerPrice = Constants.ZERO_ZERO;
                 }
-                bulkOrder.TriggerPrice = Convert.ToString(Convert.ToDecimal(orderInfo.TriggerPrice) * 100).Split('.')[0];
+                bulkOrder.TriggerPrice = Convert.ToString(Convert.ToDecimal(orderInfo.TriggerPrice) * 100, CultureInfo.InvariantCulture).Split('.')[0];
                 switch (orderInfo.OrderType)
                 {
                     case Constants.OrderType.NEW:
@@ -450,15 +451,15 @@ namespace Pelralix.TradeTiger.Order
                     if (string.Compare(Convert.ToString(orderInfo.Rate).Trim(), Constants.ZERO_RATE) == 0)
                         bulkOrder.Rate = Constants.ZERO_ZERO;
                     else
-                        bulkOrder.Rate = Convert.ToString(Convert.ToDecimal(orderInfo.Rate) * 100).Split('.')[0];
-                    bulkOrder.StopLossPrice = Convert.ToString(Convert.ToDecimal(orderInfo.StopLossRate) * 100).Split('.')[0];
+                        bulkOrder.Rate = Convert.ToString(Convert.ToDecimal(orderInfo.Rate) * 100, CultureInfo.InvariantCulture).Split('.')[0];
+                    bulkOrder.StopLossPrice = Convert.ToString(Convert.ToDecimal(orderInfo.StopLossRate) * 100, CultureInfo.InvariantCulture).Split('.')[0];
                     bulkOrder.DiscQty = Convert.ToString(orderInfo.DiscQty);
                     bulkOrder.OrderRefNo = orderInfo.OrderReferenceID;
                     if (Common.mu.Common.IsNullOrEmpty(orderInfo.TriggerPrice))
                     {
                         orderInfo.TriggerPrice = Constants.ZERO_ZERO;
                     }
-                    bulkOrder.TriggerPrice = Convert.ToString(Convert.ToDecimal(orderInfo.TriggerPrice) * 100).Split('.')[0];
+                    bulkOrder.TriggerPrice = Convert.ToString(Convert.ToDecimal(orderInfo.TriggerPrice) * 100, CultureInfo.InvariantCulture).Split('.')[0];
 
                     switch (orderInfo.OrderType)
                     {
