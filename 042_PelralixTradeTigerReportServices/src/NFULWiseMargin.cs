@@ -74,8 +74,8 @@ namespace Pelralix.TradeTiger.ReportServices
                 // when it reaches the total or an exception occurs.
                 totalCrntRecdCountNFUlwise += crntRecordsCount;
 
-                // Once the running count passes the announced total, no row parsing is done, and
-                // the completion check below cannot match either.
+                // Once the running count passes the announced total, no row parsing is done, but
+                // the completion check below still runs and resets the count.
                 if (totalCrntRecdCountNFUlwise <= totalRecordsCount)
                 {
                     // A time stamp at index 9 marks the header message that carries the column
@@ -279,8 +279,9 @@ namespace Pelralix.TradeTiger.ReportServices
                     }
                 }
 
-                // Completion requires exact equality; an overshoot never reaches this branch.
-                if (totalCrntRecdCountNFUlwise == totalRecordsCount)
+                // Completion runs when the count reaches or passes the total, so an overshoot
+                // also completes and resets the count.
+                if (totalCrntRecdCountNFUlwise >= totalRecordsCount)
                 {
                     // The flag is cleared so the next download queues confirmations again until
                     // its header arrives.
