@@ -62,8 +62,8 @@ namespace Pelralix.TradeTiger.ReportServices
 
                 totalCrntRecdCountNFNet = totalCrntRecdCountNFNet + dataRow;
                 // Rows are counted before they are checked, so a message that would push the
-                // running count past TotalRowCount is not parsed at all, and the count stays
-                // raised until the report completes or an exception resets it to zero.
+                // running count past TotalRowCount is not parsed at all; the completion check
+                // below then resets the count.
                 if (totalCrntRecdCountNFNet <= totalRowCount)
                 {
                     // An OK at index 9 marks the column header message. Any other value is treated
@@ -282,10 +282,10 @@ namespace Pelralix.TradeTiger.ReportServices
                         }
                     }
                 }
-                // The report is final only when the running count equals the announced total. The
-                // counter and isDtCreated are cleared first, so a new request starts from an empty
-                // state.
-                if (totalRowCount > 0 && totalCrntRecdCountNFNet == totalRowCount)
+                // The report is final once the running count reaches or passes the announced
+                // total. The counter and isDtCreated are cleared first, so a new request starts
+                // from an empty state.
+                if (totalRowCount > 0 && totalCrntRecdCountNFNet >= totalRowCount)
                 {
                     isDtCreated = false;
                     totalCrntRecdCountNFNet = totalRowCount = 0;
