@@ -295,10 +295,10 @@ namespace Pelralix.TradeTiger.OrderReport
 
                 GeneralEvents.Reference.RaiseStatusLoggedEvent("NF-Orders Retrieved", "NF-Orders retrieved " + (orderReportHeader == null ? string.Empty : orderReportHeader.ToString()) + " Records:" + totalCrntRecdCountNFOrder.ToString());
 
-                // Completion is an exact match with the reported total. The count and
-                // isMoreRecordPresent are reset, so rows of a later report are queued until its
+                // Completion runs once the count reaches or passes the reported total. The count
+                // and isMoreRecordPresent are reset, so rows of a later report are queued until its
                 // header arrives.
-                if (totalCrntRecdCountNFOrder == totalRecordCount)
+                if (totalCrntRecdCountNFOrder >= totalRecordCount)
                 {
                     isMoreRecordPresent = false;
                     GeneralEvents.Reference.RaiseStatusLoggedEvent("NF-Orders Completed", "NF-Orders retrieval completed " + (orderReportHeader == null ? string.Empty : orderReportHeader.ToString()) + " Records:" + totalCrntRecdCountNFOrder.ToString());
