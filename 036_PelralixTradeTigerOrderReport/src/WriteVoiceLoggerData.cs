@@ -399,10 +399,10 @@ namespace Pelralix.TradeTiger.OrderReport
           }
         }
 
-        // The report is written only when the running sum lands exactly on OnlineOrderCount.
-        // Resetting it to zero first lets the next set start counting from nothing. A sum that
-        // overshoots is neither parsed nor reported, and it is not reset here.
-        if (totalCrntRecdCountNCOrder == TotalCount)
+        // The report is written once the running sum reaches or passes OnlineOrderCount.
+        // Resetting it to zero first lets the next set start counting from nothing. A chunk that
+        // overshoots is not parsed, but the sum is still reset here.
+        if (totalCrntRecdCountNCOrder >= TotalCount)
         {
           totalCrntRecdCountNCOrder = 0; // reset to zero for next set of last records
           recordcount = 0;
