@@ -130,7 +130,9 @@ namespace Pelralix.TradeTiger.ReportServices
 
                             if (fetchDataList.Count > 0)
                             {
+                                var headerRecordStart = dataColumnNunmberStart;
                                 ProcessDataPending();
+                                dataColumnNunmberStart = headerRecordStart;
                             }
                         }
                         else if (!fetchData[9].Equals(ConstantStrings.TradeTigerConstantStrings.RESPONSE_CODE_901))
