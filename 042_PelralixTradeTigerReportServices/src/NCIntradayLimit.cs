@@ -130,7 +130,11 @@ namespace Pelralix.TradeTiger.ReportServices
                         // this method, and because the flag is now set, it takes the record-only
                         // path.
                         if (streamList.Count > 0)
+                        {
+                            var headerRecordStart = dataColumnNunmberStart;
                             UpdateAfterProcessing();
+                            dataColumnNunmberStart = headerRecordStart;
+                        }
                     }
                     else if (!(fetchData[9].Equals("::")))
                     {
