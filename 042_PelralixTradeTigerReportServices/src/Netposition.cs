@@ -117,7 +117,9 @@ namespace Pelralix.TradeTiger.ReportServices
                         // uncounted when it was queued.
                         if (requestData.Count > 0)
                         {
+                            var headerRecordStart = dataColumnNunmberStart;
                             ProcessPendingConfirmationFirstTime();
+                            dataColumnNunmberStart = headerRecordStart;
                         }
                     }
                     else
