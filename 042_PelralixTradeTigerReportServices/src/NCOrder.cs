@@ -108,7 +108,9 @@ namespace Pelralix.TradeTiger.ReportServices
                             // cached again. The replay calls ProcessReport recursively while
                             // cachedInData is locked. The lock is taken again on the same thread,
                             // which C# monitors allow.
+                            var headerRecordStart = dataColumnNunmberStart;
                             ProcessCachedReport();
+                            dataColumnNunmberStart = headerRecordStart;
                         }
                     }
                     else
