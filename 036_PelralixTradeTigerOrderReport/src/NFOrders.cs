@@ -112,7 +112,9 @@ namespace Pelralix.TradeTiger.OrderReport
                             // Replays queued rows through ProcessReport on this thread. They are
                             // counted at that point, because their count was taken back when they
                             // were queued.
+                            var headerRecordStart = dataColumnNunmberStart;
                             ProcessConfirmation();
+                            dataColumnNunmberStart = headerRecordStart;
                         }
                     }
                     else if (!fetchData[9].Equals("13230", System.StringComparison.Ordinal))
