@@ -141,9 +141,9 @@ namespace Pelralix.TradeTiger.OrderReport
                 // Thread object cannot be started a second time.
                 if (t.ThreadState == ThreadState.Aborted || t.ThreadState == ThreadState.Stopped)
                 {
-                    // Unlike the constructor, this restart leaves the thread culture unset, so it
-                    // uses the default culture.
+                    // As in the constructor, the new thread gets the application culture.
                     t = new Thread(new ThreadStart(FeedRequest));
+                    t.CurrentCulture = Constants.AppCulterInfo;
                     t.Name = "Feed Snap Queue";
                     t.IsBackground = true;
                     t.Start();
