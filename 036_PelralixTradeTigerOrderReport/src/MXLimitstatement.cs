@@ -65,13 +65,18 @@ namespace Pelralix.TradeTiger.OrderReport
                     recordcount = 0;
                     for (int i = dataColumnNunmberStart; i < inData.GetLength(0); i++)
                     {
-                        // Empty header fields are skipped but still counted, so the start offset
-                        // matches the raw field positions.
+                        // Empty header fields are kept as empty names and counted, so the names stay
+                        // aligned with the values and the start offset matches the raw field
+                        // positions.
                         if (inData[i].IndexOf("$") < 0)
                         {
                             if (!string.IsNullOrEmpty(inData[i]))
                             {
                                 rowData.Add(inData[i]);
+                            }
+                            else
+                            {
+                                rowData.Add(string.Empty);
                             }
                             j++;
                             recordcount++;
@@ -98,11 +103,10 @@ namespace Pelralix.TradeTiger.OrderReport
                 }
                 int rowdata = 0;
                 recordcount = Data.StringFunction.GetFieldCount(Variables.GetData());
-                // The array is sized to the number of stored header fields. A message with more
-                // value fields than that throws IndexOutOfRange, and the catch block below handles
-                // it.
+                // The array is sized to the number of stored header fields; values beyond the
+                // last header field are not read.
                 fetchdata = new object[recordcount];
-                for (int i = dataColumnNunmberStart; i < inData.GetLength(0); i++)
+                for (int i = dataColumnNunmberStart; i < inData.GetLength(0) && rowdata < fetchdata.Length; i++)
                 {
                     if (inData[i].IndexOf("$") < 0)
                     {
@@ -306,7 +310,10 @@ namespace Pelralix.TradeTiger.OrderReport
                                 }
                                 if (drUpdatedColumscallMargin.Length > 0)
                                 {
-                                    drUpdatedColumspayout[0][1] = Bpl.ToString();
+                                    if (drUpdatedColumspayout.Length > 0)
+                                    {
+                                        drUpdatedColumspayout[0][1] = Bpl.ToString();
+                                    }
                                     // Slots 6 and 7 are assumed to be the call-margin and payout
                                     // entries. An array shorter than 8 throws, and the catch below
                                     // handles it.
