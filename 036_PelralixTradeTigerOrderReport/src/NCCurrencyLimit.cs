@@ -59,9 +59,15 @@ namespace Pelralix.TradeTiger.OrderReport
                     {
                         if (inData[i].IndexOf("$") < 0)
                         {
+                            // Empty header fields are kept as empty names, so the names stay
+                            // aligned with the values.
                             if (!string.IsNullOrEmpty(inData[i]))
                             {
                                 rowData.Add(inData[i]);
+                            }
+                            else
+                            {
+                                rowData.Add(string.Empty);
                             }
                             j++;
                             recordcount++;
@@ -83,11 +89,11 @@ namespace Pelralix.TradeTiger.OrderReport
                     }
                 }
                 int rowdata = 0;
-                // Sized to the stored currency header. Extra value fields throw, and the catch
-                // block below handles them.
+                // Sized to the stored currency header; values beyond the last header field are not
+                // read.
                 recordcount = Variables.GetCurrencyData().Length;
                 fetchdata = new object[recordcount];
-                for (int i = dataColumnNunmberStart; i < inData.GetLength(0); i++)
+                for (int i = dataColumnNunmberStart; i < inData.GetLength(0) && rowdata < fetchdata.Length; i++)
                 {
                     if (inData[i].IndexOf("$") < 0)
                     {
