@@ -47,11 +47,14 @@ namespace Pelralix.TradeTiger.ReportServices
                     for (int i = this.dataColumnNunmberStart; i < inData.Length; i++)
                     {
                         // A field without a colon is a column header; the first field with a colon
-                        // ends the header run and is kept as the row count.
+                        // ends the header run and is kept as the row count. An empty header is kept
+                        // as an empty name, so the names stay aligned with the values.
                         if (0 > inData[i].IndexOf(TigerConstants.COLON))
                         {
                             if (false == string.IsNullOrEmpty(inData[i]))
                                 this.rowData.Add(inData[i]);
+                            else
+                                this.rowData.Add(string.Empty);
                             this.recordcount++;
                         }
                         else
@@ -76,10 +79,10 @@ namespace Pelralix.TradeTiger.ReportServices
 
                 int i1 = 0;
                 // The value array is sized from the stored header count, so each value lines up
-                // with the header at the same index; more values than headers overflow it.
+                // with the header at the same index; values beyond the last header are not read.
                 this.recordcount = ReportHeadersStorageUtility.NcCurrencyLimitReportHeader.Header.Length;
                 allRowData = new Object[this.recordcount];
-                for (int i = this.dataColumnNunmberStart; i < inData.Length; i++)
+                for (int i = this.dataColumnNunmberStart; i < inData.Length && i1 < allRowData.Length; i++)
                 {
                     if (0 > inData[i].IndexOf(TigerConstants.COLON))
                     {
