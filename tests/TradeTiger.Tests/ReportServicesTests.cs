@@ -117,5 +117,58 @@ namespace TradeTiger.Tests
             Assert.Equal(new[] { "BSE", "NSE" }, obligation.lstObligation.Select(o => o.ExchangeType));
             Assert.Equal(ReportsName.ObligatiRpt, notified);
         }
+
+        // The F&O net position's columns as its header page carries them (the page opening with OK, the last name closed by
+        // the unit separator's token); 25 and 31 are the table's key.
+        private static readonly string[] NetPositionColumns =
+        {
+            "OK", "Exchange", "ScripCode", "InstrumentName", "BuyQty", "BuyValue", "BuyAvgRate", "SellQty", "SellValue", "SellAvgRate", "NetQty",
+            "CFOpenPL", "CFPL", "CFQty", "CFRate", "CFSquareOffPL", "LTP", "MTM", "Multiplier", "NetUnrealizedPL", "PositionType", "PrevClose",
+            "ProductType", "RealizedPL", "StrikePrice", "ContractSymbol", "UnrealizedPL", "Column27", "Column28", "Column29", "Column30",
+            "ExpiryDate", "AvgTradePrice", "Divisor", "UnitSeperator",
+        };
+
+        private static string[] NetPositionRow(string contract)
+        {
+            string[] row = Enumerable.Repeat(string.Empty, NetPositionColumns.Length).ToArray();
+            new[] { "1", "NF", contract, string.Empty, "50", "5000.00", "100.00", "0", "0.00", "0.00", "50" }.CopyTo(row, 0);
+            row[25] = "NF " + contract;
+            row[32] = "1";
+            row[33] = "50";
+            row[34] = "UnitSeperator";
+            return row;
+        }
+
+        // A reply page of the F&O net position: nine header fields, then its rows.
+        private static string[] NetPositionPage(string requestId, int rows, int total, params string[][] body)
+        {
+            return new[] { "ExCode=NCT", "ReplyCode=1", "TranCode=1", "RequestNumber=" + requestId, "RequestId=" + requestId, "Message=L",
+                "RowCount=" + rows, "TotalRowCount=" + total, "MsgType=1" }.Concat(body.SelectMany(row => row)).ToArray();
+        }
+
+        [Fact]
+        public void FnoNetPositionKeepsTheHeaderPagesOwnRowsAfterReplayingDataPagesThatCameFirst()
+        {
+            var reader = new Pelralix.TradeTiger.ReportServices.NFNetPostion();
+            reader.Init(ReportsName.NCFONetPositionRpt);
+            Pelralix.TradeTiger.ReportServices.ReportsUtility.AddLastRequestedID("NP7", ReportsName.NFNetPosition);
+
+            // Two of the three rows come before the header page, which carries the third after its column names.
+            reader.PreRexponceFromServer(NetPositionPage("NP7", 2, 3, NetPositionRow("35001"), NetPositionRow("35002")));
+            reader.PreRexponceFromServer(NetPositionPage("NP7", 1, 3, NetPositionColumns, NetPositionRow("35003")));
+
+            Assert.Equal(new[] { "NF 35001", "NF 35002", "NF 35003" },
+                reader.dtNFNetPostionReport.Rows.Cast<System.Data.DataRow>().Select(row => (string)row["ContractSymbol"]).OrderBy(name => name));
+        }
+
+        [Fact]
+        public void PortfoliosReadBeforeAnyPortfolioReplyAreNone()
+        {
+            Pelralix.TradeTiger.ReportServices.PortfolioData.Reference.ClearData();
+
+            Assert.Null(Pelralix.TradeTiger.ReportServices.PortfolioData.Reference.GetLivePortfolio());
+            Assert.Empty(Pelralix.TradeTiger.ReportServices.PortfolioData.Reference.GetCustomPortfolio());
+            Assert.Null(Pelralix.TradeTiger.ReportServices.PortfolioData.Reference.GetPortfolioById("P1"));
+        }
     }
 }
