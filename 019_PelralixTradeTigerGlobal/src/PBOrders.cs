@@ -145,7 +145,7 @@ namespace Pelralix.TradeTiger.Global
             {
                 Dispose(true);
                 // To avoid error incase of doubling dispose called.
-                GC.SuppressFinalize(true);
+                GC.SuppressFinalize(this);
             }
             catch (Exception ex)
             {
