@@ -124,7 +124,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                 // Failures during release are reported by the catch block below and are not
                 // rethrown to the caller.
                 Dispose(true);
-                GC.SuppressFinalize(true);
+                GC.SuppressFinalize(this);
             }
             catch (Exception ex)
             {
