@@ -953,7 +953,9 @@ namespace Pelralix.TradeTiger.Research.Controls
                         {
                             for (int i = 0; i < gridControl.VisibleRowCount; i++)
                             {
-                                SimpleResearchCall simpleCall = (SimpleResearchCall)gridControl.GetRow(i);
+                                int rowHandle = gridControl.GetRowHandleByVisibleIndex(i);
+                                if (rowHandle < 0) continue;
+                                SimpleResearchCall simpleCall = (SimpleResearchCall)gridControl.GetRow(rowHandle);
                                 watch = new MarketWatchItem();
                                 watch.EntityCode = simpleCall.ScripCode;
                                 watch.ScripCode = simpleCall.ScripCode;
@@ -993,7 +995,9 @@ namespace Pelralix.TradeTiger.Research.Controls
                             {
                                 for (int i = 0; i < grid.VisibleRowCount; i++)
                                 {
-                                    ResearchCallBaseData call = (ResearchCallBaseData)grid.GetRow(i);
+                                    int rowHandle = grid.GetRowHandleByVisibleIndex(i);
+                                    if (rowHandle < 0) continue;
+                                    ResearchCallBaseData call = (ResearchCallBaseData)grid.GetRow(rowHandle);
                                     watch = new MarketWatchItem();
                                     watch.EntityCode = call.ScripCode;
                                     watch.ScripCode = call.ScripCode;
