@@ -705,9 +705,11 @@ namespace Pelralix.TradeTiger.Research.Controls
                     {
                         for (int i = 0; i < gridControl.VisibleRowCount; i++)
                         {
-                            // This treats i as a row handle, so it relies on visible indexes and
-                            // handles coinciding.
-                            ResearchStockIdea stockIdea = (ResearchStockIdea)gridControl.GetRow(i);
+                            // The visible index is mapped to its row handle; group rows have
+                            // negative handles and are skipped.
+                            int rowHandle = gridControl.GetRowHandleByVisibleIndex(i);
+                            if (rowHandle < 0) continue;
+                            ResearchStockIdea stockIdea = (ResearchStockIdea)gridControl.GetRow(rowHandle);
                             marketWatchItem = new MarketWatchItem();
                             marketWatchItem.Exchange = stockIdea.Exchange;
                             marketWatchItem.ExchangeName = stockIdea.Exchange.Trim();
