@@ -150,7 +150,9 @@ namespace Pelralix.TradeTiger.Research.Controls
                     {
                         for (int i = 0; i < gridControl.VisibleRowCount; i++)
                         {
-                            SimpleResearchCall objAdvancedResearchCall = (SimpleResearchCall)gridControl.GetRow(i);
+                            int rowHandle = gridControl.GetRowHandleByVisibleIndex(i);
+                            if (rowHandle < 0) continue;
+                            SimpleResearchCall objAdvancedResearchCall = (SimpleResearchCall)gridControl.GetRow(rowHandle);
 
                             Global.MarketWatchItem mwitem = new Pelralix.TradeTiger.Global.MarketWatchItem();
                             mwitem.Exchange = objAdvancedResearchCall.Exchange;
