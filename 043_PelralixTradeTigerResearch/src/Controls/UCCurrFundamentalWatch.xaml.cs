@@ -2374,11 +2374,13 @@ namespace Pelralix.TradeTiger.Research.Controls
                     {
                         try
                         {
-                            // Visible indexes are passed to GetRow as row handles, which matches
-                            // the visible order only while the grid is not grouped.
+                            // Visible indexes are mapped to row handles, so rows are read in the
+                            // visible order; group rows have negative handles and are skipped.
                             for (int i = 0; i < gridControl.VisibleRowCount; i++)
                             {
-                                SimpleResearchCall researchCall = (SimpleResearchCall)gridControl.GetRow(i);
+                                int rowHandle = gridControl.GetRowHandleByVisibleIndex(i);
+                                if (rowHandle < 0) continue;
+                                SimpleResearchCall researchCall = (SimpleResearchCall)gridControl.GetRow(rowHandle);
                                 mwItem = new MarketWatchItem();
                                 mwItem.Symbol = researchCall.ScripName;
                                 mwItem.Exchange = researchCall.Exchange;
@@ -2426,7 +2428,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                             {
                                 for (int i = 0; i < targetGrid.VisibleRowCount; i++)
                                 {
-                                    ResearchCallBaseData researchCall = targetGrid.GetRow(i) as ResearchCallBaseData;
+                                    ResearchCallBaseData researchCall = targetGrid.GetRow(targetGrid.GetRowHandleByVisibleIndex(i)) as ResearchCallBaseData;
                                     if (researchCall != null)
                                     {
                                         mwItem = new MarketWatchItem();
