@@ -1162,8 +1162,10 @@ namespace Pelralix.TradeTiger.Research.Controls
                     {
                         try
                         {
-                            for (int rowHandle = 0; rowHandle < gridControl.VisibleRowCount; rowHandle++)
+                            for (int visibleIndex = 0; visibleIndex < gridControl.VisibleRowCount; visibleIndex++)
                             {
+                                int rowHandle = gridControl.GetRowHandleByVisibleIndex(visibleIndex);
+                                if (rowHandle < 0) continue;
                                 var simpleResearchCall = (SimpleResearchCall)gridControl.GetRow(rowHandle);
                                 lstMarketWatchItems.Add(CreateMarketWatchItem(simpleResearchCall));
                             }
@@ -1189,8 +1191,10 @@ namespace Pelralix.TradeTiger.Research.Controls
                             }
                             else
                             {
-                                for (int rowHandle = 0; rowHandle < grid.VisibleRowCount; rowHandle++)
+                                for (int visibleIndex = 0; visibleIndex < grid.VisibleRowCount; visibleIndex++)
                                 {
+                                    int rowHandle = grid.GetRowHandleByVisibleIndex(visibleIndex);
+                                    if (rowHandle < 0) continue;
                                     var researchCall = (ResearchCallBaseData)grid.GetRow(rowHandle);
                                     lstMarketWatchItems.Add(CreateMarketWatchItem(researchCall));
                                 }
