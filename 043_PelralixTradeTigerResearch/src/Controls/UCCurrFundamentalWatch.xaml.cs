@@ -2657,11 +2657,10 @@ namespace Pelralix.TradeTiger.Research.Controls
                             fileStream.Close();
                             fileStream = null;
                         }
-                        // Each cached stream is closed once it has been written, which leaves
-                        // layoutCache holding closed streams after this method returns.
+                        // The cached stream is only released here, not closed, so layoutCache
+                        // still holds open streams for later restores and saves.
                         if (memoryStream != null)
                         {
-                            memoryStream.Close();
                             memoryStream = null;
                         }
                     }
