@@ -2229,7 +2229,6 @@ namespace Pelralix.TradeTiger.Research.Controls
                         }
                         if (layoutStream != null)
                         {
-                            layoutStream.Close();
                             layoutStream = null;
                         }
                     }
