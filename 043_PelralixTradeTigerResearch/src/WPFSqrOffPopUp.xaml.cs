@@ -543,8 +543,8 @@ namespace Pelralix.TradeTiger.Research
                         
                         ObservableCollection<OrderInfo> sqoffordersInfo = GenerateOrderInfoList(popUpItem.ResSqOffDataList);
                         // The header returned by GenerateOrderInfo(string) is never null, so the
-                        // bulk event is raised even when every entry failed and the list is empty.
-                        if (sqorderInfo != null || sqoffordersInfo.Count > 0)
+                        // bulk event rests on the list and is not raised when every entry failed.
+                        if (sqorderInfo != null && sqoffordersInfo.Count > 0)
                         {
                             RaiseOnBulkOrderEvent(sqorderInfo, sqoffordersInfo.ToList(), true);
                         }
