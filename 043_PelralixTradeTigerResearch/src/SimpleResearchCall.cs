@@ -451,6 +451,8 @@ namespace Pelralix.TradeTiger.Research
             get { return _CallStatus; }
             set { _CallStatus = value;
                 OnPropertyChanged("CallStatus");
+                OnPropertyChanged("Returns");
+                OnPropertyChanged("ToDateReturn");
             }
         }
 
@@ -672,6 +674,7 @@ namespace Pelralix.TradeTiger.Research
             get { return _ExitPrice; }
             set { _ExitPrice = value;
                 OnPropertyChanged("ExitPrice");
+                OnPropertyChanged("ToDateReturn");
             }
         }
         
