@@ -62,6 +62,30 @@ namespace TradeTiger.Tests
             Assert.Equal(string.Empty, Call("HOLD", "OP", "200", "160", "240", "250").Returns);
         }
 
+        // A call bound to a grid tells it of every figure worked out from a value that changes, so the grid reads them
+        // again: the close code gives the remark and grid status, the call status the open quantity and returns, the exit
+        // price the return to date and the profit or loss its average.
+        [Fact]
+        public void AChangedCallTellsItsGridOfTheFiguresWorkedOutFromTheChange()
+        {
+            ResearchCallBaseData leg = Call("BUY", "OP", "200", "160", "240", "250");
+            SimpleResearchCall call = new SimpleResearchCall { OrderTradeType = "BUY", CallStatus = "OPEN", CMP = "200", BuySellRate1 = "160", Target1 = "240" };
+            List<string> told = new List<string>();
+            leg.PropertyChanged += (sender, e) => told.Add(e.PropertyName);
+            call.PropertyChanged += (sender, e) => told.Add(e.PropertyName);
+            Func<Action, HashSet<string>> toldBy = change => { told.Clear(); change(); return new HashSet<string>(told); };
+
+            Assert.Superset(new HashSet<string> { "Remarks", "StatusForGrid" }, toldBy(() => leg.CloseCallType = "TA"));
+            Assert.Superset(new HashSet<string> { "OpenQuantity", "Returns", "ToDateReturn" }, toldBy(() => leg.CallStatus = "CL"));
+            Assert.Contains("ToDateReturn", toldBy(() => leg.ExitPrice = "240"));
+            Assert.Contains("ProfitLossAvg", toldBy(() => leg.ProfitLoss = "12.345"));
+
+            Assert.Superset(new HashSet<string> { "Returns", "ToDateReturn" }, toldBy(() => call.CallStatus = "TARGET1HIT"));
+            Assert.Contains("ToDateReturn", toldBy(() => call.ExitPrice = "240"));
+            Assert.Contains("ProfitLossAvg", toldBy(() => call.ProfitLoss = "12.345"));
+            Assert.Contains("TimeFrame", toldBy(() => call.TimeFrame = "Intraday"));
+        }
+
         [Fact]
         public void CloseCodesGroupIntoOpenClosedAndPartlyClosed()
         {
