@@ -88,7 +88,7 @@ namespace Pelralix.TradeTiger.TS.MutualFund
                             {
                                 for (int j = 4; j < num; j++)
                                 {
-                                    iLGenerator.Emit(OpCodes.Ldarg_S, j);
+                                    iLGenerator.Emit(OpCodes.Ldarg_S, (byte)j);
                                 }
                             }
                             // The field's own accessibility picks virtual dispatch. Fields
