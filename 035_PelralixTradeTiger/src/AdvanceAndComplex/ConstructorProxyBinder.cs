@@ -82,7 +82,7 @@ namespace Pelralix.TradeTiger.AdvanceAndComplex
 					{
 						for (int j = 4; j < argumentCount; j++)
 						{
-							ilgenerator.Emit(OpCodes.Ldarg_S, j);
+							ilgenerator.Emit(OpCodes.Ldarg_S, (byte)j);
 						}
 					}
 					ilgenerator.Emit(OpCodes.Newobj, constructorInfo);
