@@ -97,7 +97,7 @@ namespace Pelralix.TradeTiger.AdvanceAndComplex
 						{
 							for (int j = 4; j < argumentCount; j++)
 							{
-								ilgenerator.Emit(OpCodes.Ldarg_S, j);
+								ilgenerator.Emit(OpCodes.Ldarg_S, (byte)j);
 							}
 						}
 						// Fields marked family-or-assembly get a virtual call; all others get a
