@@ -226,6 +226,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             try
             {
                 this.ClearMarketWatchItem();
+                this.IsScripMatchedWithModuleName = false;
                 this.Result.Clear();
                 this.tempMkt.Clear();
                 this.InputData = data;
@@ -287,7 +288,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                     }
                 }
                 
-                if (this.IsMoreClick)
+                if (isMoreClick)
                 {
                     this.IsMoreTextVisible = Visibility.Visible;
                 }
@@ -370,7 +371,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                     {
                         if (this.IsMoreClick == false)
                         {
-                            return; 
+                            break;
                         }
                     }
 
@@ -439,8 +440,8 @@ namespace Pelralix.TradeTiger.SmartSearch
                     }
                 }
 
-                // The null check covers calls in which no row was ever added to this instance.
-                if (this.Result.Count > 0 && m_MarketWatchItem != null)
+                // Only a call that added rows requests their feed.
+                if (this.Result.Count > rowsBefore)
                 {
                     Prices.ProcessPrice.Instance.RequestPriceAddfeed(m_MarketWatchItem);
                 }
