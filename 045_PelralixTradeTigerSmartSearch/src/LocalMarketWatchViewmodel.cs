@@ -234,6 +234,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             try
             {
                 this.ClearMarketWatchItem();
+                this.IsScripMatchedWithModuleName = false;
 
                 this.Result.Clear();
                 this.tempMkt.Clear();
@@ -288,7 +289,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                     }
                 }
                 
-                if (this.IsMoreClick)
+                if (isMoreClick)
                 {
                     this.IsMoreTextVisible = Visibility.Visible;
                 }
