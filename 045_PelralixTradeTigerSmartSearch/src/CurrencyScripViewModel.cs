@@ -333,7 +333,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                     }
                 }
                 
-                if (this.IsMoreClick)
+                if (isMoreClick)
                 {
                     this.IsMoreTextVisible = Visibility.Visible;
                 }
