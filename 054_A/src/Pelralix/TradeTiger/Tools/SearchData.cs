@@ -102,13 +102,11 @@ namespace Pelralix.TradeTiger.Tools
                                     // duplicates kept.
                                     if (!DicFAQs.ContainsKey(key.ToLower()))
                                     {
-                                        DicFAQs.Add(key.ToLower(), Aliasname);
+                                        // Each keyword gets its own copy of this row's aliases.
+                                        DicFAQs.Add(key.ToLower(), Aliasname.ToList());
                                     }
                                     else
                                     {
-                                        // Iterate a snapshot because the stored list can be
-                                        // Aliasname itself, and adding while enumerating it would
-                                        // throw.
                                         foreach (String alias in Aliasname.ToList())
                                         {
                                             DicFAQs[key.ToLower()].Add(alias);
