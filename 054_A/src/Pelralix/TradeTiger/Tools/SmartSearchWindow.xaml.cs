@@ -105,7 +105,7 @@ namespace Pelralix.TradeTiger.Tools
                         {
                             lock (this.smartSearchInputLock)
                             {
-                                bool signaled = Monitor.Wait(this.smartSearchInputLock);
+                                bool signaled = this.smartSearchInput == null && Monitor.Wait(this.smartSearchInputLock);
                             }
                             continue;
                         }
