@@ -431,7 +431,7 @@ namespace Pelralix.TradeTiger.StrategySetting
 
         public CStrategyMaster GetCurrRow()
         {
-            CStrategyMaster objstg = new CStrategyMaster();
+            CStrategyMaster objstg = null;
             try
             {
                 if (grdView.FocusedRowHandle >= 0)
