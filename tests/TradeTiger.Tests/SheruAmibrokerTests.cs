@@ -2,6 +2,9 @@ using System;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
+using Pelralix.TradeTiger.AdvanceOptionChain;
+using Pelralix.TradeTiger.DataModel;
+using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.SheruAmibroker;
 using Xunit;
 
@@ -49,6 +52,113 @@ namespace TradeTiger.Tests
             {
                 CAmiStgyHolder.dicStgyIDvSignalHistory.Remove(907);
                 if (read != file) File.Delete(read);
+            }
+        }
+
+        private static string StrategyFile => Pelralix.TradeTiger.Tools.FoldersPath.Reference.SheruAmiStgyMasterFolderPath + "\\StrategyMaster.xml";
+
+        // The file name is written with '\\': under Mono the XML reader takes it as a URI with '/', the writer as one name.
+        private static void Mirror()
+        {
+            string read = StrategyFile.Replace('\\', '/');
+            if (read != StrategyFile) { Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(read))); File.WriteAllText(read, File.ReadAllText(StrategyFile)); }
+        }
+
+        // Saves the strategies of login 12 with the holder's own writer and loads them back as that login.
+        private static void SaveAndLoad(CAmiStgyHolder holder, params CAmiStrategyMaster[] strategies)
+        {
+            foreach (CAmiStrategyMaster stgy in strategies) holder.kStgyidvStrategyMaster[stgy.StgyMasterId] = stgy;
+            holder.CreateStgyXMl();
+            Mirror();
+            holder.LoadFromXML();
+        }
+
+        private static CAmiStrategyMaster Currency(long id, int token)
+        {
+            return new CAmiStrategyMaster { StgyMasterId = id, customerid = 12, customer = "C12", StgyName = "Usd" + id, Token = token, ScripName = "USDINR", Exchange = Constants.bRMF };
+        }
+
+        // A currency strategy whose contract the currency master lists is loaded, and the expiry sweep keeps it.
+        [Fact]
+        public void ACurrencyStrategyWhoseContractIsListedOutlastsTheExpirySweep()
+        {
+            string login = UserInfo.LoginID;
+            var holder = new CAmiStgyHolder();
+            try
+            {
+                UserInfo.LoginID = "12";
+                MarketData.NRScripmaster["98811"] = new CurrencyScripMaster();
+                MarketData.RMScripmaster["98812"] = new CurrencyScripMaster();
+                SaveAndLoad(holder, Currency(9877, 98811));
+                Assert.True(holder.kStgyidvStrategyMaster.ContainsKey(9877));
+
+                holder.checkForExpiryStgy();
+
+                Assert.True(holder.kStgyidvStrategyMaster.ContainsKey(9877));
+                Assert.Contains("<StgyMasterId>9877</StgyMasterId>", File.ReadAllText(StrategyFile));
+            }
+            finally
+            {
+                UserInfo.LoginID = login;
+                MarketData.NRScripmaster.Remove("98811");
+                MarketData.RMScripmaster.Remove("98812");
+                CAmiStgyHolder.dicStgyIDvSignalHistory.Remove(9877);
+            }
+        }
+
+        // Loading the strategies a second time (the signal histories of the first load still held) loads every one again.
+        [Fact]
+        public void LoadingTheStrategiesAgainLoadsEveryOne()
+        {
+            string login = UserInfo.LoginID;
+            var holder = new CAmiStgyHolder();
+            try
+            {
+                UserInfo.LoginID = "12";
+                MarketData.NRScripmaster["98821"] = new CurrencyScripMaster();
+                SaveAndLoad(holder, Currency(9878, 98821), Currency(9879, 98821));
+
+                holder.LoadFromXML();
+
+                Assert.Equal(new long[] { 9878, 9879 }, holder.kStgyidvStrategyMaster.Keys.OrderBy(k => k));
+            }
+            finally
+            {
+                UserInfo.LoginID = login;
+                MarketData.NRScripmaster.Remove("98821");
+                CAmiStgyHolder.dicStgyIDvSignalHistory.Remove(9878);
+                CAmiStgyHolder.dicStgyIDvSignalHistory.Remove(9879);
+            }
+        }
+
+        private class GreeksTick : Tick
+        {
+            public override void ParseFeed(string[] data) { }
+            public override void ParseFeedByte(byte[] bdata) { }
+        }
+
+        // A call ten in the money two weeks out, traded at its intrinsic value of 10: the option chain's greeks (the
+        // AmiBroker greeks model) find a volatility that prices it at 10 and give it a delta of about 1.
+        [Fact]
+        public void ACallTradedAtItsIntrinsicValueGetsItsGreeks()
+        {
+            double rate = CCOmmon.customGreeksSetting.InterestRate;
+            var chain = new CCOmmon();
+            chain.kcalltokenVcallputpair[301] = new CCOmmon.CallPutPair { CallToken = 301, PutToken = 302, StrikePrice = 90, FutToken = 300, Expiry = "E1", Symbol = "X" };
+            chain.KFuttokenvLTP[300] = 100;
+            chain.KExpiryVDaysRemaining["E1"] = 15;
+            try
+            {
+                CCOmmon.customGreeksSetting.InterestRate = 0;
+
+                CCOmmon.greeks greeks = new FoGreeksCal().GetGreeks(new MarketWatchVO { Tick = new GreeksTick { Token = "301", LTP = 10 } }, chain);
+
+                Assert.Equal(10, greeks.CalcValue, 2);
+                Assert.True(greeks.delta > 0.99);
+            }
+            finally
+            {
+                CCOmmon.customGreeksSetting.InterestRate = rate;
             }
         }
     }

@@ -36,15 +36,15 @@ namespace TradeTiger.Tests
             Assert.Equal(SS_Setting.CHARTPIVOTLEVELS, Hunt(new SSSettings(), "theme", "chart pivots")[SS_Params.UserSetting]);
         }
 
+        // The market watch settings phrase opens the market watch settings, however its letters are cased.
         [Fact]
-        public void KeysWithCapitalsAreOnlyFoundAsTyped()
+        public void TheMarketWatchSettingsPhraseOpensTheMarketWatchSettings()
         {
             var settings = new SSSettings();
-            var typed = new List<SearchWord> { new SearchWord { Word = "Mw settings" } };
 
-            Assert.True(settings.IsExixtsInModule(typed));
-            Assert.False(settings.IsExixtsInModule(new List<SearchWord> { new SearchWord { Word = "mw settings" } }));
-            Assert.Empty(Hunt(settings, "Mw settings"));
+            Assert.True(settings.IsExixtsInModule(new List<SearchWord> { new SearchWord { Word = "mw settings" } }));
+            Assert.Equal(SS_Setting.MARKETWATCH, Hunt(settings, "Mw settings")[SS_Params.UserSetting]);
+            Assert.Equal(SS_Setting.MARKETWATCH, Hunt(settings, "mw-column filter")[SS_Params.UserSetting]);
         }
 
         [Fact]
