@@ -1,8 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.StrategyRepository;
+using Pelralix.TradeTiger.StrategyRepository.Models;
 using Xunit;
 
 namespace TradeTiger.Tests
@@ -38,6 +41,27 @@ namespace TradeTiger.Tests
             calls.Update(new StrategyCall { CallRefNumber = "R9" });
 
             Assert.Equal(new[] { "R1", "R9" }, calls.Select(c => c.CallRefNumber));
+        }
+
+        // An order record written where the date separator is not a slash reads back whole, with its order time.
+        [Fact]
+        public void OrderRecordKeepsItsOrderTimeUnderADotDateCulture()
+        {
+            var order = new StrategyOrderInfo(new[] { "7", "2", "12", "1001", "NSE", "500325", "RELIANCE", "1", "10", "10", "1250", "S1", "Executed", "05/01/2024 10:15:00", "", "", "", "", "", "", "1" });
+            var culture = Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+
+                var read = new StrategyOrderInfo(order.GetOrderData().Split(new[] { "||" }, StringSplitOptions.None));
+
+                Assert.Equal(new DateTime(2024, 1, 5, 10, 15, 0), read.SKOrderDateTime);
+                Assert.Equal(1, read.FinalStatus);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
     }
 }
