@@ -53,7 +53,7 @@ namespace RuntimeSupport
 							int j = 4;
 							while (j < num)
 							{
-								ilgenerator.Emit(OpCodes.Ldarg_S, j);
+								ilgenerator.Emit(OpCodes.Ldarg_S, (byte)j);
 								j++;
 							}
 						}
