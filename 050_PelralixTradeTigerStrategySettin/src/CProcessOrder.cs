@@ -120,6 +120,22 @@ namespace Pelralix.TradeTiger.StrategySetting
             return Interlocked.Increment(ref OrdId);
         }
 
+        private bool TryGetStgyId(int orderId, out long stgyId)
+        {
+            lock (dicOrderidVsStgyId)
+            {
+                return dicOrderidVsStgyId.TryGetValue(orderId, out stgyId);
+            }
+        }
+
+        private long GetStgyId(int orderId)
+        {
+            lock (dicOrderidVsStgyId)
+            {
+                return dicOrderidVsStgyId[orderId];
+            }
+        }
+
         /// <summary>
         /// Starts the tick, order and adapter loops as background threads, so they end with the
         /// process.
@@ -453,7 +469,10 @@ namespace Pelralix.TradeTiger.StrategySetting
                                 // response handlers look it up by id on another thread and ignore
                                 // ids they cannot find. Add throws on a duplicate id, but
                                 // GetOrderID never repeats one within a run.
-                                dicOrderidVsStgyId.Add(objOrderDetails.OrderId, objOrderDetails.StgyId);
+                                lock (dicOrderidVsStgyId)
+                                {
+                                    dicOrderidVsStgyId.Add(objOrderDetails.OrderId, objOrderDetails.StgyId);
+                                }
                                 if (dicStgyVsOrderDetails.ContainsKey(stgyID))
                                     dicStgyVsOrderDetails[stgyID].dicOrderMaster.Add(objOrderDetails.OrderId, objOrderDetails);
                                 else
@@ -521,7 +540,10 @@ namespace Pelralix.TradeTiger.StrategySetting
                                 objOrderDetails.BlockedQty = objOrderDetails.BlockedQty + QtyToExec;
                                 objOrderDetails.OrderStatus = (int)OrderDetails.SCRIP_ORDER_STATUS.QTY_BLOCKED;
                                 objOrderDetails.Remarks = "Qty Blocked";
-                                dicOrderidVsStgyId.Add(objOrderDetails.OrderId, objOrderDetails.StgyId);
+                                lock (dicOrderidVsStgyId)
+                                {
+                                    dicOrderidVsStgyId.Add(objOrderDetails.OrderId, objOrderDetails.StgyId);
+                                }
                                 if (dicStgyVsOrderDetails.ContainsKey(stgyID))
                                     dicStgyVsOrderDetails[stgyID].dicOrderMaster.Add(objOrderDetails.OrderId, objOrderDetails);
                                 else
@@ -544,7 +566,7 @@ namespace Pelralix.TradeTiger.StrategySetting
 
                 // A long spread gains as the spread rises. For example, 10 held at an average of
                 // 300 with CurrDiff 302 gives M2M 20. With no position, M2M keeps its last value.
-                if (objStgyDetails.ExistingQty > 0)
+                if (objStgyDetails.ExistingQty > 0 && objStgyDetails.CurrDiff != 0)
                     objStgyDetails.M2M = objStgyDetails.ExistingQty * (objStgyDetails.CurrDiff - objStgyDetails.AvgExistingDiff);
                 // Subscribers are notified on every processed tick, whether or not an order was
                 // raised.
@@ -685,7 +707,10 @@ namespace Pelralix.TradeTiger.StrategySetting
                                 objOrderDetails.BlockedSqOffQty = objOrderDetails.BlockedSqOffQty + QtyToExec;
                                 objOrderDetails.OrderStatus = (int)OrderDetails.SCRIP_ORDER_STATUS.SQ_QTY_BLOCKED;
                                 objOrderDetails.Remarks = "Square Off Qty Blocked";
-                                dicOrderidVsStgyId.Add(objOrderDetails.OrderId, objOrderDetails.StgyId);
+                                lock (dicOrderidVsStgyId)
+                                {
+                                    dicOrderidVsStgyId.Add(objOrderDetails.OrderId, objOrderDetails.StgyId);
+                                }
                                 if (dicStgyVsOrderDetails.ContainsKey(stgyID))
                                     dicStgyVsOrderDetails[stgyID].dicOrderMaster.Add(objOrderDetails.OrderId, objOrderDetails);
                                 else
@@ -745,7 +770,10 @@ namespace Pelralix.TradeTiger.StrategySetting
                                 objOrderDetails.BlockedQty = objOrderDetails.BlockedQty + QtyToExec;
                                 objOrderDetails.OrderStatus = (int)OrderDetails.SCRIP_ORDER_STATUS.QTY_BLOCKED;
                                 objOrderDetails.Remarks = "Qty Blocked";
-                                dicOrderidVsStgyId.Add(objOrderDetails.OrderId, objOrderDetails.StgyId);
+                                lock (dicOrderidVsStgyId)
+                                {
+                                    dicOrderidVsStgyId.Add(objOrderDetails.OrderId, objOrderDetails.StgyId);
+                                }
                                 if (dicStgyVsOrderDetails.ContainsKey(stgyID))
                                     dicStgyVsOrderDetails[stgyID].dicOrderMaster.Add(objOrderDetails.OrderId, objOrderDetails);
                                 else
@@ -768,7 +796,7 @@ namespace Pelralix.TradeTiger.StrategySetting
 
                 // SELL_BUY is short the spread, so M2M is average minus current. For example, 5
                 // held at 10 with CurrDiff 8 gives 10.
-                if (objStgyDetails.ExistingQty > 0)
+                if (objStgyDetails.ExistingQty > 0 && Qty1 > 0 && Qty4 > 0)
                     objStgyDetails.M2M = objStgyDetails.ExistingQty * (objStgyDetails.AvgExistingDiff - objStgyDetails.CurrDiff);
                 RaiseonStgyUpdate(objStgyDetails);
                 CStrategyLogger.Reference.Qlogger.Enqueue(objStgyDetails.ToString());
@@ -905,7 +933,10 @@ namespace Pelralix.TradeTiger.StrategySetting
                                 objOrderDetails.BlockedSqOffQty = objOrderDetails.BlockedSqOffQty + QtyToExec;
                                 objOrderDetails.OrderStatus = (int)OrderDetails.SCRIP_ORDER_STATUS.SQ_QTY_BLOCKED;
                                 objOrderDetails.Remarks = "Square Off Qty Blocked";
-                                dicOrderidVsStgyId.Add(objOrderDetails.OrderId, objOrderDetails.StgyId);
+                                lock (dicOrderidVsStgyId)
+                                {
+                                    dicOrderidVsStgyId.Add(objOrderDetails.OrderId, objOrderDetails.StgyId);
+                                }
                                 if (dicStgyVsOrderDetails.ContainsKey(stgyID))
                                     dicStgyVsOrderDetails[stgyID].dicOrderMaster.Add(objOrderDetails.OrderId, objOrderDetails);
                                 else
@@ -963,7 +994,10 @@ namespace Pelralix.TradeTiger.StrategySetting
                                 objOrderDetails.BlockedQty = objOrderDetails.BlockedQty + QtyToExec;
                                 objOrderDetails.OrderStatus = (int)OrderDetails.SCRIP_ORDER_STATUS.QTY_BLOCKED;
                                 objOrderDetails.Remarks = "Qty Blocked";
-                                dicOrderidVsStgyId.Add(objOrderDetails.OrderId, objOrderDetails.StgyId);
+                                lock (dicOrderidVsStgyId)
+                                {
+                                    dicOrderidVsStgyId.Add(objOrderDetails.OrderId, objOrderDetails.StgyId);
+                                }
                                 if (dicStgyVsOrderDetails.ContainsKey(stgyID))
                                     dicStgyVsOrderDetails[stgyID].dicOrderMaster.Add(objOrderDetails.OrderId, objOrderDetails);
                                 else
@@ -984,7 +1018,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                     }
                 }
 
-                if (objStgyDetails.ExistingQty > 0)
+                if (objStgyDetails.ExistingQty > 0 && Qty3 > 0 && Qty2 > 0)
                     objStgyDetails.M2M = objStgyDetails.ExistingQty * (objStgyDetails.CurrDiff - objStgyDetails.AvgExistingDiff);
                 RaiseonStgyUpdate(objStgyDetails);
                 CStrategyLogger.Reference.Qlogger.Enqueue(objStgyDetails.ToString());
@@ -1123,7 +1157,10 @@ namespace Pelralix.TradeTiger.StrategySetting
                                 objOrderDetails.BlockedSqOffQty = objOrderDetails.BlockedSqOffQty + QtyToExec;
                                 objOrderDetails.OrderStatus = (int)OrderDetails.SCRIP_ORDER_STATUS.SQ_QTY_BLOCKED;
                                 objOrderDetails.Remarks = "Square Off Qty Blocked";
-                                dicOrderidVsStgyId.Add(objOrderDetails.OrderId, objOrderDetails.StgyId);
+                                lock (dicOrderidVsStgyId)
+                                {
+                                    dicOrderidVsStgyId.Add(objOrderDetails.OrderId, objOrderDetails.StgyId);
+                                }
                                 if (dicStgyVsOrderDetails.ContainsKey(stgyID))
                                     dicStgyVsOrderDetails[stgyID].dicOrderMaster.Add(objOrderDetails.OrderId, objOrderDetails);
                                 else
@@ -1179,7 +1216,10 @@ namespace Pelralix.TradeTiger.StrategySetting
                                 objOrderDetails.BlockedQty = objOrderDetails.BlockedQty + QtyToExec;
                                 objOrderDetails.OrderStatus = (int)OrderDetails.SCRIP_ORDER_STATUS.QTY_BLOCKED;
                                 objOrderDetails.Remarks = "Qty Blocked";
-                                dicOrderidVsStgyId.Add(objOrderDetails.OrderId, objOrderDetails.StgyId);
+                                lock (dicOrderidVsStgyId)
+                                {
+                                    dicOrderidVsStgyId.Add(objOrderDetails.OrderId, objOrderDetails.StgyId);
+                                }
                                 if (dicStgyVsOrderDetails.ContainsKey(stgyID))
                                     dicStgyVsOrderDetails[stgyID].dicOrderMaster.Add(objOrderDetails.OrderId, objOrderDetails);
                                 else
@@ -1201,7 +1241,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                 }
 
                 // SELL_SELL is short the summed price, so M2M is average minus current.
-                if (objStgyDetails.ExistingQty > 0)
+                if (objStgyDetails.ExistingQty > 0 && objStgyDetails.CurrDiff != 0)
                     objStgyDetails.M2M = objStgyDetails.ExistingQty * (objStgyDetails.AvgExistingDiff - objStgyDetails.CurrDiff);
                 RaiseonStgyUpdate(objStgyDetails);
                 CStrategyLogger.Reference.Qlogger.Enqueue(objStgyDetails.ToString());
@@ -1699,9 +1739,9 @@ namespace Pelralix.TradeTiger.StrategySetting
             try
             {
                 // below condition to check existence of the order received
-                if (dicOrderidVsStgyId.ContainsKey(objorder.ReqId))
+                long stgyid;
+                if (TryGetStgyId(objorder.ReqId, out stgyid))
                 {
-                    long stgyid = dicOrderidVsStgyId[objorder.ReqId];
                     //below conditon to check existence of order stgy id and if strategy with strategyid is activve
 
                     if (dicStgyVsOrderDetails.ContainsKey(stgyid) && dicStrategyMaster.ContainsKey(stgyid))
@@ -1741,9 +1781,9 @@ namespace Pelralix.TradeTiger.StrategySetting
             try
             {
                 // below condition to check existence of the order received
-                if (dicOrderidVsStgyId.ContainsKey(objorder.ReqId))
+                long stgyid;
+                if (TryGetStgyId(objorder.ReqId, out stgyid))
                 {
-                    long stgyid = dicOrderidVsStgyId[objorder.ReqId];
                     //below conditon to check existence of order stgy id and if strategy with strategyid is activve
 
                     if (dicStgyVsOrderDetails.ContainsKey(stgyid) && dicStrategyMaster.ContainsKey(stgyid))
@@ -1751,14 +1791,15 @@ namespace Pelralix.TradeTiger.StrategySetting
                         OrderDetails objOrdDet = dicStgyVsOrderDetails[stgyid].dicOrderMaster[objorder.ReqId];
                         objOrdDet.SheruOrderId = objorder.SheruOrderId;
                         objOrdDet.Remarks = "Order Rejected" + objOrdDet.Remarks;
-                        // A reject reduces the order record's own counter according to the status
-                        // it was blocked with. Entry and square-off blocks are released
-                        // separately.
+                        // A reject reduces the order record's and the strategy's counters
+                        // according to the status it was blocked with. Entry and square-off blocks
+                        // are released separately.
                         if (objOrdDet.OrderStatus == (int)OrderDetails.SCRIP_ORDER_STATUS.QTY_BLOCKED)
                         {
                             lock (dicStrategyMaster[stgyid])
                             {
                                 objOrdDet.BlockedQty = objOrdDet.BlockedQty - objOrdDet.FinalOrderQty;
+                                dicStrategyMaster[stgyid].BlockedQty = dicStrategyMaster[stgyid].BlockedQty - objOrdDet.FinalOrderQty;
                             }
                         }
                         else if (objOrdDet.OrderStatus == (int)OrderDetails.SCRIP_ORDER_STATUS.SQ_QTY_BLOCKED)
@@ -1767,6 +1808,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                             lock (dicStrategyMaster[stgyid])
                             {
                                 objOrdDet.BlockedSqOffQty = objOrdDet.BlockedSqOffQty - objOrdDet.FinalOrderQty;
+                                dicStrategyMaster[stgyid].BlockedSqOffQty = dicStrategyMaster[stgyid].BlockedSqOffQty - objOrdDet.FinalOrderQty;
                             }
                         }
 
@@ -1803,7 +1845,7 @@ namespace Pelralix.TradeTiger.StrategySetting
 
                     // The chain of lookups assumes every intermediate mapping exists. A missing
                     // key throws KeyNotFoundException and is logged.
-                    long stgyid = dicOrderidVsStgyId[reqid];
+                    long stgyid = GetStgyId(reqid);
 
                     //below conditon to check existence of order stgy id and if strategy with strategyid is activve
 
@@ -1855,7 +1897,7 @@ namespace Pelralix.TradeTiger.StrategySetting
 
                     int reqid = dicSheruOrderidVsOrderId[orderid];
 
-                    long stgyid = dicOrderidVsStgyId[reqid];
+                    long stgyid = GetStgyId(reqid);
 
                     //below conditon to check existence of order stgy id and if strategy with strategyid is activve
 
@@ -1868,6 +1910,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                             lock (dicStrategyMaster[stgyid])
                             {
                                 objOrdDet.BlockedQty = objOrdDet.BlockedQty - objOrdDet.FinalOrderQty;
+                                dicStrategyMaster[stgyid].BlockedQty = dicStrategyMaster[stgyid].BlockedQty - objOrdDet.FinalOrderQty;
                             }
                         }
                         else if (objOrdDet.OrderStatus == (int)OrderDetails.SCRIP_ORDER_STATUS.SQ_QTY_BLOCKED)
@@ -1876,6 +1919,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                             lock (dicStrategyMaster[stgyid])
                             {
                                 objOrdDet.BlockedSqOffQty = objOrdDet.BlockedSqOffQty - objOrdDet.FinalOrderQty;
+                                dicStrategyMaster[stgyid].BlockedSqOffQty = dicStrategyMaster[stgyid].BlockedSqOffQty - objOrdDet.FinalOrderQty;
                             }
                         }
                     }
@@ -1910,7 +1954,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                     // therefore starts one step later than in the cancel handlers.
                     int orderid = dicSheruOrderidVsOrderId[objorder.SheruOrderId];
 
-                    long stgyid = dicOrderidVsStgyId[orderid];
+                    long stgyid = GetStgyId(orderid);
 
                     //below conditon to check existence of order stgy id and if strategy with strategyid is activve
 
@@ -1924,6 +1968,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                             lock (dicStrategyMaster[stgyid])
                             {
                                 objOrdDet.BlockedQty = objOrdDet.BlockedQty - objOrdDet.FinalOrderQty;
+                                dicStrategyMaster[stgyid].BlockedQty = dicStrategyMaster[stgyid].BlockedQty - objOrdDet.FinalOrderQty;
                             }
                         }
                         else if (objOrdDet.OrderStatus == (int)OrderDetails.SCRIP_ORDER_STATUS.SQ_QTY_BLOCKED)
@@ -1931,6 +1976,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                             lock (dicStrategyMaster[stgyid])
                             {
                                 objOrdDet.BlockedSqOffQty = objOrdDet.BlockedSqOffQty - objOrdDet.FinalOrderQty;
+                                dicStrategyMaster[stgyid].BlockedSqOffQty = dicStrategyMaster[stgyid].BlockedSqOffQty - objOrdDet.FinalOrderQty;
                             }
                         }
                     }
@@ -1967,7 +2013,7 @@ namespace Pelralix.TradeTiger.StrategySetting
 
                     int reqid = dicSheruOrderidVsOrderId[orderid];
 
-                    long stgyid = dicOrderidVsStgyId[reqid];
+                    long stgyid = GetStgyId(reqid);
 
                     //below conditon to check existence of order stgy id and if strategy with strategyid is activve
 
@@ -2216,7 +2262,7 @@ namespace Pelralix.TradeTiger.StrategySetting
 
                     int reqid = dicSheruOrderidVsOrderId[orderid];
 
-                    long stgyid = dicOrderidVsStgyId[reqid];
+                    long stgyid = GetStgyId(reqid);
 
                     //below conditon to check existence of order stgy id and if strategy with strategyid is activve
 
@@ -2743,10 +2789,8 @@ namespace Pelralix.TradeTiger.StrategySetting
                                                     new XElement("M2M", fafs.M2M.ToString("F2")),
                                                     new XElement("LastUpdateOn", DateTime.Now)
                                                     )));
-                // Saving uses a relative path, resolved against the current directory, whereas
-                // every load uses AppDomain BaseDirectory. The two refer to the same file only
-                // when those directories match.
-                xml.Save("StgySettings.xml");
+                // Saving uses the same AppDomain BaseDirectory path as every load.
+                xml.Save(AppDomain.CurrentDomain.BaseDirectory + "StgySettings.xml");
             }
             catch (Exception ex)
             {
@@ -2799,7 +2843,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                        new XElement("M2M", stgydet.M2M.ToString("F2")),
                                        new XElement("LastUpdateOn", DateTime.Now)
                                        ));
-                xml.Save("StgySettings.xml");
+                xml.Save(AppDomain.CurrentDomain.BaseDirectory + "StgySettings.xml");
             }
             catch (Exception ex)
             {
@@ -2854,7 +2898,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                 // ToString and the double.Parse in LoadFromXML both use the current culture, so
                 // the file reads back correctly under the same culture settings.
                 row.Element("LastUpdateOn").Value = DateTime.Now.ToString();
-                xml.Save("StgySettings.xml");
+                xml.Save(AppDomain.CurrentDomain.BaseDirectory + "StgySettings.xml");
             }
             catch (Exception ex)
             {
@@ -2875,7 +2919,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                            where row1.Element("Stgy_ID").Value == stgy_id.ToString()
                            select row1).Single();
                 row.Remove();
-                xml.Save("StgySettings.xml");
+                xml.Save(AppDomain.CurrentDomain.BaseDirectory + "StgySettings.xml");
 
             }
             catch (Exception ex)
