@@ -71,6 +71,7 @@ namespace Pelralix.TradeTiger.StrategySetting
             // The thread is stopped before the logger shuts down so the worker does not write to a
             // closed logger.
             StopThread();
+            Thlogger.Join();
             logger.Shutdown();
         }
         #endregion
