@@ -31,6 +31,17 @@ namespace Pelralix.TradeTiger.StrategySetting
 							order.Message = e.Message.Split(new char[] { '=' })[1] == StringTable.Get(1802) ? order.Message : e.Message;
 							order.TTSheruID = e.TTSheruID;
 							order.Status = "";
+							int parkedKey;
+							if (int.TryParse(ttSheruId, out parkedKey) && dicTTSheruIdvFillNumbers.ContainsKey(parkedKey)) {
+								foreach (int fillNumber in dicTTSheruIdvFillNumbers[parkedKey]) {
+									if (dicTradeDetails.ContainsKey(fillNumber)) {
+										var parkedTrade = dicTradeDetails[fillNumber];
+										dicTradeDetails.Remove(fillNumber);
+										A(parkedTrade);
+									}
+								}
+								dicTTSheruIdvFillNumbers.Remove(parkedKey);
+							}
 						} else if (df.ContainsKey(userId)) {
 							if (!dicTTSheruIDvsSheruID2L.ContainsKey(ttSheruId)) dicTTSheruIDvsSheruID2L.Add(ttSheruId, e.SheruID);
 							LegOrderDetail leg = dg[e.SheruID];
