@@ -115,9 +115,9 @@ namespace Pelralix.TradeTiger.StrategySetting
                         expr_AE = ((double)entryIntervalForSimple.SheruActualQty * (double)entryIntervalForSimple.SheruApproxEntryPrice + (double)A_0.TradedQty * (double)A_0.AvgTradedPrice) / ((double)entryIntervalForSimple.SheruActualQty + (double)A_0.TradedQty);
                         entryIntervalForSimple.SheruApproxEntryPrice = expr_AE;
                         entryIntervalForSimple.SheruActualQty += A_0.TradedQty;
-                        // This subtracts the running total (including this fill) from
-                        // SheruOpenQty, not just this fill's quantity.
-                        entryIntervalForSimple.SheruOpenQty = entryIntervalForSimple.SheruOpenQty - entryIntervalForSimple.SheruActualQty;
+                        // This subtracts only this fill's quantity from SheruOpenQty, not the
+                        // running total.
+                        entryIntervalForSimple.SheruOpenQty = entryIntervalForSimple.SheruOpenQty - A_0.TradedQty;
                         if (entryIntervalForSimple.SheruActualQty == entryIntervalForSimple.SheruOrderQty - entryIntervalForSimple.SheruPendingQty)
                         {
                             this.EntryHedgeState11(entryIntervalForSimple, num2, num);
@@ -129,7 +129,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                             expr_AE = ((double)entryIntervalForSimple.ShreeActualQty * (double)entryIntervalForSimple.ShreeApproxEntryPrice + (double)A_0.TradedQty * (double)A_0.AvgTradedPrice) / ((double)entryIntervalForSimple.ShreeActualQty + (double)A_0.TradedQty);
                             entryIntervalForSimple.ShreeApproxEntryPrice = expr_AE;
                             entryIntervalForSimple.ShreeActualQty += A_0.TradedQty;
-                            entryIntervalForSimple.ShreeOpenQty = entryIntervalForSimple.ShreeOpenQty - entryIntervalForSimple.ShreeActualQty;
+                            entryIntervalForSimple.ShreeOpenQty = entryIntervalForSimple.ShreeOpenQty - A_0.TradedQty;
                             if (entryIntervalForSimple.ShreeActualQty == entryIntervalForSimple.ShreeOrderQty - entryIntervalForSimple.ShreePendingQty)
                             {
                                 this.EntryHedgeState12(entryIntervalForSimple, num2, num);
