@@ -66,15 +66,15 @@ namespace Pelralix.TradeTiger.StrategySetting
                         newOrder.TriigerPrice = 0;
                     }
 
-                    // This subtracts ExecutedQuantity from a Quantity that was already reduced by
-                    // it on the line above, so PendingQuantity is not the same as Quantity here.
-                    newOrder.PendingQuantity = newOrder.Quantity - df[tradingStrategyKey].ExecutedQuantity;
+                    // Quantity was already reduced by ExecutedQuantity above, so PendingQuantity
+                    // is the same as Quantity here.
+                    newOrder.PendingQuantity = newOrder.Quantity;
                     newOrder.Reference = "K2LPC";
                     newOrder.ExitOrderType = 213;
                     // EntryOrderCount is raised before the order is sent, so the limit of three in
                     // the check above counts this order as well.
                     entryFilterStatusVO.EntryOrderCount = entryFilterStatusVO.EntryOrderCount + 1;
-                    entryFilterStatusVO.EntryPendingQuantity += newOrder.Quantity - df[tradingStrategyKey].ExecutedQuantity;
+                    entryFilterStatusVO.EntryPendingQuantity += newOrder.Quantity;
                     entryFilterStatusVO.EntryPendingCount = entryFilterStatusVO.EntryPendingCount + 1;
                     // The order is registered in dg and in the id-to-strategy map before the
                     // gateway request, so a status update that arrives quickly can be routed back
@@ -441,11 +441,11 @@ namespace Pelralix.TradeTiger.StrategySetting
                                 {
                                     entryOrder.TriigerPrice = 0;
                                 }
-                                entryOrder.PendingQuantity = entryOrder.Quantity - entryOrder.FilledQuantity;
+                                entryOrder.PendingQuantity = entryOrder.Quantity;
                                 entryOrder.Reference = "K2LPC";
                                 entryOrder.ExitOrderType = 213;
                                 entryFilterStatusVO.EntryOrderCount = entryFilterStatusVO.EntryOrderCount + 1;
-                                entryFilterStatusVO.EntryPendingQuantity += entryOrder.Quantity - entryOrder.FilledQuantity;
+                                entryFilterStatusVO.EntryPendingQuantity += entryOrder.Quantity;
                                 entryFilterStatusVO.EntryPendingCount = entryFilterStatusVO.EntryPendingCount + 1;
                                 dg.Add(entryOrder.OrderId, entryOrder);
                                 dicSheruIDvsUserID.Add(entryOrder.OrderId, tradingStrategyKey);
@@ -468,7 +468,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                             modifier = TryModifyPendingOrder(order, tradingStrategyKey, order.Quantity - order.FilledQuantity);
                             if (!modifier)
                             {
-                                CancelOrder(order, tradingStrategyKey, order.FilledQuantity);
+                                CancelOrder(order, tradingStrategyKey, order.RemainingQuantity);
                             }
                         }
                     }
