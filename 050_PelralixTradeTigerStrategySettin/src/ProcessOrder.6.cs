@@ -279,8 +279,8 @@ namespace Pelralix.TradeTiger.StrategySetting
                 // price and target use.
                 buyPrice = buyPrice / 100;
                 sellPrice = sellPrice / 100;
-                // The first condition that matches sets the flag. Only orders with BuySell equal
-                // to 1 can pass this check.
+                // The first condition that matches sets the flag. Buy orders (BuySell 1) and sell
+                // orders (BuySell 2) are checked by their own conditions.
                 passedPriceCheck = false;
                 if (currentOrder.BuySell == 1 && currentOrder.SpreadType == 1 &&
                     buyPrice + currentOrder.BasePrice >= currentOrder.TargetPrice)
@@ -288,10 +288,10 @@ namespace Pelralix.TradeTiger.StrategySetting
                 else if (currentOrder.BuySell == 1 && currentOrder.SpreadType == 2 &&
                          currentOrder.BasePrice - buyPrice >= currentOrder.TargetPrice)
                     passedPriceCheck = true;
-                else if (currentOrder.BuySell == 1 && currentOrder.SpreadType == 2 &&
+                else if (currentOrder.BuySell == 2 && currentOrder.SpreadType == 2 &&
                          currentOrder.BasePrice - sellPrice <= currentOrder.TargetPrice)
                     passedPriceCheck = true;
-                else if (currentOrder.BuySell == 1 && currentOrder.SpreadType == 2 &&
+                else if (currentOrder.BuySell == 2 && currentOrder.SpreadType == 1 &&
                          currentOrder.BasePrice + sellPrice <= currentOrder.TargetPrice)
                     passedPriceCheck = true;
 
