@@ -74,7 +74,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                     case "NSECM":
                     case "MF1":
                         CommScripMaster commScripMaster = (CommScripMaster)Global.GetScripMasterInfo(_order.Exchange.ToUpper(), _order.ExpiryDate.ToString());
-                        _order.Symbol = commScripMaster.Symbol;
+                        oinfo.Symbol = commScripMaster.Symbol;
                         oinfo.Series = "-";
                         oinfo.InsType = "-";
                         break;
@@ -83,7 +83,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                     case "NSEOPT":
                         DerScripMaster byTokenInfo = (DerScripMaster)Global.GetScripMasterInfo(_order.Exchange.ToUpper(), _order.ExpiryDate.ToString());
 
-                        _order.Symbol = byTokenInfo.Symbol;
+                        oinfo.Symbol = byTokenInfo.Symbol;
 
                         oinfo.InsType = "FUTIDX";
 
@@ -201,7 +201,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                     case "NSECM":
                     case "MF1":
                         CommScripMaster commScripMaster = (CommScripMaster)Global.GetScripMasterInfo(_order.Exchange.ToUpper(), _order.ExpiryDate.ToString());
-                        _order.Symbol = commScripMaster.Symbol;
+                        oinfo.Symbol = commScripMaster.Symbol;
                         oinfo.Series = "-";
                         oinfo.InsType = "-";
                         break;
@@ -210,7 +210,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                     case "NSEOPT":
                         DerScripMaster byTokenInfo = (DerScripMaster)Global.GetScripMasterInfo(_order.Exchange.ToUpper(), _order.ExpiryDate.ToString());
 
-                        _order.Symbol = byTokenInfo.Symbol;
+                        oinfo.Symbol = byTokenInfo.Symbol;
 
                         oinfo.InsType = "FUTIDX";
 
@@ -311,7 +311,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                         // The cast throws on a mismatched scrip master entry. The exception is
                         // caught and logged below.
                         CommScripMaster commScripMaster = (CommScripMaster)Global.GetScripMasterInfo(_order.Exchange.ToUpper(), _order.ExpiryDate.ToString());
-                        _order.Symbol = commScripMaster.Symbol;
+                        Oinfo.Symbol = commScripMaster.Symbol;
                         Oinfo.Series = "-";
                         Oinfo.InsType = "-";
 
@@ -321,7 +321,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                     case "NSEOPT":
                         DerScripMaster byTokenInfo = (DerScripMaster)Global.GetScripMasterInfo(_order.Exchange.ToUpper(), _order.ExpiryDate.ToString());
 
-                        _order.Symbol = byTokenInfo.Symbol;
+                        Oinfo.Symbol = byTokenInfo.Symbol;
 
                         Oinfo.InsType = "FUTIDX";
 
