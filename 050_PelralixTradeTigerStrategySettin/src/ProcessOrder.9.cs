@@ -320,7 +320,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                 {
                     Function = tie.PlaceOrder(Order);
                 }
-                else if (Order.ProductType == "Commodity" || Order.ProductType == "FutCommodity")
+                else if (Order.ProductType == "Commodity" || Order.ProductType == "FutCommodity" || Order.ProductType == "OptCommodity")
                 {
                     Function = tie.PlaceOrder(Order);
                 }
@@ -363,7 +363,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                     // type.
                     Function = tie.PlaceOrder(lsTieinfo);
                 }
-                else if (lsTieinfo[0].ProductType == "Commodity" || lsTieinfo[0].ProductType == "FutCommodity")
+                else if (lsTieinfo[0].ProductType == "Commodity" || lsTieinfo[0].ProductType == "FutCommodity" || lsTieinfo[0].ProductType == "OptCommodity")
                 {
                     Function = tie.PlaceOrder(lsTieinfo);
                 }
