@@ -77,12 +77,12 @@ namespace Pelralix.TradeTiger.StrategySetting
                     objOrder.SE_Depth_Qty = objCPParm.Depth2;
                     objOrder.SE_FillPct = StaticMethods.RatioToPercent(objCPParm.Leg1FillPct);
                     // A buy pays up and a sell gives way by the limit tolerance, to improve the
-                    // chance of a fill. For example, a market price of 100.00 with Tol1 of 0.50
+                    // chance of a fill. For example, an order price of 100.00 with Tol1 of 0.50
                     // gives a buy at 100.50 or a sell at 99.50.
                     if (objOrder.BuySell == (int)BuySell.BUY)  // LONG
-                        objOrder.OrderPrice = objOrder.MktPrice + objCPParm.Tol1;
+                        objOrder.OrderPrice = objOrder.OrderPrice + objCPParm.Tol1;
                     else
-                        objOrder.OrderPrice = objOrder.MktPrice - objCPParm.Tol1;
+                        objOrder.OrderPrice = objOrder.OrderPrice - objCPParm.Tol1;
 
                     // Dictionary.Add throws if this reference id is already mapped. The catch
                     // below then logs it, and nothing after this point runs.
@@ -175,14 +175,14 @@ namespace Pelralix.TradeTiger.StrategySetting
                     objOrder.MinPL1Leg = objet.MinPL1Leg;
                     objOrder.SqOff_1L_Allowed = objet.SqOff_1L_Allowed;
                     objOrder.isWtAvg = objCPParm.isWtAvg;
-                    objOrder.Depth_Qty = objCPParm.Depth1;
-                    objOrder.SE_Depth_Qty = objCPParm.Depth2;
+                    objOrder.Depth_Qty = objCPParm.Depth2;
+                    objOrder.SE_Depth_Qty = objCPParm.Depth1;
                     objOrder.SE_FillPct = StaticMethods.RatioToPercent(objCPParm.Leg1FillPct);
                     // Tol2 is used because the primary order in this branch is leg 2.
                     if (objOrder.BuySell == (int)BuySell.BUY)  // LONG
-                        objOrder.OrderPrice = objOrder.MktPrice + objCPParm.Tol2;
+                        objOrder.OrderPrice = objOrder.OrderPrice + objCPParm.Tol2;
                     else
-                        objOrder.OrderPrice = objOrder.MktPrice - objCPParm.Tol2;
+                        objOrder.OrderPrice = objOrder.OrderPrice - objCPParm.Tol2;
 
                     dicUserIDvs2LStgyId.Add(objOrder.User_Ref_Id, PId);
 
