@@ -303,7 +303,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                     if (dicCEEIdvsPairHitTracker.ContainsKey(CEE.C_ID))
                     {
                         objPHTForThisStgy = dicCEEIdvsPairHitTracker[CEE.C_ID];
-                        objPHTForThisStgy.User_Ref_Id = objOrder2Leg.User_Ref_Id;
+                        objPHTForThisStgy.SqOfUser_Ref_Id = objOrder2Leg.User_Ref_Id;
                         objPHTForThisStgy.isSqOffLeg1inProcess = true;
                         objPHTForThisStgy.SqOffLeg1Qty = Leg2Qty;
                         objPHTForThisStgy.SqOffLeg1Price = Leg2Price;
@@ -331,7 +331,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                     else
                     {
                         objPHTForThisStgy = new PairHitTracker();
-                        objPHTForThisStgy.User_Ref_Id = objOrder2Leg.User_Ref_Id;
+                        objPHTForThisStgy.SqOfUser_Ref_Id = objOrder2Leg.User_Ref_Id;
                         objPHTForThisStgy.isNewLeg1inProcess = true;
                         objPHTForThisStgy.SqOffLeg1Qty = Leg2Qty;
                         objPHTForThisStgy.SqOffLeg1Price = Leg2Price;
@@ -471,8 +471,8 @@ namespace Pelralix.TradeTiger.StrategySetting
                 {
                     objPHTForThisStgy = dicCEEIdvsPairHitTracker[CEE.C_ID];
                     objPHTForThisStgy.isSqOffLeg1inProcess = true;
-                    objPHTForThisStgy.SqOffLeg1Price = Leg1Price;
-                    objPHTForThisStgy.SqOffLeg2Price = Leg2Price;
+                    objPHTForThisStgy.SqOffLeg1Price = Leg2Price;
+                    objPHTForThisStgy.SqOffLeg2Price = Leg1Price;
                     int User_Ref_Id = objPHTForThisStgy.SqOfUser_Ref_Id;
                     objOrder2Leg = dicStgyID2LOrderDetails[Stgy2L_ID].dicOrder2LStgywise[User_Ref_Id];
                     // In the leg-2 case the slots are swapped, so Leg2Price goes to slot 1.
