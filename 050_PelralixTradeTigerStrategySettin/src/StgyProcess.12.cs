@@ -193,8 +193,8 @@ namespace Pelralix.TradeTiger.StrategySetting
 
                     // Blocked quantity stays keyed to the strategy leg, not to the order leg, so
                     // leg 1 still adds Qty and leg 2 adds Qty2 despite the swap above.
-                    customParams.BlockedQtyNew1 = customParams.BlockedQtyNew1 + Qty2;
-                    customParams.BlockedQtyNew2 = customParams.BlockedQtyNew2 + Qty;
+                    customParams.BlockedQtyNew1 = customParams.BlockedQtyNew1 + Qty;
+                    customParams.BlockedQtyNew2 = customParams.BlockedQtyNew2 + Qty2;
 
                     UpdateGridWithCustParms(customParams);
                     StrategyMasterLogger.Instance.AppendToLogFile("validateExposureAndplaceOrder() NOL EntryRetryOrder Stgy# " +
@@ -391,8 +391,8 @@ namespace Pelralix.TradeTiger.StrategySetting
 
                     // As in entry, the blocked quantities stay keyed to the strategy leg:
                     // BlockedQtySqOf1 gets Qty and BlockedQtySqOf2 gets Qty2.
-                    customParams.BlockedQtySqOf1 = customParams.BlockedQtySqOf1 + Qty2;
-                    customParams.BlockedQtySqOf2 = customParams.BlockedQtySqOf2 + Qty;
+                    customParams.BlockedQtySqOf1 = customParams.BlockedQtySqOf1 + Qty;
+                    customParams.BlockedQtySqOf2 = customParams.BlockedQtySqOf2 + Qty2;
 
                     // A stop-loss square-off blocks further new orders here as well.
                     if (objPairOrder.isStoplossOrder)
