@@ -62,7 +62,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                     }
                     // Releases whatever part of the order did not fill. Together with the release
                     // above, the whole order quantity leaves the entry block.
-                    cpp.BlockedQtyNew1 -= e.OrderQty1 - e.ExecutedQty1;
+                    cpp.BlockedQtyNew1 -= e.OrderQty1 - e.ExecutedQty1 - e.RejectedQty1;
                     cpp.BlockedQtyNew2 -= e.OrderQty2 - e.ExecutedQty2;
                     // Futures and options exchanges scale cost by the contract multiplier, so
                     // ExecCost is treated as a per-unit amount for them.
@@ -165,16 +165,15 @@ namespace Pelralix.TradeTiger.StrategySetting
                     this.dicStgyID2LOrderDetails[lStgID].dicOrder2LStgywise.Add(iUserid, e);
                 }
                 // Square-off where leg 2 is closed first. Quantities still go to their own legs,
-                // but the exchange and multiplier used are swapped: leg 1's P/L uses leg 2's
-                // multiplier and leg 2's P/L uses leg 1's.
+                // and each leg's P/L uses that leg's own exchange and multiplier.
                 if (e.OrderType==2 && po.isSqOffLeg1First == false)//SquareOff Leg2 Execution
                 {
                     if (po.BuySell1 == 1)
                     {
                         double SqOff1PL = e.ExecPrice1 - cpp.AvgExecPrice1;
                         cpp.ExistingQty1 -= e.ExecutedQty1;
-                        if (this.dic2LegStgys[lStgID].Exchange2.Contains("FUT") || this.dic2LegStgys[lStgID].Exchange2.Contains("OPT"))
-                            cpp.FinalPL += SqOff1PL * e.ExecutedQty1 * this.dic2LegStgys[lStgID].Multipier2;
+                        if (this.dic2LegStgys[lStgID].Exchange1.Contains("FUT") || this.dic2LegStgys[lStgID].Exchange1.Contains("OPT"))
+                            cpp.FinalPL += SqOff1PL * e.ExecutedQty1 * this.dic2LegStgys[lStgID].Multipier1;
                         else
                             cpp.FinalPL += SqOff1PL * e.ExecutedQty1;
                         cpp.BlockedQtySqOf1 -= e.ExecutedQty1;
@@ -184,8 +183,8 @@ namespace Pelralix.TradeTiger.StrategySetting
                     {
                         double SqOff1PL = cpp.AvgExecPrice1 - e.ExecPrice1;
                         cpp.ExistingQty1 -= e.ExecutedQty1;
-                        if (this.dic2LegStgys[lStgID].Exchange2.Contains("FUT") || this.dic2LegStgys[lStgID].Exchange2.Contains("OPT"))
-                            cpp.FinalPL += SqOff1PL * e.ExecutedQty1 * this.dic2LegStgys[lStgID].Multipier2;
+                        if (this.dic2LegStgys[lStgID].Exchange1.Contains("FUT") || this.dic2LegStgys[lStgID].Exchange1.Contains("OPT"))
+                            cpp.FinalPL += SqOff1PL * e.ExecutedQty1 * this.dic2LegStgys[lStgID].Multipier1;
                         else
                             cpp.FinalPL += SqOff1PL * e.ExecutedQty1;
                         cpp.BlockedQtySqOf1 -= e.ExecutedQty1;
@@ -195,8 +194,8 @@ namespace Pelralix.TradeTiger.StrategySetting
                     {
                         double SqOff2PL = e.ExecPrice2 - cpp.AvgExecPrice2;
                         cpp.ExistingQty2 -= e.ExecutedQty2;
-                        if (this.dic2LegStgys[lStgID].Exchange1.Contains("FUT") || this.dic2LegStgys[lStgID].Exchange1.Contains("OPT"))
-                            cpp.FinalPL += SqOff2PL * e.ExecutedQty2 * this.dic2LegStgys[lStgID].Multipier1;
+                        if (this.dic2LegStgys[lStgID].Exchange2.Contains("FUT") || this.dic2LegStgys[lStgID].Exchange2.Contains("OPT"))
+                            cpp.FinalPL += SqOff2PL * e.ExecutedQty2 * this.dic2LegStgys[lStgID].Multipier2;
                         else
                             cpp.FinalPL += SqOff2PL * e.ExecutedQty2;
                         cpp.BlockedQtySqOf2 -= e.ExecutedQty2;
@@ -206,8 +205,8 @@ namespace Pelralix.TradeTiger.StrategySetting
                     {
                         double SqOff2PL = cpp.AvgExecPrice2 - e.ExecPrice2;
                         cpp.ExistingQty2 -= e.ExecutedQty2;
-                        if (this.dic2LegStgys[lStgID].Exchange1.Contains("FUT") || this.dic2LegStgys[lStgID].Exchange1.Contains("OPT"))
-                            cpp.FinalPL += SqOff2PL * e.ExecutedQty2 * this.dic2LegStgys[lStgID].Multipier1;
+                        if (this.dic2LegStgys[lStgID].Exchange2.Contains("FUT") || this.dic2LegStgys[lStgID].Exchange2.Contains("OPT"))
+                            cpp.FinalPL += SqOff2PL * e.ExecutedQty2 * this.dic2LegStgys[lStgID].Multipier2;
                         else
                             cpp.FinalPL += SqOff2PL * e.ExecutedQty2;
                         cpp.BlockedQtySqOf2 -= e.ExecutedQty2;
