@@ -69,8 +69,8 @@ namespace Pelralix.TradeTiger.StrategySetting
                 objGeekLeg2.futtoken = obj2Stgy.FutToken;
                 objGeekLeg2.expiry = dicTokenVsDepth[obj2Stgy.Token2].tick.Epoch2DateTime();
                 objGeekLeg2.daysrem = GetDaysRemaining(dicTokenVsDepth[obj2Stgy.FutToken].tick.Epoch2DateTime());
-                objGeekLeg2.optiontype = obj2Stgy.OptType1;
-                objGeekLeg2.Ltp = objCEE.AvgExecPrice1 / 100.0;
+                objGeekLeg2.optiontype = obj2Stgy.OptType2;
+                objGeekLeg2.Ltp = objCEE.AvgExecPrice2 / 100.0;
                 objGeekLeg2.spotprice = dicTokenVsDepth[obj2Stgy.FutToken].tick.DepthEpoch2Price();
                 objGeekLeg2.qty = objCEE.ExistingQty2;
                 objGeekLeg2.interestrate = 0;
@@ -181,7 +181,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                     //Lets find the order hedge qty to be executed after considering the fill percentage
                     Int32 intTemp = 0;
                     Int32 intRemaingingQty = intOrderHedgeQty / obj2Stgy.HedgeLotSize;
-                    Int32 intRemaining = intRemaingingQty == 0 ? intOrderHedgeQty : (intOrderHedgeQty - intRemaingingQty) * obj2Stgy.HedgeLotSize;
+                    Int32 intRemaining = intRemaingingQty == 0 ? intOrderHedgeQty : intOrderHedgeQty - intRemaingingQty * obj2Stgy.HedgeLotSize;
                     // This is the share of one lot that must remain before a partial lot is
                     // rounded up to a full lot. For example, a lot size of 50 and a fill percent
                     // of 60 give 30. Integer division truncates, so 50 * 33 / 100 gives 16.
@@ -319,7 +319,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                             objCEE.FinalPL = objCEE.FinalPL + dblDiff * objCEE.HedgeQty;
                         }
                         _objOrder1L.I = _objOrder1L.TradedQty - objCEE.HedgeQty;
-                        objCEE.HedgeQty = objCEE.HedgeQty + _objOrder1L.TradedQty;
+                        objCEE.HedgeQty = _objOrder1L.TradedQty - objCEE.HedgeQty;
                         // After this branch the average price restarts from this fill's price.
                         objCEE.AvgHedgePrice = _objOrder1L.TradedPrice;
                     }
