@@ -41,17 +41,17 @@ namespace Pelralix.TradeTiger.StrategySetting
                 if (myOrder1Lq.iOrdStatus == 21)
                 {
                     // Folds this update into the running average price of the new first leg. The
-                    // incoming price is weighted by cumulative quantity. Example: tracker at
-                    // 100.00 for 10, update at 102.00 with iCumQty 20, gives (1000 + 2040) / 30 =
-                    // 101.33.
-                    PairTracker.NewLeg1ExecPrice = ((PairTracker.NewLeg1ExecPrice * PairTracker.NewLeg1ExecQty) + (myOrder1Lq.dPrice * myOrder1Lq.iCumQty)) / (myOrder1Lq.iCumQty + PairTracker.NewLeg1ExecQty);
+                    // incoming price is weighted by the quantity added since the last update.
+                    // Example: tracker at 100.00 for 10, update at 102.00 with iCumQty 20, gives
+                    // (1000 + 1020) / 20 = 101.00.
+                    PairTracker.NewLeg1ExecPrice = ((PairTracker.NewLeg1ExecPrice * PairTracker.NewLeg1ExecQty) + (myOrder1Lq.dPrice * (myOrder1Lq.iCumQty - PairTracker.NewLeg1ExecQty))) / myOrder1Lq.iCumQty;
                     // iCumQty is cumulative, so it replaces the tracked executed quantity rather
                     // than being added to it.
                     PairTracker.NewLeg1ExecQty = myOrder1Lq.iCumQty;
                     // Status 4 is written for this C_ID once a first-leg fill arrives. The resend
                     // path below overwrites it with 3, and full settlement sets 0.
                     dicHitCEEStatusNew.Update(C_ID, 4);
-                    double myFinalPercetage = PairTracker.NewLeg1ExecQty / PairTracker.NewLeg1Qty * 100;
+                    double myFinalPercetage = (double)PairTracker.NewLeg1ExecQty / PairTracker.NewLeg1Qty * 100;
                     // The flag is set before NewLeg2Process is called, so a later fill update for
                     // the same first leg never starts the second leg again.
                     if (!PairTracker.isNewLeg2inProcess)
@@ -124,9 +124,9 @@ namespace Pelralix.TradeTiger.StrategySetting
                 {
                     // Same running average as status 21. This branch calls NewLeg2Process before
                     // writing status 4, where 21 writes the status first.
-                    PairTracker.NewLeg1ExecPrice = ((PairTracker.NewLeg1ExecPrice * PairTracker.NewLeg1ExecQty) + (myOrder1Lq.dPrice * myOrder1Lq.iCumQty)) / (myOrder1Lq.iCumQty + PairTracker.NewLeg1ExecQty);
+                    PairTracker.NewLeg1ExecPrice = ((PairTracker.NewLeg1ExecPrice * PairTracker.NewLeg1ExecQty) + (myOrder1Lq.dPrice * (myOrder1Lq.iCumQty - PairTracker.NewLeg1ExecQty))) / myOrder1Lq.iCumQty;
                     PairTracker.NewLeg1ExecQty = myOrder1Lq.iCumQty;
-                    double myFinalPercetage = PairTracker.NewLeg1ExecQty / PairTracker.NewLeg1Qty * 100;
+                    double myFinalPercetage = (double)PairTracker.NewLeg1ExecQty / PairTracker.NewLeg1Qty * 100;
                     if (!PairTracker.isNewLeg2inProcess)
                     {
                         PairTracker.isNewLeg2inProcess = true;
@@ -175,8 +175,8 @@ namespace Pelralix.TradeTiger.StrategySetting
                 else if (myOrder1Lq.iOrdStatus == 23)
                 {
                     // Running average of the new second leg's execution price, using the same
-                    // cumulative weighting as the first leg.
-                    PairTracker.NewLeg2ExecPrice = ((PairTracker.NewLeg2ExecPrice * PairTracker.NewLeg2ExecQty) + (myOrder1Lq.dPrice * myOrder1Lq.iCumQty)) / (myOrder1Lq.iCumQty + PairTracker.NewLeg2ExecQty);
+                    // weighting as the first leg.
+                    PairTracker.NewLeg2ExecPrice = ((PairTracker.NewLeg2ExecPrice * PairTracker.NewLeg2ExecQty) + (myOrder1Lq.dPrice * (myOrder1Lq.iCumQty - PairTracker.NewLeg2ExecQty))) / myOrder1Lq.iCumQty;
                     PairTracker.NewLeg2ExecQty = myOrder1Lq.iCumQty;
                     // Settlement runs only when both new legs have reached their planned quantity.
                     // Until then, each update only refreshes the tracker.
@@ -213,7 +213,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                 }
                 else if (myOrder1Lq.iOrdStatus == 24)
                 {
-                    PairTracker.NewLeg2ExecPrice = ((PairTracker.NewLeg2ExecPrice * PairTracker.NewLeg2ExecQty) + (myOrder1Lq.dPrice * myOrder1Lq.iCumQty)) / (myOrder1Lq.iCumQty + PairTracker.NewLeg2ExecQty);
+                    PairTracker.NewLeg2ExecPrice = ((PairTracker.NewLeg2ExecPrice * PairTracker.NewLeg2ExecQty) + (myOrder1Lq.dPrice * (myOrder1Lq.iCumQty - PairTracker.NewLeg2ExecQty))) / myOrder1Lq.iCumQty;
                     PairTracker.NewLeg2ExecQty = myOrder1Lq.iCumQty;
                     if (PairTracker.NewLeg1Qty == PairTracker.NewLeg1ExecQty && PairTracker.NewLeg2Qty == PairTracker.NewLeg2ExecQty)
                     {
@@ -252,9 +252,9 @@ namespace Pelralix.TradeTiger.StrategySetting
                 {
                     // Running average of the first square-off leg, weighted the same way as the
                     // entry legs.
-                    PairTracker.SqOffLeg1ExecPrice = ((PairTracker.SqOffLeg1ExecPrice * PairTracker.SqOffLeg1ExecQty) + (myOrder1Lq.dPrice * myOrder1Lq.iCumQty)) / (myOrder1Lq.iCumQty + PairTracker.SqOffLeg1ExecQty);
+                    PairTracker.SqOffLeg1ExecPrice = ((PairTracker.SqOffLeg1ExecPrice * PairTracker.SqOffLeg1ExecQty) + (myOrder1Lq.dPrice * (myOrder1Lq.iCumQty - PairTracker.SqOffLeg1ExecQty))) / myOrder1Lq.iCumQty;
                     PairTracker.SqOffLeg1ExecQty = myOrder1Lq.iCumQty;
-                    double myFinalPercetage = PairTracker.SqOffLeg1ExecQty / PairTracker.SqOffLeg1Qty * 100;
+                    double myFinalPercetage = (double)PairTracker.SqOffLeg1ExecQty / PairTracker.SqOffLeg1Qty * 100;
                     // The flag makes SqOfLeg2Process start once per square-off, however many
                     // first-leg fills arrive.
                     if (!PairTracker.isSqOffLeg2inProcess)
@@ -291,7 +291,7 @@ namespace Pelralix.TradeTiger.StrategySetting
 
                         PairTracker.SqOffLeg1Price = myOrder2Lq.dPrice * 100;
                         Order1Leg myOrder1 = dicStgyID1LOrderDetails[stgyid].dicOrder1LStgywise[objProcess.dicSheruIDvsUserID[PairTracker.SqOffLeg1SheruId]];
-                        myOrder1.iQty = PairTracker.NewLeg1Qty - PairTracker.SqOffLeg1ExecQty;
+                        myOrder1.iQty = PairTracker.SqOffLeg1Qty - PairTracker.SqOffLeg1ExecQty;
                         myOrder1.dPrice = ((float)PairTracker.SqOffLeg1Price) / 100;
                         // Action id 30 marks the square-off resend. Its update is handled by the
                         // 30 branch.
@@ -313,9 +313,9 @@ namespace Pelralix.TradeTiger.StrategySetting
                 }
                 else if (myOrder1Lq.iOrdStatus == 26)
                 {
-                    PairTracker.SqOffLeg1ExecPrice = ((PairTracker.SqOffLeg1ExecPrice * PairTracker.SqOffLeg1ExecQty) + (myOrder1Lq.dPrice * myOrder1Lq.iCumQty)) / (myOrder1Lq.iCumQty + PairTracker.SqOffLeg1ExecQty);
+                    PairTracker.SqOffLeg1ExecPrice = ((PairTracker.SqOffLeg1ExecPrice * PairTracker.SqOffLeg1ExecQty) + (myOrder1Lq.dPrice * (myOrder1Lq.iCumQty - PairTracker.SqOffLeg1ExecQty))) / myOrder1Lq.iCumQty;
                     PairTracker.SqOffLeg1ExecQty = myOrder1Lq.iCumQty;
-                    double myFinalPercetage = PairTracker.SqOffLeg1ExecQty / PairTracker.SqOffLeg1Qty * 100;
+                    double myFinalPercetage = (double)PairTracker.SqOffLeg1ExecQty / PairTracker.SqOffLeg1Qty * 100;
                     if (!PairTracker.isSqOffLeg2inProcess)
                     {
                         PairTracker.isSqOffLeg2inProcess = true;
@@ -345,7 +345,7 @@ namespace Pelralix.TradeTiger.StrategySetting
 
                         PairTracker.SqOffLeg1Price = myOrder2Lq.dPrice * 100;
                         Order1Leg myOrder1 = dicStgyID1LOrderDetails[stgyid].dicOrder1LStgywise[objProcess.dicSheruIDvsUserID[PairTracker.SqOffLeg1SheruId]];
-                        myOrder1.iQty = PairTracker.NewLeg1Qty - PairTracker.SqOffLeg1ExecQty;
+                        myOrder1.iQty = PairTracker.SqOffLeg1Qty - PairTracker.SqOffLeg1ExecQty;
                         myOrder1.dPrice = ((float)PairTracker.SqOffLeg1Price) / 100;
                         myOrder1.iActionID = 30;
                         if (dicHitCEEStatusSqOff.ContainsKey(myHit.C_ID))
@@ -366,7 +366,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                 }
                 else if (myOrder1Lq.iOrdStatus == 27)
                 {
-                    PairTracker.SqOffLeg2ExecPrice = ((PairTracker.SqOffLeg2ExecPrice * PairTracker.SqOffLeg2ExecQty) + (myOrder1Lq.dPrice * myOrder1Lq.iCumQty)) / (myOrder1Lq.iCumQty + PairTracker.SqOffLeg2ExecQty);
+                    PairTracker.SqOffLeg2ExecPrice = ((PairTracker.SqOffLeg2ExecPrice * PairTracker.SqOffLeg2ExecQty) + (myOrder1Lq.dPrice * (myOrder1Lq.iCumQty - PairTracker.SqOffLeg2ExecQty))) / myOrder1Lq.iCumQty;
                     PairTracker.SqOffLeg2ExecQty = myOrder1Lq.iCumQty;
                     // Realised PnL is booked only when both square-off legs have fully filled.
                     if (PairTracker.SqOffLeg1Qty == PairTracker.SqOffLeg1ExecQty && PairTracker.SqOffLeg2Qty == PairTracker.SqOffLeg2ExecQty)
@@ -412,10 +412,10 @@ namespace Pelralix.TradeTiger.StrategySetting
                         myHit.ExistingQty1 = myHit.ExistingQty1 - PairTracker.SqOffLeg1ExecQty;
                         myHit.ExistingQty2 = myHit.ExistingQty2 - PairTracker.SqOffLeg2ExecQty;
 
-                        // The square-off blocked quantities are reduced by the new-leg executed
+                        // The square-off blocked quantities are reduced by the square-off executed
                         // quantities.
-                        myHit.BlockedQtySqOf1 = myHit.BlockedQtySqOf1 - PairTracker.NewLeg1ExecQty;
-                        myHit.BlockedQtySqOf2 = myHit.BlockedQtySqOf2 - PairTracker.NewLeg2ExecQty;
+                        myHit.BlockedQtySqOf1 = myHit.BlockedQtySqOf1 - PairTracker.SqOffLeg1ExecQty;
+                        myHit.BlockedQtySqOf2 = myHit.BlockedQtySqOf2 - PairTracker.SqOffLeg2ExecQty;
 
                         // update status and transaction table
                         Order2Leg myOrder2 = dicStgyID2LOrderDetails[stgyid].dicOrder2LStgywise[dicSheruID1LvsUserID2LHit[myOrder1Lq.iUSBNum32]];
@@ -423,7 +423,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                         myOrder2.dOpTransactionCost = PairTracker.NewLeg2ExecPrice;
                         myOrder2.iQty = PairTracker.NewLeg1ExecQty;
                         myOrder2.iDisclosedQty = PairTracker.NewLeg2ExecQty;
-                        myOrder2.UpdateToConnection(MyCommandType.Hit);
+                        myOrder2.UpdateToConnection(MyCommandType.UnHit);
                         // Status 0 marks this C_ID's square-off as complete.
                         dicHitCEEStatusSqOff.Update(myHit.C_ID, 0);
                         UpdateBlockedQty(this, myOrder2, stgyid);
@@ -433,7 +433,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                 }
                 else if (myOrder1Lq.iOrdStatus == 28)
                 {
-                    PairTracker.SqOffLeg2ExecPrice = ((PairTracker.SqOffLeg2ExecPrice * PairTracker.SqOffLeg2ExecQty) + (myOrder1Lq.dPrice * myOrder1Lq.iCumQty)) / (myOrder1Lq.iCumQty + PairTracker.SqOffLeg2ExecQty);
+                    PairTracker.SqOffLeg2ExecPrice = ((PairTracker.SqOffLeg2ExecPrice * PairTracker.SqOffLeg2ExecQty) + (myOrder1Lq.dPrice * (myOrder1Lq.iCumQty - PairTracker.SqOffLeg2ExecQty))) / myOrder1Lq.iCumQty;
                     PairTracker.SqOffLeg2ExecQty = myOrder1Lq.iCumQty;
                     if (PairTracker.SqOffLeg1Qty == PairTracker.SqOffLeg1ExecQty && PairTracker.SqOffLeg2Qty == PairTracker.SqOffLeg2ExecQty)
                     {
@@ -472,8 +472,8 @@ namespace Pelralix.TradeTiger.StrategySetting
                         myHit.ExistingQty1 = myHit.ExistingQty1 - PairTracker.SqOffLeg1ExecQty;
                         myHit.ExistingQty2 = myHit.ExistingQty2 - PairTracker.SqOffLeg2ExecQty;
 
-                        myHit.BlockedQtySqOf1 = myHit.BlockedQtySqOf1 - PairTracker.NewLeg1ExecQty;
-                        myHit.BlockedQtySqOf2 = myHit.BlockedQtySqOf2 - PairTracker.NewLeg2ExecQty;
+                        myHit.BlockedQtySqOf1 = myHit.BlockedQtySqOf1 - PairTracker.SqOffLeg1ExecQty;
+                        myHit.BlockedQtySqOf2 = myHit.BlockedQtySqOf2 - PairTracker.SqOffLeg2ExecQty;
 
                         // update status and transaction table
 
@@ -483,7 +483,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                         myOrder2.dOpTransactionCost = PairTracker.NewLeg2ExecPrice;
                         myOrder2.iQty = PairTracker.NewLeg1ExecQty;
                         myOrder2.iDisclosedQty = PairTracker.NewLeg2ExecQty;
-                        // The record is stored as UnHit here, while status 27 stores it as Hit.
+                        // The record is stored as UnHit here, as in status 27.
                         myOrder2.UpdateToConnection(MyCommandType.UnHit);
                         dicHitCEEStatusSqOff.Update(myHit.C_ID, 0);
                         UpdateBlockedQty(this, myOrder2, stgyid);
@@ -498,7 +498,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                     // ignored.
                     if (myOrder1Lq.iCumQty - myOrder1Lq.iRemQty == myOrder1Lq.iLastQty)
                     {
-                        PairTracker.NewLeg1ExecPrice = ((PairTracker.NewLeg1ExecPrice * PairTracker.NewLeg1ExecQty) + (myOrder1Lq.dPrice * myOrder1Lq.iCumQty)) / (myOrder1Lq.iCumQty + PairTracker.NewLeg1ExecQty);
+                        PairTracker.NewLeg1ExecPrice = ((PairTracker.NewLeg1ExecPrice * PairTracker.NewLeg1ExecQty) + (myOrder1Lq.dPrice * (myOrder1Lq.iCumQty - PairTracker.NewLeg1ExecQty))) / myOrder1Lq.iCumQty;
                         PairTracker.NewLeg1ExecQty = myOrder1Lq.iCumQty;
 
                         if (PairTracker.NewLeg1Qty == PairTracker.NewLeg1ExecQty && PairTracker.NewLeg2Qty == PairTracker.NewLeg2ExecQty)
@@ -530,7 +530,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                         // The fill percentage is computed after settlement. Any partial fill left
                         // over goes to NewLegRetryProcess instead of the inline resend used by
                         // statuses 21 and 22.
-                        double myFinalPercetage = PairTracker.NewLeg1ExecQty / PairTracker.NewLeg1Qty * 100;
+                        double myFinalPercetage = (double)PairTracker.NewLeg1ExecQty / PairTracker.NewLeg1Qty * 100;
                         if (myFinalPercetage < 100 && myFinalPercetage > 0)
                         {
                             NewLegRetryProcess(PairTracker, C_ID, stgyid);
@@ -542,7 +542,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                     // Same consistency check as status 29, applied to square-off retries.
                     if (myOrder1Lq.iCumQty - myOrder1Lq.iRemQty == myOrder1Lq.iLastQty)
                     {
-                        PairTracker.SqOffLeg1ExecPrice = ((PairTracker.SqOffLeg1ExecPrice * PairTracker.SqOffLeg1ExecQty) + (myOrder1Lq.dPrice * myOrder1Lq.iCumQty)) / (myOrder1Lq.iCumQty + PairTracker.SqOffLeg1ExecQty);
+                        PairTracker.SqOffLeg1ExecPrice = ((PairTracker.SqOffLeg1ExecPrice * PairTracker.SqOffLeg1ExecQty) + (myOrder1Lq.dPrice * (myOrder1Lq.iCumQty - PairTracker.SqOffLeg1ExecQty))) / myOrder1Lq.iCumQty;
                         PairTracker.SqOffLeg1ExecQty = myOrder1Lq.iCumQty;
 
                         if (PairTracker.SqOffLeg1Qty == PairTracker.SqOffLeg1ExecQty && PairTracker.SqOffLeg2Qty == PairTracker.SqOffLeg2ExecQty)
@@ -580,8 +580,8 @@ namespace Pelralix.TradeTiger.StrategySetting
                             myHit.ExistingQty1 = myHit.ExistingQty1 - PairTracker.SqOffLeg1ExecQty;
                             myHit.ExistingQty2 = myHit.ExistingQty2 - PairTracker.SqOffLeg2ExecQty;
 
-                            myHit.BlockedQtySqOf1 = myHit.BlockedQtySqOf1 - PairTracker.NewLeg1ExecQty;
-                            myHit.BlockedQtySqOf2 = myHit.BlockedQtySqOf2 - PairTracker.NewLeg2ExecQty;
+                            myHit.BlockedQtySqOf1 = myHit.BlockedQtySqOf1 - PairTracker.SqOffLeg1ExecQty;
+                            myHit.BlockedQtySqOf2 = myHit.BlockedQtySqOf2 - PairTracker.SqOffLeg2ExecQty;
 
                             // update status and transaction table
 
@@ -599,7 +599,7 @@ namespace Pelralix.TradeTiger.StrategySetting
 
                         SetTradabality(myHit);
                         UpdateHitTracker(PairTracker, stgyid);
-                        double myFinalPercetage = PairTracker.SqOffLeg1ExecQty / PairTracker.SqOffLeg1Qty * 100;
+                        double myFinalPercetage = (double)PairTracker.SqOffLeg1ExecQty / PairTracker.SqOffLeg1Qty * 100;
                         if (myFinalPercetage < 100 && myFinalPercetage > 0)
                         {
                             // A partial fill of the square-off retry is handed on to
