@@ -156,8 +156,8 @@ namespace Pelralix.TradeTiger.StrategySetting
                         paramExist.ExistingQty1 = paramExist.ExistingQty1 - objService.SqOffLeg1ExecQty;
                         paramExist.ExistingQty2 = paramExist.ExistingQty2 - objService.SqOffLeg2ExecQty;
 
-                        paramExist.BlockedQtySqOf1 = paramExist.BlockedQtySqOf1 - objService.NewLeg1ExecQty;
-                        paramExist.BlockedQtySqOf2 = paramExist.BlockedQtySqOf2 - objService.NewLeg2ExecQty;
+                        paramExist.BlockedQtySqOf1 = paramExist.BlockedQtySqOf1 - objService.SqOffLeg1ExecQty;
+                        paramExist.BlockedQtySqOf2 = paramExist.BlockedQtySqOf2 - objService.SqOffLeg2ExecQty;
 
                         Order2Leg objOrder2L = dicStgyID2LOrderDetails[l].dicOrder2LStgywise[dicSheruID1LvsUserID2LHit[(int)get_LoginDetailMessage.User_Ref_Id]];
                         objOrder2L.Leg1ExecPrice = objService.NewLeg1ExecPrice;
@@ -218,8 +218,8 @@ namespace Pelralix.TradeTiger.StrategySetting
                         paramExist.ExistingQty1 = paramExist.ExistingQty1 - objService.SqOffLeg1ExecQty;
                         paramExist.ExistingQty2 = paramExist.ExistingQty2 - objService.SqOffLeg2ExecQty;
 
-                        paramExist.BlockedQtySqOf1 = paramExist.BlockedQtySqOf1 - objService.NewLeg1ExecQty;
-                        paramExist.BlockedQtySqOf2 = paramExist.BlockedQtySqOf2 - objService.NewLeg2ExecQty;
+                        paramExist.BlockedQtySqOf1 = paramExist.BlockedQtySqOf1 - objService.SqOffLeg1ExecQty;
+                        paramExist.BlockedQtySqOf2 = paramExist.BlockedQtySqOf2 - objService.SqOffLeg2ExecQty;
 
                         Order2Leg objOrder2L = dicStgyID2LOrderDetails[l].dicOrder2LStgywise[dicSheruID1LvsUserID2LHit[(int)get_LoginDetailMessage.User_Ref_Id]];
                         objOrder2L.Leg1ExecPrice = objService.NewLeg1ExecPrice;
@@ -316,8 +316,8 @@ namespace Pelralix.TradeTiger.StrategySetting
                         paramExist.ExistingQty1 = paramExist.ExistingQty1 - objService.SqOffLeg1ExecQty;
                         paramExist.ExistingQty2 = paramExist.ExistingQty2 - objService.SqOffLeg2ExecQty;
 
-                        paramExist.BlockedQtySqOf1 = paramExist.BlockedQtySqOf1 - objService.NewLeg1ExecQty;
-                        paramExist.BlockedQtySqOf2 = paramExist.BlockedQtySqOf2 - objService.NewLeg2ExecQty;
+                        paramExist.BlockedQtySqOf1 = paramExist.BlockedQtySqOf1 - objService.SqOffLeg1ExecQty;
+                        paramExist.BlockedQtySqOf2 = paramExist.BlockedQtySqOf2 - objService.SqOffLeg2ExecQty;
 
                         Order2Leg objOrder2L = dicStgyID2LOrderDetails[l].dicOrder2LStgywise[dicSheruID1LvsUserID2LHit[(int)get_LoginDetailMessage.User_Ref_Id]];
                         objOrder2L.Leg1ExecPrice = objService.NewLeg1ExecPrice;
@@ -402,7 +402,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                 objOrder1L.ClientCode = objOrder2L.ClientCode;
                 objOrder1L.PeriodCode = objOrder2L.PeriodCode;
                 // Side code: 1 when the two-leg BuySell is 1, otherwise 2.
-                objOrder1L.New_LimitPrice = (objOrder2L.BuySell == 1 ? 1 : 2);
+                objOrder1L.New_BuySell = (objOrder2L.BuySell == 1 ? 1 : 2);
                 objOrder1L.Exch = 1;
                 objOrder1L.New_Quantity = get_LoginDetailMessage.NewLeg2Qty;
                 // The tracker price is scaled down by 100 before it is placed on the order. For
@@ -482,7 +482,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                 objOrder1L.PeriodCode = objOrder2L.PeriodCode;
                 objOrder1L.New_LimitPrice = (objOrder2L.BuySell == 1 ? 1 : 2);
                 objOrder1L.Exch = 1;
-                objOrder1L.New_Quantity = get_LoginDetailMessage.NewLeg2Qty;
+                objOrder1L.New_Quantity = get_LoginDetailMessage.SqOffLeg2Qty;
                 // The square-off price is scaled down by 100 in the same way as the entry price.
                 objOrder1L.New_Price = (float)get_LoginDetailMessage.SqOffLeg2Price / 100;
                 objOrder1L.IsSqOff = false;
