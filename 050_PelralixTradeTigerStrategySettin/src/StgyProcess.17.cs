@@ -99,7 +99,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                         dicStgyID1LOrderDetails[Key] = oOrder1LAll;
                     }
 
-                    BLogger.LogMessageToFile(logger, "StrategyId:" + Key + "-->Leg2 Qty:{0}" + " Exec Qty:{1} OrderQty:{2}");
+                    BLogger.LogMessageToFile(logger, string.Format("StrategyId:" + Key + "-->Leg2 Qty:{0}" + " Exec Qty:{1} OrderQty:{2}", e.NewLeg2Qty, e.NewLeg2ExecQty, objOrder1LNewTwo.OrderQty));
 
                     // All mappings are in place before the leg change is raised and the order is
                     // handed to fireSingleOrder.
@@ -191,7 +191,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                         dicStgyID1LOrderDetails[Key] = oOrder1LAll;
                     }
 
-                    BLogger.LogMessageToFile(logger, "StrategyId:" + Key + "-->Leg2 Qty:{0}" + " Exec Qty:{1} OrderQty:{2}");
+                    BLogger.LogMessageToFile(logger, string.Format("StrategyId:" + Key + "-->Leg2 Qty:{0}" + " Exec Qty:{1} OrderQty:{2}", e.SqOffLeg2Qty, e.SqOffLeg2ExecQty, objOrder1LNewTwo.OrderQty));
 
                     FireNewLegChanged(objOrder1LNewTwo, Key);
                     // Runs before the order is sent. If it throws, the order stays unsent while
@@ -285,7 +285,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                         dicStgyID1LOrderDetails[Key] = oOrder1LAll;
                     }
 
-                    BLogger.LogMessageToFile(logger, "StrategyId:" + Key + "-->Leg1 Qty:{0}" + " Exec Qty:{1} OrderQty:{2}");
+                    BLogger.LogMessageToFile(logger, string.Format("StrategyId:" + Key + "-->Leg1 Qty:{0}" + " Exec Qty:{1} OrderQty:{2}", e.NewLeg1Qty, e.NewLeg1ExecQty, objOrder1LNewTwo.OrderQty));
                     FireNewLegChanged(objOrder1LNewTwo, Key);
                     // Runs before the order is sent. A missing custom pair here stops the send.
                     dicHitCEEStatusNew[dic2LegCustomEntr[Key].objCustomPairs[UserID].C_ID] = 4;
@@ -318,7 +318,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                     objOrder1LNewTwo.Expiry = objOrder2LTagUser.Expiry1;
                     objOrder1LNewTwo.OptType = objOrder2LTagUser.OptType1;
                     objOrder1LNewTwo.StrikePrice = objOrder2LTagUser.StrikePrice1;
-                    objOrder1LNewTwo.BuySellIndicator = (objOrder2LTagUser.BuySell1 == 1 ? 1 : 2);
+                    objOrder1LNewTwo.BuySellIndicator = (objOrder2LTagUser.BuySell1 == 1 ? 2 : 1);
                     objOrder1LNewTwo.OrderType = 1;//order type defaulted to marke: HARD CODED
                     // Only the unfilled square-off remainder of leg 1 is sent.
                     objOrder1LNewTwo.OrderQty = e.SqOffLeg1Qty - e.SqOffLeg1ExecQty;
@@ -372,7 +372,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                         dicStgyID1LOrderDetails[Key] = oOrder1LAll;
                     }
 
-                    BLogger.LogMessageToFile(logger, "StrategyId:" + Key + "-->Leg1 Qty:{0}" + " Exec Qty:{1} OrderQty:{2}");
+                    BLogger.LogMessageToFile(logger, string.Format("StrategyId:" + Key + "-->Leg1 Qty:{0}" + " Exec Qty:{1} OrderQty:{2}", e.SqOffLeg1Qty, e.SqOffLeg1ExecQty, objOrder1LNewTwo.OrderQty));
                     FireNewLegChanged(objOrder1LNewTwo, Key);
                     // Runs before the order is sent. If it throws, the mappings stay but no order
                     // goes out.
