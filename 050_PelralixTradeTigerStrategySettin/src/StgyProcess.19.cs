@@ -11,6 +11,7 @@ namespace Pelralix.TradeTiger.StrategySetting
 {
     public partial class StgyProcess
     {
+        private int next2LegCustCeeId;
         /// <summary>
         /// Registers a two-leg strategy once per strategy id. It builds the pair order and its
         /// custom entry/exit parameters, indexes both tokens, and subscribes to both price feeds. A
@@ -263,10 +264,10 @@ namespace Pelralix.TradeTiger.StrategySetting
                     }
 
                     CustomPairParameters objCustCEE = new CustomPairParameters();
-                    // The parameter-set key is this processor's hash code. So a strategy
+                    // The parameter-set key is a per-strategy sequence number. So a strategy
                     // registered here holds exactly one parameter set, and the hit-status
                     // dictionaries are keyed by that same value.
-                    objCustCEE.C_ID = this.GetHashCode();
+                    objCustCEE.C_ID = System.Threading.Interlocked.Increment(ref next2LegCustCeeId);
                     objCustCEE.StgyId = pair.StgyId;
                     objCustCEE.MaxQty = objstgy.Scrip1Maxqty;
                     objCustCEE.Depth1 = objstgy.Scrip1Depth;
