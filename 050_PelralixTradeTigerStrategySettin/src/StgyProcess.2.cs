@@ -210,8 +210,8 @@ namespace Pelralix.TradeTiger.StrategySetting
                         // The comparison uses the ×100 scale of spreadPerBuy. StopLoss and
                         // AvgExecPrice are not rescaled here. Example: an average of 10000 and a
                         // bid value of 9800 give -200, so the exit goes out when StopLoss is -200
-                        // or lower.
-                        if (singleOrderStgySetting.StopLoss <= spreadPerBuy - singleOrderStgySetting.AvgExecPrice)
+                        // or higher.
+                        if (singleOrderStgySetting.StopLoss >= spreadPerBuy - singleOrderStgySetting.AvgExecPrice)
                         {
                             Order1Leg o1Leg = new Order1Leg();
                             o1Leg.strategyType = NamesListGen();
@@ -477,9 +477,9 @@ namespace Pelralix.TradeTiger.StrategySetting
                                     // The P&L exit for a buy strategy compares Profit with the bid
                                     // value minus AvgExecPrice, both on the ×100 scale. Example:
                                     // an average of 10000 and a bid of 10200 give 200, so the exit
-                                    // goes out when Profit is 200 or more. The same block appears
+                                    // goes out when Profit is 200 or less. The same block appears
                                     // unchanged under OrderPref 2 and 3.
-                                    if (singleOrderStgySetting.Profit >= spreadPerBuy - singleOrderStgySetting.AvgExecPrice)
+                                    if (singleOrderStgySetting.Profit <= spreadPerBuy - singleOrderStgySetting.AvgExecPrice)
                                     {
                                         Order1Leg o1Leg = new Order1Leg();
                                         o1Leg.strategyType = NamesListGen();
@@ -531,8 +531,8 @@ namespace Pelralix.TradeTiger.StrategySetting
                                 {
                                     // For a sell strategy the P&L is the average minus the ask.
                                     // Example: an average of 10000 and an ask of 9800 give 200, so
-                                    // the exit goes out when Profit is 200 or more.
-                                    if (singleOrderStgySetting.Profit >= singleOrderStgySetting.AvgExecPrice - spreadPerSell)
+                                    // the exit goes out when Profit is 200 or less.
+                                    if (singleOrderStgySetting.Profit <= singleOrderStgySetting.AvgExecPrice - spreadPerSell)
                                     {
                                         Order1Leg o1Leg = new Order1Leg();
                                         o1Leg.strategyType = NamesListGen();
@@ -896,7 +896,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                 {
                                     // Same P&L exit as under OrderPref 1; the greeks are not used
                                     // on this path.
-                                    if (singleOrderStgySetting.Profit >= spreadPerBuy - singleOrderStgySetting.AvgExecPrice)
+                                    if (singleOrderStgySetting.Profit <= spreadPerBuy - singleOrderStgySetting.AvgExecPrice)
                                     {
                                         Order1Leg o1Leg = new Order1Leg();
                                         o1Leg.strategyType = NamesListGen();
@@ -948,7 +948,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                 else
                                 {
                                     // Same P&L exit for a sell strategy as under OrderPref 1.
-                                    if (singleOrderStgySetting.Profit >= singleOrderStgySetting.AvgExecPrice - spreadPerSell)
+                                    if (singleOrderStgySetting.Profit <= singleOrderStgySetting.AvgExecPrice - spreadPerSell)
                                     {
                                         Order1Leg o1Leg = new Order1Leg();
                                         o1Leg.strategyType = NamesListGen();
@@ -1336,7 +1336,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                 if (singleOrderStgySetting.BuySellIndicator == 1)
                                 {
                                     // Same P&L exit as under OrderPref 1 and 2.
-                                    if (singleOrderStgySetting.Profit >= spreadPerBuy - singleOrderStgySetting.AvgExecPrice)
+                                    if (singleOrderStgySetting.Profit <= spreadPerBuy - singleOrderStgySetting.AvgExecPrice)
                                     {
                                         Order1Leg o1Leg = new Order1Leg();
                                         o1Leg.strategyType = NamesListGen();
@@ -1389,7 +1389,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                 {
                                     // Same P&L exit for a sell strategy as under OrderPref 1 and
                                     // 2.
-                                    if (singleOrderStgySetting.Profit >= singleOrderStgySetting.AvgExecPrice - spreadPerSell)
+                                    if (singleOrderStgySetting.Profit <= singleOrderStgySetting.AvgExecPrice - spreadPerSell)
                                     {
                                         Order1Leg o1Leg = new Order1Leg();
                                         o1Leg.strategyType = NamesListGen();
