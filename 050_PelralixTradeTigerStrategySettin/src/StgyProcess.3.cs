@@ -221,9 +221,10 @@ namespace Pelralix.TradeTiger.StrategySetting
                     {
                         // This is the stop-loss for a long position. Both sides are in ×100 units,
                         // because AvgExecPrice and StopLoss are compared directly with the scaled
-                        // buyPrice. When the difference between buyPrice and AvgExecPrice reaches
-                        // StopLoss, a sell order is sent at buyPrice.
-                        if (singleOrder.StopLoss <= (buyPrice - singleOrder.AvgExecPrice))
+                        // buyPrice. StopLoss is negative, as on the short side: when buyPrice
+                        // minus AvgExecPrice falls to StopLoss or lower, a sell order is sent at
+                        // buyPrice.
+                        if (singleOrder.StopLoss >= (buyPrice - singleOrder.AvgExecPrice))
                         {
                             var orderMaster1L = new Order1Leg();
                             orderMaster1L.DealerId = DealerID;
