@@ -182,11 +182,11 @@ namespace Pelralix.TradeTiger.StrategySetting
                 {
                     if (singleOrder.BuySellIndicator == 1)
                     {
-                        // Fires when StopLoss is at or below the bid minus AvgExecPrice. bidPrice
+                        // Fires when StopLoss is at or above the bid minus AvgExecPrice. bidPrice
                         // is still in hundredths here, so StopLoss and AvgExecPrice are compared
-                        // on that scale. Example: StopLoss 200, AvgExecPrice 10000 and a bid of
-                        // 10250 give 250, so the order is sent.
-                        if (singleOrder.StopLoss <= bidPrice - singleOrder.AvgExecPrice)
+                        // on that scale. Example: StopLoss -200, AvgExecPrice 10000 and a bid of
+                        // 9750 give -250, so the order is sent.
+                        if (singleOrder.StopLoss >= bidPrice - singleOrder.AvgExecPrice)
                         {
                             Order1Leg order1Leg = new Order1Leg();
                             order1Leg.UserID = GetUserID();
