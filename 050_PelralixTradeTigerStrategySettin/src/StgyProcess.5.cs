@@ -256,7 +256,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                             // e.I records how far the fill exceeded the hedge that was closed.
                             e.I = e.F - _1LStgy.ExistingHedgeQty;
 
-                            _1LStgy.ExistingHedgeQty = e.F;
+                            _1LStgy.ExistingHedgeQty = e.F - _1LStgy.ExistingHedgeQty;
                             _1LStgy.ExecHedgePrice = e.orderPrice;
                             _1LStgy.HedgeBuySell = e._tranType;
                         }
@@ -590,6 +590,8 @@ namespace Pelralix.TradeTiger.StrategySetting
                         }
 
                         objProcess.ProcessSendingOrder1LegMethod(obj1L);
+
+                        isHedged = true;
 
                         StrategyMasterLogger.Instance.Log("Hedging order sent");
                     }
