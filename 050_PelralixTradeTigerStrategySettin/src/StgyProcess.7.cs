@@ -792,7 +792,7 @@ namespace Pelralix.TradeTiger.StrategySetting {
                                             bClearAll = true;//don't insert new pair
                                             break;
                                         }
-                                        if (Math.Round(item.Value.SqOffOrder_Diff_Ratio, 4) >= Math.Round(item.Value.NewOrder_Diff_Ratio, 4) && Math.Round(leg1_sell * pairOrder.LotSize1 * pairOrder.Price1Ratio / (leg2_sell * pairOrder.LotSize2 * pairOrder.Price2Ratio), 4) < Math.Round(item.Value.StopLoss_Diff_Ratio, 4) / 100){
+                                        if (Math.Round(item.Value.SqOffOrder_Diff_Ratio, 4) < Math.Round(item.Value.NewOrder_Diff_Ratio, 4) && Math.Round(leg1_sell * pairOrder.LotSize1 * pairOrder.Price1Ratio / (leg2_sell * pairOrder.LotSize2 * pairOrder.Price2Ratio), 4) >= Math.Round(item.Value.StopLoss_Diff_Ratio, 4) / 100){
                                             wWLogger.LogVariables(LogSource.App, "Stop loss order for strategy " + strategyId.ToString());
                                             dic2LegStgys[strategyId].isStoplossOrder = true;
                                             SquareOffPair(strategyId, Convert.ToInt32(leg1_sell), exephysqty1, Convert.ToInt32(leg2_sell), exephysqty2, item.Value);
@@ -1376,8 +1376,10 @@ namespace Pelralix.TradeTiger.StrategySetting {
                             // orders use leg1_sell and leg2_sell, while the square-off for the
                             // same pair uses the bids.
                             if (pairOrder.BuySell1 == 1 && pairOrder.BuySell2 == 1){/*.................... BUY - BUY ....................*/
-                                int exephysqty1 = leg1_sellQty;
-                                int exephysqty2 = leg2_sellQty;
+                                int exephysqty1 = 0;
+                                if (leg1_sellQty >= pairOrder.MinInitQty1) exephysqty1 = leg1_sellQty;
+                                int exephysqty2 = 0;
+                                if (leg2_sellQty >= pairOrder.MinInitQty2) exephysqty2 = leg2_sellQty;
                                 int quantity = Math.Min(exephysqty1, exephysqty2);
                                 if (quantity > 0){
                                     // This is the remaining distance to target in lots, leg 1 over
