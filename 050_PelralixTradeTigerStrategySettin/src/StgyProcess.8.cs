@@ -287,11 +287,11 @@ namespace Pelralix.TradeTiger.StrategySetting
                     // Stop-loss runs first, so a loss exit always takes precedence over
                     // profit-taking and new entries in the same call. It is checked only when
                     // isStopLossAllowed is set, ExistingQty1 minus BlockedQtySqOf1 is positive,
-                    // and ExistingQty2 plus BlockedQtySqOf2 is positive.
+                    // and ExistingQty2 minus BlockedQtySqOf2 is positive.
                     bool executeFlag = false;
 
                     //Stop Loss
-                    if (kvp.Value.isStopLossAllowed && (kvp.Value.ExistingQty1 - kvp.Value.BlockedQtySqOf1) > 0 && (kvp.Value.ExistingQty2 + kvp.Value.BlockedQtySqOf2) > 0)
+                    if (kvp.Value.isStopLossAllowed && (kvp.Value.ExistingQty1 - kvp.Value.BlockedQtySqOf1) > 0 && (kvp.Value.ExistingQty2 - kvp.Value.BlockedQtySqOf2) > 0)
                     {
                         //Buy pair square off
                         if (objPairOrder.BuySell1 == 1 && objPairOrder.BuySell2 == 1)
@@ -803,7 +803,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                             executeFlag = true;
                                             break;
                                         }
-                                        else if (kvp.Value.SqOffOrder_Diff_Ratio.RoundOff(4) >= kvp.Value.NewOrder_Diff_Ratio.RoundOff(4) && (bestRate1Sel * objPairOrder.LotSize1 * objPairOrder.Price1Ratio / (bestRate2Sel * objPairOrder.LotSize2 * objPairOrder.Price2Ratio)).RoundOff(4) < kvp.Value.StopLoss_Diff_Ratio.RoundOff(4) / 100)
+                                        else if (kvp.Value.SqOffOrder_Diff_Ratio.RoundOff(4) < kvp.Value.NewOrder_Diff_Ratio.RoundOff(4) && (bestRate1Sel * objPairOrder.LotSize1 * objPairOrder.Price1Ratio / (bestRate2Sel * objPairOrder.LotSize2 * objPairOrder.Price2Ratio)).RoundOff(4) > kvp.Value.StopLoss_Diff_Ratio.RoundOff(4) / 100)
                                         {
                                             Logger.Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.take, strategyId.ToString()));
                                             dic2LegStgys[strategyId].isStoplossOrder = true;
@@ -848,7 +848,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                         // Profit-taking is reached only when no stop-loss exit was placed for this
                         // entry. It uses the same quantity test as stop-loss, but is keyed on
                         // isSqOffAllowed.
-                        if (kvp.Value.isSqOffAllowed && (kvp.Value.ExistingQty1 - kvp.Value.BlockedQtySqOf1) > 0 && (kvp.Value.ExistingQty2 + kvp.Value.BlockedQtySqOf2) > 0)
+                        if (kvp.Value.isSqOffAllowed && (kvp.Value.ExistingQty1 - kvp.Value.BlockedQtySqOf1) > 0 && (kvp.Value.ExistingQty2 - kvp.Value.BlockedQtySqOf2) > 0)
                         {
                             //Buy pair square off
                             if (objPairOrder.BuySell1 == 1 && objPairOrder.BuySell2 == 1)
