@@ -281,12 +281,16 @@ namespace Pelralix.TradeTiger.StrategySetting
                     int nToken = Convert.ToInt32(oDepth.Token);
                     // Keeps only the latest depth per token; a later update for the same token
                     // overwrites the earlier one, and a first update adds the entry.
-                    if (dicTokenVsDepth.ContainsKey(nToken))
+                    // Written under the same lock that ProcessTick2Leg holds while it reads depth.
+                    lock (dicTokenVsStgys2Leg)
                     {
-                        dicTokenVsDepth[nToken] = oDepth;
+                        if (dicTokenVsDepth.ContainsKey(nToken))
+                        {
+                            dicTokenVsDepth[nToken] = oDepth;
+                        }
+                        else
+                            dicTokenVsDepth.Add(nToken, oDepth);
                     }
-                    else
-                        dicTokenVsDepth.Add(nToken, oDepth);
                     // The depth is stored before its token is queued, so a consumer that dequeues
                     // this token always finds an entry for it in dicTokenVsDepth.
                     QueueFeedT1.Enqueue(nToken);
