@@ -418,7 +418,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                     // reads or writes StgyStatus needs to take the same lock.
                     lock (dic2LegStgys[lStgyId]) { dic2LegStgys[lStgyId].StgyStatus = 1; }
                     // Blocked quantities always refer to the strategy's own leg 1 and leg 2. That
-                    // is why the swapped path adds iQty2 to BlockedQtyNew1.
+                    // is why the swapped path still adds iQty1 to BlockedQtyNew1.
                     objCustomPairs.BlockedQtyNew1 += iQty1;
                     objCustomPairs.BlockedQtyNew2 += iQty2;
 
@@ -503,8 +503,8 @@ namespace Pelralix.TradeTiger.StrategySetting
 
                     lock (dic2LegStgys[lStgyId]) { dic2LegStgys[lStgyId].StgyStatus = 1; }
 
-                    objCustomPairs.BlockedQtyNew1 += iQty2;
-                    objCustomPairs.BlockedQtyNew2 += iQty1;
+                    objCustomPairs.BlockedQtyNew1 += iQty1;
+                    objCustomPairs.BlockedQtyNew2 += iQty2;
 
                     AddUpdate_Grid(objCustomPairs);
                     TTGlobal.StrategyMasterLogger.Info(Global.Global.GetStringResource(10289) + lStgyId + Global.Global.GetStringResource(10384) + objMobileOrderCreation.Id);
