@@ -106,6 +106,10 @@ namespace Pelralix.TradeTiger.Studies
         {
             get
             {
+                if (ResultData[Constants.STUDY_ADX].Count == 0)
+                {
+                    return 0;
+                }
                 return ResultData[Constants.STUDY_ADX].Min(x => x.Value);
             }
         }
@@ -113,6 +117,10 @@ namespace Pelralix.TradeTiger.Studies
         {
             get
             {
+                if (ResultData[Constants.STUDY_ADX].Count == 0)
+                {
+                    return 0;
+                }
                 return ResultData[Constants.STUDY_ADX].Max(x => x.Value);
             }
         }
@@ -174,6 +182,13 @@ namespace Pelralix.TradeTiger.Studies
             ResultData[Constants.STUDY_ADX_PLUS_DI] = new List<ResultData>();
             ResultData[Constants.STUDY_ADX_MINUS_DI] = new List<ResultData>();
             ResultData[_studykey] = new List<ResultData>();
+            _previousInput = 0f;
+            _previousItem = null;
+            if (iStudy != null)
+            {
+                iStudy.Data.Clear();
+                iStudy.Calculate();
+            }
             index = 1;
             foreach (GraphDataItem item in Data)
             {
@@ -230,10 +245,10 @@ namespace Pelralix.TradeTiger.Studies
                     resultData[Constants.STUDY_ADX_MINUS_DI].Add(new ResultData(index, item.Time + "-" + item.Date, _minusIndicator));
                     // Both the spread and the total are cut to whole numbers before dividing. For
                     // example, lines of 30.7 and 10.2 give 20 over 40, so 50. A total that
-                    // truncates to zero divides by zero.
+                    // truncates to zero gives zero.
                     float difference = (int)Math.Abs(_plusIndicator - _minusIndicator);
                     float total = (int)(_plusIndicator + _minusIndicator);
-                    float value = 100f * (difference / total);
+                    float value = total > 0f ? 100f * (difference / total) : 0f;
                     // The bar carries the spread into the average study, which reads the Value
                     // field.
                     item.Value = value;
