@@ -44,6 +44,7 @@ namespace Pelralix.TradeTiger.Studies
             _dicData = new Dictionary<string, List<ResultData>>();
             _dicData[Constants.StrategyName.KnowSureThings] = new List<ResultData>();
             _dicData[Constants.StrategyName.HighestFirstLineBreak] = new List<ResultData>();
+            _dicData[Constants.StrategyName.KST] = new List<ResultData>();
         }
 
         #endregion
@@ -177,7 +178,7 @@ namespace Pelralix.TradeTiger.Studies
             aKnowSureFishDSTs = new List<float>(_iKnowSureFishDST);
             aRunKNDs = new List<float>(_iRunKND);
 
-            return true;
+            return result1 && result2 && result3 && result4;
         }
 
 
