@@ -123,14 +123,14 @@ namespace Pelralix.TradeTiger.Studies
         {
             get
             {
-                return slResult[Constants.RESULT_KEY_MACD].Min(M => (float)M.X2);
+                return slResult[Constants.RESULT_KEY_MACD].Select(M => (float)M.X2).DefaultIfEmpty(0).Min();
             }
         }
         public float MaxValue
         {
             get
             {
-                return slResult[Constants.RESULT_KEY_MACD].Max(M => (float)M.X2);
+                return slResult[Constants.RESULT_KEY_MACD].Select(M => (float)M.X2).DefaultIfEmpty(0).Max();
             }
         }
 
@@ -200,6 +200,7 @@ namespace Pelralix.TradeTiger.Studies
             _EMAStudy.Parameter.SetParameter(Constants.INPUT_KEY, strInput);
             _EMAStudy.ValidateParamter();
 
+            slShortWindow = new List<float>(iShortPeriod);
             switch (this.eAverageType)
             {
                 case Constants.AverageType.EMA:
@@ -220,6 +221,8 @@ namespace Pelralix.TradeTiger.Studies
                     else
                         iCount = iShortPeriod + 1;
                     iEnvelopePeriod = iCount / 2 + 1;
+                    slShortWindow = new List<float>(iEnvelopePeriod);
+                    slEnvelopeWindow = new List<float>(iEnvelopePeriod);
                     break;
                 case Constants.AverageType.WMA:
                     fAvgQty = (float)2 / (iShortPeriod + 1);
@@ -361,9 +364,8 @@ namespace Pelralix.TradeTiger.Studies
 
         private void CalculateVMA(GraphDataItem gddData)
         {
-            // This checks the MACD result key on the long study rather than its StudyKey as the
-            // other methods do.
-            if (_EMAStudy.ResultData[Constants.RESULT_KEY_MACD].Count > 0)
+            // This checks the long study's StudyKey as the other methods do.
+            if (_EMAStudy.ResultData[_EMAStudy.StudyKey].Count > 0)
             {
                 float fLastValue = sMACD.LastValue - _EMAStudy.LastValue;
                 slResult[Constants.RESULT_KEY_MACD].Add(new ResultData(iTemp, gddData.DateTime + " " + gddData.Time, fLastValue));
@@ -419,7 +421,8 @@ namespace Pelralix.TradeTiger.Studies
             // The EMA weights are scaled by the ratio of the current volatility to the previous
             // one, so when the window moves more directly than before, the signal reacts faster.
             float fCurrentVolatility = (slShortWindow.Max() - slShortWindow.Min()) / this.SumOfDifferences();
-            fAvgLoss = fValue * fAvgQty * (fCurrentVolatility / fVolatility) + fAvgGain * (fCurrentVolatility / fVolatility) * fAvgLoss;
+            float fAdaptiveQty = fAvgQty * (fCurrentVolatility / fVolatility);
+            fAvgLoss = fValue * fAdaptiveQty + (1 - fAdaptiveQty) * fAvgLoss;
             fVolatility = fCurrentVolatility;
             slResult[Constants.RESULT_KEY_MACD_SIGNAL].Add(new ResultData(iTemp, gddData.DateTime + " " + gddData.Time, fAvgLoss));
             // Dropping the oldest gap keeps slShortWindow at iShortPeriod-1 between calls, so the
