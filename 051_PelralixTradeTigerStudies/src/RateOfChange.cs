@@ -163,8 +163,9 @@ namespace Pelralix.TradeTiger.Studies
         /// </summary>
         public void Calculate()
         {
-            // The window in _values is not cleared here, so values left over from earlier bars
-            // remain in it.
+            // The window and the signal study are rebuilt here, so no values from earlier bars
+            // remain in them.
+            ValidateParamter();
             index = 1;
             ResultData[Constants.STUDY_RATE_OF_CHANGE] = new List<ResultData>();
             ResultData[Constants.STUDY_RATE_OF_CHANGE_SIGNAL] = new List<ResultData>();
