@@ -179,9 +179,14 @@ namespace Pelralix.TradeTiger.Studies
 
         public void Calculate()
         {
-            // The result lists are replaced, but the windows and running averages are kept, so a
-            // second Calculate continues from the previous state.
+            // The result lists are replaced and the windows, running averages and signal study are
+            // rebuilt, so a second Calculate starts again from the first bar.
             iTemp = 1;
+            fLastClosingValue = 0;
+            _AvgU = 0;
+            _AvgD = 0;
+            _RSI = 0;
+            this.ValidateParamter();
 
             this.slResult[Constants.RESULT_KEY_RSI] = new List<ResultData>();
             this.slResult[Constants.RESULT_KEY_RSI_SIGNAL] = new List<ResultData>();
@@ -231,7 +236,7 @@ namespace Pelralix.TradeTiger.Studies
             if (slShortWindow.Count == iRSIPeriod && slLongWindow.Count == iRSIPeriod)
             {
                 //this is the first time and so we take simple average
-                if (_RSI == 0)
+                if (slResult[Constants.RESULT_KEY_RSI].Count == 0)
                 {
                     //average the avg gains for the period of rsi time
                     _AvgU = slShortWindow.Average();
