@@ -202,9 +202,10 @@ namespace Pelralix.TradeTiger.Studies
         public void Calculate()
         {
             // The output lists and windows are rebuilt, so repeated calls recompute from scratch.
-            // The moving-average studies are not rebuilt, so they keep the values they were
-            // already fed.
+            // The moving-average studies are rebuilt as well, so they start empty.
             _iLastIndex = 1;
+            _objSMAHigh = NewSmoothingStudy();
+            _objSMALow = NewSmoothingStudy();
 
             _dicData[Constants.Parameters.SettingParameters.OutputParameter.OutputParameters[1].OutputKey] = new List<ResultData>();
             _dicData[Constants.Parameters.SettingParameters.OutputParameter.OutputParameters[2].OutputKey] = new List<ResultData>();
@@ -214,10 +215,13 @@ namespace Pelralix.TradeTiger.Studies
 
             // Each bar is processed in stored order, and the index advances even for bars that
             // produce no output.
-            foreach (GraphDataItem objItem in _PriceData)
+            lock (_PriceData)
             {
-                CalculateValue(objItem);
-                _iLastIndex++;
+                foreach (GraphDataItem objItem in _PriceData)
+                {
+                    CalculateValue(objItem);
+                    _iLastIndex++;
+                }
             }
         }
 
@@ -248,8 +252,14 @@ namespace Pelralix.TradeTiger.Studies
                 float num8 = fltClosePrice - aLows.Min();
                 float num9 = aHighs.Max() - aLows.Min();
                 // Raw %K: where the input sits in the window's range, as a percent. For example,
-                // close 15, low 10, high 20 gives 50. A flat window (high equals low) divides by
-                // zero.
+                // close 15, low 10, high 20 gives 50. A flat window (high equals low) has no
+                // range and produces no value.
+                if (num9 == 0f)
+                {
+                    aLows.RemoveAt(0);
+                    aHighs.RemoveAt(0);
+                    return;
+                }
                 float A2 = 100f * (num8 / num9);
 
                 // StudyValue carries %K into the first moving average, and is then overwritten
@@ -277,6 +287,16 @@ namespace Pelralix.TradeTiger.Studies
             {
                 aLows.RemoveAt(0);
             }
+        }
+
+        private IStudy NewSmoothingStudy()
+        {
+            IStudy objStudy = StudyFactory.GetNewStudyInstance(Constants.StudyType.MovingAverage);
+            objStudy.Parameter.SetValue(Constants.Parameters.SettingParameters.SmaPeriodKey, new ParameterValue(typeof(int), iSmaPeriod));
+            objStudy.Parameter.SetValue(Constants.Parameters.SettingParameters.AverageTypeKey, new ParameterValue(typeof(Constants.AverageType), AverageType));
+            objStudy.Parameter.SetValue(Constants.Parameters.SettingParameters.InputParameter.InputKey, new ParameterValue(typeof(string), Constants.StudyValueKey));
+            objStudy.ValidateParamter();
+            return objStudy;
         }
 
         public void Plot()
