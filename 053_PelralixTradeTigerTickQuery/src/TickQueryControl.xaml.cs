@@ -401,7 +401,8 @@ namespace Pelralix.TradeTiger.TickQuery
         /// <param name="e">  arguments of the event that will be passed on to subscribers</param>
         private void txtValue_LostFocus(object sender, RoutedEventArgs e)
         {
-            if (string.IsNullOrEmpty(txtValue.Text) || (Convert.ToDouble(txtValue.Text) <= 0))
+            double value;
+            if (string.IsNullOrEmpty(txtValue.Text) || !double.TryParse(txtValue.Text, out value) || (value <= 0))
             {
                 txtValue.Text = CommonKi.Messagebox.PRICE_VALUE;
                 txtValue.SelectAll();
@@ -1002,21 +1003,21 @@ namespace Pelralix.TradeTiger.TickQuery
             {
                 UnsubscribeTickQuery(CommonKi.Messagebox.BC, (chkBC.IsChecked == true));
             }
-            if ((IsChkNF != (chkNF.IsChecked == true)))
+            if ((IsChkNF != (chkNF.IsChecked == true)) && ((IsChkNF || IsChkNO) != ((chkNF.IsChecked == true) || (chkNO.IsChecked == true))))
             {
-                // NF and NO both map to the NFO criteria. If both change at once, two requests go
-                // out for the same criteria.
+                // NF and NO both map to the NFO criteria (BF and BO to BFO, NRF and NRO to NRFO),
+                // so a request goes out only when the combined state of the two boxes changes.
                 UnsubscribeTickQuery(CommonKi.Messagebox.NFO, (chkNF.IsChecked == true));
             }
-            if ((IsChkNO != (chkNO.IsChecked == true)))
+            if ((IsChkNO != (chkNO.IsChecked == true)) && !IsChkNF && (chkNF.IsChecked != true))
             {
                 UnsubscribeTickQuery(CommonKi.Messagebox.NFO, (chkNO.IsChecked == true));
             }
-            if ((IsChkBF != (chkBF.IsChecked == true)))
+            if ((IsChkBF != (chkBF.IsChecked == true)) && ((IsChkBF || IsChkBO) != ((chkBF.IsChecked == true) || (chkBO.IsChecked == true))))
             {
                 UnsubscribeTickQuery(CommonKi.Messagebox.BFO, (chkBF.IsChecked == true));
             }
-            if ((IsChkBO != (chkBO.IsChecked == true)))
+            if ((IsChkBO != (chkBO.IsChecked == true)) && !IsChkBF && (chkBF.IsChecked != true))
             {
                 UnsubscribeTickQuery(CommonKi.Messagebox.BFO, (chkBO.IsChecked == true));
             }
@@ -1028,11 +1029,11 @@ namespace Pelralix.TradeTiger.TickQuery
             {
                 UnsubscribeTickQuery(CommonKi.Messagebox.NX, (chkNX.IsChecked == true));
             }
-            if ((IsChkNRF != (chkNRF.IsChecked == true)))
+            if ((IsChkNRF != (chkNRF.IsChecked == true)) && ((IsChkNRF || IsChkNRO) != ((chkNRF.IsChecked == true) || (chkNRO.IsChecked == true))))
             {
                 UnsubscribeTickQuery(CommonKi.Messagebox.NRFO, (chkNRF.IsChecked == true));
             }
-            if ((IsChkNRO != (chkNRO.IsChecked == true)))
+            if ((IsChkNRO != (chkNRO.IsChecked == true)) && !IsChkNRF && (chkNRF.IsChecked != true))
             {
                 UnsubscribeTickQuery(CommonKi.Messagebox.NRFO, (chkNRO.IsChecked == true));
             }
@@ -1177,9 +1178,9 @@ namespace Pelralix.TradeTiger.TickQuery
             try
             {                
                 // The flag is set on every Apply, but a thread, queue and view are created only
-                // when no thread exists yet. Later Applies reuse the same ones.
+                // when no live thread exists. Later Applies reuse the same ones.
                 ContinueThread = true;
-                if (TickerRecThread == null)
+                if (TickerRecThread == null || !TickerRecThread.IsAlive)
                 {
                     TickerRecThread = new Thread(ListenTThread);
                     TickerRecThread.Name = CommonKi.Messagebox.TICK_QUERY_THREAD;
@@ -1201,10 +1202,15 @@ namespace Pelralix.TradeTiger.TickQuery
 
         private void EndThread()
         {
+            if (TickerRecThread != null && !TickerRecThread.IsAlive)
+            {
+                TickerRecThread = null;
+            }
             if (TickerRecThread != null)
             {
-                // The thread is aborted only while it is running or waiting. In any other state
-                // the reference is kept, and InitThread will not start a new thread.
+                // The thread is aborted only while it is running or waiting. A thread that has
+                // already exited is released above; in any other state the reference is kept,
+                // and InitThread starts a new thread only once it has exited.
                 if (TickerRecThread.ThreadState == ThreadState.Running || TickerRecThread.ThreadState == ThreadState.WaitSleepJoin)
                 {
                     try
@@ -1314,12 +1320,13 @@ namespace Pelralix.TradeTiger.TickQuery
         {
             while (ContinueThread)
             {
+                Global.CQueue<TickQueryData> queue = _CQueue;
                 try
                 {
-                    // The loop calls Dequeue each time round, so any exception here, including one
-                    // thrown after StopProcess or ClearData dispose the queue, stops the loop for
-                    // good.
-                    TickQueryData TickDump = _CQueue.Dequeue();
+                    // The loop calls Dequeue each time round, so an exception here, including one
+                    // thrown after StopProcess disposes the queue, stops the loop for good, unless
+                    // ClearData has already put a new queue in place.
+                    TickQueryData TickDump = queue.Dequeue();
                     AddData(TickDump);
                 }
                 catch (Exception ex)
@@ -1327,7 +1334,8 @@ namespace Pelralix.TradeTiger.TickQuery
                     Logger(CommonUtility.GetErrorMessage(CommonKi.Messagebox.TICK_QUERY_THREAD_EXCEPTION1, ex.Message, CommonKi.Messagebox.PAGE, ex.StackTrace));
                     // The flag is cleared so that one failure ends the listener instead of looping
                     // on the same error.
-                    ContinueThread = false;
+                    if (queue == _CQueue)
+                        ContinueThread = false;
                 }
             }
         }
@@ -1340,8 +1348,9 @@ namespace Pelralix.TradeTiger.TickQuery
         {
             // Ticks are queued only after Apply has run once; before that, incoming data is
             // dropped, because the queue and the list do not exist until InitThread creates them.
-            if(true == IsloadSettting)
-            _CQueue.Enqueue(data);
+            Global.CQueue<TickQueryData> queue = _CQueue;
+            if(true == IsloadSettting && queue != null)
+            queue.Enqueue(data);
         }
 
         /// <summary>
@@ -1410,7 +1419,9 @@ namespace Pelralix.TradeTiger.TickQuery
             {
                 if (_CQueue != null)
                 {
-                    _CQueue.Dispose();
+                    Global.CQueue<TickQueryData> oldQueue = _CQueue;
+                    _CQueue = new Global.CQueue<TickQueryData>(CommonKi.Messagebox.TICKQUERY_QUEUE_NAME);
+                    oldQueue.Dispose();
                 }
 
                 if (tickQueryView != null)
