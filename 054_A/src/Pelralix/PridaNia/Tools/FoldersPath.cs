@@ -535,12 +535,11 @@ namespace Pelralix.TradeTiger.Tools
                     //To move the Zipfile folder from Global Assembly Cache - 1.2.4 zip file
                     string GACzipFilelLocation = Path.Combine(FolderPath.ApplicationFolder, "PELRALIX.PRIDANIA.ZIPFILES");
                     string pridaNiazipFileLocation = Path.Combine(FolderPath.ApplicationFolder, "ZipFiles");
-                    if (Directory.Exists(GACzipFilelLocation))
+                    if (Directory.Exists(GACzipFilelLocation) && !Directory.Exists(pridaNiazipFileLocation))
                     //Move the folder from GAC to local machine for 1.2.4 Version
                     {
-                        // Directory.Move throws when ZipFiles already exists. The outer catch then
-                        // ends this run before the marker is written, so the whole arrangement is
-                        // tried again on the next start.
+                        // Directory.Move throws when ZipFiles already exists, so the move is
+                        // skipped in that case.
                         Directory.Move(GACzipFilelLocation, pridaNiazipFileLocation);
                     }
                     //To create Allusers Folder After Window 7...
@@ -1212,7 +1211,7 @@ namespace Pelralix.TradeTiger.Tools
                     string fileName = new FileInfo(filePath).Name;
                     if (fileName.Contains('@'))
                     {
-                        if (!fileName.ToUpper().StartsWith(Constants.USER_ID.ToUpper()))
+                        if (!fileName.ToUpper().StartsWith(Constants.USER_ID.ToUpper() + "@"))
                         {
                             continue;
                         }
@@ -1495,7 +1494,9 @@ namespace Pelralix.TradeTiger.Tools
             try
             {
                 // FileMode.CreateNew throws IOException when the file already exists. The existing
-                // marker is therefore never overwritten, and the log for this run is lost.
+                // marker is therefore never overwritten, and the log for this run is lost. A
+                // missing folder is created first, so the marker can be written.
+                Directory.CreateDirectory(Path.GetDirectoryName(filePath));
                 using (fsFolderPath = new FileStream(filePath, FileMode.CreateNew))
                 {
                     byte[] logBytes = Encoding.UTF8.GetBytes(stringBuilderLogText.ToString());
@@ -1511,7 +1512,10 @@ namespace Pelralix.TradeTiger.Tools
             }
             finally
             {
-                fsFolderPath.Close();
+                if (fsFolderPath != null)
+                {
+                    fsFolderPath.Close();
+                }
                 // The log is cleared even when writing fails. Each marker holds only what was
                 // appended since the previous WriteToFile call.
                 stringBuilderLogText.Clear();
