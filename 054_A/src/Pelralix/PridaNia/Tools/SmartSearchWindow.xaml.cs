@@ -857,13 +857,14 @@ namespace Pelralix.TradeTiger.Tools
                     return;
                 }
 
-                // Walks up the logical tree to the ListView that holds the button. If there is
-                // none, GetParent reaches null and the next call throws, which the catch logs.
+                // Walks up the logical tree, or the visual tree where there is no logical parent,
+                // to the ListView that holds the button. If there is none, GetParent reaches null
+                // and the next call throws, which the catch logs.
                 DependencyObject parent = Btn;
 
                 while (!(parent is ListView))
                 {
-                    parent = LogicalTreeHelper.GetParent(parent);
+                    parent = LogicalTreeHelper.GetParent(parent) ?? VisualTreeHelper.GetParent(parent);
                 }
 
                 ListView lv = (ListView)parent;
