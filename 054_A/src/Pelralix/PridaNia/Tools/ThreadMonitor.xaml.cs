@@ -366,13 +366,13 @@ namespace Pelralix.TradeTiger.Tools
                     {
                         txtTimerInterval.Text = messages.MIN_INTERVAL;
                     }
+                    intervalTime = Convert.ToInt32(txtTimerInterval.Text);
                     threadDynamic = new Thread(UpdateProcessStatus);
                     // A background thread does not keep the process alive if this window is never
                     // closed.
                     threadDynamic.IsBackground = true;
                     threadDynamic.Start();
                     btnStartStop.Content = messages.STOP;
-                    intervalTime = Convert.ToInt32(txtTimerInterval.Text);
                 }
                 else
                 {
@@ -935,10 +935,10 @@ namespace Pelralix.TradeTiger.Tools
         {
             // The previous log filter is discarded entirely, not merged.
             Constants.DataLog.Clear();
-            // The box content is treated as one comma-separated list. Line breaks, including the
-            // one that ends the last paragraph, are removed before splitting. For example,
-            // "A,\r\nB" gives "A" and "B". An empty box still yields one empty entry.
-            string[] arrLog = new TextRange(rtbLog.Document.ContentStart, rtbLog.Document.ContentEnd).Text.Replace(Environment.NewLine, string.Empty).Split(',');
+            // The box content is treated as one comma-separated list. Trailing line breaks are
+            // dropped, and every other line break also separates entries. For example,
+            // "A,\r\nB" and "A\r\nB" both give "A" and "B". An empty box still yields one empty entry.
+            string[] arrLog = new TextRange(rtbLog.Document.ContentStart, rtbLog.Document.ContentEnd).Text.TrimEnd('\r', '\n').Replace("," + Environment.NewLine, ",").Replace(Environment.NewLine, ",").Split(',');
             for (int i=0;i<arrLog.Length;i++)
             {
                 Constants.DataLog.Add(arrLog[i].Trim());
