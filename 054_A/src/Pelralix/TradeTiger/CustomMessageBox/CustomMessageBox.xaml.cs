@@ -132,7 +132,7 @@ namespace Pelralix.TradeTiger.CustomMessageBox
 
                 }
                 Uri uri = new Uri(soryce, UriKind.Relative);
-                this.IcnMsgBox.Source = new BitmapImage(uri);
+                this.IcnMsgBox.Source = soryce.Length == 0 ? null : new BitmapImage(uri);
             }
         }
 
@@ -211,8 +211,8 @@ namespace Pelralix.TradeTiger.CustomMessageBox
                     // message that holds more than one kind of marker is split only on the first.
                     // Pieces are numbered after empty ones are dropped, and odd pieces become
                     // links. For example, "Pay at $url$ today" gives ["Pay at ", "url", " today"],
-                    // and only "url" becomes a link. A message that starts with '$' shifts the
-                    // numbering, so the URL piece is then shown as text.
+                    // and only "url" becomes a link. When the message starts with '$', even
+                    // pieces become links instead.
                     if (Texttemp.Contains("$"))
                     {
                         string[] ArrString = Texttemp.Split("$".ToArray(),
@@ -220,15 +220,15 @@ namespace Pelralix.TradeTiger.CustomMessageBox
 
                         for (int i = 0; i < ArrString.Length; i++)
                         {
-                            if (i % 2 == 1)
+                            if (i % 2 == (Texttemp.IndexOf("$") == 0 ? 0 : 1))
                             {
                                 Hyperlink hl = new Hyperlink(new Run("Click Here"));
                                 hl.ToolTip = "Click Here";
                                 // These links get no NavigateUri, so a click reports WebsiteURL.
-                                // That field holds the piece from the most recent link built by
-                                // any branch of this setter.
+                                // Each click first sets that field to the piece of its own link.
                                 WebsiteURL = Convert.ToString(ArrString[i]);
-                                hl.Click += hl_Click;
+                                string linkUrl = WebsiteURL;
+                                hl.Click += (s, e) => { WebsiteURL = linkUrl; hl_Click(s, e); };
                                 customMsgContainer.Inlines.Add(hl);
                             }
                             else
@@ -296,7 +296,7 @@ namespace Pelralix.TradeTiger.CustomMessageBox
                     else if (ArrString[i].Contains("{"))
                     {
                         string[] ArrStringLink = ArrString[i].Split(new string[] { "{" }, StringSplitOptions.RemoveEmptyEntries);
-                        int j = Texttemp.IndexOf("}") == 0 ? 0 : 1;
+                        int j = ArrString[i].IndexOf("{") == 0 ? 0 : 1;
                         for (int k = 0; k < ArrStringLink.Length; k++)
                         {
                             if (k % 2 == j)
