@@ -121,8 +121,6 @@ namespace Pelralix.TradeTiger.PingUtility
 
                 Int32.TryParse(txtProxyPort.Text, out PPort);
 
-                ProxyData.Reference.ProxyPort = PPort;
-
                 if (rbDefaultProxy.IsChecked == true)
                 {
                     if (chkAuthReq.IsChecked == true)
@@ -264,6 +262,7 @@ namespace Pelralix.TradeTiger.PingUtility
                 ProxyData.Reference.IsDefaultProxy = rbDefaultProxy.IsChecked == true;
                 ProxyData.Reference.IsCustomProxy = rbCustomProxy.IsChecked == true;
                 ProxyData.Reference.ProxyAddress = txtProxyAdd.Text;
+                ProxyData.Reference.ProxyPort = PPort;
                 ProxyData.Reference.Kadavusol = txtProxyPwd.Password;
                 ProxyData.Reference.UserName = txtProxyUName.Text;
                 ProxyData.Reference.IsAuthentRequired = chkAuthReq.IsChecked == true;
@@ -374,7 +373,7 @@ namespace Pelralix.TradeTiger.PingUtility
             set
             {
                 this.proxyAddress = value;
-                OnPropertyChanged(CommonResource.GetConstValue(CommonID.PROXY_ISCUSTOMPROXY_VALUE));
+                OnPropertyChanged("ProxyAddress");
             }
         }
 
