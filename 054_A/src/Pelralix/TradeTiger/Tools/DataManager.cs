@@ -41,7 +41,7 @@ namespace Pelralix.TradeTiger.Tools
         }
         /// <summary>
         /// Dictionary.Add throws on a repeated key, so each alias must appear only once. Several
-        /// aliases can map to one exchange; "FNO" and "DER" both map to NF. BF has no alias here.
+        /// aliases can map to one exchange; "FNO" and "DER" both map to NF.
         /// </summary>
         private static void Initialize()
         {
@@ -62,6 +62,7 @@ namespace Pelralix.TradeTiger.Tools
             _exchangeTypes.Add("NF", SS_Exchange.NF);
             _exchangeTypes.Add("FNO", SS_Exchange.NF);
             _exchangeTypes.Add("DER", SS_Exchange.NF);
+            _exchangeTypes.Add("BF", SS_Exchange.BF);
             _exchangeTypes.Add("NR", SS_Exchange.RN);
             _exchangeTypes.Add("CURN", SS_Exchange.RN);
             _exchangeTypes.Add("CURRN", SS_Exchange.RN);
@@ -513,10 +514,9 @@ namespace Pelralix.TradeTiger.Tools
                 string exchangeCode = string.Empty;
                 if (exchanges.Count > 0)
                 {
-                    // The word text is parsed as an SS_Exchange member name, and a text that names
-                    // no member throws into the catch. Only NF, RN and RM set an exchange code,
-                    // and each returns false when its master has no entries.
-                    SS_Exchange exchange = (SS_Exchange)Enum.Parse(typeof(SS_Exchange), exchanges.FirstOrDefault());
+                    // The word text is looked up in the exchange alias table. Only NF, RN and RM
+                    // set an exchange code, and each returns false when its master has no entries.
+                    SS_Exchange exchange = _exchangeTypes[exchanges.FirstOrDefault()];
                     if (exchange == SS_Exchange.NF)
                     {
                         if (MarketData.NFScripmaster == null || MarketData.NFScripmaster.Values.Count == 0)
