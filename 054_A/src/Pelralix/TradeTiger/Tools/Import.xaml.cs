@@ -236,10 +236,11 @@ namespace Pelralix.TradeTiger.Tools
                             if ( optionParts.Length == 3 && ( optionParts[1].Trim() == Tools.Language.Tools.Import.OptionType1 || optionParts[1].Trim() == Tools.Language.Tools.Import.OptionType2 ) )
                             {
                                 string optionExpiry = GetExpiry( optionParts[0].Trim() );
-                                if ( optionExpiry != null )
+                                double strike;
+                                if ( optionExpiry != null && double.TryParse( optionParts[2], out strike ) )
                                 {
                                     contract = FindContract( exchange, scrip => scrip.Name == symbol.Trim()
-                                        && scrip.StrikePrice == Convert.ToDouble( optionParts[2] )
+                                        && scrip.StrikePrice == strike
                                         && scrip.InstrumentType.Trim() == optionParts[1].Trim()
                                         && scrip.Series == optionExpiry );
                                 }
