@@ -24,6 +24,7 @@ namespace Pelralix.TradeTiger.Tools
         {
             try
             {
+                displayText = string.Empty;
 
                 // Both values must be non-null and non-blank. Fewer than two values throws, and
                 // the catch logs it and returns an empty label.
