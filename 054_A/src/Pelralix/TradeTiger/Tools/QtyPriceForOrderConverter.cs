@@ -25,6 +25,7 @@ namespace Pelralix.TradeTiger.Tools
             try
             {
 
+                displayText = string.Empty;
                 if (values[0] != null)
                 {
                     // The third value must be non-null and the price non-blank even for market
