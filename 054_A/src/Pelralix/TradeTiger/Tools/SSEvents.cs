@@ -59,8 +59,9 @@ namespace Pelralix.TradeTiger.Tools
                 // Always returns this below, even after a reported error.
                 SmartSearchWindow ssw = sender as SmartSearchWindow;
                 GC.SuppressFinalize(parameters);
-                // The map is not cleared first. A repeat call on this instance throws on
-                // ScripName, and Search catches it.
+                // Each search starts with a fresh map, so a repeat call on this instance
+                // does not carry over earlier entries.
+                parameters = new Dictionary<SSConstants.SS_Params, Object>();
                 Search(ssw, SsInput.Scrips, SearchWords);
                 return this;
             }
