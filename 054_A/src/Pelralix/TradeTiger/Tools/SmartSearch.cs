@@ -197,14 +197,15 @@ namespace Pelralix.TradeTiger.Tools
                             if (scrip.InstrumentType == null)
                             {
                                 //Its an equity scrip
+                                int countBefore = _result.Count;
                                 IdentifyCashScrip(scrip.ScripName.Trim());
                                 // Passing a null exchange sends the word to the default branch,
                                 // which adds fuzzy matches after the exact cash match above.
                                 IdentifyEquityScrip(IsFirstTime, scrip, searchInput.RawText, null, false);
 
-                                // This tests the whole result, including panels from earlier
-                                // words. With no InstrumentType the recorded item defaults to NC.
-                                if (_result.Count > 0)
+                                // This tests only panels added for this word. With no
+                                // InstrumentType the recorded item defaults to NC.
+                                if (_result.Count > countBefore)
                                 {
                                     AddToSearchedScrips(scrip, false);
                                 }
@@ -1207,6 +1208,14 @@ namespace Pelralix.TradeTiger.Tools
                             }
                             else
                             {
+                                // An option that has a panel of its own updates that panel's LTP.
+                                objScrip = _result.Where(x => ((Scrip)x).NSEFO_Scripcode == tick.ScripCode).FirstOrDefault() as Scrip;
+                                if (objScrip != null)
+                                {
+                                    objScrip.LTP = tick.LastTradedPrice;
+                                    break;
+                                }
+
                                 // The panel is found by the first space-separated word of the
                                 // tick's name. The fourth element is read as the strike, and a
                                 // non-numeric value throws and is logged.
