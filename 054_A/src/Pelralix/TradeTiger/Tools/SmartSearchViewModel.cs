@@ -71,11 +71,11 @@ namespace Pelralix.TradeTiger.Tools
                         {
                             if (sd.ScripType == null)
                             {
+                                int rowsBefore = result.Count;
                                 ProcessScrip(isLocal, sd, null, false);
                                 
-                                // AddScrip runs once any row exists, and that row may come from an
-                                // earlier scrip in this same query.
-                                if (result.Count > 0)
+                                // AddScrip runs only when this scrip added a row.
+                                if (result.Count > rowsBefore)
                                 {
                                     AddScrip(sd, false);
                                 }
@@ -221,8 +221,8 @@ namespace Pelralix.TradeTiger.Tools
                             q.ScripbottomAlias = -1;
                             temp = s.ScripCode;
                             // The row's own code goes into Header for the futures exchange and
-                            // into MarketLot for the indices exchange. For indices, MarketLot is
-                            // later overwritten by the counterpart's code when one is found.
+                            // into MarketLot for the indices exchange. The counterpart's code, when
+                            // one is found, goes into the other field.
                             if (s.ExCode == ((char)SSDataTypes.FUTURES).ToString())
                             {
                                 q.Header = temp;
@@ -274,7 +274,7 @@ namespace Pelralix.TradeTiger.Tools
                                     if (d.Series != null && (d.Series.Contains("AMEX") || !d.Series.Contains("USLS")))
                                     {
                                         q.LTP = 0;
-                                        q.MarketLot = d.ScripCode;
+                                        q.Header = d.ScripCode;
                                         m = new MarketWatchItem();
                                         m.ExchangeCode = d.ExCode;
                                         m.ScripCode = d.ScripCode;
