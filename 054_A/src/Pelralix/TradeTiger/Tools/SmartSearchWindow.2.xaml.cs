@@ -30,13 +30,17 @@ namespace Pelralix.TradeTiger.Tools {
 
             string ExcelFileToOpen = "c:/Test.xls"; /* path of the excel sheet location*/
 
-            Microsoft.Office.Interop.Excel.Workbook mainWorkBook = myXLApp.Workbooks.Open(ExcelFileToOpen);
+            Microsoft.Office.Interop.Excel.Workbook mainWorkBook = null;
+            Microsoft.Office.Interop.Excel._Worksheet myWorkSheet = null;
+            try
+            {
+            mainWorkBook = myXLApp.Workbooks.Open(ExcelFileToOpen);
 
-            Microsoft.Office.Interop.Excel._Worksheet myWorkSheet = (Microsoft.Office.Interop.Excel._Worksheet)mainWorkBook.Worksheets[1];/* move 1 work sheet to access*/
+            myWorkSheet = (Microsoft.Office.Interop.Excel._Worksheet)mainWorkBook.Worksheets[1];/* move 1 work sheet to access*/
 
 
             
-            for (int rowCounter = 1; rowCounter < mainWorkBook.Worksheets.Count; rowCounter++)/* loop for reading the work sheets of the workbook*/
+            for (int rowCounter = 1; rowCounter <= mainWorkBook.Worksheets.Count; rowCounter++)/* loop for reading the work sheets of the workbook*/
             {
                 // Excel interop collections are 1-based, so index 1 is the first sheet.
                 Microsoft.Office.Interop.Excel.Range currentRow = mainWorkBook.Worksheets.get_Item(rowCounter).UsedRange;
@@ -64,7 +68,7 @@ namespace Pelralix.TradeTiger.Tools {
                             string keyWord = currentRow.Cells[colCount, exceptionnumer].Value.ToString();
                             string actionString = string.Empty;
 
-                            if (!string.IsNullOrEmpty(currentRow.Cells[colCount, exceptionnumer + 1].Value))
+                            if (!string.IsNullOrEmpty(Convert.ToString((object)currentRow.Cells[colCount, exceptionnumer + 1].Value)))
                                 actionString = currentRow.Cells[colCount, exceptionnumer + 1].Value.ToString();
 
                             // The keyword is always its own first action. For keyword "A" with
@@ -99,23 +103,31 @@ namespace Pelralix.TradeTiger.Tools {
                 }
             }
 
+            }
+            finally
+            {
             ///cleanup
             GC.Collect();
             // Lets finalizers of unreferenced COM wrappers run before Excel is told to quit.
             GC.WaitForPendingFinalizers();
 
             //release com objects to fully kill excel process from running in the background
+            if (myWorkSheet != null)
             Marshal.ReleaseComObject(myWorkSheet);
 
             //close and release
+            if (mainWorkBook != null)
+            {
             mainWorkBook.Close();
             // The workbook must be closed before its wrapper is released, because Close needs the
             // live reference.
             Marshal.ReleaseComObject(mainWorkBook);
+            }
 
             //quit and release
             myXLApp.Quit();
             Marshal.ReleaseComObject(myXLApp);
+            }
         }
 
         private void Window_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
@@ -207,9 +219,11 @@ namespace Pelralix.TradeTiger.Tools {
                  DoubleAnimation animateColumnWidth = new DoubleAnimation();
             animateColumnWidth.From = fromWidth;
             animateColumnWidth.To = toWidth;
-            // Every column change takes 0.3 s. FillBehavior stays at HoldEnd, so the To value is
-            // kept after the storyboard ends.
+            // Every column change takes 0.3 s. The To value is set as the column's own width, so it
+            // is kept after the storyboard ends and later direct sets still apply.
             animateColumnWidth.Duration = new Duration(TimeSpan.FromSeconds(0.3));
+            animateColumnWidth.FillBehavior = FillBehavior.Stop;
+            column.Width = toWidth;
 
             Storyboard storyBoard = new Storyboard();
             storyBoard.Children.Add(animateColumnWidth);
