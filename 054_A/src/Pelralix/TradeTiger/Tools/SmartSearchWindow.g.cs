@@ -483,8 +483,11 @@ namespace Pelralix.TradeTiger.Tools {
                                             return;
                                         }
                                         previousListview.SelectedIndex = previousListview.Items.Count - 1;
+                                        previousListview.ScrollIntoView(previousListview.SelectedItem);
+                                        previousListview.UpdateLayout();
                                         ListViewItem listViewItem1 = previousListview.ItemContainerGenerator.ContainerFromIndex(previousListview.SelectedIndex) as ListViewItem;
-                                        listViewItem1.Focus();
+                                        if (listViewItem1 != null)
+                                            listViewItem1.Focus();
                                         e.Handled = true;
                                         ListView leftListview = GetNextListView(previousListview.Name);
                                         if (leftListview == nn || leftListview == no)
