@@ -261,7 +261,8 @@ namespace Pelralix.TradeTiger.Tools
 
         private void btnStartTrading_Click(object sender, RoutedEventArgs e)
         {
-            if (Convert.ToDecimal(this.txtCCB.Text) != 0)
+            decimal ccb;
+            if (decimal.TryParse(this.txtCCB.Text, out ccb) && ccb != 0)
             {
                 if (Convert.ToDecimal(this.txtCCB.Text) != decimal.Zero)
                 {
@@ -306,7 +307,7 @@ namespace Pelralix.TradeTiger.Tools
                         {
                             // Basket entries have the form ScripCode|Quantity:, for example
                             // 500325|10:.
-                            strBasket = strBasket == string.Empty ? this.lstScripList[i].ScripCode + "|" + this.lstScripList[i].Quantity.ToString() + ":" : this.lstScripList[i].ScripCode + "|" + this.lstScripList[i].Quantity.ToString() + ":";
+                            strBasket = strBasket == string.Empty ? this.lstScripList[i].ScripCode + "|" + this.lstScripList[i].Quantity.ToString() + ":" : strBasket + this.lstScripList[i].ScripCode + "|" + this.lstScripList[i].Quantity.ToString() + ":";
                         }
                     }
 
@@ -435,7 +436,7 @@ namespace Pelralix.TradeTiger.Tools
                     if (tb.Text.Length > 8)
                     {
                         int start = tb.Text.IndexOf(string.Empty);
-                        tb.Text = tb.Text.Remove(start, 8);
+                        tb.Text = tb.Text.Remove(8);
                         tb.CaretIndex = tb.Text.Length;
                     }
                 }
@@ -474,7 +475,7 @@ namespace Pelralix.TradeTiger.Tools
                 if (tb.Text.Length > 5)
                 {
                     int start = tb.Text.IndexOf(string.Empty);
-                    tb.Text = tb.Text.Remove(start, 5);
+                    tb.Text = tb.Text.Remove(5);
                     tb.CaretIndex = tb.Text.Length;
                 }
             }
@@ -506,6 +507,12 @@ namespace Pelralix.TradeTiger.Tools
         private void txtCCB_TextChanged(object sender, TextChangedEventArgs e)
         {
             TextBox tb = (TextBox)sender;
+            decimal value;
+            if (tb.Text.Length == 0 || decimal.TryParse(tb.Text, out value))
+            {
+                return;
+            }
+
             try
             {
                 int c = tb.CaretIndex - 1;
