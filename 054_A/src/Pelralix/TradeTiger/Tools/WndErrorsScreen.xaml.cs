@@ -77,6 +77,10 @@ namespace Pelralix.TradeTiger.Tools
         /// </summary>
         public string currentWindowSelection = null;
         private XceedCompression obj = null;
+        private int m_nCntStreamRetry = 0;
+        private int m_nCntTextRetry = 0;
+        private int m_nCntCompressRetry = 0;
+        private static readonly string m_sReportFile = Path.Combine(Path.GetTempPath(), "t.xml");
         string[] p_bytesToCompress = new string[88];
         private bool mb_IsLoadedFirstTime = false;
         public event OnSaveLayoutHandler OnSaveLayout;
@@ -312,12 +316,15 @@ namespace Pelralix.TradeTiger.Tools
             // 1920x1080 bitmap.
             Rectangle bounds = System.Windows.Forms.Screen.PrimaryScreen.Bounds;
             Bitmap bitmap = new Bitmap(bounds.Width, bounds.Height);
-            Graphics graphics = Graphics.FromImage(bitmap);
-            graphics.CopyFromScreen(bounds.X, bounds.Y, 0, 0, bounds.Size, CopyPixelOperation.SourceCopy);
+            using (Graphics graphics = Graphics.FromImage(bitmap))
+            {
+                graphics.CopyFromScreen(bounds.X, bounds.Y, 0, 0, bounds.Size, CopyPixelOperation.SourceCopy);
+            }
             try
             {
                 // Each capture writes from the start of the same stream.
                 m_stream.Position = 0;
+                m_stream.SetLength(0);
                 bitmap.Save(m_stream, ImageFormat.Png);
             }
             catch (InvalidOperationException ex)
@@ -403,9 +410,7 @@ namespace Pelralix.TradeTiger.Tools
         #region Compress
         public byte[] Compress(byte[] bytesToCompress)
         {
-            int _nCntSendRetry = 0;
             byte[] bsend = null;
-            bytesToCompress = new byte[p_bytesToCompress.Length];
             object bCompressData = bytesToCompress;
             object bCompressedData = null;
             obj = (XceedCompression)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid(FeelItSayItConstants.XceedKey)));
@@ -423,9 +428,10 @@ namespace Pelralix.TradeTiger.Tools
                     break;
 
                 case xcdCompressionError.xceBusy:
-                    ++_nCntSendRetry;
-                    if (_nCntSendRetry > 5)
+                    ++m_nCntCompressRetry;
+                    if (m_nCntCompressRetry > 5)
                     {
+                        m_nCntCompressRetry = 0;
                         return null;
                     }
                     else
@@ -437,6 +443,7 @@ namespace Pelralix.TradeTiger.Tools
                     bsend = (byte[])bCompressedData;
                     break;
             }
+            m_nCntCompressRetry = 0;
 
 
             return bsend;
@@ -447,7 +454,6 @@ namespace Pelralix.TradeTiger.Tools
         private byte[] UnCompress(Stream bCompressedFile)
         {
 
-            int _nCntSendRetry = 0;
             byte[] bUncompressedData;
             byte[] breceive = null;
             // The buffer is sized to the full stream length, so callers must keep the stream small
@@ -466,14 +472,16 @@ namespace Pelralix.TradeTiger.Tools
             switch (obj.RetrieveData(ref bCompressData, out bCompressedData, true))
             {
                 case xcdCompressionError.xceBusy:
-                    ++_nCntSendRetry;
-                    if (_nCntSendRetry > 5)
+                    ++m_nCntStreamRetry;
+                    if (m_nCntStreamRetry > 5)
                     {
+                        m_nCntStreamRetry = 0;
                         GeneralEvents.Reference.publishGeneralEvents(this, "NTWND:UnCompress():Busy" + bCompressedFile);
                         return null;
                     }
                     else
                     {
+                        bCompressedFile.Seek(-bUncompressedData.Length, SeekOrigin.Current);
                         breceive = UnCompress(bCompressedFile);
                     }
                     break;
@@ -493,13 +501,13 @@ namespace Pelralix.TradeTiger.Tools
                     break;
             }
 
+            m_nCntStreamRetry = 0;
             return breceive;
         }
         #endregion UnCompress
 
         private string UnCompress(string strCompressedText)
         {
-            int _nCntSendRetry = 0;
             #region retrieve data
             byte[] breceive = null;
             string strRecieveData = string.Empty;
@@ -518,10 +526,11 @@ namespace Pelralix.TradeTiger.Tools
                     switch (obj.RetrieveData(ref trgDecrypt, out output, true))
                     {
                         case xcdCompressionError.xceBusy:
-                            ++_nCntSendRetry;
-                            if (_nCntSendRetry > 5)
+                            ++m_nCntTextRetry;
+                            if (m_nCntTextRetry > 5)
                             {
                                 GeneralEvents.Reference.publishGeneralEvents(this, "NTWND:UnCompress():Busy" + strCompressedText);
+                                m_nCntTextRetry = 0;
 
                                 return "";
                             }
@@ -556,6 +565,7 @@ namespace Pelralix.TradeTiger.Tools
 
             }
             #endregion retrieve data
+            m_nCntTextRetry = 0;
             return strRecieveData;
         }
 
@@ -643,7 +653,7 @@ namespace Pelralix.TradeTiger.Tools
                                             }
                                             if (!IsValidEmail())
                                             {
-                                                if (string.IsNullOrWhiteSpace(sValErrors) && sValErrors.Length > 0)
+                                                if (!string.IsNullOrWhiteSpace(sValErrors))
                                                 {
                                                     sValErrors = sValErrors + "\n" + ResFeelItSayIt.Error7;
                                                 }
@@ -702,7 +712,7 @@ namespace Pelralix.TradeTiger.Tools
                             }
                             if (!IsValidEmail())
                             {
-                                if (string.IsNullOrWhiteSpace(sValErrors) && sValErrors.Length > 0)
+                                if (!string.IsNullOrWhiteSpace(sValErrors))
                                 {
                                     sValErrors = sValErrors + "\n" + ResFeelItSayIt.Error7;
                                 }
@@ -770,14 +780,14 @@ namespace Pelralix.TradeTiger.Tools
 
                 try
                 {
-                    if (File.Exists(@"D:/t.xml"))
+                    if (File.Exists(m_sReportFile))
                     {
-                        File.Delete(@"D:/t.xml");
+                        File.Delete(m_sReportFile);
                     }
 
                     // The report file is rewritten on each submit. With a null encoding,
                     // XmlTextWriter writes UTF-8.
-                    writer = new XmlTextWriter(@"D:/t.xml", null);
+                    writer = new XmlTextWriter(m_sReportFile, null);
                     writer.WriteStartDocument();
                     writer.WriteStartElement("TradeTigerError");
 
@@ -1021,7 +1031,7 @@ namespace Pelralix.TradeTiger.Tools
                     XmlDocument xmlDocument = new XmlDocument();
                     // The file is loaded back so its whole text can be sent as one processed
                     // string.
-                    xmlDocument.Load(@"D:/t.xml");
+                    xmlDocument.Load(m_sReportFile);
                     RegistryKey registryKey = Registry.CurrentUser;
                     registryKey = registryKey.OpenSubKey(FeelItSayItConstants.InternetSettingsPath);
                     string strServiceUri;
@@ -1089,9 +1099,9 @@ namespace Pelralix.TradeTiger.Tools
                     proxy.SendAttachments(dic, UnCompress(xmlDocument.OuterXml), strServiceUri);
                     // The report file is deleted only after a successful send. After a failure it
                     // stays until the next submit deletes it before writing.
-                    if (File.Exists(@"D:/t.xml"))
+                    if (File.Exists(m_sReportFile))
                     {
-                        File.Delete(@"D:/t.xml");
+                        File.Delete(m_sReportFile);
                     }
                 }
                 catch (EndpointNotFoundException epNotFoundex)
@@ -1253,7 +1263,7 @@ namespace Pelralix.TradeTiger.Tools
                     Comment = csComment,
                     IsHappy = !currentWindowSelection.Contains(FeelItSayItEnum.isit),
                     Rating = dRating.ToString(),
-                    Email = (Index)cmbFeedBackCategory.SelectedIndex == Index.Zero ? tbNo.Text : txtMail.Text,
+                    Email = txtMail.Text,
                     PhoneNo = txtPhoneNo.Text,
                     ShareType = currentWindowSelection.Contains(FeelItSayItEnum.isit) ?
                         cmbFeedBackCategory.Text == FeelItSayItConstants.itDifferentProd ?
