@@ -490,10 +490,9 @@ namespace Pelralix.TradeTiger.TraderLibrary
                                             List<CorporateAction> lstCorpAction = new List<CorporateAction>();
                                             // Corporate actions follow the volume records in
                                             // blocks of 6 fields. A block is read only while a
-                                            // full block plus one more field remains. Example: 58
-                                            // fields with end 46 read one block at 46, then stop
-                                            // at 52.
-                                            for (int iCounter = iEndPointer11; iCounter < st.Length && st.Length > iCounter + 6; iCounter = iCounter + 6)
+                                            // full block remains. Example: 58 fields with end 46
+                                            // read blocks at 46 and 52, then stop at 58.
+                                            for (int iCounter = iEndPointer11; iCounter < st.Length && st.Length >= iCounter + 6; iCounter = iCounter + 6)
                                             {
                                                 try
                                                 {
@@ -1417,8 +1416,8 @@ namespace Pelralix.TradeTiger.TraderLibrary
                                         }
                                     }
                                 }
-                                // Raised and reset only on an exact match. An overshoot is only
-                                // logged, and the buffer and count stay as they are.
+                                // Raised and reset only on an exact match. An overshoot is logged,
+                                // and the buffer and count are reset without raising the event.
                                 if (iTotalOIRecordCount == iTotalRecords)
                                 {
                                     if (TotalSellDataReceived != null)
@@ -1431,6 +1430,8 @@ namespace Pelralix.TradeTiger.TraderLibrary
                                 else if (iTotalOIRecordCount > iTotalRecords)
                                 {
                                     GeneralEvents.OnDebug(GeneralEvents.Reference, null, "Error Data split count mismatch dot status");
+                                    lstTotalOIData.Clear();
+                                    iTotalOIRecordCount = 0;
                                 }
                             }
                             catch (Exception dextraordinaryEx)
