@@ -110,10 +110,11 @@ namespace Pelralix.TradeTiger.TraderLibrary
 											{
 												try
 												{
-													// Unlike the daily and intraday branches, the tick
-													// branch only reports completion here and never
-													// calls SendChartData.
+													// Like the daily and intraday branches, the tick
+													// branch reports completion and then sends the
+													// cached records.
 													ChartDataManager.Instance.UpdateProgress(tickKey, ResourceStrings.Get(3214));
+													ChartDataManager.Instance.SendChartData(Constants.GraphDataType.Tick, this.ExchangeName, tickChart.ScripCode.ToString(), GraphDataHolder[key], new List<CorporateAction>(), false);
 												}
 												catch (Exception exception2)
 												{
@@ -562,14 +563,32 @@ namespace Pelralix.TradeTiger.TraderLibrary
 												this.LogError(exception19.Message + exception19.StackTrace);
 											}
 										}
-										// On the last daily packet the symbol is recorded, but the
-										// data is not sent and the holder entry is not removed
-										// here.
+										// On the last daily packet the symbol is recorded, the
+										// data is sent and the holder entry is removed.
 										lock (dailyChartSymbols)
 										{
 											if (!dailyChartSymbols.Contains(dailyChart.ScripCode.ToString()))
 											{
 												dailyChartSymbols.Add(dailyChart.ScripCode.ToString());
+											}
+											lock (GraphDataHolder)
+											{
+												try
+												{
+													ChartDataManager.Instance.SendChartData(Constants.GraphDataType.Daily, this.ExchangeName, dailyChart.ScripCode.ToString(), GraphDataHolder[key], corporateActions.ToList(), false);
+												}
+												catch (Exception exception25)
+												{
+													this.LogError(exception25.Message + exception25.StackTrace);
+												}
+												finally
+												{
+													List<GraphDataItem> removed = null;
+													if (GraphDataHolder.ContainsKey(key))
+													{
+														GraphDataHolder.TryRemove(key, out removed);
+													}
+												}
 											}
 										}
 									}
