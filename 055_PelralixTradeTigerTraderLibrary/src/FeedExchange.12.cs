@@ -381,12 +381,18 @@ namespace Pelralix.TradeTiger.TraderLibrary
 
                                 // The first line of the joined data holds the length value passed
                                 // to listeners. Empty lines are removed before it is read.
-                                string[] relDataRes = sbRelativeStrengthData.ToString().Split("\n".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
-                                int relStrLength = Convert.ToInt32(relDataRes[0]);
-                                this.SendRelativeStrengthResponse(this, scripCode, relDataRes, relStrLength);
-                                // The buffer and ba are reset so the next request starts clean.
-                                sbRelativeStrengthData.Remove(0, sbRelativeStrengthData.Length);
-                                ba = 0;
+                                try
+                                {
+                                    string[] relDataRes = sbRelativeStrengthData.ToString().Split("\n".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+                                    int relStrLength = Convert.ToInt32(relDataRes[0]);
+                                    this.SendRelativeStrengthResponse(this, scripCode, relDataRes, relStrLength);
+                                }
+                                finally
+                                {
+                                    // The buffer and ba are reset so the next request starts clean.
+                                    sbRelativeStrengthData.Remove(0, sbRelativeStrengthData.Length);
+                                    ba = 0;
+                                }
                             }
                             break;
 
