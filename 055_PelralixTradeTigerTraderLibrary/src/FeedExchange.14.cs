@@ -72,12 +72,12 @@ namespace Pelralix.TradeTiger.TraderLibrary
                                 string[] data = new string[totalSegment * 2];
                                 List<string> tempData = new List<string>();
 
-                                // The first twelve entries (six code/status pairs) are copied
+                                // Up to the first twelve entries (six code/status pairs) are copied
                                 // straight from field 10 onward. Any segments beyond six are read
                                 // from field 23, which leaves fields 22 and onward for the token
                                 // and other data. With eight segments, data holds 16 slots: 12
                                 // from the first block plus 4 from the second.
-                                Array.Copy(Value, lastIndex, data, 0, 3 * 4);
+                                Array.Copy(Value, lastIndex, data, 0, Math.Min(data.Length, 3 * 4));
 
                                 if (totalSegment > 6)
                                 {
