@@ -229,14 +229,12 @@ namespace Pelralix.TradeTiger.TraderLibrary
                 stmWebFile.Close();
                 fileStream.Close();
 
-                // File.Move throws when the target exists, so the old master is deleted first.
-                // After this point a failed unzip leaves no file at srcFileName for ParseMaster to
-                // read.
-                if (File.Exists(srcFileName))
-                    File.Delete(srcFileName);
-
+                // File.Move throws when the target exists, so the old master is deleted first,
+                // but only after a successful unzip, so a failed unzip keeps the old master.
                 if (UnZipFile.UnZipTheFileFromWeb(Constants.ScripMaster_END_USERFILE, exchangename, Path.GetDirectoryName(destFileName), string.Empty, ""))
                 {
+                    if (File.Exists(srcFileName))
+                        File.Delete(srcFileName);
                     // The extracted file is destFileName with the temp prefix removed, and it is
                     // renamed to the regular master name.
                     File.Move(destFileName.Replace(Constants.ScripMaster_TempExchangeName, ""), srcFileName);
@@ -258,6 +256,8 @@ namespace Pelralix.TradeTiger.TraderLibrary
                 {
                     fileStream.Close();
                 }
+                stmWebFile?.Close();
+                httpWebResponse?.Close();
             }
         }
 
@@ -441,7 +441,7 @@ namespace Pelralix.TradeTiger.TraderLibrary
         {
             try
             {
-                if (isAdd && i.Count() <= 10)
+                if (isAdd && queueThread.Count() <= 10)
                 {
                     Thread thread = new Thread(new ThreadStart(ProcessDataQueue));
                     // Worker threads use the application culture rather than the thread default,
@@ -455,10 +455,10 @@ namespace Pelralix.TradeTiger.TraderLibrary
                     queueThread.Add(thread);
                     thread.Start();
                 }
-                else if (i.Count() >= 2)
+                else if (queueThread.Count() >= 2)
                 {
-                    Thread thread = i.ElementAt(i.Count() - 1);
-                    bool threadRemoved = i.Remove(thread);
+                    Thread thread = queueThread.ElementAt(queueThread.Count() - 1);
+                    bool threadRemoved = queueThread.Remove(thread);
                     thread.Join();
                 }
             }
