@@ -182,6 +182,7 @@ namespace Pelralix.TradeTiger.TraderLibrary
                     switch (type)
                     {
                         case Constants.GraphDataType.Historical:
+                            lock (gAvailableHistoricalData)
                             if (gAvailableHistoricalData.Contains(scripcode))
                                 gAvailableHistoricalData.Remove(scripcode);
                             break;
@@ -190,12 +191,14 @@ namespace Pelralix.TradeTiger.TraderLibrary
                         case Constants.GraphDataType.Intraday:
                             if (gAvailableIntradayData.Contains(scripcode))
                                 gAvailableIntradayData.Remove(scripcode);
+                            lock (gAvailableHistoricalData)
                             if (gAvailableHistoricalData.Contains(scripcode))
                                 gAvailableHistoricalData.Remove(scripcode);
                             break;
                         // FilteredData only affects gAvailableGraphData, which is what
                         // IsDailyGraphAvailable reports.
                         case Constants.GraphDataType.FilteredData:
+                            lock (gAvailableGraphData)
                             if (gAvailableGraphData.Contains(scripcode))
                                 gAvailableGraphData.Remove(scripcode);
                             break;
@@ -215,6 +218,7 @@ namespace Pelralix.TradeTiger.TraderLibrary
                 {
                     // Only the first add of a scrip can trigger a query. A repeat add does
                     // nothing, even if the earlier query was skipped.
+                    lock (gAvailableGraphData)
                     if (!gAvailableGraphData.Contains(scripCode))
                     {
                         gAvailableGraphData.Add(scripCode);
@@ -337,12 +341,13 @@ namespace Pelralix.TradeTiger.TraderLibrary
 
         }
         /// <summary>
-        /// This list of threads to stop does not include threadPreFund.
+        /// Stops every thread list that startLivePipe starts.
         /// </summary>
         private void stopLivePipe()
         {
             stopThrends(ref threadPreFeeds);
             stopThrends(ref threadFeeds);
+            stopThrends(ref threadPreFund);
             stopThrends(ref threadGraphData);
             stopThrends(ref threadTopGainerLosers);
             stopThrends(ref threadCategoryPerformance);
