@@ -389,7 +389,7 @@ namespace Pelralix.TradeTiger.TraderLibrary
                                     {
                                         lock (F_Dictionary)
                                         {
-                                            F_Dictionary[f.Symbol] = ReferenceFactory.getFundamentalReference();
+                                            F_Dictionary[f.Symbol] = f;
                                             PluggableFeedAdapter.FireFundamentalEvent(this, f);
                                             // This break leaves the switch from inside the lock;
                                             // the lock statement releases the monitor on the way
