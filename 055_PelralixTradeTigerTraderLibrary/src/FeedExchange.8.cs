@@ -99,11 +99,11 @@ namespace Pelralix.TradeTiger.TraderLibrary
                                     string tknNumber = symbol.Tick.Token + packet.stScripCode.ToString();
                                     PivotData pivot = new PivotData();
                                     pivot.Close = packet.stOHLCData.fcurRate / (float)100;
-                                    // High is filled from flowRate and Low from fhighRate. This is
-                                    // the reverse of the Tick.Update call above, so the two stores
-                                    // disagree on high and low.
-                                    pivot.High = packet.stOHLCData.flowRate / (float)100;
-                                    pivot.Low = packet.stOHLCData.fhighRate / (float)100;
+                                    // High is filled from fhighRate and Low from flowRate, matching
+                                    // the Tick.Update call above, so the two stores agree on high
+                                    // and low.
+                                    pivot.High = packet.stOHLCData.fhighRate / (float)100;
+                                    pivot.Low = packet.stOHLCData.flowRate / (float)100;
                                     pivot.Open = packet.stOHLCData.fopnRate / (float)100;
                                     pivotobj[tknNumber] = pivot;
                                 }
