@@ -51,6 +51,9 @@ namespace Pelralix.TradeTiger.TraderLibrary
                     p_objInfo.TotalBuyQty = (long)NC721A_Helper.GetTotalBuyQty(ticklstml);
                 }
 
+                p_objInfo.LTP = p_objInfo.Rate;
+                p_objInfo.IsFeed = true;
+
             }
             catch (InvalidCastException eX_InvalidCast)
             {
