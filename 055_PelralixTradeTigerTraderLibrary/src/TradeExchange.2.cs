@@ -193,7 +193,7 @@ namespace Pelralix.TradeTiger.TraderLibrary
                             }
                         case Constants.NOTATION_EQUITY_DERIVATIVES:
                             {
-                                scripData = (DerScripMaster)StockBoardDataRegistrar.CheckAndGetScripData(inData[30], inData[19]);
+                                scripData = (DerScripMaster)StockBoardDataRegistrar.CheckAndGetScripData(inData[30].GetExchangeCode(), inData[19]);
                                 if (scripData != null)
                                 {
                                     str.Append(scripData.ScripOnlyDetail()).Append(Constants.SEMICOLON);
@@ -220,7 +220,7 @@ namespace Pelralix.TradeTiger.TraderLibrary
                         case Constants.NOTATION_EQUITY:
                         case Constants.NOTATION_EQUITY_CASH:
                             {
-                                scripData = (CommScripMaster)StockBoardDataRegistrar.CheckAndGetScripData(inData[30], inData[19]);
+                                scripData = (CommScripMaster)StockBoardDataRegistrar.CheckAndGetScripData(inData[30].GetExchangeCode(), inData[19]);
                                 if (scripData != null)
                                 {
                                     str.Append(scripData.ScripOnlyDetail()).Append(Constants.SEMICOLON);
