@@ -378,7 +378,7 @@ using Pelralix.TradeTiger.Global;
             // Init must run before Start or EnQueue, because the queues and thread lists only
             // exist after this point.
             this.mainQueue = new CQueue<string[]>(this.name + "main queue");
-            this.dequeData = new CQueue<string[]>(this.name + "main queue");
+            this.dequeData = new CQueue<string[]>(this.name + "deque data");
             // Both queues are given this same array instance, so changing its contents after Init
             // affects both the main queue and dequeData.
             string[] threadAbortString = new string[] { string.Empty, string.Empty, "$$", string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, "6", string.Empty, "6", "$$" };
