@@ -139,9 +139,7 @@ namespace Pelralix.TradeTiger.TraderLibrary
                                 case Constants.TradeRequestTranCode.Reqres_ScripWiseFONSEQuoteAdTime:
                                     orDesplayts = string.Empty;
                                     ReportData.LastNseFnoRequestID = string.Empty;
-                                    // This branch tests Length >= 12, not Count() < 12 as the
-                                    // other cases do.
-                                    if (inData.Length >= 12)
+                                    if (inData.Length > 12)
                                     {
                                         orDesplayts = inData[12];
                                     }
@@ -163,11 +161,11 @@ namespace Pelralix.TradeTiger.TraderLibrary
                                 case Constants.TradeRequestTranCode.Verifaction_ExistingClientBankBranchWise:
 
                                     string strMsgInfo = string.Empty;
-                                    // Replies with fewer than 12 fields carry their text at index
-                                    // 9, longer ones at index 12. For example, a 10-field reply
+                                    // Replies with up to 12 fields carry their text at index 9,
+                                    // longer ones at index 12. For example, a 12-field reply
                                     // uses inData[9] and a 14-field reply uses inData[12]. The
                                     // same rule is repeated in the cases below.
-                                    if (inData.Count() < 12)
+                                    if (inData.Count() <= 12)
                                     {
                                         strMsgInfo = inData[9];
                                     }
@@ -181,7 +179,7 @@ namespace Pelralix.TradeTiger.TraderLibrary
                                 case Constants.TradeRequestTranCode.ReqRes_ForEvery1minFNOQuote:
                                     orDesplayts = string.Empty;
                                     ReportData.LastNseFnoRequestID = string.Empty;
-                                    if (inData.Length >= 12)
+                                    if (inData.Length > 12)
                                     {
                                         orDesplayts = inData[12];
                                     }
@@ -224,7 +222,7 @@ namespace Pelralix.TradeTiger.TraderLibrary
 
                                 case Constants.TradeRequestTranCode.ReqRes_GeneralMessage:
                                     string strMsgGeneral = string.Empty;
-                                    if (inData.Count() < 12)
+                                    if (inData.Count() <= 12)
                                     {
                                         strMsgGeneral = inData[9];
                                     }
@@ -251,7 +249,7 @@ namespace Pelralix.TradeTiger.TraderLibrary
                                     // passed on.
                                     OnGeneralMessage(Utility.GetTranCode(Orheader), string.Empty);
                                     string strMsgMessenger = string.Empty;
-                                    if (inData.Count() < 12)
+                                    if (inData.Count() <= 12)
                                     {
                                         strMsgMessenger = inData[9];
                                     }
@@ -268,7 +266,7 @@ namespace Pelralix.TradeTiger.TraderLibrary
                                 case Constants.TradeRequestTranCode.ReqRes_EquityEquityHoldingData:
                                     orDesplayts = string.Empty;
                                     ReportData.LastMFRequestID = string.Empty;
-                                    if (inData.Length >= 12)
+                                    if (inData.Length > 12)
                                     {
                                         orDesplayts = inData[12];
                                     }
@@ -286,7 +284,7 @@ namespace Pelralix.TradeTiger.TraderLibrary
                                 case Constants.TradeRequestTranCode.ReqRes_MFClientLedger:
                                     orDesplayts = string.Empty;
                                     ReportData.LastMFRequestID = string.Empty;
-                                    if (inData.Length >= 12)
+                                    if (inData.Length > 12)
                                     {
                                         orDesplayts = inData[12];
                                     }
@@ -302,7 +300,7 @@ namespace Pelralix.TradeTiger.TraderLibrary
 
                                 case Constants.TradeRequestTranCode.ReqRes_ForAllExchCliBill:
                                     string strInData = string.Empty;
-                                    if (inData.Count() < 12)
+                                    if (inData.Count() <= 12)
                                     {
                                         strInData = inData[9];
                                     }
@@ -330,7 +328,7 @@ namespace Pelralix.TradeTiger.TraderLibrary
 
                                 case Constants.TradeRequestTranCode.ReqRes_DWBankDet:
                                     string strMsgBankDet = string.Empty;
-                                    if (inData.Count() < 12)
+                                    if (inData.Count() <= 12)
                                     {
                                         strMsgBankDet = inData[9];
                                     }
@@ -349,7 +347,7 @@ namespace Pelralix.TradeTiger.TraderLibrary
 
                                 case Constants.TradeRequestTranCode.DealerDealerEnquiryStatus_Notify:
                                     string strMsgSelection = string.Empty;
-                                    if (inData.Count() < 12)
+                                    if (inData.Count() <= 12)
                                     {
                                         strMsgSelection = inData[9];
                                     }
@@ -370,7 +368,7 @@ namespace Pelralix.TradeTiger.TraderLibrary
 
                                 case Constants.TradeRequestTranCode.ReqRes_CustFileDownload:
                                     string strMsgReqCustFileDw = string.Empty;
-                                    if (inData.Count() < 12)
+                                    if (inData.Count() <= 12)
                                     {
                                         strMsgReqCustFileDw = inData[9];
                                     }
@@ -395,7 +393,7 @@ namespace Pelralix.TradeTiger.TraderLibrary
 
                                 case Constants.TradeRequestTranCode.ReqRes_For117QuoteScripList:
                                     string strMsgLast117Data = string.Empty;
-                                    if (inData.Count() < 12)
+                                    if (inData.Count() <= 12)
                                     {
                                         strMsgLast117Data = inData[9];
                                     }
@@ -414,7 +412,7 @@ namespace Pelralix.TradeTiger.TraderLibrary
 
                                 case Constants.TradeRequestTranCode.ReqRes_SaveEConfigRData:
                                     string strMsgSaveEConfigData = string.Empty;
-                                    if (inData.Count() < 12)
+                                    if (inData.Count() <= 12)
                                     {
                                         strMsgSaveEConfigData = inData[9];
                                     }
@@ -438,7 +436,7 @@ namespace Pelralix.TradeTiger.TraderLibrary
                                     break;
                                 case Constants.TradeRequestTranCode.ReqRes_SaveSegmentConfigRData:
                                     string strMsgSaveSconfigData = string.Empty;
-                                    if (inData.Count() < 12)
+                                    if (inData.Count() <= 12)
                                     {
                                         strMsgSaveSconfigData = inData[9];
                                     }
@@ -554,7 +552,7 @@ namespace Pelralix.TradeTiger.TraderLibrary
 
                                     ReportData.LastMFRequestID = string.Empty;
                                     string strInputParam = string.Empty;
-                                    if (inData.ToArray().Count() < 12)
+                                    if (inData.ToArray().Count() <= 12)
                                     {
                                         strInputParam = inData[9];
                                     }
