@@ -99,7 +99,7 @@ namespace Pelralix.PridaNia.BelriNo
 		{
 			get
 			{
-				return BitConverter.ToInt16(this.recordCount, 0);
+				return BitConverter.ToInt32(this.recordCount, 0);
 			}
 			set
 			{
@@ -207,7 +207,7 @@ namespace Pelralix.PridaNia.BelriNo
 			stringBuilder.Append("Header:115");
 			// The item getter rebuilds the array on every call, so each loop pass parses all
 			// records again.
-			if (this.responseData != null && this.CashOrderDetailsReportResponseItems.Length != 0)
+			if (this.responseData != null && this.responseData.Length != 0 && this.CashOrderDetailsReportResponseItems.Length != 0)
 			{
 				for (int i = 0; i < this.CashOrderDetailsReportResponseItems.Length; i++)
 				{
