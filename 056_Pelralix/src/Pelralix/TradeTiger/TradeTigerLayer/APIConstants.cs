@@ -132,7 +132,10 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 		{
 			byte[] Data=new byte[ArraySize];
 			if(Str!=null)
-				System.Text.UTF8Encoding.UTF8.GetBytes(Str, 0, Str.Length > ArraySize ? ArraySize : Str.Length, Data, 0);
+			{
+				byte[] encoded = System.Text.UTF8Encoding.UTF8.GetBytes(Str);
+				Array.Copy(encoded, 0, Data, 0, encoded.Length > ArraySize ? ArraySize : encoded.Length);
+			}
 			return Data;
 		}	
 		#endregion
