@@ -177,8 +177,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 byte[] bytMessageToLength = BitConverter.GetBytes(Convert.ToInt16(this.MessageTo.Length.ToString()));
                 byte[] bytMessageFromLength = BitConverter.GetBytes(Convert.ToInt16(this.MessageFrom.Length.ToString()));
 
-                Buffer.BlockCopy(bytdataLength, 0, ExchangeStruct, intPos, 2);
-                intPos += 2;
+                Buffer.BlockCopy(bytdataLength, 0, ExchangeStruct, intPos, 4);
+                intPos += 4;
                 Buffer.BlockCopy(bytuserId, 0, ExchangeStruct, intPos, bytuserId.Length);
                 intPos += 4;
                 Buffer.BlockCopy(bytexchange1, 0, ExchangeStruct, intPos, 2);
