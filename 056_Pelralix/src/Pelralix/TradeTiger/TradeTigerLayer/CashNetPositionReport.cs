@@ -440,9 +440,9 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             sb.Append("   reserved: ");
             if (reserved != null)
             {
-                sb.Append(reserved);
+                sb.Append(BitConverter.ToString(reserved));
             }
-            // A byte array appended here prints its type name and not its contents.
+            // The reserved bytes are printed as hex pairs.
             sb.Append("   " + Environment.NewLine);
             return sb.ToString();
         }
