@@ -29,8 +29,10 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
             get
             {
-                // This assumes every row has the same length as the first one, and that the buffer
-                // is not empty.
+                // This assumes every row has the same length as the first one. An empty buffer
+                // gives no rows.
+                if (NetPositionReportResponseLength == 0)
+                    return new CashNetPositionReport[0];
                 int headerLen = BitConverter.ToInt32(netPositionReportResponse, 0);
                 // Trailing bytes that do not fill a whole row are dropped by the integer division.
                 int reportCount = (NetPositionReportResponseLength) / headerLen;
@@ -88,7 +90,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
         public int RecordCount
         {
-            get { return BitConverter.ToInt32(recordCount, 0); }
+            // A count that was never set reads as zero.
+            get { return recordCount != null ? BitConverter.ToInt32(recordCount, 0) : 0; }
             set { recordCount = BitConverter.GetBytes(value); }
         }
 
@@ -105,11 +108,16 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 		        offset += DataLengthsLength;
 		        Buffer.BlockCopy(BitConverter.GetBytes(TransCode), 0, ExchangeStruct, offset, sizeof(short));
 		        offset += sizeof(short);
-		        // This throws if RecordCount was never set. The catch then logs the error and the
-		        // method returns null.
-		        Buffer.BlockCopy(recordCount, 0, ExchangeStruct, offset, RecordCountLength);
+		        // If RecordCount was never set, the field is left as zero.
+		        if (recordCount != null)
+		        {
+			        Buffer.BlockCopy(recordCount, 0, ExchangeStruct, offset, RecordCountLength);
+		        }
 		        offset += RecordCountLength;	        	
-		        Buffer.BlockCopy(netPositionReportResponse, 0, ExchangeStruct, offset, NetPositionReportResponseLength);
+		        if (netPositionReportResponse != null)
+		        {
+			        Buffer.BlockCopy(netPositionReportResponse, 0, ExchangeStruct, offset, NetPositionReportResponseLength);
+		        }
 		        offset += NetPositionReportResponseLength;
 		        if (reserved != null)
 		        {
@@ -172,8 +180,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 .Append("   TransCode : " + TransCode)
                 .Append("   RecordCount : " + RecordCount);
             sb.Append("   Item :");
-            // The getter rebuilds every row on each access, and it throws when the buffer is
-            // missing or empty. Only the first row is printed.
+            // The getter rebuilds every row on each access, and it returns no rows when the
+            // buffer is missing or empty. Only the first row is printed.
             if (netPositionReportResponseItems != null)
             {
                 if (netPositionReportResponseItems.Length != 0)
@@ -185,7 +193,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             sb.Append("   reserved :");
             if (reserved != null)
             {
-                sb.Append(reserved);
+                sb.Append(BitConverter.ToString(reserved));
             }
             return sb.ToString();
         }
@@ -194,6 +202,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
             // Despite its name, this returns the number of rows (buffer length divided by the
             // first row's size), not the length of a row.
+            if (NetPositionReportResponseLength == 0)
+                return 0;
             return (NetPositionReportResponseLength) / BitConverter.ToInt32(netPositionReportResponse, 0);
         }
 
