@@ -99,9 +99,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
         public int RecordCount
         {
-            // Only the low two bytes of the four-byte field are read, so a count above 32767 comes
-            // back wrong or negative.
-            get { return BitConverter.ToInt16(_recordCount, 0); }
+            // All four bytes of the field are read as the count.
+            get { return BitConverter.ToInt32(_recordCount, 0); }
             // BitConverter.GetBytes on an int gives exactly the four bytes RecordCountLength
             // reserves.
             set { _recordCount = BitConverter.GetBytes(value); ; }
@@ -126,9 +125,11 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                     System.Buffer.BlockCopy(_recordCount, 0, ExchangeStruct, pos, RecordCountLength);
                 }
                 pos = pos + RecordCountLength;
-                // BlockCopy throws on a null source, so a message with no records assigned is
-                // reported and null is returned.
-                System.Buffer.BlockCopy(_cashOrder, 0, ExchangeStruct, pos, CashOrderReportResponseLength);
+                // A message with no records assigned writes an empty record block.
+                if (_cashOrder != null)
+                {
+                    System.Buffer.BlockCopy(_cashOrder, 0, ExchangeStruct, pos, CashOrderReportResponseLength);
+                }
                 pos = pos + CashOrderReportResponseLength;
                 if (reserved != null)
                 {
