@@ -1118,7 +1118,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             value.Append("AllOrNone:" + AllOrNone);
             value.Append("OpenOrClose:" + OpenOrClose);
             value.Append("FnoOrderType:" + FnoOrderType);
-            value.Append("FnoSquareOff" + FnoSquareOff);
+            value.Append("FnoSquareOff:" + FnoSquareOff);
             value.Append("ProductCode:" + ProductCode);
             // A null reserved array prints as empty instead of throwing. These bytes are decoded
             // with Encoding.Default, so the text depends on the machine's code page.
