@@ -150,8 +150,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             get
             {
                 // Only the low two bytes are read, so counts above Int16.MaxValue come back
-                // wrapped.
-                return BitConverter.ToInt16(recordCount, 0);
+                // wrapped. A count that was never set reads as zero.
+                return recordCount != null ? BitConverter.ToInt16(recordCount, 0) : 0;
             }
 
             set
@@ -197,10 +197,10 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
                 currentPos += RecordCountLength;
 
-                // This throws when no records are set, because Buffer.BlockCopy rejects a null
-                // source even for zero length. The catch below then turns that into a logged null
-                // result.
-                Buffer.BlockCopy(derivativeOrderDetailsRptResponseStruct, 0, ExchangeStruct, currentPos, DerivativeOrderDetailsReportResponseLength);
+                // This is skipped when no records are set, because Buffer.BlockCopy rejects a null
+                // source even for zero length.
+                if (derivativeOrderDetailsRptResponseStruct != null)
+                    Buffer.BlockCopy(derivativeOrderDetailsRptResponseStruct, 0, ExchangeStruct, currentPos, DerivativeOrderDetailsReportResponseLength);
 
                 currentPos += DerivativeOrderDetailsReportResponseLength;
 
@@ -290,7 +290,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
             builder.Append("DerivativeOrderDetailsReportResponseStruct :").AppendLine();
 
-            if (DerivativeOrderDetailsReportResponseItems != null)
+            if (DerivativeOrderDetailsReportResponseLength > 0)
             {
                 if (DerivativeOrderDetailsReportResponseItems.Length > 0)
                 {
