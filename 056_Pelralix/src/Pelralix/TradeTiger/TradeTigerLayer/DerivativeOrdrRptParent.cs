@@ -98,9 +98,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
         public int RecordCount
         {
-            // Only two of the four count bytes are read, so a count above 32767 comes back wrong
-            // or negative.
-            get { return BitConverter.ToInt16(_recordCount, 0); }
+            // All four count bytes are read; a count that was never set reads as zero.
+            get { return _recordCount != null ? BitConverter.ToInt32(_recordCount, 0) : 0; }
             set { _recordCount = BitConverter.GetBytes(value); ; }
 
         }
@@ -123,9 +122,11 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                     System.Buffer.BlockCopy(_recordCount, 0, ExchangeStruct, pos, RecordCountLength);
                 }
                 pos = pos + RecordCountLength;
-                // BlockCopy throws on a null source, so without records assigned this is logged
-                // and null is returned.
-                System.Buffer.BlockCopy(_derOrdrRpt, 0, ExchangeStruct, pos, DerivativeOrdrRptResponseLength);
+                // Without records assigned the record block is left empty.
+                if (_derOrdrRpt != null)
+                {
+                    System.Buffer.BlockCopy(_derOrdrRpt, 0, ExchangeStruct, pos, DerivativeOrdrRptResponseLength);
+                }
                 pos = pos + DerivativeOrdrRptResponseLength;
                 if (reserved != null)
                 {
