@@ -869,8 +869,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public override byte[] StructToByte()
         {
             // Any exception, such as a BlockCopy from a field that was never set, is written to
-            // the error console and not rethrown. Whatever ExchangeStruct holds at that point is
-            // returned, which may be partly filled or left over from an earlier call.
+            // the error console and then rethrown, so a partly filled buffer is never returned.
             try
             {
                 int offset = 0;
@@ -924,8 +923,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 // ReservedLength.
                 Buffer.BlockCopy(BitConverter.GetBytes(dataLength), 0, ExchangeStruct, offset, (int)DataLengthsLength); offset += (int)DataLengthsLength;
                 // Each copy takes exactly the configured width from its buffer. The buffer must be
-                // at least that long, or BlockCopy throws and the catch above returns the partial
-                // result.
+                // at least that long, or BlockCopy throws and the catch below passes the exception
+                // on to the caller.
                 Buffer.BlockCopy(mExchangecode, 0, ExchangeStruct, offset, (int)ExchangeCodeLength); offset += ExchangeCodeLength;
                 Buffer.BlockCopy(mOrderstaus, 0, ExchangeStruct, offset, (int)OrderStatusLength); offset += OrderStatusLength;
 
@@ -976,6 +975,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             catch (Exception genExp)
             {
                 Console.Error.WriteLine(genExp.ToString());
+                throw;
             }
             return ExchangeStruct;
         }
