@@ -94,8 +94,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         }
         private byte[] recordCount;
         /// <summary>
-        /// The record count is a 4-byte field on the wire, whatever width the RecordCount property
-        /// uses.
+        /// The record count is a 4-byte field on the wire.
         /// </summary>
         public short RecordCountLength
         {
@@ -108,9 +107,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
             get
             {
-                // Only the first two bytes of the 4-byte field are converted. On a little-endian
-                // host these are the low-order bytes.
-                return BitConverter.ToInt16(recordCount, 0);
+                // All four bytes of the field are converted.
+                return BitConverter.ToInt32(recordCount, 0);
             }
             set
             {
