@@ -190,8 +190,12 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
             get
             {
-                // Unlike the corporate list, there is no zero-count guard before reading the slice
-                // size. An empty or null block fails here.
+                // With no price records an empty array is returned before reading the slice size.
+                // A null block fails here.
+                if (RecordCount <= 0)
+                {
+                    return new GraphResponseDataItem[0];
+                }
                 int bytePerDataItem = BitConverter.ToInt32(graphResponseDataItemListByte, 0);
 
                 GraphResponseDataItem[] graphResponseDataItems = new GraphResponseDataItem[RecordCount];
