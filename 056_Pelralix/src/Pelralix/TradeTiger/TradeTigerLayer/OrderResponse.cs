@@ -171,12 +171,12 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 // When no count has been loaded, it is worked out from the item block as block
                 // length divided by item size. For example, 120 / 40 gives 3. Only the low two
                 // bytes of that int are written.
-                if (count == null)
+                if (count == null && BulkOrderConfirmLength > 0)
                 {//Initialize Order Count before ordering confirm
                     count = BitConverter.GetBytes(m_OrderConfirmaionItems.Length / BitConverter.ToInt32(m_OrderConfirmaionItems, 0));
                 }
                 //What is length of order Count it is 2 byte
-                Buffer.BlockCopy(count, 0, ExchangeStruct, i, CountLength);
+                Buffer.BlockCopy(count ?? new byte[CountLength], 0, ExchangeStruct, i, CountLength);
                 i = i + CountLength;
 
                 if (m_OrderConfirmaionItems != null)
@@ -283,7 +283,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             aStrOrder.Append("],Reserved=[");
             if (reserved != null)
             {
-                aStrOrder.Append(reserved.ToString());
+                aStrOrder.Append(BitConverter.ToString(reserved));
             }
             aStrOrder.Append("]}");
             return aStrOrder.ToString();
