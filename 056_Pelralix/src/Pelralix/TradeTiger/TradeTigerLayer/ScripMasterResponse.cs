@@ -281,14 +281,15 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             Out.Append("DataLength".PadRight(Constant.PRINT_PADDING) + ": " + this.DataLength.ToString());
             Out.Append("Command".PadRight(Constant.PRINT_PADDING) + ": " + this.TransCode.ToString());
             Out.Append("ExchangeName".PadRight(Constant.PRINT_PADDING) + ": " + this.ExchangeName);
-            // Calling the getter here parses every record, and it is called again below. A bad
-            // payload can make the getter return null, and reading Length then throws.
-            Out.Append("SelialisedScripArray".PadRight(Constant.PRINT_PADDING) + ": " + (this.selialisedScripArray == null ? "null" : this.ScripMasterList.Length.ToString()));
+            // Calling the getter here parses every record once. A bad payload can make the getter
+            // return null, which is printed as null.
+            ScripMasterBase[] scripList = this.selialisedScripArray == null ? null : this.ScripMasterList;
+            Out.Append("SelialisedScripArray".PadRight(Constant.PRINT_PADDING) + ": " + (scripList == null ? "null" : scripList.Length.ToString()));
             Out.Append(" ");
 
             // Only the first record is dumped, to keep the output short.
-            if (this.selialisedScripArray != null && this.ScripMasterList.Length > 0)
-                Out.Append(this.ScripMasterList[0].ToString());
+            if (scripList != null && scripList.Length > 0 && scripList[0] != null)
+                Out.Append(scripList[0].ToString());
             Out.Append("\n");
             return Out.ToString();
         }
