@@ -62,7 +62,10 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                     }
                     // Enqueued right away, without waiting for the posted UI add, so the buffer
                     // can hold a basket before its row is shown.
-                    buffer.Enqueue(qItm);
+                    lock (buffer)
+                    {
+                        buffer.Enqueue(qItm);
+                    }
                 }
             }
             catch (Exception ex)
@@ -120,7 +123,11 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 {
                     while (buffer.Count != 0)
                     {
-                        Pelralix.TradeTiger.Global.BulkOrderRequestCommodity tmpCmty = buffer.Dequeue();
+                        Pelralix.TradeTiger.Global.BulkOrderRequestCommodity tmpCmty;
+                        lock (buffer)
+                        {
+                            tmpCmty = buffer.Dequeue();
+                        }
 
                         // Suffix index starts at 1 because part 0 of OrderNo is the shared prefix.
                         // For example, "R1#a#b" with two orders gives "R1#a" and "R1#b". An order
@@ -219,6 +226,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 if (IsAlgoProcess)
                 {
                     LstBulkOrderRequestItems.ItemsSource = null;
+                    LstBulkOrderRequestItems.Items.Clear();
                     IsAlgoProcess = false;
                     IsOrdersPushed = false;
                     Hide();
