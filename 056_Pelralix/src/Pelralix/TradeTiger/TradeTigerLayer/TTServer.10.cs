@@ -107,8 +107,9 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 }
                 else if (Instrument == global::TradeTiger.StringTable.Get(19492) || Instrument == "NSEFO")
                 {
-                    if (Pelralix.TradeTiger.Global.Constants.TradeStatus.OPEN == CheckTradeValidity_NSNCOMDX())
+                    if (Pelralix.TradeTiger.Global.Constants.TradeStatus.OPEN == CheckTradeValidity_NSEFO())
                     {
+                        Instrument = "NSEFO";
                     }
                     else
                     {
@@ -120,6 +121,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 {
                     if (Pelralix.TradeTiger.Global.Constants.TradeStatus.OPEN == CheckTradeValidity_NSECDX())
                     {
+                        Instrument = "NSECDX";
                     }
                     else
                     {
@@ -131,6 +133,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 {
                     if (Pelralix.TradeTiger.Global.Constants.TradeStatus.OPEN == CheckTradeValidity_IDEX())
                     {
+                        Instrument = "BSECOMDEX";
                     }
                     else
                     {
