@@ -555,7 +555,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                                                     // The cast to CashScripMaster throws if GetScrip
                                                     // returns another type. A null result throws on
                                                     // .ScripName. Either way the exception goes to the
-                                                    // rethrowing catch below.
+                                                    // row catch below.
                                                     if (!string.IsNullOrEmpty(((CashScripMaster)ScripMaster.GetScrip(item.Exchange, item.ScripKey)).ScripName))
                                                     {
                                                         item.ScripName = ((CashScripMaster)ScripMaster.GetScrip(item.Exchange, item.ScripKey)).ScripName;
@@ -591,12 +591,11 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                                                 item.NetBodAmount = Convert.ToDouble(val[Array.IndexOf(paramName, Strings.Get(33539))]);
                                                 responseColl.Add(item);
                                             }
-                                            catch (Exception)
+                                            catch (Exception err)
                                             {
-                                                // Unlike other reports, a failing row is rethrown.
-                                                // One bad row aborts the whole position report and
-                                                // skips the cleanup below.
-                                                throw;
+                                                // As in other reports, a failing row is logged and
+                                                // skipped, and the remaining rows are still reported.
+                                                APILogger.Instance.Error(err.ToString());
                                             }
                                         }
                                         if (responseColl.Count > 0)
@@ -647,8 +646,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                             }
                             catch (Exception err)
                             {
-                                // Reached on the rethrow above. Only the fixed message and
-                                // exception are logged, and the request stays pending.
+                                // Reached when the report as a whole fails. Only the fixed message
+                                // and exception are logged, and the request stays pending.
                                 APILogger.Instance.LogException(Strings.Get(33653), err);
                             }
                             #endregion
