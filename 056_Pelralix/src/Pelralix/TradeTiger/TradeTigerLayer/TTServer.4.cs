@@ -124,9 +124,9 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                             else if (objRisportResponse.Exchange == ExchangeTypeEN.FNO.GetDescription())
                                 objRisportResponse.Exchange = OptionTypeEN.XX.GetDescription();
                             objRisportResponse.OrderNumber = arrStringData[26].ToInt();
-                            // Trigger price is read as an integer in this layout, so a fractional
-                            // value is not kept.
-                            objRisportResponse.TriggerPrice = arrStringData[28].ToInt();
+                            // Trigger price is read as a double in this layout, so a fractional
+                            // value is kept.
+                            objRisportResponse.TriggerPrice = arrStringData[28].ToDouble();
                             objRisportResponse.BuyOrSell = arrStringData[31].ToString();
                             objRisportResponse.Message = arrStringData[32].ToString();
                             objRisportResponse.OrderStatus = arrStringData[33].ToString();
@@ -156,9 +156,9 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                             objRisportResponse.Price = arrStringData[22].ToDouble();
                             objRisportResponse.ProCli = arrStringData[21].ToInt();
                             objRisportResponse.Instrument = arrStringData[23];
-                            // Trade price is read as an integer in this layout, unlike the double
-                            // used in the first group.
-                            objRisportResponse.TradePrice = arrStringData[25].ToInt();
+                            // Trade price is read as a double in this layout, as in the first
+                            // group.
+                            objRisportResponse.TradePrice = arrStringData[25].ToDouble();
                             objRisportResponse.Quantity = arrStringData[24].ToInt();
                             objRisportResponse.OrderStatus = arrStringData[36].ToString();
                             break;
@@ -445,7 +445,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 }
                 //General Message
 
-                if (strData[7].CompareEquals(ExchangeServerCode.pRequestTypeGeneralMsg) && strData.Length >= 9)
+                if (strData[7].CompareEquals(ExchangeServerCode.pRequestTypeGeneralMsg) && strData.Length > 9)
                 {
                     GeneralMessage objGenaralMessage = new GeneralMessage();
                     // Code 99 marks a general message for the client.
