@@ -202,7 +202,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                         orderItem.BuySell = ReplyType.BuySell;
                         // Market orders are sent with price and trigger price forced to zero,
                         // whatever the reply carried.
-                        if (orderItem.ProductType.Trim().Equals(Constants.PRODUCT_MARKET))
+                        if (orderItem.OrderType.Trim().Equals(Constants.PRODUCT_MARKET))
                         {
                             orderItem.OrderPrice = Constants.STR_ZERO;
                             orderItem.TriggerPrice = Constants.STR_ZERO;
