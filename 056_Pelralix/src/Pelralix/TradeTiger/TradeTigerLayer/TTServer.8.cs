@@ -124,12 +124,11 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                                 }
                                 else
                                 {
-                                    // For a single type whose condition matches, the rule is
-                                    // reversed: equality refuses, so the entry acts as a block on
-                                    // that one type.
+                                    // For a single type whose condition matches, newOrderType must
+                                    // equal that type, otherwise the request is refused at once.
                                     if (obOrderType.Equals(orderTypes[1]))
                                     {
-                                        if (orderTypes[0].Equals(newOrderType))
+                                        if (!orderTypes[0].Equals(newOrderType))
                                             return false;
 
                                     }
