@@ -139,7 +139,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                                             OrderUpdateBroadcast(strMessage, message.OrdList[0].UserId, 0, message.OrderNo, "ORDERS");
                                         }
 
-                                        if (string.Equals(message.OrdList[0].PC, "blt") && string.Equals(message.OrdList[0].PC, "blb"))
+                                        if (string.Equals(message.OrdList[0].PC, "blt") || string.Equals(message.OrdList[0].PC, "blb"))
                                         {
                                             strMessage = "Acknowledgment Rejected for BLT/BLB Orders";
                                             OrderUpdateBroadcast(strMessage, message.OrdList[0].UserId, 0, message.OrderNo, "ORDERS");
