@@ -166,7 +166,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                     {
                         // OnMarketDepth is called with false so the handler can drop its own
                         // subscription before the key leaves the context list.
-                        MarketDepthVO response = OnMarketDepth(MarketDepthRequest, false);
+                        MarketDepthVO response = ProcessMarketDepth(MarketDepthRequest, false);
                         bool reasponse = LstRepeatCount.Remove(strMktDepthRequest);
                         APILogger.Instance.Info("Removing market depth from context : " + MarketDepthRequest.Exchange + MarketDepthRequest.ScripCode + " Context : " + String.Join(",", LstRepeatCount));
                         modata.Message = "Market Depth " + strMktDepthRequest + " removed successfully from exist-context.";
