@@ -92,9 +92,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
                 // Total message length counted in bytes: the length field, a 2-byte struct code,
                 // the 2-byte count, every fixed-width scrip slot and the reserved block.
-                // Dereferences scripList, so it throws when no scrips are set and the catch
-                // returns null.
-                this.dataLength = this.DataLengthsLength + 2 + this.CountLength + this.scripList.Length + this.ReservedLength;
+                // When no scrips are set the scrip block is empty.
+                this.dataLength = this.DataLengthsLength + 2 + this.CountLength + (scripList == null ? 0 : scripList.Length) + this.ReservedLength;
                 this.ExchangeStruct = new byte[this.dataLength];
 
                 Array.Copy(BitConverter.GetBytes(dataLength), 0, ExchangeStruct, pos, this.DataLengthsLength);
@@ -114,8 +113,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 if (scripList != null)
                 {
                     Array.Copy(scripList, 0, ExchangeStruct, pos, this.scripList.Length);
+                    pos += scripList.Length;
                 }
-                pos += scripList.Length;
 
                 if (reserved != null)
                 {
@@ -123,8 +122,9 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 }
                 return ExchangeStruct;
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                GeneralEvents.Reference.RaiseOnLogger(null, e.ToString());
                 return null;
             }
         }
