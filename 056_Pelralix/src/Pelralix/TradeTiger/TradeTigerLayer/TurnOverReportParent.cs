@@ -197,9 +197,10 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 			}
 			catch (Exception ex)
 			{
-				// Exceptions are logged and swallowed. Fields read before the failure keep their
+				// Exceptions are logged and rethrown. Fields read before the failure keep their
 				// new values, and later fields keep their old ones.
 				global::A.RMY.A(global::A.OJY.A(), global::A.NJY.A(ex));
+				throw;
 			}
 		}
 
