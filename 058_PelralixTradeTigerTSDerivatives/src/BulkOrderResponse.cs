@@ -106,10 +106,10 @@ namespace Pelralix.TradeTiger.TS.Derivatives
                 {
                     if (s.Contains(Common.EQUALS))
                     {
-                        // Only the text before the first and second equals sign is kept. In
-                        // "k=a=b" the key is "k" and the value is "a"; anything after a second
-                        // equals sign is lost.
+                        // The key is the text before the first equals sign and the value is
+                        // everything after it. In "k=a=b" the key is "k" and the value is "a=b".
                         string[] values = s.Split(Common.EQUALS_CHAR);
+                        values[1] = string.Join(Common.EQUALS, values, 1, values.Length - 1);
                         // Add throws on a repeated key. The catch then clears IsParsed and stops,
                         // so the pairs read before the repeat stay while everything after it is
                         // dropped.
