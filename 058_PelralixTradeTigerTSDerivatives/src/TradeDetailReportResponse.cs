@@ -161,8 +161,8 @@ namespace Pelralix.TradeTiger.TS.Derivatives
             }
             set
             {
-                // "0" formatting rounds to a whole number. ExecPrice = 250.4f is stored as "250".
-                reportResponse["SDEXPR"] = value.ToString("0");
+                // Stored without rounding to a whole number.
+                reportResponse["SDEXPR"] = value.ToString("R");
             }
         }
         public float TradeValue
@@ -173,7 +173,7 @@ namespace Pelralix.TradeTiger.TS.Derivatives
             }
             set
             {
-                reportResponse["SDTVAL"] = value.ToString("0");
+                reportResponse["SDTVAL"] = value.ToString("R");
             }
         }
         public string OrderId
@@ -237,7 +237,7 @@ namespace Pelralix.TradeTiger.TS.Derivatives
         {
             get
             {
-                // Kept as text, so no rounding applies, unlike ExecPrice.
+                // Kept as text, so no conversion applies, unlike ExecPrice.
                 return reportResponse["SDSTRKPRC"];
             }
             set
