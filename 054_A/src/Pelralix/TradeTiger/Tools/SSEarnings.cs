@@ -73,8 +73,9 @@ namespace Pelralix.TradeTiger.Tools
             {
                 SmartSearchWindow ssw = sender as SmartSearchWindow;
                 GC.SuppressFinalize(parameters);
-                // Entries accumulate in the existing map. Calling again on the same instance
-                // throws on the duplicate ScripName, which Search catches.
+                // Each search starts with a fresh map, so a repeat call on this instance
+                // does not carry over earlier entries.
+                parameters = new Dictionary<SSConstants.SS_Params, Object>();
                 Search(ssw, SsInput.Scrips, SearchWords);
                 return this;
             }
