@@ -69,8 +69,9 @@ namespace Pelralix.TradeTiger.Tools
             {
                 SmartSearchWindow ssw = sender as SmartSearchWindow;
                 GC.SuppressFinalize(parameters);
-                // The map is never cleared. A second call on the same instance hits Add with an
-                // existing ScripName key and throws; Search catches and reports it.
+                // Each search starts with a fresh map, so a repeat call on this instance
+                // does not carry over earlier entries.
+                parameters = new Dictionary<SSConstants.SS_Params, Object>();
                 Search(ssw, SsInput.Scrips, SearchWords);
                 return this;
             }
