@@ -23,19 +23,21 @@ namespace Pelralix.TradeTiger.Tools
 
         public static void LoadFAQsFromExcel()
         {
+            Microsoft.Office.Interop.Excel.Application excelObj = null;
+            Microsoft.Office.Interop.Excel.Workbook wb = null;
             try
             {
                 // loading faq's from excel files.
 
-                Microsoft.Office.Interop.Excel.Application excelObj = new Microsoft.Office.Interop.Excel.Application();
+                excelObj = new Microsoft.Office.Interop.Excel.Application();
 
                 // Resolved against the current working directory, not the executable's folder.
                 string ExcelData = Path.GetFullPath(@"SystemDirectory\Query.xlsx");
 
-                Microsoft.Office.Interop.Excel.Workbook wb = excelObj.Workbooks.Open(ExcelData);
+                wb = excelObj.Workbooks.Open(ExcelData);
 
                 int count = wb.Worksheets.Count;
-                for (int Sheet = 1; Sheet < count; Sheet++)
+                for (int Sheet = 1; Sheet <= count; Sheet++)
                 {
                     dynamic obj_sheet = wb.Worksheets[Sheet];
 
@@ -62,8 +64,10 @@ namespace Pelralix.TradeTiger.Tools
                             // row 2.
                             for (int j = 2; j <= rowcount; j++)
                             {
+                                Aliasname = new List<string>();
+                                Keyword = new List<string>();
 
-                                for (int i = 2; i < col_count; i++)
+                                for (int i = 2; i <= col_count; i++)
                                 {
 
                                     if (usedRange.Cells[j, i] != null && usedRange.Cells[j, i].Value2 != null)
@@ -123,22 +127,6 @@ namespace Pelralix.TradeTiger.Tools
 
 
                 }
-
-                // Collecting and running finalizers frees the remaining wrappers obtained through
-                // dynamic before the workbook and Excel are closed.
-                GC.Collect();
-
-                GC.WaitForPendingFinalizers();
-
-                // cleanup 
-
-                wb.Close();
-
-                int dd = Marshal.ReleaseComObject(wb);
-
-                excelObj.Quit();
-                int ddx = Marshal.ReleaseComObject(excelObj);
-
             }
             catch (Exception ex)
             {
@@ -146,6 +134,29 @@ namespace Pelralix.TradeTiger.Tools
                 // Any failure is logged and swallowed; DicFAQs keeps whatever was added before the
                 // error.
                 GeneralEvents.Reference.WriteLog("AHAHA", ex.Message + "@W!2#2$&$#()!" + ex.StackTrace);
+            }
+            finally
+            {
+                // Collecting and running finalizers frees the remaining wrappers obtained through
+                // dynamic before the workbook and Excel are closed, also after a failure.
+                GC.Collect();
+
+                GC.WaitForPendingFinalizers();
+
+                // cleanup 
+
+                if (wb != null)
+                {
+                    wb.Close();
+
+                    int dd = Marshal.ReleaseComObject(wb);
+                }
+
+                if (excelObj != null)
+                {
+                    excelObj.Quit();
+                    int ddx = Marshal.ReleaseComObject(excelObj);
+                }
             }
 
         }
