@@ -94,16 +94,14 @@ namespace Pelralix.TradeTiger.Studies
         {
             get
             {
-                // Min and Max throw on an empty series, so call them only after at least one
-                // result exists.
-                return ResultData[Constants.STUDY_RATE_OF_CHANGE].Min(x => x.Value);
+                return ResultData[Constants.STUDY_RATE_OF_CHANGE].Select(x => x.Value).DefaultIfEmpty(0).Min();
             }
         }
         public float MaxValue
         {
             get
             {
-                return ResultData[Constants.STUDY_RATE_OF_CHANGE].Max(x => x.Value);
+                return ResultData[Constants.STUDY_RATE_OF_CHANGE].Select(x => x.Value).DefaultIfEmpty(0).Max();
             }
         }
 
