@@ -113,17 +113,16 @@ namespace Pelralix.TradeTiger.Studies
         public float NthPrevious(string key, int value) { return StudyRange.NthPrevious(ResultData, key, value); }
         public void GetMinMaxValue(int startIndex, int endIndex, out float minVal, out float maxVal) { StudyRange.GetMinMaxValue(ResultData, startIndex, endIndex, out minVal, out maxVal); }
         /// <summary>
-        /// Min and Max on an empty list throw, so only read these after at least one KST value has
-        /// been stored.
+        /// Both give 0 until a KST value has been stored.
         /// </summary>
         public float MinValue
         {
-            get { return ResultData[Constants.StrategyName.KST].Min(objResult => objResult.Value); }
+            get { return ResultData[Constants.StrategyName.KST].Select(objResult => objResult.Value).DefaultIfEmpty(0).Min(); }
         }
 
         public float MaxValue
         {
-            get { return ResultData[Constants.StrategyName.KST].Max(objResult => objResult.Value); }
+            get { return ResultData[Constants.StrategyName.KST].Select(objResult => objResult.Value).DefaultIfEmpty(0).Max(); }
         }
 
 
