@@ -131,14 +131,14 @@ namespace Pelralix.TradeTiger.Studies
         {
             get
             {
-                return slResult[Constants.RESULT_KEY_RSI].Min(M => (float)M.X2);
+                return slResult[Constants.RESULT_KEY_RSI].Select(M => (float)M.X2).DefaultIfEmpty(0).Min();
             }
         }
         public float MaxValue
         {
             get
             {
-                return slResult[Constants.RESULT_KEY_RSI].Max(M => (float)M.X2);
+                return slResult[Constants.RESULT_KEY_RSI].Select(M => (float)M.X2).DefaultIfEmpty(0).Max();
             }
         }
 
