@@ -120,17 +120,16 @@ namespace Pelralix.TradeTiger.Studies
         public float NthPrevious(string key, int value) { return StudyRange.NthPrevious(ResultData, key, value); }
         public void GetMinMaxValue(int startIndex, int endIndex, out float minVal, out float maxVal) { StudyRange.GetMinMaxValue(ResultData, startIndex, endIndex, out minVal, out maxVal); }
         /// <summary>
-        /// Min and Max throw on an empty result list, so call them only after a smoothed value
-        /// exists.
+        /// Both give 0 until a smoothed value exists.
         /// </summary>
         public float MinValue
         {
-            get { return ResultData[Constants.Parameters.SettingParameters.OutputParameter.OutputParameters[1].OutputKey].Min(objResult => objResult.Value); }
+            get { return ResultData[Constants.Parameters.SettingParameters.OutputParameter.OutputParameters[1].OutputKey].Select(objResult => objResult.Value).DefaultIfEmpty(0).Min(); }
         }
 
         public float MaxValue
         {
-            get { return ResultData[Constants.Parameters.SettingParameters.OutputParameter.OutputParameters[1].OutputKey].Max(objResult => objResult.Value); }
+            get { return ResultData[Constants.Parameters.SettingParameters.OutputParameter.OutputParameters[1].OutputKey].Select(objResult => objResult.Value).DefaultIfEmpty(0).Max(); }
         }
 
         #endregion
