@@ -183,11 +183,15 @@ namespace Pelralix.TradeTiger.Studies
 
 
         /// <summary>
-        /// This replays every stored bar from index 1. The rolling windows and result lists are not
-        /// cleared here, so running it again continues from the previous state.
+        /// This replays every stored bar from index 1. The rolling windows, the signal study and
+        /// the result lists are rebuilt first, so running it again starts from the first bar.
         /// </summary>
         public void Calculate()
         {
+            ValidateParamter();
+            _dicData[Constants.StrategyName.KnowSureThings] = new List<ResultData>();
+            _dicData[Constants.StrategyName.HighestFirstLineBreak] = new List<ResultData>();
+            _dicData[Constants.StrategyName.KST] = new List<ResultData>();
             _iLastIndex = 1;
             foreach (GraphDataItem objItem in _PriceData)
             {
