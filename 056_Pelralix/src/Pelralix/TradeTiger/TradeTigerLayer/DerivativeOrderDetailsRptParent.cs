@@ -29,8 +29,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         /// </summary>
         byte[] derivativeOrderDetailsRptResponseStruct = null;
         /// <summary>
-        /// Four bytes as laid out on the wire, although the getter reads only the first two of
-        /// them.
+        /// Four bytes as laid out on the wire.
         /// </summary>
         byte[] recordCount = null;
 
@@ -149,9 +148,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
             get
             {
-                // Only the low two bytes are read, so counts above Int16.MaxValue come back
-                // wrapped. A count that was never set reads as zero.
-                return recordCount != null ? BitConverter.ToInt16(recordCount, 0) : 0;
+                // All four bytes are read. A count that was never set reads as zero.
+                return recordCount != null ? BitConverter.ToInt32(recordCount, 0) : 0;
             }
 
             set
