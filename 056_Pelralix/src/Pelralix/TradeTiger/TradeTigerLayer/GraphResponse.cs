@@ -91,11 +91,11 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         }
 
         /// <summary>
-        /// Written as four bytes. The getter reads only the low two of them.
+        /// Written and read as four bytes.
         /// </summary>
         public int RecordCount
         {
-            get { return BitConverter.ToInt16(recordCount, 0); }
+            get { return BitConverter.ToInt32(recordCount, 0); }
             set { recordCount = BitConverter.GetBytes(value); }
         }
 
@@ -107,7 +107,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
         public int CorporateCount
         {
-            get { return BitConverter.ToInt16(corporateCount, 0); }
+            get { return BitConverter.ToInt32(corporateCount, 0); }
             set { corporateCount = BitConverter.GetBytes(value); }
         }
 
