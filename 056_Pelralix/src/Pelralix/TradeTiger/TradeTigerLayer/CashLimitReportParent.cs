@@ -97,9 +97,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 		    {
 				get
 				{ 	
-					// This is written as 4 bytes but read back with ToInt16, so only the part that
-					// ToInt16 decodes from those bytes is returned.
-					return   BitConverter.ToInt16(mRecordCount,0);
+					return   BitConverter.ToInt32(mRecordCount,0);
 				}
 			
 				set
