@@ -131,8 +131,11 @@ namespace Pelralix.PridaNia.BelriNo
 					Array.Copy(this.recordCount, 0, this.ExchangeStruct, num, this.RecordCountLength);
 				}
 				num += this.RecordCountLength;
-				// responseData must be set before packing.
-				Array.Copy(this.responseData, 0, this.ExchangeStruct, num, this.CashOrderDetailsReportResponseLength);
+				// With no records assigned the record block is left empty.
+				if (this.responseData != null)
+				{
+					Array.Copy(this.responseData, 0, this.ExchangeStruct, num, this.CashOrderDetailsReportResponseLength);
+				}
 				num += this.CashOrderDetailsReportResponseLength;
 				if (this.reserved != null)
 				{
