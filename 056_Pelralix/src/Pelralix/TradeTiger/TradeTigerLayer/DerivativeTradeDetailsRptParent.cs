@@ -12,7 +12,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
     {
         /// <summary>
         /// Empty record. The trade items and the record count stay null until they are set or
-        /// parsed, so StructToByte and the item getter need both set first.
+        /// parsed.
         /// </summary>
         public DerivativeTradeDetailsRptParent()
         {
@@ -141,9 +141,11 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                     Buffer.BlockCopy(recordCount, 0, ExchangeStruct, length, this.RecordCountLength);
                 }
                 length = length + this.RecordCountLength;
-                // The item block is copied without a null check. If no items were set, this throws
-                // and the method returns null through the catch.
-                Buffer.BlockCopy(derivativeTradeDetailsReportResponseItems, 0, ExchangeStruct, length, this.DerivativeTradeDetailsReportResponseLength);
+                // With no items set the record block is left empty.
+                if (derivativeTradeDetailsReportResponseItems != null)
+                {
+                    Buffer.BlockCopy(derivativeTradeDetailsReportResponseItems, 0, ExchangeStruct, length, this.DerivativeTradeDetailsReportResponseLength);
+                }
                 length = length + this.DerivativeTradeDetailsReportResponseLength;
                 if (reserved != null)
                 {
