@@ -134,9 +134,11 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 }
                 offSet += RecordCountLength;
 
-                // Throws when no records were ever set, because the source array is null. The
-                // exception is caught and logged, and null is returned.
-                Buffer.BlockCopy(_DPSRReportResponse, 0, ExchangeStruct, offSet, DpsrReportResponseLength);
+                // With no records set the record block is left empty.
+                if (_DPSRReportResponse != null)
+                {
+                    Buffer.BlockCopy(_DPSRReportResponse, 0, ExchangeStruct, offSet, DpsrReportResponseLength);
+                }
                 offSet += DpsrReportResponseLength;
 
                 if (reserved != null)
