@@ -126,10 +126,16 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             Array.Copy(BitConverter.GetBytes(TransCode),0, ExchangeStruct,lPosition, 2);
             lPosition = lPosition + 2;
             
+            if(mRecordCount!=null)
+            {
             Array.Copy(mRecordCount,0, ExchangeStruct,lPosition, RecordCountLength);
+            }
             lPosition = lPosition + RecordCountLength;
             
+            if(mCashLimitResponse!=null)
+            {
             Array.Copy(mCashLimitResponse,0, ExchangeStruct,lPosition, CashLimitReportResponseLength);
+            }
             lPosition = lPosition + CashLimitReportResponseLength;
 		    
 		    if(reserved!=null)
