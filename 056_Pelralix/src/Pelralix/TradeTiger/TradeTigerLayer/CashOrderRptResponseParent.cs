@@ -99,8 +99,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
         public int RecordCount
         {
-            // All four bytes of the field are read as the count.
-            get { return BitConverter.ToInt32(_recordCount, 0); }
+            // All four bytes of the field are read as the count; a count never set reads as zero.
+            get { return _recordCount != null ? BitConverter.ToInt32(_recordCount, 0) : 0; }
             // BitConverter.GetBytes on an int gives exactly the four bytes RecordCountLength
             // reserves.
             set { _recordCount = BitConverter.GetBytes(value); ; }
