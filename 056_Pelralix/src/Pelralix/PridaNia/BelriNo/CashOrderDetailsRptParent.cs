@@ -34,7 +34,11 @@ namespace Pelralix.PridaNia.BelriNo
 			get
 			{
 				// The first record's length prefix is used as the size of every record. For
-				// example, 3 records of L bytes give 3L/L = 3 items.
+				// example, 3 records of L bytes give 3L/L = 3 items. No data gives no items.
+				if (this.CashOrderDetailsReportResponseLength == 0)
+				{
+					return new CashOrderDetailsReport[0];
+				}
 				int value = BitConverter.ToInt32(this.responseData, 0);
 				int num = this.CashOrderDetailsReportResponseLength / value;
 				CashOrderDetailsReport[] array = new CashOrderDetailsReport[num];
@@ -99,7 +103,7 @@ namespace Pelralix.PridaNia.BelriNo
 		{
 			get
 			{
-				return BitConverter.ToInt32(this.recordCount, 0);
+				return this.recordCount != null ? BitConverter.ToInt32(this.recordCount, 0) : 0;
 			}
 			set
 			{
@@ -193,11 +197,14 @@ namespace Pelralix.PridaNia.BelriNo
 		}
 
 		/// <summary>
-		/// Uses the same sizing rule as the item getter. It needs non-empty responseData, because
-		/// it reads the first four bytes.
+		/// Uses the same sizing rule as the item getter. No data gives zero.
 		/// </summary>
 		private int CalculateItemCount()
 		{
+			if (this.CashOrderDetailsReportResponseLength == 0)
+			{
+				return 0;
+			}
 			return this.CashOrderDetailsReportResponseLength / BitConverter.ToInt32(this.responseData, 0);
 		}
 
