@@ -91,8 +91,9 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             {
                 var item = new DerivativeOrderDetailsReport();
                 // The record size is taken from the first four bytes of the packed data, which is
-                // the length prefix of the first record. An empty or null buffer makes this call
-                // throw.
+                // the length prefix of the first record. An empty or null buffer gives no items.
+                if (DerivativeOrderDetailsReportResponseLength == 0)
+                    return new DerivativeOrderDetailsReport[0];
                 var length = BitConverter.ToInt32(derivativeOrderDetailsRptResponseStruct, 0);
 
                 // This assumes every record has the size of the first one. For example, 3 records
@@ -322,10 +323,12 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
         /// <summary>
         /// This returns the record count worked out from the packed data and the first record's
-        /// length prefix. It throws on empty data, as the items getter does.
+        /// length prefix. Empty data gives zero.
         /// </summary>
         private int resLength()
         {
+            if (DerivativeOrderDetailsReportResponseLength == 0)
+                return 0;
             return DerivativeOrderDetailsReportResponseLength / BitConverter.ToInt32(derivativeOrderDetailsRptResponseStruct, 0);
         }
 
