@@ -38,7 +38,11 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             {
                 DerivativeTradeDetailsReport objMarket = new DerivativeTradeDetailsReport();
                 // The per-record size is taken as the Int32 held in the first four bytes of the
-                // packed block. The block must therefore hold at least four bytes, or this throws.
+                // packed block. An empty or missing block gives no records.
+                if (this.DerivativeTradeDetailsReportResponseLength == 0)
+                {
+                    return new DerivativeTradeDetailsReport[0];
+                }
                 int length = BitConverter.ToInt32(derivativeTradeDetailsReportResponseItems, 0);
                 // The number of records comes from the packed size divided by that leading value.
                 // For example, a 600-byte block whose first Int32 is 200 yields 3 records. A
@@ -108,7 +112,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             get
             {
                 // All four bytes of the field are converted.
-                return BitConverter.ToInt32(recordCount, 0);
+                return recordCount != null ? BitConverter.ToInt32(recordCount, 0) : 0;
             }
             set
             {
@@ -244,11 +248,15 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         }
 
         /// <summary>
-        /// Uses the same leading-Int32 division as the item getter. It throws when no items are set
-        /// or when that value is zero.
+        /// Uses the same leading-Int32 division as the item getter. No items give zero; a leading
+        /// value of zero throws.
         /// </summary>
         private int getRecordCount()
         {
+            if (this.DerivativeTradeDetailsReportResponseLength == 0)
+            {
+                return 0;
+            }
             int recordCount = this.DerivativeTradeDetailsReportResponseLength / BitConverter.ToInt32(derivativeTradeDetailsReportResponseItems, 0);
             return recordCount;
         }
