@@ -31,8 +31,11 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             get
             {
                 // The first four bytes of the packed records are read as the size of one record,
-                // so every record must begin with its own length. Empty data (zero bytes) makes
-                // this read throw.
+                // so every record must begin with its own length. Empty data gives no records.
+                if (DpsrReportResponseLength == 0)
+                {
+                    return new DPSRReport[0];
+                }
                 int itemLength = BitConverter.ToInt32(_DPSRReportResponse, 0);
                 // Integer division, so trailing bytes that do not make up a whole record are
                 // ignored. Example: 130 bytes with a 40-byte item length gives 3 records.
@@ -95,7 +98,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
             get
             {
-                return BitConverter.ToInt32(_RecordCount, 0);
+                return _RecordCount != null ? BitConverter.ToInt32(_RecordCount, 0) : 0;
             }
             set
             {
@@ -236,7 +239,11 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         private int EachDPSRReport()
         {
             // Returns total bytes divided by the size of the first record, which is a record count
-            // and not a length. It throws if there are no records.
+            // and not a length. It is zero if there are no records.
+            if (DpsrReportResponseLength == 0)
+            {
+                return 0;
+            }
             return DpsrReportResponseLength / BitConverter.ToInt32(_DPSRReportResponse, 0);
         }
         public override string GetStructInfo()
