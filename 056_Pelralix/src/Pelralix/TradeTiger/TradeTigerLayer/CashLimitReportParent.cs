@@ -34,13 +34,17 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 			/// <summary>
 			/// The record size is taken from the first record's own 4-byte length prefix, and the
 			/// buffer is split into pieces of that size. For example, 3 records of 74 bytes give a
-			/// 222-byte buffer, so 222 / 74 = 3 items. An empty or null buffer makes this fail.
+			/// 222-byte buffer, so 222 / 74 = 3 items. An empty or null buffer gives no items.
 			/// </summary>
 			public CashLimitReport[] CashLimitReportResponseItems
 			{
 				get
 				{
 					CashLimitReport mCashLimitReport = new CashLimitReport();
+					if(CashLimitReportResponseLength==0)
+					{
+						return new CashLimitReport[0];
+					}
 					
 					int lLength;
 					lLength = BitConverter.ToInt32(mCashLimitResponse,0);
@@ -97,7 +101,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 		    {
 				get
 				{ 	
-					return   BitConverter.ToInt32(mRecordCount,0);
+					return   mRecordCount!=null ? BitConverter.ToInt32(mRecordCount,0) : 0;
 				}
 			
 				set
@@ -202,8 +206,11 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 		
         private int GetResponseCount()
         { 
-            // This divides by the first record's length prefix, so it fails when there are no
-            // records.
+            // This divides by the first record's length prefix; with no records it is zero.
+            if(CashLimitReportResponseLength==0)
+            {
+                return 0;
+            }
             return CashLimitReportResponseLength/BitConverter.ToInt32(mCashLimitResponse,0); 
         }
 
