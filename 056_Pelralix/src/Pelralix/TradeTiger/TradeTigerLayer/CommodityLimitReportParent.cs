@@ -110,7 +110,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 if (recordCount != null)
                     Buffer.BlockCopy(recordCount, 0, ExchangeStruct, index, RecordCountLength);
                 index += RecordCountLength;
-                Buffer.BlockCopy(commodityLimitReportResponse, 0, ExchangeStruct, index, CommodityLimitReportResponseLength);
+                if (commodityLimitReportResponse != null)
+                    Buffer.BlockCopy(commodityLimitReportResponse, 0, ExchangeStruct, index, CommodityLimitReportResponseLength);
                 index += CommodityLimitReportResponseLength;
                 if (reserved != null)
                     Buffer.BlockCopy(reserved, 0, ExchangeStruct, index, ReservedLength);
