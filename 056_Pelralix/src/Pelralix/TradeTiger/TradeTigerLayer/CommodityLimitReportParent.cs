@@ -24,6 +24,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             get
             {
                 CommodityLimitReport commodityLimitReportPref = new CommodityLimitReport();
+                if (CommodityLimitReportResponseLength == 0)
+                    return new CommodityLimitReport[0];
                 int itemsize = BitConverter.ToInt32(this.commodityLimitReportResponse, 0);
                 int itemscount = CommodityLimitReportResponseLength / itemsize;
                 CommodityLimitReport[] commodityLimitReportResponse = new CommodityLimitReport[itemscount];
@@ -86,7 +88,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
             get
             {
-                return BitConverter.ToInt32(recordCount, 0);
+                return recordCount != null ? BitConverter.ToInt32(recordCount, 0) : 0;
             }
             set
             {
@@ -175,6 +177,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
         private int GetCommodityLimitReportResponseRecordCount()
         {
+            if (CommodityLimitReportResponseLength == 0)
+                return 0;
             return CommodityLimitReportResponseLength / BitConverter.ToInt32(commodityLimitReportResponse, 0);
         }
 
