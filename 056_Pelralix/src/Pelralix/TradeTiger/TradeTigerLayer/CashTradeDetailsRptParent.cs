@@ -135,7 +135,10 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                     Buffer.BlockCopy(this.recordCount, 0, ExchangeStruct, startIndex, this.RecordCountLength);
                 }
                 startIndex += this.RecordCountLength;
-                Buffer.BlockCopy(this.cashTradeDetailsReportResponseItems, 0, ExchangeStruct, startIndex, this.CashTradeDetailsReportResponseLength);
+                if (this.cashTradeDetailsReportResponseItems != null)
+                {
+                    Buffer.BlockCopy(this.cashTradeDetailsReportResponseItems, 0, ExchangeStruct, startIndex, this.CashTradeDetailsReportResponseLength);
+                }
                 startIndex += this.CashTradeDetailsReportResponseLength;
                 if (this.reserved != null)
                 {
