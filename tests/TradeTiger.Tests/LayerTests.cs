@@ -54,6 +54,27 @@ namespace TradeTiger.Tests
         }
 
         [Fact]
+        public void TextOfMoreBytesThanItsSlotIsCutToTheSlot()
+        {
+            Assert.Equal("\u20B910", Encoding.UTF8.GetString(APIConstants.GetPreciseArrayForString("\u20B9100", 5)));
+        }
+
+        [Fact]
+        public void ABaseMessageKeepsEachFieldInPlaceAfterItsFourByteLength()
+        {
+            byte[] packet = new BaseData { LoginID = 9441, Exchange = "NC", TranCode = 7, MessageFrom = "U1", MessageTo = "ADMIN", Data = "hello" }.StructToByte();
+            BaseData back = new BaseData();
+            back.ByteToStruct(packet);
+
+            Assert.Equal(packet.Length, BitConverter.ToInt32(packet, 0));
+            Assert.Equal(9441, back.LoginID);
+            Assert.Equal("NC", back.Exchange);
+            Assert.Equal((short)7, back.TranCode);
+            Assert.Equal("ADMIN", back.MessageTo);
+            Assert.Equal("hello", back.Data);
+        }
+
+        [Fact]
         public void FieldsNeverSetKeepTheirSlotsZeroAndLaterFieldsInPlace()
         {
             byte[] full = NetPositionRow().StructToByte();
