@@ -103,9 +103,8 @@ namespace Pelralix.TradeTiger.TS.Derivatives
             }
             set
             {
-                // Numeric setters format with "0", which rounds to a whole number. BuyRate =
-                // 101.75f is stored as "102", so rates and values lose their fractions when set
-                // through a property.
+                // Quantities are stored as whole numbers; rates and values keep their fractions
+                // ("R"), so BuyRate = 101.75f is stored as "101.75".
                 reportResponse["SARBQTY"] = value.ToString("0");
             }
         }
@@ -117,7 +116,7 @@ namespace Pelralix.TradeTiger.TS.Derivatives
             }
             set
             {
-                reportResponse["SARBBT"] = value.ToString("0");
+                reportResponse["SARBBT"] = value.ToString("R");
             }
         }
         public float BalValue
@@ -128,7 +127,7 @@ namespace Pelralix.TradeTiger.TS.Derivatives
             }
             set
             {
-                reportResponse["SABBVAL"] = value.ToString("0");
+                reportResponse["SABBVAL"] = value.ToString("R");
             }
         }
         public long BuyQty
@@ -150,7 +149,7 @@ namespace Pelralix.TradeTiger.TS.Derivatives
             }
             set
             {
-                reportResponse["SATBBT"] = value.ToString("0");
+                reportResponse["SATBBT"] = value.ToString("R");
             }
         }
         public float BuyValue
@@ -161,7 +160,7 @@ namespace Pelralix.TradeTiger.TS.Derivatives
             }
             set
             {
-                reportResponse["SATBQTYAVL"] = value.ToString("0");
+                reportResponse["SATBQTYAVL"] = value.ToString("R");
             }
         }
         public long SellQty
@@ -183,7 +182,7 @@ namespace Pelralix.TradeTiger.TS.Derivatives
             }
             set
             {
-                reportResponse["SATST"] = value.ToString("0");
+                reportResponse["SATST"] = value.ToString("R");
             }
         }
         public float SellValue
@@ -194,7 +193,7 @@ namespace Pelralix.TradeTiger.TS.Derivatives
             }
             set
             {
-                reportResponse["SATSVAL"] = value.ToString("0");
+                reportResponse["SATSVAL"] = value.ToString("R");
             }
         }
         public float Booked
@@ -207,7 +206,7 @@ namespace Pelralix.TradeTiger.TS.Derivatives
             {
                 // Setting Booked does not update SASMTM or SAMPL, and the constructor's sum is not
                 // rerun, so the three can disagree after assignment.
-                reportResponse["SAMABK"] = value.ToString("0");
+                reportResponse["SAMABK"] = value.ToString("R");
             }
         }
         public float SettledMTMPL
@@ -218,7 +217,7 @@ namespace Pelralix.TradeTiger.TS.Derivatives
             }
             set
             {
-                reportResponse["SASMTM"] = value.ToString("0");
+                reportResponse["SASMTM"] = value.ToString("R");
             }
         }
         public float BookedPL
@@ -229,7 +228,7 @@ namespace Pelralix.TradeTiger.TS.Derivatives
             }
             set
             {
-                reportResponse["SAMPL"] = value.ToString("0");
+                reportResponse["SAMPL"] = value.ToString("R");
             }
         }
         public long NetQty
@@ -251,7 +250,7 @@ namespace Pelralix.TradeTiger.TS.Derivatives
             }
             set
             {
-                reportResponse["SANETRT"] = value.ToString("0");
+                reportResponse["SANETRT"] = value.ToString("R");
             }
         }
         public float NetValue
@@ -262,7 +261,7 @@ namespace Pelralix.TradeTiger.TS.Derivatives
             }
             set
             {
-                reportResponse["SANETVAL"] = value.ToString("0");
+                reportResponse["SANETVAL"] = value.ToString("R");
             }
         }
         public float MarketPrice
@@ -273,7 +272,7 @@ namespace Pelralix.TradeTiger.TS.Derivatives
             }
             set
             {
-                reportResponse["SAMKTPRC"] = value.ToString("0");
+                reportResponse["SAMKTPRC"] = value.ToString("R");
             }
         }
         public float OpenSettledMTMPL
@@ -284,7 +283,7 @@ namespace Pelralix.TradeTiger.TS.Derivatives
             }
             set
             {
-                reportResponse["SAOMTM"] = value.ToString("0");
+                reportResponse["SAOMTM"] = value.ToString("R");
             }
         }
         public float OpenIntradayMTMPL
@@ -295,7 +294,7 @@ namespace Pelralix.TradeTiger.TS.Derivatives
             }
             set
             {
-                reportResponse["SAOITM"] = value.ToString("0");
+                reportResponse["SAOITM"] = value.ToString("R");
             }
         }
         public float UnderlyingPrice
@@ -306,7 +305,7 @@ namespace Pelralix.TradeTiger.TS.Derivatives
             }
             set
             {
-                reportResponse["SAUPRC"] = value.ToString("0");
+                reportResponse["SAUPRC"] = value.ToString("R");
             }
         }
         public float ExerAssgnValue
@@ -317,7 +316,7 @@ namespace Pelralix.TradeTiger.TS.Derivatives
             }
             set
             {
-                reportResponse["SAEAA"] = value.ToString("0");
+                reportResponse["SAEAA"] = value.ToString("R");
             }
         }
         #endregion
