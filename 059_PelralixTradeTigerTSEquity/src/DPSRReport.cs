@@ -160,9 +160,6 @@ c 802=Net Margin
                 p_Data["663"] = value.ToString();
             }
         }
-        /// <summary>
-        /// Float fields are stored rounded to whole numbers when set, so 12.6 is read back as 13.
-        /// </summary>
         public float Value
         {
             get
@@ -171,7 +168,7 @@ c 802=Net Margin
             }
             set
             {
-                p_Data["702"] = value.ToString("0");
+                p_Data["702"] = value.ToString("R");
             }
         }
         public string Tradeable
@@ -215,7 +212,7 @@ c 802=Net Margin
             }
             set
             {
-                p_Data["775"] = value.ToString("0");
+                p_Data["775"] = value.ToString("R");
             }
         }
 
@@ -227,7 +224,7 @@ c 802=Net Margin
             }
             set
             {
-                p_Data["802"] = value.ToString("0");
+                p_Data["802"] = value.ToString("R");
             }
         }
         public string ErrorStatus
