@@ -178,9 +178,7 @@ c 433=Value After Hair cut
             }
             set
             {
-                // The "0" format drops the fraction, so setting 245.75 stores "246" and the getter
-                // then returns 246.
-                p_Data["359"] = value.ToString("0");
+                p_Data["359"] = value.ToString("R");
             }
         }
         public float DPHairCut
@@ -191,7 +189,7 @@ c 433=Value After Hair cut
             }
             set
             {
-                p_Data["375"] = value.ToString("0");
+                p_Data["375"] = value.ToString("R");
             }
         }
         public float ValueBeforeHairCut
@@ -202,7 +200,7 @@ c 433=Value After Hair cut
             }
             set
             {
-                p_Data["396"] = value.ToString("0");
+                p_Data["396"] = value.ToString("R");
             }
         }
         public float ValueAfterHairCut
@@ -213,7 +211,7 @@ c 433=Value After Hair cut
             }
             set
             {
-                p_Data["433"] = value.ToString("0");
+                p_Data["433"] = value.ToString("R");
             }
         }
         /// <summary>
