@@ -101,10 +101,9 @@ namespace Pelralix.TradeTiger.TS.Commodity
                 {
                     if (message.Contains("="))
                     {
-                        // Only parts[0] and parts[1] are used, so a value that itself holds '='
-                        // keeps only the text before its second '='. For example, "A=x=y" stores A
-                        // as "x".
-                        string[] parts = message.Split('=');
+                        // The key is the text before the first '=' and the value everything after
+                        // it. For example, "A=x=y" stores A as "x=y".
+                        string[] parts = message.Split(new[] { '=' }, 2);
                         // A key repeated in the reply makes Add throw. The catch then stops
                         // parsing, keeps the pairs already stored and leaves IsParsed false.
                         OrderDetails.Add(parts[0].Trim(), parts[1].Trim());
