@@ -27,12 +27,14 @@ namespace Pelralix.TradeTiger.TraderLibrary
             if (totalrows > 0 && reponserows > 0)
             {
                 // ba keeps the running row count across RSI packets and is reset
-                // to zero only after a complete batch is delivered. If the total
+                // to zero once a batch is complete, before it is read, so a row
+                // that fails to read does not block later batches. If the total
                 // never matches exactly, for example because a packet is lost, ba
                 // keeps growing and no later batch is published.
                 ba = ba + reponserows;
                 if (totalrows == ba)
                 {
+                    ba = 0;
                     List<RSIDataSelective> lstRSIData = new List<RSIDataSelective>();
                     foreach (FeedStructures.IStructBase ibase in rsidata.objArrayList)
                     {
@@ -58,7 +60,6 @@ namespace Pelralix.TradeTiger.TraderLibrary
                         lstRSIData.Add(objRSIData);
                     }
                     OnRSIRecevied(this, exchange, lstRSIData, refreshAll);
-                    ba = 0;
                 }
             }
         }
