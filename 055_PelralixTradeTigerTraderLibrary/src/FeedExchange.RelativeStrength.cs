@@ -28,10 +28,11 @@ namespace Pelralix.TradeTiger.TraderLibrary
             {
                 // ba keeps the running row count across RSI packets and is reset
                 // to zero once a batch is complete, before it is read, so a row
-                // that fails to read does not block later batches. If the total
-                // never matches exactly, for example because a packet is lost, ba
-                // keeps growing and no later batch is published.
+                // that fails to read does not block later batches. A count past
+                // the total (a lost or repeated packet) restarts with this packet.
                 ba = ba + reponserows;
+                if (ba > totalrows)
+                    ba = reponserows;
                 if (totalrows == ba)
                 {
                     ba = 0;
