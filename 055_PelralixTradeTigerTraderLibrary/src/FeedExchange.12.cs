@@ -376,6 +376,13 @@ namespace Pelralix.TradeTiger.TraderLibrary
                                 StringBuilder _excelData = sbRelativeStrengthData.Append(string.Join("\n", strRes));
                                 if (TotalRecord != ba)
                                 {
+                                    // A count past the total (a lost or repeated chunk) drops the
+                                    // buffer, so the next request starts clean.
+                                    if (ba > TotalRecord)
+                                    {
+                                        sbRelativeStrengthData.Remove(0, sbRelativeStrengthData.Length);
+                                        ba = 0;
+                                    }
                                     break;
                                 }
 
