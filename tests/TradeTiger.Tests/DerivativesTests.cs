@@ -48,5 +48,14 @@ namespace TradeTiger.Tests
 
             Assert.False(new TradeDetailReportResponse("END OF REPORT").IsParsed);
         }
+
+        [Fact]
+        public void ABulkOrderRepliesErrorTextKeepsItsEqualsSigns()
+        {
+            var reply = new BulkOrderResponse("OrderID=O1|ErrorString=Qty=0 not allowed|");
+
+            Assert.True(reply.IsParsed);
+            Assert.Equal("Qty=0 not allowed", reply.ErrorString);
+        }
     }
 }

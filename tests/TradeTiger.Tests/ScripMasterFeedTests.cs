@@ -157,5 +157,26 @@ namespace TradeTiger.Tests
             Assert.Equal(new[] { 40.63m, 40.63m }, answer.Item1.Select(row => row.RSI));
             Assert.Equal(new[] { "NC", "NC" }, answer.Item1.Select(row => row.ExchangeCode));
         }
+
+        // A part of a five-row answer whose other parts are lost leaves its rows counted; the next whole answer still
+        // reaches the analyser.
+        [Fact]
+        public void AnAnswerAfterALostPacketStillReachesTheAnalyser()
+        {
+            NCExchange nc = new NCExchange();
+            var answers = new List<List<RSIDataSelective>>();
+            nc.OnRelativeStrengthByte += (sender, rows, exchange, kind) => answers.Add(rows);
+            string separator = SAConstants.RecordSeperator;
+            Request(string.Concat(SAConstants.Header, "2885,1594", separator, (int)SAConstants.FeedData.RSIAllIndex, separator, "", separator, "NC",
+                separator, "KE", SAConstants.Seperator, SAConstants.EndDeliMetter));
+            string whole = NextMessage((int)Constants.RequestTranCode.RelativeStrength);
+            string[] part = whole.Split('|');
+            part[8] = "5";
+
+            nc.ReadRelativeStrength(string.Join("|", part));
+            nc.ReadRelativeStrength(whole);
+
+            Assert.Equal(new[] { "2885", "1594" }, Assert.Single(answers).Select(row => row.ScripName));
+        }
     }
 }
