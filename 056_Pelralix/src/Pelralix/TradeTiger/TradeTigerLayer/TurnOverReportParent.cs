@@ -32,7 +32,12 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 			get
 			{
 				// The per-record width is read from the start of the record buffer itself. The
-				// leading value of the first record must therefore hold the record size.
+				// leading value of the first record must therefore hold the record size. An empty
+				// buffer gives no records.
+				if (TurnOverReportResponseLength == 0)
+				{
+					return new TurnOverReport[0];
+				}
 				int recordSize = global::A.SIY.A(turnOverReportResponse, 0);
 				// Integer division, so any trailing partial record is dropped. For example, a
 				// 130-byte buffer with 40-byte records gives 3 items, and the last 10 bytes are
@@ -106,7 +111,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 		{
 			get
 			{
-				return global::A.SIY.A(recordCount, 0);
+				// A count that was never set reads as zero.
+				return recordCount != null ? global::A.SIY.A(recordCount, 0) : 0;
 			}
 			set
 			{
@@ -238,6 +244,10 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 		/// </summary>
 		private int GetItemCount()
 		{
+			if (TurnOverReportResponseLength == 0)
+			{
+				return 0;
+			}
 			return TurnOverReportResponseLength / global::A.SIY.A(turnOverReportResponse, 0);
 		}
 
