@@ -120,6 +120,18 @@ namespace TradeTiger.Tests
         }
 
         [Fact]
+        public void AnOrderReplyWithNoConfirmationsIsStillPacked()
+        {
+            byte[] packet = new OrderResponse { TransCode = (short)APIConstants.TransCode.PelralixOrderConfirmation, RequestId = "R1", ExchangeName = "NC" }.StructToByte();
+
+            Assert.NotNull(packet);
+            OrderResponse back = new OrderResponse(packet);
+            Assert.Equal(packet.Length, BitConverter.ToInt32(packet, 0));
+            Assert.Equal(new[] { "R1", "NC" }, new[] { back.RequestId, back.ExchangeName.TrimEnd('\0') });
+            Assert.Equal(0, back.Count);
+        }
+
+        [Fact]
         public void ABasketOrderTravelsWithEachOfItsOrders()
         {
             var first = new BktOrderItem { CustomerID = "C1", ScripToken = "2885", BuySell = "B", OrderQty = 10, OrderPrice = 245050, UpperPrice = 250000, LowerPrice = 240000, ChildSLPrice = 0 };
