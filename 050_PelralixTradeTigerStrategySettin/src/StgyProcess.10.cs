@@ -203,10 +203,10 @@ namespace Pelralix.TradeTiger.StrategySetting
                         objTemp.StgyStatus = (int)StgyStatus.REATEMPT_STARTED_1L;
                     }
 
-                    // SellQty belongs to leg 2 here, so it is added to the first square-off block,
-                    // following the first-sent leg.
-                    objCPParm.BlockedQtySqOf1 += SellQty;
-                    objCPParm.BlockedQtySqOf2 += BuyQty;
+                    // The blocks stay keyed to the strategy leg, as in GenerateNOMCP: BuyQty is
+                    // leg 1's and SellQty leg 2's, though leg 2 is sent first here.
+                    objCPParm.BlockedQtySqOf1 += BuyQty;
+                    objCPParm.BlockedQtySqOf2 += SellQty;
                     if (objet.isStoplossOrder == true)
                         objCPParm.isNewOrderAllowed = false;
                     SaveCPParmInDT(objCPParm);
