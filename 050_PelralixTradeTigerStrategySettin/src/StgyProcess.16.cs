@@ -480,7 +480,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                 objOrder1L.CTCLID = objOrder2L.CTCLID;
                 objOrder1L.ClientCode = objOrder2L.ClientCode;
                 objOrder1L.PeriodCode = objOrder2L.PeriodCode;
-                objOrder1L.New_LimitPrice = (objOrder2L.BuySell == 1 ? 1 : 2);
+                objOrder1L.New_BuySell = (objOrder2L.BuySell == 1 ? 1 : 2);
                 objOrder1L.Exch = 1;
                 objOrder1L.New_Quantity = get_LoginDetailMessage.SqOffLeg2Qty;
                 // The square-off price is scaled down by 100 in the same way as the entry price.
