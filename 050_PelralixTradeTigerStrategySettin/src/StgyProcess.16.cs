@@ -267,7 +267,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                     pnLCalcForPairwiseOrder(objService, l);
                     // Only a partial fill, strictly between 0 and 100 percent, triggers another
                     // matching pass for this category. A full fill or no fill stops here.
-                    double dnExecPerc = (objService.NewLeg1ExecQty / objService.NewLeg1Qty) * 100;
+                    double dnExecPerc = ((double)objService.NewLeg1ExecQty / objService.NewLeg1Qty) * 100;
                     if (dnExecPerc < 100 && dnExecPerc > 0)
                     {
                         clsAmoNewOrderMatch(objService, intExEn, l);
@@ -335,7 +335,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                     pnLCalcForPairwiseOrder(objService, l);
                     // The partial-fill check for this category is based on leg 1 square-off
                     // quantities.
-                    double dnExecPerc = (objService.SqOffLeg1ExecQty / objService.SqOffLeg1Qty) * 100;
+                    double dnExecPerc = ((double)objService.SqOffLeg1ExecQty / objService.SqOffLeg1Qty) * 100;
                     if (dnExecPerc < 100 && dnExecPerc > 0)
                     {
                         clsAmoSqOfOrderMatch(objService, intExEn, l);
