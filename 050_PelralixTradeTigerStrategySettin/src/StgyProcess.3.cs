@@ -531,9 +531,9 @@ namespace Pelralix.TradeTiger.StrategySetting
                                     if (singleOrder.BuySellIndicator == 1)
                                     {
                                         // This is the P&L square-off for a long position. It sends
-                                        // a sell at buyPrice while Profit is at least buyPrice
-                                        // minus AvgExecPrice, with both sides in ×100 units.
-                                        if (singleOrder.Profit >= (buyPrice - singleOrder.AvgExecPrice))
+                                        // a sell at buyPrice once buyPrice minus AvgExecPrice
+                                        // reaches Profit, with both sides in ×100 units.
+                                        if (singleOrder.Profit <= (buyPrice - singleOrder.AvgExecPrice))
                                         {
                                             var orderMaster1L = new Order1Leg();
                                             orderMaster1L.DealerId = DealerID;
@@ -591,9 +591,9 @@ namespace Pelralix.TradeTiger.StrategySetting
                                     else
                                     {
                                         // This is the P&L square-off for a short position. It
-                                        // sends a buy at sellPrice while Profit is at least
-                                        // AvgExecPrice minus sellPrice.
-                                        if (singleOrder.Profit >= (singleOrder.AvgExecPrice - sellPrice))
+                                        // sends a buy at sellPrice once AvgExecPrice minus
+                                        // sellPrice reaches Profit.
+                                        if (singleOrder.Profit <= (singleOrder.AvgExecPrice - sellPrice))
                                         {
                                             var orderMaster1L = new Order1Leg();
                                             orderMaster1L.DealerId = DealerID;
@@ -1047,7 +1047,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                     {
                                         // In this mode the P&L square-off is the same price
                                         // comparison as in the price mode. It does not use greeks.
-                                        if (singleOrder.Profit >= (buyPrice - singleOrder.AvgExecPrice))
+                                        if (singleOrder.Profit <= (buyPrice - singleOrder.AvgExecPrice))
                                         {
                                             var orderMaster1L = new Order1Leg();
                                             orderMaster1L.DealerId = DealerID;
@@ -1104,7 +1104,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                     }
                                     else
                                     {
-                                        if (singleOrder.Profit >= (singleOrder.AvgExecPrice - sellPrice))
+                                        if (singleOrder.Profit <= (singleOrder.AvgExecPrice - sellPrice))
                                         {
                                             var orderMaster1L = new Order1Leg();
                                             orderMaster1L.DealerId = DealerID;
@@ -1553,7 +1553,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                 {
                                     if (singleOrder.BuySellIndicator == 1)
                                     {
-                                        if (singleOrder.Profit >= (buyPrice - singleOrder.AvgExecPrice))
+                                        if (singleOrder.Profit <= (buyPrice - singleOrder.AvgExecPrice))
                                         {
                                             var orderMaster1L = new Order1Leg();
                                             orderMaster1L.DealerId = DealerID;
@@ -1610,7 +1610,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                     }
                                     else
                                     {
-                                        if (singleOrder.Profit >= (singleOrder.AvgExecPrice - sellPrice))
+                                        if (singleOrder.Profit <= (singleOrder.AvgExecPrice - sellPrice))
                                         {
                                             var orderMaster1L = new Order1Leg();
                                             orderMaster1L.DealerId = DealerID;
