@@ -425,11 +425,11 @@ namespace Pelralix.TradeTiger.StrategySetting
                                 if (singleOrder.BuySellIndicator == 1)
                                 {
                                     // Profit-based square-off for indicator 1: it sends when
-                                    // Profit is at or above the bid minus AvgExecPrice. Example:
-                                    // Profit 300, AvgExecPrice 10000 and a bid of 10200 give 200,
-                                    // so the order is sent; a bid of 10400 gives 400 and it is not
+                                    // Profit is at or below the bid minus AvgExecPrice. Example:
+                                    // Profit 300, AvgExecPrice 10000 and a bid of 10400 give 400,
+                                    // so the order is sent; a bid of 10200 gives 200 and it is not
                                     // sent. The bid is in hundredths here as well.
-                                    if (singleOrder.Profit >= bidPrice - singleOrder.AvgExecPrice)
+                                    if (singleOrder.Profit <= bidPrice - singleOrder.AvgExecPrice)
                                     {
                                         Order1Leg order1Leg = new Order1Leg();
                                         order1Leg.UserID = GetUserID();
@@ -470,11 +470,11 @@ namespace Pelralix.TradeTiger.StrategySetting
                                         squaredOff = true;
                                     }
                                 }
-                                else if (singleOrder.Profit >= singleOrder.AvgExecPrice - askPrice)
+                                else if (singleOrder.Profit <= singleOrder.AvgExecPrice - askPrice)
                                 {
                                     // The indicator 2 counterpart: it sends when Profit is at or
-                                    // above AvgExecPrice minus the ask. Example: Profit 300,
-                                    // AvgExecPrice 10000 and an ask of 9800 give 200, so the order
+                                    // below AvgExecPrice minus the ask. Example: Profit 300,
+                                    // AvgExecPrice 10000 and an ask of 9600 give 400, so the order
                                     // is sent.
                                     Order1Leg order1Leg = new Order1Leg();
                                     order1Leg.UserID = GetUserID();
@@ -799,7 +799,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                 {
                                     // Same profit test as in OrderPref 1: Profit against the bid
                                     // minus AvgExecPrice, in hundredths.
-                                    if (singleOrder.Profit >= bidPrice - singleOrder.AvgExecPrice)
+                                    if (singleOrder.Profit <= bidPrice - singleOrder.AvgExecPrice)
                                     {
                                         Order1Leg order1Leg = new Order1Leg();
                                         order1Leg.UserID = GetUserID();
@@ -840,7 +840,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                         squaredOff = true;
                                     }
                                 }
-                                else if (singleOrder.Profit >= singleOrder.AvgExecPrice - askPrice)
+                                else if (singleOrder.Profit <= singleOrder.AvgExecPrice - askPrice)
                                 {
                                     Order1Leg order1Leg = new Order1Leg();
                                     order1Leg.UserID = GetUserID();
@@ -1188,7 +1188,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                 {
                                     // Same profit test as the other preferences: Profit against
                                     // the bid minus AvgExecPrice.
-                                    if (singleOrder.Profit >= bidPrice - singleOrder.AvgExecPrice)
+                                    if (singleOrder.Profit <= bidPrice - singleOrder.AvgExecPrice)
                                     {
                                         Order1Leg order1Leg = new Order1Leg();
                                         order1Leg.UserID = GetUserID();
@@ -1234,7 +1234,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                 {
                                     // Indicator 2 profit test: Profit against AvgExecPrice minus
                                     // the ask.
-                                    if (singleOrder.Profit >= singleOrder.AvgExecPrice - askPrice)
+                                    if (singleOrder.Profit <= singleOrder.AvgExecPrice - askPrice)
                                     {
                                         Order1Leg order1Leg = new Order1Leg();
                                         order1Leg.UserID = GetUserID();
