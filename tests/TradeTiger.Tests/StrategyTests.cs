@@ -216,6 +216,49 @@ namespace TradeTiger.Tests
                 }
             }
         }
+
+        [Fact]
+        public void TwoStrategiesOfImmediateExecutionStartedOnTheMonitorAreBothRegistered()
+        {
+            StgyProcess process = StgyProcess.StgyRef;
+            var first = new CStrategyMaster { StgyMasterId = 73, StgyName = "First", customerid = 5, Token1 = 9301, Token2 = 9302, Scrip1Exchange = "NC", Scrip2Exchange = "NC",
+                Scrip1LotSize = 25, Scrip2LotSize = 50, Scrip1Maxqty = 100, Scrip2Maxqty = 100, Scrip1Depth = 1, Scrip2Depth = 1, OrderType = "BUY", ExecutionType = (int)ExecutionType.REGULAR };
+            var second = new CStrategyMaster { StgyMasterId = 74, StgyName = "Second", customerid = 5, Token1 = 9303, Token2 = 9304, Scrip1Exchange = "NC", Scrip2Exchange = "NC",
+                Scrip1LotSize = 25, Scrip2LotSize = 50, Scrip1Maxqty = 100, Scrip2Maxqty = 100, Scrip1Depth = 1, Scrip2Depth = 1, OrderType = "BUY", ExecutionType = (int)ExecutionType.REGULAR };
+            CStgyHolder.Reference.kStgyidvStrategyMaster[73] = first;
+            CStgyHolder.Reference.kStgyidvStrategyMaster[74] = second;
+            try
+            {
+                process.StartStrategy(first);
+                process.StartStrategy(second);
+
+                // Each pair has its own entry, keyed apart, so the second registers as the first did.
+                Assert.True(first.isActive && second.isActive);
+                Assert.NotEqual(process.dic2LegCustomEntr[73].objCustomPairs.Keys.Single(), process.dic2LegCustomEntr[74].objCustomPairs.Keys.Single());
+            }
+            finally
+            {
+                foreach (long id in new[] { 73L, 74L })
+                {
+                    CStgyHolder.Reference.kStgyidvStrategyMaster.Remove(id);
+                    lock (process.dicTokenVsStgys2Leg)
+                    {
+                        CustomPairs entries;
+                        if (process.dic2LegCustomEntr.TryGetValue(id, out entries))
+                            foreach (int cId in entries.objCustomPairs.Keys)
+                            {
+                                process.dicHitCEEStatusNew.Remove(cId);
+                                process.dicHitCEEStatusSqOff.Remove(cId);
+                            }
+                        process.dic2LegStgys.Remove(id);
+                        process.dic2LegCustomEntr.Remove(id);
+                    }
+                }
+                lock (process.dicTokenVsStgys2Leg)
+                    foreach (int token in new[] { 9301, 9302, 9303, 9304 })
+                        process.dicTokenVsStgys2Leg.Remove(token);
+            }
+        }
     }
 
     // The AmiBroker plug-in, run against a stand-in of AmiBroker's automation object.
