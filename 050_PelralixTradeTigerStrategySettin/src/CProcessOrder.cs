@@ -565,7 +565,8 @@ namespace Pelralix.TradeTiger.StrategySetting
                 }
 
                 // A long spread gains as the spread rises. For example, 10 held at an average of
-                // 300 with CurrDiff 302 gives M2M 20. With no position, M2M keeps its last value.
+                // 300 with CurrDiff 302 gives M2M 20. With no position, or on a skipped tick
+                // (CurrDiff 0), M2M keeps its last value.
                 if (objStgyDetails.ExistingQty > 0 && objStgyDetails.CurrDiff != 0)
                     objStgyDetails.M2M = objStgyDetails.ExistingQty * (objStgyDetails.CurrDiff - objStgyDetails.AvgExistingDiff);
                 // Subscribers are notified on every processed tick, whether or not an order was
