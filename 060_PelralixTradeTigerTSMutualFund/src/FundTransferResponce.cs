@@ -41,11 +41,11 @@ namespace Pelralix.TradeTiger.TS.MutualFund
                 {
                     if (pair.Contains("="))
                     {
-                        var keyValue = pair.Split('=');
+                        var keyValue = pair.Split(new[] { '=' }, 2);
 
-                        // Only the first two pieces are used, so a value that itself holds '=' is
-                        // cut at that point. Remarks is not seeded here, so reading it throws when
-                        // the reply has no Remarks key.
+                        // The split stops at the first '=', so a value that itself holds '=' is
+                        // kept whole. Remarks is not seeded here; its getter gives an empty string
+                        // when the reply has no Remarks key.
                         properties[keyValue[0].Trim()] = keyValue[1].Trim();
 
                         this.IsParsed = true;
@@ -74,7 +74,7 @@ namespace Pelralix.TradeTiger.TS.MutualFund
 
         public string Remarks
         {
-            get { return properties["Remarks"]; }
+            get { string value; return properties.TryGetValue("Remarks", out value) ? value : string.Empty; }
             set { properties["Remarks"] = value; }
         }
 
