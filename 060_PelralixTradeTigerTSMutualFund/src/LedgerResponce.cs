@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 
@@ -55,7 +56,7 @@ namespace Pelralix.TradeTiger.TS.MutualFund
                 {
                     if (pair.Contains("="))
                     {
-                        var keyValue = pair.Split('=');
+                        var keyValue = pair.Split(new[] { '=' }, 2);
 
                         // Keys are case-sensitive. Sending "CustomerID" instead of "CustomerId"
                         // leaves the customerId property unreadable.
@@ -84,13 +85,13 @@ namespace Pelralix.TradeTiger.TS.MutualFund
 
         /// <summary>
         /// The value is stored as text and parsed on every read. The getter throws if Amount is
-        /// missing, empty or not numeric. Both directions use the current culture, so "1,5" and
-        /// "1.5" read differently across locales.
+        /// missing, empty or not numeric. Both directions use the invariant culture, so the text
+        /// reads the same across locales.
         /// </summary>
         public double Amount
         {
-            get { return double.Parse(properties["Amount"]); }
-            set { properties["Amount"] = value.ToString(); }
+            get { return double.Parse(properties["Amount"], CultureInfo.InvariantCulture); }
+            set { properties["Amount"] = value.ToString(CultureInfo.InvariantCulture); }
         }
 
         /// <summary>
@@ -165,7 +166,7 @@ namespace Pelralix.TradeTiger.TS.MutualFund
 
         /// <summary>
         /// Writes every stored pair, including pg and Amount when present, as "key=value|" in
-        /// insertion order. Values holding '|' or '=' are not escaped, so they will not parse back
+        /// insertion order. Values holding '|' are not escaped, so they will not parse back
         /// the same.
         /// </summary>
         public override string ToString()
