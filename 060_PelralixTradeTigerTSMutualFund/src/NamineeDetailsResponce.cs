@@ -81,9 +81,9 @@ namespace Pelralix.TradeTiger.TS.MutualFund
                     // a part like "=x" stores under an empty key.
                     if (pair.Contains("="))
                     {
-                        // Splitting on every '=' means an address or email value holding '=' keeps
-                        // only the text before it.
-                        var keyValue = pair.Split('=');
+                        // Splitting on the first '=' only, so an address or email value holding '='
+                        // is kept whole.
+                        var keyValue = pair.Split(new[] { '=' }, 2);
 
                         properties[keyValue[0].Trim()] = keyValue[1].Trim();
 
