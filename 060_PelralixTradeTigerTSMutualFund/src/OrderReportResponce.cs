@@ -107,9 +107,8 @@ namespace Pelralix.TradeTiger.TS.MutualFund
 			// Fields are separated by '|'. A trailing '|' (as ToString writes) yields an empty
 			// last piece, which the Contains("=") test skips.
 			string[] vals = param.Split(new char[] {'|'});
-			// This constructor starts from an empty dictionary, unlike the zero-args one. Any
-			// property whose key was absent from the text throws KeyNotFoundException when read or
-			// written.
+			// This constructor starts from an empty dictionary, unlike the zero-args one. Keys
+			// absent from the text are filled with the zero-args defaults after parsing.
 			m_orderResponce = new Dictionary<string, string>();
 			IsParsed = false;
 			foreach (string k in vals)
@@ -118,9 +117,9 @@ namespace Pelralix.TradeTiger.TS.MutualFund
 				{
 					if (k.Contains("="))
 					{
-						// Splitting on every '=' means a value that itself contains '=' is cut at
-						// the first one; only vv[1] is kept, so "Remarks=a=b" stores "a".
-						string[] vv = k.Split(new char[] { '=' });
+						// Splitting on the first '=' only, so a value that itself contains '=' is
+						// kept whole; "Remarks=a=b" stores "a=b".
+						string[] vv = k.Split(new char[] { '=' }, 2);
 						// Add throws on a repeated key. The catch below then stops parsing, so
 						// fields after a duplicate are lost and IsParsed ends false.
 						m_orderResponce.Add(vv[0].Trim(), vv[1].Trim());
@@ -138,6 +137,11 @@ namespace Pelralix.TradeTiger.TS.MutualFund
 					GeneralEvents.Reference.CreateLog(this, "General Exception=[" + exp.Message +"][Stack Trace = [" + exp.StackTrace);
 					break;
 				}
+			}
+			foreach (KeyValuePair<string, string> d in new OrderReportResponce().m_orderResponce)
+			{
+				if (!m_orderResponce.ContainsKey(d.Key))
+					m_orderResponce.Add(d.Key, d.Value);
 			}
 		}
 
@@ -191,7 +195,7 @@ namespace Pelralix.TradeTiger.TS.MutualFund
 		
 		public Double Amount
 		{
-			get { return Convert.ToDouble(m_orderResponce["Amount"]); }
+			get { return string.IsNullOrEmpty(m_orderResponce["Amount"]) ? 0 : Convert.ToDouble(m_orderResponce["Amount"]); }
 			// Written with the current culture, so the text read back on a machine with another
 			// culture may not parse to the same number.
 			set { m_orderResponce["Amount"] = value.ToString(); }
@@ -199,9 +203,9 @@ namespace Pelralix.TradeTiger.TS.MutualFund
 		
 		public DateTime AppDate
 		{
-			// An empty value throws FormatException here, as it does for Amount. The text is read
+			// An empty value gives DateTime.MinValue here. The text is read
 			// with the current culture's date format.
-			get { return Convert.ToDateTime(m_orderResponce["AppDate"]); }
+			get { return string.IsNullOrEmpty(m_orderResponce["AppDate"]) ? DateTime.MinValue : Convert.ToDateTime(m_orderResponce["AppDate"]); }
 			// DateTime.ToString() uses the current culture's general format, which
 			// Convert.ToDateTime reads back only under a compatible culture.
 			set { m_orderResponce["AppDate"] = value.ToString(); }
@@ -215,9 +219,9 @@ namespace Pelralix.TradeTiger.TS.MutualFund
 
 		public DateTime UpdateDate
 		{
-			// Same rules as AppDate: an empty default throws, and the value is parsed with the
-			// current culture.
-			get { return Convert.ToDateTime(m_orderResponce["UpdateDate"]); }
+			// Same rules as AppDate: an empty default gives DateTime.MinValue, and the value is
+			// parsed with the current culture.
+			get { return string.IsNullOrEmpty(m_orderResponce["UpdateDate"]) ? DateTime.MinValue : Convert.ToDateTime(m_orderResponce["UpdateDate"]); }
 			set { m_orderResponce["UpdateDate"] = value.ToString(); }
 		}
 
@@ -430,7 +434,7 @@ namespace Pelralix.TradeTiger.TS.MutualFund
 		public Double Rate
 		{
 			// Same empty-value and culture rules as Amount.
-			get { return Convert.ToDouble(m_orderResponce["Rate"]); }
+			get { return string.IsNullOrEmpty(m_orderResponce["Rate"]) ? 0 : Convert.ToDouble(m_orderResponce["Rate"]); }
 			set { m_orderResponce["Rate"] = value.ToString(); }
 		} 
 		[Browsable(false)]
@@ -556,7 +560,7 @@ namespace Pelralix.TradeTiger.TS.MutualFund
 		public Double Units
 		{
 			// Same empty-value and culture rules as Amount.
-			get { return Convert.ToDouble(m_orderResponce["Units"]); }
+			get { return string.IsNullOrEmpty(m_orderResponce["Units"]) ? 0 : Convert.ToDouble(m_orderResponce["Units"]); }
 			set { m_orderResponce["Units"] = value.ToString(); }
 		}
 
