@@ -158,7 +158,7 @@ namespace Pelralix.TradeTiger.TS.MutualFund
         {
             get
             {
-                return Convert.ToDouble(Common.getValueByKeyFromHashtable(ht_ProtfolioDetails, "AMOUNT"));
+                return Common.parseDouble(Common.getValueByKeyFromHashtable(ht_ProtfolioDetails, "AMOUNT"));
             }
             set
             {
@@ -171,7 +171,7 @@ namespace Pelralix.TradeTiger.TS.MutualFund
         {
             get
             {
-                return Convert.ToDouble(Common.getValueByKeyFromHashtable(ht_ProtfolioDetails, "UNITS"));
+                return Common.parseDouble(Common.getValueByKeyFromHashtable(ht_ProtfolioDetails, "UNITS"));
             }
             set
             {
@@ -182,7 +182,7 @@ namespace Pelralix.TradeTiger.TS.MutualFund
         {
             get
             {
-                return Convert.ToDouble(Common.getValueByKeyFromHashtable(ht_ProtfolioDetails, "RATE"));
+                return Common.parseDouble(Common.getValueByKeyFromHashtable(ht_ProtfolioDetails, "RATE"));
             }
             set
             {
@@ -193,7 +193,7 @@ namespace Pelralix.TradeTiger.TS.MutualFund
         {
             get
             {
-                return Convert.ToDouble(Common.getValueByKeyFromHashtable(ht_ProtfolioDetails, "BALUNIT"));
+                return Common.parseDouble(Common.getValueByKeyFromHashtable(ht_ProtfolioDetails, "BALUNIT"));
             }
             set
             {
@@ -204,7 +204,7 @@ namespace Pelralix.TradeTiger.TS.MutualFund
         {
             get
             {
-                return Convert.ToDouble(Common.getValueByKeyFromHashtable(ht_ProtfolioDetails, "CURAMOUNT"));
+                return Common.parseDouble(Common.getValueByKeyFromHashtable(ht_ProtfolioDetails, "CURAMOUNT"));
             }
             set
             {
@@ -215,7 +215,7 @@ namespace Pelralix.TradeTiger.TS.MutualFund
         {
             get
             {
-                return Convert.ToDouble(Common.getValueByKeyFromHashtable(ht_ProtfolioDetails, "LATESTNAV"));
+                return Common.parseDouble(Common.getValueByKeyFromHashtable(ht_ProtfolioDetails, "LATESTNAV"));
             }
             set
             {
@@ -234,8 +234,8 @@ namespace Pelralix.TradeTiger.TS.MutualFund
             }
         }
         /// <summary>
-        /// Unlike the other numeric getters this one goes through Common.parseDouble, and its
-        /// default is an empty string rather than "0.00".
+        /// Like the other numeric getters this one goes through Common.parseDouble; its default
+        /// is an empty string rather than "0.00".
         /// </summary>
         public double DivdRecd
         {
@@ -252,7 +252,7 @@ namespace Pelralix.TradeTiger.TS.MutualFund
         {
             get
             {
-                return Convert.ToDouble(Common.getValueByKeyFromHashtable(ht_ProtfolioDetails, "PLBOOKED"));
+                return Common.parseDouble(Common.getValueByKeyFromHashtable(ht_ProtfolioDetails, "PLBOOKED"));
             }
             set
             {
@@ -263,7 +263,7 @@ namespace Pelralix.TradeTiger.TS.MutualFund
         {
             get
             {
-                return Convert.ToDouble(Common.getValueByKeyFromHashtable(ht_ProtfolioDetails, "GAINLOSSL"));
+                return Common.parseDouble(Common.getValueByKeyFromHashtable(ht_ProtfolioDetails, "GAINLOSSL"));
             }
             set
             {
@@ -274,7 +274,7 @@ namespace Pelralix.TradeTiger.TS.MutualFund
         {
             get
             {
-                return Convert.ToDouble(Common.getValueByKeyFromHashtable(ht_ProtfolioDetails, "GAINLOSSS"));
+                return Common.parseDouble(Common.getValueByKeyFromHashtable(ht_ProtfolioDetails, "GAINLOSSS"));
             }
             set
             {
@@ -342,7 +342,7 @@ namespace Pelralix.TradeTiger.TS.MutualFund
         {
             get
             {
-                return Convert.ToDouble(Common.getValueByKeyFromHashtable(ht_ProtfolioDetails, "INDEXAMT"));
+                return Common.parseDouble(Common.getValueByKeyFromHashtable(ht_ProtfolioDetails, "INDEXAMT"));
             }
             set
             {
@@ -354,7 +354,7 @@ namespace Pelralix.TradeTiger.TS.MutualFund
         {
             get
             {
-                return Convert.ToDouble(Common.getValueByKeyFromHashtable(ht_ProtfolioDetails, "INITAMT"));
+                return Common.parseDouble(Common.getValueByKeyFromHashtable(ht_ProtfolioDetails, "INITAMT"));
             }
             set
             {
