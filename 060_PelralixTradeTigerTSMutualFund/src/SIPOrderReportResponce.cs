@@ -372,7 +372,7 @@ namespace Pelralix.TradeTiger.TS.MutualFund
             }
             set
             {
-                HUCB.A(values, DUCB.A(3375), value);
+                HUCB.A(values, DUCB.A(1), value);
             }
         }
         [System.ComponentModel.Browsable(true)]
