@@ -16,7 +16,7 @@ namespace Pelralix.TradeTiger.TS.MutualFund
         {
             values = new Dictionary<string, string>();
             // The seeded keys differ from the ones the properties read. CustomerId reads a key
-            // that is not seeded here, so it is present only if the message supplies it.
+            // that is not seeded here; its getter gives an empty string until one is set.
             HUCB.A(values, DUCB.A(4695), string.Empty);
             HUCB.A(values, DUCB.A(340), string.Empty);
             HUCB.A(values, DUCB.A(4650), string.Empty);
@@ -37,12 +37,12 @@ namespace Pelralix.TradeTiger.TS.MutualFund
                 {
                     if (EVCB.A(entry, DUCB.A(370)))
                     {
-                        // Only pair[0] and pair[1] are kept, so a value containing '=' is
-                        // truncated.
-                        string[] pair = DVCB.A(entry, new char[]
+                        // The entry is split at the first '=' only, so a value may itself
+                        // contain '='.
+                        string[] pair = entry.Split(new char[]
                         {
                             '='
-                        });
+                        }, 2);
                         HUCB.A(values, CVCB.A(pair[0]), CVCB.A(pair[1]));
                         FWCB.A(this, true);
                     }
@@ -80,7 +80,8 @@ namespace Pelralix.TradeTiger.TS.MutualFund
         {
             get
             {
-                return IUCB.A(values, DUCB.A(1));
+                string customerId;
+                return values.TryGetValue(DUCB.A(1), out customerId) ? customerId : string.Empty;
             }
             set
             {
