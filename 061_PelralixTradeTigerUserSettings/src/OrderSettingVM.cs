@@ -394,7 +394,8 @@ namespace Pelralix.TradeTiger.UserSettings
                     // added to the tabs as null.
                     OrderQtyIncrVal = OrderSettingRef.OrderSettingReference.OrderQtyIncrVal;
                     TabCollection.Add(OrderQtyIncrVal);
-                    ((IEditableObject)OrderQtyIncrVal).BeginEdit();
+                    if (OrderQtyIncrVal != null)
+                        ((IEditableObject)OrderQtyIncrVal).BeginEdit();
                     #endregion
                     #endregion
                 }
