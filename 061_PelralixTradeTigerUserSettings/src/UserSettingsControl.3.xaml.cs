@@ -241,8 +241,8 @@ namespace Pelralix.TradeTiger.UserSettings
 			this.g_LTP.EditTemplate = (this.gcMarketWatch.TryFindResource("tempmktLTP") as ControlTemplate);
 			this.g_TotalQty.EditTemplate = (this.gcMarketWatch.TryFindResource("tempmktTotQty") as ControlTemplate);
 			this.g_seq.EditTemplate = (this.gcMarketWatch.TryFindResource("tempmktseq") as ControlTemplate);
-			// The returned style is discarded here and is not assigned to gridView.RowStyle.
-			GetGridRowStyle();
+			// The returned style is assigned to gridView.RowStyle.
+			this.gridView.RowStyle = GetGridRowStyle();
 			this.gcMarketWatch.RefreshData();
 			this.RefreshMarketWatchLayout();
 		}
