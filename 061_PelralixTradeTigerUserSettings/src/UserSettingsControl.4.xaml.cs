@@ -146,16 +146,18 @@ namespace Pelralix.TradeTiger.UserSettings
            catch(FormatException fex)
            { 
                StandardEvents.Instance.LogString(GeneralEvents.Reference, this, SharedMethods.GetMessage(6226) + fex.ToString());
+               return;
            }
            catch(Exception ex)
            { 
                 StandardEvents.Instance.LogString(GeneralEvents.Reference, this, SharedMethods.GetMessage(6233) + ex.ToString());
+                return;
            }
            
             try
             {
-                // Both row limits must lie in 50..10000 inclusive. They are parsed as long and
-                // ulong here but stored with int.Parse later, which works because the upper bound
+                // Both row limits must lie in 50..10000 inclusive. They are parsed as long
+                // here but stored with int.Parse later, which works because the upper bound
                 // keeps them well inside int range.
                 if (string.IsNullOrEmpty(bb.Text) || long.Parse(bb.Text) < 50)
                 {
@@ -174,10 +176,9 @@ namespace Pelralix.TradeTiger.UserSettings
                     return;
                 }
             
-                // Parsing a negative number as ulong throws OverflowException, not
-                // FormatException, so "-5" in this box lands in the general Exception catch and is
-                // only logged.
-                if (string.IsNullOrEmpty(bc.Text) || ulong.Parse(bc.Text) < 50)
+                // A negative number in this box is below 50, so it is rejected like any other
+                // value that is too small.
+                if (string.IsNullOrEmpty(bc.Text) || long.Parse(bc.Text) < 50)
                 {
                     bc.Text = SharedMethods.GetMessage(4929);
                     TiGeneral.Focus();
@@ -185,7 +186,7 @@ namespace Pelralix.TradeTiger.UserSettings
                     bc.Focus();
                     return;
                 }
-                if (ulong.Parse(bc.Text) > 10000)
+                if (long.Parse(bc.Text) > 10000)
                 {
                     bc.Text = SharedMethods.GetMessage(5140);
                     TiGeneral.Focus();
@@ -197,10 +198,12 @@ namespace Pelralix.TradeTiger.UserSettings
             catch (FormatException fex)
             {
                 StandardEvents.Instance.LogString(GeneralEvents.Reference, this, SharedMethods.GetMessage(6240) + fex.ToString());
+                return;
             }
             catch (Exception ex)
             {
                 StandardEvents.Instance.LogString(GeneralEvents.Reference, this, SharedMethods.GetMessage(6247) + ex.ToString());
+                return;
             }
             try
             {
@@ -241,6 +244,7 @@ namespace Pelralix.TradeTiger.UserSettings
                     {
                         ae.DefaultLay = string.Empty;
                         Global.Settings.GeneralSettingHandler.Instance.DefaultLay = string.Empty;
+                        Pelralix.TradeTiger.Global.Settings.UserSettingDefaultLayoutHandler.Instance.DefaultLay = string.Empty;
                     }
                 }
 
