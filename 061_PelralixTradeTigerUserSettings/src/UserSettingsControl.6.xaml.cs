@@ -316,9 +316,9 @@ namespace Pelralix.TradeTiger.UserSettings
             {
                 System.Windows.Forms.FontDialog FontSaveDialog = new System.Windows.Forms.FontDialog();
                 FontSaveDialog.ShowApply = false;
-                // The dialog will not accept sizes below 25 points, even though the Default button
-                // sets an 11-point font.
-                FontSaveDialog.MinSize = 25;
+                // Caps the point size at 25, as the other font dialogs do; smaller sizes such
+                // as the 11-point font from the Default button can be kept.
+                FontSaveDialog.MaxSize = 25;
                 FontSaveDialog.Font = _userSettings.ANTextFont;
                 if (FontSaveDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
@@ -545,7 +545,7 @@ namespace Pelralix.TradeTiger.UserSettings
                     }
                     GenerateListSaveDialog.InitialDirectory = Pelralix.TradeTiger.Tools.FoldersPath.Reference.ScripMasterFolderPath;
                     GenerateListSaveDialog.Title = "Save a Generated List";
-                    GenerateListSaveDialog.Filter = "xls files (*.xls)|.xls";
+                    GenerateListSaveDialog.Filter = "xls files (*.xls)|*.xls";
                     GenerateListSaveDialog.DefaultExt = "xls";
                     if (GenerateListSaveDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                     {
