@@ -844,7 +844,7 @@ namespace Pelralix.TradeTiger.UserSettings
             rbGeneral4 = new RadioButton();
             chkFocusOnReportWatch = new CheckBox();
             chkFocusOnReportWatch.Checked += chkFocusonReport_click;
-            chkFocusOnReportWatch.Unchecked += chkFocusUcMarketWatch_click;
+            chkFocusOnReportWatch.Unchecked += chkFocusUch_click;
             speGeneral2 = new SpinEdit();
             chkGeneralOption15 = new CheckBox();
             lbGeneral = new ListBox();
