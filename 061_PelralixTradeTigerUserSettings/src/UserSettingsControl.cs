@@ -62,7 +62,11 @@ namespace Pelralix.TradeTiger.UserSettings
                     // without Radar picks Normal. With none of these modules the saved selections
                     // stay as loaded. Each module must be present and true in DicModule; a key
                     // mapped to false counts as absent.
-                    if (UserInfo.DicModule.ContainsKey(Constants.eAccessModule.MWActiveTrading) && UserInfo.DicModule[(Constants.eAccessModule.MWActiveTrading)] && UserInfo.DicModule.ContainsKey(Constants.eAccessModule.Derivatives) && UserInfo.DicModule[(Constants.eAccessModule.Derivatives)] && UserInfo.DicModule.ContainsKey(Constants.eAccessModule.Radar) && UserInfo.DicModule[(Constants.eAccessModule.Radar)])
+                    if (shortCutsDetails1 == null || shortCutsDetails2 == null)
+                    {
+                        // One of the two entries is missing, so the saved selections stay as loaded.
+                    }
+                    else if (UserInfo.DicModule.ContainsKey(Constants.eAccessModule.MWActiveTrading) && UserInfo.DicModule[(Constants.eAccessModule.MWActiveTrading)] && UserInfo.DicModule.ContainsKey(Constants.eAccessModule.Derivatives) && UserInfo.DicModule[(Constants.eAccessModule.Derivatives)] && UserInfo.DicModule.ContainsKey(Constants.eAccessModule.Radar) && UserInfo.DicModule[(Constants.eAccessModule.Radar)])
                     {
                         shortCutsDetails1.SelectedItem = "Radar";
                         shortCutsDetails2.SelectedItem = "Radar With Pin";
