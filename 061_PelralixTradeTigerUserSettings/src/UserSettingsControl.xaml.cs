@@ -237,9 +237,9 @@ namespace Pelralix.TradeTiger.UserSettings
         {
             if (e.Key == Key.Space)
             {
-                // Space toggles IsToAdd on the first selected column only. SelectedItems[0]
-                // assumes at least one item is selected.
-                MktWatchColumn selectedWatchColumn = co.SelectedItems[0] as MktWatchColumn;
+                // Space toggles IsToAdd on the first selected column only. Nothing is toggled
+                // when no item is selected.
+                MktWatchColumn selectedWatchColumn = co.SelectedItems.Count > 0 ? co.SelectedItems[0] as MktWatchColumn : null;
                 if (selectedWatchColumn != null)
                 {
                     if (selectedWatchColumn.IsToAdd)
@@ -576,14 +576,15 @@ namespace Pelralix.TradeTiger.UserSettings
                 }
                 else
                 {
-                    // Here the SB check for clients looks at MC, TB, GC and HC. For other users it
-                    // looks at MC, TB and GC.
+                    // Here the SB check for clients looks at MC, TB, GC, HC and SC. For other users it
+                    // looks at MC, TB, GC and SC.
                     if (UserInfo.UserType == Constants.UserType.Client)
                     {
                         if ((bool)MC.IsChecked
                                     && (bool)TB.IsChecked
                                     && (bool)GC.IsChecked
-                                    && (bool)HC.IsChecked)
+                                    && (bool)HC.IsChecked
+                                    && (bool)SC.IsChecked)
                         {
                             SB.IsChecked = true;
                             SB.Content = "Unselect All Columns";
@@ -593,7 +594,8 @@ namespace Pelralix.TradeTiger.UserSettings
                     {
                         if ((bool)MC.IsChecked
                                     && (bool)TB.IsChecked
-                                    && (bool)GC.IsChecked)
+                                    && (bool)GC.IsChecked
+                                    && (bool)SC.IsChecked)
                         {
                             SB.IsChecked = true;
                             SB.Content = "Unselect All Columns";
