@@ -359,10 +359,9 @@ namespace Pelralix.TradeTiger.WpfChart
                 else if (sDate.ToString().Length == 6)
                 {
                     // For six digits the year comes from the first two digits only, so it falls in
-                    // years 1 to 99. Substring(6, 2) reads past the end of a six character string
-                    // and throws, so this branch always ends in the outer catch and the default
-                    // DateTime.
-                    nDate = new DateTime(Convert.ToInt32(dt.Substring(0, 2)), Convert.ToInt32(dt.Substring(6, 2)), Convert.ToInt32(dt.Substring(4, 2)));
+                    // years 1 to 99. The padded string holds those digits at index 2, so the year
+                    // is read from there.
+                    nDate = new DateTime(Convert.ToInt32(dt.Substring(2, 2)), Convert.ToInt32(dt.Substring(6, 2)), Convert.ToInt32(dt.Substring(4, 2)));
                     return nDate;
                 }
                 return new DateTime();
@@ -414,7 +413,7 @@ namespace Pelralix.TradeTiger.WpfChart
 
 
                 System.Windows.Forms.OpenFileDialog ofd = new System.Windows.Forms.OpenFileDialog();
-                ofd.Filter = "Choose a File";
+                ofd.Filter = "Choose a File|*.csv";
                 if (ofd.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
                     if (ofd.FileName.Trim() != "")
@@ -431,10 +430,8 @@ namespace Pelralix.TradeTiger.WpfChart
                             {
                                 string[] st = data[j].Split(',');
 
-                                // Index j is the row number used as a column index. For any row
-                                // past the number of columns, this throws, and the whole load is
-                                // stopped by the catch.
-                                st[j] = st[j].Trim();
+                                // Every column of the row is trimmed.
+                                for (int k = 0; k < st.Length; k++) st[k] = st[k].Trim();
                                 // The parsed item is not stored anywhere outside this loop.
                                 GraphDataItem oGraphData = new GraphDataItem();
                                 oGraphData.Open = Convert.ToDouble(st[3].Trim());
@@ -589,15 +586,11 @@ namespace Pelralix.TradeTiger.WpfChart
                 // empty gap after that tick, and the gap is capped at 10 ticks.
                 if (chartData.iRightBar == Model.TickData.Ticks.Count - 1)
                 {
-                    // The second test repeats the enclosing condition and is always true here.
-                    // Every call that reaches this line returns at once with
-                    // NoTicksAddedAfterLastTick set to Noofticks + 1, and the lines below it in
-                    // this branch never run.
-                    if (chartData.iLeftGap >= 10 || chartData.iRightBar == Model.TickData.Ticks.Count - 1)
+                    // When the gap is already at the cap, it stays there and nothing else moves.
+                    if (chartData.iLeftGap >= 10)
                     {
-                        // This value is one more than Noofticks, not the capped gap that the other
-                        // branches use.
-                        chartData.NoTicksAddedAfterLastTick = this.Noofticks + 1;
+                        // The gap stays at the cap of 10 that the other branches use.
+                        chartData.NoTicksAddedAfterLastTick = 10;
                         return true;
                     }
 
