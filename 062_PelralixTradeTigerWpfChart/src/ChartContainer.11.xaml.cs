@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Windows;
@@ -248,11 +249,11 @@ namespace Pelralix.TradeTiger.WpfChart
                         string endTime =
                             dtTemp.AddMinutes(-1).ToString(MyConstant.Date_Time_Format_ddMMyyHHmm00);
                         // The cache counts as stale when its last record is older than one minute
-                        // before market close; comparing the ddMMyyHHmm00 strings as integers
-                        // orders them only within the same day and year, since the day comes
-                        // first.
-                        if (Convert.ToInt64(dpGraphMaster.ElementAt(dpGraphMaster.Count - 1).Date) <
-                            Convert.ToInt64(endTime))
+                        // before market close; the ddMMyyHHmm00 strings are parsed as dates so
+                        // they order correctly across days, months and years.
+                        if (DateTime.ParseExact(dpGraphMaster.ElementAt(dpGraphMaster.Count - 1).Date,
+                                                MyConstant.Date_Time_Format_ddMMyyHHmm00, CultureInfo.InvariantCulture) <
+                            DateTime.ParseExact(endTime, MyConstant.Date_Time_Format_ddMMyyHHmm00, CultureInfo.InvariantCulture))
                         {
                             // Only the gap from the last cached date to now is requested; the
                             // study stays undrawn until the response arrives and calls back into
@@ -334,7 +335,9 @@ namespace Pelralix.TradeTiger.WpfChart
 
                     // The last value in the resolution dictionary is taken as the newest cached
                     // timestamp, so this relies on the dictionary keeping the server's order.
-                    if (Convert.ToInt64(options.Values.ElementAt(options.Count - 1)) < Convert.ToInt64(endTime))
+                    if (DateTime.ParseExact(options.Values.ElementAt(options.Count - 1),
+                                            MyConstant.Date_Time_Format_ddMMyyHHmm00, CultureInfo.InvariantCulture) <
+                        DateTime.ParseExact(endTime, MyConstant.Date_Time_Format_ddMMyyHHmm00, CultureInfo.InvariantCulture))
                     {
                         float offset = scripmaster.GetGMTOffset();
                         FundamentalData.Ref.SendFundamentalRequest(this, graphType,
