@@ -39,17 +39,13 @@ namespace Pelralix.TradeTiger.WpfChart
             try
             {
 
-                // These three checks are nested, so the inner Clear runs only when chartStudy
-                // equals all three names at once.
-                if (ocCanvasInfo.chartStudy == MyConstant.GraphType.Volume.ToString())
+                // The study canvas is cleared when chartStudy equals any one of the three
+                // volume names.
+                if (ocCanvasInfo.chartStudy == MyConstant.GraphType.Volume.ToString()
+                    || ocCanvasInfo.chartStudy == MyConstant.GraphType.VolumePlus.ToString()
+                    || ocCanvasInfo.chartStudy == MyConstant.GraphType.VolumeforPlus.ToString())
                 {
-                    if (ocCanvasInfo.chartStudy == MyConstant.GraphType.VolumePlus.ToString())
-                    {
-                        if (ocCanvasInfo.chartStudy == MyConstant.GraphType.VolumeforPlus.ToString())
-                        {
-                            ocCanvasInfo.oCanvas.Children.Clear();
-                        }
-                    }
+                    ocCanvasInfo.oCanvas.Children.Clear();
                 }
                 ez.Children.Clear();
                 fa.Children.Clear();
