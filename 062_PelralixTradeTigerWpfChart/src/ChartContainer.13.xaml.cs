@@ -387,6 +387,7 @@ namespace Pelralix.TradeTiger.WpfChart
                             int cfChartTickS = fa.Children.IndexOf(txtTime);
                             int cfChartTickG = fa.Children.IndexOf(lineProprty);
                             intPreviousCandleTime = intLastCandleTime;
+                            dtYearLast = dtYear;
                             y = xTimePosition + txtTime.ActualWidth * strDisplayDateTime.Length;
                         }
                     }
@@ -731,9 +732,9 @@ namespace Pelralix.TradeTiger.WpfChart
                         lstdt.ForEach((dt) =>
                         {
                             // The marker is placed at the price-line point whose iTime equals the
-                            // first visible date.
+                            // action's ex-date.
                             IEnumerable<ICPolline> StockPrices = from ch in ((IEnumerable<ICPolline>)(((PriceVolHLC).ICharts)[WPFChartConstants.HLCVPolyChart] as cPolyLine).Children)
-                                                                 where ch.Data.iTime == intFromdt
+                                                                 where ch.Data.iTime == dt.exdt
                                                                  select ch;
                             // With no matching point the action is skipped. SingleOrDefault throws
                             // when more than one point matches, and the outer catch then stops
