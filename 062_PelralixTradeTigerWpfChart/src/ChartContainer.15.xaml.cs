@@ -26,6 +26,10 @@ namespace Pelralix.TradeTiger.WpfChart
     {
         #region Exposed Methods
 
+        /// <summary>
+        /// Note taken off the chart for editing, kept so that cancelling puts it back.
+        /// </summary>
+        private TextBlocks _editedTextBlock;
 
         /// <summary>
         /// Add a Raw Text to Chart.
@@ -441,12 +445,7 @@ namespace Pelralix.TradeTiger.WpfChart
                                     if (((Canvas)grdCenter.Children[i]).Name.Contains(clsConstants.strCanvas))
                                     {
                                         Canvas canvasInfo = (Canvas)grdCenter.Children[i];
-                                        cCanvasInfo objToolNetTag = (cCanvasInfo)canvasInfo.Tag;
-
-                                        if (objToolNetTag.IsNetSplitUp)
-                                        {
-                                            MaxY = MaxY + ((Canvas)grdCenter.Children[i]).ActualHeight;
-                                        }
+                                        MaxY = MaxY + canvasInfo.ActualHeight;
                                     }
                                 }
                                 if (grdCenter.Children[i] is GridSplitter)
@@ -580,7 +579,7 @@ namespace Pelralix.TradeTiger.WpfChart
                 TextBlock oTextBlock = (TextBlock)sender;
                 bisTextRclick = true;
                 // A double click pulls the note off the chart and reopens it in the shared edit
-                // box; it goes back into lstTexts only once it is committed.
+                // box; a commit adds the edited note to lstTexts, and a cancel puts it back.
                 if (e.ClickCount >= 2 && e.LeftButton == MouseButtonState.Pressed)
                 {
                     IEnumerable<TextBlocks> objTextBlockPressed = lstTexts.Where(x => x.Label == oTextBlock);
@@ -596,6 +595,7 @@ namespace Pelralix.TradeTiger.WpfChart
                     if (textBlockComplete != null)
                     {
                         lstTexts.Remove(textBlockComplete);
+                        _editedTextBlock = textBlockComplete;
                     }
                     // txtInsertText is a single shared control; a WPF element can have only one
                     // parent, so it is added only if it is not already there.
@@ -713,6 +713,12 @@ namespace Pelralix.TradeTiger.WpfChart
                 {
                     isTextBlockFocused = false;
                     this.SPText.Children.Remove(txtInsertText);
+                    if (_editedTextBlock != null)
+                    {
+                        this.SPText.Children.Add(_editedTextBlock.Label);
+                        lstTexts.Add(_editedTextBlock);
+                        _editedTextBlock = null;
+                    }
                     if (Window.GetWindow(this) != null)
                     {
                         // Focus is returned to the window so later keystrokes reach the chart
@@ -738,6 +744,7 @@ namespace Pelralix.TradeTiger.WpfChart
             try
             {
                 lastAccessedGraphSP = (cCanvasInfo)(SPText.Tag);
+                _editedTextBlock = null;
                 _bIsAddText = isTextBlockFocused = false;
                 double MaxValue = txtInsertText.FontSize;
                 // The row is derived from the edit box's Tag, which the double-click path copies
