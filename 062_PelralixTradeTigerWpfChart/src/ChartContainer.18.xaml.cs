@@ -386,6 +386,11 @@ namespace Pelralix.TradeTiger.WpfChart
 									hostCanvasInfo.cnvsDisplayStock.Visibility = Visibility.Visible;
 								}
 								
+								if (keyValue1.Value.Children.Cast<StackPanel>().Skip(1).Any(p => string.Equals(((cCanvasInfo) p.Tag).fn_ChartTypeInStr, "by_FNO", StringComparison.OrdinalIgnoreCase)))
+								{
+									hostCanvasInfo.TypeOfChart = 2;
+								}
+								
 								int i1 = 1;
 								while (i1 < keyValue1.Value.Children.Count)
 								{
@@ -397,8 +402,8 @@ namespace Pelralix.TradeTiger.WpfChart
 									if (string.Equals(childCanvasInfo.fn_ChartTypeInStr, "by_FNO", StringComparison.OrdinalIgnoreCase))
 									{
 										// If any sub-pane is by_FNO, the host is switched to type
-										// 2 as well. Sub-panes handled before it in this loop have
-										// already copied the older value.
+										// 2 as well. This is already done before the loop, so every
+										// sub-pane copies the same value.
 										hostCanvasInfo.TypeOfChart = 2;
 									}
 									childCanvasInfo.TypeOfChart = hostCanvasInfo.TypeOfChart;
