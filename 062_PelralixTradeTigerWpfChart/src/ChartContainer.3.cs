@@ -220,7 +220,7 @@ namespace Pelralix.TradeTiger.WpfChart
                         return;
                     }
 
-                    if (Mouse.LeftButton == MouseButtonState.Pressed)
+                    if (mnuRBand && Mouse.LeftButton == MouseButtonState.Pressed)
                     {
                         // The scroll is incremental. Suppose the mouse went down over bar 40 and
                         // is now over bar 37: shiftBars is 3 and the chart scrolls forward. A
