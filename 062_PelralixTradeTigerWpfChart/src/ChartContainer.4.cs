@@ -440,9 +440,8 @@ namespace Pelralix.TradeTiger.WpfChart
             {
                 GeneralEvents.ExceptionOccured(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().DeclaringType, ex);
                 // On any failure, for example an index outside the series, the fallback is Close
-                // with the zeros boxed as int rather than float and double. A cast to float or
-                // double on these elements would throw.
-                object[] defaultResult = { priceData.Close, 0, 0 };
+                // with the zeros boxed as float and double, matching the normal result types.
+                object[] defaultResult = { priceData.Close, 0f, 0d };
                 return defaultResult;
             }
         }
