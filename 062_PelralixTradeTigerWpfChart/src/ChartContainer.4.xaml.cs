@@ -202,6 +202,7 @@ namespace Pelralix.TradeTiger.WpfChart
                                             {
                                                 DicCaptionStackPanel[item.Value.RowIndex].Children.Remove(item.Value.YLable);
                                                 item.Value.RowIndex -= 1;
+                                                DicCaptionStackPanel[item.Value.RowIndex].Children.Add(item.Value.YLable);
                                                 int count = DicCaptionStackPanel[item.Value.RowIndex].Children.IndexOf(item.Value.YLable);
                                             }
                                         }
@@ -339,10 +340,10 @@ namespace Pelralix.TradeTiger.WpfChart
                     {
                         string templateHomeDir = AppDomain.CurrentDomain.BaseDirectory + @"\templates\";
                         string templateGalleryDir = templateHomeDir + @"Gallery";
-                        if (!Directory.Exists(templateHomeDir))
-                            Directory.CreateDirectory(templateHomeDir);
+                        if (!Directory.Exists(templateGalleryDir))
+                            Directory.CreateDirectory(templateGalleryDir);
 
-                        using (Stream objStream1 = new FileStream(templateGalleryDir, FileMode.Create, FileAccess.Write))
+                        using (Stream objStream1 = new FileStream(Path.Combine(templateGalleryDir, Path.GetFileName(Path.ChangeExtension(saveFileDialog.FileName, Constants.TEMPLATE_EXT_SAVE))), FileMode.Create, FileAccess.Write))
                         {
                             BinaryFormatter objBinaryFormatter1 = new BinaryFormatter();
                             objBinaryFormatter1.Serialize(objStream1, ItemsToSerialize);
