@@ -63,12 +63,22 @@ namespace Pelralix.TradeTiger.WpfChart
                     }
                 }
 
+                double change = e.VerticalChange;
+                foreach (Canvas cnvs in btmCanvasList)
+                {
+                    change = Math.Min(change, cnvs.Height);
+                }
+                foreach (Canvas cnvs in ctopCanvasList)
+                {
+                    change = Math.Max(change, -cnvs.Height);
+                }
+
                 foreach (Canvas cnvs in ctopCanvasList)
                 {
                     // Example: with a top canvas of 200, a bottom canvas of 100 and a drag of +30,
-                    // they become 230 and 70. Nothing here stops a height from going negative, in
-                    // which case setting it throws into the catch below.
-                    cnvs.Height = cnvs.Height + e.VerticalChange;
+                    // they become 230 and 70. The change is limited above so that no height goes
+                    // negative.
+                    cnvs.Height = cnvs.Height + change;
                 }
 
                 // The row takes the height of the first canvas found. If no XAXIS canvas is in
@@ -77,7 +87,7 @@ namespace Pelralix.TradeTiger.WpfChart
 
                 foreach (Canvas cnvs in btmCanvasList)
                 {
-                    cnvs.Height = cnvs.Height - e.VerticalChange;
+                    cnvs.Height = cnvs.Height - change;
                 }
 
                 this.grdCenter.RowDefinitions[tmpIndex + 2].Height = new GridLength(btmCanvasList.First().Height);
