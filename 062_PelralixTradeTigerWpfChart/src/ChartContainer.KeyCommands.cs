@@ -53,9 +53,10 @@ namespace Pelralix.TradeTiger.WpfChart
                     break;
                 case ActionName.RenkoClicked:
                     // An empty Exchange marks the restricted exchange; Renko is refused here
-                    // without the warning that the other styles show.
+                    // with the same warning that the other styles show.
                     if (CurrentGraphData.Exchange == "")
                     {
+                        ISMFExchange();
                         return;
                     }
                     RenkoClicked(null, null);
