@@ -560,12 +560,12 @@ namespace Pelralix.TradeTiger.WpfChart
                         float l_gridmaxcontent = 0;
 
 
-                        // If only overlap or candle items were collected, the grid range stays at
+                        // If no items were collected, the grid range stays at
                         // 0 to 0 and is later widened to -0.1 to 0.1.
-                        if (l_lstMinMax.Count > 0 || l_lstMinMax.Count > 0)
+                        if (l_lstMinMax.Count > 0 || l_lstMinMaxOL.Count > 0)
                         {
-                            l_gridmincontent = l_lstMinMax.Min();
-                            l_gridmaxcontent = l_lstMinMax.Max();
+                            l_gridmincontent = l_lstMinMax.Concat(l_lstMinMaxOL).Min();
+                            l_gridmaxcontent = l_lstMinMax.Concat(l_lstMinMaxOL).Max();
                             float l_Diff = l_gridmaxcontent - l_gridmincontent;
 
 
