@@ -248,8 +248,8 @@ namespace Pelralix.TradeTiger.WpfChart
         }
 
         /// <summary>
-        /// Replaces, not appends to, the delete queue, so keys queued earlier by single removals
-        /// are dropped from the list.
+        /// Appends to the delete queue, so keys queued earlier by single removals are kept in the
+        /// list.
         /// </summary>
         private void btnRemoveAll_Click(object sender, RoutedEventArgs e)
         {
@@ -257,7 +257,7 @@ namespace Pelralix.TradeTiger.WpfChart
                 == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
             {
                 /* Add all the Keys into the List */
-                this.lstDeleteIndicator = this.lstIndicatorModData.Select(item => item.StudyKeyValue).ToList();
+                this.lstDeleteIndicator.AddRange(this.lstIndicatorModData.Select(item => item.StudyKeyValue));
 
                 /* Clear Indicator List */
                 this.lstIndicatorModData.Clear();
@@ -321,10 +321,10 @@ namespace Pelralix.TradeTiger.WpfChart
             cCanvasInfo Canvasinfo = this.m_ChartContainer.StudyCanvInfoDictionary[processkey];
             this.m_ChartContainer.DeleteStudy(Canvasinfo);
 
-            // DicStudies and StudyCanvInfoDictionary are both removed by studyId, while the lookup
-            // above used the process key.
+            // DicStudies is removed by studyId, while StudyCanvInfoDictionary is removed by the
+            // process key used for the lookup above.
             bool retrun = this.m_ChartContainer.DicStudies.Remove(Canvasinfo.studyId);
-            bool canvasinfo = this.m_ChartContainer.StudyCanvInfoDictionary.Remove(Canvasinfo.studyId);
+            bool canvasinfo = this.m_ChartContainer.StudyCanvInfoDictionary.Remove(processkey);
 
             /* Raise Study Event */
             this.m_ChartContainer.RaiseStudyEvent(Canvasinfo, ChartContainer.StudyAction.Removed);
@@ -396,6 +396,7 @@ namespace Pelralix.TradeTiger.WpfChart
 
             /* Remove these tools from the chart */
             toollst.ForEach(this.RemoveToolPermently);
+            this.lstToolsModData.Where(p => p.ToolName == toolName).ToList().ForEach(this.RemoveToolPermently);
         }
 
         /// <summary>
