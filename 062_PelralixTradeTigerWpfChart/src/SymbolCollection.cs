@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 
 namespace Pelralix.TradeTiger.WpfChart
@@ -18,6 +19,48 @@ namespace Pelralix.TradeTiger.WpfChart
             DicSymbols = DeserializeSymbols(path);
         }
 
+        private sealed class SymbolBinder : SerializationBinder
+        {
+            private static readonly Type ComparerType = EqualityComparer<string>.Default.GetType();
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = Type.GetType(typeName + ", " + assemblyName);
+                if (type == null || !IsAllowed(type))
+                {
+                    throw new SerializationException(typeName);
+                }
+                return type;
+            }
+
+            private static bool IsAllowed(Type type)
+            {
+                if (type.IsArray)
+                {
+                    return IsAllowed(type.GetElementType());
+                }
+                if (type.IsGenericType)
+                {
+                    Type def = type.GetGenericTypeDefinition();
+                    if (def != typeof(Dictionary<,>) && def != typeof(List<>) && def != typeof(KeyValuePair<,>) && type != ComparerType)
+                    {
+                        return false;
+                    }
+                    foreach (Type arg in type.GetGenericArguments())
+                    {
+                        if (!IsAllowed(arg))
+                        {
+                            return false;
+                        }
+                    }
+                    return true;
+                }
+                return type.IsPrimitive || type.IsEnum || type == typeof(object) || type == typeof(string) || type == typeof(decimal)
+                    || type == typeof(DateTime) || type == typeof(TimeSpan) || type == ComparerType
+                    || (type.Namespace != null && type.Namespace.StartsWith("Pelralix.TradeTiger", StringComparison.Ordinal));
+            }
+        }
+
         public Dictionary<string, List<object>> DeserializeSymbols(string path)
         {
             string text = string.Concat(AppDomain.CurrentDomain.BaseDirectory, ObjectConstants2.StringTemplates12, path, ObjectConstants2.FileExtensions2);
@@ -27,6 +70,7 @@ namespace Pelralix.TradeTiger.WpfChart
                 try
                 {
                     BinaryFormatter obj = new BinaryFormatter();
+                    obj.Binder = new SymbolBinder();
                     DicSymbols.Clear();
                     try
                     {
