@@ -123,18 +123,18 @@ namespace Pelralix.TradeTiger.WpfChart
                 _chart.DicStudies.Where(x => x.Value.StudyName != Common.COL_INDICATOR_VALUE_VOLUME_FLOW && x.Value.StudyName != Common.COL_INDICATOR_NAME_PIVOT_POINTS_VALUE && x.Value.StudyName != Common.COL_FIELD_TITLE_SET);
                 foreach (var indicator in lstStudies)
                 {
-                    // Takes only the last character of the study key as its number, so keys ending
-                    // in 10 and 0 would both yield 0. A key that does not end in a digit makes
+                    // Takes the trailing digits of the study key as its number, so keys ending
+                    // in 10 and 0 yield 10 and 0. A key that does not end in a digit makes
                     // Parse throw, and the outer catch then returns the table with whatever
                     // columns were added so far.
-                    var num = Int32.Parse(indicator.Key[indicator.Key.Length - 1].ToString());
+                    var num = Int32.Parse(new string(indicator.Key.Reverse().TakeWhile(char.IsDigit).Reverse().ToArray()));
 
                     foreach (string namingIndicatorResult in indicator.Value.DicIndicatorResults.Keys)
                     {
                         if (string.Equals(namingIndicatorResult, Common.COL_RESULT_NAME_RESULT_DATA_RESULT_VALUE, StringComparison.OrdinalIgnoreCase))
                         {
-                            // Shared result names are added only once, so several studies
-                            // producing them write into columns of the same name.
+                            // Shared result names are added only once; when several studies
+                            // produce them, the row loop below fills the column from the first.
                             if (!dt.Columns.Contains(namingIndicatorResult))
                                 dt.Columns.Add(namingIndicatorResult, typeof(int));
                         }
@@ -191,6 +191,7 @@ namespace Pelralix.TradeTiger.WpfChart
                     // The loops here must walk studies and results in the same order as the
                     // column-building loop above, because values are added to the row by position
                     // rather than by column name.
+                    bool resultValueAdded = false;
                     foreach (KeyValuePair<string, IStudy> indicator in lstStudies)
                     {
                         foreach (var studyResult in indicator.Value.DicIndicatorResults)
@@ -203,6 +204,9 @@ namespace Pelralix.TradeTiger.WpfChart
                                     // index; a null result or a failed conversion falls to the
                                     // catches below, which add the null marker so the row keeps
                                     // one value per column.
+                                    if (resultValueAdded)
+                                        continue;
+                                    resultValueAdded = true;
                                     dr.Add((studyResult.Value.Find(x => x.Index == index).Value).ToString(Common.COL_COLUMN_VALUE_NULL_VALUE));  
                                 }
                                 else if (string.Equals(studyResult.Key, Common.COL_RESULT_NAME_RESULT_DATA_PM_POS_VALUE, StringComparison.OrdinalIgnoreCase) ||
