@@ -303,7 +303,7 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                 // Exact float equality: the middle candle matches only when open and close are
                 // identical values.
                 if (fltOpenDayA < fltCloseDayA && fltOpenDayB == fltCloseDayB && fltCloseDayB1 < fltOpenDayB1 && fltHighDayB > fltOpenDayB
-                    && fltCloseDayB > fltLowDayB && fltCloseDayA < fltLowDayB && fltOpenDayB1 < fltLowDayB && (fltOpenDayA - fltCloseDayA) / (fltHighDayA - fltLowDayA) * 100 > 50
+                    && fltCloseDayB > fltLowDayB && fltCloseDayA < fltLowDayB && fltOpenDayB1 < fltLowDayB && (fltCloseDayA - fltOpenDayA) / (fltHighDayA - fltLowDayA) * 100 > 50
                     && (fltOpenDayB1 - fltCloseDayB1) / (fltHighDayB1 - fltLowDayB1) * 100 > 50)
                 {
                     return true;
@@ -409,10 +409,10 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                 float fltHighDayC2 = objTick[indxOfCurrRecord].HPrice;
                 float fltLowDayC2 = objTick[indxOfCurrRecord].LPrice;
 
-                // Requires the close to be above the open, yet also at or below the open minus
-                // 0.025%; with positive prices both cannot hold.
+                // Requires the close to be above the open, but at or below the open plus
+                // 0.025%.
                 if (fltOpenDayC < fltCloseDayC && fltOpenDayC < fltOpenDayC1 && fltOpenDayC1 < fltCloseDayC1 && fltCloseDayC1 < fltOpenDayC2
-                    && fltOpenDayC2 < fltCloseDayC2 && fltOpenDayC1 < fltHighDayC2 && (fltCloseDayC2 <= fltOpenDayC2 - fltOpenDayC2 * .025 / 100.0)
+                    && fltOpenDayC2 < fltCloseDayC2 && fltOpenDayC1 < fltHighDayC2 && (fltCloseDayC2 <= fltOpenDayC2 + fltOpenDayC2 * .025 / 100.0)
                     && (fltLowDayC2 <= fltCloseDayC2 - fltCloseDayC2 * .025 / 100.0) && (fltHighDayC2 <= fltOpenDayC2 + fltOpenDayC2 * .05 / 100.0))
                 {
                     return true;
@@ -461,7 +461,7 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                 // middle star must have its open equal its close exactly.
                 if (fltOpenDayD < fltOpenDayD1 && fltOpenDayD1 < fltCloseDayD1 && fltOpenDayD2 == fltCloseDayD2 && fltCloseDayD3 < fltOpenDayD3
                     && fltCloseDayD1 < fltOpenDayD2 && fltCloseDayD3 < fltCloseDayD1 && fltOpenDayD1 < fltCloseDayD3 && fltOpenDayD3 < fltOpenDayD2 &&
-                    (((fltOpenDayD1 - fltCloseDayD1) / (fltHighDayD1 - fltLowDayD1)) * 100) > 50
+                    (((fltCloseDayD1 - fltOpenDayD1) / (fltHighDayD1 - fltLowDayD1)) * 100) > 50
                     && (((fltOpenDayD3 - fltCloseDayD3) / (fltHighDayD3 - fltLowDayD3)) * 100) > 50)
                 {
                     return true;
