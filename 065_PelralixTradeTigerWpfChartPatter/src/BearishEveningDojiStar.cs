@@ -81,22 +81,24 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                     CalculatedIndex = indxOfCurrRecord;
                     return false;
                 }
-                float priceHigh1 = OHLC.High(Data[indxOfCurrRecord - 3]);
-                float priceHigh2 = OHLC.High(Data[indxOfCurrRecord - 2]);
-                float priceHigh3 = OHLC.High(Data[indxOfCurrRecord - 1]);
-                float priceHigh4 = OHLC.High(Data[indxOfCurrRecord]);
-                float priceLow2 = OHLC.Low(Data[indxOfCurrRecord - 2]);
-                float priceLow3 = OHLC.Low(Data[indxOfCurrRecord - 1]);
-                float priceLow4 = OHLC.Low(Data[indxOfCurrRecord]);
-                float Open2 = OHLC.Open(Data[indxOfCurrRecord - 2]);
-                float Open4 = OHLC.Open(Data[indxOfCurrRecord]);
-                float Close2 = OHLC.Close(Data[indxOfCurrRecord - 2]);
-                float Close4 = OHLC.Close(Data[indxOfCurrRecord]);
+                // As in Bearish.EveningDojiStar, priceHigh holds a bar's open, priceLow its close,
+                // Open its high and Close its low.
+                float priceHigh1 = OHLC.Open(Data[indxOfCurrRecord - 3]);
+                float priceHigh2 = OHLC.Open(Data[indxOfCurrRecord - 2]);
+                float priceHigh3 = OHLC.Open(Data[indxOfCurrRecord - 1]);
+                float priceHigh4 = OHLC.Open(Data[indxOfCurrRecord]);
+                float priceLow2 = OHLC.Close(Data[indxOfCurrRecord - 2]);
+                float priceLow3 = OHLC.Close(Data[indxOfCurrRecord - 1]);
+                float priceLow4 = OHLC.Close(Data[indxOfCurrRecord]);
+                float Open2 = OHLC.High(Data[indxOfCurrRecord - 2]);
+                float Open4 = OHLC.High(Data[indxOfCurrRecord]);
+                float Close2 = OHLC.Low(Data[indxOfCurrRecord - 2]);
+                float Close4 = OHLC.Low(Data[indxOfCurrRecord]);
 
-                // All conditions must hold; both ratio terms divide by open minus close, and a
-                // zero body yields infinity or NaN rather than an exception, so no error is logged
+                // All conditions must hold; both ratio terms divide by high minus low, and a
+                // zero range yields infinity or NaN rather than an exception, so no error is logged
                 // for it.
-                if (priceHigh1 < priceHigh2 && priceHigh2 < priceLow2 && priceHigh3 == priceLow3 && priceLow4 < priceHigh4 && priceLow2 < priceHigh3 && priceLow4 < priceLow2 && priceHigh2 < priceLow4 && priceHigh4 < priceHigh3 && ((priceHigh2 - priceLow2) / (Open2 - Close2) * 100f) > 50f && ((priceHigh4 - priceLow4) / (Open4 - Close4) * 100f) > 50f)
+                if (priceHigh1 < priceHigh2 && priceHigh2 < priceLow2 && priceHigh3 == priceLow3 && priceLow4 < priceHigh4 && priceLow2 < priceHigh3 && priceLow4 < priceLow2 && priceHigh2 < priceLow4 && priceHigh4 < priceHigh3 && ((priceLow2 - priceHigh2) / (Open2 - Close2) * 100f) > 50f && ((priceHigh4 - priceLow4) / (Open4 - Close4) * 100f) > 50f)
                 {
                     return true;
                 }
