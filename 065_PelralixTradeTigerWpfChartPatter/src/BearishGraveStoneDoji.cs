@@ -117,7 +117,7 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                 // Candles 0, 1 and 2 must all close below their opens, each closing lower than the
                 // one before. Candle 1 must also close below the current high.
                 if (Hi0 < Lo0 && Hi0 < Hi1 && Hi1 < Lo1 && Lo1 < Hi2 && Hi2 < Lo2 && Hi1 < Hi
-                    && Lo2 <= Hi2 - (0.025 * Hi2 / 100) && Lo <= Lo2 - (0.025 * Lo2 / 100) && Hi <= Hi2 + (0.05 * Hi2 / 100))//last 2 candles has the same max price and there is a huge difference between open price and close price
+                    && Lo2 <= Hi2 + (0.025 * Hi2 / 100) && Lo <= Lo2 - (0.025 * Lo2 / 100) && Hi <= Hi2 + (0.05 * Hi2 / 100))//last 2 candles has the same max price and there is only a small difference between open price and close price
                 {
                     return true;
                 }
