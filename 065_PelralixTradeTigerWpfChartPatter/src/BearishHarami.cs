@@ -120,12 +120,12 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
 
                 float low2 = Convert.ToSingle((Data[indxOfCurrRecord] as GraphDataItem).LPrice);
 
-                // Candles 0 and 1 must both be falling, with candle 1 closing higher than candle
-                // 0. Candle 2 must be rising, with its body inside candle 1's body.
-                if (Hi0 < Lo0 && Hi0 < Hi1 && Hi1 < Lo1 && Lo2 < Hi2 && Hi1 < Lo2 && Hi2 < Lo1 //two candles declared unhealthy
+                // Candles 0 and 1 must both be rising, with candle 1 closing higher than candle
+                // 0. Candle 2 must be falling, with its body inside candle 1's body.
+                if (Hi0 > Lo0 && Hi0 < Hi1 && Hi1 > Lo1 && Lo2 > Hi2 && Hi1 > Lo2 && Hi2 > Lo1 //two candles declared unhealthy
                                                                                                //Condition to recognize that one candle is contained at opposite candle
                     && low1 < low2 && high2 < high1
-                    && (Hi1 - Lo1) * 25f / 100f <= Lo2 - Hi2)
+                    && (Lo1 - Hi1) * 25f / 100f <= Hi2 - Lo2)
                 {
                     return true;
                 }
