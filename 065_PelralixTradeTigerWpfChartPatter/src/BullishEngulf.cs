@@ -123,11 +123,11 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
 
                 float low3 = Convert.ToSingle((Data[indxOfCurrRecord] as GraphDataItem).LPrice);
 
-                // Candles 0 and 1 must be rising, with candle 1 closing below candle 0. The
-                // current candle must be falling, with its body covering candle 1's body and its
+                // Candles 0 and 1 must be falling, with candle 1 closing below candle 0. The
+                // current candle must be rising, with its body covering candle 1's body and its
                 // high and low beyond candle 1's range. Candle 0's high must also be above candle
                 // 1's high.
-                if (Hi0 > Lo0 && Hi1 > Lo1 && Hi2 < Lo2 && Hi0 > Hi1 && high3 > high2 && low2 > low3 && high1 > high2 && Hi1 < Lo2 && Lo1 > Hi2)//both candles are contained in each others day and the succesor 
+                if (Hi0 < Lo0 && Hi1 < Lo1 && Hi2 > Lo2 && Hi0 > Hi1 && high3 > high2 && low2 > low3 && high1 > high2 && Lo2 < Hi1 && Hi2 > Lo1)//both candles are contained in each others day and the succesor 
                 {
                     return true;
                 }
