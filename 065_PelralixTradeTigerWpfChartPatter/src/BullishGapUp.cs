@@ -73,9 +73,8 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
 
             try
             {
-                // Only the previous bar is read, but index 1 is still rejected, so the earliest
-                // possible match is at index 2.
-                if (Data == null || 2 > indxOfCurrRecord)
+                // Only the previous bar is read, so the earliest possible match is at index 1.
+                if (Data == null || 1 > indxOfCurrRecord)
                 {
                     this.CalculatedIndex = indxOfCurrRecord;
                     return false;
