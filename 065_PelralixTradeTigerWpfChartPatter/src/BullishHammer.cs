@@ -50,8 +50,8 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
         /// </summary>
         public void Find()
         {
-            // Starts at CalculatedIndex, which only moves for s below 2, so each full call rescans
-            // and can duplicate records.
+            // Starts at CalculatedIndex, which is moved past the scanned bars after each call,
+            // so a later call only checks bars added since.
             for (Int32 s = this.CalculatedIndex; s < this.Data.Count; s++)
             {
                 if (this.HammerForTheDay(s))
@@ -70,6 +70,7 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                     list.Add(record);
                 }
             }
+            this.CalculatedIndex = this.Data.Count;
         }
 
         /// <summary>
