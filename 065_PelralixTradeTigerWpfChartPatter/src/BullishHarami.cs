@@ -50,8 +50,8 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
         /// </summary>
         public void Find()
         {
-            // Starts at CalculatedIndex, which only changes for s below 2, so repeat calls add
-            // duplicate records.
+            // Starts at CalculatedIndex, which is moved past the scanned bars when the scan ends,
+            // so repeat calls only check new bars.
             for (Int32 s = this.CalculatedIndex; s < this.Data.Count; s++)
             {
                 if (this.BullishHaramiForTheDay(s))
@@ -70,6 +70,7 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                     list.Add(record);
                 }
             }
+            this.CalculatedIndex = this.Data.Count;
         }
 
         /// <summary>
