@@ -65,8 +65,8 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
             {
                 if (MorningStarForTheDay(i))
                 {
-                    // This is the same list object as ResultPatternList, so matches pile up across
-                    // calls to Find and are never cleared here.
+                    // This is the same list object as ResultPatternList, so the matches of each call
+                    // are added to those of earlier calls and are never cleared here.
                     List<PatternList> ResultPatternListLocal = ResultPatternList;
                     PatternList objPatternList = new PatternList();
                     objPatternList.DisplayText = PatternCollection.PatternTypes.Bullish + "_" + PatternCollection.Bullish.MorningStar;
@@ -83,6 +83,7 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                     ResultPatternListLocal.Add(objPatternList);
                 }
             }
+            CalculatedIndex = Data.Count;
         }
 
         /// <summary>
