@@ -67,6 +67,7 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
 
                 ii += 1;
             }
+            CalculatedIndex = ii;
         }
 
         public bool ThreeOutSideUpForTheDay(int indxOfCurrRecord)
@@ -80,14 +81,16 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                     CalculatedIndex = indxOfCurrRecord;
                     return false;
                 }
-                float priceHigh1 = OHLC.High(Data[indxOfCurrRecord - 3]);
-                float priceLow1 = OHLC.Low(Data[indxOfCurrRecord - 3]);
-                float priceHigh2 = OHLC.High(Data[indxOfCurrRecord - 2]);
-                float priceLow2 = OHLC.Low(Data[indxOfCurrRecord - 2]);
-                float priceHigh3 = OHLC.High(Data[indxOfCurrRecord - 1]);
-                float priceLow3 = OHLC.Low(Data[indxOfCurrRecord - 1]);
-                float priceHigh4 = OHLC.High(Data[indxOfCurrRecord]);
-                float priceLow4 = OHLC.Low(Data[indxOfCurrRecord]);
+                // As in Bullish.ThreeOutSideUp, the checks compare bodies: priceHigh holds a bar's
+                // open and priceLow its close.
+                float priceHigh1 = OHLC.Open(Data[indxOfCurrRecord - 3]);
+                float priceLow1 = OHLC.Close(Data[indxOfCurrRecord - 3]);
+                float priceHigh2 = OHLC.Open(Data[indxOfCurrRecord - 2]);
+                float priceLow2 = OHLC.Close(Data[indxOfCurrRecord - 2]);
+                float priceHigh3 = OHLC.Open(Data[indxOfCurrRecord - 1]);
+                float priceLow3 = OHLC.Close(Data[indxOfCurrRecord - 1]);
+                float priceHigh4 = OHLC.Open(Data[indxOfCurrRecord]);
+                float priceLow4 = OHLC.Close(Data[indxOfCurrRecord]);
 
                 // All twelve comparisons must hold; priceLow2 > priceHigh3 appears twice and has
                 // the same effect as appearing once.
