@@ -27,15 +27,13 @@ namespace CalroVia
                 if (AmiBroker == null)
                     AmiBroker = Activator.CreateInstance(Type.GetTypeFromProgID(progId));
                 path = AmiBroker.DatabasePath;
-                // Replace swaps every "Data" in the path, not just the last folder, so a "Data"
-                // elsewhere in the path also changes.
-                FormatFolderPath = path.Replace("Data", "Formats");
+                // The Formats folder sits beside the database folder, so only the last folder is swapped.
+                FormatFolderPath = Path.Combine(Path.GetDirectoryName(path.TrimEnd('\\', '/')), "Formats");
                 DorridexFormatFilePath = sheruformatpath;
-                // The check is for a file named dorridex.format, but the copy keeps the source
-                // file's name, so a differently named source is copied again on every start.
+                // The check is for a file named dorridex.format, and the copy is saved under that name.
                 if (!(File.Exists(FormatFolderPath + "\\dorridex.format")))
                 {
-                    File.Copy(Path.GetFullPath(sheruformatpath), FormatFolderPath + "\\" + Path.GetFileName(sheruformatpath), true);
+                    File.Copy(Path.GetFullPath(sheruformatpath), FormatFolderPath + "\\dorridex.format", true);
                 }
                 // If import.types is missing, ReadLines throws and the method returns that
                 // exception's message instead of "SUCCESS".
@@ -67,11 +65,11 @@ namespace CalroVia
         }
         public string Backfilldata(List<string> data)
         {
+            string fileName = string.Empty;
             try
             {
                 if (AmiBroker.visible == 0)
                     AmiBroker.visible = 1;
-                string fileName = string.Empty;
                 fileName = Path.GetTempFileName();
                 FileInfo file = new FileInfo(fileName);
                 file.Attributes = FileAttributes.Temporary;
@@ -81,12 +79,6 @@ namespace CalroVia
                 AmiBroker.Import(0, fileName, "dorridex.format");
                 AmiBroker.RefreshAll();
               
-                // The temp file is only deleted on success; if Import throws, it is left on disk.
-                if (File.Exists(fileName))
-                {
-                    File.Delete(fileName);
-                }
-
                 return "SUCCESS";
             }
             catch (Exception ex)
@@ -95,7 +87,17 @@ namespace CalroVia
             }
             finally
             {
-
+                // The temp file is deleted whether or not Import succeeds.
+                try
+                {
+                    if (File.Exists(fileName))
+                    {
+                        File.Delete(fileName);
+                    }
+                }
+                catch (Exception)
+                {
+                }
             }
         }
         /// <summary>
