@@ -52,10 +52,8 @@ namespace A
                             if (!NDU.A(OFU.A(header)))
                             {
                                 // Home positions go through the report path rather than
-                                // SendDftRequest. The report path's own result is ignored here, so
-                                // true is returned even when it sends nothing.
-                                SendReportRequest(header, requestId);
-                                return true;
+                                // SendDftRequest. The report path's own result is returned as is.
+                                return SendReportRequest(header, requestId);
                             }
 
                             return false;
@@ -65,10 +63,9 @@ namespace A
                         {
                             if (!NDU.A(OFU.A(header)))
                             {
-                                // SendDftRequest always returns false for EquityBackUpDetails, but
-                                // this branch still reports true.
-                                SendDftRequest(header, requestId, TransCode.EquityDetails, SubTransCode.EquityBackUpDetails);
-                                return true;
+                                // SendDftRequest always returns false for EquityBackUpDetails, and
+                                // this branch returns that result.
+                                return SendDftRequest(header, requestId, TransCode.EquityDetails, SubTransCode.EquityBackUpDetails);
                             }
 
                             return false;
@@ -78,8 +75,7 @@ namespace A
                         {
                             if (!NDU.A(OFU.A(header)))
                             {
-                                SendDftRequest(header, requestId, TransCode.EquityDetails, SubTransCode.DoPosPrintWithoutQuality);
-                                return true;
+                                return SendDftRequest(header, requestId, TransCode.EquityDetails, SubTransCode.DoPosPrintWithoutQuality);
                             }
 
                             return false;
@@ -89,8 +85,7 @@ namespace A
                         {
                             if (!NDU.A(OFU.A(header)))
                             {
-                                SendDftRequest(header, requestId, TransCode.EquityDetails, SubTransCode.ScripMarginDetails);
-                                return true;
+                                return SendDftRequest(header, requestId, TransCode.EquityDetails, SubTransCode.ScripMarginDetails);
                             }
 
                             return false;
@@ -100,8 +95,7 @@ namespace A
                         {
                             if (!NDU.A(OFU.A(header)))
                             {
-                                SendDftRequest(header, requestId, TransCode.EquityDetails, SubTransCode.BigToInvest);
-                                return true;
+                                return SendDftRequest(header, requestId, TransCode.EquityDetails, SubTransCode.BigToInvest);
                             }
 
                             return false;
@@ -111,8 +105,7 @@ namespace A
                         {
                             if (!NDU.A(OFU.A(header)))
                             {
-                                SendDftRequest(header, requestId, TransCode.EquityDetails, SubTransCode.DpCollateralDetails);
-                                return true;
+                                return SendDftRequest(header, requestId, TransCode.EquityDetails, SubTransCode.DpCollateralDetails);
                             }
 
                             return false;
@@ -135,8 +128,7 @@ namespace A
                             {
                                 // The reports transaction code is passed here, not EquityDetails,
                                 // unlike the cases above.
-                                SendDftRequest(header, requestId, TransCode.Reports, SubTransCode.SpanCalculatorHistory);
-                                return true;
+                                return SendDftRequest(header, requestId, TransCode.Reports, SubTransCode.SpanCalculatorHistory);
                             }
 
                             return false;
