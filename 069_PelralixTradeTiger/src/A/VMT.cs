@@ -234,9 +234,10 @@ namespace A
                         MemoryStream content = new MemoryStream();
 
                         content.Write(data, 0, data.Length);
+                        content.Position = 0;
                         e.Request.Method = ADU.A(5044);
-                        // The stream is assigned without rewinding, so its position is at the end
-                        // of the written bytes.
+                        // The stream is rewound before being assigned, so the engine reads it from
+                        // the start of the written bytes.
                         e.Request.Content = content;
 
                         foreach (var header in this.bwOption.GetHeader())
