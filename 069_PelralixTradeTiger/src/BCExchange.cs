@@ -201,7 +201,7 @@ namespace Pelralix.TradeTiger
             {
                 fileName = _fileFullPathScripMaster;
 
-                string filePath = Path.Combine(fileName, "ScripMaster.dat");
+                string filePath = fileName;
 
                 if (File.Exists(filePath))
                 {
@@ -781,6 +781,7 @@ namespace Pelralix.TradeTiger
                                         }
 
                                         _tempDicScripMaster.Add(fullScripMaster[i].Split('|')[1], objCashScript);
+                                        _tempReverseScripMaster.Add(objCashScript.Symbol, fullScripMaster[i].Split('|')[1]);
                                         _downloadedSecurityCount++;
                                     }
                                 }
