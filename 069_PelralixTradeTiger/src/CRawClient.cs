@@ -40,6 +40,8 @@ namespace Pelralix.TradeTiger
 
         private readonly StringBuilder _responseText = new StringBuilder();
 
+        private static readonly object DataLogCreateLock = new object();
+
         #region Intantiate
 
         //one parameter to contstructor for exchange;
@@ -983,11 +985,11 @@ namespace Pelralix.TradeTiger
                                 // A decompressed buffer that holds several messages joined by
                                 // GZIPRecheivedAddSlip is split, and Request_Start is put back on
                                 // each part so that it looks like a single message. Splitting on
-                                // the characters of the separator, with empty entries removed,
-                                // means any one of those characters ends a part.
+                                // the whole separator, with empty entries removed, means only
+                                // the full separator ends a part.
                                 if (strData.Contains(Constants.GZIPRecheivedAddSlip))
                                 {
-                                    List<string> listdata = strData.Split(Constants.GZIPRecheivedAddSlip.ToCharArray(), StringSplitOptions.RemoveEmptyEntries).ToList();
+                                    List<string> listdata = strData.Split(new[] { Constants.GZIPRecheivedAddSlip }, StringSplitOptions.RemoveEmptyEntries).ToList();
                                     if (listdata.Count > 0)
                                     {
                                         listdata.Select(x => Constants.Request_Start + x).ToList().ForEach(IntegrateSplitMessage);
@@ -1160,11 +1162,14 @@ namespace Pelralix.TradeTiger
                 if (tranCode == Convert.ToInt32(Constants.RequestTranCode.DataLogRequest) || tranCode == Convert.ToInt32(Constants.RequestTranCode.DataLogResponse))
                 {
                     BitSize bitSize = null;
-                    // Creating the dictionary is not covered by the lock, so two threads may each
-                    // create one and the first one's entries may be lost.
-                    if (DataLog.dicSize == null)
+                    // Creating the dictionary is covered by its own lock, so only one thread
+                    // creates it.
+                    lock (DataLogCreateLock)
                     {
-                        DataLog.dicSize = new Dictionary<string, BitSize>();
+                        if (DataLog.dicSize == null)
+                        {
+                            DataLog.dicSize = new Dictionary<string, BitSize>();
+                        }
                     }
                     lock (DataLog.dicSize)
                     {
