@@ -53,10 +53,9 @@ namespace Pelralix.TradeTiger
                     // refreshed, though the counters above still change.
                     if (!string.IsNullOrEmpty(Constants.LastFocusedMarketWatch))
                     {
-                        // The whole message block runs once per comma-separated segment in field
-                        // 11. With two segments, every entry is appended to es and displayed
-                        // twice, and the refresh runs twice.
-                        for (var i = 0; i < Segments.Length; i++)
+                        // The whole message block runs once, however many comma-separated
+                        // segments field 11 lists.
+                        for (var i = 0; i < Math.Min(Segments.Length, 1); i++)
                         {
                             // Fields from index 12 up to, but not including, the last one hold
                             // message entries. The final field is never read here.
@@ -79,7 +78,7 @@ namespace Pelralix.TradeTiger
                                 }
                             }
 
-                            // The refresh runs for each segment even when no entry in the message
+                            // The refresh runs even when no entry in the message
                             // qualified.
                             Utility.WPFParent.Dispatcher.Invoke(new Action(() => RefreshBroadcastMessages(GetArray)));
                         }
