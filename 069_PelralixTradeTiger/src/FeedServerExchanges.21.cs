@@ -140,10 +140,9 @@ namespace Pelralix.TradeTiger
                             lstNCScrip.ForEach(delegate (string scripCode)
                             {
                                 TickerData _tickerData = ValueprovidersDS68.GetTickerData(scripCode);
-                                // Dictionary.Add throws on a duplicate key. If the same scrip code
-                                // is watched on two merged exchanges, the loop stops there. The
-                                // caller then gets only the entries added before the duplicate,
-                                // and the exception is logged.
+                                // The first exchange adds with Dictionary.Add. Later merged
+                                // exchanges assign through the indexer, so a scrip code watched on
+                                // two merged exchanges keeps a single entry.
                                 tickerScrip.Add(scripCode, _tickerData);
                             });
                         }
@@ -153,7 +152,7 @@ namespace Pelralix.TradeTiger
                             lstBCScrip.ForEach(delegate (string scripCode)
                             {
                                 TickerData _tickerData = ValueprovidersDS68.GetTickerData(scripCode);
-                                tickerScrip.Add(scripCode, _tickerData);
+                                tickerScrip[scripCode] = _tickerData;
                             });
                         }
                         break;
@@ -178,7 +177,7 @@ namespace Pelralix.TradeTiger
                             lstBFScrip.ForEach(delegate (string scripCode)
                             {
                                 TickerData _tickerData = ValueprovidersDS68.GetTickerData(scripCode);
-                                tickerScrip.Add(scripCode, _tickerData);
+                                tickerScrip[scripCode] = _tickerData;
                             });
                         }
                         List<string> lstRNScrip = RNExchange.ScripInMarketWatch.Keys.ToList();
@@ -187,7 +186,7 @@ namespace Pelralix.TradeTiger
                             lstRNScrip.ForEach(delegate (string scripCode)
                             {
                                 TickerData _tickerData = ValueprovidersDS68.GetTickerData(scripCode);
-                                tickerScrip.Add(scripCode, _tickerData);
+                                tickerScrip[scripCode] = _tickerData;
                             });
                         }
                         break;
@@ -212,7 +211,7 @@ namespace Pelralix.TradeTiger
                             lstNXScrip.ForEach(delegate (string scripCode)
                             {
                                 TickerData _tickerData = ValueprovidersDS68.GetTickerData(scripCode);
-                                tickerScrip.Add(scripCode, _tickerData);
+                                tickerScrip[scripCode] = _tickerData;
                             });
                         }
                         break;
