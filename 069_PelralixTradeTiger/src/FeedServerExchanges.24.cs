@@ -194,22 +194,21 @@ namespace Pelralix.TradeTiger
 
                                         // The message is built as: formatted name plus client
                                         // code, then the literal 3, then record field 0, then the
-                                        // broadcast time as HH:mm:ss, then strScripName. Parts are
+                                        // broadcast time as HH:mm:ss, then the name field. Parts are
                                         // joined by ALERT_SEPERATOR and the whole is terminated by
                                         // "#".
-                                        string message = nameUsed + Constants.ClientCode + WinFormChartConstant.ALERT_SEPERATOR + 3.ToString() + WinFormChartConstant.ALERT_SEPERATOR + strData[0].ToString() + WinFormChartConstant.ALERT_SEPERATOR + sTime + WinFormChartConstant.ALERT_SEPERATOR + strScripName?.ToString() + "#";
+                                        string message = nameUsed + Constants.ClientCode + WinFormChartConstant.ALERT_SEPERATOR + 3.ToString() + WinFormChartConstant.ALERT_SEPERATOR + strData[0].ToString() + WinFormChartConstant.ALERT_SEPERATOR + sTime + WinFormChartConstant.ALERT_SEPERATOR + strData[1] + "#";
                                         Logger.Logger.GetInstance.Debug("FORM_5 MSG" + message);
                                         ControlRoom.GetInstance().SignalClient.SendMessage(message, false);
                                     }
                                 }
                                 else if (strScripInfo[15] == WinFormChartConstant.Mode.Monitor.ToString())
                                 {
-                                    // In Monitor mode the hit list is fetched. Whether a
-                                    // subscription is sent depends on lstGraph1, which here still
-                                    // holds the result of GetIgniteCalls.
+                                    // In Monitor mode the hit list is fetched. A subscription
+                                    // is sent only when no hit list exists for this GUID and enum.
                                     IgniteHitList idList = GraphHelper.GetMonitorHitList(CommonFunctions.GetGUID(), CommonFunctions.ConvertStringToEnum(strScripInfo[16]));
 
-                                    if (lstGraph1 == null)
+                                    if (idList == null)
                                     {
                                         DateTime serverTime = CommonFunctions.ServerDateTimeAtBroadcast(Constants.ExchangeTime);
                                         string sTime = serverTime.ToString("HH:mm:ss");
@@ -217,7 +216,7 @@ namespace Pelralix.TradeTiger
                                         string nameUsed = string.Empty;
                                         nameUsed = SignalAlertHelper.FormatToTradeTigerExchangeSubscription(strScripName[0]);
 
-                                        string message = nameUsed + Constants.ClientCode + WinFormChartConstant.ALERT_SEPERATOR + 3.ToString() + WinFormChartConstant.ALERT_SEPERATOR + strData[0].ToString() + WinFormChartConstant.ALERT_SEPERATOR + sTime + WinFormChartConstant.ALERT_SEPERATOR + strScripName?.ToString() + "#";
+                                        string message = nameUsed + Constants.ClientCode + WinFormChartConstant.ALERT_SEPERATOR + 3.ToString() + WinFormChartConstant.ALERT_SEPERATOR + strData[0].ToString() + WinFormChartConstant.ALERT_SEPERATOR + sTime + WinFormChartConstant.ALERT_SEPERATOR + strData[1] + "#";
                                         Logger.Logger.GetInstance.Debug("FORM_5 MSG" + message);
                                         ControlRoom.GetInstance().SignalClient.SendMessage(message, false);
                                     }
