@@ -689,10 +689,6 @@ namespace Pelralix.TradeTiger
                 {
                     tickData.Symbol = response.Symbol;
                 }
-                // This assignment runs after the branch, so Symbol always ends up as
-                // response.Symbol.
-                tickData.Symbol = response.Symbol;
-
                 tickData.ExCode = response.ExCode;
                 tickData.Token = response.Token;
                 tickData.Expiry = response.Expiry;
@@ -888,9 +884,8 @@ namespace Pelralix.TradeTiger
                 bool? IsBSE, isIndex;
                 IsBSE = string.Equals(objMarketWatchItem.HasDepth, "0", StringComparison.OrdinalIgnoreCase);
                 isIndex = string.Equals(objMarketWatchItem.InstrumentType, "0", StringComparison.OrdinalIgnoreCase);
-                // ObjStrategyScrip is dereferenced here without a null check. A null throws and is
-                // logged, and the tick is dropped.
-                if (AppLanguage.IsEqualsLowercaseMatch(IsBSE, isIndex) == false && AppObj.ObjStrategyScrip.IsVisible == true)
+                // A null ObjStrategyScrip falls through to the else branch, which drops the tick.
+                if (AppLanguage.IsEqualsLowercaseMatch(IsBSE, isIndex) == false && AppObj.ObjStrategyScrip != null && AppObj.ObjStrategyScrip.IsVisible == true)
                 {
                     if (AppObj.ObjStrategyWindow != null)
                         AppObj.ObjStrategyWindow.OnStrategyTickReceived(objMarketADS);
