@@ -104,8 +104,12 @@ namespace Pelralix.TradeTiger
                         {
                             lock (DicScripMaster)
                             {
-                                // A removal does not take the entry out of ReverseScripMaster, so
-                                // reverse lookups can still return keys that are gone.
+                                // A removal also takes the entry out of ReverseScripMaster.
+                                MFMaster removed;
+                                if (DicScripMaster.TryGetValue(key, out removed))
+                                {
+                                    ReverseScripMaster.Remove(removed.ToString());
+                                }
                                 bool result = DicScripMaster.Remove(key);
                                 _scripMasterCount++;
                             }
@@ -179,8 +183,13 @@ namespace Pelralix.TradeTiger
                         {
                             lock (DicScripMaster)
                             {
-                                // Removals apply to the live dictionary at once, even though
+                                // Removals apply to the live dictionaries at once, even though
                                 // additions wait for the whole consignment.
+                                MFMaster removed;
+                                if (DicScripMaster.TryGetValue(data[i], out removed))
+                                {
+                                    ReverseScripMaster.Remove(removed.ToString());
+                                }
                                 bool result = DicScripMaster.Remove(data[i]);
                                 _scripMasterCount++;
                             }
@@ -215,10 +224,9 @@ namespace Pelralix.TradeTiger
                         {
                             foreach (KeyValuePair<string, MFMaster> eachMFscrip in lstTemp)
                             {
-                                // A staged key that already exists in DicScripMaster throws here.
-                                // That aborts the merge partway, and the staging lists are not
-                                // cleared.
-                                DicScripMaster.Add(eachMFscrip.Key, eachMFscrip.Value);
+                                // A staged key that already exists in DicScripMaster is replaced
+                                // by the staged record.
+                                DicScripMaster[eachMFscrip.Key] = eachMFscrip.Value;
                             }
                         }
                         lstTemp.Clear();
@@ -226,7 +234,7 @@ namespace Pelralix.TradeTiger
                         {
                             foreach (KeyValuePair<string, string> eachMFscrip in lstTempFeed)
                             {
-                                ReverseScripMaster.Add(eachMFscrip.Key, eachMFscrip.Value);
+                                ReverseScripMaster[eachMFscrip.Key] = eachMFscrip.Value;
                             }
                         }
                         lstTempFeed.Clear();
@@ -354,6 +362,11 @@ namespace Pelralix.TradeTiger
                         {
                             lock (DicScripMaster)
                             {
+                                MFMaster removed;
+                                if (DicScripMaster.TryGetValue(key, out removed))
+                                {
+                                    ReverseScripMaster.Remove(removed.ToString());
+                                }
                                 bool result = DicScripMaster.Remove(key);
                                 _scripMasterCount++;
                             }
@@ -387,7 +400,7 @@ namespace Pelralix.TradeTiger
                         {
                             foreach (KeyValuePair<string, MFMaster> eachMFscrip in lstTemp)
                             {
-                                DicScripMaster.Add(eachMFscrip.Key, eachMFscrip.Value);
+                                DicScripMaster[eachMFscrip.Key] = eachMFscrip.Value;
                             }
                         }
                         lstTemp.Clear();
@@ -395,7 +408,7 @@ namespace Pelralix.TradeTiger
                         {
                             foreach (KeyValuePair<string, string> eachMFscrip in lstTempFeed)
                             {
-                                ReverseScripMaster.Add(eachMFscrip.Key, eachMFscrip.Value);
+                                ReverseScripMaster[eachMFscrip.Key] = eachMFscrip.Value;
                             }
                         }
                         lstTempFeed.Clear();
