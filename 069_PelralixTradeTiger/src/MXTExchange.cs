@@ -96,12 +96,12 @@ namespace Pelralix.TradeTiger
                     key = "00-34";
                 }
 
-                // Any payload holding either marker is treated as an error reply. The same text is
-                // shown for both markers, and no report is parsed. The pending request id is
+                // Any payload holding either marker is treated as an error reply. The detected
+                // marker is shown, and no report is parsed. The pending request id is
                 // cleared so a new commodity request can be sent.
                 if (key.Length != 0)
                 {
-                    MessageBox.Show("00-34", Constants.MessageBoxTitle);
+                    MessageBox.Show(key, Constants.MessageBoxTitle);
                     ReportData.LastCommodityRequestID = string.Empty;
                    return;
                 }
