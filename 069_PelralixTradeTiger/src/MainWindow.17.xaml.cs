@@ -128,9 +128,9 @@ namespace Pelralix.TradeTiger
                 foreach (string key in lstStudies)
                 {
                     RibbonMenuItem item = new RibbonMenuItem();
-                    // The header is "(&" followed by the index, which makes the index the access
-                    // key. Only indexes 0 to 9 give single-key access.
-                    item.Header = "(&" + i;
+                    // The header is "(&", the index, ") " and the study name, which makes the index
+                    // the access key. Only indexes 0 to 9 give single-key access.
+                    item.Header = "(&" + i + ") " + key;
                     item.Name = key;
                     item.Click += mnuWPFChartMovingAvg_Click;
                     item.Tag = i;
