@@ -201,7 +201,7 @@ namespace Pelralix.TradeTiger
                             }
                             FindResource("vm");
                             CustId = txtUserID.Text;
-                            if (ToolWndMFReport != null)
+                            if (ToolWndMFReport != null && TradeTigerClient.Reference.oMFOrderReportControl != null)
                             {
                                 TradeTigerClient.Reference.oMFOrderReportControl.MFReports_ResetFunds();
                             }
