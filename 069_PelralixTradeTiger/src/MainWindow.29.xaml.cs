@@ -556,8 +556,8 @@ namespace Pelralix.TradeTiger
 
                                         // After any split, every part file from every split source
                                         // reopens as its own window. The first part reuses this
-                                        // window and the rest get new names. All of them load the
-                                        // same mktLayoutFile, and the counter moves for each one.
+                                        // window and the rest get new names. Each one loads its
+                                        // own part file, and the counter moves for each one.
                                         // The layout is then saved under a prefixed name, so the
                                         // split arrangement persists.
                                         int splitCount = 0;
@@ -583,7 +583,7 @@ namespace Pelralix.TradeTiger
                                             MarketWatchControl splitControl = OpenMarketWatch(windowName, mwName, true, true, null, layoutName, false, false, false);
                                             if (stMktLayout != null && stMktLayout.Length != 0 && mktLayoutCount < stMktLayout.Length)
                                             {
-                                                splitControl.LoadLayout(mktLayoutFile, true, false);
+                                                splitControl.LoadLayout(splitFile, true, false);
                                                 mktLayoutCount++;
                                                 splitControl.IsColumnChanged = false;
                                                 splitControl.IsScripAdded = false;
