@@ -45,7 +45,7 @@ namespace Pelralix.TradeTiger
             try
             {
                 object[] Loader = null;
-                if (File.Exists(filename))
+                if (File.Exists(filename + "cis"))
                 {
                     using (Stream stream = File.Open(filename + "cis", FileMode.Open))
                     {
