@@ -294,16 +294,18 @@ namespace Pelralix.TradeTiger
                                         FHV.A(ribbonGallery, YEV.A(galleryHandler.cbn));
                                         YQU.A(ribbonGallery, PGV.A(galleryHandler.cbn));
                                         KOU.A(ribbonGallery, YTU.A(galleryHandler.cbn));
-                                        if (QEU.A(HRZ.A(MOU.A(FOU.A(galleryHandler.cbn), index)), REU.A(typeof(RibbonGalleryCategory).TypeHandle)))
+                                        for (int k = NOU.A(FOU.A(galleryHandler.cbn)), categoryItem = 0; categoryItem < k; categoryItem++)
+                                        {
+                                        if (QEU.A(HRZ.A(MOU.A(FOU.A(galleryHandler.cbn), categoryItem)), REU.A(typeof(RibbonGalleryCategory).TypeHandle)))
                                         {
                                             RibbonGalleryCategory ribbonGalleryCategory = TJCB.A();
                                             text4 = LEU.A(XZU.A(ribbonGallery), ADU.A(125273), TIU.A(ref index));
                                             BBW.A(ribbonGalleryCategory, text4);
                                             RibbonGalleryCategory ribbonGalleryCategory2 = TJCB.A();
-                                            GOU.A(ribbonGalleryCategory, NZAB.A(ribbonGalleryCategory2));
-                                            ribbonGalleryCategory2 = (MOU.A(FOU.A(galleryHandler.cbn), index) as RibbonGalleryCategory);
+                                            ribbonGalleryCategory2 = (MOU.A(FOU.A(galleryHandler.cbn), categoryItem) as RibbonGalleryCategory);
                                             if (ribbonGalleryCategory2 != null)
                                             {
+                                                GOU.A(ribbonGalleryCategory, NZAB.A(ribbonGalleryCategory2));
                                                 for (int j = NOU.A(FOU.A(ribbonGalleryCategory2)), itemIndex = 0; itemIndex < j; itemIndex++)
                                                 {
                                                     string text5 = LEU.A(XZU.A(ribbonGallery), ADU.A(125286), TIU.A(ref itemIndex));
@@ -325,23 +327,26 @@ namespace Pelralix.TradeTiger
                                             }
                                             int categoryIndex = EOU.A(FOU.A(ribbonGallery), ribbonGalleryCategory);
                                         }
-                                        else if (QEU.A(HRZ.A(MOU.A(FOU.A(galleryHandler.cbn), index)), REU.A(typeof(RibbonSeparator).TypeHandle)))
+                                        else if (QEU.A(HRZ.A(MOU.A(FOU.A(galleryHandler.cbn), categoryItem)), REU.A(typeof(RibbonSeparator).TypeHandle)))
                                         {
                                             RibbonSeparator ribbonSeparator = VIBB.A();
-                                            ribbonSeparator = (MOU.A(FOU.A(galleryHandler.cbn), index) as RibbonSeparator);
+                                            ribbonSeparator = (MOU.A(FOU.A(galleryHandler.cbn), categoryItem) as RibbonSeparator);
                                             RibbonSeparator separatorCopy = VIBB.A();
                                             BBW.A(separatorCopy, ADU.A(125295));
                                             if (ribbonSeparator != null)
                                             {
                                                 OJCB.A(separatorCopy, PJCB.A(ribbonSeparator));
                                             }
+                                            int separatorIndex = EOU.A(FOU.A(ribbonGallery), separatorCopy);
+                                        }
                                         }
                                         // The gallery's selection change goes through a handler
                                         // that keeps the source gallery.
                                         NJCB.A(ribbonGallery, new RoutedPropertyChangedEventHandler<object>(galleryHandler.A));
                                         int galleryIndex = EOU.A(FOU.A(ribbonMenuButton2), ribbonGallery);
                                     }
-                                    else if (QEU.A(HRZ.A(MOU.A(FOU.A(ribbonMenuButton), index)), REU.A(typeof(RibbonSeparator).TypeHandle)))
+                                }
+                                else if (QEU.A(HRZ.A(MOU.A(FOU.A(ribbonMenuButton), index)), REU.A(typeof(RibbonMenuItem).TypeHandle)))
                                     {
                                         EYT separatorHandler = new EYT();
                                         string text6 = LEU.A(XZU.A(ribbonMenuButton), ADU.A(125232), TIU.A(ref index));
@@ -360,7 +365,6 @@ namespace Pelralix.TradeTiger
                                         int separatorItemIndex = EOU.A(FOU.A(ribbonMenuButton2), ribbonMenuItem2);
                                     }
                                 }
-                            }
                             LJCB.A(e, ribbonMenuButton2);
                         }
                     }
