@@ -259,11 +259,11 @@ namespace Pelralix.TradeTiger
                             }
                         }
                     }
-                    // The rollback resets the flag and header but does not call linkTWGraph with
-                    // LINK_VALUE_NONE, so the exchange link mode set above is still in force
-                    // there.
+                    // The rollback resets the flag and header and switches graph linking back
+                    // to none.
                     contextMenu.mnuItemGraphLinkByExchange.IsChecked = Constants.isEnabledGraphLinkByExchange = false;
                     contextMenu.mnuItemGraphLinkByExchange.Header = StaticConstants.LINK_TYPE_EXCHANGE;
+                    linkTWGraph(StaticConstants.LINK_VALUE_NONE);
                 }
                 else
                 {
