@@ -126,12 +126,12 @@ namespace Pelralix.TradeTiger
                     // with whatever text it was created with.
                     TTHelper.GetResearchCallControlObject(Constants.TTClient).UpdateText();
                 }
-                // The usage record is filled in here, but unlike the sibling methods it is never
-                // passed to UAT.UATMessageCollector, so opening this window sends no usage
-                // message.
+                // The usage record is filled in here and, as in the sibling methods, passed to
+                // UAT.UATMessageCollector, so opening this window sends a usage message.
                 UATResearch_Open uatinputdata = new UATResearch_Open(0);
                 uatinputdata.LayoutName = layoutName;
                 uatinputdata.ReportType = TTModules.Stock_Call;
+                UAT.UATMessageCollector(uatinputdata);
             }
             catch (Exception Ex)
             {
