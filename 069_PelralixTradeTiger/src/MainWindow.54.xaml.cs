@@ -112,6 +112,7 @@ namespace Pelralix.TradeTiger
                     tb = new TitleBarButton { Content = img, VerticalAlignment = VerticalAlignment.Center, HorizontalAlignment = HorizontalAlignment.Center };
                     // The Tag carries the key that tb_Click passes on when the button is pressed.
                     tb.Tag = key;
+                    tb.Name = key;
                     tb.ToolTip = linkRecord.Value.Item2;
                     tb.DataContext = linkRecord.Value.Item1;
                     tb.Click += tb_Click;
