@@ -333,9 +333,10 @@ namespace Pelralix.TradeTiger
                 else if (exchangeCode == StringResources.Get(9776))
                 {
                     string scripCodeForMX = null;
-                    // MX option chains are looked up by matching the scrip name against Symbol,
-                    // not ScripName.
-                    List<CommScripMaster> commScrips = MarketData.MXScripmaster.Values.Where(scrip => scrip.Symbol == optInfo.ScripName).ToList();
+                    // MX option chains are looked up by Symbol. The scrip name is first mapped to
+                    // its symbol, falling back to the name itself when no scrip carries it.
+                    string mxSymbol = MarketData.MXScripmaster.Values.Where(scrip => scrip.ScripName == optInfo.ScripName).Select(scrip => scrip.Symbol).FirstOrDefault() ?? optInfo.ScripName;
+                    List<CommScripMaster> commScrips = MarketData.MXScripmaster.Values.Where(scrip => scrip.Symbol == mxSymbol).ToList();
                     // ToList never returns null, so only the Count check filters anything.
                     if (commScrips != null)
                     {
