@@ -95,7 +95,7 @@ namespace Pelralix.TradeTiger
                     if (HeckylDataStore.BCEarningsData.Count == 0)
                     {
                         string text = Constants.ApplicationDataStnfileUrL + "\\Earningsnstflord";
-                        if (!File.Exists(text.Replace(Constants.EarningsFileExtension, Constants.EarningsArchiveExtension)))
+                        if (!File.Exists(text + Constants.EarningsArchiveExtension))
                             return;
                         bool extracted = FileCompression.Instance.ExtractFile(Path.GetFileName(text) + Constants.EarningsArchiveExtension, Constants.ApplicationDataStnfileUrL, string.Empty, string.Empty);
                         using (FileStream fileStream = new FileStream(text, FileMode.Open, FileAccess.Read))
@@ -381,6 +381,7 @@ namespace Pelralix.TradeTiger
         public void AddHeckylInBSEMW(Tick tick)
         {
             string exch_tkn;
+            string sym_key;
             if (CommonMethods.IsNullOrEmpty(tick.Symbol))
             {
                 if (CommonMethods.IsNullOrEmpty(tick.ScripCode))
@@ -392,15 +393,17 @@ namespace Pelralix.TradeTiger
                 {
                     return;
                 }
+                sym_key = string.Format("{0}", scripMaster.Token);
                 exch_tkn = string.Format("{0}_{1}", "NC", scripMaster.Token);
             }
             else
             {
+                sym_key = tick.Symbol;
                 exch_tkn = string.Format("{0}_{1}", "NC", tick.Symbol);
             }
             if (tick.Exchange == "BC")
             {
-                if (!HeckylDataStore.NCDicNewsData.ContainsKey(exch_tkn) && !HeckylDataStore.NCEarningsData.ContainsKey(exch_tkn))
+                if (!HeckylDataStore.NCDicNewsData.ContainsKey(exch_tkn) && !HeckylDataStore.NCEarningsData.ContainsKey(sym_key))
                 {
                     return;
                 }
@@ -422,7 +425,7 @@ namespace Pelralix.TradeTiger
                                 heckyl = ((heckyl != Constants.HeckylInMW.None) ? Constants.HeckylInMW.BseNewsnNseNews : Constants.HeckylInMW.NseNews);
                             }
                         }
-                        if (HeckylDataStore.NCEarningsData.ContainsKey(exch_tkn) && HeckylDataStore.NCEarningsData[exch_tkn].Count() > 0)
+                        if (HeckylDataStore.NCEarningsData.ContainsKey(sym_key) && HeckylDataStore.NCEarningsData[sym_key].Count() > 0)
                         {
                             if (heckyl == Constants.HeckylInMW.None)
                                 heckyl = Constants.HeckylInMW.BseEarnings;
