@@ -349,8 +349,8 @@ namespace Pelralix.TradeTiger
 		private void PrepareScripMasterCahRDerivatives(string updatePictureName)
 		{
 			// hu and hv are fields, not locals. When no case assigns hv (a null name, the index
-			// case, or a name not listed), the save step below works with the value left from the
-			// previous call.
+			// case, or a name not listed), hv stays null and the save step below is skipped.
+			hv = null;
 			if (updatePictureName != null)
 			{
 				switch (updatePictureName)
@@ -565,7 +565,7 @@ namespace Pelralix.TradeTiger
 								foreach (var data in PrimaryParams.Reference.RMExchange.DicScripMaster)
 								{
 									Assert(data.Value, "CDS scrip");
-                                    ((DerScripMaster)data.Value).Name = data.Value.LongName.Substring(0,data.Value.LongName.IndexOf(' '));
+                                    ((DerScripMaster)data.Value).Name = data.Value.LongName.IndexOf(' ') != -1 ? data.Value.LongName.Substring(0,data.Value.LongName.IndexOf(' ')) : data.Value.LongName;
 
 									PrimaryParams.Reference.RMExchange.ReverseScripMaster.Add(data.Value.LongName.ToString(), (CurrencyScripMaster)data.Value);
 								}
@@ -587,8 +587,7 @@ namespace Pelralix.TradeTiger
 								foreach (var data in PrimaryParams.Reference.RNExchange.DicScripMaster)
 								{
                                     // A long name without a space keeps its whole text as the
-                                    // short name, so such entries do not throw here as they would
-                                    // in the CDS case.
+                                    // short name, so such entries do not throw here.
                                     if (data.Value.LongName.IndexOf(' ') != -1)
                                     {
                                         ((DerScripMaster)data.Value).Name = data.Value.LongName.Substring(0, data.Value.LongName.IndexOf(' '));
