@@ -190,7 +190,7 @@ namespace Pelralix.TradeTiger
                         menuItemBuyCurrency.Tag = objConditionSet.Header;
                         RibbonMenuItem menuItemBuyFO = new RibbonMenuItem();                       
                         menuItemBuyFO.Header = objConditionSet.Header;
-                        menuItemBuyFO.Tag = objConditionSet.Header;
+                        menuItemBuyFO.Tag = objConditionSet.Tag;
                         foreach (ConditionCollection objCondition in objConditionSet.ConditionList)
                         {
                             // Each condition gets three separate menu items, one per segment,
