@@ -92,9 +92,9 @@ namespace Pelralix.TradeTiger
             if (Exchange1.DicContent.ContainsKey(earningData.ScripName))
             {
                 Tick tickAtEarningData = Ticks.GetroditFromAllTicks(Exchange1.DicContent[earningData.ScripName]);
-                // An earnings alert on a quote found by name always counts as sweeping, whatever
-                // its condition code. Only the fallback path below maps the code.
-                MergeHeckylStatus(tickAtEarningData, HeckylInMW.Sweeping);
+                // An earnings alert on a quote found by name is flagged from its condition code,
+                // as on the fallback path below.
+                MergeHeckylStatus(tickAtEarningData, GetHeckylStatus(earningData.ConditionCode));
 
                 if (tickAtEarningData.ExchangeSegment.Contains(Constants.macSpecialSegment))
                 {
