@@ -98,6 +98,7 @@ namespace Pelralix.TradeTiger
          * And It is used to Restore the Running instances of the alert(in case of restart also) */
         void SetAlertWindowSettings(string[] alertData)
         {
+            AlertWindow newAlertWindow = null;
             try
             {
                 if (AppSettings.LastClickedWindow != null)
@@ -105,10 +106,10 @@ namespace Pelralix.TradeTiger
                     AppSettings.LastClickedWindow = null;
                 }
 
-                wndAlertWindow = new AlertWindow();
+                wndAlertWindow = newAlertWindow = new AlertWindow();
                 // The window is added to the list and given its owner before any field is read, so
-                // a record that fails parsing later still leaves an unshown window in
-                // lstAlertWindows.
+                // a record that fails parsing later leaves an unshown window that the catch removes
+                // from lstAlertWindows and closes.
                 lstAlertWindows.Add(wndAlertWindow);
                 wndAlertWindow.Owner = this;
 
@@ -139,37 +140,37 @@ namespace Pelralix.TradeTiger
                 wndAlertWindow.IsRunningStatus = true;
                 wndAlertWindow.twScripcode = alertData[12];
 
-                // The condition code in index 15 is compared as a string against the enum values
-                // rendered by Convert.ToString, so the saved text must match the enum member name
+                // The condition code in index 15 is compared as a string against the numeric enum
+                // values rendered by Convert.ToString, so the saved text must match the enum value
                 // exactly; an unmatched value leaves PriceCondition and ConditionalRule unset.
                 string conditionType = alertData[15];
                 if (conditionType != null)
                 {
                     // Branch order matters when two enums render to the same text: the first
                     // matching branch wins and the later ones are never tried.
-                    if (conditionType == Convert.ToString(Constants.PriceCondition.PriceZone))
+                    if (conditionType == Convert.ToString((int)Constants.PriceCondition.PriceZone))
                     {
                         // Only the price-zone branch takes the price condition from index 14; the
                         // zone and breakout branches fix it from ZAlertType and ignore index 14.
                         wndAlertWindow.PriceCondition = ((Constants.PriceCondition)Convert.ToInt32(alertData[14])).ToString();
                         wndAlertWindow.ConditionalRule = ((Constants.ToolsCondition)Convert.ToInt32(alertData[15])).ToString();
                     }
-                    else if (conditionType == Convert.ToString(Constants.Alert1ZoneCondition.InsideZone))
+                    else if (conditionType == Convert.ToString((int)Constants.Alert1ZoneCondition.InsideZone))
                     {
                         wndAlertWindow.PriceCondition = Constants.ZAlertType.PriceZone.ToString();
                         wndAlertWindow.ConditionalRule = ((Constants.Alert1ZoneCondition)Convert.ToInt32(alertData[15])).ToString();
                     }
-                    else if (conditionType == Convert.ToString(Constants.Alert2ZoneCondition.InsideZone))
+                    else if (conditionType == Convert.ToString((int)Constants.Alert2ZoneCondition.InsideZone))
                     {
                         wndAlertWindow.PriceCondition = Constants.ZAlertType.AlertZone.ToString();
                         wndAlertWindow.ConditionalRule = ((Constants.Alert2ZoneCondition)Convert.ToInt32(alertData[15])).ToString();
                     }
-                    else if (conditionType == Convert.ToString(Constants.Alert3ZoneCondition.InsideZone))
+                    else if (conditionType == Convert.ToString((int)Constants.Alert3ZoneCondition.InsideZone))
                     {
                         wndAlertWindow.PriceCondition = Constants.ZAlertType.AlertZone2.ToString();
                         wndAlertWindow.ConditionalRule = ((Constants.Alert3ZoneCondition)Convert.ToInt32(alertData[15])).ToString();
                     }
-                    else if (conditionType == Convert.ToString(Constants.ZBreakOut.BreakOutSpot))
+                    else if (conditionType == Convert.ToString((int)Constants.ZBreakOut.BreakOutSpot))
                     {
                         wndAlertWindow.PriceCondition = Constants.ZAlertType.BreakOutSpot.ToString();
                         wndAlertWindow.ConditionalRule = ((Constants.ZBreakOut)Convert.ToInt32(alertData[15])).ToString();
@@ -187,6 +188,11 @@ namespace Pelralix.TradeTiger
             catch (Exception exp)
             {
                 TSLExceptionLogger.Instance.WriteLog("Exception in SetAlertWindowSettings >>" + exp);
+                if (newAlertWindow != null && !newAlertWindow.IsVisible)
+                {
+                    lstAlertWindows.Remove(newAlertWindow);
+                    newAlertWindow.Close();
+                }
             }
         }
 
@@ -197,6 +203,7 @@ namespace Pelralix.TradeTiger
         /// </summary>
         void RestoreAlertWindow(string[] alertData)
         {
+            AlertWindow newAlertWindow = null;
             try
             {
                 if (AppSettings.LastClickedWindow != null)
@@ -204,7 +211,7 @@ namespace Pelralix.TradeTiger
                     AppSettings.LastClickedWindow = null;
                 }
 
-                wndAlertWindow = new AlertWindow();
+                wndAlertWindow = newAlertWindow = new AlertWindow();
                 lstAlertWindows.Add(wndAlertWindow);
                 wndAlertWindow.Owner = this;
 
@@ -224,35 +231,34 @@ namespace Pelralix.TradeTiger
                 wndAlertWindow.IsRunningStatus = true;
                 wndAlertWindow.twScripcode = alertData[3];
 
-                // The length test admits records of 12 to 15 entries, but index 15 is read inside
-                // it, so such records throw and end up logged by the catch without a window being
-                // shown.
-                if (alertData.Length >= 12)
+                // The length test admits only records that hold index 15, so shorter records skip
+                // the condition block.
+                if (alertData.Length >= 16)
                 {
                     string conditionType = alertData[15];
                     if (conditionType != null)
                     {
-                        if (conditionType == Convert.ToString(Constants.PriceCondition.PriceZone))
+                        if (conditionType == Convert.ToString((int)Constants.PriceCondition.PriceZone))
                         {
                             wndAlertWindow.PriceCondition = ((Constants.PriceCondition)Convert.ToInt32(alertData[14])).ToString();
                             wndAlertWindow.ConditionalRule = ((Constants.ToolsCondition)Convert.ToInt32(alertData[15])).ToString();
                         }
-                        else if (conditionType == Convert.ToString(Constants.Alert1ZoneCondition.InsideZone))
+                        else if (conditionType == Convert.ToString((int)Constants.Alert1ZoneCondition.InsideZone))
                         {
                             wndAlertWindow.PriceCondition = Constants.ZAlertType.PriceZone.ToString();
                             wndAlertWindow.ConditionalRule = ((Constants.Alert1ZoneCondition)Convert.ToInt32(alertData[15])).ToString();
                         }
-                        else if (conditionType == Convert.ToString(Constants.Alert2ZoneCondition.InsideZone))
+                        else if (conditionType == Convert.ToString((int)Constants.Alert2ZoneCondition.InsideZone))
                         {
                             wndAlertWindow.PriceCondition = Constants.ZAlertType.AlertZone.ToString();
                             wndAlertWindow.ConditionalRule = ((Constants.Alert2ZoneCondition)Convert.ToInt32(alertData[15])).ToString();
                         }
-                        else if (conditionType == Convert.ToString(Constants.Alert3ZoneCondition.InsideZone))
+                        else if (conditionType == Convert.ToString((int)Constants.Alert3ZoneCondition.InsideZone))
                         {
                             wndAlertWindow.PriceCondition = Constants.ZAlertType.AlertZone2.ToString();
                             wndAlertWindow.ConditionalRule = ((Constants.Alert3ZoneCondition)Convert.ToInt32(alertData[15])).ToString();
                         }
-                        else if (conditionType == Convert.ToString(Constants.ZBreakOut.BreakOutSpot))
+                        else if (conditionType == Convert.ToString((int)Constants.ZBreakOut.BreakOutSpot))
                         {
                             wndAlertWindow.PriceCondition = Constants.ZAlertType.BreakOutSpot.ToString();
                             wndAlertWindow.ConditionalRule = ((Constants.ZBreakOut)Convert.ToInt32(alertData[15])).ToString();
@@ -261,7 +267,7 @@ namespace Pelralix.TradeTiger
                 }
 
                 // Index 11 is read whatever the record length, so a record shorter than 12 entries
-                // fails here after the window was already added to lstAlertWindows.
+                // fails here, and the catch removes the unshown window from lstAlertWindows.
                 wndAlertWindow.ScripCode = Convert.ToInt32(alertData[11]).ToString();
                 wndAlertWindow.Show();
                 Alert = wndAlertWindow;
@@ -269,6 +275,11 @@ namespace Pelralix.TradeTiger
             catch (Exception exp)
             {
                 TSLExceptionLogger.Instance.WriteLog("Exception in RestoreAlertWindow >>" + exp);
+                if (newAlertWindow != null && !newAlertWindow.IsVisible)
+                {
+                    lstAlertWindows.Remove(newAlertWindow);
+                    newAlertWindow.Close();
+                }
             }
         }
 
