@@ -87,11 +87,10 @@ namespace Pelralix.TradeTiger
                 // order.
                 List<Global.CashIndexMaster> orderedList = Global.MarketData.NCIndexMaster.Values.ToList(); orderedList.Sort((index1, index2) => index1.CIDXNM.CompareTo(index2.CIDXNM));
                 // The master is replaced by a dictionary keyed on `CIDXNM` and filled in sorted
-                // order. Two entries with the same name make `ToDictionary` throw. The outer catch
-                // then ends the method after `Clear`, so the master stays empty and no menu groups
-                // are built.
+                // order. When two entries share a name, only the first in sorted order is kept.
+                var sortedMaster = orderedList.GroupBy(index => index.CIDXNM).ToDictionary(g => g.Key, g => g.First());
                 Global.MarketData.NCIndexMaster.Clear();
-                Global.MarketData.NCIndexMaster = orderedList.ToDictionary(index => index.CIDXNM);
+                Global.MarketData.NCIndexMaster = sortedMaster;
 
                 // Runs once the master is re-sorted, and before any group items are added.
                 NavigateUltraWhitePanel(Constants.PredefinedScipMenu);
@@ -413,11 +412,13 @@ namespace Pelralix.TradeTiger
                     #endregion
                 }
             }
-                // The "Sectoral Indices" header and grid are always appended last, after every
-                // other group. This happens even when that group was not in `ListIndexgroup`: the
-                // header is then still null and the grid is empty.
-                pf.Items.Add(sectoralIndicesMenu);
-                pf.Items.Add(sectoralIndicesGrid);
+                // The "Sectoral Indices" header and grid are appended last, after every other
+                // group, and only when that group was in `ListIndexgroup`.
+                if (sectoralIndicesMenu != null)
+                {
+                    pf.Items.Add(sectoralIndicesMenu);
+                    pf.Items.Add(sectoralIndicesGrid);
+                }
         }
         catch (Exception ex)
         {
