@@ -639,9 +639,9 @@ namespace Pelralix.TradeTiger
                             #region Company Details
 
                             CashScripMaster cashSriMaster = null;
-                            // The company is matched by its untrimmed ScripSymbol, while shares
-                            // were stored with trimmed symbols, so symbols with padding do not
-                            // match and are skipped silently.
+                            // The company symbol is trimmed in place, because shares were stored
+                            // with trimmed symbols.
+                            obj.ScripSymbol = obj.ScripSymbol.Trim();
                             if (ReverseScripMaster.ContainsKey(obj.ScripSymbol))
                                 if (DicScripMaster.ContainsKey(ReverseScripMaster[obj.ScripSymbol]))
                                     cashSriMaster = DicScripMaster[ReverseScripMaster[obj.ScripSymbol]];
