@@ -112,7 +112,6 @@ namespace Pelralix.TradeTiger
                                     // move to the shared dictionaries to line up.
                                     dicToken.Add(data[orderIndex], scrip);
                                     dicReverseToken.Add(scrip.Token, data[orderIndex]);
-                                    invalidScripMaster = invalidScripMaster + 1;
                                 }
                             }
                             catch (Exception)
@@ -352,7 +351,6 @@ namespace Pelralix.TradeTiger
                                 {
                                     dicToken.Add(scripCode, scrip);
                                     dicReverseToken.Add(scrip.Token, scripCode);
-                                    invalidScripMaster = invalidScripMaster + 1;
                                 }
 
                             }
@@ -415,8 +413,8 @@ namespace Pelralix.TradeTiger
                         {
                             foreach (var row in dicReverseToken)
                             {
-                                // Unlike the string parser, the keys here are added untrimmed.
-                                ReverseScripMaster.Add(row.Key, row.Value);
+                                // As in the string parser, the keys here are added trimmed.
+                                ReverseScripMaster.Add(row.Key.Trim(), row.Value);
                             }
                         }
 
