@@ -132,7 +132,10 @@ namespace TTFileConverter
                 }
             }
             catch (Exception ex)
-            { }
+            {
+                MessageBox.Show(this, ex.Message, "TradeTiger - File Converter",
+                                MessageBoxButton.OK, MessageBoxImage.Error);
+            }
         }
         /// <summary>
         /// Function will Serialize file and save scriplist 
@@ -170,7 +173,10 @@ namespace TTFileConverter
                 pbConvertor.Value = 100;
             }
             catch (Exception ex)
-            { }
+            {
+                MessageBox.Show(this, ex.Message, "TradeTiger - File Converter",
+                                MessageBoxButton.OK, MessageBoxImage.Error);
+            }
         }
         private void btnBrowseFile_Click(object sender, RoutedEventArgs e)
         {            
@@ -219,7 +225,8 @@ namespace TTFileConverter
                     for (int i = 0; i < fileNames.Length; i++)
                     {
                         ScripListMF scirpListItem = deSerializeMFScripList(fileNames[i].FullName);
-                        SaveMFScripList(scirpListItem, txtDestFileName.Text + "\\MFScripList\\" + fileNames[i].Name);
+                        if (scirpListItem != null)
+                            SaveMFScripList(scirpListItem, txtDestFileName.Text + "\\MFScripList\\" + fileNames[i].Name);
                     }
                 }
             }
@@ -335,11 +342,11 @@ namespace TTFileConverter
                         }
                         catch (SerializationException)
                         {
-                            break;
+                            continue;
                         }
                         catch (ArgumentException)
                         {
-                            break;
+                            continue;
                         }
                     }
                 }
@@ -508,9 +515,20 @@ namespace TTFileConverter
                             System.Runtime.Serialization.Formatters.Binary.BinaryFormatter
                                     bformatter =
                                     new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-                            mktWatchItemCollection =
-                                (List<Pelralix.TradeTiger.Global.MarketWatchItem>)
-                                bformatter.Deserialize(ifs);
+                            try
+                            {
+                                mktWatchItemCollection =
+                                    (List<Pelralix.TradeTiger.Global.MarketWatchItem>)
+                                    bformatter.Deserialize(ifs);
+                            }
+                            catch (SerializationException)
+                            {
+                                continue;
+                            }
+                            catch (InvalidCastException)
+                            {
+                                continue;
+                            }
 
                             SaveScripList(mktWatchItemCollection,
                                              txtDestFileName.Text + "\\ScripList\\" + fileNames[i].Name);
@@ -537,9 +555,20 @@ namespace TTFileConverter
                             System.Runtime.Serialization.Formatters.Binary.BinaryFormatter
                                     bformatter =
                                     new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-                            mktWatchItemCollection =
-                                (List<Pelralix.TradeTiger.Global.MarketWatchItem>)
-                                bformatter.Deserialize(ifs);
+                            try
+                            {
+                                mktWatchItemCollection =
+                                    (List<Pelralix.TradeTiger.Global.MarketWatchItem>)
+                                    bformatter.Deserialize(ifs);
+                            }
+                            catch (SerializationException)
+                            {
+                                continue;
+                            }
+                            catch (InvalidCastException)
+                            {
+                                continue;
+                            }
 
                             SaveScripList(mktWatchItemCollection,
                                              txtDestFileName.Text + "\\MFScripList\\" + fileNames[i].Name);
@@ -628,7 +657,10 @@ namespace TTFileConverter
                 }
             }
             catch (Exception ex)
-            { }
+            {
+                MessageBox.Show(this, ex.Message, "TradeTiger - File Converter",
+                                MessageBoxButton.OK, MessageBoxImage.Error);
+            }
         }
     }
 }
