@@ -19,8 +19,11 @@ namespace Pelralix.TradeTiger
             {
                 // The same dictionary instance is reused so switching themes replaces colours in
                 // place instead of stacking merged dictionaries.
+                // The new theme is loaded into a separate dictionary first so a bad file leaves the
+                // current theme in place.
+                var loadedDictionary = new ResourceDictionary { Source = new Uri(themeFile, UriKind.Absolute) };
                 resourceDictionary.Clear();
-                resourceDictionary.Source = new Uri(themeFile, UriKind.Absolute);
+                resourceDictionary.Source = loadedDictionary.Source;
                 ThemeColors.UpdateResources(resourceDictionary);
                 ThemeColors.UpdateGridResources(resourceDictionary);
                 // Contains guards against adding the shared dictionary a second time on later
