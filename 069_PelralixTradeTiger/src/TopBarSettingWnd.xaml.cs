@@ -132,7 +132,7 @@ namespace Pelralix.TradeTiger
                 if (lstSettingIndices != value)
                 {
                     lstSettingIndices = value;
-                    OnPropertyChanged("LstObservableOptionChain");
+                    OnPropertyChanged("LstSettingIndices");
                 }
             }
         }
