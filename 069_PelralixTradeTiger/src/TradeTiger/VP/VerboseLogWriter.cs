@@ -89,7 +89,13 @@ namespace TradeTiger.VP
         public void Close()
         {
             if (logger != null)
+            {
+                lock (pendingLines)
+                {
+                    Flush();
+                }
                 logger.Close();
+            }
         }
 
         public void Flush()
