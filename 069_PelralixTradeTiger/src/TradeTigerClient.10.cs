@@ -97,7 +97,7 @@ namespace Pelralix.TradeTiger
             {
                 IFormatter formatter = new BinaryFormatter();
 
-                using (Stream stream = new FileStream(path + Constants.HolidayBinFileName,
+                using (Stream stream = new FileStream(path,
                                           FileMode.Open,
                                           FileAccess.Read))
                 {
