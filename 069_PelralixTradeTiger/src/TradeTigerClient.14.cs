@@ -131,21 +131,14 @@ namespace Pelralix.TradeTiger
                 OrderInfo orderInfo = Constants.DicOrderHistory[data[3]];
                 UpdateDicOrderHistory(data[3], orderInfo);
 
-                if (Global.Constants.User.BROKER == Globals.GetActiveUser())
-                {
-                    // Here the broker forward sends reply field 10 as received, before any message
-                    // is built.
-                    CommonHelper.SendToPrepareOrderConfirmationMessage(Globals.GetActiveUserId(), data[10]);
-                }
-
-                // In these replies NSE and NFO take both status and initiator from field 12.
+                // In these replies NSE and NFO take status from field 12 and initiator from field 13.
                 switch (CommonHelper.GetExCode(orderInfo.ExCode()))
                 {
                     case Constants.ExCode.NSE:
                     case Constants.ExCode.NFO:
 
                         orderstatus = data[12];
-                        initiated_by = data[12];
+                        initiated_by = data[13];
                         traded_process = data[13];
                         break;
 
@@ -173,6 +166,12 @@ namespace Pelralix.TradeTiger
                 // As in the normal path, the status derived from the reply is stored on the
                 // history entry.
                 orderInfo.OrderStatus = messageData.OrderStatus();
+
+                if (Global.Constants.User.BROKER == Globals.GetActiveUser())
+                {
+                    // Here the broker forward sends the status derived from the reply.
+                    CommonHelper.SendToPrepareOrderConfirmationMessage(Globals.GetActiveUserId(), messageData.OrderStatus());
+                }
                 messageData.OrderPrice = orderInfo.Price;
                 messageData.IsMarketPrice = orderInfo.IsMarketPrice();
                 messageData.OrderTradeType = orderInfo.OrderTradeType;
@@ -211,14 +210,15 @@ namespace Pelralix.TradeTiger
                 OrderConfirmationMessage messageData;
                 Global.BulkOrderConformation AHOrderData;
 
-                // For NSE and NFO only the initiator is read from the reply, so Response and
-                // Traded_process stay empty. Exchange codes outside these cases build no message
+                // For NSE and NFO only the status and initiator are read from the reply, so
+                // Traded_process stays empty. Exchange codes outside these cases build no message
                 // at all.
                 switch (CommonHelper.GetExCode(orderInfo.ExCode()))
                 {
                     case Constants.ExCode.NSE:
                     case Constants.ExCode.NFO:
 
+                        orderstatus = data[12];
                         initiated_by = data[13];
                         messageData = new OrderConfirmationMessage();
 
@@ -230,7 +230,7 @@ namespace Pelralix.TradeTiger
                         messageData.Exchange_Code = orderInfo.ExCode();
                         messageData.LastModifiedDate = data[9];
                         messageData.LastModifiedTime = data[10];
-                        // The status stored here is derived from the empty Response set just
+                        // The status stored here is derived from the Response set just
                         // above.
                         orderInfo.OrderStatus = messageData.OrderStatus();
                         messageData.OrderPrice = orderInfo.Price;
@@ -458,6 +458,7 @@ namespace Pelralix.TradeTiger
                         bulkOrder[i].DolTrigger = Convert.ToString(Convert.ToDouble(bulkOrder[i].DolTrigger) / 100);
                     }
                     OrderConfirmationMessage AHOrderData = new OrderConfirmationMessage();
+                    AHOrderData.Response = responseText;
                     AHOrderData.Traded_process = responseText;
                     // These three fields must be non-null and contain '=', otherwise the split or
                     // the index throws for this order.
