@@ -172,10 +172,12 @@ namespace Pelralix.TradeTiger
                     {
                         // Expiry for BFO and NFO is read from the scrip master. The direct cast
                         // throws if the lookup returns some other master type. If the lookup
-                        // returns null, the ExpiryDate access throws, and the outer catch then
-                        // stops the whole batch.
+                        // returns null, ExpiryDate is left unset.
                         DerScripMaster scripMaster = (DerScripMaster)Controller.FindScript(Controller.GetExchangeCode(payLoadDeserialize[index].Exchange), payLoadDeserialize[index].Token);
-                        confirmationMessage.ExpiryDate = scripMaster.ExpiryDate;
+                        if (scripMaster != null)
+                        {
+                            confirmationMessage.ExpiryDate = scripMaster.ExpiryDate;
+                        }
                     }
                     else
                     {
@@ -192,9 +194,12 @@ namespace Pelralix.TradeTiger
                     {
                         Controller.GetStockBoard().AddOrder(Controller.OrderFill(confirmationMessage));
                     }
-                    // Unlike the commodity overload, this shows the message without checking
-                    // DoNotShowMsgOrderConfirmation.
-                    Controller.ChangeColor(confirmationMessage.ToString(), confirmationMessage.MessageColor);
+                    // As in the commodity overload, the message is shown only when
+                    // DoNotShowMsgOrderConfirmation is not set.
+                    if (!OrderConfirmMessage.Instance.DoNotShowMsgOrderConfirmation)
+                    {
+                        Controller.ChangeColor(confirmationMessage.ToString(), confirmationMessage.MessageColor);
+                    }
                     OrderNew.UpdateConfirmation();
                 }
             }
@@ -350,12 +355,12 @@ namespace Pelralix.TradeTiger
 
                     OrderNew.UpdateConfirmation();
 
-                    // Bridge forwarding sits inside the loop here, so each bridge receives the
-                    // whole batch once per response item. It also runs after that item's
-                    // confirmation has been shown.
+                    // Bridge forwarding sits inside the loop here but runs only for the first
+                    // response item, so each bridge receives the whole batch once. It runs after
+                    // that item's confirmation has been shown.
                     try
                     {
-                        if (requestID.IndexOf('#') != -1)
+                        if (index == 0 && requestID.IndexOf('#') != -1)
                         {
                             if (requestID.Split('#').Count() == 3)
                             {
