@@ -128,7 +128,7 @@ namespace Pelralix.TradeTiger
                                                 .DicMarketWatchCollection[Constants.LastFocusedMarketWatch], orderType,
                                             orderTradeType);
 
-                                        if ((orderInfo.HelperCode.Equals(BktOrderMktWatchCaption.ExtraMarketType4ENT) &&
+                                        if ((orderInfo.HelperCode.Equals(BktOrderMktWatchCaption.ExtraMarketType4ENT) ||
                                             orderInfo.HelperCode.Equals(BktOrderMktWatchCaption.ExtraMarketType4R)))
                                         {
                                             return;
