@@ -482,7 +482,7 @@ namespace Pelralix.TradeTiger
                         // enabled, even if that id is blank.
                         if ((Singleton<ProcessClient>.Instance.BOCustomerId != null && Singleton<ProcessClient>.Instance.BOCustomerId.Trim().Length > 0) || Singleton<Exchange>.Instance.IsAdvanceOrderEnabled)
                         {
-                            customerId = Singleton<ProcessClient>.Instance.BOCustomerId;
+                            customerId = Singleton<ProcessClient>.Instance.BOCustomerId ?? string.Empty;
                         }
                         break;
                 }
