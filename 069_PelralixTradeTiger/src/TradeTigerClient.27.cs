@@ -172,7 +172,7 @@ namespace Pelralix.TradeTiger
                                 targetText = global::A.ADU.A(27314);
 
                             // For an executed bracket order, only one leg is set: BUY fills PVW
-                            // with the stop loss and SELL fills NVW with the target. For a pending
+                            // with the stop loss and SELL fills NVW with the stop loss. For a pending
                             // one, both legs are set, and SELL swaps them so that PVW gets the
                             // target and NVW gets the stop loss.
                             if (isBracketOrderExecuted)
@@ -183,7 +183,7 @@ namespace Pelralix.TradeTiger
                                         global::A.PVW.A(msgOrderConfirmation, stopLossText);
                                         break;
                                     case BuySellType.SELL:
-                                        global::A.NVW.A(msgOrderConfirmation, targetText);
+                                        global::A.NVW.A(msgOrderConfirmation, stopLossText);
                                         break;
                                 }
                             }
@@ -251,7 +251,7 @@ namespace Pelralix.TradeTiger
                         // three-argument forward.
                         if (global::A.VKU.A(requestID, '#') != -1)
                         {
-                            if (global::A.XGW.A(global::A.TJV.A().objProcess.dicSheruIDvsUserID, global::A.SFU.A(global::A.JGU.A(requestID, new char[] { '#' })[1])))
+                            if (global::A.JGU.A(requestID, new char[] { '#' }).Count() > 2 && global::A.XGW.A(global::A.TJV.A().objProcess.dicSheruIDvsUserID, global::A.SFU.A(global::A.JGU.A(requestID, new char[] { '#' })[1])))
                             {
                                 A(objlist, global::A.SFU.A(global::A.JGU.A(requestID, new char[] { '#' })[1]),
                                     global::A.SFU.A(global::A.JGU.A(requestID, new char[] { '#' })[2]), ordersReponse);
