@@ -394,6 +394,8 @@ namespace Pelralix.TradeTiger
 
                 switch (order.Exchange)
                 {
+                    case Exchange.RN:
+                    case Exchange.BN:
                     case Exchange.NC:
                     case Exchange.BC:
                     case Exchange.NF:
