@@ -175,7 +175,7 @@ namespace Pelralix.TradeTiger
 
                 bool isOpenedFromTree = Convert.ToBoolean(parameter[2]);
 
-                string exchange = string.Empty;
+                string exchange = (callFromBorderOpen && parameter.Length > 4) ? (parameter[4] + string.Empty) : string.Empty;
 
                 // Each case clears its own table before searching, so a failed lookup still
                 // returns the cleared table with false.
@@ -261,8 +261,8 @@ namespace Pelralix.TradeTiger
                         }
                         else
                         {
-                            // parameter[4] is read only on this path, so callers using it must
-                            // pass at least five entries. Concatenating with an empty string turns
+                            // parameter[4] carries the exchange when the report is opened from
+                            // the border. Concatenating with an empty string turns
                             // a null entry into "" without throwing.
                             exchange = (parameter[4] + string.Empty);
 
