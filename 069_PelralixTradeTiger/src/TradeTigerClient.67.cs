@@ -118,8 +118,8 @@ namespace Pelralix.TradeTiger
                     }
                 }
 
-                // In this block and the performance block, the open flag is reset only on the
-                // UI-thread path. A logout from a background thread leaves it set.
+                // In this block and the performance block, the open flag is reset on both the
+                // UI-thread path and the dispatcher path.
                 if (UCResearchWatch != null)
                 {
                     bool blnPinProcessStatus = LinkDataStorage.SetLinkWindowInstance(Constants.TTModules.Research, "IsUcResearchCallPin", false);
@@ -128,6 +128,7 @@ namespace Pelralix.TradeTiger
                         Dispatcher.Invoke(DispatcherPriority.Normal, (ThreadStart)delegate ()
                         {
                             UCResearchWatch = null;
+                            Constants.IsResCallOpen = false;
                         });
                     }
                     else
@@ -178,6 +179,7 @@ namespace Pelralix.TradeTiger
                         Dispatcher.Invoke(DispatcherPriority.Normal, (ThreadStart)delegate ()
                         {
                             UCResearchPerform = null;
+                            Constants.IsPerformanceCallOpen = false;
                         });
                     }
                     else
