@@ -159,9 +159,13 @@ namespace Pelralix.TradeTiger
                             string MktProIndicator = Util.ConstructMktProtectionOrdrMessage(SelectedOrders.Item1[OrderCounter], orderInvoke, ReadMessage + OrderCounter.ToString(), false);
                             // The report is keyed on the value after '=' in the fourth
                             // '|'-separated field of the built request.
-                            SetOrderReport(MktProIndicator.Split('|')[3].Split('=')[1], SelectedOrders.Item1[OrderCounter], orderInvoke);
                             if (!Util.IsNullOrEmpty(MktProIndicator))
                             {
+                                string[] MsgFields = MktProIndicator.Split('|');
+                                if (MsgFields.Length > 3 && MsgFields[3].IndexOf('=') >= 0)
+                                {
+                                    SetOrderReport(MsgFields[3].Split('=')[1], SelectedOrders.Item1[OrderCounter], orderInvoke);
+                                }
                                 LoginResult.TradeTigerTrans.CurrentTransaction.SendRequest(MktProIndicator, false);
                             }
                             // The per-order pause below applies only when scrip-wise delay is off,
@@ -591,8 +595,8 @@ namespace Pelralix.TradeTiger
                                     {
                                         OrderGroup OrderGrp = OrderGroup.ALL;
                                         bool bOrdGrp = Enum.TryParse(Convert.ToString(tempOrderRows[0][Colors.QDGrpType]), true, out OrderGrp);
-                                        AllCashRptWindow.SetReportsTab(OrderGroup);
-                                        AllCashRptWindow.SetReportsData(tempOrderRows[0], ReportData, OrderGroup);
+                                        AllCashRptWindow.SetReportsTab(bOrdGrp ? OrderGrp : OrderGroup);
+                                        AllCashRptWindow.SetReportsData(tempOrderRows[0], ReportData, bOrdGrp ? OrderGrp : OrderGroup);
                                     }
                                     else
                                     {
