@@ -374,12 +374,12 @@ namespace Pelralix.TradeTiger
                             // and throws on overflow, which ends in the log.
                             Constants.CashCCB = System.Convert.ToInt32(GlobalLib.GetInstance().MyLimits.cashLmt);
                             // When the disable file exists, the app closes only if the file was
-                            // last written on today's date; with no file it always closes. Both
+                            // not last written on today's date; with no file it always closes. Both
                             // compare dates as dd-MM-yyyy.
                             if (File.Exists(Path.Combine(Constants.AllUsersPath, "DisableAutoRefresh.txt")))
                             {
                                 DateTime dtT1_FileModify = File.GetLastWriteTime(Path.Combine(Constants.AllUsersPath, "DisableAutoRefresh.txt"));
-                                if (dtT1_FileModify.ToString("dd-MM-yyyy") == DateTime.Now.ToString("dd-MM-yyyy"))
+                                if (dtT1_FileModify.ToString("dd-MM-yyyy") != DateTime.Now.ToString("dd-MM-yyyy"))
                                 {
                                     Closing.SendAppCloseMsg(MainWindow.Reference, "Closing due to refresh");
                                 }
