@@ -74,10 +74,12 @@ namespace Pelralix.TradeTiger
                 Dictionary<string,GraphContainer> open_Charts = ModuleManager.GetCollections(this).DicGraphCollection;
                 List<AlertList> this_Scrip_Alerts = Global.AlertList.SerializedAlerts;
 
-                try
+                GraphContainer currChebajase ;
+                foreach (var v_kv in open_Charts)
                 {
-                    GraphContainer currChebajase ;
-                    foreach (var v_kv in open_Charts)
+                    // Each chart and each alert has its own try, so an error is logged and the
+                    // remaining charts and alerts are still checked.
+                    try
                     {
                         currChebajase = v_kv.Value;
 
@@ -120,93 +122,99 @@ namespace Pelralix.TradeTiger
                                 continue ;
 
                             // The stamp is set before the alert work, so it stays moved even if a
-                            // later step throws into the empty catch.
+                            // later step throws.
                             currChebaChypierGraph.igcUpdateHL.last_Travelled_Utc = insertionTime;
 
                             currChebaChypierGraph.TriggerAlert();
 
-                            foreach (AlertList curr_Alert in this_Scrip_Alerts)
+                            foreach (AlertList curr_Alert in this_Scrip_Alerts.ToList())
                             {
-                                var pinPoint = curr_Alert.AlertListDetail.Split('$');
-                                // The first detail field holds the character code as text, so a
-                                // vertical line alert starts with "86" and a horizontal one with
-                                // "72". Every other alert type is ignored here.
-                                if (pinPoint[0] == ((int)'V').ToString() || pinPoint[0] == ((int)'H').ToString())
+                                try
                                 {
-                                    // The alert string is split on the 0x17 control character, and
-                                    // its first part is the id that gets encrypted for the
-                                    // notification.
-                                    string[] alert_Id_Split = curr_Alert.AlertString.Split(('\x17'));
-
-                                    List<IgniteCall> igniteScripList = RedisToCassandraCall.GetIgniteScripList();
-                                    IgniteHitList igniteHitList = ScripData.GetIgniteHitList();
-                                    // A copy of the drawn tools is taken, so removals from liTool
-                                    // later in this pass do not affect this scan.
-                                    List<ITradeAlertNew> allDrawnTools = LatestToolHolder.liTool.ToList();
-
-                                    // Details with more than 12 '$'-separated fields carry the
-                                    // mode and replay scrip fields read below. Shorter details are
-                                    // skipped without being logged or shown.
-                                    if (pinPoint.Length > 12)
+                                    var pinPoint = curr_Alert.AlertListDetail.Split('$');
+                                    // The first detail field holds the character code as text, so a
+                                    // vertical line alert starts with "86" and a horizontal one with
+                                    // "72". Every other alert type is ignored here.
+                                    if (pinPoint[0] == ((int)'V').ToString() || pinPoint[0] == ((int)'H').ToString())
                                     {
-                                        // Only alerts whose detail field 15 names replay mode go
-                                        // on. Alerts from a normal live chart are left for the
-                                        // live path.
-                                        if (pinPoint[15] == WinFormChartConstant.Mode.ReplayMode.ToString())
+                                        // The alert string is split on the 0x17 control character, and
+                                        // its first part is the id that gets encrypted for the
+                                        // notification.
+                                        string[] alert_Id_Split = curr_Alert.AlertString.Split(('\x17'));
+
+                                        List<IgniteCall> igniteScripList = RedisToCassandraCall.GetIgniteScripList();
+                                        IgniteHitList igniteHitList = ScripData.GetIgniteHitList();
+                                        // A copy of the drawn tools is taken, so removals from liTool
+                                        // later in this pass do not affect this scan.
+                                        List<ITradeAlertNew> allDrawnTools = LatestToolHolder.liTool.ToList();
+
+                                        // Details with more than 16 '$'-separated fields carry the
+                                        // mode and replay scrip fields read below. Shorter details are
+                                        // skipped without being logged or shown.
+                                        if (pinPoint.Length > 16)
                                         {
-                                            // A replay scrip id that cannot be parsed as an int
-                                            // throws, and the empty catch ends the whole pass. No
-                                            // data for the id skips the alert.
-                                            if (Backend.Instance.GetReplayScripData(int.Parse(pinPoint[16])) != null)
+                                            // Only alerts whose detail field 15 names replay mode go
+                                            // on. Alerts from a normal live chart are left for the
+                                            // live path.
+                                            if (pinPoint[15] == WinFormChartConstant.Mode.ReplayMode.ToString())
                                             {
-                                                var curr_Time = Global.Constants.ExchangeTime.ToString("dddd, MMMM dd, yyyy hh:mm:ss tt");
-                                                string alert_Id = string.Empty;
-                                                alert_Id = EncryptionDecryption.Encrypt_AlertNotification(alert_Id_Split[0]);
-
-                                                // Fields are joined by thandDelta in this order:
-                                                // encrypted id plus withDelta, the literal 3, alert
-                                                // id, exchange time, raw alert string. The grid and
-                                                // the log both get this same text.
-                                                string frame_AlertText = alert_Id + LatestToolHolder.withDelta + LatestToolHolder.thandDelta + 3 + LatestToolHolder.thandDelta + Convert.ToString(curr_Alert.AlertId) + LatestToolHolder.thandDelta + curr_Time + LatestToolHolder.thandDelta + curr_Alert.AlertString + "";
-
-                                                IntelliTraderLog.Instance.WriteToLog((object)(TradeTiger.Common.Constants.Intellisense + frame_AlertText));
-
-                                                currChebajase.UpdateAllValuesToAlertGrid(frame_AlertText);
-                                                // The dialog is modal, so this loop waits for the
-                                                // user on every match before the tools are removed.
-                                                Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("Would you like to Take AlertShot?", "Important Message", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
-
-                                                int index_OfAlertString = Global.AlertList.SerializedAlerts.FindIndex(e => e.AlertListDetail == curr_Alert.AlertListDetail);
-                                                List<ITradeAlertNew> markedForDeletion = new List<ITradeAlertNew>();
-                                                // A drawn tool is marked once if any of its alert
-                                                // details has field 16 equal to the chart count.
-                                                foreach (var currAlertToolChecker in allDrawnTools)
+                                                // A replay scrip id that cannot be parsed as an int
+                                                // throws; the error is logged and the next alert is
+                                                // checked. No data for the id skips the alert.
+                                                if (Backend.Instance.GetReplayScripData(int.Parse(pinPoint[16])) != null)
                                                 {
+                                                    var curr_Time = Global.Constants.ExchangeTime.ToString("dddd, MMMM dd, yyyy hh:mm:ss tt");
+                                                    string alert_Id = string.Empty;
+                                                    alert_Id = EncryptionDecryption.Encrypt_AlertNotification(alert_Id_Split[0]);
 
-                                                    foreach (var variableAlertChecker in currAlertToolChecker.AlertListDetail)
+                                                    // Fields are joined by thandDelta in this order:
+                                                    // encrypted id plus withDelta, the literal 3, alert
+                                                    // id, exchange time, raw alert string. The grid and
+                                                    // the log both get this same text.
+                                                    string frame_AlertText = alert_Id + LatestToolHolder.withDelta + LatestToolHolder.thandDelta + 3 + LatestToolHolder.thandDelta + Convert.ToString(curr_Alert.AlertId) + LatestToolHolder.thandDelta + curr_Time + LatestToolHolder.thandDelta + curr_Alert.AlertString + "";
+
+                                                    IntelliTraderLog.Instance.WriteToLog((object)(TradeTiger.Common.Constants.Intellisense + frame_AlertText));
+
+                                                    currChebajase.UpdateAllValuesToAlertGrid(frame_AlertText);
+                                                    // The dialog is modal, so this loop waits for the
+                                                    // user on every match before the tools are removed.
+                                                    Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("Would you like to Take AlertShot?", "Important Message", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
+
+                                                    int index_OfAlertString = Global.AlertList.SerializedAlerts.FindIndex(e => e.AlertListDetail == curr_Alert.AlertListDetail);
+                                                    if (index_OfAlertString >= 0)
+                                                        Global.AlertList.SerializedAlerts.RemoveAt(index_OfAlertString);
+                                                    List<ITradeAlertNew> markedForDeletion = new List<ITradeAlertNew>();
+                                                    // A drawn tool is marked once if any of its alert
+                                                    // details has field 16 equal to the chart count.
+                                                    foreach (var currAlertToolChecker in allDrawnTools)
                                                     {
-                                                        string[] AlertToolMarker = variableAlertChecker.AlertListDetail.Split('$');
-                                                        if (AlertToolMarker[16] == count_ChartOpened.ToString())
+
+                                                        foreach (var variableAlertChecker in currAlertToolChecker.AlertListDetail)
                                                         {
-                                                            // The Contains check keeps the list free of
-                                                            // duplicates when one tool has several matching
-                                                            // details.
-                                                            if (!(markedForDeletion.Contains(currAlertToolChecker)))
-                                                                markedForDeletion.Add(currAlertToolChecker);
+                                                            string[] AlertToolMarker = variableAlertChecker.AlertListDetail.Split('$');
+                                                            if (AlertToolMarker.Length > 16 && AlertToolMarker[16] == count_ChartOpened.ToString())
+                                                            {
+                                                                // The Contains check keeps the list free of
+                                                                // duplicates when one tool has several matching
+                                                                // details.
+                                                                if (!(markedForDeletion.Contains(currAlertToolChecker)))
+                                                                    markedForDeletion.Add(currAlertToolChecker);
+                                                            }
+
                                                         }
 
                                                     }
 
-                                                }
+                                                    // Tools are removed in a second loop, outside the
+                                                    // scan of the allDrawnTools copy, so liTool is not
+                                                    // changed while its elements are being read.
+                                                    foreach (var eachContainer in markedForDeletion)
+                                                    {
+                                                        bool generalReferenceAlertTool = LatestToolHolder.liTool.Remove(eachContainer);
+                                                    }
 
-                                                // Tools are removed in a second loop, outside the
-                                                // scan of the allDrawnTools copy, so liTool is not
-                                                // changed while its elements are being read.
-                                                foreach (var eachContainer in markedForDeletion)
-                                                {
-                                                    bool generalReferenceAlertTool = LatestToolHolder.liTool.Remove(eachContainer);
-                                                }
 
+                                                }
 
                                             }
 
@@ -215,15 +223,18 @@ namespace Pelralix.TradeTiger
                                     }
 
                                 }
-
+                                catch (Exception ex)
+                                {
+                                    IntelliTraderLog.Instance.WriteToLog((object)(TradeTiger.Common.Constants.Intellisense + ex.ToString()));
+                                }
                             }
 
                         }
                     }
-
-                }
-                catch
-                {
+                    catch (Exception ex)
+                    {
+                        IntelliTraderLog.Instance.WriteToLog((object)(TradeTiger.Common.Constants.Intellisense + ex.ToString()));
+                    }
                 }
 
             }
