@@ -208,7 +208,7 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// Both links are shut down in one try, so an exception on the primary skips the secondary.
+        /// Each link is shut down in its own try, so an exception on the primary does not skip the secondary.
         /// </summary>
         internal void Shutdown()
         {
@@ -218,6 +218,13 @@ namespace Pelralix.TradeTiger
                 {
                     TraderFunctions.Shutdown(this.PrimSClient);
                 }
+            }
+            catch (Exception ex)
+            {
+                ExceptionUtility.WriteLog(ex);
+            }
+            try
+            {
                 if (this.SecSClient != null)
                 {
                     TraderFunctions.Shutdown(this.SecSClient);
