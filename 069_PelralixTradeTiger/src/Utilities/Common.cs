@@ -68,14 +68,17 @@ namespace Pelralix.TradeTiger.Utilities
             try
             {
                 int count;
-                // Each chunk is decoded on its own, so a multi-byte character split across two
-                // 100-byte reads would decode wrongly; single-byte code pages are unaffected.
+                // One decoder carries state across chunks, so a multi-byte character split across
+                // two 100-byte reads still decodes correctly.
+                Decoder decoder = Encoding.Default.GetDecoder();
+                char[] chars = new char[Encoding.Default.GetMaxCharCount(100)];
                 while ((count = stream.Read(array, 0, 100)) > 0)
                 {
                     totalRead += count;
-                    StringBuilder stringBuilder = builder.Append(Encoding.Default.GetString(array, 0, count));
+                    StringBuilder stringBuilder = builder.Append(chars, 0, decoder.GetChars(array, 0, count, chars, 0, false));
                 }
 
+                builder.Append(chars, 0, decoder.GetChars(array, 0, 0, chars, 0, true));
                 return builder.ToString();
             }
             catch (Exception ex)
@@ -107,12 +110,15 @@ namespace Pelralix.TradeTiger.Utilities
             try
             {
                 int count;
+                Decoder decoder = Encoding.Default.GetDecoder();
+                char[] chars = new char[Encoding.Default.GetMaxCharCount(100)];
                 while ((count = stream.Read(array, 0, 100)) > 0)
                 {
                     totalRead += count;
-                    var stringBuilder = builder.Append(Encoding.Default.GetString(array, 0, count));
+                    var stringBuilder = builder.Append(chars, 0, decoder.GetChars(array, 0, count, chars, 0, false));
                 }
 
+                builder.Append(chars, 0, decoder.GetChars(array, 0, 0, chars, 0, true));
                 return builder.ToString();
             }
             catch (Exception ex)
