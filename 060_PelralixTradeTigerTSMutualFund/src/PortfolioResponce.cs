@@ -88,9 +88,9 @@ namespace Pelralix.TradeTiger.TS.MutualFund
                         continue;
                     }
 
-                    // Only the first two pieces are used, so "A=1=2" stores "1" and drops the
-                    // rest. A token like "A=" stores an empty value.
-                    string[] val = str.Split('=');
+                    // The split stops at the first '=', so "A=1=2" stores "1=2". A token like
+                    // "A=" stores an empty value.
+                    string[] val = str.Split(new[] { '=' }, 2);
                     // The indexer, not Add, so a repeated key keeps its last value instead of
                     // throwing. Keys are compared case-sensitively as given, after trimming.
                     ht_ProtfolioDetails[val[0].Trim()] = val[1].Trim();
@@ -438,7 +438,7 @@ namespace Pelralix.TradeTiger.TS.MutualFund
         /// Writes every stored pair as "KEY=value|" with a trailing separator, e.g.
         /// "UNITS=0.00|RATE=0.00|". Order follows the dictionary's enumeration, which is not
         /// guaranteed to match insertion or the server's order. Feeding the result back to the
-        /// string constructor restores the pairs, provided no value contains '|' or '='.
+        /// string constructor restores the pairs, provided no value contains '|'.
         /// </summary>
         public override string ToString()
         {
