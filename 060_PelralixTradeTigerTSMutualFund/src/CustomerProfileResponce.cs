@@ -72,11 +72,11 @@ namespace Pelralix.TradeTiger.TS.MutualFund
             {
                 try
                 {
-                    // The test uses the separator string, but the split is on '='. Only the text
-                    // before the first '=' and the text after it up to the next '=' are kept.
+                    // The test uses the separator string, but the split is on '='. It stops at the
+                    // first '=', so a value that itself holds '=' is kept whole.
                     if (one.Contains(StringTable.Get(370)))
                     {
-                        string[] item = one.Split('=');
+                        string[] item = one.Split(new[] { '=' }, 2);
                         // Keys and values are trimmed, so "Name = X " is stored as "Name" mapped
                         // to "X".
                         m_Prv[item[0].Trim()] = item[1].Trim();
