@@ -85,9 +85,9 @@ namespace Pelralix.TradeTiger.TS.MutualFund
                 {
                     if (s.Contains("="))
                     {
-                        // Only the text between the first and second '=' becomes the value, so
-                        // "a=b=c" stores "b".
-                        string[] str = s.Split('=');
+                        // Everything after the first '=' becomes the value, so "a=b=c" stores
+                        // "b=c".
+                        string[] str = s.Split(new[] { '=' }, 2);
                         data[str[0].Trim()] = str[1].Trim();
                         // One readable pair is enough to mark the instance parsed.
                         this.IsParsed = true;
