@@ -78,12 +78,12 @@ namespace Pelralix.TradeTiger.TS.MutualFund
                 {
                     if (EVCB.A(entry, DUCB.A(370)))
                     {
-                        // Only the first two parts of the split are used. Any further '=' inside a
-                        // value cuts the value short and drops the rest.
-                        string[] pair = DVCB.A(entry, new char[]
+                        // The entry is split at the first '=' only, so a value may itself
+                        // contain '='.
+                        string[] pair = entry.Split(new char[]
                         {
                             '='
-                        });
+                        }, 2);
                         // A repeated key overwrites the earlier value if HUCB.A stores by key, so
                         // the last occurrence in the message would be the one kept.
                         HUCB.A(values, CVCB.A(pair[0]), CVCB.A(pair[1]));
