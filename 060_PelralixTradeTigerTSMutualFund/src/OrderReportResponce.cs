@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Globalization;
 using System.Text;
 using Pelralix.TradeTiger.Global;
 
@@ -195,10 +196,10 @@ namespace Pelralix.TradeTiger.TS.MutualFund
 		
 		public Double Amount
 		{
-			get { return string.IsNullOrEmpty(m_orderResponce["Amount"]) ? 0 : Convert.ToDouble(m_orderResponce["Amount"]); }
-			// Written with the current culture, so the text read back on a machine with another
-			// culture may not parse to the same number.
-			set { m_orderResponce["Amount"] = value.ToString(); }
+			get { return string.IsNullOrEmpty(m_orderResponce["Amount"]) ? 0 : Convert.ToDouble(m_orderResponce["Amount"], CultureInfo.InvariantCulture); }
+			// Written and read with the invariant culture, so the text reads the same across
+			// locales.
+			set { m_orderResponce["Amount"] = value.ToString(CultureInfo.InvariantCulture); }
 		} 
 		
 		public DateTime AppDate
@@ -434,8 +435,8 @@ namespace Pelralix.TradeTiger.TS.MutualFund
 		public Double Rate
 		{
 			// Same empty-value and culture rules as Amount.
-			get { return string.IsNullOrEmpty(m_orderResponce["Rate"]) ? 0 : Convert.ToDouble(m_orderResponce["Rate"]); }
-			set { m_orderResponce["Rate"] = value.ToString(); }
+			get { return string.IsNullOrEmpty(m_orderResponce["Rate"]) ? 0 : Convert.ToDouble(m_orderResponce["Rate"], CultureInfo.InvariantCulture); }
+			set { m_orderResponce["Rate"] = value.ToString(CultureInfo.InvariantCulture); }
 		} 
 		[Browsable(false)]
 		public string ReInvt
@@ -560,8 +561,8 @@ namespace Pelralix.TradeTiger.TS.MutualFund
 		public Double Units
 		{
 			// Same empty-value and culture rules as Amount.
-			get { return string.IsNullOrEmpty(m_orderResponce["Units"]) ? 0 : Convert.ToDouble(m_orderResponce["Units"]); }
-			set { m_orderResponce["Units"] = value.ToString(); }
+			get { return string.IsNullOrEmpty(m_orderResponce["Units"]) ? 0 : Convert.ToDouble(m_orderResponce["Units"], CultureInfo.InvariantCulture); }
+			set { m_orderResponce["Units"] = value.ToString(CultureInfo.InvariantCulture); }
 		}
 
 		public string AdvisoryCode
