@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace Pelralix.TradeTiger.TS.MutualFund
 {
@@ -18,20 +19,20 @@ namespace Pelralix.TradeTiger.TS.MutualFund
         }
 
         /// <summary>
-        /// The number written with four decimals.
+        /// The number written with four decimals, in the invariant culture.
         /// </summary>
         internal static string DoubleToratindot4String(ref double value)
         {
-            return value.ToString("0.0000");
+            return value.ToString("0.0000", CultureInfo.InvariantCulture);
         }
 
         /// <summary>
-        /// Text that is empty or no number reads as zero.
+        /// Text that is empty or no number reads as zero. The text is read in the invariant culture.
         /// </summary>
         internal static double parseDouble(string text)
         {
             double value;
-            return double.TryParse(text, out value) ? value : 0;
+            return double.TryParse(text, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out value) ? value : 0;
         }
     }
 }
