@@ -36,7 +36,31 @@ namespace TradeTiger.Tests
             Assert.False(row.IsOrderAvailable);
             // Fields before the repeat are kept; the first value stays.
             Assert.Equal("MF1001", row.OrderId);
-            Assert.Throws<System.Collections.Generic.KeyNotFoundException>(() => row.RequestStatus);
+            // A field the row did not reach reads as the empty row's default.
+            Assert.Equal(string.Empty, row.RequestStatus);
+        }
+
+        [Fact]
+        public void AnOrderReportRemarkHoldingAnEqualsSignIsKeptWhole()
+        {
+            var row = new OrderReportResponce("OrderId=MF1001|Remarks=Switch ref=AB12|RequestStatus=Rejected|");
+
+            Assert.Equal("Switch ref=AB12", row.Remarks);
+        }
+
+        [Fact]
+        public void ACashStatementAmountReadsTheSameUnderACommaDecimalLocale()
+        {
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                Assert.Equal(250.75, new CashStatementResponce("CustomerId=C77|Amount=250.75|").Amount);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         [Fact]
