@@ -295,6 +295,31 @@ namespace TradeTiger.Tests
             Assert.Equal(1, (int)DorridexAmiBrokerPlugIn.AmiBroker.visible);
         }
 
+        // A format file of another name is saved under the name that is checked and imported.
+        [Fact]
+        public void StartSavesAFormatOfAnotherNameUnderTheImportedName()
+        {
+            File.Move(Path.Combine(root, "dorridex.format"), Path.Combine(root, "sheru.format"));
+
+            Assert.Equal("SUCCESS", new DorridexAmiBrokerPlugIn().StartAmiBroker(Path.Combine(root, "sheru.format")));
+
+            Assert.True(File.Exists(Formats + "\\dorridex.format"));
+        }
+
+        // A "Data" in a parent folder stays: only the database folder gives way to Formats.
+        [Fact]
+        public void StartFindsFormatsBesideADatabaseUnderAParentNamedData()
+        {
+            string parent = Path.Combine(root, "Data");
+            Directory.CreateDirectory(Path.Combine(parent, "Formats"));
+            File.Copy(Formats + "\\import.types", Path.Combine(parent, "Formats", "import.types"));
+            DorridexAmiBrokerPlugIn.AmiBroker.DatabasePath = Path.Combine(parent, "Data");
+
+            Assert.Equal("SUCCESS", new DorridexAmiBrokerPlugIn().StartAmiBroker(Path.Combine(root, "dorridex.format")));
+
+            Assert.True(File.Exists(Path.Combine(parent, "Formats", "dorridex.format")));
+        }
+
         // A tick becomes the quotation of its second, all four prices at the traded price.
         [Fact]
         public void TickBecomesAQuotationAtTheTradedPrice()
