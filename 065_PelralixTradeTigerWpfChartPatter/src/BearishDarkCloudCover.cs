@@ -79,19 +79,21 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                     CalculatedIndex = indxOfCurrRecord;
                     return false;
                 }
-                float priceHigh1 = OHLC.High(Data[indxOfCurrRecord - 2]);
-                float priceHigh2 = OHLC.High(Data[indxOfCurrRecord - 1]);
-                float priceHigh3 = OHLC.High(Data[indxOfCurrRecord]);
-                float priceLow1 = OHLC.Low(Data[indxOfCurrRecord - 2]);
-                float priceLow2 = OHLC.Low(Data[indxOfCurrRecord - 1]);
-                float priceLow3 = OHLC.Low(Data[indxOfCurrRecord]);
-                float Open2 = OHLC.Open(Data[indxOfCurrRecord - 1]);
-                float close2 = OHLC.Close(Data[indxOfCurrRecord - 1]);
-                float Close3 = OHLC.Close(Data[indxOfCurrRecord]);
+                // As in Bearish.DarkCloudCoverForTheDay, priceHigh holds a bar's open, priceLow its
+                // close, Open its high and Close its low.
+                float priceHigh1 = OHLC.Open(Data[indxOfCurrRecord - 2]);
+                float priceHigh2 = OHLC.Open(Data[indxOfCurrRecord - 1]);
+                float priceHigh3 = OHLC.Open(Data[indxOfCurrRecord]);
+                float priceLow1 = OHLC.Close(Data[indxOfCurrRecord - 2]);
+                float priceLow2 = OHLC.Close(Data[indxOfCurrRecord - 1]);
+                float priceLow3 = OHLC.Close(Data[indxOfCurrRecord]);
+                float Open2 = OHLC.High(Data[indxOfCurrRecord - 1]);
+                float close2 = OHLC.Low(Data[indxOfCurrRecord - 1]);
+                float Close3 = OHLC.Low(Data[indxOfCurrRecord]);
 
-                // Every term must hold. The ratio divides by the middle bar's open minus close.
-                // The last term compares with the low reduced by 0.25 percent, computed in double:
-                // a low of 100 gives a threshold of 99.75.
+                // Every term must hold. The ratio divides by the middle bar's high minus low.
+                // The last term compares the low with the close reduced by 0.25 percent, computed
+                // in double: a close of 100 gives a threshold of 99.75.
                 if (priceHigh1 < priceLow1 && priceLow1 < priceLow2 && priceHigh2 < priceLow2 && priceLow3 < priceHigh3 && priceLow3 < priceLow2 && Open2 < priceHigh3 && priceHigh2 < priceLow3 && ((priceLow2 - priceHigh2) / (Open2 - close2)) * 100f > 50f && Close3 >= (priceLow3 - (priceLow3 * 0.25d) / 100d))
                 {
                     return true;
