@@ -316,12 +316,11 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                 var x3Low = objTick[indxOfCurrRecord].LPrice;
 
                 // The ratios are body as a percentage of range. Example: a body of 6 over a range
-                // of 10 gives 60, which passes. For an up third bar, open minus close is negative,
-                // so that last ratio never exceeds 50. If a bar's high equals its low, the
-                // division gives Infinity or NaN and no exception is raised.
+                // of 10 gives 60, which passes. If a bar's high equals its low, the division gives
+                // Infinity or NaN and no exception is raised.
                 if (x1Open > x1Close && x2Open == x2Close && x3Close > x3Open &&
                     x2High > x2Open && x2Close > x2Low && x1Close > x2High &&
-                    x3Open > x2High && ((x1Open - x1Close) / (x1High - x1Low) * 100) > 50 && ((x3Open - x3Close) / (x3High - x3Low) * 100) > 50)
+                    x3Open > x2High && ((x1Open - x1Close) / (x1High - x1Low) * 100) > 50 && ((x3Close - x3Open) / (x3High - x3Low) * 100) > 50)
                 {
                     return true;
                 }
@@ -483,7 +482,7 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                 if (x1Open > x2Open && x2Open > x2Close && dojiOpen == dojiClose && x3Close > x3Open &&
                     x2Close > dojiOpen && x3Close > x2Close && x2Open > x3Close && x3Open > dojiOpen &&
                     ((x2Open - x2Close) / (x2High - x2Low)) * 100 > 50 &&
-                    ((x3Open - x3Close) / (x3High - x3Low)) * 100 > 50)
+                    ((x3Close - x3Open) / (x3High - x3Low)) * 100 > 50)
                 {
                     return true;
                 }
