@@ -497,7 +497,8 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
             #endregion Try-Catch
         }
         /// <summary>
-        /// The bar at index - 2 is not read. The x1 values come from index - 3.
+        /// The x1 values come from index - 3 and the x2 values from index - 2; x2High is the high
+        /// of the star at index - 1, as in BullishMorningStar.
         /// </summary>
         public static bool MorningStar(List<GraphDataItem> objTick, int indxOfCurrRecord, int startRecord)
         {
@@ -510,14 +511,14 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
 
                 var x1Open = objTick[indxOfCurrRecord - 3].OPrice;
                 var x1Close = objTick[indxOfCurrRecord - 3].CPrice;
-                var x2Open = objTick[indxOfCurrRecord - 1].OPrice;
-                var x2Close = objTick[indxOfCurrRecord - 1].CPrice;
-                var x2Low = objTick[indxOfCurrRecord - 1].LPrice;
+                var x2Open = objTick[indxOfCurrRecord - 2].OPrice;
+                var x2Close = objTick[indxOfCurrRecord - 2].CPrice;
+                var x2Low = objTick[indxOfCurrRecord - 2].LPrice;
                 var x2High = objTick[indxOfCurrRecord - 1].HPrice;
                 var x3Open = objTick[indxOfCurrRecord].OPrice;
                 var x3Close = objTick[indxOfCurrRecord].CPrice;
 
-                // These conditions include a low above the high on the same bar.
+                // The low of index - 2 and the current open must sit above the star's high.
                 if (x1Open > x1Close && x2Open > x2Close && x3Close > x3Open &&
                     x2Low > x2High && x3Open > x2High && x2Open > x3Close && x3Close > x2Close)
                 {
