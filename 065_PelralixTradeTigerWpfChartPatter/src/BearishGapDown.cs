@@ -47,8 +47,7 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
             int ii = CalculatedIndex;
             while (ii < OHLC.Count(Data))
             {
-                // The check needs at least two earlier bars, so indices 0 and 1 never match even
-                // though only the previous bar is read.
+                // The check reads the previous bar, so index 0 never matches.
                 if (GapDownForTheDay(ii))
                 {
                     List<PatternList> lst = ResultPatternList;
@@ -73,9 +72,9 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
         {
             try
             {
-                // Rejects a null Data or an index below 2 and records that index in
+                // Rejects a null Data or an index below 1 and records that index in
                 // CalculatedIndex.
-                if (Data is null || indxOfCurrRecord < 2)
+                if (Data is null || indxOfCurrRecord < 1)
                 {
                     CalculatedIndex = indxOfCurrRecord;
                     return false;
