@@ -42,8 +42,8 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
         public WPFChartConstants.lineWeight LineWeight { get; set; }
         public void Find()
         {
-            // Begins at CalculatedIndex and appends only; nothing here resets the index or the
-            // result list.
+            // Begins at CalculatedIndex, which is moved past the scanned bars when the scan ends,
+            // and appends only; nothing here clears the result list.
             int ii = CalculatedIndex;
             while (ii < OHLC.Count(Data))
             {
@@ -67,6 +67,7 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
 
                 ii += 1;
             }
+            CalculatedIndex = ii;
         }
 
         public bool DarkCloudCoverForTheDay(int indxOfCurrRecord)
