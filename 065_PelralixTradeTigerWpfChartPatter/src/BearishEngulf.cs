@@ -45,9 +45,8 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
         }
         public void Find()
         {
-            // The scan restarts at CalculatedIndex. That value only moves forward while an index
-            // is under 2, so each call to Find rescans from that point and can add duplicate
-            // results.
+            // The scan starts at CalculatedIndex, which is moved past the scanned bars when the
+            // scan ends, so a later call to Find only checks bars added since.
             for (int i = CalculatedIndex; i < Data.Count; i++)
             {
                 if (EngulfForTheDay(i))
@@ -65,6 +64,7 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                     lstRes.Add(pattern);
                 }
             }
+            this.CalculatedIndex = Data.Count;
         }
         /// <summary>
         /// Looks at three bars: two up bars with rising closes, then a down bar that opens above
