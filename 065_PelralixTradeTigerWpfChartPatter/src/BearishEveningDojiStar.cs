@@ -68,6 +68,7 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
 
                 ii += 1;
             }
+            CalculatedIndex = ii;
         }
 
         public bool EveningDojiStarForTheDay(int indxOfCurrRecord)
