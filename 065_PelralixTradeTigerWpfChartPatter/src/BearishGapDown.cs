@@ -42,8 +42,8 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
         public WPFChartConstants.lineWeight LineWeight { get; set; }
         public void Find()
         {
-            // Starts at CalculatedIndex; earlier matches stay in ResultPatternList, so repeated
-            // calls can add duplicates.
+            // Starts at CalculatedIndex, which is moved past the scanned bars when the scan ends;
+            // earlier matches stay in ResultPatternList.
             int ii = CalculatedIndex;
             while (ii < OHLC.Count(Data))
             {
@@ -66,6 +66,7 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
 
                 ii += 1;
             }
+            CalculatedIndex = ii;
         }
 
         public bool GapDownForTheDay(int indxOfCurrRecord)
