@@ -52,7 +52,8 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
 
 
         /// <summary>
-        /// Results keep growing across calls because nothing here clears them.
+        /// Results keep growing across calls because nothing here clears them; CalculatedIndex is
+        /// moved past the scanned bars, so a later call only checks bars added since.
         /// </summary>
         public void Find()
         {
@@ -80,6 +81,7 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                     res.Add(pl);
                 }
             }
+            CalculatedIndex = Data.Count;
         }
 
         //Find whether the current record are in above condition
