@@ -53,7 +53,8 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
 
 
         /// <summary>
-        /// Matches are appended, so calling this again without a new list records them twice.
+        /// Matches are appended; CalculatedIndex is moved past the scanned bars, so calling this
+        /// again only checks bars added since.
         /// </summary>
         public void Find()
         {
@@ -82,6 +83,7 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                     res.Add(pl);
                 }
             }
+            CalculatedIndex = Data.Count;
         }
 
         //Find whether the current record are in above condition
