@@ -58,8 +58,8 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
 
 
         /// <summary>
-        /// Appends matches to ResultPatternList without clearing it, so calling it twice over the
-        /// same data adds every match again.
+        /// Appends matches to ResultPatternList without clearing it; CalculatedIndex is moved past
+        /// the scanned bars, so a second call only checks bars added since.
         /// </summary>
         public void Find()
         {
@@ -90,6 +90,7 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                     res.Add(pl);
                 }
             }
+            CalculatedIndex = Data.Count;
         }
 
         //Find whether the current record are in above condition
