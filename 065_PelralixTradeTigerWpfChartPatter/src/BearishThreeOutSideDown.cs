@@ -54,8 +54,8 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
 
 
         /// <summary>
-        /// Each call appends to the existing results, so scanning the same data twice gives
-        /// duplicates.
+        /// Each call appends to the existing results; CalculatedIndex is moved past the scanned
+        /// bars, so a later call only checks bars added since.
         /// </summary>
         public void Find()
         {
@@ -86,6 +86,7 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                     res.Add(pl);
                 }
             }
+            CalculatedIndex = Data.Count;
         }
 
         //Find whether the current record are in above condition
