@@ -53,7 +53,8 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
 
 
         /// <summary>
-        /// Appends to the existing results, so repeated calls duplicate matches.
+        /// Appends to the existing results; CalculatedIndex is moved past the scanned bars, so
+        /// repeated calls only check bars added since.
         /// </summary>
         public void Find()
         {
@@ -81,6 +82,7 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                     res.Add(pl);
                 }
             }
+            CalculatedIndex = Data.Count;
         }
 
         //Find whether the current record are in above condition
