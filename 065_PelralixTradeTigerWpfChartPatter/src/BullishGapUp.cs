@@ -43,8 +43,8 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
         }
         public void Find()
         {
-            // Each match is appended to ResultPatternList, so running Find again adds the same
-            // pairs again.
+            // Each match is appended to ResultPatternList; CalculatedIndex is moved past the
+            // scanned bars, so running Find again only checks bars added since.
             for (int i = CalculatedIndex; i < Data.Count; i++)
             {
                 if (GapUpForTheDay(i))
@@ -62,6 +62,7 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                     lstRes.Add(pattern);
                 }
             }
+            this.CalculatedIndex = Data.Count;
         }
 
         /// <summary>
