@@ -53,7 +53,8 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
 
 
         /// <summary>
-        /// Each call appends to ResultPatternList, so a rescan repeats earlier matches.
+        /// Each call appends to ResultPatternList; CalculatedIndex is moved past the scanned bars,
+        /// so a later call only checks bars added since.
         /// </summary>
         public void Find()
         {
@@ -81,6 +82,7 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                     res.Add(pl);
                 }
             }
+            CalculatedIndex = Data.Count;
         }
 
         //Find whether the current record are in above condition
