@@ -54,8 +54,8 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
         /// </summary>
         public void Find()
         {
-            // Starts at CalculatedIndex, which the check below only sets for s below 2, so each
-            // full call rescans every bar and can add the same match twice.
+            // Starts at CalculatedIndex, which is moved past the scanned bars after each call,
+            // so a later call only checks bars added since.
             for (Int32 s = this.CalculatedIndex; s < this.Data.Count; s++)
             {
                 if (this.PiercingLineForTheDay(s))
@@ -75,6 +75,7 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                     list.Add(record);
                 }
             }
+            this.CalculatedIndex = this.Data.Count;
         }
 
         /// <summary>
