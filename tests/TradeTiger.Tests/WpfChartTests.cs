@@ -83,7 +83,7 @@ namespace TradeTiger.Tests
         }
 
         [Fact]
-        public void GapUpScanLooksFromTheThirdBarOn()
+        public void GapUpScanFindsAGapBetweenTheFirstTwoBars()
         {
             List<GraphDataItem> series = new List<GraphDataItem>
             {
@@ -96,7 +96,51 @@ namespace TradeTiger.Tests
             finder.Find();
 
             Assert.True(Bullish.GapUp(series, 1, 0));
-            Assert.Empty(finder.ResultPatternList);
+            Assert.Equal(1, Assert.Single(finder.ResultPatternList).EndIndex);
+        }
+
+        [Fact]
+        public void ASecondScanOfTheSameBarsAddsNoMatchAgain()
+        {
+            List<GraphDataItem> series = new List<GraphDataItem>
+            {
+                Bar(20240102, 52f, 53f, 51f, 51.5f),
+                Bar(20240103, 51f, 51.5f, 49f, 49.5f),
+                Bar(20240104, 48f, 50.5f, 43f, 50f)
+            };
+            BullishHammer finder = new BullishHammer(series);
+            finder.Find();
+            finder.Find();
+            Assert.Single(finder.ResultPatternList);
+        }
+
+        [Fact]
+        public void BullishEngulfScanFindsARisingBarCoveringAFallingOne()
+        {
+            List<GraphDataItem> series = new List<GraphDataItem>
+            {
+                Bar(20240102, 15f, 15.2f, 13.8f, 14f),
+                Bar(20240103, 13.8f, 14f, 12.9f, 13f),
+                Bar(20240104, 12.8f, 14.5f, 12.7f, 14.2f)
+            };
+            BullishEngulf finder = new BullishEngulf(series);
+            finder.Find();
+            Assert.Equal(2, Assert.Single(finder.ResultPatternList).EndIndex);
+        }
+
+        [Fact]
+        public void EveningDojiStarScanFindsAWhiteBarADojiAndABlackBar()
+        {
+            List<GraphDataItem> series = new List<GraphDataItem>
+            {
+                Bar(20240102, 9f, 9.6f, 8.9f, 9.5f),
+                Bar(20240103, 10f, 14.2f, 9.8f, 14f),
+                Bar(20240104, 15f, 15.5f, 14.8f, 15f),
+                Bar(20240105, 14.5f, 14.6f, 11.8f, 12f)
+            };
+            BearishEveningDojiStar finder = new BearishEveningDojiStar(series);
+            finder.Find();
+            Assert.Equal(3, Assert.Single(finder.ResultPatternList).EndIndex);
         }
 
         // The symbols drawn on a WPF chart are saved under the chart's name and come back when a
