@@ -620,6 +620,7 @@ namespace Pelralix.TradeTiger
                         try
                         {
                             CashScripMaster CsmObj = null;
+                            obj.ScripSymbol = obj.ScripSymbol.Trim();
                             if (ReverseScripMaster.ContainsKey(obj.ScripSymbol))
                             {
                                 if (DicScripMaster.ContainsKey(ReverseScripMaster[obj.ScripSymbol]))
