@@ -108,7 +108,7 @@ namespace Pelralix.TradeTiger
                         {
                             foreach (KeyValuePair<string, CashScripMaster> entry in _tempDicScripMaster)
                             {
-                                DicScripMaster.Add(entry.Key, entry.Value);
+                                DicScripMaster[entry.Key] = entry.Value;
                             }
                         }
                         _tempDicScripMaster.Clear();
@@ -117,7 +117,7 @@ namespace Pelralix.TradeTiger
                         {
                             foreach (KeyValuePair<string, string> entry in _tempReverseScripMaster)
                             {
-                                ReverseScripMaster.Add(entry.Key, entry.Value);
+                                ReverseScripMaster[entry.Key] = entry.Value;
                             }
                         }
                         _tempReverseScripMaster.Clear();
@@ -362,7 +362,7 @@ namespace Pelralix.TradeTiger
                         {
                             foreach (KeyValuePair<string, CashScripMaster> entry in _tempDicScripMaster)
                             {
-                                DicScripMaster.Add(entry.Key, entry.Value);
+                                DicScripMaster[entry.Key] = entry.Value;
                             }
                         }
                         _tempDicScripMaster.Clear();
@@ -371,7 +371,7 @@ namespace Pelralix.TradeTiger
                         {
                             foreach (KeyValuePair<string, string> entry in _tempReverseScripMaster)
                             {
-                                ReverseScripMaster.Add(entry.Key, entry.Value);
+                                ReverseScripMaster[entry.Key] = entry.Value;
                             }
                         }
                         _tempReverseScripMaster.Clear();
@@ -826,7 +826,7 @@ namespace Pelralix.TradeTiger
                         {
                             foreach (KeyValuePair<string, CashScripMaster> entry in _tempDicScripMaster)
                             {
-                                DicScripMaster.Add(entry.Key, entry.Value);
+                                DicScripMaster[entry.Key] = entry.Value;
                             }
                         }
                         _tempDicScripMaster.Clear();
@@ -835,7 +835,7 @@ namespace Pelralix.TradeTiger
                         {
                             foreach (KeyValuePair<string, string> entry in _tempReverseScripMaster)
                             {
-                                ReverseScripMaster.Add(entry.Key, entry.Value);
+                                ReverseScripMaster[entry.Key] = entry.Value;
                             }
                         }
                         _tempReverseScripMaster.Clear();
