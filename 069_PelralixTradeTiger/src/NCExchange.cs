@@ -113,17 +113,16 @@ namespace Pelralix.TradeTiger
                         ScripMasterCompletedCount = 0;
                         lock (DicScripMaster)
                         {
-                            // Add throws on a code already present in the live map. That exception
-                            // is caught below and ends the merge early, leaving the remaining
-                            // Temp_ entries unmerged and skipping the save.
+                            // A code already present in the live map is replaced by the staged
+                            // entry.
                             foreach (var item in Temp_DicScripMaster)
-                                DicScripMaster.Add(item.Key, item.Value);
+                                DicScripMaster[item.Key] = item.Value;
                         }
                         Temp_DicScripMaster.Clear();
                         lock (ReverseScripMaster)
                         {
                             foreach (var item in Temp_ReverseScripMaster)
-                                ReverseScripMaster.Add(item.Key, item.Value);
+                                ReverseScripMaster[item.Key] = item.Value;
                         }
                         Temp_ReverseScripMaster.Clear();
                         MasterDownloadStatus = Global.Constants.ScripMasterStatus.Downloaded;
@@ -379,13 +378,13 @@ namespace Pelralix.TradeTiger
                         lock (DicScripMaster)
                         {
                             foreach (var item in Temp_DicScripMaster)
-                                DicScripMaster.Add(item.Key, item.Value);
+                                DicScripMaster[item.Key] = item.Value;
                         }
                         Temp_DicScripMaster.Clear();
                         lock (ReverseScripMaster)
                         {
                             foreach (var item in Temp_ReverseScripMaster)
-                                ReverseScripMaster.Add(item.Key, item.Value);
+                                ReverseScripMaster[item.Key] = item.Value;
                         }
                         Temp_ReverseScripMaster.Clear();
                         MasterDownloadStatus = Global.Constants.ScripMasterStatus.Downloaded;
@@ -855,13 +854,13 @@ namespace Pelralix.TradeTiger
                         lock (DicScripMaster)
                         {
                             foreach (var item in Temp_DicScripMaster)
-                                DicScripMaster.Add(item.Key, item.Value);
+                                DicScripMaster[item.Key] = item.Value;
                         }
                         Temp_DicScripMaster.Clear();
                         lock (ReverseScripMaster)
                         {
                             foreach (var item in Temp_ReverseScripMaster)
-                                ReverseScripMaster.Add(item.Key, item.Value);
+                                ReverseScripMaster[item.Key] = item.Value;
                         }
                         Temp_ReverseScripMaster.Clear();
                         MasterDownloadStatus = Global.Constants.ScripMasterStatus.Downloaded;
