@@ -162,10 +162,8 @@ namespace Pelralix.TradeTiger
                         {
                             foreach (var scono in dicToken)
                             {
-                                // Dictionary.Add throws if a code is already present. The catch
-                                // below then logs it and stops the commit, so the staging maps are
-                                // not cleared.
-                                DicScripMaster.Add(scono.Key, scono.Value);
+                                // A code already present is replaced by the staged entry.
+                                DicScripMaster[scono.Key] = scono.Value;
                             }
                         }
 
@@ -177,7 +175,7 @@ namespace Pelralix.TradeTiger
                             {
                                 // Symbols are trimmed here so lookups match the trimmed keys used
                                 // when the cache is loaded.
-                                ReverseScripMaster.Add(row.Key.Trim(), row.Value);
+                                ReverseScripMaster[row.Key.Trim()] = row.Value;
                             }
                         }
 
@@ -403,7 +401,7 @@ namespace Pelralix.TradeTiger
                         {
                             foreach (var scono in dicToken)
                             {
-                                DicScripMaster.Add(scono.Key, scono.Value);
+                                DicScripMaster[scono.Key] = scono.Value;
                             }
                         }
 
@@ -414,7 +412,7 @@ namespace Pelralix.TradeTiger
                             foreach (var row in dicReverseToken)
                             {
                                 // As in the string parser, the keys here are added trimmed.
-                                ReverseScripMaster.Add(row.Key.Trim(), row.Value);
+                                ReverseScripMaster[row.Key.Trim()] = row.Value;
                             }
                         }
 
