@@ -136,7 +136,7 @@ namespace Pelralix.TradeTiger
                         lock (DicScripMaster)
                             foreach (KeyValuePair<string, CommScripMaster> keypair in TempDicScripMaster)
                             {
-                                DicScripMaster.Add(keypair.Key, keypair.Value);
+                                DicScripMaster[keypair.Key] = keypair.Value;
                             }
 
                         TempDicScripMaster.Clear();
@@ -144,7 +144,7 @@ namespace Pelralix.TradeTiger
                         lock (ReverseScripMaster)
                             foreach (KeyValuePair<string, string> keypair in TempReverseScripMaster)
                             {
-                                ReverseScripMaster.Add(keypair.Key, keypair.Value);
+                                ReverseScripMaster[keypair.Key] = keypair.Value;
                             }
 
                         TempReverseScripMaster.Clear();
@@ -523,7 +523,7 @@ namespace Pelralix.TradeTiger
                         lock (DicScripMaster)
                             foreach (KeyValuePair<string, CommScripMaster> keypair in TempDicScripMaster)
                             {
-                                DicScripMaster.Add(keypair.Key, keypair.Value);
+                                DicScripMaster[keypair.Key] = keypair.Value;
                             }
 
                         TempDicScripMaster.Clear();
@@ -531,7 +531,7 @@ namespace Pelralix.TradeTiger
                         lock (ReverseScripMaster)
                             foreach (KeyValuePair<string, string> keypair in TempReverseScripMaster)
                             {
-                                ReverseScripMaster.Add(keypair.Key, keypair.Value);
+                                ReverseScripMaster[keypair.Key] = keypair.Value;
                             }
 
                         TempReverseScripMaster.Clear();
@@ -639,7 +639,7 @@ namespace Pelralix.TradeTiger
                         lock (DicScripMaster)
                             foreach (KeyValuePair<string, CommScripMaster> keypair in TempDicScripMaster)
                             {
-                                DicScripMaster.Add(keypair.Key, keypair.Value);
+                                DicScripMaster[keypair.Key] = keypair.Value;
                             }
 
                         TempDicScripMaster.Clear();
@@ -647,7 +647,7 @@ namespace Pelralix.TradeTiger
                         lock (ReverseScripMaster)
                             foreach (KeyValuePair<string, string> keypair in TempReverseScripMaster)
                             {
-                                ReverseScripMaster.Add(keypair.Key, keypair.Value);
+                                ReverseScripMaster[keypair.Key] = keypair.Value;
                             }
 
                         TempReverseScripMaster.Clear();
