@@ -148,10 +148,9 @@ namespace Pelralix.TradeTiger
                         {
                             foreach (var keyValuePair in _dicScripMasterTemp)
                             {
-                                // Add throws if a queued code is already in DicScripMaster, and
-                                // the rest of the merge, the cache write and the status update are
-                                // then skipped.
-                                DicScripMaster.Add(keyValuePair.Key, keyValuePair.Value);
+                                // A queued code already in DicScripMaster is replaced by the
+                                // queued entry.
+                                DicScripMaster[keyValuePair.Key] = keyValuePair.Value;
                             }
                         }
                         _dicScripMasterTemp.Clear();
@@ -161,7 +160,7 @@ namespace Pelralix.TradeTiger
                             {
                                 // The reverse map is filled from the symbol map, exchange code to
                                 // scrip code, after the main merge.
-                                ReverseScripMaster.Add(item.Value, item.Key);
+                                ReverseScripMaster[item.Value] = item.Key;
                             }
                         }
                         _dicSymbolTemp.Clear();
@@ -568,7 +567,7 @@ namespace Pelralix.TradeTiger
                         {
                             foreach (var keyValuePair in _dicScripMasterTemp)
                             {
-                                DicScripMaster.Add(keyValuePair.Key, keyValuePair.Value);
+                                DicScripMaster[keyValuePair.Key] = keyValuePair.Value;
                             }
                         }
                         _dicScripMasterTemp.Clear();
@@ -576,7 +575,7 @@ namespace Pelralix.TradeTiger
                         {
                             foreach (var item in _dicSymbolTemp)
                             {
-                                ReverseScripMaster.Add(item.Value, item.Key);
+                                ReverseScripMaster[item.Value] = item.Key;
                             }
                         }
                         _dicSymbolTemp.Clear();
@@ -695,7 +694,7 @@ namespace Pelralix.TradeTiger
                         {
                             foreach (var keyValuePair in _dicScripMasterTemp)
                             {
-                                DicScripMaster.Add(keyValuePair.Key, keyValuePair.Value);
+                                DicScripMaster[keyValuePair.Key] = keyValuePair.Value;
                             }
                         }
                         _dicScripMasterTemp.Clear();
@@ -703,7 +702,7 @@ namespace Pelralix.TradeTiger
                         {
                             foreach (var item in _dicSymbolTemp)
                             {
-                                ReverseScripMaster.Add(item.Value, item.Key);
+                                ReverseScripMaster[item.Value] = item.Key;
                             }
                         }
                         _dicSymbolTemp.Clear();
