@@ -158,10 +158,9 @@ namespace Pelralix.TradeTiger
                         {
                             foreach (KeyValuePair<string, CurrencyScripMaster> keyValuePair in this.dicScripMasterBk)
                             {
-                                // Staged codes must not already be in DicScripMaster. Add throws
-                                // on a duplicate, which jumps to the catch below and skips the
-                                // rest of completion.
-                                DicScripMaster.Add(keyValuePair.Key, keyValuePair.Value);
+                                // A staged code already in DicScripMaster is replaced by the
+                                // staged entry.
+                                DicScripMaster[keyValuePair.Key] = keyValuePair.Value;
                             }
                         }
 
@@ -172,7 +171,7 @@ namespace Pelralix.TradeTiger
                             {
                                 // Trading symbols are trimmed before they become reverse-lookup
                                 // keys.
-                                ReverseScripMaster.Add(keyValuePair.Key.Trim(), keyValuePair.Value);
+                                ReverseScripMaster[keyValuePair.Key.Trim()] = keyValuePair.Value;
                             }
                         }
 
@@ -482,7 +481,7 @@ namespace Pelralix.TradeTiger
                         {
                             foreach (KeyValuePair<string, CurrencyScripMaster> keyValuePair in this.dicScripMasterBk)
                             {
-                                DicScripMaster.Add(keyValuePair.Key, keyValuePair.Value);
+                                DicScripMaster[keyValuePair.Key] = keyValuePair.Value;
                             }
                         }
 
@@ -493,7 +492,7 @@ namespace Pelralix.TradeTiger
                             {
                                 // Unlike the text path, trading symbols are added as received,
                                 // without trimming.
-                                ReverseScripMaster.Add(keyValuePair.Key, keyValuePair.Value);
+                                ReverseScripMaster[keyValuePair.Key] = keyValuePair.Value;
                             }
                         }
 
