@@ -490,9 +490,8 @@ namespace Pelralix.TradeTiger
                         {
                             foreach (KeyValuePair<string, string> keyValuePair in this.tempReverseScripMaster)
                             {
-                                // Unlike the text path, trading symbols are added as received,
-                                // without trimming.
-                                ReverseScripMaster[keyValuePair.Key] = keyValuePair.Value;
+                                // As in the text path, trading symbols are added trimmed.
+                                ReverseScripMaster[keyValuePair.Key.Trim()] = keyValuePair.Value;
                             }
                         }
 
