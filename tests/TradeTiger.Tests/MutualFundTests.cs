@@ -136,6 +136,21 @@ namespace TradeTiger.Tests
             Assert.Equal(new[] { "HDFC01G", "HDFC Top 100 Fund, Regular, Growth", "HDFC Mutual Fund", "Equity" }, new[] { scheme.SchemeCode, scheme.SchemeName, scheme.MFCode, scheme.Type });
         }
 
+        // A second download of the master (its schemes already in the exchange's master) merges and completes again.
+        [Fact]
+        public void ASecondDownloadOfTheSchemeMasterCompletes()
+        {
+            var exchange = new Pelralix.TradeTiger.MFExchange();
+            exchange.Connect(Pelralix.TradeTiger.Global.Constants.ExCode.MF, "MF", "MF", 1, 1, 1, 1, 1);
+            int completed = 0;
+            exchange.OnMasterCompleted += (sender, source, count, errors) => completed++;
+            string[] master = Answer(exchange.MasterRequest()).Split('|');
+            exchange.ParseScripMasterData(master);
+            exchange.ParseScripMasterData(master);
+
+            Assert.Equal(2, completed);
+        }
+
         // A scheme added to an MF watch is subscribed by the watch's code of it (the master's MFCode) under the exchange
         // SCRIPS (TTApplicationService.SubscribeMFScrips, in Reference_OnFeedRequest's layout); the stand-in's NAV tick goes
         // to the MF exchange's tick reader (FeedDataProcessor.IntegrateData: the MF exchange's code 7208), which files it and
