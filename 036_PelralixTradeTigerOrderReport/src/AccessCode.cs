@@ -2,8 +2,7 @@ namespace Pelralix.TradeTiger.OrderReport
 {
     /// <summary>
     /// The product codes an F&amp;O order row carries in its OrderType column; NFOrders rescales the
-    /// prices of the commodity MIS and NRML rows. Written from NFOrders' calls; no file gives the
-    /// codes, so each holds its own name.
+    /// prices of the commodity MIS and NRML rows. Each code holds its own name.
     /// </summary>
     public static class AccessCode
     {

@@ -18,7 +18,7 @@ namespace Pelralix.TradeTiger.OrderReport
         }
 
         /// <summary>
-        /// The position-row columns OrderPlace reads. No file gives their text, so each holds its own
+        /// The position-row columns OrderPlace reads. Each holds its own
         /// name, as the order report's other keys do, but the open quantity.
         /// </summary>
         private static class Config

@@ -1,7 +1,7 @@
 namespace Pelralix.TradeTiger.OrderReport
 {
     /// <summary>
-    /// The tags FNOReportWindow's pieces write their diagnostic log lines under (keys used only in the
+    /// The tags FNOReportWindow writes its diagnostic log lines under (keys used only in the
     /// log; each holds its own name).
     /// </summary>
     internal static class AppLogMessage

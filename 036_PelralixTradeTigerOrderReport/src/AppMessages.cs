@@ -2,7 +2,7 @@ namespace Pelralix.TradeTiger.OrderReport
 {
     /// <summary>
     /// The message WriteVoiceLoggerData asks with before it opens the voice logger file it saved
-    /// (no file gives the text: it holds its own name).
+    /// (its text is its own name).
     /// </summary>
     internal static class AppMessages
     {

@@ -18,7 +18,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
         /// <summary>
         /// Empties the order and trade detail tables, as a new request of the report does
-        /// (FNOReportWindowRep.3), so a cleared grid shows no stale details.
+        /// (FNOReportWindowRep.RefreshGrid), so a cleared grid shows no stale details.
         /// </summary>
         public void ClearBindingList()
         {

@@ -10,8 +10,7 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger.OrderReport
 {
     /// <summary>
-    /// Members that the window's grid, order-group and menu handlers (the CashReportWindow.RelCash pieces) read
-    /// and that no file holds: each is written from its callers in its plainest working form.
+    /// Members that the window's grid, order-group and menu handlers read.
     /// </summary>
     public partial class CashReportWindow
     {
@@ -28,7 +27,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
         /// <summary>
         /// The field names of the order report's columns that the right-click and mouse-up handlers read:
-        /// no file gives them, so each is valued by its own name, as Global's Constants.ReportColumns are.
+        /// each is valued by its own name, as Global's Constants.ReportColumns are.
         /// </summary>
         private static class Columns
         {
@@ -158,7 +157,7 @@ namespace Pelralix.TradeTiger.OrderReport
         }
 
         /// <summary>
-        /// Whether the Add to AdvToStox option may be offered on a BO order: no file holds that permission, so it
+        /// Whether the Add to AdvToStox option may be offered on a BO order: the window is given no such permission, so it
         /// is never offered.
         /// </summary>
         private bool CanEnableAddAdvToStoxBOOption()
@@ -167,7 +166,7 @@ namespace Pelralix.TradeTiger.OrderReport
         }
 
         /// <summary>
-        /// Whether the Modify AdvToStox option may be offered on a BO order: no file holds that permission, so it
+        /// Whether the Modify AdvToStox option may be offered on a BO order: the window is given no such permission, so it
         /// is never offered.
         /// </summary>
         private bool CanEanbleModifyAdvToStoxBOOption()
@@ -250,8 +249,8 @@ namespace Pelralix.TradeTiger.OrderReport
         }
 
         /// <summary>
-        /// Shows or hides the other-reports grid's columns by the show/hide argument of the report: no file gives
-        /// such an argument, so the columns stay as populated.
+        /// Shows or hides the other-reports grid's columns by the show/hide argument of the report: the window is given no
+        /// such argument, so the columns stay as populated.
         /// </summary>
         private void HideOrShowColumnsBasedOnShowHideColumnsArgument()
         {

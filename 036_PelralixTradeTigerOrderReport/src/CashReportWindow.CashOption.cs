@@ -11,9 +11,9 @@ using DevExpress.Xpf.Grid;
 namespace Pelralix.TradeTiger.OrderReport
 {
 	/// <summary>
-	/// Members that ProcessReportOption (CashReportWindow._CSharp.cs) reads and that no file holds, in
-	/// their plainest form: the report's row helpers and the pop-ups' callbacks, which hand on to the
-	/// window's own callbacks (CashReportWindow.Moved.cs) as the host wires them.
+	/// Members that CashReportWindow.ProcessReportOption reads, in their plainest form: the report's row helpers and the
+	/// pop-ups' callbacks, which hand on to the window's own callbacks (OnLoadReportWindow, OnTransfer and the other
+	/// events of the window) as the host wires them.
 	/// </summary>
 	public partial class CashReportWindow : UserControl
 	{
@@ -181,8 +181,8 @@ namespace Pelralix.TradeTiger.OrderReport
 		}
 
 		/// <summary>
-		/// True when the row already has a modify or cancel waiting; no file keeps such a queue for
-		/// the cash report, so no row is held back.
+		/// True when the row already has a modify or cancel waiting; the cash report keeps no such queue,
+		/// so no row is held back.
 		/// </summary>
 		private bool CheckModifyCancelQueue(DataRow row, bool isBulk, string action)
 		{

@@ -52,7 +52,6 @@ namespace Pelralix.TradeTiger.OrderReport
             }
         }
 
-        // moved from CashReportWindow.2.xaml.cs
         /// <summary>
         /// Only stores the status. It takes effect when the order book next comes in (ShowCashReport).
         /// </summary>

@@ -4,8 +4,8 @@ using System.Windows.Controls;
 namespace Pelralix.TradeTiger.OrderReport
 {
     /// <summary>
-    /// Grid events CashReportWindow.xaml wires on its report grids that do nothing (moved unchanged:
-    /// grdPending_GotFocus from .17, grdOthers_FilterChanged from .18).
+    /// Grid events CashReportWindow.xaml wires on its report grids that do nothing
+    /// (grdPending_GotFocus, grdOthers_FilterChanged).
     /// </summary>
     public partial class CashReportWindow : UserControl
     {

@@ -4,8 +4,8 @@ using System.Windows.Controls;
 namespace Pelralix.TradeTiger.OrderReport
 {
     /// <summary>
-    /// The scroll viewer of a grid view (moved unchanged from CashReportWindow.19): .12 ScrollToTop and .19's
-    /// bracket scroll sync scroll through it.
+    /// The scroll viewer of a grid view: CashReportWindow.ScrollToTop and the bracket scroll sync
+    /// (SyncBracketScroll, ScrollToOffset) scroll through it.
     /// </summary>
     public partial class CashReportWindow : UserControl
     {

@@ -1,6 +1,5 @@
-// Members of CashReportWindow that no file calls, names or wires, moved unchanged out of the constructor piece and the handler
-// pieces .10, .12 to .20 and .22 and CashReport.xaml.cs (which the window's .xaml needs), and out of .4, .11, .21, .23 and .24, so that those pieces
-// hold only what the window uses. Listed in build/Repeats.props (d): they read names no file holds (see the reason there).
+// Members of CashReportWindow that nothing calls, names or wires. This file is not compiled: its members read
+// names that nothing declares.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -35,7 +34,6 @@ namespace Pelralix.TradeTiger.OrderReport
 {
     public partial class CashReportWindow : UserControl
     {
-        // moved unchanged from CashReportWindow.10.xaml.cs
         /// <summary>
         /// Getting Transaction code from RS and MF window
         /// </summary>
@@ -52,7 +50,6 @@ namespace Pelralix.TradeTiger.OrderReport
             }
         }
 
-        // moved unchanged from CashReportWindow.13.xaml.cs
         /// <summary>
         /// Returns true only when the quantity typed in txtAmount passes every check for the given
         /// report; each failed check shows its own warning and returns false.
@@ -379,7 +376,6 @@ namespace Pelralix.TradeTiger.OrderReport
             }
         }
 
-        // moved unchanged from CashReportWindow.18.xaml.cs
         private void SetAddModifyOptionVisibility(Button button, BarItem barItem)
         {
             try
@@ -561,7 +557,6 @@ namespace Pelralix.TradeTiger.OrderReport
             }
         }
 
-        // moved unchanged from CashReportWindow.12.xaml.cs
         /// <summary>
         /// Routes an expand or collapse request to the handler for the report currently shown,
         /// chosen by ReportName. Any report name not listed does nothing, and any exception is
@@ -872,7 +867,6 @@ namespace Pelralix.TradeTiger.OrderReport
             return true;
         }
 
-        // moved unchanged from CashReportWindow.14.xaml.cs
         /// <summary>
         /// Narrows the grid to rows matching the fields of the order view model. Existing filters
         /// are cleared first, so filters from an earlier order never stack with the new ones. Any
@@ -1093,7 +1087,6 @@ namespace Pelralix.TradeTiger.OrderReport
             }
         }
 
-        // moved unchanged from CashReportWindow.15.xaml.cs
         /// <summary>
         /// Re-applies the expand state of master rows in one grid. Rows expanded earlier are
         /// collapsed, then rows whose scrip code is in the order-report list, and whose segment is
@@ -1556,7 +1549,6 @@ namespace Pelralix.TradeTiger.OrderReport
             return lstNewItems;
         }
 
-        // moved unchanged from CashReportWindow.16.xaml.cs
         /// <summary>
         /// record status items source
         /// </summary>
@@ -1765,7 +1757,6 @@ namespace Pelralix.TradeTiger.OrderReport
             RestoreLayout(grid, false);
         }
 
-        // moved unchanged from CashReportWindow.17.xaml.cs
         private void HideBottomProductTabStrip()
         {
             try
@@ -1820,7 +1811,6 @@ namespace Pelralix.TradeTiger.OrderReport
             }
         }
 
-        // moved unchanged from CashReportWindow.19.xaml.cs
 		private void ShowScripForFocusedRow(DevExpress.Xpf.Grid.GridControl e)
 		{
 			try
@@ -2063,7 +2053,6 @@ namespace Pelralix.TradeTiger.OrderReport
 			}
 		}
 
-        // moved unchanged from CashReportWindow.20.xaml.cs
         /// <summary>
         /// Switches between the customer picker np and op. With advance orders enabled, a customer
         /// is chosen and, unless isReqToSend is false, advance order data is requested.
@@ -2101,7 +2090,6 @@ namespace Pelralix.TradeTiger.OrderReport
             }
         }
 
-        // moved unchanged from CashReportWindow.22.xaml.cs
         /// <summary>
         /// Returns true when the row's status alone settles the decision, and false when the caller
         /// must decide or the lookup threw. A true result does not mean the grid was changed.
@@ -2179,7 +2167,6 @@ namespace Pelralix.TradeTiger.OrderReport
             return result;
         }
 
-        // moved unchanged from CashReportWindow.15.xaml.cs
         /// <summary>
         /// Refreshes the scrip list of the view model for the current report. A call for any other
         /// report type is ignored. A null or empty scripName rebuilds the whole list; any other
@@ -2340,7 +2327,6 @@ namespace Pelralix.TradeTiger.OrderReport
             }
         }
 
-        // moved unchanged from CashReportWindow.20.xaml.cs
         /// <summary>
         /// Pushes smart-search terms into the view model of the active report, then reapplies the
         /// grid filter. Order reads five parameters, NetPosition three and DPSR two, so parameter
@@ -2454,7 +2440,6 @@ namespace Pelralix.TradeTiger.OrderReport
             }
         }
 
-        // moved unchanged from CashReportWindow.xaml.cs
         private void InitToolTip()
         {
             try
@@ -2505,7 +2490,6 @@ namespace Pelralix.TradeTiger.OrderReport
         }
 
 
-        // moved unchanged from CashReport.xaml.cs
         private void LoadClientList()
         {
             try
@@ -3257,7 +3241,6 @@ namespace Pelralix.TradeTiger.OrderReport
             }
         }
 
-        // moved unchanged from CashReportWindow.24.xaml.cs
         // Function for Editing Row
         public void RowChangeEditing(DataRow dtr, string mtfCategory, OrderGroup orderGroup)
         {
@@ -3499,7 +3482,6 @@ namespace Pelralix.TradeTiger.OrderReport
             }));
         }
 
-        // moved unchanged from CashReportWindow.21.xaml.cs
         /// <summary>
         /// Sets visibility, sort order and grouping of the report grid's columns for the chosen
         /// report type. SortIndex and GroupIndex follow the order of the steps inside each case,
@@ -3733,7 +3715,6 @@ namespace Pelralix.TradeTiger.OrderReport
             }
         }
 
-        // moved unchanged from CashReportWindow.11.xaml.cs
         /// <summary>
         /// Returns true only when the connection check passes. A non-empty heartbeat message that
         /// differs from the unique flag means no connection. The flag itself means the
@@ -4347,7 +4328,6 @@ namespace Pelralix.TradeTiger.OrderReport
             }
         }
 
-        // moved unchanged from CashReportWindow.4.xaml.cs
         private void ApplyPermission(bool programmaticLoad = false)
         {
             try
@@ -4942,7 +4922,6 @@ namespace Pelralix.TradeTiger.OrderReport
             }
         }
 
-        // moved unchanged from CashReportWindow.14.xaml.cs
         private void ScrollGridsToTop()
         {
             try

@@ -18,8 +18,8 @@ using System.Windows.Media;
 namespace Pelralix.TradeTiger.OrderReport
 {
     /// <summary>
-    /// The notices of the status bar's hyperlinks that CashReportWindow.xaml wires (moved unchanged:
-    /// hlNote_Click from .19, HSellCredit_Click from .22).
+    /// The notices of the status bar's hyperlinks that CashReportWindow.xaml wires
+    /// (hlNote_Click, HSellCredit_Click).
     /// </summary>
     public partial class CashReportWindow : UserControl
     {

@@ -1,6 +1,5 @@
-// Members of CashReportWindow that no file calls, names or wires, moved unchanged out of the constructor piece and the handler
-// pieces .10, .12 to .20 and .22 and CashReport.xaml.cs (which the window's .xaml needs), and out of .4, .11, .21, .23 and .24, so that those pieces
-// hold only what the window uses. Listed in build/Repeats.props (d): they read names no file holds (see the reason there).
+// Members of CashReportWindow that nothing calls, names or wires. This file is not compiled: its members read
+// names that nothing declares.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

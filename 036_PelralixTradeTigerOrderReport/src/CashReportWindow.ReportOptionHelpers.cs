@@ -12,7 +12,7 @@ using System.Windows.Threading;
 namespace Pelralix.TradeTiger.OrderReport
 {
 	/// <summary>
-	/// Members of the cash report window that ProcessReportOption (CashReportWindow._CSharp.cs) reads:
+	/// Members of the cash report window that CashReportWindow.ProcessReportOption reads:
 	/// the server clock, the refresh timer, and the window's hand-ons for the load, the order windows
 	/// and the transfer windows.
 	/// </summary>
@@ -72,7 +72,7 @@ namespace Pelralix.TradeTiger.OrderReport
 		}
 
 		/// <summary>
-		/// The branch DP list that UpdateDpID (CashReportWindow.RelCash.13.cs) hands the reloaded DP ids
+		/// The branch DP list that CashReportWindow.UpdateDpID hands the reloaded DP ids
 		/// to. The window's .xaml holds no DP combo, so the list is shown nowhere: it keeps the last list
 		/// it was given.
 		/// </summary>
@@ -92,7 +92,7 @@ namespace Pelralix.TradeTiger.OrderReport
 		private readonly BranchDpList cmbBranchDpList = new BranchDpList();
 
 		/// <summary>
-		/// The constants the EMF options compare with. No file gives their text, so each holds its own
+		/// The constants the EMF options compare with. Each holds its own
 		/// name, as the order report's other keys do.
 		/// </summary>
 		private static class ConstantHelper

@@ -4,8 +4,8 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger.OrderReport
 {
     /// <summary>
-    /// The report this window shows (moved unchanged from the constructor piece, CashReportWindow.xaml.cs):
-    /// A/Proxies.CashReportWindow.cs (YFIB) reads it for .8's column layouts.
+    /// The report this window shows: the proxy YFIB (A/Proxies.CashReportWindow.cs) reads it for
+    /// CashReportWindow.ApplyCashColumnLayout.
     /// </summary>
     public partial class CashReportWindow : UserControl
     {

@@ -4,7 +4,7 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger.OrderReport
 {
     /// <summary>
-    /// Members of CashReportWindowRep moved unchanged out of its left-out pieces, so the pieces that use them build.
+    /// The child report table that CashReportWindowRep's report handlers share.
     /// </summary>
     public partial class CashReportWindowRep
     {

@@ -6,7 +6,7 @@ namespace Pelralix.TradeTiger.OrderReport
 {
     /// <summary>
     /// The report requests and separate report windows that the cash report window's refresh
-    /// (CashReportWindow._CSharp.cs ProcessReportOption) asks for. A request goes out through the
+    /// (CashReportWindow.ProcessReportOption) asks for. A request goes out through the
     /// report service as the other reports' requests do (RequestUtilityNew.RequestReport); the
     /// request's own texts (window name, dates) are not part of that request.
     /// </summary>

@@ -4,10 +4,9 @@ using System.Windows.Media;
 namespace Pelralix.TradeTiger.OrderReport
 {
     /// <summary>
-    /// Members of DynamicRpt that DynamicView.UpdateReport and UpdateVisibility set and that no piece
-    /// declares: the four summary shortcuts' visibility and caption, the strip border's visibility and
-    /// the neutral colour taken from the up and down colours. Written in the style of DynamicRpt's own
-    /// dependency properties.
+    /// Members of DynamicRpt that DynamicView.UpdateReport and UpdateVisibility set: the four summary
+    /// shortcuts' visibility and caption, the strip border's visibility and the neutral colour taken
+    /// from the up and down colours. They are dependency properties, as DynamicRpt's own are.
     /// </summary>
     public partial class DynamicRpt
     {

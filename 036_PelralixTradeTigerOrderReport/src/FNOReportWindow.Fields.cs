@@ -1,21 +1,20 @@
 namespace Pelralix.TradeTiger.OrderReport
 {
     /// <summary>
-    /// Fields of FNOReportWindow that its pieces read under their obfuscated names and that no piece
-    /// declares; each has the type its uses give.
+    /// Fields of FNOReportWindow that its methods read under their obfuscated names.
     /// </summary>
     public partial class FNOReportWindow
     {
-        // The customer the report is filtered to; an empty one keeps the model's own (.2).
+        // The customer the report is filtered to; an empty one keeps the model's own (Initialize, LoadReportComboEvents).
         string ix;
-        // Set when the query came from a column header click; sort changes then come in pairs (.10, .9).
+        // Set when the query came from a column header click; sort changes then come in pairs (gvOrders_ColumnHeaderClick, View_SortOrderColumnsChanged).
         bool il;
-        // The first of such a pair of sort changes has been seen (.9).
+        // The first of such a pair of sort changes has been seen (View_SortOrderColumnsChanged).
         bool im;
-        // Set around the grid's own unselect (iy) and select (iz) calls, so the selection handlers skip them (.12).
+        // Set around the grid's own unselect (iy) and select (iz) calls, so the selection handlers skip them.
         bool iy;
         bool iz;
-        // One double click to be consumed without opening the details (.10).
+        // One double click to be consumed without opening the details (gvOrders_MouseDoubleClick, TableView_MouseDoubleClick).
         bool ig;
     }
 }

@@ -1,6 +1,5 @@
-// Members of FNOReportWindow that no file calls, names or wires, moved unchanged out of the constructor piece and the pieces
-// .2.cs, .2, .6 to .9 and .11, so that those pieces hold only what the window uses. Listed in build/Repeats.props (d): they
-// read names no file holds (see the reason there).
+// Members of FNOReportWindow that nothing calls, names or wires. This file is not compiled: its members read
+// names that nothing declares.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -22,7 +21,6 @@ namespace Pelralix.TradeTiger.OrderReport
 {
     public partial class FNOReportWindow : UserControl
     {
-        // moved unchanged from FNOReportWindow.xaml.cs
 		/// <summary>
 		/// Sets up the pane for the current xBasicReportType: it binds the view model, shows the
 		/// pending-data warning, applies the one-shot filter and styles the grid. Any exception is
@@ -358,7 +356,6 @@ namespace Pelralix.TradeTiger.OrderReport
 			this.xHostObject.MarginCalculate(0);
 		}
 
-        // moved unchanged from FNOReportWindow.2.cs
         /// <summary>
         /// The fno_ on filter click.
         /// </summary>
@@ -697,7 +694,6 @@ namespace Pelralix.TradeTiger.OrderReport
             }
         }
 
-        // moved unchanged from FNOReportWindow.11.xaml.cs
 		private void LinkTimer()
 		{
 			// Reads the current interval, adds one second to it, and writes the result back. Each
@@ -809,7 +805,6 @@ namespace Pelralix.TradeTiger.OrderReport
 			}
 		}
 
-        // moved unchanged from FNOReportWindow.7.xaml.cs
         public void SaveBracketLayout(GridControl gcBracket)
         {
             try
@@ -823,7 +818,6 @@ namespace Pelralix.TradeTiger.OrderReport
             }
         }
 
-        // moved unchanged from FNOReportWindow.9.xaml.cs
     private int GetFocusedRowHandle_GridControl()
     {
       // int.MinValue is returned when reading the handle fails. It is not a valid row handle.
@@ -846,7 +840,6 @@ namespace Pelralix.TradeTiger.OrderReport
       return rowHandle;
     }
 
-        // moved unchanged from FNOReportWindow.8.xaml.cs
         private void SelectedRowsTradeOrder(GridControl gcmain)
         {
             bool? nn = null;
@@ -1032,7 +1025,6 @@ namespace Pelralix.TradeTiger.OrderReport
             }
         }
 
-        // moved unchanged from FNOReportWindow.6.xaml.cs
         /// <summary>
         /// Maps the window Header to a segment name by comparing it with message texts. When no
         /// header matches, when the AppID is not one of the three listed, or when an exception
@@ -1314,7 +1306,6 @@ namespace Pelralix.TradeTiger.OrderReport
             }
         }
 
-        // moved unchanged from FNOReportWindow.2.xaml.cs
         private void BtnItemDesigner()
         {
             try

@@ -6,9 +6,8 @@ using Pelralix.TradeTiger.OrderServices;
 namespace Pelralix.TradeTiger.OrderReport
 {
     /// <summary>
-    /// Members of FNOReportWindow that the built pieces read: the two order callbacks, moved unchanged
-    /// out of the constructor piece (FNOReportWindow.xaml.cs, left out), which .11 raises; and one
-    /// written from its caller.
+    /// Members of FNOReportWindow: the two order callbacks, which OnPopUp_ExistingOrder and On_ProcessAllOrder
+    /// raise, and the refresh of the order grid's columns.
     /// </summary>
     public partial class FNOReportWindow
     {
@@ -17,7 +16,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
         /// <summary>
         /// Refreshes the order report grid's columns when its view model says they changed
-        /// (FNOReportWindow.11's PropertyChangedHandler): the order grid's headers and pinned
+        /// (FNOReportWindow.PropertyChangedHandler): the order grid's headers and pinned
         /// instrument column are set again, keeping the user's column order and visibility
         /// (Column_Visible with s true, which skips a grid whose columns are not made yet).
         /// </summary>

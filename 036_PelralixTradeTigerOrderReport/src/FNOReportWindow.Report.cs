@@ -9,8 +9,8 @@ using Pelralix.TradeTiger.ReportServices;
 namespace Pelralix.TradeTiger.OrderReport
 {
     /// <summary>
-    /// The report an F&amp;O report window shows, written for the gaps its openers and its request timer leave: no
-    /// file holds ShowReport(report, exchange), which the openers call, nor DownloadCompletedDoEvents, the timer's step.
+    /// The report an F&amp;O report window shows: ShowReport(report, exchange), which the window's openers call, and
+    /// DownloadCompletedDoEvents, the request timer's step.
     /// The report's rows are the report services' table of it (RequestUtilityNew), as the window's set-up reads them.
     /// </summary>
     public partial class FNOReportWindow : UserControl

@@ -17,7 +17,7 @@ using Pelralix.TradeTiger.TS.Derivatives;
 namespace Pelralix.TradeTiger.OrderReport
 {
     /// <summary>
-    /// Members of the F&amp;O report window that the client's F&amp;O exchange reads (moved here unchanged from FNOReportWindowRep.xaml.cs and .4).
+    /// Members of the F&amp;O report window that the client's F&amp;O exchange reads.
     /// </summary>
     public partial class FNOReportWindowRep
     {

@@ -20,7 +20,7 @@ namespace Pelralix.TradeTiger.OrderReport
             events.ErrorLog(sender, message);
         }
 
-        // The pieces' other log entry points: the events object, a tag and the message.
+        // The report windows' other log entry points: the events object, a tag and the message.
         public static void ShowErrorInLogFile(GeneralEvents events, object sender, object message) { events.ErrorLog(sender, message); }
         public static void LogException(GeneralEvents events, object sender, object message) { events.LogException(sender, message); }
         public static void Error(GeneralEvents events, object sender, object message) { events.Error(sender, message); }
@@ -34,7 +34,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
         public static int GetCount(ICollection items) { return items == null ? 0 : items.Count; }
 
-        // The cell menus the pieces build: a new item, its caption, the report option it stands for
+        // The cell menus the report windows build: a new item, its caption, the report option it stands for
         // (its Tag, which btnItemClick_Click reads), its shortcut and click handler, added to a view's menu.
         public static BarButtonItem GetNewBarButtonItem() { return new BarButtonItem(); }
         public static void SetBarButtonName(BarButtonItem item, object caption) { item.Content = caption; }

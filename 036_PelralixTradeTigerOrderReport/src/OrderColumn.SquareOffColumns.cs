@@ -2,8 +2,8 @@ namespace Pelralix.TradeTiger.OrderReport
 {
     /// <summary>
     /// The order report columns that SqOffAtMarket reads from the selected row (and, for a partner
-    /// order, from the cash order report). No file gives their values; like Expand, each is a key
-    /// inside the program, so each holds its own name.
+    /// order, from the cash order report). Like Expand, each is a key inside the program and
+    /// holds its own name.
     /// </summary>
     public static partial class OrderColumn
     {

@@ -5,7 +5,7 @@ namespace Pelralix.TradeTiger.OrderReport
 {
     /// <summary>
     /// The plan lookup RptModifyCancelOrder uses for orders whose report row names a plan channel ("PLAN...").
-    /// No file keeps the plans of report rows, so GetPlan finds none (the order is built without a plan, as a
+    /// Nothing keeps the plans of report rows, so GetPlan finds none (the order is built without a plan, as a
     /// row of no plan channel is) and AttachPlan attaches none; the order keeps the channel the row gives it.
     /// </summary>
     public class PlanHandler

@@ -115,7 +115,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
         /// <summary>
         /// The first column name of each detail report's header reply and the request id each raises
-        /// once its header is stored; no file gives their values, so each holds its own name.
+        /// once its header is stored; each holds its own name.
         /// </summary>
         protected const string cRPT_NEWORDDETHDR = "cRPT_NEWORDDETHDR";
         protected const string cRPT_NEWTRDDETHDR = "cRPT_NEWTRDDETHDR";

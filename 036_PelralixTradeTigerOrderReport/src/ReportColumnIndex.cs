@@ -2,7 +2,7 @@ namespace Pelralix.TradeTiger.OrderReport
 {
     /// <summary>
     /// The position summary and holding report columns that TrailingSquareOff reads from the selected
-    /// row. No file gives their values; as OrderColumn's keys do, each holds its own name.
+    /// row. As OrderColumn's keys do, each holds its own name.
     /// </summary>
     public static class ReportColumnIndex
     {

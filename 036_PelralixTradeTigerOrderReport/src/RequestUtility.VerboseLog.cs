@@ -12,7 +12,7 @@ using Pelralix.TradeTiger.DataModel;
 namespace Pelralix.TradeTiger.OrderReport
 {
     /// <summary>
-    /// Members of RequestUtility that the client's trading exchanges read (moved here unchanged from RequestUtility.cs).
+    /// Members of RequestUtility that the client's trading exchanges read.
     /// </summary>
     public partial class RequestUtility
     {

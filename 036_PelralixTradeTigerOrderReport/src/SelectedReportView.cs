@@ -4,7 +4,7 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger.OrderReport
 {
     /// <summary>
-    /// The report views' host as the cash report window reaches it when its customer changes (CashReportWindow.RelCash.13,
+    /// The report views' host as the cash report window reaches it when its customer changes (CashReportWindow.cmbCustomerList_SelectionChanged):
     /// cmbCustomerList_SelectionChanged): with separate report windows the report is added as its own control, otherwise
     /// its category is told to change. Whoever hosts the report views listens to the two events.
     /// </summary>
@@ -36,8 +36,8 @@ namespace Pelralix.TradeTiger.OrderReport
 namespace Pelralix.TradeTiger.OrderReport.View.Common
 {
     /// <summary>
-    /// The report categories the cash report window names to SelectedReportView: no file gives their keys, so each is
-    /// valued by its own name.
+    /// The report categories the cash report window names to SelectedReportView: each is valued by its own
+    /// name.
     /// </summary>
     public static class Constants
     {

@@ -3,7 +3,7 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger.OrderReport
 {
     /// <summary>
-    /// The share-movement report request DPtoMargin and MargintoDP send (written from them): its
+    /// The share-movement report request DPtoMargin and MargintoDP send: its
     /// header, then each field as Name=Value, '|'-separated as OrderReportHeader writes its own.
     /// </summary>
     public class ShareMovement

@@ -27,8 +27,8 @@ namespace Pelralix.TradeTiger.OrderReport
         }
 
         /// <summary>
-        /// The position-row columns and the message texts that Execute and OrderPlace read. No file gives
-        /// their text, so each holds its own name, as the order report's other keys do, but the open quantity.
+        /// The position-row columns and the message texts that Execute and OrderPlace read. Each holds its own
+        /// name, as the order report's other keys do, but the open quantity.
         /// </summary>
         private static class Config
         {
@@ -98,7 +98,7 @@ namespace Pelralix.TradeTiger.OrderReport
         /// <summary>The NSE circuit's trade status; nothing sets it.</summary>
         public static Constants.TradeStatus CirNSEStatus;
 
-        /// <summary>The client's additional info; no file gives it, so it is empty.</summary>
+        /// <summary>The client's additional info: always empty.</summary>
         public static string GetAdditionalInfo
         {
             get { return string.Empty; }

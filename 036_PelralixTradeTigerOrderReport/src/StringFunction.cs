@@ -1,7 +1,7 @@
 namespace Pelralix.TradeTiger.Data
 {
     /// <summary>
-    /// Field helpers of the limit statements' replies (036 MXLimitstatement, NCCurrencyLimit).
+    /// Field helpers of the limit statements' replies (MXLimitstatement, NCCurrencyLimit).
     /// </summary>
     public static class StringFunction
     {

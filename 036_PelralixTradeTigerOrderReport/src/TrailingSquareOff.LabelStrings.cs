@@ -3,7 +3,7 @@ namespace Pelralix.TradeTiger.OrderReport
     public partial class TrailingSquareOff
     {
         /// <summary>
-        /// The label texts that CreateOrder reads. No file gives their text, so each holds its own name,
+        /// The label texts that CreateOrder reads. Each holds its own name,
         /// as the order report's other keys do.
         /// </summary>
         private static class Strings

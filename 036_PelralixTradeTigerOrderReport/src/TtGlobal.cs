@@ -1,7 +1,7 @@
 namespace Pelralix.TradeTiger.OrderReport
 {
     /// <summary>
-    /// The name FNOReportWindow.6 reads its hidden texts through: GetMessageWithoutCode(offset) is the
+    /// The name FNOReportWindow's row detail and column handlers (UpdateRowDetailIntoGrid, RestoreLayout, ManagingColumns) read their hidden texts through: GetMessageWithoutCode(offset) is the
     /// program's StringTable.Get(offset), as NEGB.A is.
     /// </summary>
     internal static class TtGlobal

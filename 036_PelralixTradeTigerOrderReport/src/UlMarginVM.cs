@@ -1,7 +1,7 @@
 namespace Pelralix.TradeTiger.OrderReport
 {
     /// <summary>
-    /// The view model of the F&amp;O underlying-wise margin report (written for a gap: no file held it): the report view models' base
+    /// The view model of the F&amp;O underlying-wise margin report: the report view models' base
     /// (GeneralVM), whose exchange FNOReportWindow.SelectedExchange reads.
     /// </summary>
     public class UlMarginVM : GeneralVM

@@ -5,7 +5,7 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger.OrderReport
 {
     /// <summary>
-    /// The name CashReportWindow.23 reads its hidden texts and cell values through: GetSafeString(offset)
+    /// The name CashReportWindow's HighlightNetTurnover, HighlightDerivativesSummary and SelectDeliveryBookedOrders read their hidden texts and cell values through: GetSafeString(offset)
     /// is the program's StringTable.Get(offset) (as NEGB.A is), GetString a value as text.
     /// </summary>
     internal static class Utils

@@ -3,7 +3,7 @@ using Pelralix.TradeTiger.OrderReport;
 
 namespace A
 {
-    // The proxy through which CashReportWindow.8 reads the window's report type (kept apart from
-    // Proxies.cs: it builds with the window).
+    // The proxy through which CashReportWindow.ApplyCashColumnLayout reads the window's report type (it stands
+    // apart from Proxies.cs because it is compiled with the window).
     internal sealed class YFIB { internal static ReportsName A(CashReportWindow window) { return window.ReportType; } }
 }

@@ -46,8 +46,8 @@ namespace A
         }
     }
 
-    // The obfuscated call proxies of CashReportWindow.8 and FNOReportWindow.3 (the column layouts of the
-    // report grids): each hands on to the grid member its arguments and use name. CashReportWindow.7
+    // The obfuscated call proxies of CashReportWindow.ApplyCashColumnLayout and FNOReportWindow.C (the column layouts of the
+    // report grids): each hands on to the grid member its arguments and use name. CashReportWindow.SetCashSummaryColumns
     // lays out its summary grid with the same steps in readable form (VisibleIndex, Visible forced on and
     // switched off where shown, Width, Header, AllowEditing/AllowMoving on the first columns, a new
     // TextEditSettings per column, MinWidth), which names the member behind each proxy.
@@ -81,8 +81,8 @@ namespace A
     internal sealed class KFGB { internal static string A(Exception ex) { return ex.Message; } }
     internal sealed class JFGB { internal static string A(Exception ex) { return ex.StackTrace; } }
 
-    // The obfuscated call proxies of FNOReportWindow.11 (its timer step, pop-up and bulk order events,
-    // client box and total summaries); CashReportWindow.23's InitUI is the readable form of its client box.
+    // The obfuscated call proxies of FNOReportWindow's timer step (LinkTimer), pop-up and bulk order events (OnPopUp_ExistingOrder,
+    // On_ProcessAllOrder), client box (SetCustomerComboBox) and total summaries; CashReportWindow.InitUI is the readable form of its client box.
     internal sealed class YEIB { internal static TimeSpan A(double seconds) { return TimeSpan.FromSeconds(seconds); } }
     internal sealed class XEIB { internal static TimeSpan A(ref TimeSpan interval, TimeSpan step) { return interval.Add(step); } }
     internal sealed class AFIB { internal static string A(PropertyChangedEventArgs e) { return e.PropertyName; } }

@@ -1,7 +1,7 @@
 namespace UGXK
 {
     /// <summary>
-    /// The name CashReportWindow.3's menus read their hidden captions through: XUGXK.k(offset) is the
+    /// The name CashReportWindow's cell menu builders (LoadSampleReports, LoadNetPositionContextMenu and the other Load...Menu methods) read their hidden captions through: XUGXK.k(offset) is the
     /// program's StringTable.Get(offset), as NEGB.A is.
     /// </summary>
     internal static class XUGXK

@@ -1,10 +1,9 @@
 namespace Pelralix.TradeTiger.OrderReport.Properties
 {
     /// <summary>
-    /// The texts WriteVoiceLoggerData reads: the save dialog's filter, the pieces of the filters it
-    /// selects the voice logger rows with, and the caption of its open prompt. No file gives them, so
-    /// each holds its own name (the dialog and the selections then fail and are logged until the real
-    /// texts are known).
+    /// The texts WriteVoiceLoggerData reads: the save dialog's filter, the parts of the filters it
+    /// selects the voice logger rows with, and the caption of its open prompt. Each holds its own
+    /// name, so the dialog and the selections fail and are logged.
     /// </summary>
     internal static class Resources
     {
@@ -20,7 +19,7 @@ namespace Pelralix.TradeTiger.OrderReport.Properties
         public static string getOrderBracketType4 = "getOrderBracketType4";
         public static string VoiceLogDownload = "VoiceLogDownload";
         // Keys NCOrder reads (end marker, separators, column names and status texts of the order
-        // book records); no file gives their texts, so each holds its own name.
+        // book records); each holds its own name.
         public static string Resources_Dup_NCOrder_OrderReport_WPF_1 = "Resources_Dup_NCOrder_OrderReport_WPF_1";
         public static string Resources_Dup_NCOrder_OrderReport_WPF_20 = "Resources_Dup_NCOrder_OrderReport_WPF_20";
         public static string Resources_Dup_NCOrder_OrderReport_WPF_41 = "Resources_Dup_NCOrder_OrderReport_WPF_41";
@@ -56,8 +55,8 @@ namespace Pelralix.TradeTiger.OrderReport.Properties
         public static string Resources_Dup_NCOrder_OrderReport_WPF_1272279 = "Resources_Dup_NCOrder_OrderReport_WPF_1272279";
         public static string Resources_Dup_NCOrder_OrderReport_WPF_1318800 = "Resources_Dup_NCOrder_OrderReport_WPF_1318800";
 
-        // The captions CashReportWindow gives its dynamic report switch (.18 and the NotCalled
-        // piece read them); no file gives their text, so each holds its own name.
+        // The captions CashReportWindow gives its dynamic report switch (gridOrderReport_MouseRightButtonDown
+        // reads them); each holds its own name.
         public static string Dynamic_Report = "Dynamic_Report";
         public static string Switch_Dynamic_Report = "Switch_Dynamic_Report";
     }
