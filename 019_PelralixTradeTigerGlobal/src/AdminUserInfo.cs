@@ -109,7 +109,7 @@ namespace Pelralix.TradeTiger.Global
       set { this.data[Global.G("AdminUserInfo.LoginID")] = value; }
     }
 
-    /// <summary>The client's relationship manager and its client type, which the API layer's navigation check reads (056 TTServer); empty until set.</summary>
+    /// <summary>The client's relationship manager and its client type, which the API layer's navigation check reads (TTServer); empty until set.</summary>
     public string RMCode { get; set; }
 
     public string Type { get; set; }

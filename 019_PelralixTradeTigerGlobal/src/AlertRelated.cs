@@ -658,7 +658,7 @@ namespace Pelralix.TradeTiger.Global
             set { objHeaderDictionary["NoOfPackets"] = value; }
         }
 
-        // The entries of the Ignite trade performance request (021 TradePerformanceRpt), kept the same way.
+        // The entries of the Ignite trade performance request (TradePerformanceRpt), kept the same way.
         public string Date
         {
             get { string value; return objHeaderDictionary.TryGetValue("Date", out value) ? value : string.Empty; }
@@ -725,7 +725,7 @@ namespace Pelralix.TradeTiger.Global
             set { objHeaderDictionary["Reserved6"] = value; }
         }
 
-        // The entries of the Ignite client summary request (021 IgniteClientSummary), kept the same way.
+        // The entries of the Ignite client summary request (IgniteClientSummary), kept the same way.
         public string MessageType
         {
             get { string value; return objHeaderDictionary.TryGetValue("MessageType", out value) ? value : string.Empty; }

@@ -19,8 +19,8 @@ namespace Pelralix.TradeTiger.Global
         public static readonly string strDelimiter = Constants.Delimiter, SerializedDateTimeFormat = Constants.DATE_FORMAT;
         public const string strFID = "strFID", strValue = "strValue", cCorpAct = "cCorpAct";
         // The client-group marks NCIntradayLimit puts in the third key column of its limit rows; each its own name.
-        // The feedback screen's updater folder and downloaded updater zip, under the application path; no file
-        // gives them, each holds its own name.
+        // The feedback screen's updater folder and downloaded updater zip, under the application path;
+        // each holds its own name.
         public const string DownloadMainUpdater = "DownloadMainUpdater", DownloadUpdaterLocalPath = "DownloadUpdaterLocalPath";
         public const string RCVBeanClientGroup = "RCVBeanClientGroup", RCVBeanClientGroupShare = "RCVBeanClientGroupShare", RCVBeanClientTruvSWAT = "RCVBeanClientTruvSWAT", RCVBeanClientTruvSWATCatsSh = "RCVBeanClientTruvSWATCatsSh";
     }

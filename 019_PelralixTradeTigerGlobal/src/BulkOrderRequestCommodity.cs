@@ -17,7 +17,7 @@ namespace Pelralix.TradeTiger.Global
 
 		public List<BulkorderItemComm> Orders;
 
-		/// <summary>The series of the one order an API split basket carries (056 TTAPIBulkOrder); not in ToString.</summary>
+		/// <summary>The series of the one order an API split basket carries (TTAPIBulkOrder); not in ToString.</summary>
 		public string Series { get; set; }
 
 		public BulkOrderRequestCommodity()

@@ -7,7 +7,7 @@ namespace Pelralix.TradeTiger.Global
 {
    public class BulkorderItemComm
     {
-       /// <summary>The order's series, copied onto the basket an API push splits off (056 TTAPIBulkOrder); not in ToString.</summary>
+       /// <summary>The order's series, copied onto the basket an API push splits off (TTAPIBulkOrder); not in ToString.</summary>
        public string Series { get; set; }
 
        /// <summary>The exchange's id of the order the request changes, empty for a new order (BulkOrderComposer.DispalyCashBulkOrder); not in ToString.</summary>

@@ -7,7 +7,7 @@ namespace Pelralix.TradeTiger.Global
     public static class Caching
     {
         /// <summary>
-        /// The latest picked server of the kind. No file keeps the load balancer's picks, so none is held: it returns
+        /// The latest picked server of the kind. The load balancer's picks are not kept, so it returns
         /// null and the caller keeps the server it has.
         /// </summary>
         public static ProxySet GetLatestFeedServer(Constants.BestServer server)

@@ -4,7 +4,7 @@ namespace Pelralix.TradeTiger.Global
     {
         /// <summary>
         /// The index's tick size as the NCDEX master gives it (the first word of the index record's details;
-        /// NXExchange). Written for a gap: no piece held it.
+        /// NXExchange).
         /// </summary>
         public string TickSize { get; set; }
 

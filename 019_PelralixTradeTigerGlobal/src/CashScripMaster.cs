@@ -96,7 +96,7 @@ namespace Pelralix.TradeTiger.Global
 		public string Expiry { get; set; }
 		public int ExchangeInstrumentID { get; set; }
 
-		/// <summary>The scrip's aliases as the company master gives them, for display (069 BCExchange).</summary>
+		/// <summary>The scrip's aliases as the company master gives them, for display (BCExchange).</summary>
 		public string DisplayAliasInfo { get; set; }
 
 		/// <summary>The scrip's statuses, which the add-scrip search matches its text against (underscores aside).</summary>

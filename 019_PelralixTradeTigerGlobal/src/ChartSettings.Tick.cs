@@ -3,7 +3,7 @@ using System.Collections.Generic;
 namespace Pelralix.TradeTiger.Global
 {
     /// <summary>
-    /// The chart settings the client's chart opener (069 TradeTigerClient.InvokeGraph) reads: the open interest mode
+    /// The chart settings the client's chart opener (TradeTigerClient.InvokeGraph) reads: the open interest mode
     /// (which charts reload their trending open interest study) and the scrips of the chart book.
     /// </summary>
     public partial class ChartSettings

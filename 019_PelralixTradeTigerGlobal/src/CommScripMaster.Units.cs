@@ -2,8 +2,7 @@ namespace Pelralix.TradeTiger.Global
 {
     public partial class CommScripMaster
     {
-        // Members the commodity feed exchanges (NXExchange, MXExchange) fill from the DFT commodity master
-        // and that no piece held; written for that gap, typed as the values they are given.
+        // Members the commodity feed exchanges (NXExchange, MXExchange) fill from the DFT commodity master.
 
         /// <summary>The trading unit factor of the contract's expiry (DFTCommodityScripMasterNew/DFTCommExpiryStruct.TradingUnitFactor).</summary>
         public int TradingUnitFactor { get; set; }

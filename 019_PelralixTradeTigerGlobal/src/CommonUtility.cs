@@ -15,7 +15,7 @@ namespace Pelralix.TradeTiger.Global
 
         public static SaveFileDialog InitSaveFileDialog() { return new SaveFileDialog(); }
 
-        /// <summary>The language the bulk order composer's confirmation lines are written in (BulkOrderComposer.DispalyCashBulkOrder); no file gives it, so it holds its own name.</summary>
+        /// <summary>The language the bulk order composer's confirmation lines are written in (BulkOrderComposer.DispalyCashBulkOrder); it holds its own name.</summary>
         public static string Language = "Language";
 
         public static string UpperCaseValue(string value) { return value == null ? null : value.ToUpper(); }

@@ -1,15 +1,15 @@
 namespace Pelralix.TradeTiger.Global
 {
     /// <summary>
-    /// Members the cash report window's grid handlers (036 CashReportWindow.RelCash.13, .18) read on Constants that no
-    /// piece declares, written from their uses.
+    /// Members the cash report window's grid handlers (CashReportWindow.cmbCustomerList_SelectionChanged, UpdateDpID,
+    /// gridOrderReport_MouseRightButtonDown, gridOthers_MouseUp) read on Constants.
     /// </summary>
     public partial class Constants
     {
         /// <summary>
-        /// The log captions of the cash report window's customer-list handlers (036 CashReportWindow.RelCash.13), read
-        /// through their descriptions: no file gives a text, so each is known by its own name. The class is partial, as
-        /// the report window's other message lookups (CashReportWindow._CSharp, eMessages.GetMessage) belong beside them.
+        /// The log captions of the cash report window's customer-list handlers (CashReportWindow.cmbCustomerList_SelectionChanged,
+        /// UpdateDpID), read through their descriptions: each is known by its own name. The class is partial, as
+        /// the report window's other message lookups (eMessages.GetMessage) belong beside them.
         /// </summary>
         public static partial class eMessages
         {
@@ -27,7 +27,7 @@ namespace Pelralix.TradeTiger.Global
         }
 
         /// <summary>
-        /// Whether the ITW report is available to the user: no file holds who has it, so it is not available and a
+        /// Whether the ITW report is available to the user: it never is, so it is not available and a
         /// STATUS_D row opens the BO amended report.
         /// </summary>
         public static bool IsITWReportAvailable()

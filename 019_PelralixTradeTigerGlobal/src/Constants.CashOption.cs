@@ -3,13 +3,13 @@ using Pelralix.TradeTiger.ReportServices;
 namespace Pelralix.TradeTiger.Global
 {
     /// <summary>
-    /// Members that the cash report window's options (036 CashReportWindow._CSharp.cs) read on Constants.
+    /// Members that the cash report window's options (CashReportWindow.ProcessReportOption) read on Constants.
     /// </summary>
     public partial class Constants
     {
         /// <summary>
-        /// The message table read by eMessageCode: no file gives the texts, so each message is its
-        /// code's own name (as eMessageCode's values and 036 AppMessages hold theirs).
+        /// The message table read by eMessageCode: each message is its
+        /// code's own name (as eMessageCode's values and AppMessages hold theirs).
         /// </summary>
         public static partial class eMessages
         {

@@ -3,7 +3,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 namespace Pelralix.TradeTiger.Global
 {
     /// <summary>
-    /// Names the Global files read from Constants that no piece held.
+    /// Names the Global classes read from Constants.
     /// </summary>
     public partial class Constants
     {

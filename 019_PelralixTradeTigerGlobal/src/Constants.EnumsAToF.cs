@@ -475,7 +475,7 @@ namespace Pelralix.TradeTiger.Global
             HideRibbonMenu,
             Topbar,
             NewScanner, None,
-            /// <summary>The end-of-day tool windows (closed before the scanner opens in edit mode: MainWindow.3 MenuEdit_Click).</summary>
+            /// <summary>The end-of-day tool windows (closed before the scanner opens in edit mode: MainWindow.MenuEdit_Click).</summary>
             EODC
         }
         public enum AppIDs

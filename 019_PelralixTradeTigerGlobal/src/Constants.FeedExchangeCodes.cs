@@ -6,7 +6,7 @@ using Pelralix.TradeTiger.Global.DFT;
 namespace Pelralix.TradeTiger.Global
 {
     /// <summary>
-    /// Names Constants' own pieces read that no file held: the feed exchange codes, report and
+    /// Names Constants' own members read: the feed exchange codes, report and
     /// request texts (valued by their own name unless the name or a comment tells the text), the
     /// feed status of each exchange, and the helpers the market watch request is built with.
     /// </summary>

@@ -4,7 +4,7 @@ namespace Pelralix.TradeTiger.Global
     {
         /// <summary>
         /// The key of the MF add-scheme (scheme picker) tool window, which the ribbon's Add Scheme item refreshes and
-        /// brings up (069 MainWindow.8.xaml.cs, MFAddScheme_Click); valued by its own name.
+        /// brings up (MainWindow.MFAddScheme_Click); valued by its own name.
         /// </summary>
         public static string frmMFAddScheme = "frmMFAddScheme";
     }

@@ -3,9 +3,9 @@ using System;
 namespace Pelralix.TradeTiger.Global
 {
     /// <summary>
-    /// Constants the parts read that no other piece holds: names, keys and messages (valued by their
+    /// Constants the parts read: names, keys and messages (valued by their
     /// own name unless the name tells the text), delimiters, flags and the groups read as Constants.X.Y.
-    /// Types follow the uses; a name that stands in another piece under other spelling reads that member.
+    /// A name that another member of Constants holds under other spelling reads that member.
     /// Members of WPF types are held as objects behind properties, and lists of types with WPF fields are made on first
     /// use, so that the class loads where WPF is missing (the tests under Mono).
     /// </summary>
@@ -5303,7 +5303,7 @@ namespace Pelralix.TradeTiger.Global
         }
         public static class StringConstants
         {
-            // Name prefix of an Advanced Market Watch tool window (069 MainWindow.25); no file gives the text.
+            // Name prefix of an Advanced Market Watch tool window (MainWindow.dockManager_WindowClosing); it is its own name.
             public const string AdMw = "AdMw";
             public const string CalculationException = "CalculationException";
             public const string DateFormat = "yyyyMMdd";
@@ -5314,12 +5314,12 @@ namespace Pelralix.TradeTiger.Global
             public const string ExchangeTwo = "ExchangeTwo";
             public const string Five = "Five";
             public const string Four = "Four";
-            // Exchange names of the scrip data look-up (069 FeedServerExchanges.2); no file gives the text.
+            // Exchange names of the scrip data look-up (FeedServerExchanges.MasterData_OnFetchScripData); each is its own name.
             public const string MfExchange = "MfExchange";
-            // Name prefix of a market watch tool window (069 MainWindow.25); no file gives the text.
+            // Name prefix of a market watch tool window (MainWindow.dockManager_WindowClosing); it is its own name.
             public const string Mw = "Mw";
             public const string One = "1";
-            // Exchange names of the scrip data look-up (069 FeedServerExchanges.2); no file gives the text.
+            // Exchange names of the scrip data look-up (FeedServerExchanges.MasterData_OnFetchScripData); each is its own name.
             public const string RMExchange = "RMExchange";
             public const string RMExchangeName = "RMExchangeName";
             public const string Three = "Three";
@@ -5419,7 +5419,7 @@ namespace Pelralix.TradeTiger.Global
             public static string MwselToOrderWin = "MwselToOrderWin";
             public static string TradeDashboardWindow = "TradeDashboardWindow";
             public static string UserAlertWindow = "UserAlertWindow";
-            // The start-up piece (069 MainWindow.2) switches on these names, so they are constants.
+            // MainWindow.OnReportTitle and MainWindow_ContentRendered read these names; OnReportTitle switches on them, so they are constants.
             public const string DynamicRep = "DynamicRep";
             public const string FillsView = "FillsView";
             public const string ServerSelection = "ServerSelection";

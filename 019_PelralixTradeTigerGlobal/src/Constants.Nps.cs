@@ -3,7 +3,7 @@ using System.Configuration;
 namespace Pelralix.TradeTiger.Global
 {
     /// <summary>
-    /// The key settings the NPS survey's request id is made of (069 MainWindow.21 GetNpsSurveyInfo): the appSettings
+    /// The key settings the NPS survey's request id is made of (MainWindow.GetNpsSurveyInfo): the appSettings
     /// values of these names (empty when unset).
     /// </summary>
     public partial class Constants

@@ -1,8 +1,8 @@
 namespace Pelralix.TradeTiger.Global
 {
     /// <summary>
-    /// The prefixes of the client's option sheet log lines (TradeTigerClient.44: InitOptionSheet and the sheet's
-    /// handlers), written from those lines.
+    /// The prefixes of the client's option sheet log lines (TradeTigerClient.InitOptionSheet and the sheet's
+    /// handlers).
     /// </summary>
     public partial class Constants
     {

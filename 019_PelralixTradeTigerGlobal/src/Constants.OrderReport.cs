@@ -17,13 +17,13 @@ namespace Pelralix.TradeTiger.Global
         /// <summary>The report each sent request's session id stands for, so its reply can be matched to it.</summary>
         public static readonly Dictionary<string, ReportsName> RegisteredReports = new Dictionary<string, ReportsName>();
 
-        /// <summary>Registers the report a request of that session id asks for (written from the share-movement report commands).</summary>
+        /// <summary>Registers the report a request of that session id asks for (the share-movement report commands call it).</summary>
         public static void RegisterReport(string sessionId, ReportsName report)
         {
             RegisteredReports[sessionId] = report;
         }
 
-        /// <summary>Whether a report is switched off. No file lists disabled reports, so none is.</summary>
+        /// <summary>Whether a report is switched off. No report is listed as switched off, so none is.</summary>
         public static bool IsReportDisabled(ReportsName report)
         {
             return false;

@@ -1,8 +1,7 @@
 namespace Pelralix.TradeTiger.Global
 {
     /// <summary>
-    /// The report request utility the parts read through Constants (apart from Constants.13 so that
-    /// piece builds while ReportServices.RequestUtilityNew does not).
+    /// The report request utility the parts read through Constants.
     /// </summary>
     public partial class Constants
     {

@@ -1,8 +1,7 @@
 namespace Pelralix.TradeTiger.Global
 {
     /// <summary>
-    /// Members the general trading exchange (069 GETExchange.ParseData) reads on Constants that no piece declares,
-    /// written from its uses.
+    /// Members the general trading exchange (GETExchange.ParseData) reads on Constants.
     /// </summary>
     public partial class Constants
     {

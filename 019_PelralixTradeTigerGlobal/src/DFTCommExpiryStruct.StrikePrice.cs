@@ -3,14 +3,12 @@ namespace Pelralix.TradeTiger.Global
     public partial class DFTCommExpiryStruct
     {
         /// <summary>
-        /// The expiry's strike, which RMExchange copies onto each contract it builds from the expiry (written
-        /// for a gap: no piece held it).
+        /// The expiry's strike, which RMExchange copies onto each contract it builds from the expiry.
         /// </summary>
         public float StrikePrice;
 
         /// <summary>
-        /// The expiry's instrument id, which NXExchange writes as each contract's symbol (written for a gap:
-        /// no piece held it).
+        /// The expiry's instrument id, which NXExchange writes as each contract's symbol.
         /// </summary>
         public long InstrumentID;
     }

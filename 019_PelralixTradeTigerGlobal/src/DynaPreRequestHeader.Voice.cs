@@ -2,7 +2,7 @@
 namespace Pelralix.TradeTiger.Global;
 
 /// <summary>
-/// The envelope's keys that the voice logger's requests (069 MainWindow.3.xaml.cs) set: the tokens, the request and
+/// The envelope's keys that the voice logger's requests (MainWindow.RbnmnuItmVoiceLoggerNSE_Click and the other voice logger items) set: the tokens, the request and
 /// response data, the action and the response type. Like RefGuid and the keys after it, each is written into the
 /// request only once set.
 /// </summary>

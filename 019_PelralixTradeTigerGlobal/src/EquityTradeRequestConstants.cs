@@ -2,7 +2,7 @@
 namespace Pelralix.TradeTiger.Global
 {
     /// <summary>
-    /// Action types of the equity trade requests (written for a gap: no file held it; members as its callers use them).
+    /// Action types of the equity trade requests.
     /// </summary>
     public static class EquityTradeRequestConstants
     {

@@ -4,7 +4,7 @@ namespace Pelralix.TradeTiger.Global
 {
     /// <summary>
     /// The shared handling of the reports windows' column-header menus: a window hands a right-click on its grid's
-    /// group panel on to it (036 CashReportWindow.RelCash.17, gvPending_ShowGridMenu), and whoever handles the
+    /// group panel on to it (CashReportWindow.gvPending_ShowGridMenu), and whoever handles the
     /// column-header menus listens to ColumnHeaderMenu.
     /// </summary>
     public static class EventHandlerInReportsWindow

@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using Pelralix.TradeTiger.Global;
 
-// Written from TradeCalc, its one caller (no file holds this namespace): zips and unzips its saved
+// Used by TradeCalc, its one caller: zips and unzips its saved
 // data through Global's CXceed.
 namespace FileUtilities
 {

@@ -19,8 +19,8 @@ namespace Pelralix.TradeTiger.Global
 
         /// <summary>
         /// The server's sort column number for a corporate actions grid field, or "" for a field the server
-        /// does not sort (then no sort request is sent). No file gives a server column number for the
-        /// corporate actions fields, so every field is sorted in the grid alone.
+        /// does not sort (then no sort request is sent). No corporate actions field has a server column
+        /// number, so every field is sorted in the grid alone.
         /// </summary>
         public static string GetCASortColumn(string fieldName)
         {

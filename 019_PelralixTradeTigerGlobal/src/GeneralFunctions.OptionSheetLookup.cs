@@ -3,8 +3,7 @@ using Pelralix.TradeTiger.OptionChain;
 namespace Pelralix.TradeTiger.Global
 {
     /// <summary>
-    /// The option chain lookups the main window's price alert tool (069 MainWindow.6, ToolsPriceAlert_Click) reads,
-    /// written from its calls.
+    /// The option chain lookups the main window's price alert tool (MainWindow.ToolsPriceAlert_Click) reads.
     /// </summary>
     public static partial class GeneralFunctions
     {

@@ -48,7 +48,7 @@ namespace Pelralix.TradeTiger.Global
 
 namespace Pelralix.TradeTiger.Global
 {
-    /// <summary>The trouble-shoot tree's folders (054 UCTroubleShoot): the logged user's folder, a node's full path, and closing its window.</summary>
+    /// <summary>The trouble-shoot tree's folders (UCTroubleShoot): the logged user's folder, a node's full path, and closing its window.</summary>
     public partial class Constants
     {
         public static string ZipFolderPath() { return SpecificUserPath; }

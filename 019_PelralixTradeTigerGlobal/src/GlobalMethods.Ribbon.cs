@@ -4,7 +4,7 @@ using ActiproSoftware.Windows.Controls.Docking;
 namespace Pelralix.TradeTiger.Global
 {
     /// <summary>
-    /// Members the ribbon's handlers (069 MainWindow.17.xaml.cs) read that no piece declares, written from their calls.
+    /// Members the ribbon's handlers (MainWindow.grpShortCuts_Click, RBCapGainRpts_Click, rmiSamplePlans_Click, rmiBlankTemplates_Click) read.
     /// </summary>
     public static partial class GlobalMethods
     {
@@ -38,7 +38,7 @@ namespace Pelralix.TradeTiger.Global
 
         /// <summary>
         /// The window of the log-on program when it runs in this terminal (a login activated here), which the capital
-        /// gain reports require. No file holds that program's window, so none: null, and the reports stay refused.
+        /// gain reports require. That program's window is not known here, so this returns null and the reports stay refused.
         /// </summary>
         public static Window LogOnExeNotRunningWindow()
         {

@@ -3,8 +3,7 @@ using Pelralix.TradeTiger.MarketWatch;
 namespace Pelralix.TradeTiger.Global
 {
     /// <summary>
-    /// Members the ribbon's scrip contract item (069 MainWindow.5.xaml.cs, ScripContractFile) reads that no piece
-    /// declares, written from their calls.
+    /// Members the ribbon's scrip contract item (MainWindow.ScripContractFile) reads.
     /// </summary>
     public static partial class GlobalMethods
     {
@@ -34,7 +33,7 @@ namespace Pelralix.TradeTiger.Global
 
         /// <summary>
         /// The contract path of a futures and options scrip: its name with the expiry month as the scrip name carries
-        /// it (no file gives another month form for the contract page).
+        /// it.
         /// </summary>
         public static string ReplaceFO_Month(OrderInfo orderInfo)
         {

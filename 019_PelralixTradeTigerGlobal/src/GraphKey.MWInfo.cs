@@ -3,7 +3,7 @@ namespace Pelralix.TradeTiger.Global
     public partial class GraphKey
     {
         /// <summary>
-        /// What the main window's MF Chart item (069 MainWindow.MFChart_Click) opens the chart of: the kind of chart
+        /// What the main window's MF Chart item (MainWindow.MFChart_Click) opens the chart of: the kind of chart
         /// (Constants.StringMutualFund), the focused scheme's scrip code and its exchange. Not saved with the key.
         /// </summary>
         [field: System.NonSerialized]

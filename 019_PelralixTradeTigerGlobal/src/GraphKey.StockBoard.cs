@@ -2,7 +2,7 @@ using System;
 
 namespace Pelralix.TradeTiger.Global
 {
-    /// <summary>The key of a stock board chart (047 ChartContainer): its graph's name, term and time frame, and since when it trades.</summary>
+    /// <summary>The key of a stock board chart (ChartContainer): its graph's name, term and time frame, and since when it trades.</summary>
     public partial class GraphKey
     {
         public string GraphName { get; set; }

@@ -1,6 +1,6 @@
 namespace Pelralix.TradeTiger.Global
 {
-    /// <summary>The key's contract fields the chart's PE band data request sets (GraphContainer.86, GetDailyDataForPEBand).</summary>
+    /// <summary>The key's contract fields the chart's PE band data request sets (GraphContainer.GetDailyDataForPEBand).</summary>
     public partial class GraphKey
     {
         /// <summary>The contract's expiry (0: none).</summary>

@@ -57,7 +57,7 @@ namespace Pelralix.TradeTiger.Global
 
         /// <summary>
         /// Whether the logged-in user is a back-office user, whom the scanner's scrip-list request
-        /// asks all scrips for. No file holds such a flag of the user, so no user is one.
+        /// asks all scrips for. The user carries no such flag, so no user is one.
         /// </summary>
         public static bool IsBackOfficeUser()
         {

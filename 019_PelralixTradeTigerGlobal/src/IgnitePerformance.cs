@@ -121,7 +121,7 @@ namespace Pelralix.TradeTiger.Global
             set { igomSqOffDateTime = value; }
         }
 
-        // The trade performance report's export columns (021 TradePerformanceRpt) that no other
+        // The trade performance report's export columns (TradePerformanceRpt) that no other
         // member gives: open position, N/1 reward to risk, bought and sold quantities and the
         // charting link.
         public int openPosition { get; set; }

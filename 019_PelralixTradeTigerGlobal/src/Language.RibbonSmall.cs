@@ -1,8 +1,8 @@
 namespace Pelralix.TradeTiger.Global
 {
     /// <summary>
-    /// The language table's texts that the main window's web items read (069 MainWindow.9: LScripMargin_Click,
-    /// WebOrderPlacement_Click). No file gives their text, so each holds its own name (as Constants' keys do).
+    /// The language table's texts that the main window's web items read (MainWindow.LScripMargin_Click,
+    /// WebOrderPlacement_Click). Each holds its own name (as Constants' keys do).
     /// </summary>
     public static class Language
     {

@@ -1,8 +1,8 @@
 namespace Pelralix.TradeTiger.Global
 {
     /// <summary>
-    /// The names the candle pattern finders (065) report their errors under; valued by their own name,
-    /// as Constants does for names whose text no file gives.
+    /// The names the candle pattern finders (Pelralix.TradeTiger.WpfChartPatterns) report their errors under; valued by
+    /// their own name, as Constants' keys are.
     /// </summary>
     public static class LingualConstants
     {

@@ -1,9 +1,9 @@
 namespace Pelralix.TradeTiger.Global
 {
     /// <summary>
-    /// The logged-in user's type, account ids and DP ids as the DPSR view's DP list (036 DPSRVM.GetDpList) reads them,
+    /// The logged-in user's type, account ids and DP ids as the DPSR view's DP list (DPSRVM.GetDpList) reads them,
     /// handed on to what UserInfo and UserSettings keep. The equity, commodity and back-office account ids are kept by
-    /// no file: they are empty, so the list leaves them out.
+    /// nothing: they are empty, so the list leaves them out.
     /// </summary>
     public static class Links
     {

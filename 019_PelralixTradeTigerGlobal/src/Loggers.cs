@@ -275,7 +275,7 @@ namespace Pelralix.TradeTiger.Global
         public static void Write(params object[] args) { GeneralEvents.Reference.Error(args); }
     }
 
-    // The report windows' pieces (036) log a caught failure through these names, each with the events
+    // The order report windows (CashReportWindow, FNOReportWindow) log a caught failure through these names, each with the events
     // object, a tag and the message.
     public static class GeneralLog
     {

@@ -1,8 +1,8 @@
 namespace Pelralix.TradeTiger.Global
 {
     /// <summary>
-    /// What the MF exchange's chart request (069 FeedServerExchanges.OnGraphIntradayRequestHandler) reads of a market watch
-    /// item that no file holds, written from its calls.
+    /// What the MF exchange's chart request (FeedServerExchanges.OnGraphIntradayRequestHandler) reads of a market watch
+    /// item.
     /// </summary>
     public partial class MarketWatchItem
     {

@@ -1,8 +1,8 @@
 namespace Pelralix.TradeTiger.Global
 {
     /// <summary>
-    /// A stock board row as its list subscribes it and its reader matches news on it (047 UCStockTabContent,
-    /// StockViewCoreData.UpdateStockViewDashBoards), written from their use.
+    /// A stock board row as its list subscribes it and its reader matches news on it (UCStockTabContent,
+    /// StockViewCoreData.UpdateStockViewDashBoards).
     /// </summary>
     public partial class MarketWatchItem
     {

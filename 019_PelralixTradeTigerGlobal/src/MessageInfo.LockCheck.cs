@@ -2,7 +2,7 @@ namespace Pelralix.TradeTiger.Global
 {
     /// <summary>
     /// Message names that the terminal lock (MainWindow.LockUnLock_Click) reads from MessageInfo, valued by their own names
-    /// as in MessageInfo.2.
+    /// as MessageInfo's other message names are.
     /// </summary>
     public partial class MessageInfo
     {

@@ -6,8 +6,7 @@ using System.Linq;
 namespace Pelralix.TradeTiger.Global
 {
     /// <summary>
-    /// The contracts of a chain request, which the option sheet shows (OptionSheet.AddOptionSheet_UIScriptsToMarketWatch),
-    /// written from that caller.
+    /// The contracts of a chain request, which the option sheet shows (OptionSheet.AddOptionSheet_UIScriptsToMarketWatch).
     /// </summary>
     public partial class OptionChainInfo
     {

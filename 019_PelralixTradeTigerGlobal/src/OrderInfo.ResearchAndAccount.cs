@@ -1,8 +1,8 @@
 namespace Pelralix.TradeTiger.Global
 {
     /// <summary>
-    /// Members of an order that the order window's placement (035 OrderControl.PlaceOrder) reads and no piece
-    /// declares: plain values, set by whoever fills the order (a research call, the customer's account data).
+    /// Members of an order that the order window's placement (OrderControl.PlaceOrder) reads: plain values, set by
+    /// whoever fills the order (a research call, the customer's account data).
     /// </summary>
     public partial class OrderInfo
     {

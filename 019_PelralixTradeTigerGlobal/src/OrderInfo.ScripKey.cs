@@ -1,7 +1,7 @@
 namespace Pelralix.TradeTiger.Global
 {
     /// <summary>
-    /// A member of OrderInfo that the order window (OrderControl) sets and reads and no piece held.
+    /// A member of OrderInfo that the order window (OrderControl) sets and reads.
     /// </summary>
     public partial class OrderInfo
     {

@@ -3,7 +3,7 @@ using System;
 namespace Pelralix.TradeTiger.Global
 {
     /// <summary>
-    /// What the research close alert (ClosedCallPopup) fills on a square-off order and no piece held.
+    /// What the research close alert (ClosedCallPopup) fills on a square-off order.
     /// </summary>
     public partial class OrderInfo
     {

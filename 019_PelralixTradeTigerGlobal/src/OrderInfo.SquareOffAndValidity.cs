@@ -1,12 +1,12 @@
 namespace Pelralix.TradeTiger.Global
 {
     /// <summary>
-    /// Members of OrderInfo that the order window (OrderControl.6 and .13) reads and sets and no piece
-    /// held; each has the type its uses give.
+    /// Members of OrderInfo that the order window (OrderControl.Checksquaredoff, txtTrig_TextChanged and
+    /// txthide_TextChanged) reads and sets.
     /// </summary>
     public partial class OrderInfo
     {
-        /// <summary>The quantity a square-off may take (OrderControl.6's Checksquaredoff subtracts the
+        /// <summary>The quantity a square-off may take (OrderControl.Checksquaredoff subtracts the
         /// held and the entered quantity from it).</summary>
         public int AllowedQuantity { get; set; }
 
@@ -22,7 +22,7 @@ namespace Pelralix.TradeTiger.Global
         public string ValidityDate { get; set; }
         public string ValidityTime { get; set; }
 
-        /// <summary>The order's mode text; OrderControl.13 compares it with a string-table entry.</summary>
+        /// <summary>The order's mode text; OrderControl.txtTrig_TextChanged and txthide_TextChanged compare it with a string-table entry.</summary>
         public string Mode { get; set; }
     }
 }

@@ -1,7 +1,7 @@
 namespace Pelralix.TradeTiger.Global
 {
     // The product settings the order window's product list (FillProductTypeConverter) reads: which
-    // user type the broker set-up gives, and which products each exchange has enabled. No file loads
+    // user type the broker set-up gives, and which products each exchange has enabled. Nothing loads
     // them: every product flag stays off until something sets it, so only Investment is offered.
 
     public sealed class MultiBrokerSetting

@@ -2,7 +2,7 @@ namespace Pelralix.TradeTiger.Global
 {
     /// <summary>
     /// Members of ProxySet that ProxySettings (SetServerReconnect, GetServers) reads from the server
-    /// the load balancer picked, written from those callers: the port and multicast value it copies
+    /// the load balancer picked: the port and multicast value it copies
     /// into FeedServerPort/MCastIP and TradeServerPort/MCastPort (the address is the set's ServerIP).
     /// </summary>
     public partial class ProxySet

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 namespace Pelralix.TradeTiger.Global
 {
     /// <summary>
-    /// The column names that the header message of the F&amp;O order report carries; 036 NFOrders
-    /// sizes each row by them. Written from its callers; null until a header has come.
+    /// The column names that the header message of the F&amp;O order report carries; NFOrders
+    /// sizes each row by them. Null until a header has come.
     /// </summary>
     public partial class ReportData
     {

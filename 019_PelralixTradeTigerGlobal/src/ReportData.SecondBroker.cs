@@ -4,8 +4,8 @@ namespace Pelralix.TradeTiger.Global
     {
         /// <summary>
         /// Whether the user's limits come from a second broker, whose figure is the limit row's
-        /// second value (the BSE limit that 036 RequestUtility.GetClientPosDetails reads). No file
-        /// tells how a second broker is known, so none is: the BSE limit stays "--".
+        /// second value (the BSE limit that RequestUtility.GetClientPosDetails reads). No second broker
+        /// is ever known, so this is false: the BSE limit stays "--".
         /// </summary>
         public static bool IsBroker2()
         {

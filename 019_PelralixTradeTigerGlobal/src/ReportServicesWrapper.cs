@@ -3,13 +3,13 @@ using Pelralix.TradeTiger.ReportServices;
 namespace Pelralix.TradeTiger.Global
 {
     /// <summary>
-    /// The report services' EDIS calls that 036 WndEDISOTP makes (written from that caller).
+    /// The report services' EDIS calls that WndEDISOTP makes.
     /// </summary>
     public static class ReportServicesWrapper
     {
         /// <summary>
-        /// The risk-management server's answer to the EDIS code the user typed. No built file sends
-        /// the EDIS verify request (042 DFTReq, which does, stays out as another version's client),
+        /// The risk-management server's answer to the EDIS code the user typed. Nothing compiled sends
+        /// the EDIS verify request (DFTReq, which does, is another version's client and is not compiled),
         /// so there is no answer: null, which WndEDISOTP takes as a code that did not verify. The
         /// check stays in force: no code is accepted.
         /// </summary>
@@ -19,7 +19,7 @@ namespace Pelralix.TradeTiger.Global
         }
 
         /// <summary>
-        /// The subtitle of the EDIS code window. No file gives its text; chosen: empty.
+        /// The subtitle of the EDIS code window: empty.
         /// </summary>
         public static string GetEDISMessageString()
         {

@@ -2,7 +2,7 @@ namespace Pelralix.TradeTiger.Global
 {
     /// <summary>
     /// The members of a research pop-up item that the research alert pop-up (MainForm) and the research task-bar
-    /// notifier read and no piece held.
+    /// notifier read.
     /// </summary>
     public partial class ResearchPopUpItem
     {

@@ -2,7 +2,7 @@ namespace Pelralix.TradeTiger.Global
 {
     /// <summary>
     /// The keys of the portfolio requests' pairs (AddNewPortfolio, AddStocks, EditStocks, DelPortfolio,
-    /// GetEquityMFSummary and the others); no file gives the server's key texts, so each key holds its own name.
+    /// GetEquityMFSummary and the others); each key holds its own name.
     /// </summary>
     public static class SRIAppConstants
     {

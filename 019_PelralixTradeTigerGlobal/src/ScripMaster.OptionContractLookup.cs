@@ -1,8 +1,7 @@
 namespace Pelralix.TradeTiger.Global
 {
     /// <summary>
-    /// The option contract lookup the main window's price alert tool (069 MainWindow.6, ToolsPriceAlert_Click) reads,
-    /// written from its calls.
+    /// The option contract lookup the main window's price alert tool (MainWindow.ToolsPriceAlert_Click) reads.
     /// </summary>
     public abstract partial class ScripMaster
     {

@@ -3,7 +3,7 @@ using System.Drawing;
 namespace Pelralix.TradeTiger.Global
 {
     /// <summary>
-    /// The colour form a saved layout keeps (MainWindow.30's SaveLayout1_Click writes a chart's background with it).
+    /// The colour form a saved layout keeps (MainWindow.SaveLayout1_Click writes a chart's background with it).
     /// </summary>
     public partial class Serializer
     {

@@ -108,7 +108,7 @@ namespace Pelralix.TradeTiger.Global
         }
 
         /// <summary>
-        /// The cash-balance fields the simulator's welcome screen sends (054 WelcomeScreen); each key holds its
+        /// The cash-balance fields the simulator's welcome screen sends (WelcomeScreen); each key holds its
         /// own name and joins the pairs once set.
         /// </summary>
         public string CCB { get { return Field("CCB"); } set { order["CCB"] = value; } }

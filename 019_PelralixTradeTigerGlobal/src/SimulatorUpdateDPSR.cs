@@ -60,7 +60,7 @@ namespace Pelralix.TradeTiger.Global
         }
 
         /// <summary>
-        /// The basket and the user the simulator's welcome screen sends (054 WelcomeScreen); each key holds its
+        /// The basket and the user the simulator's welcome screen sends (WelcomeScreen); each key holds its
         /// own name and joins the pairs once set.
         /// </summary>
         public string Basket

@@ -9,8 +9,8 @@ namespace Pelralix.TradeTiger.Global
     public static class StaticMethods
     {
         /// <summary>
-        /// The gate of the fund transfer pane and the tax reports: true lets them open. No file gives its rule,
-        /// so it refuses (false): the fund button opens the page that needs no log-in and the tax report opens nothing.
+        /// The gate of the fund transfer pane and the tax reports: true lets them open. It always refuses
+        /// (false): the fund button opens the page that needs no log-in and the tax report opens nothing.
         /// </summary>
         public static bool IsTerminalLocked(Window owner)
         {
@@ -23,7 +23,7 @@ namespace Pelralix.TradeTiger.Global
             return Constants.LogInName;
         }
 
-        /// <summary>Whether the advance order layout is open in the main window; no file opens one, so false.</summary>
+        /// <summary>Whether the advance order layout is open in the main window; nothing opens one, so false.</summary>
         public static bool IsAdvanceOrderOpened()
         {
             return false;

@@ -6,8 +6,7 @@ using System.Text;
 namespace Pelralix.TradeTiger.Global
 {
     /// <summary>
-    /// String helpers the general trading exchange (069 GETExchange.ParseData) reads on its reply fields, written
-    /// from its uses.
+    /// String helpers the general trading exchange (GETExchange.ParseData) reads on its reply fields.
     /// </summary>
     public static class TradingServerStringExtensions
     {

@@ -11,8 +11,8 @@ namespace Pelralix.TradeTiger.Global
     {
         /// <summary>
         /// The client-code column the report commands remove a client's cached detail rows by
-        /// (036 RptTradeDetails, RptNFOrderDetails, RptNFTradeDetails, RptTRLDetails). No file gives
-        /// the column's name, so it holds its own.
+        /// (RptTradeDetails, RptNFOrderDetails, RptNFTradeDetails, RptTRLDetails). The column's name
+        /// is its own.
         /// </summary>
         public const string strClientCode = "strClientCode";
 

@@ -5,7 +5,7 @@ using System.Text;
 namespace Pelralix.TradeTiger.Global
 {
     /// <summary>
-    /// Members UserInfo's own code reads that no file held: the trade-blocking times of the user's
+    /// Members UserInfo's own code reads: the trade-blocking times of the user's
     /// options, the saved module lists, the full-access flag, the file zipper and the helpers of the
     /// KYC and dormancy requests.
     /// </summary>

@@ -15,8 +15,7 @@ namespace Pelralix.TradeTiger.Global
         public static UserSettings UserSettingsAdminObserver { get { return UserSettings.Reference; } }
 
         /// <summary>
-        /// The right to change the advance order's validity. No file gives where it is granted, so
-        /// it is not granted.
+        /// The right to change the advance order's validity. It is never granted.
         /// </summary>
         public static bool CanChangeAdvanceOrderValidity() { return false; }
 

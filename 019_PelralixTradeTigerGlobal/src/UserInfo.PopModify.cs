@@ -4,7 +4,7 @@ namespace Pelralix.TradeTiger.Global
     {
         /// <summary>
         /// The dealer's code, which a dealer log-in's square-off orders carry beside UserInfo.DealerId
-        /// (036 RptModifyCancelOrder); empty until the log-in sets it.
+        /// (RptModifyCancelOrder); empty until the log-in sets it.
         /// </summary>
         public static string DealerCode = string.Empty;
     }

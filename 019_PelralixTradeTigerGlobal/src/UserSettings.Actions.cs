@@ -4,7 +4,7 @@ namespace Pelralix.TradeTiger.Global
     using System.Linq;
     using System.Windows.Input;
 
-    // The key-action lookup the market watch calls, moved unchanged from UserSettings.9 (left out).
+    // The key-action lookup the market watch calls.
     public partial class UserSettings
     {
         /// <summary>

@@ -3,7 +3,7 @@ using System.Text;
 namespace Pelralix.TradeTiger.Global
 {
     /// <summary>
-    /// The text conversion that the stay-signed-in and auto-login requests (069 MainWindow.19) use to take the
+    /// The text conversion that the stay-signed-in and auto-login requests (MainWindow.BuildStaySignInRequest, AutoLogIn) use to take the
     /// session ID from the request header.
     /// </summary>
     public static class Utf

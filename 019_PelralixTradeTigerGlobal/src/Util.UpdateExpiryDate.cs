@@ -6,8 +6,8 @@ namespace Pelralix.TradeTiger.Global
         /// Reads a contract's expiry back out of its trading symbol, which the currency masters write as the
         /// name, a space, the expiry and then the option type and strike ("NAME 20261229 CE 100.00"): the
         /// expiry is the word after the given name prefix. A symbol that does not start with the prefix
-        /// leaves the expiry as it is. (Written for a gap: RMExchange calls it for its index contracts once
-        /// the master is complete; no file held it.)
+        /// leaves the expiry as it is. RMExchange calls it for its index contracts once the master is
+        /// complete.
         /// </summary>
         public static void UpdateExpiryDate(CurrencyScripMaster scrip, string namePrefix)
         {

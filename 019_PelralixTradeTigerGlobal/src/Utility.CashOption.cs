@@ -3,8 +3,8 @@ using Pelralix.TradeTiger.OrderReport;
 namespace Pelralix.TradeTiger.Global
 {
     /// <summary>
-    /// The report pop-ups of the cash report window's options (036 CashReportWindow._CSharp.cs
-    /// ProcessReportOption): each option's command object, the type that its case of the option
+    /// The report pop-ups of the cash report window's options (CashReportWindow.ProcessReportOption):
+    /// each option's command object, the type that its case of the option
     /// switch reads, and the showing of it.
     /// </summary>
     public static partial class Utility

@@ -5,8 +5,8 @@ namespace Pelralix.TradeTiger.Global
     public static partial class Utility
     {
         /// <summary>
-        /// The MT-bills search of a today's-calls row (its hyperlink on a double click). No file or
-        /// setting holds an MT-bills address, so the search opens nothing for any row.
+        /// The MT-bills search of a today's-calls row (its hyperlink on a double click). No MT-bills
+        /// address is set, so the search opens nothing for any row.
         /// </summary>
         public static void MTBillsSearch(ResearchMaster master, SimpleResearchCall item)
         {

@@ -50,7 +50,7 @@ namespace Pelralix.TradeTiger.Global
         }
 
         /// <summary>
-        /// The heat map's default scrip list. No file gives default scrips for the map, so the list
+        /// The heat map's default scrip list. The map has no default scrips, so the list
         /// is empty and the map takes its rows from the index chosen on it.
         /// </summary>
         public static List<MarketWatchItem> GetDefaultScripList()

@@ -4,7 +4,7 @@ using System.Windows;
 namespace Pelralix.TradeTiger.Global
 {
     /// <summary>
-    /// The members the main window's constructor piece reads from Utility, written from its calls.
+    /// The members the main window's constructor reads from Utility.
     /// </summary>
     public static partial class Utility
     {

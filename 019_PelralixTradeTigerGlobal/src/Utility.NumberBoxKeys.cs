@@ -6,7 +6,7 @@ using System.Windows.Input;
 
 namespace Pelralix.TradeTiger.Global
 {
-    // Key helpers of 021's XltOptAddScrip price and lot boxes.
+    // Key helpers of XltOptAddScrip's price and lot boxes.
     public static partial class Utility
     {
         /// <summary>

@@ -7,8 +7,8 @@ using Pelralix.TradeTiger.MarketWatch;
 namespace Pelralix.TradeTiger.Global
 {
     /// <summary>
-    /// Members the option chain and smart option handlers of the client (069 TradeTigerClient.38) read that no piece
-    /// declares, written from their calls: the placeholder tick and row of a scrip asked for before it is subscribed,
+    /// Members the option chain and smart option handlers of the client (TradeTigerClient.UcOptionChain_OnMarketPriceRequest,
+    /// UcSmartOption_OnMarketPriceRequest and the other UcOptionChain handlers) read: the placeholder tick and row of a scrip asked for before it is subscribed,
     /// and the look-ups of an option chain's window and watch.
     /// </summary>
     public static partial class Utility

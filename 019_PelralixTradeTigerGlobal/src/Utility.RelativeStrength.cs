@@ -7,8 +7,8 @@ using Pelralix.TradeTiger.Tools;
 namespace Pelralix.TradeTiger.Global
 {
     /// <summary>
-    /// Members the relative strength and trade calculator handlers of the client (069 TradeTigerClient.38) read that
-    /// no piece declares, written from their calls.
+    /// Members the relative strength and trade calculator handlers of the client (TradeTigerClient.UcRelativeStrength_OnAddToMWandSaveScripList,
+    /// UcRelativeStrength_OnOpenAddScrip, UcRelativeStrength_OnTradeCalculator) read.
     /// </summary>
     public static partial class Utility
     {
@@ -50,7 +50,7 @@ namespace Pelralix.TradeTiger.Global
             window.CreateBlankMarketWatchWindow(marketWatchKey, caption, true, false, null, layoutName);
         }
 
-        /// <summary>Saves the BEAR scrip list where the bull/bear scrip lists are kept (MainWindow.11 reads them).</summary>
+        /// <summary>Saves the BEAR scrip list where the bull/bear scrip lists are kept (MainWindow.LoadBullBearScripList reads them).</summary>
         public static void SaveBearScripList(List<MarketWatchItem> items)
         {
             SaveBullBearScripList(Constants.BullBearNames.BEAR, items);

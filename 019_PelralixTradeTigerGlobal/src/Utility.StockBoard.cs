@@ -2,7 +2,7 @@ using System.Linq;
 
 namespace Pelralix.TradeTiger.Global
 {
-    /// <summary>What the stock board list (047 UCStockTabContent) reads of the portfolios, written from its use.</summary>
+    /// <summary>What the stock board list (UCStockTabContent) reads of the portfolios.</summary>
     public static partial class Utility
     {
         /// <summary>The number of the custom portfolios of the id (the portfolio data's), 0 when none holds it.</summary>

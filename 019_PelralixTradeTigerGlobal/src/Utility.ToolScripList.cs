@@ -4,8 +4,8 @@ using System.Windows;
 namespace Pelralix.TradeTiger.Global
 {
     /// <summary>
-    /// The hand-over of scrips to a tool that the main window's price alert tool (069 MainWindow.6,
-    /// ToolsPriceAlert_Click) makes, written from its calls.
+    /// The hand-over of scrips to a tool that the main window's price alert tool (MainWindow.ToolsPriceAlert_Click)
+    /// makes.
     /// </summary>
     public static partial class Utility
     {

@@ -11,7 +11,7 @@ using DevExpress.Xpf.Grid;
 namespace Pelralix.TradeTiger.OrderReport
 {
 	/// <summary>
-	/// Members that CashReportWindow.ProcessReportOption reads, in their plainest form: the report's row helpers and the
+	/// Members that CashReportWindow.ProcessReportOption reads: the report's row helpers and the
 	/// pop-ups' callbacks, which hand on to the window's own callbacks (OnLoadReportWindow, OnTransfer and the other
 	/// events of the window) as the host wires them.
 	/// </summary>

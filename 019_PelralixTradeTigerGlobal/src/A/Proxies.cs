@@ -1,4 +1,4 @@
-// Call proxies of Global's obfuscated pieces (Themes): each stands for the one framework or
+// Call proxies of Global's obfuscated classes (Themes): each stands for the one framework or
 // project call its callers' arguments and results show.
 using System;
 using System.Collections;

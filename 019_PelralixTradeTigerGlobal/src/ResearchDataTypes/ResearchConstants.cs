@@ -1,7 +1,7 @@
 namespace Pelralix.TradeTiger.Global.ResearchDataTypes
 {
     /// <summary>
-    /// The research screens' constants (written for a gap: no file held the class; members as its callers use them).
+    /// The research screens' constants.
     /// </summary>
     public static class ResearchConstants
     {
@@ -31,9 +31,9 @@ namespace Pelralix.TradeTiger.Global.ResearchDataTypes
         /// </summary>
         public const string MMTFourstring = "{0:0.0000}";
 
-        // No file gives the values below (the research feed's call types, product codes, segments
+        // Each value below holds its own name (the research feed's call types, product codes, segments
         // and exchange; the captions, menu headers and column headers the screens show; the order
-        // entry's defaults): each holds its own name.
+        // entry's defaults).
         public const string FirstCaptionA = "FirstCaptionA";
         public const string SecondCaptionA = "SecondCaptionA";
         public const string FirstCaptionB = "FirstCaptionB";

@@ -9,8 +9,8 @@ namespace TTConnectionInfo
     }
 
     /// <summary>
-    /// The load distributors of each application, by name: the start-up piece (069 MainWindow.2) picks the list of
-    /// its AppID and counts the load distributor available when it holds any. No file gives entries, so both start empty.
+    /// The load distributors of each application, by name: the main window (MainWindow.MainWindow_ContentRendered) picks the list of
+    /// its AppID and counts the load distributor available when it holds any. Both start empty.
     /// </summary>
     public static class TTConnectionInfo
     {

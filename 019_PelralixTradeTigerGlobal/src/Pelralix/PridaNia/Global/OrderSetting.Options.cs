@@ -3,8 +3,7 @@ using Pelralix.TradeTiger.Global;
 
 namespace Pelralix.PridaNia.Global
 {
-    // The members OrderSetting.cs and the order-settings screen (061 OrderSettingVM) read that no
-    // piece declared, each typed from its uses.
+    // The members OrderSetting and the order-settings screen (OrderSettingVM) read.
     public partial class OrderSetting
     {
         bool aEnabled;

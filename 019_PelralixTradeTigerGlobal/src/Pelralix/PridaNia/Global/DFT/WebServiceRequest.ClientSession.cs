@@ -24,7 +24,7 @@ namespace Pelralix.PridaNia.Global.DFT
             internal static string Username { get { return UserInfo.LoginId; } }
 
             /// <summary>
-            /// Runs after the validator's token is stored. The token's layout stands in no file, so the exchange time stays
+            /// Runs after the validator's token is stored. The token is not read, so the exchange time stays
             /// as the feed keeps it (Constants.ExchangeTime).
             /// </summary>
             internal static void VerifyExchangeTime(string token)

@@ -5,8 +5,8 @@ namespace Pelralix.PridaNia.Global.DFT
     public partial class WebServiceRequest
     {
         /// <summary>
-        /// The app side's secured request data (069 MainWindow.21 GetNpsSurveyInfo): the request text encrypted with aes
-        /// (DftAES), as the DFT requests' skReq is made (026 SaveScripListWindow, DFTSessionValidatorRequest).
+        /// The app side's secured request data (MainWindow.GetNpsSurveyInfo): the request text encrypted with aes
+        /// (DftAES), as the DFT requests' skReq is made (SaveScripListWindow, DFTSessionValidatorRequest).
         /// </summary>
         public static string GetAppSecureData(DataProcessor aes, string data)
         {
@@ -14,8 +14,8 @@ namespace Pelralix.PridaNia.Global.DFT
         }
 
         /// <summary>
-        /// The client side's readable reply data (069 MainWindow.21 GetNpsSurveyInfo): the reply's skRes decrypted with aes
-        /// (DftAES), as the DFT replies are read (026 SaveScripListWindow).
+        /// The client side's readable reply data (MainWindow.GetNpsSurveyInfo): the reply's skRes decrypted with aes
+        /// (DftAES), as the DFT replies are read (SaveScripListWindow).
         /// </summary>
         public static string GetClientSecureData(DataProcessor aes, string data)
         {
