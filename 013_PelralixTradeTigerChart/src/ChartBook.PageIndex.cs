@@ -4,7 +4,7 @@ namespace Pelralix.TradeTiger.Chart
     using System.Windows;
 
     // The chart book's page index and the two handlers of its window that need no other member
-    // (the caption's close button and LocationChanged), moved unchanged from ChartBookWindow.cs.
+    // (the caption's close button and LocationChanged).
     public partial class ChartBook : Window
     {
         /// <summary>

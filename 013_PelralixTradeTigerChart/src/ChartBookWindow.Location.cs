@@ -3,8 +3,7 @@ using System.Windows;
 
 namespace Pelralix.TradeTiger.Chart
 {
-    // Where the chart book's scrip list opens beside its chart, moved unchanged from
-    // ChartPopupWindow.Draggable.cs.
+    // Where the chart book's scrip list opens beside its chart.
     public partial class ChartBookWindow : Window
     {
         public void SetChartBookParentLocation(GraphContainer gc)

@@ -5,8 +5,8 @@ namespace Pelralix.TradeTiger.Chart
 {
 	/// <summary>
 	/// The chart-kind lists the template save reads off the chart container (mnuGraph_SaveTemplate_Click).
-	/// The first-commit code reads them as properties of another version's WPF container, which keeps its 3-D,
-	/// candle-tick and range-bar charts in lists of their own. The built container is a WinForms
+	/// The save reads them as properties of another version's WPF container, which keeps its 3-D,
+	/// candle-tick and range-bar charts in lists of their own. The compiled container is a WinForms
 	/// ToolStripContainer that holds every chart in its one content panel (ContentPanel.Controls, read by the
 	/// first branch of the save), so it keeps no separate list of these kinds: each accessor returns an empty
 	/// collection, and the save's branches for these kinds are not taken.

@@ -46,7 +46,7 @@ namespace Pelralix.TradeTiger.Chart
     }
 
     /// <summary>
-    /// Whether the Ignite application is open for the chart's Ignite settings. No file holds the
+    /// Whether the Ignite application is open for the chart's Ignite settings. The chart is not told the
     /// Ignite module's state, so the check stays in force by refusing.
     /// </summary>
     public static class IignitechartTools

@@ -7,8 +7,8 @@ using Pelralix.TradeTiger.Ignite;
 
 namespace Pelralix.TradeTiger.Chart
 {
-    // The chart book's two windows of this panel (its scrip list and its navigation bar), moved
-    // unchanged from GraphBaseContainer.cs, and the chart book the window's Chart Book list makes: its pages are the
+    // The chart book's two windows of this panel (its scrip list and its navigation bar), and the chart book the
+    // window's Chart Book list makes: its pages are the
     // chart's lstChartPage, its name is shown on the list's chart book item (btnChartBookName), its current page is
     // ChartPageIndex; showing a page asks the chart's owner to put the page's scrip on the chart
     // (OnChangeScripForChartBook).

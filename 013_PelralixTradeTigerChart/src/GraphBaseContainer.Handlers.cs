@@ -13,8 +13,7 @@ using static Pelralix.TradeTiger.Chart.WinFormChartConstant;
 namespace Pelralix.TradeTiger.Chart
 {
     /// <summary>
-    /// Handlers of the chart's tool strip moved unchanged from the left-out pieces of GraphBaseContainer (.8, .Dynamic),
-    /// which the built designer (GraphBaseContainer.2.Designer.cs) wires.
+    /// Handlers of the chart's tool strip, which the designer (GraphBaseContainer.InitializeComponent) wires.
     /// </summary>
     public partial class GraphBaseContainer
     {

@@ -13,8 +13,7 @@ using static Pelralix.TradeTiger.Chart.WinFormChartConstant;
 namespace Pelralix.TradeTiger.Chart
 {
     /// <summary>
-    /// Another version's twins of tool strip handlers, moved unchanged from the left-out pieces .13, .14, .15 and .Designer;
-    /// listed kind d in build/Repeats.props.
+    /// Another version's twins of tool strip handlers. Nothing calls or wires them, and this file is not compiled.
     /// </summary>
     public partial class GraphBaseContainer
     {

@@ -14,9 +14,9 @@ using Pelralix.TradeTiger.TradeHunter;
 
 namespace Pelralix.TradeTiger.Chart
 {
-    // GraphBaseContainer's members that nothing built calls, moved unchanged from GraphBaseContainer.cs (Repeats d):
-    // the XLT call list of another version (CommonData.XltOptCalls and XltOptCall's strategy statuses, which no file
-    // holds) and SetCurrentScripTimer, which nothing calls (its SignChange and ReverseSign stand in no file).
+    // GraphBaseContainer's members that nothing compiled calls; this file is not compiled. They are the XLT call list of
+    // another version (it reads CommonData.XltOptCalls and XltOptCall's strategy statuses, which nothing declares) and
+    // SetCurrentScripTimer, which nothing calls (it reads SignChange and ReverseSign, which nothing declares).
     public partial class GraphBaseContainer : System.Windows.Forms.UserControl
     {
         private List<XltOptCall> xltCallList;

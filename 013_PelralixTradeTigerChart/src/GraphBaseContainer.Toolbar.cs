@@ -7,16 +7,16 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger.Chart
 {
     /// <summary>
-    /// The handlers of the chart window's tool strip that its designer (GraphBaseContainer.2.Designer) wires and no
-    /// file holds by that name. An item of the strip that the chart's context menu (GraphContainer_Class) also holds
+    /// The handlers of the chart window's tool strip that its designer (GraphBaseContainer.InitializeComponent) wires.
+    /// An item of the strip that the chart's context menu (GraphContainer_Class) also holds
     /// does what the chart's item does: it clicks the chart's item, as the chart's keyboard shortcuts
     /// (GraphContainer.PerformAction) do. The chart is the one the window holds (anz, SetGraphContainerTagging).
     /// </summary>
     public partial class GraphBaseContainer
     {
         /// <summary>
-        /// Lets a caller set the chart directly instead of going through the parent (moved unchanged from
-        /// GraphBaseContainer.17): the chart the window's tool strip works on.
+        /// Lets a caller set the chart directly instead of going through the parent: the chart the window's tool strip
+        /// works on.
         /// </summary>
         public void SetGraphContainerTagging(GraphContainer gc)
         {
@@ -25,7 +25,7 @@ namespace Pelralix.TradeTiger.Chart
         }
 
         /// <summary>
-        /// The strip docked at the bottom shows the current mode centred (GraphBaseContainer.17's CenterCurrentMode).
+        /// The strip docked at the bottom shows the current mode centred (GraphBaseContainer.CenterCurrentMode).
         /// </summary>
         private void BottomToolStripPanel_ControlAdded(object a, ControlEventArgs e)
         {
@@ -33,7 +33,7 @@ namespace Pelralix.TradeTiger.Chart
         }
 
         /// <summary>
-        /// The strip docked at the left shows the current mode at the top left (GraphBaseContainer.17's TopLeftCurrentMode).
+        /// The strip docked at the left shows the current mode at the top left (GraphBaseContainer.TopLeftCurrentMode).
         /// </summary>
         private void LeftToolStripPanel_ControlAdded(object a, ControlEventArgs e)
         {
@@ -41,7 +41,7 @@ namespace Pelralix.TradeTiger.Chart
         }
 
         /// <summary>
-        /// The strip docked at the right shows the current mode at the top left (GraphBaseContainer.17's AlignCurrentModeTopLeft).
+        /// The strip docked at the right shows the current mode at the top left (GraphBaseContainer.AlignCurrentModeTopLeft).
         /// </summary>
         private void RightToolStripPanel_ControlAdded(object a, ControlEventArgs e)
         {
@@ -49,7 +49,7 @@ namespace Pelralix.TradeTiger.Chart
         }
 
         /// <summary>
-        /// The strip docked at the top shows the current mode centred (GraphBaseContainer.17's AlignCurrentModeCenter).
+        /// The strip docked at the top shows the current mode centred (GraphBaseContainer.AlignCurrentModeCenter).
         /// </summary>
         private void TopToolStripPanel_ControlAdded(object a, ControlEventArgs e)
         {

@@ -10,7 +10,7 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger.Chart
 {
     /// <summary>
-    /// The chart menu items that the keyboard shortcuts of PerformAction (GraphContainer.55) click and
+    /// The chart menu items that the keyboard shortcuts of PerformAction click and
     /// that the chart's menus do not hold, the adding of a copied tool (CloneTrendline), and what the
     /// study hide/unhide dialog (UserControl.HideUnHideStudy, the HideShowToolbar shortcut) calls on the chart.
     /// </summary>

@@ -14,7 +14,7 @@ namespace Pelralix.TradeTiger.Chart
 {
 	public partial class GraphContainer : System.Windows.Forms.UserControl, IDisposable
 	{
-        // Backing fields of the properties below, under the names their accessors read; no piece declares them.
+        // Backing fields of the properties below, under the names their accessors read.
         private Dictionary<string, ChartBuffer> atj; // CompareScripIndex
         private Dictionary<string, ChartBuffer> atk; // CompareScrip
         private string atn; // SubGraphName
@@ -26,8 +26,8 @@ namespace Pelralix.TradeTiger.Chart
         private long avk; // CurrentXLTCallId
         private long avl; // CurrentTradeHunterCallId
         private bool avm; // IsTrendingOIScripChange
-        // The Ichimoku dummy counts that AddIchimukoDummyCount (.22), ClearIchimukoDummyCount, RemoveIchimukoDummyCount and
-        // GetIchimukoDummyCount lock on and read; no piece declares it.
+        // The Ichimoku dummy counts that AddIchimukoDummyCount, ClearIchimukoDummyCount, RemoveIchimukoDummyCount and
+        // GetIchimukoDummyCount lock on and read.
         private List<int> aub = new List<int>();
 
 
@@ -353,7 +353,7 @@ namespace Pelralix.TradeTiger.Chart
 			}
 		}
 
-		// The chart's exchange, as its key holds it (the pieces read it as Exchange).
+		// The chart's exchange, as its key holds it (the chart's members read it as Exchange).
 		public string Exchange { get { return GraphKey.Exchange; } }
 
 		public GraphKey GraphKey
@@ -379,7 +379,7 @@ namespace Pelralix.TradeTiger.Chart
 
 		/// <summary>
 		/// Records the chart's key in the saved last-viewed chart list (ChartSettings.lstLastViewd10Charts, which
-		/// TradeTigerClient saves at logoff), as GraphContainer.22's AddToLastViewed10Charts does for another
+		/// TradeTigerClient saves at logoff), as GraphContainer.AddToLastViewed10Charts (not compiled) does for another
 		/// version's ChartPage list: on the UI thread, newest first, at most 10 entries, a key already listed
 		/// keeps its place; the key is stored as its text (GraphKey.ToString, which GraphKey(string) reads back).
 		/// </summary>

@@ -7,7 +7,7 @@ using Constants = Pelralix.TradeTiger.Global.Constants;
 namespace Pelralix.TradeTiger.Chart
 {
     /// <summary>
-    /// The chart's buffer (ChartBuffer, 015) that turns the bars held for its scrip into the chart's bars at its
+    /// The chart's buffer (ChartBuffer) that turns the bars held for its scrip into the chart's bars at its
     /// interval and folds the scrip's ticks into them; the constructors point its handlers at this chart
     /// (ChartBufferOnFill ...), which take the buffer's bars as the chart's data.
     /// </summary>

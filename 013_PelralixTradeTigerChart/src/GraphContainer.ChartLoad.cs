@@ -284,8 +284,8 @@ namespace Pelralix.TradeTiger.Chart
         }
 
         /// <summary>
-        /// Shares the chart's panel with other charts. No file shares chart panels (ChartPanelSharing is never set),
-        /// so there is nothing to share.
+        /// Shares the chart's panel with other charts. ChartPanelSharing is never set, so there is nothing
+        /// to share.
         /// </summary>
         private void ShareChartPanel(ChartConnection connection, bool isShared)
         {
@@ -404,7 +404,7 @@ namespace Pelralix.TradeTiger.Chart
         }
 
         /// <summary>
-        /// The chart preferences: charts are shown (no file keeps a preference that hides them).
+        /// The chart preferences: charts are shown (no preference hides them).
         /// </summary>
         private sealed class ChartPreferences
         {

@@ -8,15 +8,15 @@ using Constants = Pelralix.TradeTiger.Global.Constants;
 namespace Pelralix.TradeTiger.Chart
 {
 	/// <summary>
-	/// The handlers GraphContainer's InitializeComponent (GraphContainer_Class) wires and no other piece holds: the
+	/// The handlers GraphContainer's InitializeComponent (GraphContainer_Class) wires: the
 	/// chart's own mouse and focus events, the context menu's opening and closing, the cursor menu, the chart styles
 	/// Heikin-Ashi and Renko, the volume styles, the study items of the advanced options, the time and trade item,
-	/// and the items whose text is a hidden string and whose action no file shows (they log the click only).
+	/// and the items whose text is a hidden string and whose click is only logged.
 	/// </summary>
 	public partial class GraphContainer : System.Windows.Forms.UserControl, IDisposable
 	{
 		/// <summary>
-		/// Writes the click of a context menu item whose action no file shows to the log (GeneralEvents.WriteLog),
+		/// Writes the click of a context menu item that does nothing else to the log (GeneralEvents.WriteLog),
 		/// with the name of its handler.
 		/// </summary>
 		private void LogMenuClick(string handlerName)
@@ -25,7 +25,7 @@ namespace Pelralix.TradeTiger.Chart
 		}
 
 		/// <summary>
-		/// The keys GraphContainer.2's constructors give the main price graph and the volume graph in graphInstContainer.
+		/// The keys GraphContainer's constructors give the main price graph and the volume graph in graphInstContainer.
 		/// </summary>
 		private const string cPriceBarGraph = "PRICEBAR_1";
 		private const string cVolumeBarGraph = "VOLUME_3";
@@ -295,7 +295,7 @@ namespace Pelralix.TradeTiger.Chart
 		}
 
 		/// <summary>
-		/// The tools item; its text is a hidden string and no file shows its action: the click is logged only.
+		/// The tools item; its text is a hidden string and the click is only logged.
 		/// </summary>
 		private void mnuGraph_Tools_Click(object sender, EventArgs e)
 		{
@@ -303,7 +303,7 @@ namespace Pelralix.TradeTiger.Chart
 		}
 
 		/// <summary>
-		/// The replay item record history; the chart holds no replay recorder and no file shows the action: the click
+		/// The replay item record history; the chart holds no replay recorder: the click
 		/// is logged only.
 		/// </summary>
 		private void toolStripRecordHistory_Click(object sender, EventArgs e)
@@ -312,7 +312,7 @@ namespace Pelralix.TradeTiger.Chart
 		}
 
 		/// <summary>
-		/// The replay item playback; the chart holds no replay player and no file shows the action: the click is logged
+		/// The replay item playback; the chart holds no replay player: the click is logged
 		/// only.
 		/// </summary>
 		private void toolStripPlayback_Click(object sender, EventArgs e)
@@ -321,7 +321,7 @@ namespace Pelralix.TradeTiger.Chart
 		}
 
 		/// <summary>
-		/// The replay item stop playback; the chart holds no replay player and no file shows the action: the click is
+		/// The replay item stop playback; the chart holds no replay player: the click is
 		/// logged only.
 		/// </summary>
 		private void toolStripStopPlayback_Click(object sender, EventArgs e)
@@ -330,7 +330,7 @@ namespace Pelralix.TradeTiger.Chart
 		}
 
 		/// <summary>
-		/// The replay item replay template; the chart holds no replay player and no file shows the action: the click
+		/// The replay item replay template; the chart holds no replay player: the click
 		/// is logged only.
 		/// </summary>
 		private void toolStripReplayTemplate_Click(object sender, EventArgs e)
@@ -339,7 +339,7 @@ namespace Pelralix.TradeTiger.Chart
 		}
 
 		/// <summary>
-		/// Context menu item 1; its text is a hidden string and no file shows its action: the click is logged only.
+		/// Context menu item 1; its text is a hidden string and the click is only logged.
 		/// </summary>
 		private void mnuGraph_Item1_Click(object sender, EventArgs e)
 		{
@@ -347,7 +347,7 @@ namespace Pelralix.TradeTiger.Chart
 		}
 
 		/// <summary>
-		/// Context menu item 2; its text is a hidden string and no file shows its action: the click is logged only.
+		/// Context menu item 2; its text is a hidden string and the click is only logged.
 		/// </summary>
 		private void mnuGraph_Item2_Click(object sender, EventArgs e)
 		{
@@ -355,7 +355,7 @@ namespace Pelralix.TradeTiger.Chart
 		}
 
 		/// <summary>
-		/// Context menu item 4; its text is a hidden string and no file shows its action: the click is logged only.
+		/// Context menu item 4; its text is a hidden string and the click is only logged.
 		/// </summary>
 		private void mnuGraph_Item4_Click(object sender, EventArgs e)
 		{
@@ -363,7 +363,7 @@ namespace Pelralix.TradeTiger.Chart
 		}
 
 		/// <summary>
-		/// Context menu item 5; its text is a hidden string and no file shows its action: the click is logged only.
+		/// Context menu item 5; its text is a hidden string and the click is only logged.
 		/// </summary>
 		private void mnuGraph_Item5_Click(object sender, EventArgs e)
 		{
@@ -371,7 +371,7 @@ namespace Pelralix.TradeTiger.Chart
 		}
 
 		/// <summary>
-		/// Context menu item 6; its text is a hidden string and no file shows its action: the click is logged only.
+		/// Context menu item 6; its text is a hidden string and the click is only logged.
 		/// </summary>
 		private void mnuGraph_Item6_Click(object sender, EventArgs e)
 		{
@@ -379,7 +379,7 @@ namespace Pelralix.TradeTiger.Chart
 		}
 
 		/// <summary>
-		/// Context menu item 7; its text is a hidden string and no file shows its action: the click is logged only.
+		/// Context menu item 7; its text is a hidden string and the click is only logged.
 		/// </summary>
 		private void mnuGraph_Item7_Click(object sender, EventArgs e)
 		{
@@ -387,7 +387,7 @@ namespace Pelralix.TradeTiger.Chart
 		}
 
 		/// <summary>
-		/// Context menu item 8; its text is a hidden string and no file shows its action: the click is logged only.
+		/// Context menu item 8; its text is a hidden string and the click is only logged.
 		/// </summary>
 		private void mnuGraph_Item8_Click(object sender, EventArgs e)
 		{
@@ -395,7 +395,7 @@ namespace Pelralix.TradeTiger.Chart
 		}
 
 		/// <summary>
-		/// The daily chart menu's item 7 (after the periods); its text is a hidden string and no file shows its action:
+		/// The daily chart menu's item 7 (after the periods); its text is a hidden string and
 		/// the click is logged only.
 		/// </summary>
 		private void mnuDaily_Item7_Click(object sender, EventArgs e)
@@ -404,7 +404,7 @@ namespace Pelralix.TradeTiger.Chart
 		}
 
 		/// <summary>
-		/// Analytics item 1; its text is a hidden string and no file shows its action: the click is logged only.
+		/// Analytics item 1; its text is a hidden string and the click is only logged.
 		/// </summary>
 		private void mnuAnalytics_Item1_Click(object sender, EventArgs e)
 		{
@@ -412,7 +412,7 @@ namespace Pelralix.TradeTiger.Chart
 		}
 
 		/// <summary>
-		/// Analytics item 2; its text is a hidden string and no file shows its action: the click is logged only.
+		/// Analytics item 2; its text is a hidden string and the click is only logged.
 		/// </summary>
 		private void mnuAnalytics_Item2_Click(object sender, EventArgs e)
 		{
@@ -420,7 +420,7 @@ namespace Pelralix.TradeTiger.Chart
 		}
 
 		/// <summary>
-		/// Analytics item 3; its text is a hidden string and no file shows its action: the click is logged only.
+		/// Analytics item 3; its text is a hidden string and the click is only logged.
 		/// </summary>
 		private void mnuAnalytics_Item3_Click(object sender, EventArgs e)
 		{
@@ -428,7 +428,7 @@ namespace Pelralix.TradeTiger.Chart
 		}
 
 		/// <summary>
-		/// Analytics options item 1; its text is a hidden string and no file shows its action: the click is logged only.
+		/// Analytics options item 1; its text is a hidden string and the click is only logged.
 		/// </summary>
 		private void mnuOptions_Item1_Click(object sender, EventArgs e)
 		{
@@ -436,7 +436,7 @@ namespace Pelralix.TradeTiger.Chart
 		}
 
 		/// <summary>
-		/// Analytics options item 2; its text is a hidden string and no file shows its action: the click is logged only.
+		/// Analytics options item 2; its text is a hidden string and the click is only logged.
 		/// </summary>
 		private void mnuOptions_Item2_Click(object sender, EventArgs e)
 		{
@@ -445,7 +445,7 @@ namespace Pelralix.TradeTiger.Chart
 	
 
 		/// <summary>
-		/// Option strategy item 1; its text is a hidden string and no file shows its action: the click is logged only.
+		/// Option strategy item 1; its text is a hidden string and the click is only logged.
 		/// </summary>
 		private void mnuOptionStrategy_Item1_Click(object sender, EventArgs e)
 		{
@@ -453,7 +453,7 @@ namespace Pelralix.TradeTiger.Chart
 		}
 
 		/// <summary>
-		/// Option strategy item 2; its text is a hidden string and no file shows its action: the click is logged only.
+		/// Option strategy item 2; its text is a hidden string and the click is only logged.
 		/// </summary>
 		private void mnuOptionStrategy_Item2_Click(object sender, EventArgs e)
 		{
@@ -461,7 +461,7 @@ namespace Pelralix.TradeTiger.Chart
 		}
 
 		/// <summary>
-		/// Option strategy item 3; its text is a hidden string and no file shows its action: the click is logged only.
+		/// Option strategy item 3; its text is a hidden string and the click is only logged.
 		/// </summary>
 		private void mnuOptionStrategy_Item3_Click(object sender, EventArgs e)
 		{
@@ -469,7 +469,7 @@ namespace Pelralix.TradeTiger.Chart
 		}
 
 		/// <summary>
-		/// Option strategy item 4; its text is a hidden string and no file shows its action: the click is logged only.
+		/// Option strategy item 4; its text is a hidden string and the click is only logged.
 		/// </summary>
 		private void mnuOptionStrategy_Item4_Click(object sender, EventArgs e)
 		{
@@ -477,7 +477,7 @@ namespace Pelralix.TradeTiger.Chart
 		}
 
 		/// <summary>
-		/// Option strategy item 5; its text is a hidden string and no file shows its action: the click is logged only.
+		/// Option strategy item 5; its text is a hidden string and the click is only logged.
 		/// </summary>
 		private void mnuOptionStrategy_Item5_Click(object sender, EventArgs e)
 		{
@@ -485,7 +485,7 @@ namespace Pelralix.TradeTiger.Chart
 		}
 
 		/// <summary>
-		/// Option strategy item 6; its text is a hidden string and no file shows its action: the click is logged only.
+		/// Option strategy item 6; its text is a hidden string and the click is only logged.
 		/// </summary>
 		private void mnuOptionStrategy_Item6_Click(object sender, EventArgs e)
 		{
@@ -493,7 +493,7 @@ namespace Pelralix.TradeTiger.Chart
 		}
 
 		/// <summary>
-		/// Option strategy item 7; its text is a hidden string and no file shows its action: the click is logged only.
+		/// Option strategy item 7; its text is a hidden string and the click is only logged.
 		/// </summary>
 		private void mnuOptionStrategy_Item7_Click(object sender, EventArgs e)
 		{
@@ -501,7 +501,7 @@ namespace Pelralix.TradeTiger.Chart
 		}
 
 		/// <summary>
-		/// Option strategy item 8; its text is a hidden string and no file shows its action: the click is logged only.
+		/// Option strategy item 8; its text is a hidden string and the click is only logged.
 		/// </summary>
 		private void mnuOptionStrategy_Item8_Click(object sender, EventArgs e)
 		{
@@ -509,7 +509,7 @@ namespace Pelralix.TradeTiger.Chart
 		}
 
 		/// <summary>
-		/// Option strategy item 9; its text is a hidden string and no file shows its action: the click is logged only.
+		/// Option strategy item 9; its text is a hidden string and the click is only logged.
 		/// </summary>
 		private void mnuOptionStrategy_Item9_Click(object sender, EventArgs e)
 		{
@@ -517,7 +517,7 @@ namespace Pelralix.TradeTiger.Chart
 		}
 
 		/// <summary>
-		/// Option strategy item 10; its text is a hidden string and no file shows its action: the click is logged only.
+		/// Option strategy item 10; its text is a hidden string and the click is only logged.
 		/// </summary>
 		private void mnuOptionStrategy_Item10_Click(object sender, EventArgs e)
 		{
@@ -525,7 +525,7 @@ namespace Pelralix.TradeTiger.Chart
 		}
 
 		/// <summary>
-		/// Option strategy item 11; its text is a hidden string and no file shows its action: the click is logged only.
+		/// Option strategy item 11; its text is a hidden string and the click is only logged.
 		/// </summary>
 		private void mnuOptionStrategy_Item11_Click(object sender, EventArgs e)
 		{
@@ -533,7 +533,7 @@ namespace Pelralix.TradeTiger.Chart
 		}
 
 		/// <summary>
-		/// Option strategy item 12; its text is a hidden string and no file shows its action: the click is logged only.
+		/// Option strategy item 12; its text is a hidden string and the click is only logged.
 		/// </summary>
 		private void mnuOptionStrategy_Item12_Click(object sender, EventArgs e)
 		{

@@ -3,7 +3,7 @@ namespace Pelralix.TradeTiger.Chart
     using Pelralix.TradeTiger.Global;
     using System.Collections.Generic;
 
-    // Members the data listing (DataListing.xaml.cs) reads from its chart, written from those callers.
+    // Members the data listing (DataListing) reads from its chart.
     public partial class GraphContainer
     {
         /// <summary>

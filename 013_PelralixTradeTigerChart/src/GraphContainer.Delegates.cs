@@ -9,7 +9,7 @@ using Constants = Pelralix.TradeTiger.Global.Constants;
 
 namespace Pelralix.TradeTiger.Chart
 {
-    // The chart's event delegates, moved unchanged out of GraphContainer.21, .22 and .23 (left out) so the pieces that name them build.
+    // The chart's event delegates.
     public partial class GraphContainer
     {
         public delegate void OnAddToMWandSaveScripListHandler(Constants.BullBearNames sender, List<MarketWatchItem> e);

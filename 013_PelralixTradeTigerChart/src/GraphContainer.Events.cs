@@ -12,7 +12,7 @@ namespace Pelralix.TradeTiger.Chart
 {
     public partial class GraphContainer : System.Windows.Forms.UserControl, IDisposable
     {
-        // Backing fields of the properties below, under the names their accessors read; no piece declares them.
+        // Backing fields of the properties below, under the names their accessors read.
         private string avn; // TimeInSec
         private bool avy; // isCandleStickPatternStudy
         private string avz; // StudyFromSmartSearch

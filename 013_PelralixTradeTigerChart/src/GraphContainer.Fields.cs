@@ -31,7 +31,7 @@ namespace Pelralix.TradeTiger.Chart
         public List<GraphDataItem> rdata = new List<GraphDataItem>();
         public Font HeadFont = new Font("Eras Demi ITC", 10f, FontStyle.Bold);
         public List<ITool> lstTools = new List<ITool>();
-        // Fields the pieces read under their obfuscated names; no piece declares them.
+        // Fields the chart reads under their obfuscated names.
         /// <summary>Start point of the price-difference drag (avu is the current mouse point).</summary>
         private Point avt;
         private Point avu;
@@ -57,7 +57,7 @@ namespace Pelralix.TradeTiger.Chart
         private Pen asa, beu, bez, bey, bfa;
         /// <summary>Label brushes of the tools; their colour is set before each use.</summary>
         private SolidBrush asq = new SolidBrush(Color.Empty), ast = new SolidBrush(Color.Empty), asz = new SolidBrush(Color.Empty);
-        /// <summary>Brush of the depth strip's texts and the fonts of the tool values and trigger signs; no piece gives their values.</summary>
+        /// <summary>Brush of the depth strip's texts and the fonts of the tool values and trigger signs; nothing assigns them.</summary>
         private Brush bev;
         private Font aqb, asd, aqz;
         private bool auh, ath, avx, bef, bfj, bfi, awg, awh, ate;

@@ -11,7 +11,7 @@ using Constants = Pelralix.TradeTiger.Global.Constants;
 namespace Pelralix.TradeTiger.Chart
 {
 	/// <summary>
-	/// The members that GraphContainer's constructors (GraphContainer.2) set up: the chart's interval type, its
+	/// The members that GraphContainer's constructors set up: the chart's interval type, its
 	/// current mouse tool, its tab tip, the chart book flag, the chart buffer handlers and buffer maps, the study
 	/// block, the handlers of unhandled exceptions and the drawing that OnPaint calls.
 	/// </summary>

@@ -10,8 +10,8 @@ using Pelralix.TradeTiger.Tools;
 
 namespace Pelralix.TradeTiger.Chart
 {
-    // GraphContainer.22's GetDateTimeForIchimoku and MaxList (the Ichimoku warm-up data of another version),
-    // moved unchanged out of GraphContainer.22: no file calls them (Repeats d).
+    // GraphContainer's GetDateTimeForIchimoku and MaxList (the Ichimoku warm-up data of another version):
+    // nothing calls them, and this file is not compiled.
     public partial class GraphContainer
     {
         /// <summary>

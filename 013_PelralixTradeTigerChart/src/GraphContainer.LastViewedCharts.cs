@@ -10,8 +10,8 @@ using Pelralix.TradeTiger.Tools;
 
 namespace Pelralix.TradeTiger.Chart
 {
-    // GraphContainer.22's AddToLastViewed10Charts (the ChartPage last-viewed list of another version), moved
-    // unchanged out of GraphContainer.22: no file calls it (Repeats d).
+    // GraphContainer's AddToLastViewed10Charts (the ChartPage last-viewed list of another version): nothing
+    // calls it, and this file is not compiled.
     public partial class GraphContainer
     {
         /// <summary>

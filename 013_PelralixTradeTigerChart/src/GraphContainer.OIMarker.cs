@@ -13,7 +13,7 @@ using Pelralix.TradeTiger.Ignite;
 namespace Pelralix.TradeTiger.Chart
 {
 	// The open-interest zone markers of another version (ShowOIMarker, GetMarkerBounds, FormatZoneTimes) and
-	// LastChartDataIndex, moved unchanged out of GraphContainer.21: no file calls them (Repeats d).
+	// LastChartDataIndex: nothing calls them, and this file is not compiled.
 	public partial class GraphContainer
 	{
 		/// <summary>

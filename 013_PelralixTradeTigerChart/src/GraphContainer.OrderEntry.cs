@@ -7,9 +7,9 @@ namespace Pelralix.TradeTiger.Chart
     public partial class GraphContainer
     {
         /// <summary>
-        /// The "OrderEntry" permission that the chart's order toolbar handlers (GraphContainer.48:
-        /// Order_ToolClicked, PlaceSell_ToolClicked …) check before opening order entry. No file
-        /// holds the permission source, so the check stays in force by refusing: no order entry
+        /// The "OrderEntry" permission that the chart's order toolbar handlers (GraphContainer.Order_ToolClicked,
+        /// PlaceSell_ToolClicked …) check before opening order entry. The chart is given no permission
+        /// source, so the check stays in force by refusing: no order entry
         /// opens from the toolbar through it.
         /// </summary>
         private bool IsOrderEntryAllowed(string permissionName)

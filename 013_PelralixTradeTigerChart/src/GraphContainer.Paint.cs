@@ -6,8 +6,8 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger.Chart
 {
     /// <summary>
-    /// Members the panes' painting (GraphDesigner.5 PlotGraph, GraphDesigner.6) reads from its chart and no file holds,
-    /// written from their callers: the width of a bar's slot, the border below the price pane, the compared key, and
+    /// Members the panes' painting (GraphDesigner.PlotGraph, DrawNiftyGraph, DrawSensexGraph) reads from its chart:
+    /// the width of a bar's slot, the border below the price pane, the compared key, and
     /// the colouring steps that PlotGraph runs over the TZI candles and the high/low markers.
     /// </summary>
     public partial class GraphContainer

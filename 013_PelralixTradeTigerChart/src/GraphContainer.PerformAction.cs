@@ -8,7 +8,7 @@ using Pelralix.TradeTiger.Indicators;
 namespace Pelralix.TradeTiger.Chart
 {
     /// <summary>
-    /// The names the keyboard shortcuts of PerformAction (GraphContainer.55) read: the chart it acts
+    /// The names the keyboard shortcuts of PerformAction read: the chart it acts
     /// on, its keys and labels, and the handlers each shortcut hands on to. Each handler does what
     /// the context-menu item of the same action does on this chart.
     /// </summary>

@@ -3,8 +3,8 @@ namespace Pelralix.TradeTiger.Chart
     using Pelralix.TradeTiger.Global;
     using System.Collections.Generic;
 
-    // Fields moved unchanged out of GraphContainer.2 (left out): the GraphKey and GraphDesign properties (.21), .22, .23,
-    // the menu handlers (.44, .59, .60, .61, .62 …) and 020 ChartSettingsNew.15 read them.
+    // Fields of the chart that its GraphKey and GraphDesign properties, its menu handlers and the chart settings
+    // window (ChartSettingsNew) read.
     public partial class GraphContainer
     {
         /// <summary>The designer the last call worked on.</summary>

@@ -8,8 +8,8 @@ using Pelralix.TradeTiger.Indicators;
 namespace Pelralix.TradeTiger.Chart
 {
     /// <summary>
-    /// Members the chart's study insertion (GraphContainer.86, InsertSubGraph) and the study window's add button read
-    /// and no file holds: the base line of a pane, the chart's settings for its exchange, the panes' layout and the key
+    /// Members the chart's study insertion (GraphContainer.InsertSubGraph) and the study window's add button read:
+    /// the base line of a pane, the chart's settings for its exchange, the panes' layout and the key
     /// of the price-relative study's compared scrip.
     /// </summary>
     public partial class GraphContainer

@@ -12,7 +12,7 @@ using Constants = Pelralix.TradeTiger.Global.Constants;
 namespace Pelralix.TradeTiger.Chart
 {
 	/// <summary>
-	/// The events of the chart that the client's chart opener (069 TradeTigerClient.InvokeGraph) wires, with their
+	/// The events of the chart that the client's chart opener (TradeTigerClient.InvokeGraph) wires, with their
 	/// handler fields, and the members it calls on a chart: its status and communication messages, the saved drawing
 	/// tools, the chart feed subscription, the trending open interest study, the scrip details and the chart book.
 	/// </summary>

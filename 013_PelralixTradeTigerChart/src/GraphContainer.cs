@@ -360,7 +360,7 @@ namespace Pelralix.TradeTiger.Chart
 
         public ToolStripMenuItem mnuGraph_HideUnHide;
 
-        // The menu items, note box and pop-up that InitializeComponent (GraphContainer_Class) makes and no piece declared.
+        // The menu items, note box and pop-up that InitializeComponent (GraphContainer_Class) makes.
         public RichTextBox txtNote;
         public ToolStripMenuItem mnuGraph_Item1,
             mnuGraph_Item4,

@@ -10,7 +10,7 @@ using Pelralix.TradeTiger.Indicators;
 namespace Pelralix.TradeTiger.Chart
 {
     // GraphDataHolder's visible-window members (StartRecord, SetStartRecord, both setDataRecordIndexer, ZoomIn, ZoomOut,
-    // MoveRight, MoveLeft), moved unchanged out of GraphDataHolder.cs (a repeat; see build/Repeats.props).
+    // MoveRight, MoveLeft): nothing calls them, and this file is not compiled.
     public partial class GraphDataHolder
     {
         /// <summary>

@@ -14,8 +14,8 @@ using Pelralix.TradeTiger.Tools;
 
 namespace Pelralix.TradeTiger.Chart
 {
-    // GraphDesigner's data-window dispatcher DrawDataWindow(Graphics, int) and the private SumOfNonSelfPropotion, moved
-    // unchanged out of GraphDesigner_PropertiesOnly.cs (a repeat; see build/Repeats.props): no file calls them.
+    // GraphDesigner's data-window dispatcher DrawDataWindow(Graphics, int) and the private SumOfNonSelfPropotion:
+    // nothing calls them, and this file is not compiled.
     public partial class GraphDesigner : IDisposable
     {
         /// <summary>

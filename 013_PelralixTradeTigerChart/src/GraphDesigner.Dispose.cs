@@ -2,7 +2,7 @@ namespace Pelralix.TradeTiger.Chart
 {
     using System;
 
-    // GraphDesigner's IDisposable member, moved unchanged out of GraphDesigner.26 (a repeat; see build/Repeats.props).
+    // GraphDesigner's IDisposable member.
     public partial class GraphDesigner : IDisposable
     {
         /// <summary>

@@ -92,7 +92,7 @@ namespace Pelralix.TradeTiger.Chart
         private Pen whitePen = new Pen(Color.Black);
         [NonSerialized]
         private Pen adxPen = new Pen(Color.Black);
-        // Under their obfuscated names in the pieces: the Y-axis text brush (made before each use) and the axis tick pen (no piece gives its colour).
+        // Under their obfuscated names: the Y-axis text brush (made before each use) and the axis tick pen (nothing assigns it).
         private SolidBrush aay;
         private Pen aaz;
         [NonSerialized]

@@ -8,8 +8,8 @@ using Pelralix.TradeTiger.Indicators;
 namespace Pelralix.TradeTiger.Chart
 {
     /// <summary>
-    /// The pane painters that PlotGraph (GraphDesigner.5) calls by the pane's graph type, and the names that it and its
-    /// neighbours (GraphDesigner.6, .12) read and no file holds, written from their callers. A pane draws the chart's
+    /// The pane painters that GraphDesigner.PlotGraph calls by the pane's graph type, and the names that it and the
+    /// painters beside it (DrawNiftyGraph, DrawSensexGraph, setMinMax) read. A pane draws the chart's
     /// shown bars (GraphDataHolder's StartRecord up to GraphPoints), each in the middle of its slot of GetLinesWidth()
     /// from the pane's left (X), as DrawNiftyGraph places them; its values go up the pane's height less its caption on the
     /// scale that setMinMax sets (Minimum, Maximum). A pane drawn on another pane (its host) takes the host's scale.

@@ -2,9 +2,8 @@ using System;
 
 namespace Pelralix.TradeTiger.Chart
 {
-    // GraphDesigner's Name (from GraphDesigner.5) and GraphType, Position, Proportion, HOSTGRAPHNAME (from GraphDesigner.12),
-    // moved unchanged out of those pieces, which wait on members of another version: the fields piece
-    // GraphDesigner_PropertiesOnly sets and reads them through these properties.
+    // GraphDesigner's Name, GraphType, Position, Proportion and HOSTGRAPHNAME properties, through which the
+    // designer sets and reads its fields.
     public partial class GraphDesigner : IDisposable
     {
         public string Name

@@ -3,7 +3,7 @@ using System.Drawing;
 namespace Pelralix.TradeTiger.Chart
 {
     /// <summary>
-    /// Members the chart's study insertion (GraphContainer.86, InsertSubGraph) sets on a study's pane and no file holds:
+    /// Members the chart's study insertion (GraphContainer.InsertSubGraph) sets on a study's pane:
     /// the average's mode, the trending open interest bars' colours and the study line's colour, and its repaint.
     /// </summary>
     public partial class GraphDesigner

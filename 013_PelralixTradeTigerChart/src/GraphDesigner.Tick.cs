@@ -1,7 +1,7 @@
 namespace Pelralix.TradeTiger.Chart
 {
     /// <summary>
-    /// The study a designer draws, as the client's chart opener (069 TradeTigerClient.InvokeGraph) looks for the
+    /// The study a designer draws, as the client's chart opener (TradeTigerClient.InvokeGraph) looks for the
     /// trending open interest study among a chart's designers.
     /// </summary>
     public partial class GraphDesigner

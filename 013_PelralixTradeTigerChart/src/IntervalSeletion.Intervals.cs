@@ -10,7 +10,7 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger.Chart
 {
     // The interval presets of the picker (its eight minute buttons and their tooltips), the
-    // presets' load and the settings icon's handler, moved unchanged from IntervalSeletion.cs.
+    // presets' load and the settings icon's handler.
     public partial class IntervalSeletion : Form
     {
         public Button cmdSixty;

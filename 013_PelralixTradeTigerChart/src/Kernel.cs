@@ -5,7 +5,7 @@ using Pelralix.TradeTiger.Global.UserActivity;
 namespace Pelralix.TradeTiger.Chart
 {
     /// <summary>
-    /// The chart layer as the study insertion (GraphContainer.86) calls it: a buffer of a key's bars (the bars the
+    /// The chart layer as the study insertion (GraphContainer.InsertSubGraph) calls it: a buffer of a key's bars (the bars the
     /// chart data holds for the scrip), the key's feed asked for, the error log and the activity log.
     /// </summary>
     internal sealed class Kernel

@@ -9,8 +9,8 @@ using GraphKey = Pelralix.TradeTiger.Global.GraphKey;
 #endregion
 namespace Pelralix.TradeTiger.Chart
 {
-    // LatestToolHolder's voucher and interval-key helpers of another version, moved unchanged out of LatestToolHolder.cs
-    // (a repeat; see build/Repeats.props): no file calls them.
+    // LatestToolHolder's voucher and interval-key helpers of another version: nothing calls them, and this file is
+    // not compiled.
     public partial class LatestToolHolder : System.Collections.Generic.List<ITool>
     {
         /// <summary>

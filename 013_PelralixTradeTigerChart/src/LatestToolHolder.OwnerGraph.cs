@@ -3,7 +3,7 @@ using System;
 namespace Pelralix.TradeTiger.Chart
 {
     /// <summary>
-    /// The graph a tool holder belongs to, as the main window's saved-layout save (MainWindow.30's SaveLayout1_Click) sets it.
+    /// The graph a tool holder belongs to, as the main window's saved-layout save (MainWindow.SaveLayout1_Click) sets it.
     /// </summary>
     public partial class LatestToolHolder
     {

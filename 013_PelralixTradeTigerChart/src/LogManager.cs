@@ -3,9 +3,9 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger.Chart
 {
     /// <summary>
-    /// The log the chart's pieces write to under this name: each call hands its arguments (the
+    /// The log the chart's classes write to under this name: each call hands its arguments (the
     /// level where given, GeneralEvents.Reference, the sender and the text) on to the program's
-    /// GeneralEvents, as 019's loggers do.
+    /// GeneralEvents, as Global's loggers do.
     /// </summary>
     internal static class LogManager
     {

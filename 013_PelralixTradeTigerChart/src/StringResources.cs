@@ -1,7 +1,7 @@
 namespace Pelralix.TradeTiger.Chart
 {
     /// <summary>
-    /// Names under which GraphContainer's pieces read the program's string table:
+    /// Names under which GraphContainer reads the program's string table:
     /// StringResources.Get, ResourceStrings.Get and SharedMethods.GetString(offset) are the program's StringTable.Get(offset).
     /// </summary>
     internal static class StringResources

@@ -865,19 +865,19 @@ namespace Pelralix.TradeTiger.Chart
             Write,
             None,
             // The live chart mode the chart settings' price-condition list tells apart from the
-            // historical ones (ChartSettingsNew.14); no file sets it.
+            // historical ones (ChartSettingsNew.zcmbToolsContion_SelectionChanged); nothing sets it.
             LIVE,
             // The day and option trading modes, whose entry/stop/target lines the chart settings
-            // read from oToolHolder (ChartSettingsNew.xaml.cs); no file sets them.
+            // read from oToolHolder (ChartSettingsNew); nothing sets them.
             DayTrading,
             OptionTrading,
             // The line chart of the watch graph, in which the ribbon's study menus open nothing
-            // (MainWindow.mnuWPFChartMovingAvg_Click); no file sets it.
+            // (MainWindow.mnuWPFChartMovingAvg_Click); nothing sets it.
             WatchGraphLinechart,
             // The select mode a chart opened from pointer mode starts in (TradeTigerClient.InvokeGraph).
             Select,
             // The mutual fund chart, whose indicators the ribbon's format indicator button leaves alone
-            // (MainWindow.mnuWPFChartFormatIndicator_Click); no file sets it.
+            // (MainWindow.mnuWPFChartFormatIndicator_Click); nothing sets it.
             MF,
             // The charts the user alert list opens for an alert of these kinds (TradeTigerClient.CheckforGraphOpen).
             IgniteHitList, IgniteScanner, AlertToTrade, PriceAlert

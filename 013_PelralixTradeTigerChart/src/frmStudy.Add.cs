@@ -10,7 +10,7 @@ using MessageBox = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox;
 namespace Pelralix.TradeTiger.Chart
 {
     /// <summary>
-    /// What the add button's handler (frmStudy.3, stiBAdd_Click) reads from the window and no file holds: its state
+    /// What the add button's handler (frmStudy.stiBAdd_Click) reads from the window: its state
     /// classes (AUF: the three pens and the chart; BUF: a study placed by a queued work item; CUF: the pane being
     /// edited), its predicates (b), the caption, pane and strike texts and the checks it runs before a study is added.
     /// </summary>

@@ -13,7 +13,7 @@ namespace Pelralix.TradeTiger.Chart
         /// <summary>Whether the dialog adds studies to the chart.</summary>
         public bool IsStudyEnabled { get; private set; }
 
-        /// <summary>The chart the dialog adds studies to, under the names the dialog's pieces read it by (its field, its GraphContainer property and its Tag).</summary>
+        /// <summary>The chart the dialog adds studies to, under the names the dialog reads it by (its field, its GraphContainer property and its Tag).</summary>
         public void SetGraph(GraphContainer graph)
         {
             this.graphContainer = graph;

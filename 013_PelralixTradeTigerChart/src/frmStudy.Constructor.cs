@@ -12,7 +12,7 @@ namespace Pelralix.TradeTiger.Chart
 {
 	public partial class frmStudy : global::System.Windows.Forms.Form
 	{
-        // Backing fields of the properties below, under the names their accessors read; no piece declares them.
+        // Backing fields of the properties below, under the names their accessors read.
         private GraphContainer ew; // GraphContainer
         private bool ey; // BCombo
         private bool ez; // IsDualColorCC

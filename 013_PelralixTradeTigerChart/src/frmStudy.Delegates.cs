@@ -1,6 +1,6 @@
 namespace Pelralix.TradeTiger.Chart
 {
-    // The study window's delegates, moved unchanged out of frmStudy.22 (left out) so the pieces that name them build.
+    // The study window's delegates.
     public partial class frmStudy
     {
         public delegate void OnOpenAddScripHandler();

@@ -10,14 +10,14 @@ using Pelralix.TradeTiger.Utilities;
 namespace Pelralix.TradeTiger.Chart
 {
     /// <summary>
-    /// The study window's designer and the set-up steps its constructor (frmStudy.2) calls, which no file holds:
-    /// B (InitializeComponent) makes the controls the window's pieces name, in their plainest form; nuc, E and F
+    /// The study window's designer and the set-up steps its constructor calls:
+    /// B (InitializeComponent) makes the controls the window names; nuc, E and F
     /// fill the study, average type and input lists; QB and RB filter the keys of the two value boxes re and rf;
     /// Y is the study settings page's (dj) handler.
     /// </summary>
     public partial class frmStudy
     {
-        // Controls the pieces read under their obfuscated names (frmStudy.2 and the add button's stiBAdd_Click):
+        // Controls the window reads under their obfuscated names (its constructor and the add button's stiBAdd_Click):
         // colour swatches (their back colour is a line's colour), show-line and option check boxes, line widths,
         // the open interest options and the pane choices.
         private TextBox re, rf, wf, we, wx, ww, em, el, ql, qn;

@@ -4,8 +4,8 @@ using System.Windows.Forms;
 
 namespace Pelralix.TradeTiger.Chart
 {
-	// NumbersOnlyCheck, moved unchanged out of frmStudy.21 (left out): frmStudy.16/.22 point their
-	// range-checked key filters (FilNumericTextBoxFalseOnDecimal, ValidateTextBoxRange) at it.
+	// NumbersOnlyCheck: the window's range-checked key filters (FilNumericTextBoxFalseOnDecimal, ValidateTextBoxRange)
+	// point at it.
 	public partial class frmStudy : Form
 	{
 		/// <summary>

@@ -5,8 +5,8 @@ using System.Windows.Forms;
 
 namespace A
 {
-    // The call each proxy of the chart part stands for, read off its callers (the study window's
-    // pieces and the chart book's designer).
+    // The call each proxy of the chart part stands for; its callers are the study window and the chart
+    // book's designer.
 
     // Text of a control, set and read (captions, line styles in combo boxes, parameters as text).
     internal static class RMG { internal static void A(Control control, string text) { control.Text = text; } }
