@@ -7,7 +7,7 @@ namespace Pelralix.TradeTiger
 {
     /// <summary>
     /// Starts AmiBroker for the AmiBroker tab's Start AmiBroker button (MainWindow.StartAmiBroker_Click) through the
-    /// program's AmiBroker plug-in (068 DorridexAmiBrokerPlugIn), with the import format kept in the AmiBroker folder
+    /// program's AmiBroker plug-in (DorridexAmiBrokerPlugIn), with the import format kept in the AmiBroker folder
     /// (FoldersPath.AMIBROKER_PATH).
     /// </summary>
     public sealed class AmiBrokerLauncher

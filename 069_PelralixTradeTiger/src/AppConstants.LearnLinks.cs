@@ -10,7 +10,7 @@ namespace Pelralix.TradeTiger
 
         /// <summary>
         /// The columns of the advanced market summary's rows that hold a row's scrip code (Token, the column its add
-        /// scrip menu reads) and its call's scrip code (no file names that column).
+        /// scrip menu reads) and its call's scrip code (no column is named for it).
         /// </summary>
         public const string ADVANCE_SUMMARY_SCRIP_CODE = "Token";
         public const string ADVANCE_CALL_SCRIP_CODE = "ADVANCE_CALL_SCRIP_CODE";

@@ -1,7 +1,7 @@
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Tool window keys and the message that the ribbon's import, heat map and quick buy/sell handlers (MainWindow.58)
+    /// Tool window keys and the message that the ribbon's import, heat map and quick buy/sell handlers (MainWindow.Import_click, mnuItemHeatap_Click, HBid_Click and the other quick order handlers)
     /// read.
     /// </summary>
     public static partial class AppConstants

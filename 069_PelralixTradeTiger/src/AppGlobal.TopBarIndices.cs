@@ -3,14 +3,14 @@ namespace Pelralix.TradeTiger.Global
     public static partial class AppGlobal
     {
         /// <summary>
-        /// The equity view the top bar asks for the market summary of its indices, written from
-        /// TopBarControlNew.btnReset_Click.
+        /// The equity view the top bar asks for the market summary of its indices
+        /// (TopBarControlNew.btnReset_Click).
         /// </summary>
         public static TopBarEquityView _tsEquityView = new TopBarEquityView();
 
         /// <summary>
         /// Writes the bar's indices (TopBarData.lstMarketIndex) to the file the client reads them back from
-        /// (TopBarUserSetting.UpdateTopBarIndices), written from TopBarControlNew.btnReset_Click.
+        /// (TopBarUserSetting.UpdateTopBarIndices); TopBarControlNew.btnReset_Click calls it.
         /// </summary>
         public static void WriteScripMasterIndices()
         {

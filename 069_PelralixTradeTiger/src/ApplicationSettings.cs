@@ -8,7 +8,7 @@ namespace Pelralix.TradeTiger
     internal static class ApplicationSettings
     {
         /// <summary>
-        /// Whether a margin trade funding (MTF) order may go on for the order. No file holds the user's MTF permission, so
+        /// Whether a margin trade funding (MTF) order may go on for the order. The user's MTF permission is not known here, so
         /// this refuses.
         /// </summary>
         internal static bool IsMTFAllowed(OrderInfo orderInfo)

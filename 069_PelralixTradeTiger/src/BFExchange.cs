@@ -4,8 +4,8 @@ using Pelralix.TradeTiger.TraderLibrary;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Feed link of the BSE derivatives segment (FeedServerExchanges.BFExchange). No piece parses a
-    /// scrip master of its own for it, so the scrip-master overrides do nothing, as GEExchange's do.
+    /// Feed link of the BSE derivatives segment (FeedServerExchanges.BFExchange). It parses no scrip
+    /// master of its own, so the scrip-master overrides do nothing, as GEExchange's do.
     /// </summary>
     public partial class BFExchange : FeedExchange
     {

@@ -7,8 +7,8 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// CRawClient's socket, its exchange name, the connect to a given host and port and the disconnect (moved unchanged
-    /// from CRawClient.cs, whose event, log-in and data-processing members do not build yet).
+    /// CRawClient's socket, its exchange name, the connect to a given host and port and the disconnect (CRawClient's
+    /// event, log-in and data-processing members, in another file, are not compiled).
     /// </summary>
     public partial class CRawClient
     {

@@ -4,8 +4,7 @@ using Pelralix.TradeTiger.OrderServices;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// The order shortcut's commands for the focused windows that take no order themselves (MainWindow.OpenOrderWindowFromShortCutNew),
-    /// written from their calls.
+    /// The order shortcut's commands for the focused windows that take no order themselves (MainWindow.OpenOrderWindowFromShortCutNew).
     /// </summary>
     public static class CommandExecutor
     {

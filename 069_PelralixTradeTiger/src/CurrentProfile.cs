@@ -3,7 +3,7 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// The signed-in user's profile as the unlock flow reads it (its user type). No file holds it; the type stays
+    /// The signed-in user's profile as the unlock flow reads it (its user type). Nothing fills it; the type stays
     /// Unknown, so no user type is given that the flow does not know.
     /// </summary>
     public sealed class CurrentProfile

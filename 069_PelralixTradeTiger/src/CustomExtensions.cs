@@ -1,7 +1,7 @@
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Helpers of the feed server exchanges' scrip look-ups, written from their calls.
+    /// Helpers of the feed server exchanges' scrip look-ups.
     /// </summary>
     internal static class CustomExtensions
     {

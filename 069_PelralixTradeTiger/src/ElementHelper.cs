@@ -3,8 +3,8 @@ using System;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Releases an element the client held (written from its caller, TradeTigerClient.59 OnTrackedElementClosed,
-    /// which calls it on close before it forgets the element).
+    /// Releases an element the client held (its caller, TradeTigerClient.OnTrackedElementClosed, calls it on close before
+    /// it forgets the element).
     /// </summary>
     internal static class ElementHelper
     {

@@ -3,8 +3,7 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// The exchange letter of a feed code that the ticker's route (FeedServerExchanges.SetValueIntoTicker) switches on
-    /// (written for a gap: no file holds it; the member as its caller uses it).
+    /// The exchange letter of a feed code that the ticker's route (FeedServerExchanges.SetValueIntoTicker) switches on.
     /// </summary>
     internal static class EncodingHelper
     {

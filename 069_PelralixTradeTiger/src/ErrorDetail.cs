@@ -5,7 +5,7 @@ namespace Pelralix.TradeTiger
 {
     /// <summary>
     /// The line an exception was thrown at, which the feed exchanges' error logs append after the exception's
-    /// message and stack trace (FeedServerExchanges pieces).
+    /// message and stack trace (FeedServerExchanges' handlers).
     /// </summary>
     internal static class ErrorDetail
     {

@@ -5,7 +5,7 @@ namespace Pelralix.TradeTiger
 {
     /// <summary>
     /// FeedServer's fields, its connection settings, the connect of its primary and secondary clients and their close
-    /// (moved from FeedServer.cs, whose constructor, ping and log-out members do not build yet).
+    /// (FeedServer's constructor, ping and log-out members, in another file, are not compiled).
     /// </summary>
     public partial class FeedServer
     {

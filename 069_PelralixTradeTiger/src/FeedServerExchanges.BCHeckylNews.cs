@@ -62,8 +62,8 @@ namespace Pelralix.TradeTiger
         /// <summary>
         /// Runs when the scrip master is loaded from a local file or downloaded (ConnectFeedExchanges hooks it to both of
         /// the BSE cash exchange's master completions): the master is handed to an open add scrip pane (its LoadScrip takes
-        /// it under "BSE", as NSE cash's handler hands its master) and to MarketData. Its other steps, which read names no
-        /// file holds, stay in FeedServerExchanges.Pieces2.Other.
+        /// it under "BSE", as NSE cash's handler hands its master) and to MarketData. Its other steps, which read names
+        /// nothing declares, are in an uncompiled copy of this handler.
         /// </summary>
         void BCExchange_OnMasterCompletedFromFile(object sender, char source, int scripMasterVersion, string filePath)
         {

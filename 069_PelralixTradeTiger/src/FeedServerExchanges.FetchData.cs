@@ -5,7 +5,7 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// The helpers of the scrip data look-up (MasterData_OnFetchScripData), written from their calls there.
+    /// The helpers of the scrip data look-up (MasterData_OnFetchScripData).
     /// </summary>
     public partial class FeedServerExchanges
     {

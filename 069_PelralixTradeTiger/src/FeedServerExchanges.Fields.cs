@@ -11,7 +11,7 @@ using System.Windows;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// The feed exchanges' fields and collection counts that other pieces read (moved here unchanged from FeedServerExchanges.cs, whose constructor and handlers do not build yet).
+    /// The feed exchanges' fields and collection counts that FeedServerExchanges' members and the client read.
     /// </summary>
     public partial class FeedServerExchanges
     {

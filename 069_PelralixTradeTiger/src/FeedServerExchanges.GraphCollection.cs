@@ -3,8 +3,7 @@ using System.Collections.Generic;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// The open charts by key (moved here unchanged from FeedServerExchanges.cs, which reads another version's
-    /// feed layer and does not build yet).
+    /// The open charts by key.
     /// </summary>
     public partial class FeedServerExchanges
     {

@@ -9,8 +9,8 @@ using Pelralix.TradeTiger.DataModel;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// The feed route's chart branch (BroadCastMarketWatchVO's ticks to the charts), copied from FeedServerExchanges.17
-    /// and pointed at the built members: the charts are the client's, a chart's scrip and exchange its key's, its window
+    /// The feed route's chart branch (BroadCastMarketWatchVO's ticks to the charts): the charts are the client's, a
+    /// chart's scrip and exchange its key's, its window
     /// the chart's tool window (MainWindow.CreateGraphWindow keys it by the chart's key), the tick its market watch value's.
     /// </summary>
     public partial class FeedServerExchanges

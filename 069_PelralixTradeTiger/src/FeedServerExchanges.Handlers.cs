@@ -14,8 +14,7 @@ namespace Pelralix.TradeTiger
 {
     /// <summary>
     /// The handlers that FeedServerExchanges' constructor subscribes to the program's event hubs (MasterData,
-    /// GeneralEvents) and the feed threads it starts, written from their events' delegates and the handlers of the
-    /// same kind beside them.
+    /// GeneralEvents) and the feed threads it starts.
     /// </summary>
     public partial class FeedServerExchanges
     {

@@ -3,7 +3,7 @@ namespace Pelralix.TradeTiger
     public partial class FeedServerExchanges
     {
         // Set by TradeTigerClient.InitFeedServerExchanges so that each exchange's first feed response is
-        // treated as its initial one; written for a gap (no piece held them), one flag an exchange.
+        // treated as its initial one; one flag an exchange.
         public bool NCFSInitialCheck;
         public bool NFFSInitialCheck;
         public bool BCFSInitialCheck;

@@ -4,14 +4,13 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// What the MF exchange's set-up and handlers (MFEXLog and the handlers it wires, FeedServerExchanges.16) read that
-    /// no file holds, written from their calls.
+    /// What the MF exchange's set-up and handlers (FeedServerExchanges.MFEXLog and the handlers it wires) read.
     /// </summary>
     public partial class FeedServerExchanges
     {
         /// <summary>
-        /// The log and message texts the MF handlers write: no file gives them, so each is valued by its own name, as
-        /// Global's Constants.12 values the names it holds.
+        /// The log and message texts the MF handlers write: each is valued by its own name, as
+        /// Global's Constants values the names it holds.
         /// </summary>
         private static class Strings
         {

@@ -9,8 +9,7 @@ using Pelralix.TradeTiger.TraderLibrary;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Handlers of the NSE cash feed exchange's events that InitializeExchanges wires, written from the events'
-    /// delegates and the handlers of the same kind in FeedServerExchanges.13.
+    /// Handlers of the NSE cash feed exchange's events that InitializeExchanges wires.
     /// </summary>
     public partial class FeedServerExchanges
     {

@@ -6,8 +6,8 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Members that the NSE cash feed's handlers (FeedServerExchanges.13) hand their data to, written from those
-    /// handlers and the screens the program holds.
+    /// Members that the NSE cash feed's handlers (FeedServerExchanges.NCExchange_OnLogMessage and the other NCExchange
+    /// handlers) hand their data to.
     /// </summary>
     public partial class FeedServerExchanges
     {

@@ -214,8 +214,8 @@ namespace Pelralix.TradeTiger
         /// <summary>
         /// Runs when the derivatives index event arrives. It loads the overwritten scrip master,
         /// pushes it to the dependent modules, then reports download completion.
-        /// The steps that read names no file holds, moved unchanged (the method with its hand-over of
-        /// the scrip master to MarketData is built in FeedServerExchanges.11).
+        /// This copy is not compiled; the compiled nfExchange_IndexEvent hands the scrip master to MarketData and
+        /// the add scrip pane.
         /// </summary>
         private void nfExchange_IndexEvent(object sender, char status, int indexCode, string messageText)
         {
@@ -247,7 +247,7 @@ namespace Pelralix.TradeTiger
 
                 // These MarketData assignments can run while the worker thread is still going.
                 // That thread reads NFExchange directly, so it does not wait for them.
-                // (The NF scrip master's own two stand in the built nfExchange_IndexEvent, FeedServerExchanges.11.)
+                // (The NF scrip master's own two are set in the compiled nfExchange_IndexEvent.)
                 MarketData.FOIndexMaster = NFExchange.DicFOIndexMaster;
 
             }
@@ -283,7 +283,7 @@ namespace Pelralix.TradeTiger
                 }
 
 
-                // (The add scrip pane's hand-over stands in the built nfExchange_IndexEvent, FeedServerExchanges.11.)
+                // (The add scrip pane's hand-over is in the compiled nfExchange_IndexEvent.)
 
                 if (TradeTigerClient.Reference.BulkOrderControl != null)
                 {
@@ -943,8 +943,8 @@ namespace Pelralix.TradeTiger
         /// Runs when the scrip master is loaded from a local file. The steps match
         /// BCExchange_OnMasterCompleted without its logging, index master publication and graph and
         /// strategy setup.
-        /// The steps that read names no file holds, moved unchanged (the method with its hand-over of
-        /// the scrip master to the add scrip pane and MarketData is built in FeedServerExchanges.12).
+        /// This copy is not compiled; the compiled BCExchange_OnMasterCompletedFromFile hands the scrip master to the
+        /// add scrip pane and MarketData.
         /// </summary>
         void BCExchange_OnMasterCompletedFromFile(object sender, char source, int scripMasterVersion, string filePath)
         {
@@ -966,12 +966,12 @@ namespace Pelralix.TradeTiger
                 {
                     JLoadM.Instance().AdvanceOptionChainWindow.UpdateScripMaster(GenEssensialCommon.GetCharacters(BCExchange), BCExchange.ReverseScripMaster);
                 }
-                // (The add scrip pane's hand-over stands in the built BCExchange_OnMasterCompletedFromFile, FeedServerExchanges.12.)
+                // (The add scrip pane's hand-over is in the compiled BCExchange_OnMasterCompletedFromFile.)
                 if (TradeTigerClient.Reference.BulkOrderControl != null)
                 {
                     BulkOrderForMultipleClients.UpdateScripMaster(TradeTigerClient.Reference.BulkOrderControl, global::TradeTiger.StringTable.Get(13550), (BCExchange.ReverseScripMaster));
                 }
-                // (The BSE cash scrip master's own two stand in the built BCExchange_OnMasterCompletedFromFile, FeedServerExchanges.12.)
+                // (The BSE cash scrip master's own two are set in the compiled BCExchange_OnMasterCompletedFromFile.)
                 CreateOtherReference();
             }
             catch (Exception ex)

@@ -76,8 +76,8 @@ namespace Pelralix.TradeTiger
         /// <summary>
         /// Runs when the derivatives scrip master is complete (hooked by ConnectFeedExchanges): the master is handed to an
         /// open add scrip pane (AssignMasterDataInThread's step; the pane's LoadScrip takes it under "NFO", as its
-        /// PopulateData does) and to MarketData. Its other steps, which read names no file holds, stay in
-        /// FeedServerExchanges.Pieces2.Other.
+        /// PopulateData does) and to MarketData. Its other steps, which read names nothing declares, are in an
+        /// uncompiled copy of this handler.
         /// </summary>
         private void nfExchange_IndexEvent(object sender, char status, int indexCode, string messageText)
         {

@@ -13,8 +13,7 @@ namespace Pelralix.TradeTiger
 {
     /// <summary>
     /// A strategy watch's add of a combination (MainWindow.stgymktWatchControl_OnAddInMarketWatch, the session's FillMode):
-    /// AddRemoveScripsInStgyMarketWatch moved from kind-d FeedServerExchanges.22, and SubscribeAndAssignLTP, which no file
-    /// holds, written from its calls.
+    /// AddRemoveScripsInStgyMarketWatch, and SubscribeAndAssignLTP.
     /// </summary>
     public partial class FeedServerExchanges
     {

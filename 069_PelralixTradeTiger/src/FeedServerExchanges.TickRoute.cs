@@ -12,7 +12,7 @@ namespace Pelralix.TradeTiger
     /// <summary>
     /// The feed's tick route into the market watches: the scrips a subscription adds to its exchange's market watch
     /// holder, a tick message parsed by the scrip's tick there, and the members that BroadCastMarketWatchVO
-    /// (FeedServerExchanges.17) reads, written from its calls.
+    /// reads.
     /// </summary>
     public partial class FeedServerExchanges
     {
@@ -40,7 +40,7 @@ namespace Pelralix.TradeTiger
         /// <summary>
         /// The feed exchanges beside NSE cash whose feed the client checks at its start (TradeTigerClient.InitFeedServerExchanges:
         /// BC, NF, BF, MX, NX, RN, RM), made and set up with their feed codes as InitializeExchanges sets up NCExchange (the
-        /// other versions' set-ups of each, with their handlers, stay in kind-d pieces; RN with its code and name as
+        /// other versions' set-ups of each, with their handlers, are not compiled; RN with its code and name as
         /// InitializeRNExchange gives them).
         /// </summary>
         private void ConnectFeedExchanges()
@@ -53,7 +53,7 @@ namespace Pelralix.TradeTiger
             (RNExchange = new RNExchange()).Connect(Constants.ExCode.NSECurr, "RN", "RNFeed", 1, 1, 1, 0, 1);
             (RMExchange = new RMExchange()).Connect(Constants.ExCode.RM, "RM", "RM", 1, 1, 1, 1, 1);
             // Their market summary replies go to the summary view and their market depth to the depth windows, as NSE
-            // cash's do (FeedServerExchanges.13).
+            // cash's do (FeedServerExchanges.InitializeExchanges).
             foreach (FeedExchange exchange in new FeedExchange[] { BCExchange, NFExchange, BFExchange, MXExchange, NXExchange, RNExchange, RMExchange })
             {
                 exchange.OnAdvMarketSummaryCompleted += NCExchange_OnAdvMarketSummaryCompleted;

@@ -5,9 +5,9 @@ namespace Pelralix.TradeTiger
     /// <summary>
     /// The tick route's branches of the advance option chains and the portfolio greeks watches: the ticks of the scrips
     /// that the exchange's lists name for a window (FeedExchange.ScripInAdvanceOptionChain, ScripInPortFolioGreekwatch)
-    /// go to that window. The branches were moved out of MarketWatchUpdate of FeedServerExchanges.27 (left out; a watch
-    /// takes its ticks through UpdateInMarketWatch); UpdateAdvanceOptionChain and UpdatePortfolioGreekWatch, which the
-    /// tick queue (FeedServerExchanges.17) calls for each window of a tick, are written from that call.
+    /// go to that window (a watch takes its ticks through UpdateInMarketWatch). UpdateAdvanceOptionChain and
+    /// UpdatePortfolioGreekWatch are what the tick queue (FeedServerExchanges.BroadCastMarketWatchVO) calls for each window
+    /// of a tick.
     /// </summary>
     public partial class FeedServerExchanges
     {

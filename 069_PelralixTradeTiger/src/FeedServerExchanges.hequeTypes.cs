@@ -4,8 +4,7 @@ namespace Pelralix.TradeTiger
     {
         /// <summary>
         /// The streaming signal AdvMarketWatchSingnal receives: Offline stops the advance market
-        /// watch's streaming, Online starts it. No file held this type; its members are the two
-        /// that AdvMarketWatchSingnal switches on.
+        /// watch's streaming, Online starts it: the two values that AdvMarketWatchSingnal switches on.
         /// </summary>
         public enum hequeTypes
         {

@@ -12,7 +12,7 @@ namespace Pelralix.TradeTiger
 {
     /// <summary>
     /// The lists ParseData gathers a multi-segment reply in, its hex count conversion and the XLT call-data sections,
-    /// written from ParseData's uses.
+    /// as ParseData uses them.
     /// </summary>
     public partial class GETExchange
     {

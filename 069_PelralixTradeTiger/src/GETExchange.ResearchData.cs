@@ -4,8 +4,7 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Members of the general trade exchange that TradingServerExchanges and TradeTigerClient read and that no
-    /// piece declares, written from their calls.
+    /// Members of the general trade exchange that TradingServerExchanges and TradeTigerClient read.
     /// </summary>
     public partial class GETExchange
     {
@@ -21,7 +20,7 @@ namespace Pelralix.TradeTiger
 
         /// <summary>
         /// Research performance rows gathered from the general server's replies; the performance chart
-        /// (TradeTigerClient.50) shows this list.
+        /// (TradeTigerClient's research performance handlers) shows this list.
         /// </summary>
         public List<RsrchPerformanceResponse> ResearchPerformanceList = new List<RsrchPerformanceResponse>();
 

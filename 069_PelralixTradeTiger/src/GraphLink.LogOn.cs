@@ -3,7 +3,7 @@ using Pelralix.TradeTiger.MarketWatch;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// The link between the charts: the ribbon's chart opener (MainWindow.8.xaml.cs, OpenChartFromRibbon) hands it the
+    /// The link between the charts: the ribbon's chart opener (MainWindow.OpenChartFromRibbon) hands it the
     /// scrip just opened, by scrip when Constants.isEnabledGraphLinkByScrip is set, by exchange when
     /// Constants.isEnabledGraphLinkByExchange is set. It keeps that scrip as the one the linked charts follow.
     /// </summary>

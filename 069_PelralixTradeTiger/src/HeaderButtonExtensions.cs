@@ -4,8 +4,8 @@ using System.Windows;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// The two helpers MainWindow.54's learn buttons read (AddLearnIconInHeader, tb_Click): a key compared without its
-    /// white space, and the name of a header button. Written for a gap: no piece held them.
+    /// The two helpers MainWindow's learn buttons read (AddLearnIconInHeader, tb_Click): a key compared without its
+    /// white space, and the name of a header button.
     /// </summary>
     public static class HeaderButtonExtensions
     {

@@ -6,8 +6,8 @@ using Pelralix.TradeTiger.Research.Controls;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// The research watch's helper that MainWindow's order shortcut (MainWindow.50.Moved.cs, OpenOrderWindowFromShortCutNew)
-    /// calls, with the member it uses, written from its call.
+    /// The research watch's helper that MainWindow's order shortcut (MainWindow.OpenOrderWindowFromShortCutNew)
+    /// calls, with the member it uses.
     /// </summary>
     public static class HelperForStockNews
     {

@@ -4,8 +4,8 @@ using Pelralix.TradeTiger.RelativeStrength;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// The trade calculator's helper that MainWindow's order shortcut (MainWindow.50.Moved.cs) calls, with the member it
-    /// uses, written from its call.
+    /// The trade calculator's helper that MainWindow's order shortcut (MainWindow.OpenOrderWindowFromShortCutNew) calls, with
+    /// the member it uses.
     /// </summary>
     public static class HelperForTradeCalculator
     {

@@ -3,8 +3,8 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// The market depth's price details helper that MainWindow's order shortcut (MainWindow.50.Moved.cs,
-    /// AddInBasketExchWindow) calls, with the member it uses, written from its call.
+    /// The market depth's price details helper that MainWindow's order shortcut (MainWindow.AddInBasketExchWindow) calls,
+    /// with the member it uses.
     /// </summary>
     public static class HelperMarketDepth
     {

@@ -5,7 +5,7 @@ namespace Pelralix.TradeTiger
     public partial interface IIndices
     {
         /// <summary>
-        /// The name of an index in the top bar settings list, written from TopBarSettingWnd (its Index column binds it;
+        /// The name of an index in the top bar settings list (TopBarSettingWnd: its Index column binds it;
         /// UpdateDisplayName sets it from the segment's TopBar resource when a slot is replaced).
         /// </summary>
         string DisplayName { get; set; }

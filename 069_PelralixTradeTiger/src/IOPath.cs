@@ -4,8 +4,8 @@ using Pelralix.TradeTiger.Tools;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// The paths of the MF scheme reference file that the MF exchange's master completion (FeedServerExchanges.16,
-    /// OnMFLMasterCompletedUpdate) loads: a folder of the program's folders and a file in it.
+    /// The paths of the MF scheme reference file that the MF exchange's master completion (FeedServerExchanges.OnMFLMasterCompletedUpdate)
+    /// loads: a folder of the program's folders and a file in it.
     /// </summary>
     internal static class IOPath
     {
@@ -23,7 +23,7 @@ namespace Pelralix.TradeTiger
     }
 
     /// <summary>
-    /// The names of the MF scheme reference folder and file: no file gives them, so each is valued by its own name.
+    /// The names of the MF scheme reference folder and file: each is valued by its own name.
     /// </summary>
     internal static class AssetPath
     {

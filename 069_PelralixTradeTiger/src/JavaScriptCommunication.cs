@@ -7,7 +7,7 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger.JavaScriptCommunication
 {
     /// <summary>
-    /// The program's own outside steps that the account closure button runs (MainWindow.22's rbAccClosure_Click): the
+    /// The program's own outside steps that the account closure button runs (MainWindow.rbAccClosure_Click): the
     /// closure installer and then the process killer, each a file of the program's folder (Constants.StartUpApplicationPath).
     /// </summary>
     public static class JavaScriptCommunication

@@ -2,7 +2,7 @@ namespace Pelralix.TradeTiger
 {
     /// <summary>
     /// The state of the terminal's lock-unlock flow, which TradeTigerClient.UnlockProcess asks before it shows the
-    /// unlock dialog. No file holds it; written to keep the lock in force: the flow never starts, so the dialog is
+    /// unlock dialog. Nothing sets it, which keeps the lock in force: the flow never starts, so the dialog is
     /// not shown, MainWindow.IsUnlockSucces stays false and no after-unlock step runs.
     /// </summary>
     public sealed class LockUnlockStarted

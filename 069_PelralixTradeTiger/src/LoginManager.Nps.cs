@@ -1,7 +1,7 @@
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// The log-in side's payloads for the program's outside steps (069 MainWindow.22 rbAccClosure_Click).
+    /// The log-in side's payloads for the program's outside steps (MainWindow.rbAccClosure_Click).
     /// </summary>
     public static class LoginManager
     {

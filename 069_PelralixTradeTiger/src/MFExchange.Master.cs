@@ -7,7 +7,7 @@ namespace Pelralix.TradeTiger
 {
     /// <summary>
     /// The MF exchange's members that its set-up and handlers (FeedServerExchanges.MFEXLog and the handlers it wires) read
-    /// and that no file holds, written from their calls.
+    /// read.
     /// </summary>
     public partial class MFExchange
     {

@@ -29,8 +29,8 @@ using Pelralix.TradeTiger.UserSettings;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// The add-scrip pane and the open-window test of the main window, moved unchanged out of MainWindow.32.xaml.cs
-    /// (which stays out of the build): the market watch ribbon opens the pane and asks whether an indices window is open.
+    /// The add-scrip pane and the open-window test of the main window: the market watch ribbon opens the pane and asks
+    /// whether an indices window is open.
     /// </summary>
     public partial class MainWindow : Window
     {

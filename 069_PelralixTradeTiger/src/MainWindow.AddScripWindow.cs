@@ -3,7 +3,7 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Members that the strategy and AmiBroker ribbon handlers of MainWindow.67 (AddScriptList_click, HomeStgyMarketWatch_Click) read.
+    /// Members that the strategy and AmiBroker ribbon handlers (MainWindow.AddScriptList_click, HomeStgyMarketWatch_Click) read.
     /// </summary>
     public partial class MainWindow
     {

@@ -12,9 +12,9 @@ namespace Pelralix.TradeTiger
     public partial class MainWindow
     {
         /// <summary>
-        /// The texts and keys the report and tool handlers of the ribbon (MainWindow.6) read that no other name gives: the
+        /// The texts and keys the report and tool handlers of the ribbon (MainWindow.RDOrders_Click, ToolsPriceAlert_Click and the others) read: the
         /// exchange names the derivative report openers take, the tool windows' titles, the default market status of the
-        /// message board and the messages of the equity order tool. No file gives the exchange names of all and of the
+        /// message board and the messages of the equity order tool. The exchange names of all and of the
         /// user's derivatives, the titles and messages, so each is its own name; the commodity reports' exchange is
         /// NCDEX (Constants.NCDEX); the default market status is the one the message board starts with (Constants'
         /// *MkStatusOnMsgBoard).
@@ -23,7 +23,7 @@ namespace Pelralix.TradeTiger
         {
             internal const string AllDerivativesExchangeName = "AllDerivativesExchangeName";
 
-            /// <summary>A text of the program's string table by its offset (TradeTiger.StringTable.Get, as 013's StringResources.Get reads the same ids).</summary>
+            /// <summary>A text of the program's string table by its offset (TradeTiger.StringTable.Get, as the chart's StringResources.Get reads the same ids).</summary>
             internal static string Get(int id) { return global::TradeTiger.StringTable.Get(id); }
             internal const string MyDerivatives = "MyDerivatives";
             internal const string NCDName = Constants.NCDEX;

@@ -52,9 +52,8 @@ using IOrder = Pelralix.TradeTiger.OrderServices.IOrder;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Members of the main window moved unchanged out of MainWindow.67.xaml.cs (which stays out of the build) because
-    /// the ribbon's Advance Option Chain button and the scanner's option chain (MainWindow.AdvanceOptionChain.cs) open
-    /// the advance option chain through them.
+    /// Members of the main window through which the ribbon's Advance Option Chain button and the scanner's option chain
+    /// (MainWindow.OpenAdvanceOptionChain) open the advance option chain.
     /// </summary>
     public partial class MainWindow : Window
     {

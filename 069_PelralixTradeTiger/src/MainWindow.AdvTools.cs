@@ -3,7 +3,7 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Members the Tools and Advanced Tools handlers (MainWindow.23) read that no piece declares, written from their calls.
+    /// Members the Tools and Advanced Tools handlers (MainWindow.rbActiveTOTP_Click, rbAdvRelativeStrength_Click and the others) read.
     /// </summary>
     public partial class MainWindow
     {

@@ -3,7 +3,7 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// The opening of the advance option chain from other screens (the scanner's option chain), written from its call.
+    /// The opening of the advance option chain from other screens (the scanner's option chain).
     /// </summary>
     public partial class MainWindow
     {

@@ -9,8 +9,8 @@ namespace Pelralix.TradeTiger
     public partial class MainWindow : Window
     {
         /// <summary>
-        /// Opens the research call screen (043 CloseResearchCall) in the dock site, keyed and titled
-        /// APP_ADV_RESEARCHCALL_TITLE as MainWindow.47's research call opener titles it, and loads the call with the unique
+        /// Opens the research call screen (CloseResearchCall) in the dock site, keyed and titled
+        /// APP_ADV_RESEARCHCALL_TITLE as the main window's other research call opener titles it, and loads the call with the unique
         /// IDs of its research entries into it.
         /// </summary>
         internal void OpenResearchCallWindow(AdvancedResearchCall researchCall, List<string> lstResUnqID)

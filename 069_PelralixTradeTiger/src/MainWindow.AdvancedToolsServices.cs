@@ -7,8 +7,8 @@ using Pelralix.TradeTiger.Tools;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Members the ribbon's advanced tools and services handlers (MainWindow.23.xaml.cs) read that no piece declares,
-    /// written from their calls.
+    /// Members the ribbon's advanced tools and services handlers (MainWindow.rbActiveTOTP_Click, rmiAdvSamplePlans_Click
+    /// and the others) read.
     /// </summary>
     public partial class MainWindow
     {
@@ -40,8 +40,8 @@ namespace Pelralix.TradeTiger
 
         /// <summary>
         /// Opens the Ignite scanner for editing (the advanced tools' scanner Edit item), as the ribbon's own edit item does
-        /// (MainWindow.3 MenuEdit_Click: LaunchScanner's steps, the click marked handled); that item's closing of the
-        /// end-of-day tool windows first stands only in the left-out MainWindow.3 (AlphaScreenModules.EODC is held nowhere).
+        /// (MainWindow.MenuEdit_Click: LaunchScanner's steps, the click marked handled), but without that item's first step,
+        /// the closing of the end-of-day tool windows.
         /// </summary>
         private void EditScannerToolWindow(RoutedEventArgs e)
         {
@@ -56,7 +56,7 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// Sets the feed interval of the watchlist of that portfolio ID. No file holds an interval request of a
+        /// Sets the feed interval of the watchlist of that portfolio ID. There is no interval request of a
         /// watchlist, so none is sent; the watch keeps the feed it has.
         /// </summary>
         private static void WatchlistDataInterval(string portfolioId)

@@ -281,7 +281,7 @@ namespace Pelralix.TradeTiger
         /// <summary>
         /// Opens the research legend setting named by the ribbon button's tag in the user settings window
         /// (ToolsRschLegendsSettings_Click): the settings open in the dock site as the other settings menus open them
-        /// (CreateUserSettingsToolWindow). No file says which page of the settings a legend name shows, so the
+        /// (CreateUserSettingsToolWindow). A legend name is mapped to no page of the settings, so the
         /// settings open on their first page.
         /// </summary>
         private void OpenStrategySetting(UserSettingsControl userSettings, string settingName)

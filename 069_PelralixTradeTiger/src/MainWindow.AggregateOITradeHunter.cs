@@ -6,7 +6,7 @@ using Pelralix.TradeTiger.TradeHunter;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// The openers that MainWindow.56's ribbon handlers call: the aggregate OI screen and the TradeHunter call watch and
+    /// The openers that MainWindow's ribbon handlers (rbAggregateOI_Click, ToolsTradeHunterTradingIdea_Click, ToolsTradeHunterPerformance_Click) call: the aggregate OI screen and the TradeHunter call watch and
     /// performance screens, docked in dockSiteMain under their window keys (LcDasCollection.Controls.WindowKeys) with
     /// OpenKeyToolWindow, which brings an open one to the front instead of opening a second.
     /// </summary>
@@ -23,7 +23,7 @@ namespace Pelralix.TradeTiger
 
         /// <summary>
         /// Shows the screen of a window key in owner's dock site (rbAggregateOI_Click: WindowKeys.AggregateOI, the
-        /// client's aggregate OI control, 034 UCAggregateOI, made on first use). True when the key names such a screen.
+        /// client's aggregate OI control, UCAggregateOI, made on first use). True when the key names such a screen.
         /// </summary>
         private bool ShowClientInfo(MainWindow owner, string windowKey, bool show)
         {
@@ -37,7 +37,7 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// The TradeHunter trading idea (call watch) screen, 021 TradeHunterCalls("CallWatch"), kept as the client's
+        /// The TradeHunter trading idea (call watch) screen, TradeHunterCalls("CallWatch"), kept as the client's
         /// tradehunterCalls (ToolsTradeHunterTradingIdea_Click); layoutName goes with the open note.
         /// </summary>
         private void th_ToolsavedLayoutSelection(string windowKey, string layoutName)
@@ -50,7 +50,7 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// The TradeHunter performance screen, 021 TradeHunterCalls("Status"), kept as the client's tradehunterPerformance
+        /// The TradeHunter performance screen, TradeHunterCalls("Status"), kept as the client's tradehunterPerformance
         /// (ToolsTradeHunterPerformance_Click); layoutName goes with the open note.
         /// </summary>
         private void th_ToolsavedPerformanceLayoutSelection(string windowKey, string layoutName)

@@ -4,8 +4,7 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Members the feed reconnect (ReconnectFeedServer) and the add-on download (ShowAddonDownloadReconfMsg) read that
-    /// no piece declares, written from their calls.
+    /// Members the feed reconnect (ReconnectFeedServer) and the add-on download (ShowAddonDownloadReconfMsg) read.
     /// </summary>
     public partial class MainWindow
     {

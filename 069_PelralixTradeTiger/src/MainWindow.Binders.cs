@@ -7,8 +7,8 @@ using System.Windows;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// The binders that MainWindow's saved stay-logged-in data (MainWindow.19.xaml.cs) and predefined
-    /// scrip lists (MainWindow.4.xaml.cs) are read through (moved here from those pieces).
+    /// The binders that MainWindow's saved stay-logged-in data and predefined scrip lists
+    /// (MainWindow.NSEBSEPredefinedScrips and the other predefined lists) are read through.
     /// </summary>
     public partial class MainWindow : Window
     {

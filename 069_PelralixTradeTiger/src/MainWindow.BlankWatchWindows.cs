@@ -16,9 +16,9 @@ using System.Windows.Threading;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Members of the main window moved unchanged out of MainWindow.35.xaml.cs (which stays out of the build) because
-    /// the market watch context menu's helper (MainWindow.ModuleCommunication.cs) opens the mutual fund watch through them,
-    /// and the start's, the scrip list's and the ribbon's market watches are opened through CreateBlankMarketWatchWindow.
+    /// Members of the main window through which the market watch context menu's helper (ModuleCommunicationHelper) opens
+    /// the mutual fund watch, and through which the start's, the scrip list's and the ribbon's market watches are opened
+    /// (CreateBlankMarketWatchWindow).
     /// </summary>
     public partial class MainWindow : Window
     {

@@ -96,11 +96,10 @@ namespace Pelralix.TradeTiger
         
 
         /// <summary>
-        /// Removes script in marketwatch (moved from kind-d MainWindow.MWPieces2.50.Other; the names it read that no file
-        /// holds are the watch's own: the focused watch of the collection, its checked rows (CheckedList) as the activated
-        /// items and their delete (DeleteSelectedRowsFromGrid), the selected rows checked first as the ribbon's Remove
-        /// does, the menu state IsControlUIEnabled as the Remove All item sets it, and the order actions' state
-        /// UpdateMenuState)
+        /// Removes script in marketwatch (the names it reads are the watch's own: the focused watch of the collection, its
+        /// checked rows (CheckedList) as the activated items and their delete (DeleteSelectedRowsFromGrid), the selected rows
+        /// checked first as the ribbon's Remove does, the menu state IsControlUIEnabled as the Remove All item sets it, and
+        /// the order actions' state UpdateMenuState)
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>

@@ -1,4 +1,4 @@
-// Callbacks of MainWindow.78.xaml.cs, written against another MainWindow version (ChildWindow, Ribbon, SendOrder, StatusPanel, SelfSupportLogger, CQueue<NCTick>); left out.
+// Callbacks of MainWindow's market watch routed events, written against another MainWindow version (ChildWindow, Ribbon, SendOrder, StatusPanel, SelfSupportLogger, CQueue<NCTick>); not compiled.
 using System;
 using System.IO;
 using System.Windows;

@@ -9,8 +9,7 @@ namespace Pelralix.TradeTiger
     using Global;
 
     /// <summary>
-    /// Members of the main window moved unchanged out of MainWindow.xaml.cs (which stays out of the build) because
-    /// other pieces of MainWindow read them.
+    /// Members of the main window that its other members read.
     /// </summary>
     public partial class MainWindow
     {
@@ -103,12 +102,12 @@ namespace Pelralix.TradeTiger
     using Links;
 
     /// <summary>
-    /// Handlers and helpers that other left-out MainWindow pieces wire or call (MainWindow.48 wires the market-watch and
-    /// strategy-watch menu handlers, MainWindow.71 the chart candlestick, study, period and format items, MainWindow.9 hides
-    /// the browsers' script errors and wires their key filter, MainWindow.59 calls the news and corporate-action link
-    /// handlers, MainWindow.2 wires the minimise button, MainWindow.ReloadTabsPosition sets the bracket order menus'
-    /// visibility; MainWindow.19 fills the macro and IPO news panels), moved here unchanged from MainWindow.50, .70, .31, .68,
-    /// .72, .10, .41, .3 and .60, whose other members do not build yet.
+    /// Handlers and helpers that other MainWindow members wire or call: InitializeContextMenuEvents wires the market-watch
+    /// and strategy-watch menu handlers; the chart menus wire the candlestick, study, period and format items; the browser
+    /// panes hide their script errors and wire their key filter (HideScriptErrors, BrowserFrame_PreviewKeyDown);
+    /// MainWindow_PreviewKeyDown calls the news and corporate-action link handlers; the title bar's set-up wires the
+    /// minimise button; MainWindow.ReloadTabsPosition sets the bracket order menus' visibility; the News tab's handlers
+    /// fill the macro and IPO news panels.
     /// </summary>
     public partial class MainWindow
     {

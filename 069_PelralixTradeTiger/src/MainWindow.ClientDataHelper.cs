@@ -5,7 +5,7 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Members that the ribbon handlers of MainWindow.20 and MainWindow.origin read and that no other piece holds.
+    /// Members that the ribbon handlers (MainWindow.rbStockInvOrderWnd_Click, NewScan_Click, LockUnLock_Click and the others) read.
     /// </summary>
     public partial class MainWindow : Window
     {

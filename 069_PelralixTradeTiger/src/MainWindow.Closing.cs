@@ -14,7 +14,7 @@ namespace Pelralix.TradeTiger
 {
     /// <summary>
     /// Members that the main window's closing handler (Window_Closing) and the market watch ribbon
-    /// handlers of MainWindow.4 read.
+    /// handlers (MainWindow.AddScrip_Click, AllIndices_Click and the others) read.
     /// </summary>
     public partial class MainWindow
     {
@@ -178,7 +178,7 @@ namespace Pelralix.TradeTiger
     
         /// <summary>
         /// The intermediary terminal's object data and the trade memory, which the closing handler clears.
-        /// No file keeps intermediary object data or a trade memory apart from the exchanges' own reports,
+        /// No intermediary object data or trade memory is kept apart from the exchanges' own reports,
         /// so there is nothing here to clear.
         /// </summary>
         private sealed class IntermediaryData
@@ -200,7 +200,7 @@ namespace Pelralix.TradeTiger
                 public static readonly OrderReports Reference = new OrderReports();
 
                 /// <summary>
-                /// Saves the sent-order report; no file keeps one, so there is nothing to write.
+                /// Saves the sent-order report; none is kept, so there is nothing to write.
                 /// </summary>
                 public void SaveSendReport() { }
             }

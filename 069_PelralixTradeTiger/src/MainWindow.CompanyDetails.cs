@@ -7,11 +7,10 @@ using Pelralix.TradeTiger.StockBoard;
 
 namespace Pelralix.TradeTiger
 {
-    // The stock view's company details window, moved unchanged out of MainWindow.55 (which stays out): the client's
+    // The stock view's company details window: the client's
     // StockViewCoreData_OnInitiateDetailView opens it for the scrip the data holder asks to show. Its control's
     // LoadCompanyDetails is the control's CompanyDetailsView, the layout's RestoreCompanyDetails the data holder's
-    // LoadFromLayout, UATPublisher.Publish the usage logger's Log. The members it reads that no file holds follow it,
-    // written.
+    // LoadFromLayout, UATPublisher.Publish the usage logger's Log. The members it reads follow it.
     public partial class MainWindow : Window
     {
         /// <summary>

@@ -370,8 +370,7 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// Moved from MainWindow.49.xaml.cs; the imported-files window it opens (AddImportedFilesWindow, which no file
-        /// holds) is the ribbon's import scrip list, Import_click.
+        /// The imported-files window it opens (AddImportedFilesWindow) is the ribbon's import scrip list, Import_click.
         /// </summary>
         void mnuItemImport_Click(object sender, RoutedEventArgs e)
         {

@@ -11,8 +11,7 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Members the dock site's events dockManager_WindowActivated and dockManager_GotFocus (MainWindow.27) read that no
-    /// piece declares, written from their calls.
+    /// Members the dock site's events dockManager_WindowActivated and dockManager_GotFocus read.
     /// </summary>
     public partial class MainWindow
     {

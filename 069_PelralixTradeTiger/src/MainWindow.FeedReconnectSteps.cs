@@ -8,7 +8,7 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Members the feed reconnect's last stage (ReconnectFeedServer) reads that no piece declares, written from its calls.
+    /// Members the feed reconnect's last stage (ReconnectFeedServer) reads.
     /// </summary>
     public partial class MainWindow
     {

@@ -4,8 +4,7 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Members the heartbeat loops (MainWindow.17.xaml.cs, HeartBeatTSLoop and HeartBeatFSLoop) read that no piece
-    /// declares, written from their calls.
+    /// Members the heartbeat loops (MainWindow.HeartBeatTSLoop and HeartBeatFSLoop) read.
     /// </summary>
     public partial class MainWindow
     {

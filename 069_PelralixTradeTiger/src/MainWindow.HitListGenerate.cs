@@ -6,7 +6,7 @@ namespace Pelralix.TradeTiger
     using System.Windows;
     using Constants = Pelralix.TradeTiger.Global.Constants;
 
-    // The Ignite hit list generator's window, moved unchanged out of MainWindow.3.Other.cs (kind d): the ribbon's hit
+    // The Ignite hit list generator's window: the ribbon's hit
     // list update opens it (GenerateIgniteHits).
     public partial class MainWindow : Window
     {

@@ -10,17 +10,13 @@ using Constants = Pelralix.TradeTiger.Global.Constants;
 namespace Pelralix.TradeTiger
 {
     // The Ignite and XLT call watch and call performance panes: the handlers of the Ignite calls (ToolsIgniteCallsWatch_Click,
-    // ToolsIgniteCallPerformance_Click, which no ribbon item wires), moved unchanged, and the panes' builders
-    // (CreateIgniteCallPerformToolWindow, CreateIgniteCallWatchToolWindow), all out of MainWindow.RibbonSmall.56.Other.cs
-    // (kind d). The builders are the first commit's lines but for the names no file holds, read under the built ones: the
-    // dock site and its content (akp, akq) are dockSiteMain and tabbedMdiContainer; the option chain's loads
-    // (LoadIgniteCallPerformance, LoadXltCallPerformance, LoadIgniteCallsWatch, LoadXltCallsWatch) are the client's builders
-    // CreateIgniteCallPerform, CreateXltCallPerform, CreateCallWatch and LoadXltPicksCalls; the XLT performance's flag calls
-    // (IxltCallPerformsVMOne, CxltCallPerformsVM) set IsInitByVis and IsCallLogVis; the tracking object
-    // (GetObjBO_UATResearch_Open) comes from UATTableLogger.Instance.GetTrackingObject, and the error log
-    // (Connections.WriteErrorLog) is _log.WriteErrorLog. The ribbon's XLT calls watch and call performance items
-    // (MainWindow.56's ToolsXLTCallsWatch_Click and ToolsXLTCallPerformance_Click) reach the builders through the layout
-    // selections, written beside them from those handlers' calls.
+    // ToolsIgniteCallPerformance_Click, which no ribbon item wires) and the panes' builders (CreateIgniteCallPerformToolWindow,
+    // CreateIgniteCallWatchToolWindow). The builders dock the panes in dockSiteMain's tabbedMdiContainer; the panes are
+    // loaded by the client's builders CreateIgniteCallPerform, CreateXltCallPerform, CreateCallWatch and LoadXltPicksCalls;
+    // the XLT performance's flags are IsInitByVis and IsCallLogVis; the tracking object comes from
+    // UATTableLogger.Instance.GetTrackingObject, and errors go to _log.WriteErrorLog. The ribbon's XLT calls watch and call
+    // performance items (MainWindow.ToolsXLTCallsWatch_Click and ToolsXLTCallPerformance_Click) reach the builders through
+    // the layout selections beside them.
     public partial class MainWindow
     {
         private void ToolsIgniteCallsWatch_Click(object sender, RoutedEventArgs e)

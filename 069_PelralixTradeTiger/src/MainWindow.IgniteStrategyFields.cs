@@ -6,7 +6,7 @@ using Pelralix.TradeTiger.StrategyMarketWatch;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Main window state that no file declares, written from its callers (MainWindow.3, .65, .68). Obfuscated names are kept
+    /// Main window state that its handlers read (TTRemoteSupport_Click, InstantiateStrategyMarketWatch, mnuItemViewMarketDepthStgy_Click ...). Obfuscated names are kept
     /// as the callers read them.
     /// </summary>
     public partial class MainWindow
@@ -23,7 +23,7 @@ namespace Pelralix.TradeTiger
 
         /// <summary>
         /// Path of the remote support executable (TTRemoteSupport_Click: deleted before the package is extracted
-        /// beside it, then opened). No file gives its value.
+        /// beside it, then opened). Nothing gives it a value.
         /// </summary>
         string ij;
 
@@ -38,8 +38,8 @@ namespace Pelralix.TradeTiger
         ToolWindow im;
 
         /// <summary>
-        /// The strategy market watch control last made (MainWindow.65 creates it and wires its handlers) or focused
-        /// (MainWindow.68 takes it from DicStgyMarketWatchCollection by the last focused key).
+        /// The strategy market watch control last made (InstantiateStrategyMarketWatch creates it and wires its handlers) or focused
+        /// (mnuItemViewMarketDepthStgy_Click takes it from DicStgyMarketWatchCollection by the last focused key).
         /// </summary>
         StrategyMarketWatchControl stgymktWatchControl;
     }

@@ -14,11 +14,11 @@ using Pelralix.TradeTiger.Tools;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Members the Tools ribbon's trade journal button (MainWindow.51 ToolsTradeJournal_Click), the market watch
-    /// menu's Add Scrip, Add Blank Row and Bulk Order (MainWindow.51 mnuItemAddScrip_Click, mnuItemAddBlankRow_Click,
-    /// mnuItemAddBulkOrder_Click, wired by MainWindow.48) and the research selection centre
+    /// Members the Tools ribbon's trade journal button (MainWindow.ToolsTradeJournal_Click), the market watch
+    /// menu's Add Scrip, Add Blank Row and Bulk Order (MainWindow.mnuItemAddScrip_Click, mnuItemAddBlankRow_Click,
+    /// mnuItemAddBulkOrder_Click, wired by MainWindow.InitializeContextMenuEvents) and the research selection centre
     /// (ProjectHelperFunctions.LoadResearchSelectionCenter, from MainWindow.Method.Research's ToolsGenerateCalls_Click)
-    /// read that no piece declares, written from their calls over the built screens.
+    /// read.
     /// </summary>
     public partial class MainWindow
     {
@@ -107,7 +107,7 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// Opens the client's research call screen (043 ResearchCallControl, made and wired once by
+        /// Opens the client's research call screen (ResearchCallControl, made and wired once by
         /// TradeTigerClient.InitResearchCallWindow) in the dock site, keyed by the research type, as the research call
         /// opener of MainWindow.Research4 opens its screen, and sets the screen's research type; true when the screen is
         /// open.

@@ -3,8 +3,8 @@ namespace Pelralix.TradeTiger
     public partial class MainWindow
     {
         /// <summary>
-        /// The log lines, balloon texts and lock-button labels of the reconnect and stay-signed-in piece (.19): no file
-        /// gives their texts, so each is valued by its own name, as Global's Constants.12 values the names it holds.
+        /// The log lines, balloon texts and lock-button labels of the reconnect and stay-signed-in handlers (MainWindow.ReconnectTradeServer
+        /// and the others): each is valued by its own name, as Global's Constants values the names it holds.
         /// </summary>
         internal static class Keys
         {

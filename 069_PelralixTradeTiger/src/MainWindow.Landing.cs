@@ -5,8 +5,8 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Members that the moved advance option chain and mutual fund watch openers (MainWindow.67.Moved.cs,
-    /// MainWindow.35.Moved.cs) read and that no piece declares, written from their calls.
+    /// Members that the advance option chain and mutual fund watch openers (CreateAdvanceOptionChainToolWindow,
+    /// CreateMFMarketWatchWindow) read.
     /// </summary>
     public partial class MainWindow
     {

@@ -7,61 +7,60 @@ using Pelralix.TradeTiger.UserSettings;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Members the start-up piece (MainWindow.2.xaml.cs) and its neighbours read that no piece declares, written from
-    /// their calls.
+    /// Members the main window's start-up (Window_Loaded, MainWindow_ContentRendered) and the handlers beside it read.
     /// </summary>
     public partial class MainWindow
     {
-        /// <summary>The user settings screen (061), made when the settings tool window first opens; null until then.</summary>
+        /// <summary>The user settings screen (UserSettingsControl), made when the settings tool window first opens; null until then.</summary>
         public UserSettingsControl UserSettingsWindow;
 
         /// <summary>Raised with a download link and the path to save it to (the add-on and runtime downloads).</summary>
         public event Action<string, string> OnDownloadFile;
 
-        /// <summary>The window's log, which the advance option chain host (.67) writes its errors to.</summary>
+        /// <summary>The window's log, which the advance option chain host (CreateAdvanceOptionChainToolWindow) writes its errors to.</summary>
         private static readonly Logger.Logger _log = Logger.Logger.GetInstance;
 
         /// <summary>The number the next advance option chain's key and caption take (raised as each is made).</summary>
         private int AdvOptionChainIndex;
 
         /// <summary>
-        /// Raised by the title bar's maximise and restore (.3) around the queued resize; while it is set the dock
-        /// site's WindowClosing handler (.25) cancels a tool window's close.
+        /// Raised by the title bar's maximise and restore (btnMaximize_Click, btnRestore_Click) around the queued resize; while it is set the dock
+        /// site's WindowClosing handler (dockManager_WindowClosing) cancels a tool window's close.
         /// </summary>
         bool IsMaximisedOrRestore;
 
         /// <summary>
-        /// The text lines the browser pages' panels show above the page (.9, .21, .22): hs the page's status line and
+        /// The text lines the browser pages' panels show above the page (CreateBrowserWindow, OpenBrowserWindow, CreateOther_GeckoWebBrowserWindow): hs the page's status line and
         /// ho the advisory line (Constants.AdvisoryMsg).
         /// </summary>
         TextBlock hs, ho;
 
         /// <summary>
-        /// The scrip the menu and ribbon actions act on (.3, .4, .8, .44 ...): the focused market watch's selected item,
+        /// The scrip the menu and ribbon actions act on (btnNewChart_Click, mnuItemOptionChain_Click, OpenChartFromRibbon, SubscribeOrderScrip ...): the focused market watch's selected item,
         /// or one made from the chosen exchange and scrip.
         /// </summary>
         MarketWatchItem it;
 
         /// <summary>
-        /// The window that tells of triggered alerts (.17 makes a new one for each batch; the engine's TradeTigerClient.8
+        /// The window that tells of triggered alerts (InitializeTriggerWindowInfo makes a new one for each batch; the engine's TradeTigerClient.CloseOwnedWindows
         /// closes it through MainWindow.Reference).
         /// </summary>
         public AlertToTrade.TriggerInfoWindow wndTriggerWindow;
 
-        /// <summary>The alert window last opened (.81 makes one per alert and keeps each in lstAlertWindows).</summary>
+        /// <summary>The alert window last opened (InitializeAlertWindow makes one per alert and keeps each in lstAlertWindows).</summary>
         AlertToTrade.AlertWindow wndAlertWindow;
 
-        /// <summary>The next column (0-2) and the current row of the group grid being filled (.13, .16, .SprialParser).</summary>
+        /// <summary>The next column (0-2) and the current row of the group grid being filled (CreateNiftyMajorPredefinedScrip and the other predefined scrip lists).</summary>
         int gq, gs;
 
         /// <summary>
-        /// The snapshot-to-Excel menu's choices (.42), set before the queued SnapToExcel copies them onto the market
+        /// The snapshot-to-Excel menu's choices (mnuItemNewSnap_Click and the other snap items), set before the queued SnapToExcel copies them onto the market
         /// watch's SnapToExcel (its SnapToExcelList): jl its isnew (true from the New items, false from the Load items) and jm its
         /// isActiveOrderSheet (true from the order items).
         /// </summary>
         bool jl, jm;
 
-        /// <summary>The market watch whose scrip list is saved for the multi-chart (.41, the menu's sender).</summary>
+        /// <summary>The market watch whose scrip list is saved for the multi-chart (mnuItemSaveScripListForCMW_Click, the menu's sender).</summary>
         MarketWatch.MarketWatchControl mkt;
 
         /// <summary>The portfolio greeks watch the ribbon opens (one at a time).</summary>

@@ -7,7 +7,7 @@ namespace Pelralix.TradeTiger
     {
         /// <summary>
         /// Saves the main layout: the dock site's layout written by dockSiteLayoutSerializer to Layout1.layout (the main layout's
-        /// name in MainWindow.30's save) in the user's layout folder, where LoadLayoutSettings reads the newest *.layout at the start.
+        /// name in SaveLayout1_Click) in the user's layout folder, where LoadLayoutSettings reads the newest *.layout at the start.
         /// </summary>
         internal void SaveMainLayout()
         {

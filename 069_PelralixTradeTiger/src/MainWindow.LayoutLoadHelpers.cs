@@ -6,8 +6,8 @@ using Pelralix.TradeTiger.MarketWatch;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Members the saved-layout load (MainWindow.28's LoadLayout1_Click) and the corporate-action reset (MainWindow.31's
-    /// btnResetCorporateAction_Click) read that no piece declares, written from their calls.
+    /// Members the saved-layout load (MainWindow.LoadLayout1_Click) and the corporate-action reset
+    /// (MainWindow.btnResetCorporateAction_Click) read.
     /// </summary>
     public partial class MainWindow
     {

@@ -8,8 +8,8 @@ using Pelralix.TradeTiger.MarketWatch;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// The restore that the saved-layout load (MainWindow.28's LoadLayout1_Click) runs once the dock site's layout is read:
-    /// the market watches that the layout's save (MainWindow.30's SaveLayout1_Click) wrote beside the layout file.
+    /// The restore that the saved-layout load (MainWindow.LoadLayout1_Click) runs once the dock site's layout is read:
+    /// the market watches that the layout's save (MainWindow.SaveLayout1_Click) wrote beside the layout file.
     /// </summary>
     public partial class MainWindow
     {

@@ -1,7 +1,7 @@
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Members the layout handlers of MainWindow.18 read that no piece declares, written from their calls.
+    /// Members the layout handlers (MainWindow.Load_DropDownOpened, rbRemove_Click, EnableDisableLoadRemoveSettings) read.
     /// </summary>
     public partial class MainWindow
     {

@@ -7,15 +7,15 @@ using Pelralix.TradeTiger.Tools;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Members the saved-layout save, load and remove (MainWindow.28, .30, .31) read that no piece declares, written from their
-    /// calls. The layouts are the *.layout files of the user's layout folder (FoldersPath.Reference.LayoutUserDefinedFolderPath);
+    /// Members the saved-layout save, load and remove (MainWindow.SaveLayout1_Click, LoadLayout1_Click, RemoveLayout_Click) read.
+    /// The layouts are the *.layout files of the user's layout folder (FoldersPath.Reference.LayoutUserDefinedFolderPath);
     /// the load-layout menu button shows the current one: its Label the layout's name, its Tag ".\\" + the file's name.
     /// </summary>
     public partial class MainWindow
     {
         /// <summary>
         /// The load-layout button's label while no saved layout is loaded (the lite mode): RemoveLayout_Click removes only
-        /// a layout that the button shows. The text stands under its resource key, as Constants holds the texts no file gives.
+        /// a layout that the button shows. The text stands under its resource key, as Constants holds such texts.
         /// </summary>
         private const string LiteModeText = "CMDLITEMODE";
 

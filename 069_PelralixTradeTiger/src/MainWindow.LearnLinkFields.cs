@@ -5,14 +5,14 @@ using Pelralix.TradeTiger.MarketWatch;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Main window state that no file declares, written from its callers (MainWindow.40, .54). Obfuscated names are kept
+    /// Main window state that its handlers read (mktWatchControl_OnEnableDisableOnMarketWatch, AddLearnIconInHeader). Obfuscated names are kept
     /// as the callers read them.
     /// </summary>
     public partial class MainWindow
     {
         /// <summary>
         /// The learn links of the panel headers (AddLearnIconInHeader): entry name -> (tool window key the entry belongs to,
-        /// tooltip of its help button). No file gives its entries, so it starts empty and no help button is added until
+        /// tooltip of its help button). Nothing fills it, so it starts empty and no help button is added until
         /// entries are put in.
         /// </summary>
         Dictionary<string, Tuple<string, string>> km = new Dictionary<string, Tuple<string, string>>();

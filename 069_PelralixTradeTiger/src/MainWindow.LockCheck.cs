@@ -6,7 +6,7 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Members that the help pane's lock and hide/unhide handlers of MainWindow.origin read and that no other piece holds.
+    /// Members that the help pane's lock and hide/unhide handlers (LockUnLock_Click, HideUnHide_Click) read.
     /// </summary>
     public partial class MainWindow
     {

@@ -10,8 +10,8 @@ using Pelralix.TradeTiger.MarketWatch;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Members the log-off, exit and theme handlers (MainWindow.8.xaml.cs) and the dock site's WindowClosing handler
-    /// (MainWindow.25.xaml.cs) read that no piece declares, written from their calls.
+    /// Members the log-off, exit and theme handlers (MainWindow.LogOff_Click, ExitBtn_Click, Black_Click ...) and the dock
+    /// site's WindowClosing handler (dockManager_WindowClosing) read.
     /// </summary>
     public partial class MainWindow
     {
@@ -95,7 +95,7 @@ namespace Pelralix.TradeTiger
     }
 
     /// <summary>
-    /// The cloud tabs linked to advanced market watch windows (by window or watch). No file keeps such tabs, so none
+    /// The cloud tabs linked to advanced market watch windows (by window or watch). None are kept, so none
     /// is found.
     /// </summary>
     internal static class ReferenceStore

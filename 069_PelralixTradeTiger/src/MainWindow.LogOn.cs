@@ -6,8 +6,7 @@ using System.Windows.Input;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Members the ribbon's home handlers (MainWindow.8.xaml.cs: exit, languages, MF watch) read that no piece declares,
-    /// written from their calls.
+    /// Members the ribbon's home handlers (MainWindow.ExitBtn_Click, the language items, HomeMarketWatch_Click) read.
     /// </summary>
     public partial class MainWindow
     {
@@ -22,7 +21,7 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// The language menu items' choice (Lang_EN, Lang_HI, Lang_TA ...). No file holds a language table or a switch
+        /// The language menu items' choice (Lang_EN, Lang_HI, Lang_TA ...). The program has no language table or switch
         /// of the screens' texts (WpfChart.TradeTigerLanguage hands a text on in its own words), so the choice is
         /// logged and the texts stay as they are.
         /// </summary>

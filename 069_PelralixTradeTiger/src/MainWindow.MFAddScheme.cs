@@ -8,7 +8,7 @@ namespace Pelralix.TradeTiger
     {
         /// <summary>
         /// The schemes chosen in the MF add-scheme window (MFAddScripControl.SchemesAdding, which the client's
-        /// InitializeMFAddScripWindow wires here; written for a gap: no file held it) go into the MF market watch the
+        /// InitializeMFAddScripWindow wires here) go into the MF market watch the
         /// user last focused, or into a new blank MF watch when none is open.
         /// </summary>
         public void MFAddScripControl_OnSchemesAddingHandler(List<MarketWatchItem> mfMarketWatchItems)

@@ -234,9 +234,9 @@ namespace Pelralix.TradeTiger
         #endregion
 
         /// <summary>
-        /// Hides or unhides columns of the focused mutual fund market watch and saves it (moved from kind-d
-        /// MainWindow.MWPieces1.43.Other; the current layout, CurrentUserSetting.Instance.Layout, which no file holds, is
-        /// the layout saved or loaded last, GlobalChartSettings.saveLayout, and the save into it MainWindow.SaveMarketWatch)
+        /// Hides or unhides columns of the focused mutual fund market watch and saves it (the current layout,
+        /// CurrentUserSetting.Instance.Layout, is the layout saved or loaded last, GlobalChartSettings.saveLayout, and
+        /// the save into it MainWindow.SaveMarketWatch)
         /// </summary>
         private void mnuItemMFHideUnHide_Click(object sender, RoutedEventArgs e)
         {
@@ -258,9 +258,9 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// show gird lines (moved from kind-d MainWindow.MWPieces1.43.Other with the next handler; the names they read
-        /// that no file holds are the MF watch's own: GridLinesVisibility its IsShowGridLines, the utility's
-        /// SetGridLineHiddenProperty its SetProperty, SaveMarketWatchInXmlFile its SaveDataToFile)
+        /// show gird lines (with the next handler; the names they read are the MF watch's own: GridLinesVisibility its
+        /// IsShowGridLines, the utility's SetGridLineHiddenProperty its SetProperty, SaveMarketWatchInXmlFile its
+        /// SaveDataToFile)
         /// </summary>
         private void mnuItemMFShowGridLine_Click(object sender, RoutedEventArgs e)
         {

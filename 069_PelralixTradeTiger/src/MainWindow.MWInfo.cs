@@ -5,8 +5,8 @@ using Pelralix.TradeTiger.OptionChain;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Members the market watch's context menu (MainWindow.4, wired by MainWindow.48), the option ribbon and the AmiBroker
-    /// and strategy tabs' handlers (MainWindow.67) read that no piece declares, written from their calls over the built
+    /// Members the market watch's context menu (MainWindow.mnuItemOptionChain_Click and the others, wired by InitializeContextMenuEvents), the option ribbon and the AmiBroker
+    /// and strategy tabs' handlers (MainWindow.StartAmiBroker_Click, HomeStgyMarketWatch_Click ...) read over the compiled
     /// screens.
     /// </summary>
     public partial class MainWindow
@@ -34,7 +34,7 @@ namespace Pelralix.TradeTiger
 
         /// <summary>
         /// The trade status of the derivative, currency and commodity segments that the option chain item
-        /// (mnuItemOptionChain_Click) checks beside the equity one. No piece keeps a log-in status of these segments, so
+        /// (mnuItemOptionChain_Click) checks beside the equity one. No log-in status of these segments is kept, so
         /// each is Offline: the item then needs the equity segment online, as the ribbon's option chain (OptionChain_Click).
         /// </summary>
         private Constants.TradeStatus GetDerivativeTradeStatus
@@ -53,7 +53,7 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// Opens the smart option chain (034 SmartOption) in the dock site, or activates the one open (SmartOption_Click).
+        /// Opens the smart option chain (SmartOption) in the dock site, or activates the one open (SmartOption_Click).
         /// </summary>
         private void SmartOptionChainRequest()
         {
@@ -126,7 +126,7 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// Whether the user is a CTI or IWIN user, whom the context menu's Bulk Order item serves. No file keeps these user
+        /// Whether the user is a CTI or IWIN user, whom the context menu's Bulk Order item serves. These user types are not kept,
         /// types, so the check refuses (the item does nothing).
         /// </summary>
         private bool IsCTIorIWINUser(TradeTigerClient client)

@@ -7,7 +7,7 @@ using Pelralix.TradeTiger.MarketWatch;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Members that the market watch ribbon handlers of MainWindow.4 (AddScrip_Click, MCXPredefinedScrip_Click,
+    /// Members that the market watch ribbon handlers (MainWindow.AddScrip_Click, MCXPredefinedScrip_Click,
     /// NewMarketWatch_Click, AllIndices_Click, WorldIndices_Click) read.
     /// </summary>
     public partial class MainWindow

@@ -12,7 +12,7 @@ using Pelralix.TradeTiger.TraderLibrary;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Members that CreateBlankMarketWatchWindow (MainWindow.35.Moved.cs) reads and that no piece declares, written
+    /// Members that CreateBlankMarketWatchWindow reads:
     /// from its calls: the market watch tool window, the busy flag and the handlers it hooks to the watch's events.
     /// </summary>
     public partial class MainWindow

@@ -8,8 +8,8 @@ namespace Pelralix.TradeTiger
     public partial class MainWindow
     {
         /// <summary>
-        /// The calls by which the market watch's context menu (MainWindow.42) opens the program's other windows, each
-        /// handing on to the window's own opener (written from those handlers).
+        /// The calls by which the market watch's context menu (MainWindow.mnuItemViewGraph_Click, mnuItemViewMarketDepth_Click and
+        /// the others) opens the program's other windows, each handing on to the window's own opener.
         /// </summary>
         private static class ModuleCommunicationHelper
         {

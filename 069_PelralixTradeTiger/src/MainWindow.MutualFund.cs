@@ -9,7 +9,7 @@ namespace Pelralix.TradeTiger
     public partial class MainWindow
     {
         /// <summary>
-        /// The MF tab's buttons (MainWindow.73 attaches this handler to btnMutualFund01 ... btnMutualFund20 and one unnamed
+        /// The MF tab's buttons (the ribbon attaches this handler to btnMutualFund01 ... btnMutualFund20 and one unnamed
         /// button, giving none of them a label, tag or page): each opens the MF report window, ToolWndMFReport ("MF
         /// Reports", under Constants.STR_Exe_MFOrderReport), whose control the client makes once
         /// (TradeTigerClient.InitializeMFOrderReport), and shows its order report, which asks the trading link for the

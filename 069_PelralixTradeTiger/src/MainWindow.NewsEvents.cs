@@ -6,8 +6,8 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Members the News tab's handlers and the NSE/BSE drop-downs (MainWindow.19) read that no piece declares,
-    /// written from their calls.
+    /// Members the News tab's handlers and the NSE/BSE drop-downs (MainWindow.NSE_DropDownOpened, BSE_DropDownOpened,
+    /// ToolNews_Click ...) read.
     /// </summary>
     public partial class MainWindow
     {

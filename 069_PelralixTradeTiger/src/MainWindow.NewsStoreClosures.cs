@@ -1,4 +1,4 @@
-// Closures of MainWindow.80.xaml.cs that nothing calls yet; those that call obfuscated proxies no file holds (OVFB, NVFB ...) or members of another MainWindow version (ake, RbnmnuitmMain) stand in MainWindow.MWPieces3.80.Other.cs.
+// Closures of MainWindow's news and menu matchers that nothing calls; those that call obfuscated proxies that nothing declares (OVFB, NVFB ...) or members of another MainWindow version (ake, RbnmnuitmMain) are in another uncompiled file.
 using A;
 using ActiproSoftware.Windows;
 using ActiproSoftware.Windows.Controls;

@@ -4,7 +4,7 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Members that the ribbon handlers of MainWindow.21 read and that no other piece holds.
+    /// Members that the ribbon handlers (MainWindow.rbtNPS_Click, mnuFibFan_Click, OnBrowserLoaded and the others) read.
     /// </summary>
     public partial class MainWindow : Window
     {

@@ -8,7 +8,7 @@ using Pelralix.TradeTiger.Ignite;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Members that the Ignite and XLT ribbon handlers of MainWindow.aml read and that no other piece holds.
+    /// Members that the Ignite and XLT ribbon handlers (RibTradeAlert_Click, rbATC_Click, rbAdviseLine_Click ...) read.
     /// </summary>
     public partial class MainWindow : Window
     {

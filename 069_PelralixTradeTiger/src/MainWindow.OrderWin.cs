@@ -7,8 +7,8 @@ using Pelralix.TradeTiger.MarketWatch;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Members that the ribbon's import and remove scrip handlers (MainWindow.58: Import_click, RemoveScrip_Click) and
-    /// the quick order buttons' routing (LaunchOrderWindow, IgOrderWindow) read, written from their calls.
+    /// Members that the ribbon's import and remove scrip handlers (MainWindow.Import_click, RemoveScrip_Click) and
+    /// the quick order buttons' routing (LaunchOrderWindow, IgOrderWindow) read.
     /// </summary>
     public partial class MainWindow
     {
@@ -63,7 +63,7 @@ namespace Pelralix.TradeTiger
         /// </summary>
         private static class PelraLixFreedomImport
         {
-            /// <summary>No file holds the mark or what reads it, so nothing is marked.</summary>
+            /// <summary>Nothing reads such a mark, so nothing is marked.</summary>
             internal static void SetIsReadOnly(object target, string name)
             {
             }

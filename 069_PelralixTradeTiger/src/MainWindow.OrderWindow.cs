@@ -1,7 +1,7 @@
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Members the order-window openers (MainWindow.50.Moved.cs) read that no piece declares, written from their calls.
+    /// Members the order-window openers (MainWindow.OpenOrderWinNew, OpenOrderWindowFromShortCut and the others) read.
     /// </summary>
     public partial class MainWindow
     {

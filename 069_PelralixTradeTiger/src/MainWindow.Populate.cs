@@ -6,8 +6,7 @@ using Pelralix.TradeTiger.OrderServices;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Members that the client's PopulateOrder (TradeTigerClient.Ribbon10.Orders.cs) calls on the main window and that no
-    /// piece declares, written from its calls.
+    /// Members that the client's PopulateOrder calls on the main window.
     /// </summary>
     public partial class MainWindow
     {

@@ -10,9 +10,8 @@ namespace Pelralix.TradeTiger
 {
     /// <summary>
     /// The main window's handlers of a portfolio greeks watch's events (hooked by CreateBlankPortFwatchWindow):
-    /// loadscripfun (moved out of MainWindow.MWPieces2.65.Other) and portfwatchControl_OnSingleScripAdded (moved out of
-    /// MainWindow.66), mended to the program's add scrip pane and feed; PortfolioWatchControl_OnLoadPortfolioScrips, which
-    /// InstantiatePortFolioGreekWatch hooks and no file holds, written from that hook.
+    /// loadscripfun and portfwatchControl_OnSingleScripAdded, which hand on to the program's add scrip pane and feed, and
+    /// PortfolioWatchControl_OnLoadPortfolioScrips, which InstantiatePortFolioGreekWatch hooks.
     /// </summary>
     public partial class MainWindow : Window
     {

@@ -8,8 +8,7 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Members the ribbon's home handlers (MainWindow.8.xaml.cs: log-off, exit, home tabs, themes) read that no piece
-    /// declares, written from their calls.
+    /// Members the ribbon's home handlers (MainWindow.LogOff_Click, ExitBtn_Click, the home tabs, the themes) read.
     /// </summary>
     public partial class MainWindow
     {

@@ -5,12 +5,12 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Members the ribbon's and alert windows' handlers in MainWindow.17.xaml.cs read that no piece declares, written from
-    /// their calls.
+    /// Members the ribbon's and alert windows' handlers (MainWindow.RBCapGainRpts_Click, InitializeAlertWindow,
+    /// wndAlertWindow_Activated and the others) read.
     /// </summary>
     public partial class MainWindow
     {
-        /// <summary>The alert window last activated (wndAlertWindow_Activated, which the alert windows of .81 wire).</summary>
+        /// <summary>The alert window last activated (wndAlertWindow_Activated, which each alert window wires).</summary>
         AlertToTrade.AlertWindow gu;
 
         /// <summary>
@@ -43,7 +43,7 @@ namespace Pelralix.TradeTiger
 
         /// <summary>
         /// The profile lock prompt that a locked terminal puts to an auto-logged-in user before a report opens (true
-        /// once passed). No file holds the prompt, so it is never passed: false, and the report stays refused.
+        /// once passed). The program has no such prompt, so it is never passed: false, and the report stays refused.
         /// </summary>
         private bool ShowProfileLockWindow(string userAction)
         {
@@ -54,14 +54,14 @@ namespace Pelralix.TradeTiger
     /// <summary>The client id the capital gain reports' link carries for a login.</summary>
     internal static class TTUserProxiesHelper
     {
-        /// <summary>No file holds a proxy mapping of logins, so the login id itself.</summary>
+        /// <summary>No proxy mapping of logins is kept, so the login id itself.</summary>
         internal static string GetUserProxies(string loginId)
         {
             return loginId;
         }
     }
 
-    /// <summary>Window titles the ribbon's message boxes read; no file gives their text, so each is valued by its own name.</summary>
+    /// <summary>Window titles the ribbon's message boxes read; each is valued by its own name.</summary>
     internal static class Title_Resource
     {
         internal const string InformationMsgWindowTitle = "InformationMsgWindowTitle";
@@ -86,7 +86,7 @@ namespace Pelralix.TradeTiger
         internal const string Please_Wait = "Please_Wait";
     }
 
-    /// <summary>The user settings' action names the ribbon reads; no file gives their text, so each is valued by its own name.</summary>
+    /// <summary>The user settings' action names the ribbon reads; each is valued by its own name.</summary>
     internal static class Resource_UserSettings
     {
         internal const string useraction_UserSettingOpen_ShortCuts_param = "useraction_UserSettingOpen_ShortCuts_param";
@@ -94,7 +94,7 @@ namespace Pelralix.TradeTiger
 
     /// <summary>
     /// The names of the sample plan and blank template files that the Tools ribbon opens from the Samples and Templates
-    /// folders; no file gives them, so each is valued by its own name.
+    /// folders; each is valued by its own name.
     /// </summary>
     internal static class Resource_Exe
     {

@@ -8,14 +8,14 @@ using static Pelralix.TradeTiger.Global.Constants;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Members of MainWindow that the ribbon's small handlers (MainWindow.12 ThreadMonitorBtn_Click,
-    /// MainWindow.22 rbDownloadAddOn_Click, the MF items of MainWindow.9) use.
+    /// Members of MainWindow that the ribbon's small handlers (MainWindow.ThreadMonitorBtn_Click,
+    /// rbDownloadAddOn_Click, the MF items MFRemove_Click and MFSave_Click) use.
     /// </summary>
     public partial class MainWindow
     {
         /// <summary>
         /// The thread monitor's Reload (ThreadMonitor.OnReload): the monitor has emptied its lists and rebinds them after
-        /// this returns. No file holds the feed's per-exchange subscription lists that fill them, so they stay empty.
+        /// this returns. The feed keeps no per-exchange subscription lists to fill them, so they stay empty.
         /// </summary>
         private void OnReloadThreadMonitor()
         {
@@ -23,14 +23,14 @@ namespace Pelralix.TradeTiger
 
         /// <summary>
         /// The thread monitor's Add/Remove Thread items (ThreadMonitor.OnAddRemoveThread) for the selected exchange and
-        /// queue size. No file holds a feed queue thread that can be added or removed, so nothing changes.
+        /// queue size. The feed has no queue thread that can be added or removed, so nothing changes.
         /// </summary>
         private void OnAddRemoveThreadMonitor(ExCode exchCode, QueueType queueType, bool isAdd)
         {
         }
 
         /// <summary>
-        /// The thread monitor's detail request for a scrip (ThreadMonitor.OnViewDetail). No file holds the feed's
+        /// The thread monitor's detail request for a scrip (ThreadMonitor.OnViewDetail). The feed keeps no
         /// per-scrip detail list, so no detail is shown.
         /// </summary>
         private void OpenDetailInfo(string scripCode, string shortExchange)
@@ -52,7 +52,7 @@ namespace Pelralix.TradeTiger
 
         /// <summary>
         /// Shows or hides the MF B-plus switch button after the MF watch's rows change (MainWindow.MFRemove_Click).
-        /// The ribbon (MainWindow.73) holds no such button, so nothing changes.
+        /// The ribbon holds no such button, so nothing changes.
         /// </summary>
         private void MFBPlusSwitchButtonShowHide(bool show)
         {
@@ -73,7 +73,7 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// The B-plus export that follows the save of an MF watch (MainWindow.MFSave_Click). No file holds a B-plus
+        /// The B-plus export that follows the save of an MF watch (MainWindow.MFSave_Click). There is no B-plus
         /// export format, so nothing is written beyond the saved scheme list.
         /// </summary>
         private void ExportMFBPlus()

@@ -4,13 +4,13 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Members the ribbon's handlers of MainWindow.3.cs read that no piece declares, written from their calls.
+    /// Members the ribbon's handlers (MainWindow.TTRemoteSupport_Click, MenuEdit_Click, rbMentor_Click and the others) read.
     /// </summary>
     public partial class MainWindow
     {
         /// <summary>
         /// Path of the remote support package (TTRemoteSupport_Click: its MD5 must equal Constants.ReomtezipEncde before
-        /// RemoteSupport.zip beside ij is extracted). No file gives its value.
+        /// RemoteSupport.zip beside ij is extracted). Nothing gives it a value.
         /// </summary>
         string ik;
 
@@ -45,7 +45,7 @@ namespace Pelralix.TradeTiger
 
         /// <summary>
         /// The record of the alpha screen modules (the ignite scanner) the ribbon's scanner and mentor items open and
-        /// leave (MainWindow.3), kept in the program's log.
+        /// leave (MenuEdit_Click, rbMentor_Click), kept in the program's log.
         /// </summary>
         private static class AlphaScreenModuleHelper
         {

@@ -59,8 +59,8 @@ using Pelralix.TradeTiger.PriceAlert;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// The market watch ribbon's Save and Load scrip list handlers, moved unchanged out of MainWindow.58.xaml.cs (which
-    /// stays out of the build): MainWindow.73 wires them to btnSaveScrip and sbtnLoadScrip, and a market watch's save and
+    /// The market watch ribbon's Save and Load scrip list handlers: the ribbon wires them to btnSaveScrip and
+    /// sbtnLoadScrip, and a market watch's save and
     /// load short cuts call them.
     /// </summary>
     public partial class MainWindow : Window

@@ -77,9 +77,8 @@ namespace Pelralix.TradeTiger
     public partial class MainWindow
     {
         /// <summary>
-        /// The market watch context menu's Save Scrip List and Save To File items, moved with SaveScripListForCMW from
-        /// kind-d MainWindow.MWPieces1.41.Other (the names they read that no file held are written in
-        /// MainWindow.Watch.Written.cs; its layout's windows are the dock site's).
+        /// The market watch context menu's Save Scrip List and Save To File items (with SaveScripListForCMW); the layout's
+        /// windows are the dock site's.
         /// </summary>
         private void mnuItemSaveScripList_Click(object sender, RoutedEventArgs e)
         {

@@ -1,4 +1,4 @@
-// Closures of MainWindow.83.xaml.cs written against another version (LogWriter, MarketDepth_frm, GraphWindow, CommScripMaster.PermittedToTrade, IgniteScanner.ConditionCollection/ConditionSet); left out until those build.
+// Closures of MainWindow's tool window and scrip filters, written against another version (LogWriter, MarketDepth_frm, GraphWindow, CommScripMaster.PermittedToTrade, IgniteScanner.ConditionCollection/ConditionSet); not compiled.
 using ActiproSoftware.Windows.Controls.Docking;
 using Microsoft.Windows.Controls.Ribbon;
 using Pelralix.TradeTiger.Chart;

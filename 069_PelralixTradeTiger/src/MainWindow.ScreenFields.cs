@@ -10,7 +10,7 @@ using Pelralix.TradeTiger.MarketWatch;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Main window state that no file declares, written from its callers (MainWindow.9, .10, .11, .12, .21, .43, .54, .58, .69, .71, .72, .75, .aml and .80.Pending).
+    /// Main window state that its handlers and builders read.
     /// </summary>
     public partial class MainWindow
     {
@@ -26,59 +26,59 @@ namespace Pelralix.TradeTiger
         public List<ToolWindow> LstBrowserWndwWithLockUnlock;
 
         /// <summary>
-        /// The message line above the fund transfer and EMF dashboard browsers (MainWindow.10), made anew with each pane.
+        /// The message line above the fund transfer and EMF dashboard browsers (CreateFundTransferWindow, CreateEMFDashBoardWindow), made anew with each pane.
         /// </summary>
         TextBlock hd;
 
         /// <summary>
         /// Set once the "NPS is not available" warning has been shown in a survey run; the survey run clears it
-        /// (MainWindow.21).
+        /// (OpenSurveyLink, NpsSurvey).
         /// </summary>
         bool hr;
 
         /// <summary>
         /// The heatmap built last: CreateHeatMapToolWindow makes a new one on each call, wires it, registers it in the
-        /// feed under its tool window key and hosts it (MainWindow.58).
+        /// feed under its tool window key and hosts it.
         /// </summary>
         NewHitMap hitMap;
 
         /// <summary>
         /// The Ignite risk position dialog opened last (OpenPlan, OpenControlledPlane): made anew and shown modally on
-        /// each call, then read for the plan and position chosen (MainWindow.aml).
+        /// each call, then read for the plan and position chosen.
         /// </summary>
         RiskPositionAnalyzer hl;
 
         /// <summary>
         /// The server's market watch lists, as the last list response gave them (null until one came or when it could not
-        /// be read); each name also becomes a ribbon item (MainWindow.80.Pending, read by MainWindow.11).
+        /// be read); each name also becomes a ribbon item (ProcessLoadScripListResponse, AddServerScripListMenuItem).
         /// </summary>
         ResRetMarketWatch[] hg;
 
         /// <summary>
         /// The chart menu items marked last: chart type (lg), data setting (lh) and period (li); each is unmarked (its
-        /// header set back) before the next is marked (MainWindow.71 WPFChartContextMenuHighLights, MainWindow.72).
+        /// header set back) before the next is marked (WPFChartContextMenuHighLights, WPFChartMenuHighLightType).
         /// </summary>
         MenuItem lg, lh, li;
 
         /// <summary>
-        /// The option calculator pane: made and docked on first opening, found again by its key after (MainWindow.43).
+        /// The option calculator pane: made and docked on first opening, found again by its key after (CreateOptionCalcToolWindow).
         /// </summary>
         ToolWindow jn;
 
         /// <summary>
         /// The currency fundamental watch pane (kl) and the stock view dashboard pane (kn): made and docked on first
-        /// opening, found again by their keys after (MainWindow.54).
+        /// opening, found again by their keys after (CreateCurrFundamentalWatchToolWindow, CreateStockViewToolWindow).
         /// </summary>
         ToolWindow kl, kn;
 
         /// <summary>
-        /// The ribbon item of the Ignite condition set being added to the Ignite menus (MainWindow.75).
+        /// The ribbon item of the Ignite condition set being added to the Ignite menus (LoadScansForAlphaScreen).
         /// </summary>
         RibbonMenuItem jf;
 
         /// <summary>
         /// The folder being listed for saved workspaces or layouts (gp its path, gl the folder), the files found in it,
-        /// and the count behind the "Group : n" headers of the workspace menu items (MainWindow.10, .11, .12).
+        /// and the count behind the "Group : n" headers of the workspace menu items (ListWorkSpaceItemsOnRibbon, RemoveallLayout_Click).
         /// </summary>
         string gp;
         DirectoryInfo gl;
@@ -86,7 +86,7 @@ namespace Pelralix.TradeTiger
         int gn;
 
         /// <summary>
-        /// The hidden grid that holds the chart colour pickers, built on the UI thread at start (MainWindow.69).
+        /// The hidden grid that holds the chart colour pickers, built on the UI thread at start (CreateGraphToolWindow).
         /// </summary>
         Grid xvisiblityGrid;
     }

@@ -11,14 +11,13 @@ using Pelralix.PridaNia.Global.DFT;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Members the scrip list menus (MainWindow.Watch.11.cs: CreateLoadRemoveScripList, which the start calls, and the
-    /// menu builders it calls) read that no piece declares, written from their calls.
+    /// Members the scrip list menus (CreateLoadRemoveScripList, which the start calls, and the menu builders it calls) read.
     /// </summary>
     public partial class MainWindow
     {
         /// <summary>
         /// The count appended to the names of the generated menu items so each Name is distinct; each builder advances it
-        /// after creating an item (MainWindow.Watch.11, .12).
+        /// after creating an item (CreateMnuItemforScripList, AddScripListMenuItem and the other menu builders).
         /// </summary>
         int gm;
 

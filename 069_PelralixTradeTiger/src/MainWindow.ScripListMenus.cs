@@ -18,8 +18,8 @@ using System.Windows.Threading;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// The scrip list menus of the market watch ribbon (load, remove, server and bull/bear lists), moved unchanged out of
-    /// MainWindow.11.xaml.cs (which stays out of the build): the start builds them through CreateLoadRemoveScripList.
+    /// The scrip list menus of the market watch ribbon (load, remove, server and bull/bear lists): the start builds them
+    /// through CreateLoadRemoveScripList.
     /// </summary>
     public partial class MainWindow : Window
     {

@@ -3,8 +3,8 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Members the ribbon's View and Tools handlers (MainWindow.5.xaml.cs) read that no piece declares, written from
-    /// their calls.
+    /// Members the ribbon's View and Tools handlers (MainWindow.Contract_Click, ToolsScanner_Click, TopTraded_Click and
+    /// the others) read.
     /// </summary>
     public partial class MainWindow
     {
@@ -30,7 +30,7 @@ namespace Pelralix.TradeTiger
 
         /// <summary>
         /// Opens the market watch tool window of the key (the Tools group's "Select Watch List.." selector): brings up
-        /// the docked tool window of that key; no file holds the selector's content, so none is created.
+        /// the docked tool window of that key; the selector has no content, so none is created.
         /// </summary>
         private void OpenMarketWatchWindow(string toolWndKey, string layoutName, bool isRestore, bool isFocus)
         {
@@ -38,8 +38,8 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// The watch-list selector that the Top Traded, Best 20, Worst 20 and One Click Filters items load. No file
-        /// holds that screen, so none is open (null): the items then load nothing.
+        /// The watch-list selector that the Top Traded, Best 20, Worst 20 and One Click Filters items load. The program
+        /// has no such screen, so none is open (null): the items then load nothing.
         /// </summary>
         public WatchListSelector SelectWatchListWindow
         {
@@ -49,7 +49,7 @@ namespace Pelralix.TradeTiger
 
     /// <summary>
     /// The watch-list selector of the Tools group as the ribbon's items call it (MainWindow.SelectWatchListWindow).
-    /// No file holds its lists or their request, so it loads nothing.
+    /// It has no lists or request, so it loads nothing.
     /// </summary>
     public sealed class WatchListSelector
     {
@@ -64,7 +64,7 @@ namespace Pelralix.TradeTiger
         }
     }
 
-    /// <summary>Keys and titles of the windows the ribbon's View and Tools handlers open (MainWindow.5.xaml.cs).</summary>
+    /// <summary>Keys and titles of the windows the ribbon's View and Tools handlers open (MainWindow.Contract_Click, ToolsScanner_Click ...).</summary>
     public static class GlobalFieldNames
     {
         /// <summary>Title of the scrip contract specification page.</summary>
@@ -77,14 +77,14 @@ namespace Pelralix.TradeTiger
         public const string BulkOrderWindow = Pelralix.TradeTiger.Order.LocalConstants.BULK_ORDER_REFERENCE_HEADER;
     }
 
-    /// <summary>The values of the logged-in user's session that the scrip margin item (MainWindow.5, ScripMargin) reads.</summary>
+    /// <summary>The values of the logged-in user's session that the scrip margin item (MainWindow.ScripMargin) reads.</summary>
     public static class MyValues
     {
         /// <summary>The session's values.</summary>
         public static class MyValue
         {
             /// <summary>
-            /// How many MFO login customers the customer ID has. No file holds that list, so none (0): a broker or
+            /// How many MFO login customers the customer ID has. That list is not kept, so none (0): a broker or
             /// branch user then gets the no-customer warning, as the check asks.
             /// </summary>
             public static int CountMFOLoginCustomers(string customerId)

@@ -7,8 +7,7 @@ using Pelralix.TradeTiger.MenuContainer;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// The main window's state that many of its pieces share (moved here from MainWindow.xaml.cs,
-    /// MainWindow.60.xaml.cs and MainWindow.73.xaml.cs, which wait for the screens of other parts).
+    /// The main window's state that many of its members share.
     /// </summary>
     public partial class MainWindow
     {

@@ -3,10 +3,10 @@ namespace Pelralix.TradeTiger
     public partial class MainWindow
     {
         /// <summary>
-        /// The panel names, message texts and option-chain action names that the keyboard shortcuts (.59) compare
-        /// and show where Constants holds no name of the same meaning: no file gives their texts, so each is valued
-        /// by its own name, as Global's Constants.12 values the names it holds. OptionChainDepthAction is the action
-        /// that the client's option-chain handler (TradeTigerClient.44) opens a depth for.
+        /// The panel names, message texts and option-chain action names that the keyboard shortcuts (MainWindow_PreviewKeyDown) compare
+        /// and show where Constants holds no name of the same meaning: each is valued by its own name, as Global's Constants
+        /// values the names it holds. OptionChainDepthAction is the action that the option chain's hot key
+        /// (UCOptionChainCntrl.ExecuteHotKey) opens a depth for.
         /// </summary>
         private static class Strings
         {
@@ -27,7 +27,7 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// The scrip search list that Ctrl+L and the Search shortcut (.59) close and open: the smart search window, which
+        /// The scrip search list that Ctrl+L and the Search shortcut (MainWindow_PreviewKeyDown) close and open: the smart search window, which
         /// the log-in opens (StartSession) and so loads.
         /// </summary>
         private System.Windows.Window ComboLbxScripList
@@ -84,7 +84,7 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// The titles of the Daring Info Kit and Derivative Digest links (.60): no file gives their texts, so each is
+        /// The titles of the Daring Info Kit and Derivative Digest links (DaringInfoKit_Click, DerivativeDigest_Click): each is
         /// valued by its own name.
         /// </summary>
         private static class StrRes

@@ -17,9 +17,8 @@ using Pelralix.TradeTiger.TickQuery;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// The screens and moves that the keyboard shortcuts (MainWindow_PreviewKeyDown, MainWindow.Keys.6) and the handlers
-    /// moved beside them (MainWindow.Keys.6.Handlers) call and no file holds, written from their calls: each opens the
-    /// screen through the built opener of that screen, or acts on the windows of dockSiteMain.
+    /// The screens and moves that the keyboard shortcuts (MainWindow_PreviewKeyDown) and the handlers beside them call:
+    /// each opens the screen through the compiled opener of that screen, or acts on the windows of dockSiteMain.
     /// </summary>
     public partial class MainWindow
     {
@@ -157,7 +156,7 @@ namespace Pelralix.TradeTiger
             });
         }
 
-        /// <summary>The peer comparison: no file holds such a screen, so, as SOFundamentals_Click, the key opens nothing.</summary>
+        /// <summary>The peer comparison: the program has no such screen, so, as SOFundamentals_Click, the key opens nothing.</summary>
         private void PeerComparison_Click(object sender, RoutedEventArgs e)
         {
         }

@@ -3,7 +3,7 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// The notice that the snapshot-to-Excel menu items (MainWindow.42) show once a workbook is chosen, before the
+    /// The notice that the snapshot-to-Excel menu items (mnuItemNewSnap_Click and the other snap items) show once a workbook is chosen, before the
     /// queued SnapToExcel opens it in Excel.
     /// </summary>
     internal static class ShowNDWindow

@@ -18,8 +18,7 @@ using Pelralix.TradeTiger.Tools;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Members the constructor piece (MainWindow.xaml.cs) and the start-up piece (MainWindow.2.xaml.cs) read that no
-    /// piece declares, written from their calls.
+    /// Members the main window's constructor and start-up (Window_Loaded, MainWindow_ContentRendered) read.
     /// </summary>
     public partial class MainWindow
     {
@@ -51,8 +50,8 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// Begins the research calls' push link (SignalR). No file holds a SignalR client (the tradehunter calls'
-        /// LinkProxyServicesToKWS stands in none), so there is no link to begin.
+        /// Begins the research calls' push link (SignalR). The program has no SignalR client (nothing declares the
+        /// tradehunter calls' LinkProxyServicesToKWS), so there is no link to begin.
         /// </summary>
         internal void ShapedBeginSignalR()
         {
@@ -96,8 +95,8 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// Whether the report named in the search is checked, so that it opens without the unlock prompt. No file
-        /// holds that check, so it stays unpassed and the report tool's title request asks to unlock first.
+        /// Whether the report named in the search is checked, so that it opens without the unlock prompt. Nothing
+        /// makes that check, so it stays unpassed and the report tool's title request asks to unlock first.
         /// </summary>
         internal bool IsSearchReportNameChecked()
         {

@@ -14,13 +14,11 @@ using Pelralix.TradeTiger.MessageBoard;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Members the constructor piece (MainWindow.xaml.cs) and the start-up piece (MainWindow.2.xaml.cs) read that no
-    /// piece declares, written from their calls (moved here unchanged from MainWindow.Start.cs, whose
-    /// LaunchApplication waits for TradeTigerClient.InitApp).
+    /// Members the main window's constructor and start-up (Window_Loaded, MainWindow_ContentRendered) read.
     /// </summary>
     public partial class MainWindow
     {
-        /// <summary>The title bar's parts, which the start-up piece finds by name in titleBarControl's template.</summary>
+        /// <summary>The title bar's parts, which the start-up finds by name in titleBarControl's template.</summary>
         Image imLogoImage;
         TextBlock lbLoginTime, lbLoginDateTime;
         Button btnClose, btnMinimize, btnRestore, btnMaximize;

@@ -8,8 +8,8 @@ namespace Pelralix.TradeTiger
     using System.Windows.Threading;
     using Global;
     /// <summary>
-    /// UpdateStatusBar, moved unchanged out of MainWindow.2.cs (left out), which CRawClient's callbacks and the client
-    /// call; it waits with MainWindow.Start.cs, which holds the OnUpdateStatusBar it queues.
+    /// UpdateStatusBar, which CRawClient's callbacks and the client call; it is not compiled, as the OnUpdateStatusBar it
+    /// queues is not.
     /// </summary>
     public partial class MainWindow
     {

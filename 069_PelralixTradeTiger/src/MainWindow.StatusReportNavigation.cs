@@ -7,7 +7,7 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Members that the report-by-status and tools ribbon handlers of MainWindow.16 (RC*/RD*/RCom*/RCur*_Click,
+    /// Members that the report-by-status and tools ribbon handlers (MainWindow.RC*/RD*/RCom*/RCur*_Click,
     /// ToolsRelativeStrength_Click) read.
     /// </summary>
     public partial class MainWindow

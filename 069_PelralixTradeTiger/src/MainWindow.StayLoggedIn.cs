@@ -5,7 +5,7 @@ using Pelralix.TradeTiger.Login;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// The saved sign-in's oldest supported version (MainWindow.19: with 2.0, a saved 1.9 is reset, 2.0 and 2.1 kept).
+    /// The saved sign-in's oldest supported version (MainWindow.IsStayLoggedIn: with 2.0, a saved 1.9 is reset, 2.0 and 2.1 kept).
     /// </summary>
     internal static class AutoBackupConstants
     {
@@ -14,7 +14,7 @@ namespace Pelralix.TradeTiger
 
     /// <summary>
     /// The auto-backup file and folders under the application data folder that a stay-signed-in clear deletes;
-    /// no file gives their names, so each is valued by its own name.
+    /// each is valued by its own name.
     /// </summary>
     internal static class HookUp
     {
@@ -24,7 +24,7 @@ namespace Pelralix.TradeTiger
     }
 
     /// <summary>
-    /// The stay-signed-in requests and server check of the reconnect path (MainWindow.19).
+    /// The stay-signed-in requests and server check of the reconnect path (MainWindow.SendStayLoggedInRequest, ReconnectTradeServer).
     /// </summary>
     internal static class StayLoginHelper
     {

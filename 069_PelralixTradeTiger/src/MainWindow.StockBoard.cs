@@ -26,7 +26,7 @@ using A;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// The stock board's tool window (the stock view's list panel), moved out of the kind-d MainWindow.54.Other: the
+    /// The stock board's tool window (the stock view's list panel): the
     /// client's obfuscated XC, which makes the board before the pane shows it, is its InitSetViewDashBoard.
     /// </summary>
     public partial class MainWindow : Window

@@ -15,15 +15,14 @@ using Pelralix.TradeTiger.StrategySetting;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// The strategy watch's and strategy monitor's hook-ups to the strategy setting screen, moved out of kind-d pieces:
-    /// the strategy block of MainWindow.48's InitializeContextMenuEvents (the context menu's items, the piece's next
-    /// call being InitializeContextMenuEventsForStrategyMarketWatch, which no file held), the watch's handlers of
-    /// MainWindow.65 that CreateBlankStgyMktWatchWindow hooks (NewStrategyMarketWatch hooks them the same way; the names
-    /// they read that no file holds are the ribbon's: execute_F4_2 the menu's CreateStrategySettingForm, execute_F7 the
+    /// The strategy watch's and strategy monitor's hook-ups to the strategy setting screen: the strategy block of
+    /// MainWindow.InitializeContextMenuEvents (the context menu's items, then InitializeContextMenuEventsForStrategyMarketWatch),
+    /// the watch's handlers that NewStrategyMarketWatch hooks (the names they read are the ribbon's: execute_F4_2 the menu's
+    /// CreateStrategySettingForm, execute_F7 the
     /// strategy monitor's DisplayStgyMonitor, execute_ctl_F4_1 the load's CreateAndAddToolWindow_LoadStrategyMarketWatchScrip,
     /// execute_CTRL_F3 the save's OpenBestRateBuySell, AddCombitionation the menu's CreateStrategyCombinationForm, the
     /// session's FillMode/RemoveScrips the feed's AddRemoveScripsInStgyMarketWatch/SubscribeUnsubscribeScrip, GetFileTitle
-    /// Path.GetFileNameWithoutExtension, the dynamic message the window's resource of that key) and MainWindow.66's edit
+    /// Path.GetFileNameWithoutExtension, the dynamic message the window's resource of that key) and the edit
     /// of a monitored strategy (its tool window the settings one, its form filled by EditStrategy).
     /// </summary>
     public partial class MainWindow

@@ -9,13 +9,13 @@ using Pelralix.TradeTiger.StrategySetting;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Members of MainWindow that the strategy and advance option chain ribbon handlers (MainWindow.67, MainWindow.68)
+    /// Members of MainWindow that the strategy and advance option chain ribbon handlers (MainWindow.NewStgyMarketWatch_Click, PortfolioGreekWatch_Click, LoadStgyScrip_Click ...)
     /// use: the openers of their screens in the dock site, as the built Create*ToolWindow openers open theirs.
     /// </summary>
     public partial class MainWindow
     {
         /// <summary>
-        /// Whether the portfolio greeks watch is opened from a report (TradeTigerClient.53) rather than from the ribbon
+        /// Whether the portfolio greeks watch is opened from a report (TradeTigerClient.WatchDataRequest) rather than from the ribbon
         /// (PortfolioGreekWatch_Click).
         /// </summary>
         internal bool PortFolioWatchfromReport;
@@ -68,7 +68,7 @@ namespace Pelralix.TradeTiger
         /// A new strategy watch under key (NewStgyMarketWatch_Click): kept in the feed's strategy watch collection, made
         /// the last focused one and docked; the next watch takes the next index. Its events (removed and added pairs, its
         /// saved list, the keys F3, Ctrl+F3, F4, Ctrl+F4 and F7) and its grid's context menu are hooked to the main
-        /// window's handlers as the first commit's CreateBlankStgyMktWatchWindow hooks them.
+        /// window's handlers as CreateBlankStgyMktWatchWindow hooks them.
         /// </summary>
         private StrategyMarketWatchControl NewStrategyMarketWatch(string key, bool isColumnVisibilitySet)
         {
@@ -108,7 +108,7 @@ namespace Pelralix.TradeTiger
         /// their lookups are loaded from the feed's (PortFolioGreeksWatchControl.LoadScrip) before the watch is made; its
         /// add of scrips, its added scrips and its loaded lists are hooked to the main window's handlers (as
         /// InstantiatePortFolioGreekWatch hooks them); it is the main window's portfolio watch, kept in the feed's
-        /// portfolio greeks watch collection under its key (as the first commit's CreateBlankPortFolioGreeksWatchWindow
+        /// portfolio greeks watch collection under its key (as CreateBlankPortFolioGreeksWatchWindow
         /// keeps it), the last focused one, and docked; the next watch takes the next index.
         /// </summary>
         private PortFolioGreeksWatchControl CreateBlankPortFwatchWindow(string key, bool isColumnVisibilitySet)

@@ -2,8 +2,7 @@ namespace Pelralix.TradeTiger
 {
     /// <summary>
     /// Members of MainWindow that the status-bar clock (UpdateTime) the thread monitor button (ThreadMonitorBtn_Click) and the
-    /// remove-all-layouts item (RemoveallLayout_Click) use, kept apart from the left-out
-    /// MainWindow.xaml.cs.
+    /// remove-all-layouts item (RemoveallLayout_Click) use.
     /// </summary>
     public partial class MainWindow
     {

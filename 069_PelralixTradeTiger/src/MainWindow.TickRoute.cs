@@ -9,7 +9,7 @@ namespace Pelralix.TradeTiger
     {
         /// <summary>
         /// The screens the broadcast hands each tick to when they are open: the scrip build-up, the price watch
-        /// expander, the aggregate open interest and the advance/decline panel. No file holds or opens these screens,
+        /// expander, the aggregate open interest and the advance/decline panel. The program holds no such screens,
         /// so each slot is late-bound and stays null, and the broadcast passes them by.
         /// </summary>
         internal dynamic ucScripToBuildUpControl, expanderContrlPriceWatch, UcAggregateOI, ucAdvanceDeclineControl;

@@ -5,8 +5,8 @@ using System.Windows.Input;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Members the title bar's handlers (MainWindow.3.xaml.cs: TitleBar_MouseLeftButtonDown, btnMaximize_Click,
-    /// btnRestore_Click, wired by InitializeTitleBar) read that no piece declares, written from their calls.
+    /// Members the title bar's handlers (MainWindow.TitleBar_MouseLeftButtonDown, btnMaximize_Click,
+    /// btnRestore_Click, wired by InitializeTitleBar) read.
     /// </summary>
     public partial class MainWindow
     {

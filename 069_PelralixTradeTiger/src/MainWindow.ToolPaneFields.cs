@@ -4,7 +4,7 @@ using DevExpress.Xpf.Core;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Main window state that no file declares, written from its callers (MainWindow.56 and .57). Obfuscated names are kept
+    /// Main window state that the TradeHunter and XLT window builders read (SC, TC, CreateXltOptCallGenerationWindow ...). Obfuscated names are kept
     /// as the callers read them; each is assigned by its Create* method before use.
     /// </summary>
     public partial class MainWindow
@@ -77,12 +77,12 @@ namespace Pelralix.TradeTiger
         ToolWindow kz;
 
         /// <summary>
-        /// The pane made by MainWindow.57's SC.
+        /// The pane made by MainWindow.SC.
         /// </summary>
         ToolWindow la;
 
         /// <summary>
-        /// The pane made by MainWindow.57's TC.
+        /// The pane made by MainWindow.TC.
         /// </summary>
         ToolWindow lb;
 
@@ -102,7 +102,7 @@ namespace Pelralix.TradeTiger
         ToolWindow le;
 
         /// <summary>
-        /// The Xlt option call generation window (CreateXltOptCallGenerationWindow); cleared when it closes (MainWindow.76's als).
+        /// The Xlt option call generation window (CreateXltOptCallGenerationWindow); cleared when it closes (MainWindow.als).
         /// </summary>
         DXWindow lf;
     }

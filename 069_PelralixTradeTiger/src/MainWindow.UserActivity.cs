@@ -11,7 +11,7 @@ namespace Pelralix.TradeTiger
     {
         /// <summary>
         /// Records that the module named by key was opened (isOpen) or closed from owner, and returns whether it was
-        /// recorded. No file gives the web request this update goes out in, so it is written to the debug log and the
+        /// recorded. There is no web request for this update, so it is written to the debug log and the
         /// result is true; the callers keep the result and read nothing from it.
         /// </summary>
         public bool UpdateUserActivity(Window owner, string key, bool isOpen)

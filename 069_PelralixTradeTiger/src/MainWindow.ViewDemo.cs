@@ -6,7 +6,7 @@ namespace Pelralix.TradeTiger
     public partial class MainWindow
     {
         /// <summary>
-        /// The snap help menu's view-demo item (MainWindow.73's mniViewDemo): opens the demo page, as the research tab's demo
+        /// The snap help menu's view-demo item (mniViewDemo): opens the demo page, as the research tab's demo
         /// button (rbtnDemo_Click) does.
         /// </summary>
         private void mnuViewDemo_Click(object sender, RoutedEventArgs e)

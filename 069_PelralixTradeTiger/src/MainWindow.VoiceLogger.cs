@@ -3,9 +3,9 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Members the voice logger's menu handlers (MainWindow.3.xaml.cs: RbnMnuItmNSEBSE_Click, RbnmnuItmVoiceLogger*_Click,
-    /// RbnmnuItmNSEFO_Click ... RbnmnuItmMCXCURR_Click, which the ribbon names in MainWindow.73) read that no piece
-    /// declares, written from their calls. The voice log's rows come back as admin report packets of the trading server
+    /// Members the voice logger's menu handlers (MainWindow.RbnMnuItmNSEBSE_Click, RbnmnuItmVoiceLogger*_Click,
+    /// RbnmnuItmNSEFO_Click ... RbnmnuItmMCXCURR_Click, which the ribbon names) read. The voice log's rows come back
+    /// as admin report packets of the trading server
     /// (NCTExchange: while IsVoiceLoggerClick is set they go to the voice logger's writer).
     /// </summary>
     public partial class MainWindow

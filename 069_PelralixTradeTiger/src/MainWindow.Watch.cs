@@ -42,7 +42,7 @@ namespace Pelralix.TradeTiger
     using Pelralix.TradeTiger.Login;
 
     /// <summary>
-    /// Market watch openers of the main window moved unchanged out of MainWindow.3.cs (which stays out of the build): the
+    /// Market watch openers of the main window: the
     /// start, the scrip list menus and the ribbon open their market watches through them.
     /// </summary>
     public partial class MainWindow : Window

@@ -1,4 +1,4 @@
-// Closures of MainWindow.7.cs written against another version (TerminalContext, MarketWatchControl, ConditionCollection, GenResearchData, Tick.ExchangeInstrumentID/GetTerminologyName, HandleWindowRequest); left out until those build.
+// Closures of MainWindow's option and scrip filters, written against another version (TerminalContext, MarketWatchControl, ConditionCollection, GenResearchData, Tick.ExchangeInstrumentID/GetTerminologyName, HandleWindowRequest); not compiled.
 using A;
 using ActiproSoftware.Windows.Controls.Docking;
 using DevExpress.Xpf.Grid;

@@ -7,10 +7,9 @@ using Pelralix.TradeTiger.MarketWatch;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Members that the add-scrip pane's opener (CreateAddScripToolWindow, MainWindow.Watch.2.cs), its picks' handler
-    /// (TradeTigerClient.AddScripControl_OnAddScrip), the ribbon's Save and Load scrip list handlers (MainWindow.Watch.58.cs)
-    /// and the context menu's Save Scrip List and Save To File (MainWindow.41: SaveScripListForCMW) read and that no piece
-    /// declares, written from their calls.
+    /// Members that the add-scrip pane's opener (CreateAddScripToolWindow), its picks' handler
+    /// (TradeTigerClient.AddScripControl_OnAddScrip), the ribbon's Save and Load scrip list handlers and the context
+    /// menu's Save Scrip List and Save To File (SaveScripListForCMW) read.
     /// </summary>
     public partial class MainWindow
     {
@@ -54,7 +53,7 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// The texts SaveScripListForCMW compares and logs: no file gives them, so they hold their own names, but the
+        /// The texts SaveScripListForCMW compares and logs: they hold their own names, but the
         /// scrip list menus' two entries, Load and Remove (as CreateLoadRemoveScripList makes them for each list).
         /// </summary>
         private static class CommonStrings

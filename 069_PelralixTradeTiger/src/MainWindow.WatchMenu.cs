@@ -14,9 +14,9 @@ using Pelralix.TradeTiger.Tools;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Members that the market watch's context menu reads and no piece declares, written from their calls: its opening
-    /// (cmMarketWatch_IsVisibleChanged, MainWindow.49), Add To Chart Book, Add To MW and Rename (MainWindow.48) and the MF
-    /// watch's Hide/UnHide (MainWindow.43).
+    /// Members that the market watch's context menu reads: its opening (cmMarketWatch_IsVisibleChanged), Add To Chart
+    /// Book, Add To MW and Rename (mnuItemAddToChartBook_Click, mnuItemAddToMW_Click, mnuItemRenameGMW_Click) and the MF
+    /// watch's Hide/UnHide (mnuItemMFHideUnHide_Click).
     /// </summary>
     public partial class MainWindow
     {
@@ -73,8 +73,8 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// The last step of the menu's opening for a scrip. No file tells what it shows: the dock caption's split button
-        /// its name gives is held by no screen, so nothing is done.
+        /// The last step of the menu's opening for a scrip. No screen holds the dock caption's split button its name
+        /// gives, so nothing is done.
         /// </summary>
         private void DockCaptionCollapseSplitButtonForNetrtionWFM(string symbol)
         {

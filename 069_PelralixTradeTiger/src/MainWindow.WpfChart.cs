@@ -5,7 +5,7 @@ using Pelralix.TradeTiger.Chart;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Members the chart tab's handlers in MainWindow.70 and .72 read that no piece declares, written from their calls.
+    /// Members the chart tab's handlers (MainWindow.mnuWPFChartFormatIndicator_Click, mnuWPFChartSave_Click and the others) read.
     /// </summary>
     public partial class MainWindow
     {

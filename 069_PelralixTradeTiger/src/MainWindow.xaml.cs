@@ -155,9 +155,9 @@ namespace Pelralix.TradeTiger
                 lblVersion.Content = Constants.tradetigerVersion.ToString();
                 dockSiteMain.WindowClosing += new EventHandler<DockingWindowEventArgs>(dockManager_WindowClosing);
                 // The market watch menus' items, and through InitializeContextMenuEventsForStrategyMarketWatch the
-                // strategy watch's (MainWindow.48; nothing in the first commit calls it, so it is called once here).
+                // strategy watch's (InitializeContextMenuEvents; nothing else calls it, so it is called once here).
                 InitializeContextMenuEvents();
-                // The ribbon items' copies on the quick access toolbar (MainWindow.73 attaches Ribbon_Clone to each item's clone
+                // The ribbon items' copies on the quick access toolbar (Ribbon_Clone handles each item's clone
                 // event, which bubbles to the ribbon).
                 ribbonMain.AddHandler(Microsoft.Windows.Controls.Ribbon.RibbonQuickAccessToolBar.CloneEvent, new Microsoft.Windows.Controls.Ribbon.RibbonQuickAccessToolBarCloneEventHandler(Ribbon_Clone));
                 // Reference and WPFParent point to this window only from here on. Code run earlier

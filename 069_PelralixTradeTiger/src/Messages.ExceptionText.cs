@@ -5,7 +5,7 @@ namespace Pelralix.TradeTiger
 {
     public static partial class Messages
     {
-        /// <summary>The text of an exception for the log (032 NewsController's catch blocks): the program's full exception text.</summary>
+        /// <summary>The text of an exception for the log (NewsController's catch blocks): the program's full exception text.</summary>
         public static string cGetErrorMessage(Exception ex)
         {
             return ex.GetFullException();

@@ -2,7 +2,7 @@ namespace Pelralix.TradeTiger
 {
     /// <summary>
     /// The main window's messages: the titles and notices its ribbon handlers show and the texts of its status
-    /// bar. No file gives their texts, so each holds its own name (as Global.Constants' messages such as
+    /// bar. Each holds its own name (as Global.Constants' messages such as
     /// COLOR_GREEN do); constants, since the video tool handler switches on them.
     /// </summary>
     public static partial class Messages
@@ -41,7 +41,7 @@ namespace Pelralix.TradeTiger
         public const string WELCOME_TITLE = "WELCOME_TITLE";
         public const string ZTI_TOOL = "ZTI_TOOL";
 
-        /// <summary>The status bar's exchange clock (MainWindow.6's exchange time shows in this format).</summary>
+        /// <summary>The status bar's exchange clock (the exchange time shows in this format).</summary>
         public const string DATE_TIME_FORMAT_UH_MM_SS = "HH:mm:ss";
 
         /// <summary>The status bar's second exchange clock, in the same format.</summary>

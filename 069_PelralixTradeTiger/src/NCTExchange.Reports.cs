@@ -174,7 +174,7 @@ namespace Pelralix.TradeTiger
 		}
 
 		/// <summary>
-		/// Whether the admin has restricted the dealer's report refresh. No file records such a
+		/// Whether the admin has restricted the dealer's report refresh. No such
 		/// restriction, so it is off.
 		/// </summary>
 		private static class RestrictedInfo

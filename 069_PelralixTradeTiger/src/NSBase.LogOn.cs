@@ -4,7 +4,7 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// The window helper the ribbon's MF items read (MainWindow.8.xaml.cs, MFAddScheme_Click).
+    /// The window helper the ribbon's MF items read (MainWindow.MFAddScheme_Click).
     /// </summary>
     internal static class NSBase
     {

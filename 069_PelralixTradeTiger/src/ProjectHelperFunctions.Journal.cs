@@ -2,7 +2,7 @@ namespace Pelralix.TradeTiger
 {
     /// <summary>
     /// The helper the research ribbon's Generate Calls button (MainWindow.Method.Research ToolsGenerateCalls_Click)
-    /// loads the research selection centre through, written from that call.
+    /// loads the research selection centre through.
     /// </summary>
     internal static partial class ProjectHelperFunctions
     {

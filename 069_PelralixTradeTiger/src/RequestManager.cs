@@ -8,13 +8,13 @@ namespace Pelralix.TradeTiger
     {
         public static RequestManager Reference { get; } = new RequestManager();
 
-        /// <summary>The restriction value of the module; no file gives one, so none (empty).</summary>
+        /// <summary>The restriction value of the module; none is set, so none (empty).</summary>
         public string GetModuleRestrictValue(string module)
         {
             return string.Empty;
         }
 
-        /// <summary>The user's right to the module; no file grants it, so it is refused (false).</summary>
+        /// <summary>The user's right to the module; it is never granted, so it is refused (false).</summary>
         public bool GetHasRight(string module, bool defaultValue)
         {
             return false;

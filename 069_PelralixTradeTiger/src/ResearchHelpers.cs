@@ -8,7 +8,7 @@ namespace Pelralix.TradeTiger
     {
         /// <summary>
         /// Readies the stock ideas panel for the ribbon tab it is opened from (the research tab or the investor tab).
-        /// No file says which of the panel's tabs a ribbon tab shows; the idea type the opener is given selects it
+        /// A ribbon tab is mapped to none of the panel's tabs; the idea type the opener is given selects it
         /// (UCStockIdeas.SetSelectedTab), so this selects none.
         /// </summary>
         internal static void StockIdeaGetTabItem(UCStockIdeas stockIdeas, RibbonTab selectedTab)
@@ -19,7 +19,7 @@ namespace Pelralix.TradeTiger
     /// <summary>The helpers MainWindow.ToolsRschLegendsSettings_Click reads a ribbon button's tag through.</summary>
     internal static class TradeObjectHelper
     {
-        /// <summary>The common form of a ribbon button's tag: the tag itself (no file gives another form).</summary>
+        /// <summary>The common form of a ribbon button's tag: the tag itself.</summary>
         internal static object ToCommonType(object value)
         {
             return value;

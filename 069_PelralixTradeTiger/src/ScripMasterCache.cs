@@ -6,7 +6,7 @@ using Pelralix.TradeTiger.TraderLibrary;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// The scrip masters of the feed exchanges, written from its callers: the feed log-on (TradeTigerClient.FeedServerLoggedOn)
+    /// The scrip masters of the feed exchanges: the feed log-on (TradeTigerClient.FeedServerLoggedOn)
     /// downloads them when the scrip master file is missing and loads the saved copies otherwise; the smart search reads a
     /// scrip of them (GetScrip).
     /// </summary>

@@ -5,7 +5,7 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// The feed requests of the MF watch's scheme handlers (MainWindow.LogOn.2.cs: schemes added, schemes removed),
+    /// The feed requests of the MF watch's scheme handlers (MainWindow.tradeTigerMFMarketWatch_OnMultipleScripAdded, tradeTigerMFMarketWatch_OnMultipleScripRemoved),
     /// handed on to the feed's own subscription request (FeedServerExchanges.SubscribeUnsubscribeScrip).
     /// </summary>
     internal sealed class TTApplicationService

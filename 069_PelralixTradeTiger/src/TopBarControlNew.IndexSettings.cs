@@ -7,7 +7,7 @@ namespace Pelralix.TradeTiger
     public partial class TopBarControlNew
     {
         /// <summary>
-        /// The window that holds the bar, written from its callers (btnAlwaysOnTop_Click, btnReset_Click,
+        /// The window that holds the bar, for its callers (btnAlwaysOnTop_Click, btnReset_Click,
         /// btnEdit_Click): the bar is a window of its own (TopBarWindow), so it is the bar itself.
         /// </summary>
         internal Window GetDefferedParentWindow()
@@ -17,7 +17,7 @@ namespace Pelralix.TradeTiger
     }
 
     /// <summary>
-    /// The feed requests of the bar's indices, written from TopBarControlNew.btnReset_Click ("Unsubscribe, write the XML,
+    /// The feed requests of the bar's indices, as TopBarControlNew.btnReset_Click makes them ("Unsubscribe, write the XML,
     /// then subscribe again").
     /// </summary>
     internal static class GenericOperations
@@ -34,7 +34,7 @@ namespace Pelralix.TradeTiger
     }
 
     /// <summary>
-    /// The bar's indices setting, written from TopBarControlNew.btnEdit_Click ("Edit Indices"): the bar's settings window
+    /// The bar's indices setting, opened by TopBarControlNew.btnEdit_Click ("Edit Indices"): the bar's settings window
     /// (TopBarSettingWnd) shown as a dialog owned by the given window, as TradeTigerClient's EditTopBar shows it.
     /// </summary>
     internal class IndicesSetting

@@ -3,13 +3,13 @@ using System.Collections.ObjectModel;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// The indices shown in the top bar, written from their callers (TopBarControlNew, TopBarSettingWnd,
-    /// TradeTigerClient.6 and .8, MainWindow.2, FeedServerExchanges.5).
+    /// The indices shown in the top bar, read by TopBarControlNew, TopBarSettingWnd, TradeTigerClient.DeSerializeIndexWindow
+    /// and CloseOwnedWindows, the main window's start-up and FeedServerExchanges' tick handlers.
     /// </summary>
     public static class TopBarData
     {
         /// <summary>
-        /// The indices in the bar, in display order: TradeTigerClient.6 replaces it with the list read back from the
+        /// The indices in the bar, in display order: TradeTigerClient.DeSerializeIndexWindow replaces it with the list read back from the
         /// saved file; TopBarControlNew adds, inserts and clears items as the user edits the bar.
         /// </summary>
         public static ObservableCollection<IIndices> lstMarketIndex = new ObservableCollection<IIndices>();

@@ -9,7 +9,7 @@ namespace Pelralix.TradeTiger
     public partial class TopBarSettingWnd
     {
         /// <summary>
-        /// The top bar's user settings, written from TopBarSettingWnd (ApplyTopBarIndices, btnReplaceScrip_Click,
+        /// The top bar's user settings, read by TopBarSettingWnd (ApplyTopBarIndices, btnReplaceScrip_Click,
         /// Window_Closing): the configured indices are saved and the bar's settings kept.
         /// </summary>
         private TopBarUserSetting ObjUserSetting
@@ -18,7 +18,7 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// The contracts the settings window offers for a currency index, written from
+        /// The contracts the settings window offers for a currency index, read by
         /// TopBarSettingWnd.UpdateTopBarIndicesList (UsdInrContractExpiry: the USDINR contracts; none until filled).
         /// </summary>
         private TopBarUtility ObjUtility
@@ -38,7 +38,7 @@ namespace Pelralix.TradeTiger
     }
 
     /// <summary>
-    /// The top bar's handler, written from TopBarSettingWnd (ApplyTopBarIndices, btnReplaceScrip_Click, Window_Closing,
+    /// The top bar's handler, used by TopBarSettingWnd (ApplyTopBarIndices, btnReplaceScrip_Click, Window_Closing,
     /// SelectScrip): the live feed of the bar's indices (the feed's own subscription,
     /// FeedServerExchanges.SubscribeUnsubscribeScrip, for the TopBar module), the bar's tap data, and the add-scrip
     /// window the settings window picks a scrip from (TradeTigerClient.AddScripWindow, opened as the market watch

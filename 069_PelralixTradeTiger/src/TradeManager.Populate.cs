@@ -5,7 +5,7 @@ namespace Pelralix.TradeTiger
 {
     /// <summary>
     /// The trade state the order window keeps across orders (PopulateOrder): the last order price of each
-    /// exchange. Written from PopulateOrder's calls.
+    /// exchange.
     /// </summary>
     public sealed class TradeManager
     {

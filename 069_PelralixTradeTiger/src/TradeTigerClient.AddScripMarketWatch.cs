@@ -7,9 +7,9 @@ namespace Pelralix.TradeTiger
     {
         /// <summary>
         /// The add scrip pane's picks (its OnAddScrip, hooked where CreateAddScripToolWindow makes the pane): the market
-        /// watch's branch of TradeTigerClient.22's handler (kind d, with the branches of the other screens), which hands the
-        /// whole selection to the client's feed exchanges' add of a scrip list. That piece tells its branches apart by
-        /// comparing the sender with string-table keys, which cannot match here: the build carries no string table, so
+        /// watch's branch of the full handler (an uncompiled copy, with the branches of the other screens), which hands the
+        /// whole selection to the client's feed exchanges' add of a scrip list. That copy tells its branches apart by
+        /// comparing the sender with string-table keys, which cannot match here: the program carries no string table, so
         /// StringTable.Get fails. The sender is the pane's OpenFrom, which AddScrip_Click sets to the kind of the focused
         /// market watch (DisplayMarketWatch), and that kind picks this branch. The research call screen's request for a
         /// scrip (ShowToolWindow) names the screen by its key TODAYS_CALL: its first pick goes to the screen (AddScrip),

@@ -16,10 +16,10 @@ using System.Windows.Input;
 namespace Pelralix.TradeTiger
 {
 	/// <summary>
-	/// The user alert window's maker, InitializeAlertList, and the handlers it hooks up (moved from TradeTigerClient.62;
-	/// the chart opened with InvokeGraph, the ignite call and hit list taken from IgniteBusinessObjects, the tools' alert
-	/// price their level), and what they read that no file holds: the status bar's message, the module loader that opens
-	/// the alert group, the chart members written as extensions (AlertChartMembers) while the chart's pieces are out.
+	/// The user alert window's maker, InitializeAlertList, and the handlers it hooks up (the chart opened with
+	/// InvokeGraph, the ignite call and hit list taken from IgniteBusinessObjects, the tools' alert price their level),
+	/// and what they read: the status bar's message, the module loader that opens the alert group, and the chart members
+	/// written as extensions (AlertChartMembers).
 	/// </summary>
 	public sealed partial class TradeTigerClient
 	{
@@ -367,8 +367,8 @@ namespace Pelralix.TradeTiger
 	}
 
 	/// <summary>
-	/// The chart members the alert handlers call on a chart and its base container, which no built piece of the chart
-	/// holds: written as extensions on the built members (a member the chart's pieces bring takes their place).
+	/// The chart members the alert handlers call on a chart and its base container, which the compiled chart classes do
+	/// not declare: extensions on the compiled members (a member of the same name on the chart class takes precedence).
 	/// </summary>
 	internal static class AlertChartMembers
 	{

@@ -4,9 +4,8 @@ using Pelralix.TradeTiger.AlertToTrade;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// The client's alert list and alert group views, which TradeTigerClient.62 creates and wires and TradeTigerClient.8
-    /// cleans up (moved unchanged from TradeTigerClient.53.cs, a piece of another version; their fields stand in
-    /// TradeTigerClient.Moved.cs).
+    /// The client's alert list and alert group views, which TradeTigerClient.InitializeAlertList creates and wires and
+    /// TradeTigerClient.CloseOwnedWindows cleans up.
     /// </summary>
     public sealed partial class TradeTigerClient
     {

@@ -1,12 +1,10 @@
-// The cash report openers of the client, moved from TradeTigerClient.42.cs (by way of TradeTigerClient.Pieces5.42.Other:
-// the Show*Report openers, UpdateHeaderInformation, SendReqForOpenDetailsRpts) and TradeTigerClient.41.cs
-// (ShowCashNetPositionReport): each makes its report window once, hooks the client's callbacks to it and shows the report.
-// Mended in place: the window's events that stand under other names (OnReportOptionRequest -> OnLoadReportWindow,
-// OnLedgerReport2 -> OnOpenEODReportNew, OnOnlineNewsHandler -> OnOpenNewsWindow, FNOReportWindow.RptName -> ReportType, Constants.ActiveUser (a key name) -> MyUser);
-// .41's handlers pointed at the .42 openers' (ChangeReportHeader -> UpdateHeaderInformation, PopUpOrder -> OpenOrderEntry,
-// ShowMarketDepth -> OnMarketDepth, InsideReportCustomerChanged -> InsideRptCustChanged, the report option and message
-// handlers -> OnLoadReportWindow/OnShowInfoMsg, ShowReport -> ShowWindow); the details requests of SendReqForOpenDetailsRpts
-// go through the report service (RequestUtilityNew.RequestReport), which holds those reports.
+// The cash report openers of the client (the Show*Report openers, UpdateHeaderInformation, SendReqForOpenDetailsRpts
+// and ShowCashNetPositionReport): each makes its report window once, hooks the client's callbacks to it and shows the
+// report. The windows' events hooked are OnLoadReportWindow, OnOpenEODReportNew, OnOpenNewsWindow and ReportType, and
+// the active user is MyUser; ShowCashNetPositionReport's window takes the same handlers as the others (UpdateHeaderInformation,
+// OpenOrderEntry, OnMarketDepth, InsideRptCustChanged, OnLoadReportWindow/OnShowInfoMsg, ShowWindow). The details
+// requests of SendReqForOpenDetailsRpts go through the report service (RequestUtilityNew.RequestReport), which holds
+// those reports.
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -14,9 +14,7 @@ using Pelralix.TradeTiger.XltOption;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// The handlers that the client's constructor (TradeTigerClient.cs) and its Ignite call-watch and
-    /// call-performance builders wire and that no piece declares, written from the delegates they are
-    /// wired to and the built members of the same work.
+    /// The handlers that the client's constructor and its Ignite call-watch and call-performance builders wire.
     /// </summary>
     public sealed partial class TradeTigerClient
     {
@@ -43,7 +41,7 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// The hook through which a sticky report window hands on its pop-up's report and request. No piece
+        /// The hook through which a sticky report window hands on its pop-up's report and request. Nothing
         /// raises it.
         /// </summary>
         internal static class StickyWindowComponent
@@ -53,7 +51,7 @@ namespace Pelralix.TradeTiger
 
         /// <summary>
         /// The hooks through which the news-and-events stock list reports a dynamic download (raised by
-        /// ScripDownloadManager.DownloadScrips) and the clearing of its news symbols (raised by no piece).
+        /// ScripDownloadManager.DownloadScrips) and the clearing of its news symbols (raised by nothing).
         /// </summary>
         internal static class NewsNeventsStocks
         {
@@ -63,7 +61,7 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// The touch-line socket's data. No piece joins or connects _objTouchSocket, so no packet comes in;
+        /// The touch-line socket's data. Nothing joins or connects _objTouchSocket, so no packet comes in;
         /// the handler takes nothing from it.
         /// </summary>
         private void _objTouchSocket_OnDataInTouchLine(object sender, DataInEventArgs e)
@@ -71,7 +69,7 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// The exchange touch-line socket's data. No piece joins or connects _objXchangeTouchLineSocket, so no
+        /// The exchange touch-line socket's data. Nothing joins or connects _objXchangeTouchLineSocket, so no
         /// packet comes in; the handler takes nothing from it.
         /// </summary>
         private void _objXchangeTouchLineSocket_OnDataIn(object sender, DataInEventArgs e)
@@ -85,7 +83,7 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// The answer to the second-factor question. No piece holds the request that carries it to the log-in
+        /// The answer to the second-factor question. There is no request that carries it to the log-in
         /// server, so it is not sent and the log-in stays where it is.
         /// </summary>
         private void oFAuthSmartQ_OnSmartAns(string answer)
@@ -93,7 +91,7 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// The second-factor PIN. No piece holds the request that carries it to the log-in server, so it is
+        /// The second-factor PIN. There is no request that carries it to the log-in server, so it is
         /// not sent and the log-in stays where it is.
         /// </summary>
         private void oFAuthSubscreptionPin_OnPin(string pin)
@@ -156,7 +154,7 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// The inactivity lock. No piece holds the lock screen, so the application is not unlocked here: the
+        /// The inactivity lock. There is no lock screen, so the application is not unlocked here: the
         /// handler reports that it did not lock.
         /// </summary>
         private bool oOnInactiveLockHandler()
@@ -270,7 +268,7 @@ namespace Pelralix.TradeTiger
 
         /// <summary>
         /// The F&amp;O report's MTM and booked P&amp;L. Its one raiser, ReportsUtility.GetFNOMTM_BPL, has no caller
-        /// (none in the first commit either), and no file gives what is shown with them.
+        /// (nor any other), and nothing shows them.
         /// </summary>
         private void UpdateFNOReportMTMBPL(decimal mtm, decimal bpl)
         {

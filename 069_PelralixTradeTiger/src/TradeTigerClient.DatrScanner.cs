@@ -14,7 +14,7 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// The right to open a chart of the level watch's zone (exchange code and name); no file gives it, so it is
+        /// The right to open a chart of the level watch's zone (exchange code and name); it is never given, so it is
         /// refused and the level watch opens no chart.
         /// </summary>
         private bool IsOpenCharts(decimal exchangeCode, string exchange)

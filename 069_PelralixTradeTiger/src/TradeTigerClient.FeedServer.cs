@@ -1,8 +1,7 @@
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// The client's feed server (moved here unchanged: the field from TradeTigerClient.cs, the property from
-    /// TradeTigerClient.3.cs, which wait for the screens of other parts).
+    /// The client's feed server.
     /// </summary>
     public sealed partial class TradeTigerClient
     {

@@ -61,7 +61,7 @@ namespace Pelralix.TradeTiger
     using System.Security.Cryptography.X509Certificates;
 
     /// <summary>
-    /// The client's fields that its other pieces read (moved here unchanged from TradeTigerClient.cs, whose constructor waits for handlers of other pieces).
+    /// The client's fields that its other members read.
     /// </summary>
     public sealed partial class TradeTigerClient
     {

@@ -80,7 +80,7 @@ namespace Pelralix.TradeTiger
         /// <summary>
         /// A research watch's add-scrip menu items (UCStrategyWatch.AddScrip and UCCommWatch.AddScrip raise this event for
         /// every add menu but the advance one, which raises OnAddScrip): the calls' scrips go to the focused market
-        /// watch, as OnResearchAddScrip adds them; no file holds a scrip list of the advanced market summary.
+        /// watch, as OnResearchAddScrip adds them; the advanced market summary keeps no scrip list.
         /// </summary>
         private void OnResearchAddScripAdvMktSummary(string action, List<MarketWatchItem> items)
         {

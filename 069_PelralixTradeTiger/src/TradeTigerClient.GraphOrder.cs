@@ -4,8 +4,8 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// The order a chart hands on (its order toolbar and shortcuts, OnATCOrderWindowOpenNew): Order moved unchanged from
-    /// TradeTigerClient.55, and the order it opens, written from that call.
+    /// The order a chart hands on (its order toolbar and shortcuts, OnATCOrderWindowOpenNew): Order, and the order it
+    /// opens.
     /// </summary>
     public sealed partial class TradeTigerClient
     {

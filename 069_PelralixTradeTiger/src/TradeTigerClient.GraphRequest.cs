@@ -6,8 +6,8 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// The names the chart data request (TradeTigerClient.56, BuildAndSendGraphRequest) reads that no file holds,
-    /// written from its calls: the module that holds the feed exchanges, the link the request goes out on, the
+    /// The names the chart data request (TradeTigerClient.BuildAndSendGraphRequest) reads: the module that holds the
+    /// feed exchanges, the link the request goes out on, the
     /// requests in flight, the scrip lookup, the continuous chart settings and the chart's feed subscription.
     /// </summary>
     public sealed partial class TradeTigerClient

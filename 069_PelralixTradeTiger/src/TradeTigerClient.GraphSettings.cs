@@ -9,9 +9,8 @@ using Pelralix.TradeTiger.GraphSettings;
 namespace Pelralix.TradeTiger
 {
 	/// <summary>
-	/// The chart settings window's maker: InitializeGraphSettings (moved from TradeTigerClient.60, kind d in
-	/// TradeTigerClient.Pieces5.60.Other) and the client's GraphSettingsWindowOld property that holds the window (moved
-	/// from TradeTigerClient.53); then the handlers it hooks, which no file holds, written from the window's events.
+	/// The chart settings window's maker, InitializeGraphSettings, and the client's GraphSettingsWindowOld property that
+	/// holds the window; then the handlers it hooks to the window's events.
 	/// </summary>
 	public sealed partial class TradeTigerClient
 	{
@@ -125,7 +124,7 @@ namespace Pelralix.TradeTiger
 		}
 
 		/// <summary>
-		/// A horizontal line's alert changed in the window (OnHLineModifyAlert, which no built piece of the window raises):
+		/// A horizontal line's alert changed in the window (OnHLineModifyAlert, which nothing compiled in the window raises):
 		/// the client has no built path for it, so the change is written to the program's log.
 		/// </summary>
 		private void OnYAlertLineArrived(System.Drawing.Point e, ref StringBuilder sb, int itIme, float value, ref bool flagHor, HorizontalLineNew oHorizontalLine, HorizontalLineNew oldHor, GraphContainer graphContainer)
@@ -134,7 +133,7 @@ namespace Pelralix.TradeTiger
 		}
 
 		/// <summary>
-		/// The window asks for its tool window again (RecreateToolWindow, which no built piece of the window raises): the
+		/// The window asks for its tool window again (RecreateToolWindow, which nothing compiled in the window raises): the
 		/// client has no built path for it, so the request is written to the program's log.
 		/// </summary>
 		private void OnRecreateToolWindow(object sender, EventArgs e)

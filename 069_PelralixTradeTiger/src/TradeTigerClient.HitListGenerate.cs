@@ -4,8 +4,8 @@ using Pelralix.TradeTiger.Ignite;
 
 namespace Pelralix.TradeTiger
 {
-    // The Ignite hit list generator (its field, its making with the hook-up of its events and its close), moved unchanged
-    // out of TradeTigerClient.GraphHead.65.Other.cs (kind d): the main window's hit list generator window makes it
+    // The Ignite hit list generator (its field, its making with the hook-up of its events and its close): the main window's
+    // hit list generator window makes it
     // (MainWindow.CreateIgniteHitListGenToolWindow).
     public sealed partial class TradeTigerClient
     {

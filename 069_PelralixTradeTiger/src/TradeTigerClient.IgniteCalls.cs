@@ -16,25 +16,19 @@ namespace Pelralix.TradeTiger
     using System.Windows.Forms;
 
     // The Ignite call watch's and call performance's report saves (ExportIgniteCallPerformance, ExportIgniteCalls and
-    // ExportGridToExcel, out of TradeTigerClient.FeedReplies.Other.cs, kind d) and the call watch's alert
-    // (OnIgniteCallSetAlert, InitializeIgniteCallAlert, OnIgniteCallDeleteAlert and OnIgniteCallAlertClosed, out of
-    // TradeTigerClient.GraphHead.65.Other.cs, kind d): the client's Ignite handlers (TradeTigerClient.ClientCtor.cs) run
-    // them. Also the XLT call watch's builder (LoadXltPicksCalls), which the ribbon's XLT call watch opens
-    // (MainWindow.CreateIgniteCallWatchToolWindow), and the call watches' call update (GenerateNewIgniteCall), which their
-    // builders hook, both out of TradeTigerClient.FeedReplies.Other.cs. The first commit's lines, but for the names no file
-    // holds, read under the built ones: the logs (MiscRoutines.ClientException and ConsoleText, LogManager.Instance.WriteLog)
-    // go through GeneralEvents.Reference (LogException, WriteLog), the saves' tracking (InsertOnTrade) through
-    // UATLogger.Log; ExportGridToExcel's two confirmations (MiscRoutines.CustomMessageBox, captioned GetTranslatedString,
-    // focus Button1) are CustomMessageBox.Show captioned Constants.ApplicationTitle, focus First. LoadXltPicksCalls hooks
-    // IgniteCallsVM's events (ReqOrderPlace, ReqOrderPlaceNew, ReqShowPopup, ReqSetAlert, OnCallUpdate, OnSaveReport,
-    // OnChartOpen, which it lacks) under its names, to the handlers CreateCallWatch hooks them to (oIgniteOrderPlace,
-    // PlaceTradeHunterOrder, oIgniteShowPopupWindow, oIgniteSetAlert, GenerateNewIgniteCall, onOpenChart; the save stays
-    // ExportIgniteCalls), OnserverConnected to vmIgnCallInstance_OnserverConnected (OnXltServerConnected). The alert opens
-    // for SetAlert.Create (None and Deactive, which SetAlert lacks; Active is Modify) through ShowIgniteCallAlert
-    // (IgniteCallAlert.Instance); IgniteCallAlert's events are hooked under its names (Closeview, CallSaveAlert and
-    // CallDelAlert are OnIgniteAlertClose, OnIgniteCallSaveAlert, OnIgniteCallDeleteAlert); the delete sends the call's
-    // IgcCallID (CIgniteCode) through SendTradeRequest (TradeRequest); the close closes the main window's tool window of
-    // that title (app.CloseWindow).
+    // ExportGridToExcel) and the call watch's alert (OnIgniteCallSetAlert, InitializeIgniteCallAlert, OnIgniteCallDeleteAlert
+    // and OnIgniteCallAlertClosed): the client's Ignite handlers run them. Also the XLT call watch's builder
+    // (LoadXltPicksCalls), which the ribbon's XLT call watch opens (MainWindow.CreateIgniteCallWatchToolWindow), and the call
+    // watches' call update (GenerateNewIgniteCall), which their builders hook. The logs go through GeneralEvents.Reference
+    // (LogException, WriteLog), the saves' tracking through UATLogger.Log; ExportGridToExcel's two confirmations are
+    // CustomMessageBox.Show captioned Constants.ApplicationTitle, focus First. LoadXltPicksCalls hooks IgniteCallsVM's events
+    // (ReqOrderPlace, ReqOrderPlaceNew, ReqShowPopup, ReqSetAlert, OnCallUpdate, OnSaveReport; it has no OnChartOpen) to the
+    // handlers CreateCallWatch hooks them to (oIgniteOrderPlace, PlaceTradeHunterOrder, oIgniteShowPopupWindow,
+    // oIgniteSetAlert, GenerateNewIgniteCall, onOpenChart; the save is ExportIgniteCalls), OnserverConnected to
+    // vmIgnCallInstance_OnserverConnected. The alert opens for SetAlert.Create (SetAlert has no None or Deactive; Active is
+    // Modify) through ShowIgniteCallAlert (IgniteCallAlert.Instance); IgniteCallAlert's events are Closeview, CallSaveAlert
+    // and CallDelAlert; the delete sends the call's IgcCallID through SendTradeRequest; the close closes the main window's
+    // tool window of that title.
     public sealed partial class TradeTigerClient
     {
 		private void ExportIgniteCallPerformance(object sender)

@@ -70,8 +70,8 @@ namespace Pelralix.TradeTiger
             try
             {
                 // The control the exchanges report their master downloads to (MasterDownloaderWindow). Its request,
-                // cancel, closing and per-exchange completion hook-ups stay in TradeTigerClient.Pieces5.39.Other: no
-                // file holds those events or their handlers.
+                // cancel, closing and per-exchange completion hook-ups are not compiled: nothing declares those events or
+                // their handlers.
                 this.MasterDownloaderWindow = new MasterDownloaderControl();
             }
             catch (System.Exception ex)

@@ -8,7 +8,7 @@ using Pelralix.TradeTiger.TradeTigerLayer;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Members that InvokeMarketDepth (TradeTigerClient.12) reads while it opens or reuses a market depth window.
+    /// Members that TradeTigerClient.InvokeMarketDepth reads while it opens or reuses a market depth window.
     /// </summary>
     public sealed partial class TradeTigerClient
     {

@@ -13,9 +13,8 @@ using CustomerInfoControl = Pelralix.TradeTiger.CustomerInfo.CustomerInfoControl
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// The advanced market summary's maker, InitializeAdvanceMarketSummary (moved from TradeTigerClient.46; the view's
-    /// events under the names its piece .3 gives them, its mouse handlers the DOCF view's), and the handlers it hooks up
-    /// that no file held, written from the view's raisers.
+    /// The advanced market summary's maker, InitializeAdvanceMarketSummary (the view's events under the view's own
+    /// names, its mouse handlers the DOCF view's), and the handlers it hooks up to the view's events.
     /// </summary>
     public sealed partial class TradeTigerClient
     {

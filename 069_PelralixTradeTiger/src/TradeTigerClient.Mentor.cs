@@ -1,7 +1,7 @@
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// The member the ribbon's scanner and mentor items (MainWindow.3) read that no piece declares, written from their calls.
+    /// The member the ribbon's scanner and mentor items (MainWindow.MenuEdit_Click, rbMentor_Click) read.
     /// </summary>
     public sealed partial class TradeTigerClient
     {

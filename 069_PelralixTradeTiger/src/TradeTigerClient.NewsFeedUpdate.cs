@@ -7,8 +7,8 @@ using Pelralix.TradeTiger.MarketWatch;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Members the client's news and events openers (TradeTigerClient.Screens2) attach to the pages and read, written from
-    /// those openers and their handlers.
+    /// Members the client's news and events openers attach to the pages and read, with their handlers (NewMacro_OnRequest
+    /// and the others).
     /// </summary>
     public sealed partial class TradeTigerClient
     {

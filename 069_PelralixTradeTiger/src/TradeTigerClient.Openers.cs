@@ -6,8 +6,8 @@ using StringTable = global::TradeTiger.StringTable;
 namespace Pelralix.TradeTiger
 {
 	/// <summary>
-	/// Members moved unchanged out of the left-out TradeTigerClient.2.cs: the Xlt option calls and
-	/// management dashboard panes, which out MainWindow.57 opens through TradeTigerClient.Reference.
+	/// The Xlt option calls and management dashboard panes, which MainWindow opens through TradeTigerClient.Reference
+	/// (CreateXltOptCallWatchToolWindow, ToolsManagementDashboard_Click).
 	/// </summary>
 	public sealed partial class TradeTigerClient
 	{

@@ -2,7 +2,7 @@ namespace Pelralix.TradeTiger
 {
     /// <summary>
     /// Members of the client that the main window's option sheet opener (MainWindow.CreateOptionSheetToolWindow, through
-    /// Constants.optionChainVM) reads and no file holds, written from that caller.
+    /// Constants.optionChainVM) reads.
     /// </summary>
     public sealed partial class TradeTigerClient
     {

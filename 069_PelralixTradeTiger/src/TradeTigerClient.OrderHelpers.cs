@@ -6,7 +6,7 @@ namespace Pelralix.TradeTiger
     using Pelralix.TradeTiger.Global;
 
     /// <summary>
-    /// Members the order pieces (TradeTigerClient.Orders*.cs) read that no piece declares, written from their calls.
+    /// Members the client's order openers read.
     /// </summary>
     public sealed partial class TradeTigerClient
     {
@@ -44,7 +44,7 @@ namespace Pelralix.TradeTiger
 
         /// <summary>
         /// Whether the technical module is enabled for the user (EQ and TT users get the bulk order window only then):
-        /// no file gives that permission, so it is refused.
+        /// that permission is never given, so it is refused.
         /// </summary>
         private static bool IsTechnicalEnabled()
         {

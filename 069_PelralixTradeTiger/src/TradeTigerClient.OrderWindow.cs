@@ -3,8 +3,8 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Members the order-window openers of MainWindow (MainWindow.50.Moved.cs) read on the client that no piece
-    /// declares, written from their calls.
+    /// Members the order-window openers of MainWindow (MainWindow.OpenOrderWinNew, OpenOrderWindowFromShortCut and the
+    /// others) read on the client.
     /// </summary>
     public sealed partial class TradeTigerClient
     {

@@ -9,8 +9,7 @@ using Pelralix.TradeTiger.DataModel;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Members the order-window openers (ShowOrderWindow, ShowOrderWindowMarketWatchItem in
-    /// TradeTigerClient.OrderWindow.2.cs) read on the client that no piece declares, written from their calls.
+    /// Members the order-window openers (ShowOrderWindow, ShowOrderWindowMarketWatchItem) read on the client.
     /// </summary>
     public sealed partial class TradeTigerClient
     {
@@ -125,8 +124,8 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// The ignite order plan allowed on an exchange (MarketWatchOrder's ignite route). No file holds the
-        /// plans a user is allowed, so none is: the route then asks GetPlanCreationAction.
+        /// The ignite order plan allowed on an exchange (MarketWatchOrder's ignite route). The plans a user is
+        /// allowed are not kept, so none is: the route then asks GetPlanCreationAction.
         /// </summary>
         private IPlan GetAllowedOrderPlan(Exchange exchange)
         {
@@ -134,7 +133,7 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// What the user chose when no ignite plan is allowed (MarketWatchOrder's ignite route). No file holds
+        /// What the user chose when no ignite plan is allowed (MarketWatchOrder's ignite route). There is no
         /// the plan creation, so nothing was chosen (NotSet) and the route opens no order.
         /// </summary>
         private PlanWindow GetPlanCreationAction(Exchange exchange, IPlan plan)

@@ -7,8 +7,7 @@ using Pelralix.TradeTiger.DataModel;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Members that PopulateOrder (TradeTigerClient.Ribbon10.Orders.cs) reads on the client and that no piece declares,
-    /// written from its calls.
+    /// Members that PopulateOrder reads on the client.
     /// </summary>
     public sealed partial class TradeTigerClient
     {

@@ -39,7 +39,7 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// The message of an alert, to be sent: no file of the program holds the request that sends it, so nothing is
+        /// The message of an alert, to be sent: the program has no request that sends it, so nothing is
         /// sent.
         /// </summary>
         private void ResearchwindowAlert_OnAlertMsgSend(string message)

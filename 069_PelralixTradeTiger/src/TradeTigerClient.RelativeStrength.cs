@@ -6,8 +6,8 @@ using Pelralix.TradeTiger.TradeTigerLayer;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Members the relative strength and trade calculator handlers (TradeTigerClient.38) and the relative strength's
-    /// opener (MainWindow.47 CreateRelativeStrengthToolWindow) read that no piece declares, written from their calls.
+    /// Members the relative strength and trade calculator handlers (TradeTigerClient.UcRelativeStrength_OnTradeCalculator and
+    /// the others) and the relative strength's opener (MainWindow.CreateRelativeStrengthToolWindow) read.
     /// </summary>
     public partial class TradeTigerClient
     {

@@ -6,8 +6,8 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// The client's handlers of the report utilities' callbacks that WindowReferences (TradeTigerClient.21) hooks, written
-    /// from their callers (RequestUtility, RequestUtilityNew, ReportsUtility): no file held them.
+    /// The client's handlers of the report utilities' callbacks that TradeTigerClient.WindowReferences hooks (their
+    /// callers: RequestUtility, RequestUtilityNew, ReportsUtility).
     /// </summary>
     public sealed partial class TradeTigerClient
     {

@@ -7,8 +7,7 @@ using Pelralix.TradeTiger.TraderLibrary;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// The steps of the research call screen's handlers (InitResearchCallWindow) that no piece holds, written from their
-    /// calls.
+    /// The steps of the research call screen's handlers (InitResearchCallWindow).
     /// </summary>
     public sealed partial class TradeTigerClient
     {
@@ -47,7 +46,7 @@ namespace Pelralix.TradeTiger
 
         /// <summary>
         /// The research call screen asks for a scrip (its OnAddScrip, hooked to OpenTodaysCallWindow, which names the
-        /// screen by its key TODAYS_CALL, the key the first commit's client sizes the screen's window under): the add
+        /// screen by its key TODAYS_CALL, the key the client sizes the screen's window under): the add
         /// scrip pane opens with that key as its OpenFrom, so its picks go back to the screen (AddScripControl_OnAddScrip).
         /// </summary>
         private void ShowToolWindow(string toolWindowKey)

@@ -5,12 +5,12 @@ using Pelralix.TradeTiger.Research;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Members the trading server's general link handlers read that no piece declares, written from their calls.
+    /// Members the trading server's general link handlers read.
     /// </summary>
     public partial class TradeTigerClient
     {
         /// <summary>
-        /// The research square-off pop-up (043 CloseResearchAlertPopUp), made on first use.
+        /// The research square-off pop-up (CloseResearchAlertPopUp), made on first use.
         /// </summary>
         private CloseResearchAlertPopUp researchSquareOffPopUp;
 

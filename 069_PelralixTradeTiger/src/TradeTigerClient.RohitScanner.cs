@@ -7,7 +7,7 @@ namespace Pelralix.TradeTiger
 {
     /// <summary>
     /// The members that the scanner's handlers (CreateRohitScanner and the RohitScanner_* handlers of
-    /// TradeTigerClient.3.cs) read, written from those calls.
+    /// the client) read.
     /// </summary>
     public sealed partial class TradeTigerClient
     {

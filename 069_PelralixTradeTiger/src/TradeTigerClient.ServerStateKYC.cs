@@ -240,8 +240,8 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// The steps of FeedServerLoggedOn (built in TradeTigerClient.FeedLogOn.cs) that read names no file holds,
-        /// moved unchanged in their order.
+        /// An uncompiled copy of FeedServerLoggedOn with its steps that read names nothing declares, in their order; the
+        /// compiled FeedServerLoggedOn holds the others.
         /// </summary>
         public void FeedServerLoggedOn()
         {

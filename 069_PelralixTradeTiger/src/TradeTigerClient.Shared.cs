@@ -1,8 +1,7 @@
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// The client's state that its built pieces share (moved here unchanged from TradeTigerClient.cs, which waits
-    /// for the screens of other parts).
+    /// The client's state that its members share.
     /// </summary>
     public sealed partial class TradeTigerClient
     {

@@ -4,12 +4,12 @@ using Pelralix.TradeTiger.StockBoard;
 
 namespace Pelralix.TradeTiger
 {
-    // The stock view's company details control of the client, moved unchanged out of TradeTigerClient.Pieces4.33.Other
-    // (kind d): the field UCStockViewCompanyDetails, InitSetStockViewCompanyDetails, which makes it and hooks its
+    // The stock view's company details control of the client: the field UCStockViewCompanyDetails,
+    // InitSetStockViewCompanyDetails, which makes it and hooks its
     // events (the back event and the charts' current tick request are the data holder's and the control's static
     // events), and UCStockViewCompanyDetails_OnBackClicked; the stock board's InitSetViewDashBoard (the session's
     // InitializeStockViewData is the stock view's data holder's). CompanyDetailPanel_OnAddCurrentTickData and
-    // AddScripsIntoBulkOrder are written.
+    // AddScripsIntoBulkOrder are here too.
     public sealed partial class TradeTigerClient
     {
         public Pelralix.TradeTiger.StockBoard.UCCompanyDetails UCStockViewCompanyDetails = null;

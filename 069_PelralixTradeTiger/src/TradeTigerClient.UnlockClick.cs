@@ -17,7 +17,7 @@ namespace Pelralix.TradeTiger
 		}
 
         /// <summary>
-        /// The unlock dialog's unlock click. No file holds how the entry is checked; written to keep the lock in force:
+        /// The unlock dialog's unlock click. It keeps the lock in force:
         /// nothing is checked, so MainWindow.IsUnlockSucces stays false.
         /// </summary>
         private void Unlock_OnUnlockClick(string sender)

@@ -35,13 +35,13 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// The research alert pop-up's test (043 TestAlertPopUp), made at the first test.
+        /// The research alert pop-up's test (TestAlertPopUp), made at the first test.
         /// </summary>
         private Research.TestAlertPopUp testResearchPopUp;
 
         /// <summary>
         /// Handler of the settings view's OnTestResearchPopUp (wired by InitializeUserSettingsControl; the research alert
-        /// settings' Test button): the research alert pop-up is shown as a test (043 TestAlertPopUp, which shows it
+        /// settings' Test button): the research alert pop-up is shown as a test (TestAlertPopUp, which shows it
         /// through TestAlertTool) with the duration (seconds) and opacity the settings view holds now, before they are
         /// saved.
         /// </summary>

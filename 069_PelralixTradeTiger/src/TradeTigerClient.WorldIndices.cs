@@ -61,7 +61,7 @@ namespace Pelralix.TradeTiger
     using System.Security.Cryptography.X509Certificates;
 
     /// <summary>
-    /// Members of the client's left-out pieces that the start and the servers read (moved here unchanged from TradeTigerClient.cs and its numbered pieces).
+    /// Members of the client that the start and the servers read.
     /// </summary>
     public sealed partial class TradeTigerClient
     {

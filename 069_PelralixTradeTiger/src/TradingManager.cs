@@ -13,7 +13,7 @@ namespace Pelralix.TradeTiger
     /// <summary>
     /// The trading data layer the general trading exchange (GETExchange.ParseData) hands its parsed replies to:
     /// one resource manager that keeps the data, the task-bar graphs, the position manager and the main view.
-    /// Written from ParseData's calls.
+    /// ParseData calls it.
     /// </summary>
     public class TradingManager
     {

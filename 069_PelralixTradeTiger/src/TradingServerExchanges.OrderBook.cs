@@ -123,7 +123,7 @@ namespace Pelralix.TradeTiger
 
         /// <summary>
         /// The trailing order report's updates (NCTradeExchange_OnTrailingReportUpdate): the row of the order in the
-        /// report service's trailing order table (RequestUtilityNew.oTrailDetails), as 036 RequestUtility.UpdateTrailingReport sets it.
+        /// report service's trailing order table (RequestUtilityNew.oTrailDetails), as RequestUtility.UpdateTrailingReport sets it.
         /// </summary>
         private class TrailingOrderService
         {
@@ -155,7 +155,7 @@ namespace Pelralix.TradeTiger
         /// A segment whose status the log-in reply gives (NCStatus, BCStatus, NFStatus, BFStatus, MXStatus, NXStatus,
         /// MFStatus, NCCurrStatus, MXCurrStatus, as UserInfo reads them) is opened unless that status is Restricted or
         /// FeedOnly; when the reply gives no segment status, the segments whose feed the client checks at its start
-        /// (FeedServerExchanges' *FSInitialCheck, set by TradeTigerClient.3) are opened. Only the segments to open are set
+        /// (FeedServerExchanges' *FSInitialCheck, set by TradeTigerClient.InitFeedServerExchanges) are opened. Only the segments to open are set
         /// (the NC, NF and BF setters open their link whatever they are set to).
         /// </summary>
         internal void EnableSegments(FeedServerExchanges feed)

@@ -5,8 +5,7 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Helpers the general trading exchange (GETExchange.ParseData) reads for the open-order history, written from
-    /// its calls.
+    /// Helpers the general trading exchange (GETExchange.ParseData) reads for the open-order history.
     /// </summary>
     public static partial class AppHelper
     {

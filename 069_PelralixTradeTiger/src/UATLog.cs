@@ -5,12 +5,12 @@ namespace Pelralix.TradeTiger
 {
     /// <summary>
     /// The user-activity note that the menu handlers write when they open a module (MainWindow.Method.Research's
-    /// handlers and MainWindow.54's ToolsStockView_Click: UATLog.WriteUAT(this, key, "")).
+    /// handlers and MainWindow.ToolsStockView_Click: UATLog.WriteUAT(this, key, "")).
     /// </summary>
     public static class UATLog
     {
         /// <summary>
-        /// Notes that owner opened the module named by key, with detail (empty or null for most menus). No file gives the
+        /// Notes that owner opened the module named by key, with detail (empty or null for most menus). There is no
         /// activity record these notes go out in, so the key and detail are written to the debug log.
         /// </summary>
         public static void WriteUAT(Window owner, string key, string detail = null)

@@ -5,8 +5,8 @@ using Pelralix.TradeTiger.OrderServices;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// The order windows' helper that MainWindow's order-window openers (MainWindow.50.Moved.cs) call, with the members
-    /// they use, written from their calls.
+    /// The order windows' helper that MainWindow's order-window openers (MainWindow.OpenOrderWinNew and the others) call,
+    /// with the members they use.
     /// </summary>
     public static class UIHelper
     {

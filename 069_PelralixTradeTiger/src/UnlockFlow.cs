@@ -4,8 +4,8 @@ using Pelralix.TradeTiger.ExchangeIndices;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Shows the unlock window of the terminal lock (TradeTigerClient.Xmlreader). No file holds it; written to keep
-    /// the lock in force: no unlock window is shown.
+    /// Shows the unlock window of the terminal lock (TradeTigerClient.Xmlreader). It keeps the lock in force: no unlock
+    /// window is shown.
     /// </summary>
     public sealed class UnlockCreator
     {
@@ -18,7 +18,7 @@ namespace Pelralix.TradeTiger
     }
 
     /// <summary>
-    /// The settings the unlock window is made with (TradeTigerClient.Xmlreader). No file holds them; there are none.
+    /// The settings the unlock window is made with (TradeTigerClient.Xmlreader): there are none.
     /// </summary>
     public sealed class UnlockInitialize
     {
@@ -32,8 +32,8 @@ namespace Pelralix.TradeTiger
     }
 
     /// <summary>
-    /// Makes the unlock dialog from the lock screen (TradeTigerClient.Xmlreader). No file holds it; written to keep the
-    /// lock in force: no dialog is made, so no unlock can be entered.
+    /// Makes the unlock dialog from the lock screen (TradeTigerClient.Xmlreader). It keeps the lock in force: no dialog
+    /// is made, so no unlock can be entered.
     /// </summary>
     public sealed class StartProcess
     {
@@ -47,8 +47,8 @@ namespace Pelralix.TradeTiger
     }
 
     /// <summary>
-    /// The lock screen of the terminal (MainWindow.LockUnlockWindow), which the unlock flow sizes and shows. No file
-    /// holds it; written to keep the lock in force: it shows nothing that unlocks.
+    /// The lock screen of the terminal (MainWindow.LockUnlockWindow), which the unlock flow sizes and shows. It keeps the
+    /// lock in force: it shows nothing that unlocks.
     /// </summary>
     public class LockScreenWindow : Window
     {

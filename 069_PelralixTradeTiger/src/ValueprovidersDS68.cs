@@ -5,8 +5,7 @@ using Pelralix.TradeTiger.TraderLibrary;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// The ticker entry of a scrip that FeedServerExchanges.GetMarketWatchScripInTicker asks for by its code (written
-    /// for a gap: no file holds it; the member as its caller uses it).
+    /// The ticker entry of a scrip that FeedServerExchanges.GetMarketWatchScripInTicker asks for by its code.
     /// </summary>
     internal static class ValueprovidersDS68
     {

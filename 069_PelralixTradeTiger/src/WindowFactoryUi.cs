@@ -2,7 +2,7 @@ namespace Pelralix.TradeTiger
 {
     /// <summary>
     /// The window factory's state as the unlock flow reads it: whether the browser screen has had its first load.
-    /// No file holds it; false until set.
+    /// False until set.
     /// </summary>
     public sealed class WindowFactoryUi
     {

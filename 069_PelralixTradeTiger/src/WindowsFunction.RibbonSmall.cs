@@ -2,7 +2,7 @@ using Pelralix.TradeTiger.Global;
 
 namespace Pelralix.TradeTiger
 {
-    /// <summary>Tool window housekeeping of the main window (MainWindow.3 MenuEdit_Click).</summary>
+    /// <summary>Tool window housekeeping of the main window (MainWindow.MenuEdit_Click).</summary>
     public class WindowsFunction
     {
         /// <summary>The one instance.</summary>

@@ -4,7 +4,7 @@ using System.Runtime.Serialization;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Writes an object to an XML file (the saved layout's records, MainWindow.30's SaveLayout1_Click).
+    /// Writes an object to an XML file (the saved layout's records, MainWindow.SaveLayout1_Click).
     /// </summary>
     internal static class XmlFile
     {

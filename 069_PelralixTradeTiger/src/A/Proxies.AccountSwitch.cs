@@ -1,6 +1,6 @@
 namespace A
 {
-    // Call forwarders of the main window's layout load and account switch (MainWindow.28), each named by the comments beside
+    // Call forwarders of the main window's layout load and account switch (MainWindow.LoadLayout1_Click), each with the comments beside
     // its calls: MPU.A the text's length (the "length check", "names longer than 15 characters"), UKU.A the part of the text
     // from start for length ("cut to their first 12 characters"), RQBB.A the place of the last separator ("up to and
     // including the last separator"), HNX.A and BQZ.A whether the folder is there and its creation ("the target folder is

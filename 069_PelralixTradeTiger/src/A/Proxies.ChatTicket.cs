@@ -7,7 +7,7 @@ using Pelralix.TradeTiger.Links;
 
 namespace A
 {
-    // Call forwarders of the main window's Chat With Us handler (MainWindow.33 OpenChatWithUs): when the client is logged in
+    // Call forwarders of the main window's Chat With Us handler (MainWindow.OpenChatWithUs): when the client is logged in
     // the chat link is built from runtime values, otherwise the fixed before-log-in link is used. YFU.A the login id (the
     // argument DftRequestDispatcher hands to DFTServer.SendRequest as loginID); ADV.A the logged-in customer's id; IJCB.A and
     // JJCB.A the logged-in chat links (WebLinks.LinkChatWithUsAfterLogin, and its commodity twin LinkChatwithAfterLoginComm).
@@ -16,7 +16,7 @@ namespace A
     internal static partial class IJCB { internal static string A(string customerId, string loginId) { return WebLinks.LinkChatWithUsAfterLogin(customerId, loginId); } }
     internal static partial class JJCB { internal static string A(string customerId) { return WebLinks.LinkChatwithAfterLoginComm(customerId); } }
 
-    // Call forwarders of the Track My Ticket page (MainWindow.33 TrackMyTicket_Click): FQU.A the request the page is opened
+    // Call forwarders of the Track My Ticket page (MainWindow.TrackMyTicket_Click): FQU.A the request the page is opened
     // with (the options' PostData, as TradeTigerClient's brokerage page posts its built request); KJCB.A that request's
     // action with the values given after it (none are given there).
     internal sealed partial class FQU { internal static void A(BrowserOptions options, string postData) { options.PostData = postData; } }
@@ -25,7 +25,7 @@ namespace A
 
 namespace A
 {
-    // Call forwarders of the quick access toolbar's clone (MainWindow.33 Ribbon_Clone): the properties the copy takes from its
+    // Call forwarders of the quick access toolbar's clone (MainWindow.Ribbon_Clone): the properties the copy takes from its
     // source, each read (the inner call) and set on the copy (the outer call). A button's and a menu button's image: the
     // small image first, the large one when the small is null (QKCB/FKCB SmallImageSource, PKCB/EKCB LargeImageSource, set as
     // the copy's SmallImageSource by TRV/DKCB); their Label (NKCB/OKCB, BKCB/CKCB), ToolTipTitle (LKCB/MKCB, XJCB/YJCB) and

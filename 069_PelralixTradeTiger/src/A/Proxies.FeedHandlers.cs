@@ -6,21 +6,21 @@ using Pelralix.TradeTiger.DataModel;
 
 namespace A
 {
-    // Call forwarders of the feed handlers of FeedServerExchanges.10, each named by the same handler's readable copy in
-    // FeedServerExchanges.11 or by the members read on its result: CHU.A the client (its BulkOrderControl,
+    // Call forwarders of FeedServerExchanges' RN feed handlers (RNExchange_OnIVTickDataUpdation,
+    // RNExchange_OnAdvMarketSummaryCompletedByte and the others): CHU.A the client (its BulkOrderControl,
     // MasterDownloaderWindow, AddScripWindow ... are TradeTigerClient fields), JIU.A the client's feed exchanges (their
-    // DicGraphCollection); QHU.A the main window (TradeTigerClient.22 calls FTW.A(QHU.A(), exchange, token) where
-    // TradeTigerClient.55's readable copy calls MainWindow.Reference.UpdateLinkedGraphsByScripCode(exchange, token));
+    // DicGraphCollection); QHU.A the main window (TradeTigerClient.AddScripControl_OnAddScrip's FTW.A(QHU.A(), exchange, token)
+    // is MainWindow.Reference.UpdateLinkedGraphsByScripCode(exchange, token));
     // WWU.A, ODV.A, KDU.A and CCV.A the check "not on the UI thread" and the work queued to the dispatcher at the priority
-    // given, returning at once (FeedServerExchanges.11: ... Dispatcher != Dispatcher.CurrentDispatcher ...
+    // given, returning at once (Dispatcher != Dispatcher.CurrentDispatcher ...
     // BeginInvoke(DispatcherPriority.Normal, (ThreadStart)...)); EJU.A and CEU.A the
     // joins of two and four texts (the depth key "exchange followed by token with no separator", the log lines),
     // PEU.A and MEU.A an exception's stack trace and message ("Error: " + ex.StackTrace + " : " + ex.Message);
-    // KVV.A, EVV.A (054's EVV), JVV.A and GVV.A the loop over a dictionary and each entry's value; QHAB.A and RHAB.A
+    // KVV.A, EVV.A (the A part's EVV), JVV.A and GVV.A the loop over a dictionary and each entry's value; QHAB.A and RHAB.A
     // a depth's exchange and token; NVX.A, UHU.A, THU.A and SHU.A the update thread made, named, set to background
     // and started; TIU.A and GKX.A the text of a count and of a flag; WXU.A the user settings (EnableResearch,
-    // DoNotShowMsgOrderConfirmation, DefaultLay are UserSettings members); YKU.A the L master's file path (FeedServerExchanges.12's
-    // copy of the handler: Path.Combine(folder + name, file)).
+    // DoNotShowMsgOrderConfirmation, DefaultLay are UserSettings members); YKU.A the L master's file path
+    // (Path.Combine(folder + name, file)).
     internal static partial class CHU { internal static Pelralix.TradeTiger.TradeTigerClient A() { return Pelralix.TradeTiger.TradeTigerClient.Reference; } }
     internal static partial class JIU { internal static Pelralix.TradeTiger.FeedServerExchanges A(Pelralix.TradeTiger.TradeTigerClient client) { return client.FeedServerExchanges; } }
     internal static partial class QHU { internal static Pelralix.TradeTiger.MainWindow A() { return Pelralix.TradeTiger.MainWindow.Reference; } }
@@ -52,13 +52,13 @@ namespace A
 {
     using Pelralix.TradeTiger.TraderLibrary;
 
-    // FeedServerExchanges.10's NF feed link set-up (InitializeNFExchange): ZIAB.A the new link (FeedServerExchanges.9's copy
-    // for RN: `this.RNExchange = new RNExchange();`), and each forwarder below adds the handler it is given to the
-    // FeedExchange event of that delegate type, as FeedServerExchanges.9 wires the same events in the same order
-    // (`RNExchange.OnX += new FeedExchange.OnXHandler(...)`). Not written: OCAB (Initialize), WBAB (Connect) and YIAB
-    // (SetTradeStatus), which no built FeedExchange/Constants piece holds; XIAB, UIAB (OnPCRDataUpdate,
-    // OnAggregateOIResponse: declared only in FeedExchange.4, a Repeats piece); YBAB/XBAB (two events,
-    // OnTotalOIDataCompleted and OnTotalOIDataAdded, share their delegate type: which is meant is not shown).
+    // FeedServerExchanges.InitializeNFExchange, the NF feed link set-up: ZIAB.A the new link (as
+    // `this.RNExchange = new RNExchange();` makes RN's), and each forwarder below adds the handler it is given to the
+    // FeedExchange event of that delegate type, in the order the RN set-up wires the same events
+    // (`RNExchange.OnX += new FeedExchange.OnXHandler(...)`). Absent: OCAB (Initialize), WBAB (Connect) and YIAB
+    // (SetTradeStatus), which no compiled FeedExchange or Constants member matches; XIAB, UIAB (OnPCRDataUpdate,
+    // OnAggregateOIResponse: declared only in a FeedExchange file that is not compiled); YBAB/XBAB (two events,
+    // OnTotalOIDataCompleted and OnTotalOIDataAdded, share their delegate type, so which is meant is not known).
     internal static partial class ZIAB { internal static Pelralix.TradeTiger.NFExchange A() { return new Pelralix.TradeTiger.NFExchange(); } }
     internal static partial class LFAB { internal static void A(FeedExchange exchange, FeedExchange.OnIndicesCompleteHandler handler) { exchange.OnIndicesComplete += handler; } }
     internal static partial class JFAB { internal static void A(FeedExchange exchange, FeedExchange.OnLoggerHandler handler) { exchange.OnLogger += handler; } }

@@ -10,9 +10,9 @@ using Pelralix.TradeTiger.Tools;
 
 namespace A
 {
-    // Call forwarders of the main window's saved-layout load (MainWindow.28's LoadLayout1_Click), each named by the comments
-    // beside its calls and by the readable save and remove of the same layouts (MainWindow.30's SaveLayout1_Click, MainWindow.31's
-    // RemoveLayout_Click): the load-layout menu button's Label is the current layout's name and its Tag ".\\" + the layout file's
+    // Call forwarders of the main window's saved-layout load (MainWindow.LoadLayout1_Click), as the readable save and
+    // remove of the same layouts (MainWindow.SaveLayout1_Click, RemoveLayout_Click) show them: the load-layout menu
+    // button's Label is the current layout's name and its Tag ".\\" + the layout file's
     // name (MDCB.A and XIBB.A read and set the Label, "recorded by menu item text", "names longer than 15 characters are cut";
     // NBW.A and KMU.A read and set the Tag; CPV.A(text, 2) the text after the ".\\", as the remove's Tag.Substring(2)).
     // XJV.A whether the layout file is there ("if this file does not exist the handler returns early"); RRX.A the layout's name
@@ -23,7 +23,7 @@ namespace A
     // (text, caption, buttons, icon, focus) and RNU.A its caption, the product's name; HDV.A the dock site's tool windows and
     // BZAB.A whether one of them is there; SDCB.A and RDCB.A the dock site's layout read by the serializer from the file and
     // from its text; KKU.A and XKU.A the formatter that reads the file's text back (the binary formatter the main window's
-    // layout files are read with, MainWindow.30) and its read; QDCB.A the dock site's content, the tab host when it is one;
+    // layout files are read with, as SaveLayout1_Click writes them) and its read; QDCB.A the dock site's content, the tab host when it is one;
     // XZU.A a tool window's name (the key of the watch collections); ZLX.A and YIW.A whether a collection holds a key and its
     // value; NDCB.A the layout activity record and NVU.A its hand-over to the activity log (UATLogger.Log); WWU.B the main
     // window's dispatcher, which VWU.A runs the empty action through ("the panes from the new layout be in place").

@@ -9,7 +9,7 @@ using Pelralix.TradeTiger.Global;
 
 namespace A
 {
-    // Call forwarders of the main window's Track My Ticket handler (MainWindow.33), named by MainWindow.7's readable opening
+    // Call forwarders of the main window's Track My Ticket handler (MainWindow.TrackMyTicket_Click), as MainWindow's readable opening
     // of a docked page of the same shape (OpenDPtoPledgeLink): IDV.A HelperMethods.CheckAndOpenHomePage(windows, key),
     // QYU.B HelperMethods.ActivateLayoutDocument(window, key, true), EFV.A HelperMethods.GetDefaultBrowserOptions(), DFV.A the
     // options' Url, MEBB.A their LayoutKey (the key checked above), CFV.A their LayoutTitle, VEV.A SetMessage(message, target
@@ -26,7 +26,7 @@ namespace A
 
 namespace A
 {
-    // Call forwarders of the quick access toolbar's clone (MainWindow.33 Ribbon_Clone), the ones its comments and arguments
+    // Call forwarders of the quick access toolbar's clone (MainWindow.Ribbon_Clone), the ones its comments and arguments
     // name: the clone event's source (SKCB, UJBB: InstanceToBeCloned), clone (TKCB read, LJCB set: CloneInstance) and
     // Handled (ZXAB); the type test (HRZ GetType, REU Type.GetTypeFromHandle, QEU ==); the controls made (RKCB, IKCB, GKCB,
     // XHBB, WJCB, TJCB, SJCB, VIBB: the declared type's constructor); the name read and set (XZU, BBW); the clicks and the

@@ -8,8 +8,8 @@ namespace A
     internal static class TWD { internal static bool IsAssemblyx86(Assembly assembly) { return assembly.GetName().ProcessorArchitecture == ProcessorArchitecture.X86; } }
     internal static class A4B { internal static string B() { return Constants.ProductName; } }
     internal static class WB5Log { internal static void Reference(string message) { GeneralEvents.Reference.LogEvent(message); } }
-    // The main window's menu items and buttons switched on and off (the theme menu's pairs in .33, the layout load's busy
-    // item in .28, the closure of .80): the element's IsEnabled.
+    // The main window's menu items and buttons switched on and off (the theme menu's pairs in MainWindow.ApplyTheme and
+    // Ribbon_Clone, the layout load's busy item in LoadLayout1_Click): the element's IsEnabled.
     internal static class YQU { internal static void A(System.Windows.UIElement element, bool isStay) { element.IsEnabled = isStay; } }
     internal sealed class CSR
     {
@@ -24,7 +24,7 @@ namespace A
 
 namespace A
 {
-    // Call forwarders of the main window's shortcut labels (MainWindow.77): the shortcut's caption, modifier and key
+    // Call forwarders of the main window's shortcut labels (MainWindow.SetShortcutGesture): the shortcut's caption, modifier and key
     // texts, the string comparisons, replace and joins the label is built with, and the menu item's gesture text.
     internal static class HVDB { internal static string A(ShortCuts shortCut) { return shortCut.EventCaption; } }
     internal static class GVDB { internal static string A(ShortCuts shortCut) { return shortCut.ModifierName; } }
@@ -50,7 +50,7 @@ namespace A
             return hash;
         }
     }
-    // TradeTigerClient.63: LHU.B(client).A sends a request on the client's trading link (primary), SDU.A the text of what it is
+    // TradeTigerClient.RequestPosition and EnsureATViewConfirm: LHU.B(client).A sends a request on the client's trading link (primary), SDU.A the text of what it is
     // given (an exception's is its message and stack trace), VQZ.A raises a program event with its sender, name and flag, WQZ.A makes the alert-to-trade view.
     internal static class LHU
     {

@@ -3,7 +3,7 @@ using System;
 namespace A
 {
     /// <summary>
-    /// The program log under the name these pieces call it (WBU.A() the instance; A the exception lines, F the error
+    /// The program log under the name its callers use (WBU.A() the instance; A the exception lines, F the error
     /// lines, D the information lines); its lines go to the program's log.
     /// </summary>
     internal class WBU

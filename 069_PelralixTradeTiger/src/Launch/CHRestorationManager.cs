@@ -3,7 +3,7 @@ using System.Collections.Generic;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Remembers, per window, whether each named screen is to be shown when the window is restored: the start-up piece
+    /// Remembers, per window, whether each named screen is to be shown when the window is restored: the main window's start-up
     /// registers a screen, sets it shown (the server selection) and reads it back with the value to use when none is set.
     /// </summary>
     public static class CHRestorationManager

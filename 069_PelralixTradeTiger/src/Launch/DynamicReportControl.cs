@@ -5,7 +5,7 @@ namespace Pelralix.TradeTiger
 {
     /// <summary>
     /// The report tool the main window docks in toolWndDynamicRep or floats in toolWndDynamicRepRun: a control bound to
-    /// the shared report shortcut view (036 DynamicView), whose requests the main window handles.
+    /// the shared report shortcut view (DynamicView), whose requests the main window handles.
     /// </summary>
     public class DynamicReportControl : UserControl
     {

@@ -3,7 +3,7 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// The saved sign-in as the start-up piece reads it: the log-in details it keeps encrypted in the window's hidden
+    /// The saved sign-in as the main window's start-up reads it: the log-in details it keeps encrypted in the window's hidden
     /// text (the program's own CXceed encryption of saved passwords) and the user's web key ID.
     /// </summary>
     public static class EncryptionModule

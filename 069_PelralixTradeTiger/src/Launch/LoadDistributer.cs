@@ -7,7 +7,7 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// The load distributor the start-up piece asks for the best proxy before the auto-login: the request goes to the
+    /// The load distributor the main window's start-up asks for the best proxy before the auto-login: the request goes to the
     /// ISP's live-benchmark page (Constants.UrlhttpStart + ISP + Constants.UrlhttpLBEnd) for the user's LD log-in ID.
     /// </summary>
     public static class LoadDistributer

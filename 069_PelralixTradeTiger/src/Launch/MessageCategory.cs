@@ -2,7 +2,7 @@ namespace Pelralix.TradeTiger
 {
     /// <summary>
     /// The report categories the report tool's title requests name (MainWindow.OnReportTitle switches on them) and the
-    /// unlock prompt's category. No file gives the values; each holds its own name.
+    /// unlock prompt's category. Each holds its own name.
     /// </summary>
     public static class MessageCategory
     {

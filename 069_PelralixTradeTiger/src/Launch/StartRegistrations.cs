@@ -2,7 +2,7 @@ using Pelralix.TradeTiger.Tools;
 
 namespace Pelralix.TradeTiger
 {
-    /// <summary>The user settings file the start-up piece registers from the program's folders (FoldersPath.AppDataSettingsPath).</summary>
+    /// <summary>The user settings file the main window's start-up registers from the program's folders (FoldersPath.AppDataSettingsPath).</summary>
     public static class UserSettingsXMLOperation
     {
         public static string SettingsFile { get; private set; }
@@ -13,7 +13,7 @@ namespace Pelralix.TradeTiger
         }
     }
 
-    /// <summary>The window the indices' static data is shown in, registered by the start-up piece.</summary>
+    /// <summary>The window the indices' static data is shown in, registered by the main window's start-up.</summary>
     public static class IndicesStaticData
     {
         public static MainWindow Window { get; private set; }

@@ -1,7 +1,7 @@
 namespace Pelralix.TradeTiger.Links
 {
     /// <summary>
-    /// The tutorial (demo) pages that the help menu's demo handlers open (MainWindow.Demo.Moved.cs), each the appSettings
+    /// The tutorial (demo) pages that the help menu's demo handlers open, each the appSettings
     /// value of its name, as the other demo links of WebLinks.cs.
     /// </summary>
     public static partial class WebLinks

@@ -4,7 +4,7 @@ namespace Pelralix.TradeTiger.Login
 {
     /// <summary>
     /// The ignite scanner's panel of the main window, which the ribbon's scanner, scan edit and mentor items open
-    /// (MainWindow.3), written from those calls.
+    /// (MainWindow.rbScannerNew_Click, rbMenuEdit_Click, rbMentor_Click).
     /// </summary>
     public static class MiniPanel3
     {

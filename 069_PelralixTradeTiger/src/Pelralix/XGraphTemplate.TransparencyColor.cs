@@ -1,7 +1,7 @@
 namespace Pelralix
 {
     /// <summary>
-    /// The chart's background a saved layout keeps with its graph (MainWindow.30's SaveLayout1_Click).
+    /// The chart's background a saved layout keeps with its graph (MainWindow.SaveLayout1_Click).
     /// </summary>
     public partial class XGraphTemplate
     {

@@ -13,7 +13,7 @@ namespace Pelralix.TradeTiger.Properties
         }
 
         /// <summary>
-        /// The titles of the mutual fund watch menu's Flexi SIP, SIP and Buy Scheme pages (MainWindow.43), under their
+        /// The titles of the mutual fund watch menu's Flexi SIP, SIP and Buy Scheme pages (MainWindow.mnuItemFlexiSIP_Click, mnuItemSIP_Click, mnuItemBuyScheme_Click), under their
         /// resource names: each is also the page's name in WebLinks.MFLinks (the settings "MF." and the name).
         /// </summary>
         internal static string FlexisipLinkTitle

@@ -1,7 +1,7 @@
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// MainWindow.16's name for the string table: QHUVUD.GWs(offset) is StringTable.Get(offset).
+    /// The name MainWindow's predefined lists and portfolio (CreateNiftySectoralPredefinedScrip, getMyPortfolio) read the string table through: QHUVUD.GWs(offset) is StringTable.Get(offset).
     /// </summary>
     internal static class QHUVUD
     {

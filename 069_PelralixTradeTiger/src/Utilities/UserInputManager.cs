@@ -3,7 +3,7 @@ using System.Windows.Forms;
 namespace Pelralix.TradeTiger.Utilities
 {
     /// <summary>
-    /// KeyPress filters the WinForms study dialog (013 frmStudy) hooks to its input boxes. Each marks
+    /// KeyPress filters the WinForms study dialog (frmStudy) hooks to its input boxes. Each marks
     /// a refused key as handled; control keys (backspace, copy, paste) always pass.
     /// </summary>
     public static class UserInputManager

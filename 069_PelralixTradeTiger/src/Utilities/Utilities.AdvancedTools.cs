@@ -5,7 +5,7 @@ using Pelralix.TradeTiger.Links;
 namespace Pelralix.TradeTiger.Utilities
 {
     /// <summary>
-    /// Openers the ribbon's advanced tools and services items (069 MainWindow.23.xaml.cs) call, written from their calls.
+    /// Openers the ribbon's advanced tools and services items (MainWindow.rbActiveTOTP_Click, rmiAdvSamplePlans_Click and the others) call.
     /// </summary>
     public static partial class Utilities
     {

@@ -6,7 +6,7 @@ namespace Pelralix.TradeTiger.Utilities
     public static class Utils
     {
         /// <summary>
-        /// The licence codes of the F&amp;O turnover summary. No file holds them: no code is given.
+        /// The licence codes of the F&amp;O turnover summary: no code is given.
         /// </summary>
         public static string GetFOTurnOverLicenseCodes()
         {
@@ -14,7 +14,7 @@ namespace Pelralix.TradeTiger.Utilities
         }
 
         /// <summary>
-        /// Asks for the subscription of the licence of licenseCodes; true when the licence is held. No file holds
+        /// Asks for the subscription of the licence of licenseCodes; true when the licence is held. There is no
         /// the licence store or its prompt, so the licence is refused.
         /// </summary>
         public static bool askSubscribeLicense(string licenseCodes)
