@@ -4,7 +4,7 @@ namespace Pelralix.TradeTiger.Global
 {
     /// <summary>
     /// The opening of a call watch pane (the Ignite or XLT calls, MainWindow.CreateIgniteCallWatchToolWindow):
-    /// its one call: the event a pane raises when it opens, with the module of the calls watch that is open (the flags the
+    /// the event a pane raises when it opens, with the module of the calls watch that is open (the flags the
     /// opener sets, IsIgniteCallsWatchOpen and IsXltCallWatchOpen).
     /// </summary>
     public partial class Constants

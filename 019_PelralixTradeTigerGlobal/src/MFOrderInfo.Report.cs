@@ -3,7 +3,7 @@ namespace Pelralix.TradeTiger.Global
     /// <summary>
     /// What the MF report copies into an order from the report row and the scheme's master when it
     /// opens a modify, SIP, switch or redeem order: the scheme's ISIN, group and plan (its exchange
-    /// scrip code stands in MFOrderInfo.Quote.cs), the row's order, instalments and units, and the
+    /// scrip code is one of the quote's members), the row's order, instalments and units, and the
     /// NAV it shows.
     /// </summary>
     public partial class MFOrderInfo

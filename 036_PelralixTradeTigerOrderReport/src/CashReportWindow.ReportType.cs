@@ -4,7 +4,7 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger.OrderReport
 {
     /// <summary>
-    /// The report this window shows: the proxy YFIB (A/Proxies.CashReportWindow.cs) reads it for
+    /// The report this window shows: the proxy YFIB reads it for
     /// CashReportWindow.ApplyCashColumnLayout.
     /// </summary>
     public partial class CashReportWindow : UserControl

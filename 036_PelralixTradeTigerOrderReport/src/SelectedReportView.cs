@@ -5,7 +5,7 @@ namespace Pelralix.TradeTiger.OrderReport
 {
     /// <summary>
     /// The report views' host as the cash report window reaches it when its customer changes (CashReportWindow.cmbCustomerList_SelectionChanged):
-    /// cmbCustomerList_SelectionChanged): with separate report windows the report is added as its own control, otherwise
+    /// with separate report windows the report is added as its own control, otherwise
     /// its category is told to change. Whoever hosts the report views listens to the two events.
     /// </summary>
     public class SelectedReportView

@@ -2,7 +2,7 @@ namespace Pelralix.TradeTiger
 {
     /// <summary>
     /// The states of the watch tree buttons of the main window's toolbar that a saved-layout load (MainWindow.LoadLayout1_Click)
-    /// LoadLayout1_Click) hands to every watch control. This main window's toolbar holds none of those buttons, so none is
+    /// hands to every watch control. This main window's toolbar holds none of those buttons, so none is
     /// clicked.
     /// </summary>
     internal static class ButterFly

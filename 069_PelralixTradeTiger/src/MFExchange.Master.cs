@@ -6,8 +6,7 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// The MF exchange's members that its set-up and handlers (FeedServerExchanges.MFEXLog and the handlers it wires) read
-    /// read.
+    /// The MF exchange's members that its set-up and handlers (FeedServerExchanges.MFEXLog and the handlers it wires) read.
     /// </summary>
     public partial class MFExchange
     {

@@ -17,7 +17,7 @@ namespace Pelralix.TradeTiger
     /// Members the Tools ribbon's trade journal button (MainWindow.ToolsTradeJournal_Click), the market watch
     /// menu's Add Scrip, Add Blank Row and Bulk Order (MainWindow.mnuItemAddScrip_Click, mnuItemAddBlankRow_Click,
     /// mnuItemAddBulkOrder_Click, wired by MainWindow.InitializeContextMenuEvents) and the research selection centre
-    /// (ProjectHelperFunctions.LoadResearchSelectionCenter, from MainWindow.Method.Research's ToolsGenerateCalls_Click)
+    /// (ProjectHelperFunctions.LoadResearchSelectionCenter, from MainWindow.ToolsGenerateCalls_Click)
     /// read.
     /// </summary>
     public partial class MainWindow
@@ -109,7 +109,7 @@ namespace Pelralix.TradeTiger
         /// <summary>
         /// Opens the client's research call screen (ResearchCallControl, made and wired once by
         /// TradeTigerClient.InitResearchCallWindow) in the dock site, keyed by the research type, as the research call
-        /// opener of MainWindow.Research4 opens its screen, and sets the screen's research type; true when the screen is
+        /// opener MainWindow.OpenResearchCallWindow opens its screen, and sets the screen's research type; true when the screen is
         /// open.
         /// </summary>
         internal bool OpenResearchCallControlWindow(TradeTigerClient client, string researchType)

@@ -127,7 +127,7 @@ namespace Pelralix.TradeTiger
 
         /// <summary>
         /// Whether the user is a CTI or IWIN user, whom the context menu's Bulk Order item serves. These user types are not kept,
-        /// types, so the check refuses (the item does nothing).
+        /// so the check refuses (the item does nothing).
         /// </summary>
         private bool IsCTIorIWINUser(TradeTigerClient client)
         {

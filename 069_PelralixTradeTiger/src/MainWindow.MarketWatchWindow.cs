@@ -12,8 +12,8 @@ using Pelralix.TradeTiger.TraderLibrary;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Members that CreateBlankMarketWatchWindow reads:
-    /// from its calls: the market watch tool window, the busy flag and the handlers it hooks to the watch's events.
+    /// Members that CreateBlankMarketWatchWindow reads: the market watch tool window, the busy flag and the handlers it
+    /// hooks to the watch's events.
     /// </summary>
     public partial class MainWindow
     {

@@ -4,7 +4,7 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// The user-activity update that the menu handlers make when they open a module (MainWindow.Method.Research's
+    /// The user-activity update that the menu handlers make when they open a module (MainWindow's research menu
     /// handlers: UpdateUserActivity(this, key, true), after UATLog.WriteUAT).
     /// </summary>
     public partial class MainWindow

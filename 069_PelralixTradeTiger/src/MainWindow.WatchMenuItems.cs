@@ -7,7 +7,7 @@ namespace Pelralix.TradeTiger
     {
         /// <summary>
         /// Ribbon items that the market watch's menu reset (EnableDisableMktWatchMenus) shows or hides; MainWindow.xaml names
-        /// no element that one of them can be told to be, so they show nowhere (as MainWindow.RibbonItems.cs).
+        /// no element that one of them can be told to be, so they show nowhere (as the segment ribbon items of MarketWatch1_enableDisableOnMarketWatch do).
         /// </summary>
         RibbonButton mnuBtnshowquantity = new RibbonButton(), mnuBtnShowValue = new RibbonButton(), btnAuthorise = new RibbonButton(),
             btnConsolidateMode = new RibbonButton(), btnGenericOrder = new RibbonButton(), btnF6Header = new RibbonButton(),

@@ -174,7 +174,7 @@ namespace Pelralix.TradeTiger
 		}
 
 		/// <summary>
-		/// Whether the admin has restricted the dealer's report refresh. No such
+		/// Whether the admin has restricted the dealer's report refresh. There is no such
 		/// restriction, so it is off.
 		/// </summary>
 		private static class RestrictedInfo

@@ -1,7 +1,7 @@
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// The helper the research ribbon's Generate Calls button (MainWindow.Method.Research ToolsGenerateCalls_Click)
+    /// The helper the research ribbon's Generate Calls button (MainWindow.ToolsGenerateCalls_Click)
     /// loads the research selection centre through.
     /// </summary>
     internal static partial class ProjectHelperFunctions

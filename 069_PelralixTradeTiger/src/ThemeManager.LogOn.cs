@@ -3,8 +3,8 @@ using ActiproSoftware.Windows.Controls.Docking;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// The redraws the theme menu items ask for once a theme is loaded (MainWindow.OrderPanelLayout). The
-    /// that call. The views read their colours from the theme's brushes when they draw, so a redraw of the main window's
+    /// The redraws the theme menu items ask for once a theme is loaded (MainWindow.OrderPanelLayout). The views
+    /// read their colours from the theme's brushes when they draw, so a redraw of the main window's
     /// open tool windows shows them in the new theme; the market watch, order book, trade book, net
     /// position and market depth windows are not kept apart from the others, so each redraw takes every open window.
     /// </summary>

@@ -13,7 +13,7 @@ using Pelralix.TradeTiger.ReportServices;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// The callbacks the cash report openers (TradeTigerClient.CashReports.cs) hook to their windows, and the opener the
+    /// The callbacks the cash report openers (ShowCashNetPositionReport and the other Show*Report openers) hook to their windows, and the opener the
     /// main window's report view asks for a cash report (MainWindow.ReportView).
     /// </summary>
     public sealed partial class TradeTigerClient

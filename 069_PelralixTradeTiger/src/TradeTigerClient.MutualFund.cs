@@ -6,7 +6,7 @@ namespace Pelralix.TradeTiger
     {
         /// <summary>
         /// The MF scheme master of a DFT download (the MF exchange's OnAllDFTServerResponseCompleted,
-        /// FeedServerExchanges.OnAllDFTServerResponseCompleted), handed to the MF exchange's DFT parser.
+        /// in FeedServerExchanges), handed to the MF exchange's DFT parser.
         /// </summary>
         public void UpdateMFMasterResponse(DFTMFMasterResponse[] response)
         {

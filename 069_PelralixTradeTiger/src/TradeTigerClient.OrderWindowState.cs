@@ -134,7 +134,7 @@ namespace Pelralix.TradeTiger
 
         /// <summary>
         /// What the user chose when no ignite plan is allowed (MarketWatchOrder's ignite route). There is no
-        /// the plan creation, so nothing was chosen (NotSet) and the route opens no order.
+        /// plan creation, so nothing was chosen (NotSet) and the route opens no order.
         /// </summary>
         private PlanWindow GetPlanCreationAction(Exchange exchange, IPlan plan)
         {

@@ -4,8 +4,8 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// The user-activity note that the menu handlers write when they open a module (MainWindow.Method.Research's
-    /// handlers and MainWindow.ToolsStockView_Click: UATLog.WriteUAT(this, key, "")).
+    /// The user-activity note that the menu handlers write when they open a module (MainWindow's research menu
+    /// handlers, such as ToolsRsrchPerformance_Click, and MainWindow.ToolsStockView_Click: UATLog.WriteUAT(this, key, "")).
     /// </summary>
     public static class UATLog
     {

@@ -2,7 +2,7 @@ namespace LcDasCollection.Controls
 {
     /// <summary>
     /// The dock keys (and titles) of the windows that MainWindow's ribbon handlers open (rbAggregateOI_Click, ToolsXLTCallsWatch_Click, ToolsTradeHunterTradingIdea_Click and the others): the aggregate OI screen,
-    /// the Ignite and XLT calls watch and performance (MainWindow.IgniteCalls' panes) and the TradeHunter screens.
+    /// the Ignite and XLT calls watch and performance (MainWindow.CreateIgniteCallWatchToolWindow's panes) and the TradeHunter screens.
     /// </summary>
     public static class WindowKeys
     {

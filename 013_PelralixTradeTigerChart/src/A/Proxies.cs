@@ -47,7 +47,7 @@ namespace A
 }
 namespace A
 {
-    // The study window's constructor (frmStudy.2): the window takes the chart's colours, and the settings page's
+    // The study window's constructor: the window takes the chart's colours, and the settings page's
     // handler is hooked to the page being entered.
     internal static class YSG
     {

@@ -24,6 +24,6 @@ namespace A
 {
     // The layout save under the name MainWindow.ShowFeedbackScreen's SaveLayout calls it, VBBB.A(this, name, null): the main window, a sender
     // text and no event, the call shape of MainWindow.SaveLayout1_Click(sender, e) for the main layout; it writes the dock
-    // site's layout (MainWindow.Layout.cs).
+    // site's layout (MainWindow.SaveMainLayout).
     internal static partial class VBBB { internal static void A(Pelralix.TradeTiger.MainWindow window, string sender, RoutedEventArgs e) { window.SaveMainLayout(); } }
 }

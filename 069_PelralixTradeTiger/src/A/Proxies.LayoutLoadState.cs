@@ -4,7 +4,7 @@ using Pelralix.TradeTiger.Global;
 namespace A
 {
     // Call forwarders of the main window's saved-layout load (MainWindow.LoadLayout1_Click), each with the comment beside its call:
-    // the comment beside it: TDCB.A(window, !owh()) records on the window that the load is abandoned ("if owh() returns false,
+    // TDCB.A(window, !owh()) records on the window that the load is abandoned ("if owh() returns false,
     // the load is abandoned"); DSV.B(window, isLayoutLoading) sets the layout-loading state (Constants.IsLayoutLoading, which
     // the handler's end reads); DLX.A(action) runs the action it is handed ("every watch control takes the current state of
     // each tree button").

@@ -2,7 +2,7 @@ namespace Pelralix.TradeTiger.Links
 {
     /// <summary>
     /// The tutorial (demo) pages that the help menu's demo handlers open, each the appSettings
-    /// value of its name, as the other demo links of WebLinks.cs.
+    /// value of its name, as the other demo links of WebLinks.
     /// </summary>
     public static partial class WebLinks
     {

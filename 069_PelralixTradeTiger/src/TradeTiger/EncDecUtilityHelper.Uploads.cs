@@ -25,7 +25,7 @@ namespace TradeTiger {
 
 		/// <summary>
 		/// The header's authentication part. Nothing is added to it (AppLogger.SendExceptionLog
-		/// AppLogger.SendExceptionLog, sends the trans code alone), so the header is left as generated.
+		/// sends the trans code alone), so the header is left as generated.
 		/// </summary>
 		public static void CreateRequestHeaderForAuth(byte[] header) {
 		}

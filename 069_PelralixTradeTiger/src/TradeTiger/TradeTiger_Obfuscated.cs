@@ -476,7 +476,7 @@ namespace TradeTiger {
 			}
 		}
 
-		// Sends an exception line to the exception log server (Log.SendToServer.cs).
+		// Sends an exception line to the exception log server (implemented in Log's other partial declaration).
 		partial void SendToServer(string moduleName, string errorMessage);
 	}
 

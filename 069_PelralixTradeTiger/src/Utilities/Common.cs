@@ -319,7 +319,7 @@ namespace Pelralix.TradeTiger.Utilities
             }
         }
 
-        // Uploads an exception line to the exception log server (AppLogger.SendExceptionLog.cs).
+        // Uploads an exception line to the exception log server (implemented in AppLogger's other partial declaration).
         partial void SendExceptionLog(string moduleName, string errorMessage);
     }
 }

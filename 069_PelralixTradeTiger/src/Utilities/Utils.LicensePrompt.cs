@@ -15,7 +15,7 @@ namespace Pelralix.TradeTiger.Utilities
 
         /// <summary>
         /// Asks for the subscription of the licence of licenseCodes; true when the licence is held. There is no
-        /// the licence store or its prompt, so the licence is refused.
+        /// licence store or prompt, so the licence is refused.
         /// </summary>
         public static bool askSubscribeLicense(string licenseCodes)
         {
