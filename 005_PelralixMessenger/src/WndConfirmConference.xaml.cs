@@ -45,8 +45,7 @@ namespace Pelralix.Messenger
             {
                 if (confStatus != "Y")
                 {
-                    WndDeniedConference denied = new WndDeniedConference { Owner = this };
-                    denied.ShowDialog();
+                    new WndDeniedConference { Owner = this }.ShowDialog();
                 }
                 MessengerConfAcceptDenied answer = new MessengerConfAcceptDenied
                 {
