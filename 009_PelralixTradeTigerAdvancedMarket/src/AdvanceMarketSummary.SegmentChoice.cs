@@ -123,13 +123,13 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
           // the default index.
           if (selectedItem.Name == "20" || selectedItem.Name == "59" || (selectedItem.Name == "98" || selectedItem.Name == "113"))
           {
-            this.lvBasicMktSummaryData.ItemsSource = (object) null;
-            this.lvBasicMktSummaryData.SelectedItem = (object) null;
-            this.lvBasicMktSummaryData.CurrentItem = (object) null;
+            this.lvBasicMktSummaryData.ItemsSource = null;
+            this.lvBasicMktSummaryData.SelectedItem = null;
+            this.lvBasicMktSummaryData.CurrentItem = null;
             // ItemsSource is set to null before being reassigned, so the selector rebinds even
             // when the same collection is supplied again.
-            this.cmbIndexWise.ItemsSource = (IEnumerable) null;
-            this.cmbIndexWise.ItemsSource = (IEnumerable) this.NseStocks;
+            this.cmbIndexWise.ItemsSource = null;
+            this.cmbIndexWise.ItemsSource = this.NseStocks;
             this.cmbIndexWise.SelectedIndex = 0;
             this.cmbIndexWise.IsEnabled = false;
           }
@@ -138,9 +138,9 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             this.cmbIndexWise.IsEnabled = true;
             if (this.cmbIndexWise != null)
             {
-              this.cmbIndexWise.ItemsSource = (IEnumerable) this.NseStocks;
+              this.cmbIndexWise.ItemsSource = this.NseStocks;
               CashIndexMaster cashIndexMaster = this.NseStocks.FirstOrDefault<CashIndexMaster>(new Func<CashIndexMaster, bool>(IsDefaultIndex));
-              this.cmbIndexWise.SelectedItem = (object) cashIndexMaster;
+              this.cmbIndexWise.SelectedItem = cashIndexMaster;
             }
           }
           // Raises the new data request only after the condition and index selections are settled,
@@ -149,8 +149,8 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             this.ay(this.BuildRequest());
           // Clears the grid's selection and current row so no row from the previous segment stays
           // selected.
-          this.lvBasicMktSummaryData.SelectedItem = (object) null;
-          this.lvBasicMktSummaryData.CurrentItem = (object) null;
+          this.lvBasicMktSummaryData.SelectedItem = null;
+          this.lvBasicMktSummaryData.CurrentItem = null;
         }
       }
       catch (Exception ex)
@@ -215,11 +215,11 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
         // NullReferenceException that the catch reports.
         if (selectedItem.Name == "20" || selectedItem.Name == "59" || (selectedItem.Name == "98" || selectedItem.Name == "113"))
         {
-          this.lvBasicMktSummaryData.ItemsSource = (object) null;
-          this.lvBasicMktSummaryData.SelectedItem = (object) null;
-          this.lvBasicMktSummaryData.CurrentItem = (object) null;
-          this.cmbIndexWise.ItemsSource = (IEnumerable) null;
-          this.cmbIndexWise.ItemsSource = (IEnumerable) this.BseStocks;
+          this.lvBasicMktSummaryData.ItemsSource = null;
+          this.lvBasicMktSummaryData.SelectedItem = null;
+          this.lvBasicMktSummaryData.CurrentItem = null;
+          this.cmbIndexWise.ItemsSource = null;
+          this.cmbIndexWise.ItemsSource = this.BseStocks;
           this.cmbIndexWise.SelectedIndex = 0;
           this.cmbIndexWise.IsEnabled = false;
         }
@@ -227,9 +227,9 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
         {
           this.cmbIndexWise.IsEnabled = true;
           this.cmbIndexWise.IsEnabled = true;
-          this.cmbIndexWise.ItemsSource = (IEnumerable) this.BseStocks;
+          this.cmbIndexWise.ItemsSource = this.BseStocks;
           CashIndexMaster cashIndexMaster = this.BseStocks.FirstOrDefault<CashIndexMaster>(new Func<CashIndexMaster, bool>(IsDefaultIndex));
-          this.cmbIndexWise.SelectedItem = (object) cashIndexMaster;
+          this.cmbIndexWise.SelectedItem = cashIndexMaster;
         }
         // Derivative-only conditions are removed last here, after the selection was already fixed.
         // That can leave the selector pointing at a removed item.
@@ -290,11 +290,11 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
         ConditionItem selectedItem = (ConditionItem) this.cmbRunCondition.SelectedItem;
         if (selectedItem.Name == "20" || selectedItem.Name == "59" || (selectedItem.Name == "98" || selectedItem.Name == "113"))
         {
-          this.lvBasicMktSummaryData.ItemsSource = (object) null;
-          this.lvBasicMktSummaryData.SelectedItem = (object) null;
-          this.lvBasicMktSummaryData.CurrentItem = (object) null;
-          this.cmbIndexWise.ItemsSource = (IEnumerable) null;
-          this.cmbIndexWise.ItemsSource = (IEnumerable) this.NseStocks;
+          this.lvBasicMktSummaryData.ItemsSource = null;
+          this.lvBasicMktSummaryData.SelectedItem = null;
+          this.lvBasicMktSummaryData.CurrentItem = null;
+          this.cmbIndexWise.ItemsSource = null;
+          this.cmbIndexWise.ItemsSource = this.NseStocks;
           this.cmbIndexWise.SelectedIndex = 0;
           this.cmbIndexWise.IsEnabled = false;
           this.cmbExpiry.IsEnabled = true;
@@ -312,8 +312,8 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
           else
           {
             this.SetStatusText("All");
-            this.cmbIndexWise.ItemsSource = (IEnumerable) null;
-            this.cmbIndexWise.ItemsSource = (IEnumerable) this.NseStocks;
+            this.cmbIndexWise.ItemsSource = null;
+            this.cmbIndexWise.ItemsSource = this.NseStocks;
             this.cmbIndexWise.IsEnabled = false;
             this.cmbIndexWise.SelectedIndex = 0;
             this.cmbExpiry.IsEnabled = true;
@@ -386,11 +386,11 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
         ConditionItem selectedItem1 = (ConditionItem) this.cmbRunCondition.SelectedItem;
         if (selectedItem1.Name == "20" || selectedItem1.Name == "59" || (selectedItem1.Name == "98" || selectedItem1.Name == "113"))
         {
-          this.lvBasicMktSummaryData.ItemsSource = (object) null;
-          this.lvBasicMktSummaryData.SelectedItem = (object) null;
-          this.lvBasicMktSummaryData.CurrentItem = (object) null;
-          this.cmbIndexWise.ItemsSource = (IEnumerable) null;
-          this.cmbIndexWise.ItemsSource = (IEnumerable) this.NseStocks;
+          this.lvBasicMktSummaryData.ItemsSource = null;
+          this.lvBasicMktSummaryData.SelectedItem = null;
+          this.lvBasicMktSummaryData.CurrentItem = null;
+          this.cmbIndexWise.ItemsSource = null;
+          this.cmbIndexWise.ItemsSource = this.NseStocks;
           this.cmbIndexWise.SelectedIndex = 0;
           this.cmbIndexWise.IsEnabled = false;
           this.cmbExpiry.IsEnabled = true;
@@ -405,8 +405,8 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
           else
           {
             this.SetStatusText("All");
-            this.cmbIndexWise.ItemsSource = (IEnumerable) null;
-            this.cmbIndexWise.ItemsSource = (IEnumerable) this.NseStocks;
+            this.cmbIndexWise.ItemsSource = null;
+            this.cmbIndexWise.ItemsSource = this.NseStocks;
             this.cmbIndexWise.IsEnabled = false;
             this.cmbIndexWise.SelectedIndex = 0;
             this.cmbIndexWise.IsEnabled = false;
@@ -456,16 +456,16 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
         switch (this.GetSelectedPerIndex())
         {
           case -1:
-            this.cmbRunCondition.SelectedItem = (object) this.lstConditions.Where<ConditionItem>(new Func<ConditionItem, bool>(IsMcxCondition1)).FirstOrDefault<ConditionItem>();
+            this.cmbRunCondition.SelectedItem = this.lstConditions.Where<ConditionItem>(new Func<ConditionItem, bool>(IsMcxCondition1)).FirstOrDefault<ConditionItem>();
             break;
           case -2:
-            this.cmbRunCondition.SelectedItem = (object) this.lstConditions.Where<ConditionItem>(new Func<ConditionItem, bool>(IsMcxCondition2)).FirstOrDefault<ConditionItem>();
+            this.cmbRunCondition.SelectedItem = this.lstConditions.Where<ConditionItem>(new Func<ConditionItem, bool>(IsMcxCondition2)).FirstOrDefault<ConditionItem>();
             break;
           case -3:
-            this.cmbRunCondition.SelectedItem = (object) this.lstConditions.Where<ConditionItem>(new Func<ConditionItem, bool>(IsMcxCondition3)).FirstOrDefault<ConditionItem>();
+            this.cmbRunCondition.SelectedItem = this.lstConditions.Where<ConditionItem>(new Func<ConditionItem, bool>(IsMcxCondition3)).FirstOrDefault<ConditionItem>();
             break;
           case -4:
-            this.cmbRunCondition.SelectedItem = (object) this.lstConditions.Where<ConditionItem>(new Func<ConditionItem, bool>(IsMcxCondition4)).FirstOrDefault<ConditionItem>();
+            this.cmbRunCondition.SelectedItem = this.lstConditions.Where<ConditionItem>(new Func<ConditionItem, bool>(IsMcxCondition4)).FirstOrDefault<ConditionItem>();
             break;
         }
         if (this.lstConditions.Contains<object>(this.cmbRunCondition.SelectedItem))
@@ -475,13 +475,13 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
         }
         else
           this.cmbRunCondition.SelectedIndex = 0;
-        this.lvBasicMktSummaryData.ItemsSource = (object) null;
-        this.lvBasicMktSummaryData.SelectedItem = (object) null;
-        this.lvBasicMktSummaryData.CurrentItem = (object) null;
+        this.lvBasicMktSummaryData.ItemsSource = null;
+        this.lvBasicMktSummaryData.SelectedItem = null;
+        this.lvBasicMktSummaryData.CurrentItem = null;
         // Commodity segments always use the first entry of the cash index list, locked, because
         // the index choice does not apply here.
-        this.cmbIndexWise.ItemsSource = (IEnumerable) null;
-        this.cmbIndexWise.ItemsSource = (IEnumerable) this.NseStocks;
+        this.cmbIndexWise.ItemsSource = null;
+        this.cmbIndexWise.ItemsSource = this.NseStocks;
         this.cmbIndexWise.SelectedIndex = 0;
         this.cmbIndexWise.IsEnabled = false;
         this.cmbIndexWise.Visibility = Visibility.Visible;
@@ -511,16 +511,16 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
         switch (this.GetSelectedPerIndex())
         {
           case -1:
-            this.cmbRunCondition.SelectedItem = (object) this.lstConditions.Where<ConditionItem>(new Func<ConditionItem, bool>(IsNcdexCondition1)).FirstOrDefault<ConditionItem>();
+            this.cmbRunCondition.SelectedItem = this.lstConditions.Where<ConditionItem>(new Func<ConditionItem, bool>(IsNcdexCondition1)).FirstOrDefault<ConditionItem>();
             break;
           case -2:
-            this.cmbRunCondition.SelectedItem = (object) this.lstConditions.Where<ConditionItem>(new Func<ConditionItem, bool>(IsNcdexCondition2)).FirstOrDefault<ConditionItem>();
+            this.cmbRunCondition.SelectedItem = this.lstConditions.Where<ConditionItem>(new Func<ConditionItem, bool>(IsNcdexCondition2)).FirstOrDefault<ConditionItem>();
             break;
           case -3:
-            this.cmbRunCondition.SelectedItem = (object) this.lstConditions.Where<ConditionItem>(new Func<ConditionItem, bool>(IsNcdexCondition3)).FirstOrDefault<ConditionItem>();
+            this.cmbRunCondition.SelectedItem = this.lstConditions.Where<ConditionItem>(new Func<ConditionItem, bool>(IsNcdexCondition3)).FirstOrDefault<ConditionItem>();
             break;
           case -4:
-            this.cmbRunCondition.SelectedItem = (object) this.lstConditions.Where<ConditionItem>(new Func<ConditionItem, bool>(IsNcdexCondition4)).FirstOrDefault<ConditionItem>();
+            this.cmbRunCondition.SelectedItem = this.lstConditions.Where<ConditionItem>(new Func<ConditionItem, bool>(IsNcdexCondition4)).FirstOrDefault<ConditionItem>();
             break;
         }
         if (this.lstConditions.Contains<object>(this.cmbRunCondition.SelectedItem))
@@ -530,11 +530,11 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
         }
         else
           this.cmbRunCondition.SelectedIndex = 0;
-        this.lvBasicMktSummaryData.ItemsSource = (object) null;
-        this.lvBasicMktSummaryData.SelectedItem = (object) null;
-        this.lvBasicMktSummaryData.CurrentItem = (object) null;
-        this.cmbIndexWise.ItemsSource = (IEnumerable) null;
-        this.cmbIndexWise.ItemsSource = (IEnumerable) this.NseStocks;
+        this.lvBasicMktSummaryData.ItemsSource = null;
+        this.lvBasicMktSummaryData.SelectedItem = null;
+        this.lvBasicMktSummaryData.CurrentItem = null;
+        this.cmbIndexWise.ItemsSource = null;
+        this.cmbIndexWise.ItemsSource = this.NseStocks;
         this.cmbIndexWise.IsEnabled = false;
         this.cmbIndexWise.SelectedIndex = 0;
         this.cmbIndexWise.Visibility = Visibility.Visible;
