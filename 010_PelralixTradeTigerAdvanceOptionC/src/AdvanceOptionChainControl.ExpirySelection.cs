@@ -48,7 +48,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             DeserializeList(CustomMessage.CustomMessage.GetStringFromResource("ColumnsFileName"));
             // Restores the underlying selection kept in memory, which can fire
             // cmbunderlying_SelectionChanged while loading.
-            this.cmbunderlying.SelectedIndex = (int)CMPGlobal.InMemoryVariables.GetUnderlyingNameComboSelectionValue();
+            this.cmbunderlying.SelectedIndex = CMPGlobal.InMemoryVariables.GetUnderlyingNameComboSelectionValue();
             var _AdvanceOptionChainUAT = new UATAdvanceOptionChain();
             _AdvanceOptionChainUAT.Status = "Loaded";
             UATLogger.Log(_AdvanceOptionChainUAT);
