@@ -101,8 +101,8 @@ namespace Pelralix.TradeTiger.Chart
                 // to this.StartIndexInData. Equal neighbours add to neither sum.
                 for (int i = this.StartIndexInData; i > 0; i--)
                 {
-                    float currentValue = Convert.ToSingle((object) derivedData.Rows[i][this.AvgInput]);
-                    float previousValue = Convert.ToSingle((object) derivedData.Rows[i - 1][this.AvgInput]);
+                    float currentValue = Convert.ToSingle(derivedData.Rows[i][this.AvgInput]);
+                    float previousValue = Convert.ToSingle(derivedData.Rows[i - 1][this.AvgInput]);
                     if (currentValue > previousValue)
                     {
                         avgGain += currentValue - previousValue;
@@ -133,7 +133,7 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     avgGain = 0f;
                     avgLoss = 0f;
-                    float change = Convert.ToSingle((object) derivedData.Rows[j][this.AvgInput]) - Convert.ToSingle((object) derivedData.Rows[j - 1][this.AvgInput]);
+                    float change = Convert.ToSingle(derivedData.Rows[j][this.AvgInput]) - Convert.ToSingle(derivedData.Rows[j - 1][this.AvgInput]);
                     if (change > 0f)
                     {
                         avgGain = ((Convert.ToSingle((object) derivedData.Rows[j - 1]["__DiffPos"]) * (this.iRSIPeriod - 1)) + change) / ((float) this.iRSIPeriod);

@@ -329,7 +329,7 @@ namespace Pelralix.TradeTiger.Chart
         /// <summary>Takes this chart's alert tools out of the cached alert tools.</summary>
         public void RemoveCachedAlerts(System.Collections.Generic.List<ITradeAlertNew> cachedAlerts)
         {
-            cachedAlerts.RemoveAll(alert => this.lstTools.Contains(alert as ITool));
+            cachedAlerts.RemoveAll(alert => this.lstTools.Contains(alert));
         }
 
         /// <summary>Takes the alert tools this chart shows out of the cached alert tools.</summary>
