@@ -176,8 +176,8 @@ namespace Pelralix.TradeTiger.DataModel
                 Exchange = Constants.ExCode.MCXFO;
                 ExchCode = Constants.ExCode.MCXFO.GetDescription();
                 FeedType = EnFeedType.FULL_MARKET_BY_SCRIP.GetDescription();
-                ScripCode = ((int)mxStruct.ScripCode).ToString();
-                ScripName = ((int)mxStruct.ScripCode).ToString();
+                ScripCode = mxStruct.ScripCode.ToString();
+                ScripName = mxStruct.ScripCode.ToString();
                 BidPrice1 = FeedStructures.FeedStructureHandler.FlipBid(mxStruct);
                 BidQty1 = FeedStructures.FeedStructureHandler.FlipBidQty(mxStruct) / 100;
                 OfferPrice1 = FeedStructures.FeedStructureHandler.FlipOffer(mxStruct);
@@ -224,8 +224,8 @@ namespace Pelralix.TradeTiger.DataModel
                 Bid2Orders = "";
                 Bid3Orders = "";
                 Bid4Orders = "";
-                PriceChange = (long)FeedStructures.FeedStructureHandler.FlipValueChange(mxStruct);
-                PerChange = (long)FeedStructures.FeedStructureHandler.FlipPerChange(mxStruct);
+                PriceChange = FeedStructures.FeedStructureHandler.FlipValueChange(mxStruct);
+                PerChange = FeedStructures.FeedStructureHandler.FlipPerChange(mxStruct);
                 TurnOver = 0;              /// So That it can not behave as a Inv Bind
                 TotalTradedQty = 0;            /// So That it can not behave as a Inv Bind
                 AvgTrdPrice = 0F;

@@ -100,9 +100,9 @@ namespace Pelralix.TradeTiger.DataModel
                 Exchange = Constants.ExCode.NCDEXFO;
                 ExchCode = Constants.ExCode.NCDEXFO.GetDescription();
                 FeedType = EnFeedType.FULL_MARKET_BY_SCRIP.GetDescription();
-                ScripName = ((int)ncStruct.ScripCode).ToString();
-                TotalBuyQty = (int)FeedStructures.FeedStructureHandler.FlipScripName(ncStruct);
-                TotalSellQty = (int)FeedStructures.FeedStructureHandler.FlipExpiry(ncStruct);
+                ScripName = ncStruct.ScripCode.ToString();
+                TotalBuyQty = FeedStructures.FeedStructureHandler.FlipScripName(ncStruct);
+                TotalSellQty = FeedStructures.FeedStructureHandler.FlipExpiry(ncStruct);
                 BidPrice1 = FeedStructures.FeedStructureHandler.FlipPrevClose(ncStruct);
                 BidQty1 = FeedStructures.FeedStructureHandler.FlipOpen(ncStruct) / 100;
                 strReasonCode = FeedStructures.FeedStructureHandler.FlipPrevOpen(ncStruct);
