@@ -18,7 +18,7 @@ namespace Pelralix.TradeTiger.Global
                 List<ShortCuts> listenshortcuts = ShortCutsColleciton.Where(pressedShortcut => pressedShortcut.Key.Equals(pressedKey) && pressedShortcut.ControlName.Equals(pressedModified)).ToList();
                 if (listenshortcuts.Count > 0)
                 {
-                    return (Constants.ActionName)(listenshortcuts.ElementAt(0)).ActionName;
+                    return (listenshortcuts.ElementAt(0)).ActionName;
                 }
                 // Escape closes a graph only when no stored shortcut claims Escape with the same
                 // modifiers.

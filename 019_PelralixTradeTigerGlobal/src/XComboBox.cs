@@ -63,8 +63,8 @@ namespace Pelralix.TradeTiger.Global
         /// </summary>
         public void PreviewKeyAccessibleBtn(KeyEventArgs e, bool markHandled)
         {
-            string key = e.Key >= Key.D0 && e.Key <= Key.D9 ? ((int)(e.Key - Key.D0)).ToString()
-                : e.Key >= Key.NumPad0 && e.Key <= Key.NumPad9 ? ((int)(e.Key - Key.NumPad0)).ToString()
+            string key = e.Key >= Key.D0 && e.Key <= Key.D9 ? (e.Key - Key.D0).ToString()
+                : e.Key >= Key.NumPad0 && e.Key <= Key.NumPad9 ? (e.Key - Key.NumPad0).ToString()
                 : e.Key >= Key.A && e.Key <= Key.Z ? e.Key.ToString() : null;
             if (key == null) { PressedKey = string.Empty; return; }
             PressedKey = (PressedKey ?? string.Empty) + key;

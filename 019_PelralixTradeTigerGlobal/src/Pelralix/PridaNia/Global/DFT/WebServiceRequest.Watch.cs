@@ -95,7 +95,7 @@ namespace Pelralix.PridaNia.Global.DFT
                 string transCode = "DFT001";
                 // Each request id is made unique per user and machine by the millisecond
                 // timestamp, for example user "ab" gives "abS-<sid>-1700000000000".
-                var requestID = ClientInfo.Username + "S-" + Utility.MacAddress() + "-" + (long)DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+                var requestID = ClientInfo.Username + "S-" + Utility.MacAddress() + "-" + DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
                 url = Constants.SessionValidatorURI;
                 var reqData = Convert.ToBase64String(LZMACompress.Compress(demo, true, true, true));
                 var req = new AppRequest
