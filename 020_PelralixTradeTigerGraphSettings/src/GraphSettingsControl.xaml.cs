@@ -1026,7 +1026,7 @@ namespace Pelralix.TradeTiger.GraphSettings
         /// </summary>
         private void foreColorPicker_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            System.Windows.Media.Color c = (System.Windows.Media.Color)TLineColorPicker.SelectedColor;
+            System.Windows.Media.Color c = TLineColorPicker.SelectedColor;
             var brush = new System.Windows.Media.SolidColorBrush(c);
 
             switch (lbTrendLevel1.SelectedIndex)
@@ -1040,7 +1040,7 @@ namespace Pelralix.TradeTiger.GraphSettings
 
         private void foreSymbolColorPicker_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            System.Windows.Media.Color newColor = ((System.Windows.Media.Color)symbolColorPicker.SelectedColor);
+            System.Windows.Media.Color newColor = symbolColorPicker.SelectedColor;
 
             System.Windows.Media.SolidColorBrush brush = new System.Windows.Media.SolidColorBrush(newColor);
 
@@ -1055,7 +1055,7 @@ namespace Pelralix.TradeTiger.GraphSettings
 
         private void foreVerticalColorPicker_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            System.Windows.Media.Color c = (System.Windows.Media.Color)verticalColorPicker.SelectedColor;
+            System.Windows.Media.Color c = verticalColorPicker.SelectedColor;
             System.Windows.Media.SolidColorBrush brush = new System.Windows.Media.SolidColorBrush(c);
 
             switch (lbVerticalLevel1.SelectedIndex)
@@ -1069,7 +1069,7 @@ namespace Pelralix.TradeTiger.GraphSettings
 
         private void foreorizontalColorPicker_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            System.Windows.Media.Color c = (System.Windows.Media.Color)horizontalColorPicker.SelectedColor;
+            System.Windows.Media.Color c = horizontalColorPicker.SelectedColor;
             System.Windows.Media.SolidColorBrush brush = new System.Windows.Media.SolidColorBrush(c);
 
             switch (lbHorizontalLevel1.SelectedIndex)
@@ -1083,7 +1083,7 @@ namespace Pelralix.TradeTiger.GraphSettings
 
         private void foreTextColorPicker_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            System.Windows.Media.Color c = (System.Windows.Media.Color)textcolorPicker.SelectedColor;
+            System.Windows.Media.Color c = textcolorPicker.SelectedColor;
             System.Windows.Media.SolidColorBrush brush = new System.Windows.Media.SolidColorBrush(c);
 
             switch (lbTextLevel1.SelectedIndex)
@@ -1101,7 +1101,7 @@ namespace Pelralix.TradeTiger.GraphSettings
         /// </summary>
         private void foreGeneralColorPicker_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            System.Windows.Media.Color c = (System.Windows.Media.Color)foreGeneralColorPicker.SelectedColor;
+            System.Windows.Media.Color c = foreGeneralColorPicker.SelectedColor;
             System.Windows.Media.SolidColorBrush brush = new System.Windows.Media.SolidColorBrush(c);
 
             switch (lbGeneralLevel1.SelectedIndex)
