@@ -110,7 +110,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                 {
                     if (igniteCalls.Count > 0)
                     {
-                        var result = igniteCalls.Max(x => (DateTime)x.InitDateTime);
+                        var result = igniteCalls.Max(x => x.InitDateTime);
                         return result.ToString(Constants.StrDateTimeFormat);
                     }
                     return string.Empty;
@@ -135,7 +135,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                 {
                     if (igniteCalls.Count > 0)
                     {
-                        var result = igniteCalls.Max(x => (DateTime)x.UpdDateTime);
+                        var result = igniteCalls.Max(x => x.UpdDateTime);
                         return result.ToString(Constants.StrDateTimeFormat);
                     }
                     return string.Empty;
@@ -159,7 +159,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                 {
                     if (hitList.Count > 0)
                     {
-                        var result = hitList.Max(x => (DateTime)x.UpdDateTime);
+                        var result = hitList.Max(x => x.UpdDateTime);
                         return result.ToString(Constants.StrDateTimeFormat);
                     }
                     return string.Empty;
@@ -183,7 +183,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                 {
                     if (hitList.Count > 0)
                     {
-                        var result = hitList.Max(x => (DateTime)x.InitDateTime);
+                        var result = hitList.Max(x => x.InitDateTime);
                         return result.ToString(Constants.StrDateTimeFormat);
                     }
                     return string.Empty;
@@ -207,7 +207,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                 {
                     if (hlAlerts.Count > 0)
                     {
-                        var result = hlAlerts.Max(x => (DateTime)x.UpdateDateTime);
+                        var result = hlAlerts.Max(x => x.UpdateDateTime);
                         return result.ToString(Constants.StrDateTimeFormat);
                     }
                     return string.Empty;
@@ -231,7 +231,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                 {
                     if (callAlerts.Count > 0)
                     {
-                        var result = callAlerts.Max(x => (DateTime)x.UpdateDateTime);
+                        var result = callAlerts.Max(x => x.UpdateDateTime);
                         return result.ToString(Constants.StrDateTimeFormat);
                     }
                     return string.Empty;
@@ -267,10 +267,10 @@ namespace Pelralix.TradeTiger.Ignite.Model
                                     // The first call with zone rows seeds ts from Created_DT.
                                     // Later calls compare their Updated_DT maximum against it.
                                     if (ts == null)
-                                        ts = igniteCalls[i].LstIgniteDSDetail.Max(x => (DateTime)x.ZoneStartDate);
+                                        ts = igniteCalls[i].LstIgniteDSDetail.Max(x => x.ZoneStartDate);
                                     else
                                     {
-                                        var max = igniteCalls[i].LstIgniteDSDetail.Max(x => (DateTime)x.ZoneUpdateDatetime);
+                                        var max = igniteCalls[i].LstIgniteDSDetail.Max(x => x.ZoneUpdateDatetime);
                                         if (max > ts)
                                             ts = max;
                                     }
@@ -283,10 +283,10 @@ namespace Pelralix.TradeTiger.Ignite.Model
                                     // The first call with trade rows seeds tslog from Update_DT.
                                     // Later calls compare their Updated_On maximum against it.
                                     if (tslog == null)
-                                        tslog = igniteCalls[i].LstTradeLog.Max(x => (DateTime)x.LogDateTime);
+                                        tslog = igniteCalls[i].LstTradeLog.Max(x => x.LogDateTime);
                                     else
                                     {
-                                        var max = igniteCalls[i].LstTradeLog.Max(x => (DateTime)x.LogDateTime);
+                                        var max = igniteCalls[i].LstTradeLog.Max(x => x.LogDateTime);
                                         if (max > tslog)
                                             tslog = max;
                                     }
@@ -327,10 +327,10 @@ namespace Pelralix.TradeTiger.Ignite.Model
                                 if (hitList[i].LstHitListDetail.Count > 0)
                                 {
                                     if (ts == null)
-                                        ts = hitList[i].LstHitListDetail.Max(x => (DateTime)x.StartDate);
+                                        ts = hitList[i].LstHitListDetail.Max(x => x.StartDate);
                                     else
                                     {
-                                        var max = hitList[i].LstHitListDetail.Max(x => (DateTime)x.IghdUpdateDateTime);
+                                        var max = hitList[i].LstHitListDetail.Max(x => x.IghdUpdateDateTime);
                                         if (max > ts)
                                             ts = max;
                                     }
@@ -458,7 +458,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                 int igniteTradeLogId = 0;
                 // igniteTradeLogId is set only when the batch holds exactly one distinct Call_Id.
                 // For example, ids 5,5 give 5, while ids 5,7 leave it at 0.
-                var lstDistCallIds = (from crNew in lstIgcNewCall select (int)crNew.IgniteCallID).Distinct().ToList();
+                var lstDistCallIds = (from crNew in lstIgcNewCall select crNew.IgniteCallID).Distinct().ToList();
                 if (lstDistCallIds.Count == 1)
                     igniteTradeLogId = lstDistCallIds[0];
 

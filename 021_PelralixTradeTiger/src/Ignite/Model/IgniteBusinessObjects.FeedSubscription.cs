@@ -667,7 +667,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                             break;
                         default:
                             // Duplicates are detected by instrument token only.
-                            bool doesInstrumentExist = scriptsToSubscribe.Any(m => m.Token == ((int)callPerformance.ScripCode).ToString());
+                            bool doesInstrumentExist = scriptsToSubscribe.Any(m => m.Token == callPerformance.ScripCode.ToString());
 
                             switch (doesInstrumentExist)
                             {
@@ -676,7 +676,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                                     feedItem.Segment = EPQ.A(callPerformance.Exchange);
                                     feedItem.Exchange = DON.A(callPerformance.Exchange);
                                     feedItem.Symbol = callPerformance.ScripName;
-                                    feedItem.Token = ((int)callPerformance.ScripCode).ToString();
+                                    feedItem.Token = callPerformance.ScripCode.ToString();
 
                                     scriptsToSubscribe.Add(feedItem);
                                     break;
