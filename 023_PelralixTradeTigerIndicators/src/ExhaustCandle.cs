@@ -86,7 +86,7 @@ public  class ExhaustCandle:IStudy
                     value = 15;
                 }
                 this.upBandPercentage = value;
-                this.Parameter.SetValue("UpBandPercentage", (object)value);
+                this.Parameter.SetValue("UpBandPercentage", value);
             }
         }
 
@@ -100,7 +100,7 @@ public  class ExhaustCandle:IStudy
                     value = 15;
                 }
                 this.lowerBandPercentage = value;
-                this.Parameter.SetValue("LowerBandPercentage", (object)value);
+                this.Parameter.SetValue("LowerBandPercentage", value);
             }
         }
 
@@ -110,7 +110,7 @@ public  class ExhaustCandle:IStudy
             set
             {
                 this._IsBolingerBandVisible = value;
-                this.Parameter.SetValue("IsBolingerBandVisible", (object)value);
+                this.Parameter.SetValue("IsBolingerBandVisible", value);
             }
         }
 
@@ -237,7 +237,7 @@ public  Parameters Parameter
 	{
 
         this.studyType = value  ;
-        this.Parameter.SetValue("AvgType", (object)value);
+        this.Parameter.SetValue("AvgType", value);
 	}
 
 	}
@@ -260,7 +260,7 @@ public  Parameters Parameter
         }
 
 	this.period = value  ;
-	this.Parameter.SetValue("AvgPeriod", (object)value);
+	this.Parameter.SetValue("AvgPeriod", value);
 
 	}
 	}
@@ -283,7 +283,7 @@ public  Parameters Parameter
             }
 
 		this.deviation = value ;
-		this.Parameter.SetValue("Deviation", (object)value);
+		this.Parameter.SetValue("Deviation", value);
 		}
 	}
 
@@ -465,9 +465,9 @@ this.upBandPercentage =
 Convert.ToSingle(Parameter.GetValue("UpBandPercentage").ToString());
 }
 this.MvgAvg=new MovingAverage();
-this.MvgAvg.Parameter.SetValue("AvgPeriod",(object)this.period);
-this.MvgAvg.Parameter.SetValue("AvgType",(object)this.studyType);
-this.MvgAvg.Parameter.SetValue("Input",(object)this.input);
+this.MvgAvg.Parameter.SetValue("AvgPeriod",this.period);
+this.MvgAvg.Parameter.SetValue("AvgType",this.studyType);
+this.MvgAvg.Parameter.SetValue("Input",this.input);
 this.MvgAvg.ValidateParamter();
 
 }

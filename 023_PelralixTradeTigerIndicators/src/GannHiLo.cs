@@ -127,8 +127,7 @@ namespace Pelralix.TradeTiger.Indicators
                             if (oResultData1 != null)
                             {
                                 ResultData obj2 = oResultData1;
-                                int time = gdiItem.ITime;
-                                obj2.Time = time.ToString() + ";" + gdiItem.Date;
+                                obj2.Time = gdiItem.ITime.ToString() + ";" + gdiItem.Date;
                                 oResultData1.Result = (float)Convert.ToDouble(this.gannHiLo);
                             }
                         }
@@ -289,8 +288,7 @@ namespace Pelralix.TradeTiger.Indicators
                         if (oResultData2 != null)
                         {
                             ResultData obj = oResultData2;
-                            int time = gdiItem.ITime;
-                            obj.Time = time.ToString() + ";" + gdiItem.Date;
+                            obj.Time = gdiItem.ITime.ToString() + ";" + gdiItem.Date;
                             oResultData2.Result = (float)Convert.ToDouble(this.gannHiLo);
                         }
                     }

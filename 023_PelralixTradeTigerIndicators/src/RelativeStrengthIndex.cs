@@ -404,8 +404,8 @@ namespace Pelralix.TradeTiger.Indicators
                 }
 
                 MvgAvg = new MovingAverage();
-                MvgAvg.Parameter.Add("AvgPeriod", new Param(typeof(object), (uint)avgPeriod));
-                MvgAvg.Parameter.Add("AvgType", new Param(typeof(object), (Pelralix.TradeTiger.Global.Constants.AverageType)studyType));
+                MvgAvg.Parameter.Add("AvgPeriod", new Param(typeof(object), avgPeriod));
+                MvgAvg.Parameter.Add("AvgType", new Param(typeof(object), studyType));
                 MvgAvg.Parameter.Add("Input", new Param(typeof(object), "RelativeStrengthIndex"));
                 MvgAvg.ValidateParamter();
                 // The windows are emptied and isAvg is reset so the next run reseeds with a simple

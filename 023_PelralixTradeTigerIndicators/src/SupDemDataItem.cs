@@ -134,13 +134,13 @@ namespace Pelralix.TradeTiger.Indicators
                 StringBuilder builder4 = strBuff.Append(this.Low).Append(Constants.TAB);
                 StringBuilder builder5 = strBuff.Append(this.Close).Append(Constants.TAB);
                 StringBuilder builder6 = strBuff.Append(this.Quantity).Append(Constants.TAB);
-                StringBuilder builder7 = strBuff.Append((object) this.Direct).Append(Constants.TAB);
-                StringBuilder builder8 = strBuff.Append((object) this.BoreExcit).Append(Constants.TAB);
+                StringBuilder builder7 = strBuff.Append(this.Direct).Append(Constants.TAB);
+                StringBuilder builder8 = strBuff.Append(this.BoreExcit).Append(Constants.TAB);
                 StringBuilder builder9 = strBuff.Append(this.Gaps).Append(Constants.TAB);
                 StringBuilder builder10 = strBuff.Append(this.LegIn).Append(Constants.TAB);
                 StringBuilder builder11 = strBuff.Append(this.LegOut).Append(Constants.TAB);
                 StringBuilder builder12 = strBuff.Append(this.IsBase).Append(Constants.TAB);
-                StringBuilder builder13 = strBuff.Append((object) this.Formation);
+                StringBuilder builder13 = strBuff.Append(this.Formation);
                 // A Proximal of 0 or below means no zone is set, so the six zone columns are left
                 // off and the row ends at Formation.
                 if (this.Proximal > 0f)
@@ -148,7 +148,7 @@ namespace Pelralix.TradeTiger.Indicators
                     // Formation was written without a trailing tab, so the zone block starts with
                     // its own separator.
                     StringBuilder builder14 = strBuff.Append(Constants.TAB).Append(this.IsSpeedBumps).Append(Constants.TAB);
-                    StringBuilder builder15 = strBuff.Append((object) this.ZoneStrength).Append(Constants.TAB);
+                    StringBuilder builder15 = strBuff.Append(this.ZoneStrength).Append(Constants.TAB);
                     StringBuilder builder16 = strBuff.Append(this.PxlDate).Append(Constants.TAB);
                     StringBuilder builder17 = strBuff.Append(this.DslDate).Append(Constants.TAB);
                     StringBuilder builder18 = strBuff.Append(this.Proximal).Append(Constants.TAB);

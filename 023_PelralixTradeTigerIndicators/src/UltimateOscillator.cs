@@ -255,7 +255,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // The element read is Count - (value + 1), so value must be less than Count.
                 if (ResultData[key].Count() > value)
                 {
-                    return ResultData[key].ElementAt((int)(ResultData[key].Count() - (value + 1))).Result;
+                    return ResultData[key].ElementAt(ResultData[key].Count() - (value + 1)).Result;
                 }
                 else
                 {

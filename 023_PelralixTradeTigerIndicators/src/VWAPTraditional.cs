@@ -491,7 +491,7 @@ namespace Pelralix.TradeTiger.Indicators {
                 try {
                     if (pair.Value.Count > 0) {
                         lock (pair.Value) {
-                            List<ResultData> filteredData = ((((List<ResultData>)(pair.Value).ToList<ResultData>()).ToList<ResultData>()).Where(p => ((int)p.Index >= startIndex) && ((int)p.Index <= (endIndex + 1)))).ToList<ResultData>();
+                            List<ResultData> filteredData = (((pair.Value).ToList<ResultData>().ToList<ResultData>()).Where(p => (p.Index >= startIndex) && (p.Index <= (endIndex + 1)))).ToList<ResultData>();
                             if (filteredData != null) {
                                 if (filteredData.Count() > 0) {
                                     minMaxVal.Add(filteredData.Min(p => p.Result));
