@@ -1075,7 +1075,7 @@ namespace Pelralix.TradeTiger.MessageBoard
                 {
                     DataTable dtDPSRData = null;
                     if (Constants.IsNewReport)
-                        dtDPSRData = ((PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oDPSR).dtDPSRReport;
+                        dtDPSRData = RequestUtilityNew.ObjRequestUtilityNew.oDPSR.dtDPSRReport;
                     foreach (DataRow dr in dtDPSRData.Rows)
                     {
                         // getData is read as flat records of 8 fields: customer, exchange, type,
