@@ -2118,8 +2118,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                                         newsrow.NewsDate = parsedDate;
                                     }
                                     newsrow.Time = newsrow.NewsDate;
-                                    DateTime displayDate = newsrow.Time;
-                                    newsrow._Time = displayDate.ToString(Constants.NewsTimeFormat);
+                                    newsrow._Time = newsrow.Time.ToString(Constants.NewsTimeFormat);
                                     newsrow.ShortHeader = data[cursorPos++];
                                     newsrow.Exchange = data[cursorPos++];
                                     if (!string.IsNullOrEmpty(newsrow.Exchange) && newsrow.Exchange == Constants.IndexNews)
