@@ -38,9 +38,9 @@ namespace Pelralix.TradeTiger.OptionCalculator
                 return;
             string typed = null;
             if (key >= Key.D0 && key <= Key.D9 && Keyboard.Modifiers == ModifierKeys.None)
-                typed = ((int)(key - Key.D0)).ToString();
+                typed = (key - Key.D0).ToString();
             else if (key >= Key.NumPad0 && key <= Key.NumPad9)
-                typed = ((int)(key - Key.NumPad0)).ToString();
+                typed = (key - Key.NumPad0).ToString();
             else if (allowDecimal && (key == Key.OemPeriod || key == Key.Decimal))
                 typed = ".";
             string current = text ?? string.Empty;
