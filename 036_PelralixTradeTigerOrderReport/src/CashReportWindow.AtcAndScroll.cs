@@ -15,7 +15,7 @@ namespace Pelralix.TradeTiger.OrderReport
 			{
 				// Stops at the first row where ORIGINAL is "N" and UCC matches. An empty table
 				// returns false.
-				foreach (System.Data.DataRow p in ((Pelralix.TradeTiger.ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtOrderReport.Rows)
+				foreach (System.Data.DataRow p in RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport.Rows)
 				{
 					if (System.Convert.ToString(p["ORIGINAL"]) == "N" /*NORMAL*/)
 					{
@@ -39,7 +39,7 @@ namespace Pelralix.TradeTiger.OrderReport
 		{
 			try
 			{
-				foreach (System.Data.DataRow p in ((Pelralix.TradeTiger.ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtOrderReport.Rows)
+				foreach (System.Data.DataRow p in RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport.Rows)
 				{
 					if (System.Convert.ToString(p["ORIGINAL"]) == "N" /*NORMAL*/)
 					{

@@ -126,17 +126,17 @@ namespace Pelralix.TradeTiger.OrderReport
 
         private static DataTable TradeBook()
         {
-            return ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNewTradeDetails).dtTradeDetail;
+            return RequestUtilityNew.ObjRequestUtilityNew.oNewTradeDetails.dtTradeDetail;
         }
 
         private static DataTable NetPosition()
         {
-            return ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNetposition).dtNetPostionReport;
+            return RequestUtilityNew.ObjRequestUtilityNew.oNetposition.dtNetPostionReport;
         }
 
         private static DataTable Limits()
         {
-            return ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oLimitstatement).dtLimitReport;
+            return RequestUtilityNew.ObjRequestUtilityNew.oLimitstatement.dtLimitReport;
         }
 
         /// <summary>

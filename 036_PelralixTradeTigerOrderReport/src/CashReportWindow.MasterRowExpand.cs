@@ -41,7 +41,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 if (gridControl != null)
                 {
                     string rowTag = Convert.ToString(gridControl.GetCellValue(e.RowHandle, "RowTag"));
-                    DataRow[] dataRowArray = ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtOrderReport.Select("" + rowTag + " = false");
+                    DataRow[] dataRowArray = RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport.Select("" + rowTag + " = false");
                     if (dataRowArray.Length > 0)
                     {
                         dataRowArray[0].BeginEdit();
@@ -80,7 +80,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // name, giving an expression such as "<RowTag> = false". Only the first matching
                 // row is updated. If nothing matches, the table is left unchanged.
                 string rowTag = Convert.ToString(gridControl.GetCellValue(e.RowHandle, "RowTag"));
-                DataRow[] dataRowArray = ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtOrderReport.Select("" + rowTag + " = false");
+                DataRow[] dataRowArray = RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport.Select("" + rowTag + " = false");
                 if (dataRowArray.Length == 0)
                     return;
                 dataRowArray[0].BeginEdit();

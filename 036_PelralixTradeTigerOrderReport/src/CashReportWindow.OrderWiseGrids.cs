@@ -43,7 +43,7 @@ namespace Pelralix.TradeTiger.OrderReport
             {
                 // A copy detaches the grid from the shared table, so later changes to the report
                 // table do not show until the grid is bound again.
-                DataView dataView = new DataView(copyTable ? ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtOrderReport.Copy() : ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtOrderReport);
+                DataView dataView = new DataView(copyTable ? RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport.Copy() : RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport);
                 grdPending.ItemsSource = dataView;
                 SortDefaultColumn(grdPending);
             }
@@ -51,7 +51,7 @@ namespace Pelralix.TradeTiger.OrderReport
             {
                 // The three views share one table, copied or not, so an edit through one grid
                 // shows in the others.
-                DataTable orderTable = copyTable ? ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtOrderReport.Copy() : ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtOrderReport;
+                DataTable orderTable = copyTable ? RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport.Copy() : RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport;
                 DataView dataView = new DataView(orderTable);
                 dataView.RowFilter = Utils.GetSafeString(74299);
                 grdPending.ItemsSource = dataView;

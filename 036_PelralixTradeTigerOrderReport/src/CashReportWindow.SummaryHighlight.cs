@@ -41,7 +41,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // left with an empty summary row when the report has no rows.
                 gridOtherReports.TotalSummary.Clear();
 
-                if (((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNetposition).dtNetTurnOverReport.Rows.Count > 0)
+                if (RequestUtilityNew.ObjRequestUtilityNew.oNetposition.dtNetTurnOverReport.Rows.Count > 0)
                 {
                     gridOtherReports.TotalSummary.Add(SummaryItemType.Custom, Utils.GetSafeString(9543)).DisplayFormat = Utils.GetSafeString(3596);
                     gridOtherReports.TotalSummary.Add(SummaryItemType.Custom, Utils.GetSafeString(9589)).DisplayFormat = Utils.GetSafeString(3596);
@@ -66,7 +66,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // left with an empty summary row when the report has no rows.
                 gridOtherReports.TotalSummary.Clear();
 
-                if (((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oDPSR).dtDPSRReport.Rows.Count > 0)
+                if (RequestUtilityNew.ObjRequestUtilityNew.oDPSR.dtDPSRReport.Rows.Count > 0)
                 {
                     gridOtherReports.TotalSummary.Add(SummaryItemType.Sum, Utils.GetSafeString(2179)).DisplayFormat = Utils.GetSafeString(3596);
                     gridOtherReports.TotalSummary.Add(SummaryItemType.Sum, Utils.GetSafeString(10466)).DisplayFormat = Utils.GetSafeString(3596);

@@ -1265,7 +1265,7 @@ namespace Pelralix.TradeTiger.OrderReport
 									string childOrderNo = Convert.ToString(ordRow["OrderNo"]);
 									// Single quotes are doubled so an order number containing a
 									// quote cannot break the DataTable Select filter expression.
-									DataRow[] childRows = ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtReportChildTemp.Select("OrderNo = '" + childOrderNo.Replace("'", "''") + "'");
+									DataRow[] childRows = RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtReportChildTemp.Select("OrderNo = '" + childOrderNo.Replace("'", "''") + "'");
 									if (childRows.Length != 0)
 									{
 										if (Convert.ToDecimal(Convert.ToString(childRows[0]["PendingQty"])) == decimal.Zero)

@@ -408,7 +408,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                 // Shows the loading indicator only when a DPSR report request is still pending,
                 // and restarts the elapsed time at zero.
-                LoadingRequired = PreRequest.ShowRequestLoading(PreRequest.IsRequestPending(((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oDPSR).dtDPSRReport));
+                LoadingRequired = PreRequest.ShowRequestLoading(PreRequest.IsRequestPending(RequestUtilityNew.ObjRequestUtilityNew.oDPSR.dtDPSRReport));
                 TimeSpan = TimeSpan.Zero;
             }
             catch (Exception exp)

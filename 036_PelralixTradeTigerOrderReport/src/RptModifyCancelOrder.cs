@@ -40,8 +40,8 @@ namespace Pelralix.TradeTiger.OrderReport
                 }
                 else if (rptCommand == ReportOptions.CancelPendingOrder)
                 {
-                    DataTable dtOrder = ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtOrderReport;
-                    DataTable dtChild = ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtReportChild;
+                    DataTable dtOrder = RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport;
+                    DataTable dtChild = RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtReportChild;
 
                     // A Private user with a user count above zero cancels only the LINKED orders
                     // and stops there. Other Private users get the "not available" message,
@@ -638,7 +638,7 @@ namespace Pelralix.TradeTiger.OrderReport
         /// </summary>
         private bool IS_BY_BTS_VIOLATION(bool isChildRowGenerated = false)
         {
-            DataTable dtChild = ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtReportChild;
+            DataTable dtChild = RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtReportChild;
             string filterExpress = "ParentOrderNo = '";
             object oOrderNo = CurrentRow["Order No"];
             string orderNo;
@@ -664,7 +664,7 @@ namespace Pelralix.TradeTiger.OrderReport
             // order.
             if (!isChildRowGenerated)
             {
-                DataTable dtChild2 = ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtReportChild;
+                DataTable dtChild2 = RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtReportChild;
                 string eText = "ParentOrderNo = '";
                 object oOrderNo2 = CurrentRow["Order No"];
                 string childFilterExp;
@@ -698,7 +698,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // Setting this property stays in effect after the call. A later Execute call on
                 // the same instance sees it as true.
                 IsChildRowGnerated = true;
-                DataTable dtChildTemp = ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtReportChildTemp;
+                DataTable dtChildTemp = RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtReportChildTemp;
                 string eText = "MainOrderNo = '";
                 object oOrderNoTemp = CurrentRow["Order No"];
                 string childFilterExp;
@@ -713,7 +713,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 DataRow[] rows = dtChildTemp.Select(eText + childFilterExp + "'");
                 if (rows.Length == 0)
                 {
-                    DataTable dtChild2 = ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtReportChild;
+                    DataTable dtChild2 = RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtReportChild;
                     string eText2 = "ParentOrderNo = '";
                     object oOrderNo2 = CurrentRow["Order No"];
                     string childFilterExp2;
@@ -803,7 +803,7 @@ namespace Pelralix.TradeTiger.OrderReport
                             StringBuilder expression = new StringBuilder();
                             expression.Append("[ParentOrderNo] = '").Append(dRows["Order No"]);
                             expression.Append("' AND ActiveStatus = 'ACTIVE'");
-                            DataRow[] rowChild = ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtReportChild.Select(expression.ToString());
+                            DataRow[] rowChild = RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtReportChild.Select(expression.ToString());
                             if (rowChild.Length == 0)
                             {
                                 continue;
@@ -897,11 +897,11 @@ namespace Pelralix.TradeTiger.OrderReport
                 order = null;
                 if (isTempRow)
                 {
-                    parentRows = ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtOrderReport.Select("[Order No] = '" + row["MainOrderNo"].ToString() + "'");
+                    parentRows = RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport.Select("[Order No] = '" + row["MainOrderNo"].ToString() + "'");
                 }
                 else
                 {
-                    parentRows = ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtOrderReport.Select("[Order No] = '" + row["ParentOrderNo"].ToString() + "'");
+                    parentRows = RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport.Select("[Order No] = '" + row["ParentOrderNo"].ToString() + "'");
                 }
                 if (parentRows.Length == 0)
                 {
@@ -1267,7 +1267,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 order = null;
                 if (orderStatus == OrderCurrentStatus.PartiallyExecuted)
                 {
-                    DataRow[] parentRows = ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtOrderReport.Select("[Order No] = '" + row["ParentOrderNo"].ToString() + "'");
+                    DataRow[] parentRows = RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport.Select("[Order No] = '" + row["ParentOrderNo"].ToString() + "'");
                     if (parentRows.Count() == 0)
                     {
                         return null;
@@ -1526,7 +1526,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         // Otherwise it is cancelled through the first child. Bulk cancel passes
                         // the orderType property, not Cancel, so that property must be set before
                         // the run.
-                        DataRow[] rowTemp = ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtReportChildTemp.Select("MainOrderNo = '" + rowOrder["Order No"].ToString() + "' AND TrackingStatus = 'Open'");
+                        DataRow[] rowTemp = RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtReportChildTemp.Select("MainOrderNo = '" + rowOrder["Order No"].ToString() + "' AND TrackingStatus = 'Open'");
 
                         if (rowTemp.Length == 0)
                         {

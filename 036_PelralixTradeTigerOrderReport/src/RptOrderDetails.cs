@@ -67,7 +67,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                 // The row is created from the order report table's schema, so the copied ItemArray
                 // must have the same column layout. NewRow does not add the row to that table.
-                DataRow dr = ((ReportServices.PreRequest)ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtOrderReport.NewRow();
+                DataRow dr = ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport.NewRow();
                 dr.ItemArray = this.CurrentRow.ItemArray;
                 OnGetOrderDetails(ReportsName.Orders, dr);
              

@@ -148,7 +148,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         // sending.
                         if (OrderToSend.MessageType == string.Empty)
                         {
-                            DataRow[] desrowscripname = ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtOrderReport.Select(OrderColumn.ScripCode + Constants.SEPRATOR
+                            DataRow[] desrowscripname = RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport.Select(OrderColumn.ScripCode + Constants.SEPRATOR
                                      + CurrRow[OrderColumn.InstIdentifier].ToString() + Constants.SEPRATOR + OrderColumn.OrderNo);
 
                             if (desrowscripname.Length == 0 || desrowscripname[0][OrderColumn.PartnerOrderNo].ToString() == string.Empty)
