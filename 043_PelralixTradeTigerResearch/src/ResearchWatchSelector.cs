@@ -98,19 +98,19 @@ namespace Pelralix.TradeTiger.Research
                             }
                             catch (Exception ex)
                             {
-                                LogWriter.WriteLog((object)this, YRE.A(37817) + ex.Message + YRE.A(37846) + ex.ToString());
+                                LogWriter.WriteLog(this, YRE.A(37817) + ex.Message + YRE.A(37846) + ex.ToString());
                             }
                         }
                     }
                     catch (Exception ex)
                     {
-                        LogWriter.WriteLog((object)this, YRE.A(37871) + ex.Message + YRE.A(37846) + ex.ToString());
+                        LogWriter.WriteLog(this, YRE.A(37871) + ex.Message + YRE.A(37846) + ex.ToString());
                     }
                 }
             }
             catch (Exception ex)
             {
-                LogWriter.WriteLog((object)this, YRE.A(37900) + ex.Message + YRE.A(37846) + ex.ToString());
+                LogWriter.WriteLog(this, YRE.A(37900) + ex.Message + YRE.A(37846) + ex.ToString());
             }
         }
 

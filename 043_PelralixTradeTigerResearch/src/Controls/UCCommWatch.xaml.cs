@@ -503,7 +503,7 @@ namespace Pelralix.TradeTiger.Research.Controls
 
                         // The matched spread row is replaced by its ParentObject. Status checks
                         // and sub-contract lists come from the parent.
-                        advancedResearchCall = (AdvancedResearchCall)researchCall;
+                        advancedResearchCall = researchCall;
                         if (advancedResearchCall.Status.ToUpper().Trim() == Constants.EXEC_STATUS_R)
                         {
                             if (currentProductType == Constants.FUTCOMM)
@@ -544,7 +544,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                     }
                     else
                     {
-                        advancedResearchCall = (AdvancedResearchCall)((AdvancedResearchCall)grid.GetRow(selectedRows[0]));
+                        advancedResearchCall = (AdvancedResearchCall)grid.GetRow(selectedRows[0]);
                         if (advancedResearchCall.Status.ToUpper().Trim() == Constants.EXEC_STATUS_R)
                         {
                             if (currentProductType == Constants.FUTCOMM)
@@ -681,7 +681,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                             }
                             if (subCallsarc.Count() > 0)
                             {
-                                advancedResearchCall = (AdvancedResearchCall)subCallsarc.ElementAt(0);
+                                advancedResearchCall = subCallsarc.ElementAt(0);
                                 if (advancedResearchCall.Status.ToUpper().Trim() == Constants.EXEC_STATUS_N)
                                 {
                                     ShowRecertifiedCallMessage();
@@ -691,7 +691,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                         }
                         else
                         {
-                            advancedResearchCall = (AdvancedResearchCall)((AdvancedResearchCall)grid.GetRow(selectedRows[0]));
+                            advancedResearchCall = (AdvancedResearchCall)grid.GetRow(selectedRows[0]);
                             if (advancedResearchCall.Status.ToUpper().Trim() == Constants.EXEC_STATUS_N)
                             {
                                 ShowRecertifiedCallMessage();

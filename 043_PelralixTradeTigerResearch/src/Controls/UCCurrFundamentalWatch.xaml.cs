@@ -1300,8 +1300,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                         }
                         if (resGenericCall != null)
                         {
-                            string filterKey = resGenericCall.Exchange;
-                            OpenGraphView(filterKey, resGenericCall.ScripCode);
+                            OpenGraphView(resGenericCall.Exchange, resGenericCall.ScripCode);
                         }
                     }
                     catch (Exception ex)
@@ -1995,8 +1994,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                         }
                         if (resGenericCall != null)
                         {
-                            string filterKey = resGenericCall.Exchange;
-                            OpenGraphView(filterKey, resGenericCall.ScripCode);
+                            OpenGraphView(resGenericCall.Exchange, resGenericCall.ScripCode);
                         }
                     }
                     catch (Exception ex)
@@ -2187,8 +2185,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                         ResearchCallBaseData researchCall = detail.GetRow(hitInfo.RowHandle) as ResearchCallBaseData;
                         if (researchCall != null)
                         {
-                            string filterKey = researchCall.Exchange;
-                            OpenMarketDepth(filterKey, researchCall.ScripCode);
+                            OpenMarketDepth(researchCall.Exchange, researchCall.ScripCode);
                         }
                     }
                 }

@@ -1561,8 +1561,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                         }
                         if (data != null)
                         {
-                            string entityCode = data.ScripCode;
-                            RaiseGraphView(entityCode, data.ResearchUniqueID);
+                            RaiseGraphView(data.ScripCode, data.ResearchUniqueID);
                         }
                     }
                     catch (Exception ex)
@@ -1953,8 +1952,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                         }
                         if (data != null)
                         {
-                            string entityCode = data.ScripCode;
-                            RaiseGraphView(entityCode, data.ResearchUniqueID);
+                            RaiseGraphView(data.ScripCode, data.ResearchUniqueID);
                         }
                     }
                     catch (Exception ex)
@@ -2155,8 +2153,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                             data = grid.GetRow(info.RowHandle) as ResearchCallBaseData;
                             if (data != null)
                             {
-                                string entityCode = data.ScripCode;
-                                RaiseMarketDepth(entityCode, data.ResearchUniqueID);
+                                RaiseMarketDepth(data.ScripCode, data.ResearchUniqueID);
                             }
                         }
                     }

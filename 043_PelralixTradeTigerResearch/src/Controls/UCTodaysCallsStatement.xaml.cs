@@ -582,14 +582,14 @@ namespace Pelralix.TradeTiger.Research.Controls
             try
             {
                 // An empty holdings report means no scrip can match, so the filter is skipped.
-                if (((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oDPSR).dtDPSRReport.Rows.Count > 0)
+                if (RequestUtilityNew.ObjRequestUtilityNew.oDPSR.dtDPSRReport.Rows.Count > 0)
                 {
                     // Single quotes are doubled so that a quote inside a segment or scrip code
                     // stays inside the DataTable filter literal. Only rows with TransactionType
                     // 'A' and a matching exchange and scrip count.
                     string expression = "TransactionType = 'A' and ExchangeCode = '" + EscapeFilterValue(response.Exchange) + "' and ScriptCode = '" + EscapeFilterValue(response.ScripCode) + "'";
 
-                    DataRow[] drNseCash = ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oDPSR).dtDPSRReport.Select(expression);
+                    DataRow[] drNseCash = RequestUtilityNew.ObjRequestUtilityNew.oDPSR.dtDPSRReport.Select(expression);
                     if (drNseCash.Length > 0)
                     {
                         AddCalls(response, pType);
