@@ -44,7 +44,7 @@ namespace Pelralix.TradeTiger.SmartSearch
 			{
 				if (!_params.ContainsKey(SS_Params.Exchange))
 				{
-					_params.Add(SS_Params.Exchange, (object)DictionaryData.Exchanges[exchWord.Word.ToUpper()]);
+					_params.Add(SS_Params.Exchange, DictionaryData.Exchanges[exchWord.Word.ToUpper()]);
 				}
 			}
 			return this;	

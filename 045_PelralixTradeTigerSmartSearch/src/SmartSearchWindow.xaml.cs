@@ -229,10 +229,10 @@ namespace Pelralix.TradeTiger.SmartSearch
       {
         if (logType != LogType.Informatiom)
           return;
-        GeneralEvents.Reference.Fire_MyMessageBox((object) null, string.Format(Constants.AppName + " [SSInfo] " + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss:ffff") + "\n{0}\n", logData));
+        GeneralEvents.Reference.Fire_MyMessageBox(null, string.Format(Constants.AppName + " [SSInfo] " + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss:ffff") + "\n{0}\n", logData));
       }
       else
-        GeneralEvents.Reference.Fire_Exception((object) null, string.Format(Constants.AppName + " [SSError] " + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss:ffff") + "\n{0}\n", logData));
+        GeneralEvents.Reference.Fire_Exception(null, string.Format(Constants.AppName + " [SSError] " + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss:ffff") + "\n{0}\n", logData));
     }
 
     public void SetPopupLocation()
