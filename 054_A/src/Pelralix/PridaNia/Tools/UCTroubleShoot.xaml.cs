@@ -44,7 +44,7 @@ namespace Pelralix.TradeTiger.Tools
             // Selecting the first child assumes the application folder has at least one entry; an
             // empty folder would throw here.
             trvTroubleShoot.ItemsSource = rootFolderDetails;
-            (rootFolderDetails[0].ChildrenDetailsL2[0] as FolderDetails).IsSelected = true;
+            rootFolderDetails[0].ChildrenDetailsL2[0].IsSelected = true;
 
             trvSegments.Focus();
         }
