@@ -110,7 +110,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 ExchangeStruct = new byte[lengthOfByteArr];   //Create byte array of lenghth = data Packet length value 
 
                 /**********************************Header Fill**********************************/
-                Buffer.BlockCopy(Endian.GetBytes((Int32)lengthOfByteArr), 0, ExchangeStruct, index, DataLengthsLength);
+                Buffer.BlockCopy(Endian.GetBytes(lengthOfByteArr), 0, ExchangeStruct, index, DataLengthsLength);
                 index += DataLengthsLength;
 
                 // A null field leaves zero bytes in its slot, and the offset still moves past it.

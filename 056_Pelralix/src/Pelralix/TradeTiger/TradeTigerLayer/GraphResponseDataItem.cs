@@ -156,7 +156,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 ExchangeStruct = new byte[lengthOfByteArr];   //Create byte array of lenghth = data Packet length value 
 
                 /**********************************Header Fill**********************************/
-                Buffer.BlockCopy(Endian.GetBytes((Int32)lengthOfByteArr), 0, ExchangeStruct, index, DataLengthsLength);
+                Buffer.BlockCopy(Endian.GetBytes(lengthOfByteArr), 0, ExchangeStruct, index, DataLengthsLength);
                 // The header slot holds the total packet length, this array's own size included.
                 index += DataLengthsLength;
 

@@ -51,7 +51,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 Array.Copy(BitConverter.GetBytes(System.Net.IPAddress.HostToNetworkOrder(this.dataLength)), 0, this.ExchangeStruct, index, sizeof(int));
                 index += sizeof(int);
 
-                Array.Copy(BitConverter.GetBytes(System.Net.IPAddress.HostToNetworkOrder((short)this.TransCode)), 0, this.ExchangeStruct, index, sizeof(short));
+                Array.Copy(BitConverter.GetBytes(System.Net.IPAddress.HostToNetworkOrder(this.TransCode)), 0, this.ExchangeStruct, index, sizeof(short));
                 index += sizeof(short);
 
                 // loginId must hold at least LoginIdLength bytes. If it is null or shorter, the

@@ -761,11 +761,11 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
               this.ExchangeStruct = new byte[this.dataLength];
               // The first CommonDataLength bytes of the 4-byte length integer are written as the
               // header. ByteToStruct reads them back as an Int32 at offset 0.
-              Buffer.BlockCopy((Array)BitConverter.GetBytes(this.dataLength), 0, (Array)this.ExchangeStruct, num, this.DataLengthsLength);
+              Buffer.BlockCopy(BitConverter.GetBytes(this.dataLength), 0, this.ExchangeStruct, num, this.DataLengthsLength);
               num = num + this.DataLengthsLength;
               // The unique id is written as 2 bytes right after the header. ByteToStruct reads it
               // back with ToInt16 at the same place.
-              Buffer.BlockCopy((Array)BitConverter.GetBytes(this.TransCode), 0, (Array)this.ExchangeStruct, num, 2);
+              Buffer.BlockCopy(BitConverter.GetBytes(this.TransCode), 0, this.ExchangeStruct, num, 2);
               num += 2;
 
               // After the unique id the wire order differs from the declaration order. Exchange is
