@@ -279,7 +279,7 @@ namespace Pelralix.TradeTiger.WpfChart
             // is 5 - 2 = 3. When value is not less than the count, the result is 0.
             if (this.resultData[key].Count > value)
             {
-                return (float)this.resultData[key].ElementAt(this.resultData[key].Count - (int)(value + 1)).Result;
+                return (float)this.resultData[key].ElementAt(this.resultData[key].Count - (value + 1)).Result;
             }
 
             return 0;
