@@ -230,12 +230,12 @@ namespace Pelralix.TradeTiger.WpfChart.line
                 // Points sit in the middle of their tick slot. With tickSpace 10 the first point
                 // is at x = 5, the next at 15.
                 double drawingLocation = tickSpace / 2;
-                double first = isLogScale ? Math.Log(((ResultData)lstResult.First()).Result) : ((ResultData)lstResult.First()).Result;
+                double first = isLogScale ? Math.Log(lstResult.First().Result) : lstResult.First().Result;
                 startPointContent = lstResult.First().Result.ToString(ValueFormat);
                 // Screen Y grows downward, so a higher value gives a smaller Y. Example: areaMax
                 // 200, dataMin 100, areaPerPoint 4, value 125 gives 200 - 25 * 4 = 100.
                 startPointLocation = new Point(drawingLocation, areaMax - (first - dataMin) * areaPerPoint);
-                double last = isLogScale ? Math.Log(((ResultData)lstResult.Last()).Result) : ((ResultData)lstResult.Last()).Result;
+                double last = isLogScale ? Math.Log(lstResult.Last().Result) : lstResult.Last().Result;
                 endPointContent = lstResult.Last().Result.ToString(ValueFormat);
                 endPointLocation = new Point(drawingLocation, areaMax - (last - dataMin) * areaPerPoint);
 
@@ -632,10 +632,10 @@ namespace Pelralix.TradeTiger.WpfChart.line
                     }
                     double rangeDiff = Math.Abs(rangeMax - rangeMin);
                     double pointArea = drawingArea / rangeDiff;
-                    double startDataPoint = isLogScale ? Math.Log(((ResultData)lstCanvasResult.First()).Result) : ((ResultData)lstCanvasResult.First()).Result;
+                    double startDataPoint = isLogScale ? Math.Log(lstCanvasResult.First().Result) : lstCanvasResult.First().Result;
                     startPointContent = lstCanvasResult.First().Result.ToString(ValueFormat);
                     startPointLocation = new Point(drawingLocation, areaMax - (startDataPoint - rangeMin) * pointArea);
-                    double endDataPoint = isLogScale ? Math.Log(((ResultData)lstCanvasResult.Last()).Result) : ((ResultData)lstCanvasResult.Last()).Result;
+                    double endDataPoint = isLogScale ? Math.Log(lstCanvasResult.Last().Result) : lstCanvasResult.Last().Result;
                     endPointContent = lstCanvasResult.Last().Result.ToString(ValueFormat);
                     endPointLocation = new Point(drawingLocation, areaMax - (endDataPoint - rangeMin) * pointArea);
 
@@ -736,10 +736,10 @@ namespace Pelralix.TradeTiger.WpfChart.line
                     }
                     double rangeDiff = Math.Abs(rangeMax - rangeMin);
                     double pointArea = drawingArea / rangeDiff;
-                    double startDataPoint = isLogScale ? Math.Log(((ResultData)lstCanvasResult.First()).Result) : ((ResultData)lstCanvasResult.First()).Result;
+                    double startDataPoint = isLogScale ? Math.Log(lstCanvasResult.First().Result) : lstCanvasResult.First().Result;
                     startPointContent = lstCanvasResult.First().Result.ToString(ValueFormat);
                     startPointLocation = new Point(drawingLocation, areaMax - (startDataPoint - rangeMin) * pointArea);
-                    double endDataPoint = isLogScale ? Math.Log(((ResultData)lstCanvasResult.Last()).Result) : ((ResultData)lstCanvasResult.Last()).Result;
+                    double endDataPoint = isLogScale ? Math.Log(lstCanvasResult.Last().Result) : lstCanvasResult.Last().Result;
                     endPointContent = lstCanvasResult.Last().Result.ToString(ValueFormat);
                     endPointLocation = new Point(drawingLocation, areaMax - (endDataPoint - rangeMin) * pointArea);
 
@@ -982,11 +982,11 @@ namespace Pelralix.TradeTiger.WpfChart.line
                 double rangeDiff = Math.Abs(rangeMax - rangeMin);
                 double pointArea = drawingArea / rangeDiff;
 
-                double first = isLogScale ? Math.Log(((ResultData)lstResult.First()).Result) : ((ResultData)lstResult.First()).Result;
+                double first = isLogScale ? Math.Log(lstResult.First().Result) : lstResult.First().Result;
                 startPointContent = lstResult.First().Result.ToString(ValueFormat);
                 startPointLocation = new Point(drawLocation, areaMax - (first - rangeMin) * pointArea);
 
-                double last = isLogScale ? Math.Log(((ResultData)lstResult.Last()).Result) : ((ResultData)lstResult.Last()).Result;
+                double last = isLogScale ? Math.Log(lstResult.Last().Result) : lstResult.Last().Result;
                 endPointContent = lstResult.Last().Result.ToString(ValueFormat);
                 endPointLocation = new Point(drawLocation, areaMax - (last - rangeMin) * pointArea);
 
@@ -1006,8 +1006,8 @@ namespace Pelralix.TradeTiger.WpfChart.line
                     {
                         try
                         {
-                            double startRecordPoint = Math.Log(((ResultData)lstResult[i]).Result);
-                            double finalRecordPoint = Math.Log(((ResultData)lstResult[i + 1]).Result);
+                            double startRecordPoint = Math.Log(lstResult[i].Result);
+                            double finalRecordPoint = Math.Log(lstResult[i + 1].Result);
                             // pt1 and pt4 are on the baseline and pt2 and pt3 are the prices, so
                             // each step is a trapezoid under one segment.
                             Point pt1 = new Point(drawLocation, areaMax);
@@ -1083,8 +1083,8 @@ namespace Pelralix.TradeTiger.WpfChart.line
                     {
                         try
                         {
-                            double startRecordPoint = ((ResultData)lstResult[i]).Result;
-                            double finalRecordPoint = ((ResultData)lstResult[i + 1]).Result;
+                            double startRecordPoint = lstResult[i].Result;
+                            double finalRecordPoint = lstResult[i + 1].Result;
                             Point pt1 = new Point(drawLocation, areaMax);
                             Point pt2 = new Point(drawLocation, areaMax - (startRecordPoint - rangeMin) * pointArea);
                             Point pt3 = new Point(drawLocation + tickSpace, areaMax - (finalRecordPoint - rangeMin) * pointArea);
