@@ -71,11 +71,11 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                     pl.DisplayText = PatternCollection.PatternTypes.Bearish.ToString() + PatternManager.PatternDelimiter + PatternCollection.Bearish.Harami.ToString();
                     // Because the guard needs i of at least 2, i - 1 is always in range when this
                     // runs.
-                    pl.StartDate = (Data[i - 1] as GraphDataItem).Date;
-                    pl.EndDate = (Data[i] as GraphDataItem).Date;
+                    pl.StartDate = Data[i - 1].Date;
+                    pl.EndDate = Data[i].Date;
 
-                    pl.StartPrice = Convert.ToSingle((Data[i - 1] as GraphDataItem).CPrice);
-                    pl.EndPrice = Convert.ToSingle((Data[i] as GraphDataItem).CPrice);
+                    pl.StartPrice = Convert.ToSingle(Data[i - 1].CPrice);
+                    pl.EndPrice = Convert.ToSingle(Data[i].CPrice);
 
                     pl.StartIndex = i - 1;
                     pl.EndIndex = i;
@@ -100,27 +100,27 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                 }
 
                 //Three candles where found and assigned
-                float Hi0 = Convert.ToSingle((Data[indxOfCurrRecord - 2] as GraphDataItem).CPrice);
+                float Hi0 = Convert.ToSingle(Data[indxOfCurrRecord - 2].CPrice);
 
-                float Hi1 = Convert.ToSingle((Data[indxOfCurrRecord - 1] as GraphDataItem).CPrice);
+                float Hi1 = Convert.ToSingle(Data[indxOfCurrRecord - 1].CPrice);
 
-                float Hi2 = Convert.ToSingle((Data[indxOfCurrRecord] as GraphDataItem).CPrice);
+                float Hi2 = Convert.ToSingle(Data[indxOfCurrRecord].CPrice);
 
-                float Lo0 = Convert.ToSingle((Data[indxOfCurrRecord - 2] as GraphDataItem).OPrice);
+                float Lo0 = Convert.ToSingle(Data[indxOfCurrRecord - 2].OPrice);
 
-                float Lo1 = Convert.ToSingle((Data[indxOfCurrRecord - 1] as GraphDataItem).OPrice);
+                float Lo1 = Convert.ToSingle(Data[indxOfCurrRecord - 1].OPrice);
 
-                float Lo2 = Convert.ToSingle((Data[indxOfCurrRecord] as GraphDataItem).OPrice);
+                float Lo2 = Convert.ToSingle(Data[indxOfCurrRecord].OPrice);
 
                 // The 1 and 2 suffixes here refer to candles i - 1 and i, unlike Hi0 to Hi2, which
                 // start at i - 2.
-                float high1 = Convert.ToSingle((Data[indxOfCurrRecord - 1] as GraphDataItem).HPrice);
+                float high1 = Convert.ToSingle(Data[indxOfCurrRecord - 1].HPrice);
 
-                float high2 = Convert.ToSingle((Data[indxOfCurrRecord] as GraphDataItem).HPrice);
+                float high2 = Convert.ToSingle(Data[indxOfCurrRecord].HPrice);
 
-                float low1 = Convert.ToSingle((Data[indxOfCurrRecord - 1] as GraphDataItem).LPrice);
+                float low1 = Convert.ToSingle(Data[indxOfCurrRecord - 1].LPrice);
 
-                float low2 = Convert.ToSingle((Data[indxOfCurrRecord] as GraphDataItem).LPrice);
+                float low2 = Convert.ToSingle(Data[indxOfCurrRecord].LPrice);
 
                 // Candles 0 and 1 must both be rising, with candle 1 closing higher than candle
                 // 0. Candle 2 must be falling, with its body inside candle 1's body.

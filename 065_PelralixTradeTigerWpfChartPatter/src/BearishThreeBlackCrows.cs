@@ -76,11 +76,11 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                     PatternList pl = new PatternList();
 
                     pl.DisplayText = PatternCollection.PatternTypes.Bearish.ToString() + PatternManager.PatternDelimiter + PatternCollection.Bearish.ThreeBlackCrows.ToString();
-                    pl.StartDate = (Data[i - 2] as GraphDataItem).Date;
-                    pl.EndDate = (Data[i] as GraphDataItem).Date;
+                    pl.StartDate = Data[i - 2].Date;
+                    pl.EndDate = Data[i].Date;
 
-                    pl.StartPrice = Convert.ToSingle((Data[i - 2] as GraphDataItem).CPrice);
-                    pl.EndPrice = Convert.ToSingle((Data[i] as GraphDataItem).CPrice);
+                    pl.StartPrice = Convert.ToSingle(Data[i - 2].CPrice);
+                    pl.EndPrice = Convert.ToSingle(Data[i].CPrice);
 
                     // StartPos and EndPos are indexes into Data, so they stay valid only while
                     // that list is not reordered.
@@ -108,19 +108,19 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                 }
 
                 //Three candles where found and assigned
-                float Hi0 = Convert.ToSingle((Data[indxOfCurrRecord - 2] as GraphDataItem).CPrice);
+                float Hi0 = Convert.ToSingle(Data[indxOfCurrRecord - 2].CPrice);
 
                 // The Hi variables hold closes and the Lo variables hold opens; the names do not
                 // mean high and low.
-                float Hi1 = Convert.ToSingle((Data[indxOfCurrRecord - 1] as GraphDataItem).CPrice);
+                float Hi1 = Convert.ToSingle(Data[indxOfCurrRecord - 1].CPrice);
 
-                float Hi2 = Convert.ToSingle((Data[indxOfCurrRecord] as GraphDataItem).CPrice);
+                float Hi2 = Convert.ToSingle(Data[indxOfCurrRecord].CPrice);
 
-                float Lo0 = Convert.ToSingle((Data[indxOfCurrRecord - 2] as GraphDataItem).OPrice);
+                float Lo0 = Convert.ToSingle(Data[indxOfCurrRecord - 2].OPrice);
 
-                float Lo1 = Convert.ToSingle((Data[indxOfCurrRecord - 1] as GraphDataItem).OPrice);
+                float Lo1 = Convert.ToSingle(Data[indxOfCurrRecord - 1].OPrice);
 
-                float Lo2 = Convert.ToSingle((Data[indxOfCurrRecord] as GraphDataItem).OPrice);
+                float Lo2 = Convert.ToSingle(Data[indxOfCurrRecord].OPrice);
 
                 // Each candle must close above its open. Each close must be above the one before,
                 // and each open must lie inside the previous body.

@@ -74,11 +74,11 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                     pl.DisplayText = PatternCollection.PatternTypes.Bearish.ToString() + PatternManager.PatternDelimiter + PatternCollection.Bearish.ThreeOutSideDown.ToString();
                     // The start is i - 2 even though the check also reads i - 3, so the first
                     // candle of the window is never marked.
-                    pl.StartDate = (Data[i - 2] as GraphDataItem).Date;
-                    pl.EndDate = (Data[i] as GraphDataItem).Date;
+                    pl.StartDate = Data[i - 2].Date;
+                    pl.EndDate = Data[i].Date;
 
-                    pl.StartPrice = Convert.ToSingle((Data[i - 2] as GraphDataItem).CPrice);
-                    pl.EndPrice = Convert.ToSingle((Data[i] as GraphDataItem).CPrice);
+                    pl.StartPrice = Convert.ToSingle(Data[i - 2].CPrice);
+                    pl.EndPrice = Convert.ToSingle(Data[i].CPrice);
 
                     pl.StartIndex = i - 2;
                     pl.EndIndex = i;
@@ -104,30 +104,30 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                 }
 
                 //Four candles where found and assigned
-                float Hi0 = Convert.ToSingle((Data[indxOfCurrRecord - 3] as GraphDataItem).CPrice);
+                float Hi0 = Convert.ToSingle(Data[indxOfCurrRecord - 3].CPrice);
 
-                float Hi1 = Convert.ToSingle((Data[indxOfCurrRecord - 2] as GraphDataItem).CPrice);
+                float Hi1 = Convert.ToSingle(Data[indxOfCurrRecord - 2].CPrice);
 
-                float Hi2 = Convert.ToSingle((Data[indxOfCurrRecord - 1] as GraphDataItem).CPrice);
+                float Hi2 = Convert.ToSingle(Data[indxOfCurrRecord - 1].CPrice);
 
-                float Hi3 = Convert.ToSingle((Data[indxOfCurrRecord] as GraphDataItem).CPrice);
+                float Hi3 = Convert.ToSingle(Data[indxOfCurrRecord].CPrice);
 
-                float Lo0 = Convert.ToSingle((Data[indxOfCurrRecord - 3] as GraphDataItem).OPrice);
+                float Lo0 = Convert.ToSingle(Data[indxOfCurrRecord - 3].OPrice);
 
-                float Lo1 = Convert.ToSingle((Data[indxOfCurrRecord - 2] as GraphDataItem).OPrice);
+                float Lo1 = Convert.ToSingle(Data[indxOfCurrRecord - 2].OPrice);
 
-                float Lo2 = Convert.ToSingle((Data[indxOfCurrRecord - 1] as GraphDataItem).OPrice);
+                float Lo2 = Convert.ToSingle(Data[indxOfCurrRecord - 1].OPrice);
 
-                float Lo3 = Convert.ToSingle((Data[indxOfCurrRecord] as GraphDataItem).OPrice);
+                float Lo3 = Convert.ToSingle(Data[indxOfCurrRecord].OPrice);
 
                 // High and low are read only for the two middle candles, to compare their ranges.
-                float high1 = Convert.ToSingle((Data[indxOfCurrRecord - 2] as GraphDataItem).HPrice);
+                float high1 = Convert.ToSingle(Data[indxOfCurrRecord - 2].HPrice);
 
-                float high2 = Convert.ToSingle((Data[indxOfCurrRecord - 1] as GraphDataItem).HPrice);
+                float high2 = Convert.ToSingle(Data[indxOfCurrRecord - 1].HPrice);
 
-                float low1 = Convert.ToSingle((Data[indxOfCurrRecord - 2] as GraphDataItem).LPrice);
+                float low1 = Convert.ToSingle(Data[indxOfCurrRecord - 2].LPrice);
 
-                float low2 = Convert.ToSingle((Data[indxOfCurrRecord - 1] as GraphDataItem).LPrice);
+                float low2 = Convert.ToSingle(Data[indxOfCurrRecord - 1].LPrice);
 
                 // Candle 0 must be falling and close below candle 1. Candle 1 must be falling, and
                 // candles 2 and 3 must be rising. Candle 2's range must sit above candle 1's

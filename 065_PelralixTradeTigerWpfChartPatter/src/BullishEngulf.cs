@@ -70,11 +70,11 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
 
                     pl.DisplayText = PatternCollection.PatternTypes.Bullish.ToString() + PatternManager.PatternDelimiter + PatternCollection.Bullish.Engulf.ToString();
                     // The guard rejects i below 2, so i - 1 is always in range here.
-                    pl.StartDate = (Data[i - 1] as GraphDataItem).Date;
-                    pl.EndDate = (Data[i] as GraphDataItem).Date;
+                    pl.StartDate = Data[i - 1].Date;
+                    pl.EndDate = Data[i].Date;
 
-                    pl.StartPrice = Convert.ToSingle((Data[i - 1] as GraphDataItem).CPrice);
-                    pl.EndPrice = Convert.ToSingle((Data[i] as GraphDataItem).CPrice);
+                    pl.StartPrice = Convert.ToSingle(Data[i - 1].CPrice);
+                    pl.EndPrice = Convert.ToSingle(Data[i].CPrice);
 
                     pl.StartIndex = i - 1;
                     pl.EndIndex = i;
@@ -99,31 +99,31 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                 }
 
                 //Three candles where found and assigned
-                float Hi0 = Convert.ToSingle((Data[indxOfCurrRecord - 2] as GraphDataItem).CPrice);
+                float Hi0 = Convert.ToSingle(Data[indxOfCurrRecord - 2].CPrice);
 
-                float Lo0 = Convert.ToSingle((Data[indxOfCurrRecord - 2] as GraphDataItem).OPrice);
+                float Lo0 = Convert.ToSingle(Data[indxOfCurrRecord - 2].OPrice);
 
                 // high1 and low1 belong to candle i - 2; the numbering is one ahead of the Hi and
                 // Lo names.
-                float high1 = Convert.ToSingle((Data[indxOfCurrRecord - 2] as GraphDataItem).HPrice);
+                float high1 = Convert.ToSingle(Data[indxOfCurrRecord - 2].HPrice);
 
-                float low1 = Convert.ToSingle((Data[indxOfCurrRecord - 2] as GraphDataItem).LPrice);
+                float low1 = Convert.ToSingle(Data[indxOfCurrRecord - 2].LPrice);
 
-                float Hi1 = Convert.ToSingle((Data[indxOfCurrRecord - 1] as GraphDataItem).CPrice);
+                float Hi1 = Convert.ToSingle(Data[indxOfCurrRecord - 1].CPrice);
 
-                float Lo1 = Convert.ToSingle((Data[indxOfCurrRecord - 1] as GraphDataItem).OPrice);
+                float Lo1 = Convert.ToSingle(Data[indxOfCurrRecord - 1].OPrice);
 
-                float high2 = Convert.ToSingle((Data[indxOfCurrRecord - 1] as GraphDataItem).HPrice);
+                float high2 = Convert.ToSingle(Data[indxOfCurrRecord - 1].HPrice);
 
-                float low2 = Convert.ToSingle((Data[indxOfCurrRecord - 1] as GraphDataItem).LPrice);
+                float low2 = Convert.ToSingle(Data[indxOfCurrRecord - 1].LPrice);
 
-                float Hi2 = Convert.ToSingle((Data[indxOfCurrRecord] as GraphDataItem).CPrice);
+                float Hi2 = Convert.ToSingle(Data[indxOfCurrRecord].CPrice);
 
-                float Lo2 = Convert.ToSingle((Data[indxOfCurrRecord] as GraphDataItem).OPrice);
+                float Lo2 = Convert.ToSingle(Data[indxOfCurrRecord].OPrice);
 
-                float high3 = Convert.ToSingle((Data[indxOfCurrRecord] as GraphDataItem).HPrice);
+                float high3 = Convert.ToSingle(Data[indxOfCurrRecord].HPrice);
 
-                float low3 = Convert.ToSingle((Data[indxOfCurrRecord] as GraphDataItem).LPrice);
+                float low3 = Convert.ToSingle(Data[indxOfCurrRecord].LPrice);
 
                 // Candles 0 and 1 must be falling, with candle 1 closing below candle 0. The
                 // current candle must be rising, with its body covering candle 1's body and its

@@ -70,11 +70,11 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
 
                     pl.DisplayText = PatternCollection.PatternTypes.Bullish.ToString() + PatternManager.PatternDelimiter + PatternCollection.Bullish.GraveStoneDoji.ToString();
                     // i - 1 is always a valid index here, because the guard rejects i below 2.
-                    pl.StartDate = (Data[i - 1] as GraphDataItem).Date;
-                    pl.EndDate = (Data[i] as GraphDataItem).Date;
+                    pl.StartDate = Data[i - 1].Date;
+                    pl.EndDate = Data[i].Date;
 
-                    pl.StartPrice = Convert.ToSingle((Data[i - 1] as GraphDataItem).CPrice);
-                    pl.EndPrice = Convert.ToSingle((Data[i] as GraphDataItem).CPrice);
+                    pl.StartPrice = Convert.ToSingle(Data[i - 1].CPrice);
+                    pl.EndPrice = Convert.ToSingle(Data[i].CPrice);
 
                     pl.StartIndex = i - 1;
                     pl.EndIndex = i;
@@ -99,22 +99,22 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                 }
 
                 //three candles where found and assigned
-                float Hi0 = Convert.ToSingle((Data[indxOfCurrRecord - 2] as GraphDataItem).CPrice);
+                float Hi0 = Convert.ToSingle(Data[indxOfCurrRecord - 2].CPrice);
 
-                float Lo0 = Convert.ToSingle((Data[indxOfCurrRecord - 2] as GraphDataItem).OPrice);
+                float Lo0 = Convert.ToSingle(Data[indxOfCurrRecord - 2].OPrice);
 
-                float Hi1 = Convert.ToSingle((Data[indxOfCurrRecord - 1] as GraphDataItem).CPrice);
+                float Hi1 = Convert.ToSingle(Data[indxOfCurrRecord - 1].CPrice);
 
-                float Lo1 = Convert.ToSingle((Data[indxOfCurrRecord - 1] as GraphDataItem).OPrice);
+                float Lo1 = Convert.ToSingle(Data[indxOfCurrRecord - 1].OPrice);
 
-                float Hi2 = Convert.ToSingle((Data[indxOfCurrRecord] as GraphDataItem).CPrice);
+                float Hi2 = Convert.ToSingle(Data[indxOfCurrRecord].CPrice);
 
-                float Lo2 = Convert.ToSingle((Data[indxOfCurrRecord] as GraphDataItem).OPrice);
+                float Lo2 = Convert.ToSingle(Data[indxOfCurrRecord].OPrice);
 
                 // The current candle's high and low are compared with its own open and close.
-                float Hi = Convert.ToSingle((Data[indxOfCurrRecord] as GraphDataItem).HPrice);
+                float Hi = Convert.ToSingle(Data[indxOfCurrRecord].HPrice);
 
-                float Lo = Convert.ToSingle((Data[indxOfCurrRecord] as GraphDataItem).LPrice);
+                float Lo = Convert.ToSingle(Data[indxOfCurrRecord].LPrice);
 
                 // All three candles must be rising, each closing higher than the one before.
                 // Candle 1 must also close above the current high.
