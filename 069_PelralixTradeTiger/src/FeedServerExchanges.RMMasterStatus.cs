@@ -25,7 +25,7 @@ namespace Pelralix.TradeTiger
         }
         void RMExchange_OnLogMessage(object sender, string message)
         {
-            GeneralEvents.Reference.ShowMessageBox((object)message);
+            GeneralEvents.Reference.ShowMessageBox(message);
         }
 
         void RMExchange_OnNewsFlashUpdate(List<NewsDataStore> NSEdataStore)

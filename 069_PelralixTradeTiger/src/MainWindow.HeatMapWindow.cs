@@ -120,7 +120,7 @@ namespace Pelralix.TradeTiger
                     // longer shown in it.
                     tlWindow = dockSiteMain.ToolWindows[toolWndKey];
                     tlWindow.Visibility = System.Windows.Visibility.Visible;
-                    tlWindow.Content = (UserControl)hitMap;
+                    tlWindow.Content = hitMap;
                     // The title and template are applied only when a template is supplied.
                     // Otherwise the reused window keeps its earlier title.
                     if (ObjHM != null)

@@ -212,7 +212,7 @@ namespace Pelralix.TradeTiger
                     MarketWatchItem marketWatchItem = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].SelectedMWItem;
                     // The scrip lookup runs twice. When it returns null, InfoClickIcon becomes
                     // empty and the link ends up with no scrip id.
-                    marketWatchItem.InfoClickIcon = Utility.GetScripMasterBySecurity(marketWatchItem.Exchange, marketWatchItem.ScripCode) != null ? ((ScripMaster)Utility.GetScripMasterBySecurity(marketWatchItem.Exchange, marketWatchItem.ScripCode)).ID : string.Empty;
+                    marketWatchItem.InfoClickIcon = Utility.GetScripMasterBySecurity(marketWatchItem.Exchange, marketWatchItem.ScripCode) != null ? Utility.GetScripMasterBySecurity(marketWatchItem.Exchange, marketWatchItem.ScripCode).ID : string.Empty;
 
                     string strLink = Links.WebLinks.LinkCompanyInfo + marketWatchItem.InfoClickIcon + "&BSSChartAvailable=0";
                     Links.WebLinks.OpenWebLink(this, strLink, string.Empty, Links.WebLinks.OpenNewWindow);

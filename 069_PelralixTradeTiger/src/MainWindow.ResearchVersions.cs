@@ -40,12 +40,12 @@ namespace Pelralix.TradeTiger
                 // because none pass the filter.
                 if (versions.Count > 0)
                 {
-                    Logger.Logger.Instance.Info((object)("NC downgrade version : " + versions[0].ToString()));
+                    Logger.Logger.Instance.Info("NC downgrade version : " + versions[0].ToString());
                     result = versions[0];
                 }
                 else
                 {
-                    Logger.Logger.Instance.Info((object)"NC downgrade version not found");
+                    Logger.Logger.Instance.Info("NC downgrade version not found");
                     result = 0L;
                 }
             }
@@ -81,12 +81,12 @@ namespace Pelralix.TradeTiger
                     .ToList();
                 if (versions.Count > 0)
                 {
-                    Logger.Logger.Instance.Info((object)("BC downgrade version : " + versions[0].ToString()));
+                    Logger.Logger.Instance.Info("BC downgrade version : " + versions[0].ToString());
                     result = versions[0];
                 }
                 else
                 {
-                    Logger.Logger.Instance.Info((object)"BC downgrade version not found");
+                    Logger.Logger.Instance.Info("BC downgrade version not found");
                     result = 0L;
                 }
             }
@@ -121,12 +121,12 @@ namespace Pelralix.TradeTiger
                     .ToList();
                 if (versions.Count > 0)
                 {
-                    Logger.Logger.Instance.Info((object)("NC upgrade version : " + versions[0].ToString()));
+                    Logger.Logger.Instance.Info("NC upgrade version : " + versions[0].ToString());
                     result = versions[0];
                 }
                 else
                 {
-                    Logger.Logger.Instance.Info((object)"NC upgrade version not found");
+                    Logger.Logger.Instance.Info("NC upgrade version not found");
                     result = 0L;
                 }
             }
@@ -158,12 +158,12 @@ namespace Pelralix.TradeTiger
                     .ToList();
                 if (versions.Count > 0)
                 {
-                    Logger.Logger.Instance.Info((object)("BC upgrade version : " + versions[0].ToString()));
+                    Logger.Logger.Instance.Info("BC upgrade version : " + versions[0].ToString());
                     result = versions[0];
                 }
                 else
                 {
-                    Logger.Logger.Instance.Info((object)"BC upgrade version not found");
+                    Logger.Logger.Instance.Info("BC upgrade version not found");
                     result = 0L;
                 }
             }
@@ -196,10 +196,10 @@ namespace Pelralix.TradeTiger
                 // versions[0] is the maximum version, which follows from the descending sort
                 // before Distinct.
                 long version = versions[0];
-                Logger.Logger.Instance.Info((object)("NC bulk deal version : " + version.ToString()));
+                Logger.Logger.Instance.Info("NC bulk deal version : " + version.ToString());
                 return versions[0];
             }
-            Logger.Logger.Instance.Info((object)"NC bulk deal version not found");
+            Logger.Logger.Instance.Info("NC bulk deal version not found");
             return 0L;
         }
 
@@ -220,10 +220,10 @@ namespace Pelralix.TradeTiger
             if (versions.Count > 0)
             {
                 long version = versions[0];
-                Logger.Logger.Instance.Info((object)("BC bulk deal version : " + version.ToString()));
+                Logger.Logger.Instance.Info("BC bulk deal version : " + version.ToString());
                 return versions[0];
             }
-            Logger.Logger.Instance.Info((object)"BC bulk deal version not found");
+            Logger.Logger.Instance.Info("BC bulk deal version not found");
             return 0L;
         }
 
@@ -244,10 +244,10 @@ namespace Pelralix.TradeTiger
             if (versions.Count > 0)
             {
                 long version = versions[0];
-                Logger.Logger.Instance.Info((object)("NC earning version : " + version.ToString()));
+                Logger.Logger.Instance.Info("NC earning version : " + version.ToString());
                 return versions[0];
             }
-            Logger.Logger.Instance.Info((object)"NC earning version not found");
+            Logger.Logger.Instance.Info("NC earning version not found");
             return 0L;
         }
 
@@ -267,10 +267,10 @@ namespace Pelralix.TradeTiger
             if (versions.Count > 0)
             {
                 long version = versions[0];
-                Logger.Logger.Instance.Info((object)("BC earning version : " + version.ToString()));
+                Logger.Logger.Instance.Info("BC earning version : " + version.ToString());
                 return versions[0];
             }
-            Logger.Logger.Instance.Info((object)"BC earning version not found");
+            Logger.Logger.Instance.Info("BC earning version not found");
             return 0L;
         }
 
@@ -291,10 +291,10 @@ namespace Pelralix.TradeTiger
             if (versions.Count > 0)
             {
                 long version = versions[0];
-                Logger.Logger.Instance.Info((object)("NC corporate action version : " + version.ToString()));
+                Logger.Logger.Instance.Info("NC corporate action version : " + version.ToString());
                 return versions[0];
             }
-            Logger.Logger.Instance.Info((object)"NC corporate action version not found");
+            Logger.Logger.Instance.Info("NC corporate action version not found");
             return 0L;
         }
 
@@ -315,10 +315,10 @@ namespace Pelralix.TradeTiger
             if (versions.Count > 0)
             {
                 long version = versions[0];
-                Logger.Logger.Instance.Info((object)("BC corporate action version : " + version.ToString()));
+                Logger.Logger.Instance.Info("BC corporate action version : " + version.ToString());
                 return versions[0];
             }
-            Logger.Logger.Instance.Info((object)"BC corporate action version not found");
+            Logger.Logger.Instance.Info("BC corporate action version not found");
             return 0L;
         }
     }

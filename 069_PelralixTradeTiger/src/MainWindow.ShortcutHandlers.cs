@@ -338,7 +338,7 @@ namespace Pelralix.TradeTiger
                 // build one market watch item per row.
                 if (Constants.IsNewReport)
                 {
-                    DataTable dtDPSRReport = ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oDPSR).dtDPSRReport;
+                    DataTable dtDPSRReport = RequestUtilityNew.ObjRequestUtilityNew.oDPSR.dtDPSRReport;
                     for (int rows = 0; rows < dtDPSRReport.Rows.Count; rows++)
                     {
                         string scripCode = dtDPSRReport.Rows[rows]["ScripCode"].ToString();
@@ -351,9 +351,9 @@ namespace Pelralix.TradeTiger
                 {
                     // The cast and the property lookups repeat on every iteration, including the
                     // Rows.Count in the loop condition.
-                    for (int rows = 0; rows < ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oDPSR).dtDPSRReport.Rows.Count; rows++)
+                    for (int rows = 0; rows < RequestUtilityNew.ObjRequestUtilityNew.oDPSR.dtDPSRReport.Rows.Count; rows++)
                     {
-                        string scripCode = ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oDPSR).dtDPSRReport.Rows[rows]["ScripCode"].ToString();
+                        string scripCode = RequestUtilityNew.ObjRequestUtilityNew.oDPSR.dtDPSRReport.Rows[rows]["ScripCode"].ToString();
                         string bseNseCode = ScripMasterInfo.Reference.GetGfCode(scripCode);
                         string key = GetKey(scripCode, bseNseCode);
                         marketWatchItems.Add(new MarketWatchItem() { ScripCode = scripCode, Exchange = bseNseCode, PriceQuoteKey = key });

@@ -34,8 +34,8 @@ namespace Pelralix.TradeTiger
         /// </summary>
         void UpdateRMPositionOf_FO_CD()
         {
-            DataTable fo = ((PreRequest)UATOrderReport.prelist.oNFNetPostion).dtNFNetPostionReport;
-            DataTable cd = ((PreRequest)UATOrderReport.prelist.oNCCurrencyLimit).dtNCCurLimitStatement;
+            DataTable fo = UATOrderReport.prelist.oNFNetPostion.dtNFNetPostionReport;
+            DataTable cd = UATOrderReport.prelist.oNCCurrencyLimit.dtNCCurLimitStatement;
             Constants.Logger.LogInfo("RM position FO: " + (fo == null ? 0 : fo.Rows.Count) + ", CD: " + (cd == null ? 0 : cd.Rows.Count));
         }
     }

@@ -37,7 +37,7 @@ namespace Pelralix.TradeTiger
                 // must be in place first.
                 TradeTigerClient.Reference.IsVoiceLoggerClick = true;
                 TradeTigerClient.Reference.VLSelectedXchange = "NSEBSE";
-                ((PreRequest)RequestUtility.OBJRequestMastyerHolder.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
+                RequestUtility.OBJRequestMastyerHolder.oWriteVoiceLoggerData.totalCrntRecdCountNCOrder = 0;
                 OrderReportHeader _RChartHeader ;
                 _RChartHeader = GetOrderReportHeader();
                 _RChartHeader.SessionID = (Constants.SessionID.ToString());
@@ -86,7 +86,7 @@ namespace Pelralix.TradeTiger
               #region "nsebse"
                 TradeTigerClient.Reference.IsVoiceLoggerClick = true;
                 TradeTigerClient.Reference.VLSelectedXchange = "NSE";
-                ((PreRequest)RequestUtility.OBJRequestMastyerHolder.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
+                RequestUtility.OBJRequestMastyerHolder.oWriteVoiceLoggerData.totalCrntRecdCountNCOrder = 0;
                 OrderReportHeader _RChartHeader ;
                 _RChartHeader = GetOrderReportHeader();
                 _RChartHeader.SessionID = (Constants.SessionID.ToString());
@@ -122,7 +122,7 @@ namespace Pelralix.TradeTiger
               #region nsebse"
                 TradeTigerClient.Reference.IsVoiceLoggerClick = true;
                 TradeTigerClient.Reference.VLSelectedXchange = "NSE";
-                ((PreRequest)RequestUtility.OBJRequestMastyerHolder.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
+                RequestUtility.OBJRequestMastyerHolder.oWriteVoiceLoggerData.totalCrntRecdCountNCOrder = 0;
                 OrderReportHeader _RChartHeader ;
                 _RChartHeader = GetOrderReportHeader();
                 _RChartHeader.SessionID = (Constants.SessionID.ToString());
@@ -162,7 +162,7 @@ namespace Pelralix.TradeTiger
                 #region "nsefo"
                 TradeTigerClient.Reference.IsVoiceLoggerClick = true;
                 TradeTigerClient.Reference.VLSelectedXchange = "NSEFO";
-                ((PreRequest)RequestUtility.OBJRequestMastyerHolder.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
+                RequestUtility.OBJRequestMastyerHolder.oWriteVoiceLoggerData.totalCrntRecdCountNCOrder = 0;
                 OrderReportHeader _RChartHeader ;
                 _RChartHeader = GetOrderReportHeader();
                 _RChartHeader.SessionID = (Constants.SessionID.ToString());
@@ -202,7 +202,7 @@ namespace Pelralix.TradeTiger
                 #region "mcx ncdex fo"
                 TradeTigerClient.Reference.IsVoiceLoggerClick = true;
                 TradeTigerClient.Reference.VLSelectedXchange = "MCXNCDEXFO";
-                ((PreRequest)RequestUtility.OBJRequestMastyerHolder.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
+                RequestUtility.OBJRequestMastyerHolder.oWriteVoiceLoggerData.totalCrntRecdCountNCOrder = 0;
                 OrderReportHeader _RChartHeader ;
                 _RChartHeader = GetOrderReportHeader();
                 _RChartHeader.SessionID = (Constants.SessionID.ToString());
@@ -238,7 +238,7 @@ namespace Pelralix.TradeTiger
                 #region MCXFO
                 TradeTigerClient.Reference.IsVoiceLoggerClick = true;
                 TradeTigerClient.Reference.VLSelectedXchange = "MCXFO";
-                ((PreRequest)RequestUtility.OBJRequestMastyerHolder.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
+                RequestUtility.OBJRequestMastyerHolder.oWriteVoiceLoggerData.totalCrntRecdCountNCOrder = 0;
                 OrderReportHeader _RChartHeader ;
                 _RChartHeader = GetOrderReportHeader();
                 _RChartHeader.SessionID = (Constants.SessionID.ToString());
@@ -274,7 +274,7 @@ namespace Pelralix.TradeTiger
                 #region "ncdex fo"
                 TradeTigerClient.Reference.IsVoiceLoggerClick = true;
                 TradeTigerClient.Reference.VLSelectedXchange = "NCDEXFO";
-                ((PreRequest)RequestUtility.OBJRequestMastyerHolder.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
+                RequestUtility.OBJRequestMastyerHolder.oWriteVoiceLoggerData.totalCrntRecdCountNCOrder = 0;
                 OrderReportHeader _RChartHeader ;
                 _RChartHeader = GetOrderReportHeader();
                 _RChartHeader.SessionID = (Constants.SessionID.ToString());
@@ -314,7 +314,7 @@ namespace Pelralix.TradeTiger
              #region "nsefobsefo"
                 TradeTigerClient.Reference.IsVoiceLoggerClick = true;
                 TradeTigerClient.Reference.VLSelectedXchange = "NSEFOBSEFO";
-                ((PreRequest)RequestUtility.OBJRequestMastyerHolder.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
+                RequestUtility.OBJRequestMastyerHolder.oWriteVoiceLoggerData.totalCrntRecdCountNCOrder = 0;
                 OrderReportHeader _RChartHeader ;
                 _RChartHeader = GetOrderReportHeader();
                 _RChartHeader.SessionID = (Constants.SessionID.ToString());
@@ -350,7 +350,7 @@ namespace Pelralix.TradeTiger
                 #region " bsefo"
                 TradeTigerClient.Reference.IsVoiceLoggerClick = true;
                 TradeTigerClient.Reference.VLSelectedXchange = "BSEFO";
-                ((PreRequest)RequestUtility.OBJRequestMastyerHolder.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
+                RequestUtility.OBJRequestMastyerHolder.oWriteVoiceLoggerData.totalCrntRecdCountNCOrder = 0;
                 OrderReportHeader _RChartHeader ;
                 _RChartHeader = GetOrderReportHeader();
                 _RChartHeader.SessionID = (Constants.SessionID.ToString());
@@ -390,7 +390,7 @@ namespace Pelralix.TradeTiger
                 #region "nsemcxcurrfo"
                 TradeTigerClient.Reference.IsVoiceLoggerClick = true;
                 TradeTigerClient.Reference.VLSelectedXchange = "NSEMCXCURRFO";
-                ((PreRequest)RequestUtility.OBJRequestMastyerHolder.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
+                RequestUtility.OBJRequestMastyerHolder.oWriteVoiceLoggerData.totalCrntRecdCountNCOrder = 0;
                 OrderReportHeader _RChartHeader ;
                 _RChartHeader = GetOrderReportHeader();
                 _RChartHeader.SessionID = (Constants.SessionID.ToString());
@@ -426,7 +426,7 @@ namespace Pelralix.TradeTiger
                #region "nsecurrfo"
                 TradeTigerClient.Reference.IsVoiceLoggerClick = true;
                 TradeTigerClient.Reference.VLSelectedXchange = "NSECURRFO";
-                ((PreRequest)RequestUtility.OBJRequestMastyerHolder.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
+                RequestUtility.OBJRequestMastyerHolder.oWriteVoiceLoggerData.totalCrntRecdCountNCOrder = 0;
                 OrderReportHeader _RChartHeader ;
                 _RChartHeader = GetOrderReportHeader();
                 _RChartHeader.SessionID = (Constants.SessionID.ToString());
@@ -462,7 +462,7 @@ namespace Pelralix.TradeTiger
                 #region "mcxcurrfo"
                 TradeTigerClient.Reference.IsVoiceLoggerClick = true;
                 TradeTigerClient.Reference.VLSelectedXchange = "MCXCURRFO";
-                ((PreRequest)RequestUtility.OBJRequestMastyerHolder.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
+                RequestUtility.OBJRequestMastyerHolder.oWriteVoiceLoggerData.totalCrntRecdCountNCOrder = 0;
                 OrderReportHeader _RChartHeader ;
                 _RChartHeader = GetOrderReportHeader();
                 _RChartHeader.SessionID = (Constants.SessionID.ToString());

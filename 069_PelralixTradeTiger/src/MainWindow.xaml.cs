@@ -704,11 +704,11 @@ namespace Pelralix.TradeTiger
                     {
                         // Each cast will throw if a prelist entry is not a PreRequest. The catch
                         // then skips the remaining reports and the queued RM position update.
-                        UATOrderReport.GetData(((ReportServices.PreRequest)UATOrderReport.prelist.oLimitstatement).dtLimitReport);
-                        UATOrderReport.GetData(((ReportServices.PreRequest)UATOrderReport.prelist.oNCCurrencyLimit).dtNCCurLimitStatement);
-                        UATOrderReport.GetData(((ReportServices.PreRequest)UATOrderReport.prelist.oMXLimitstatement).dtMXLimitStatement);
-                        UATOrderReport.GetData(((ReportServices.PreRequest)UATOrderReport.prelist.oNFNetPostion).dtNFNetPostionReport);
-                        UATOrderReport.GetData(((ReportServices.PreRequest)UATOrderReport.prelist.oNetposition).dtNetTurnOverReport);
+                        UATOrderReport.GetData(UATOrderReport.prelist.oLimitstatement.dtLimitReport);
+                        UATOrderReport.GetData(UATOrderReport.prelist.oNCCurrencyLimit.dtNCCurLimitStatement);
+                        UATOrderReport.GetData(UATOrderReport.prelist.oMXLimitstatement.dtMXLimitStatement);
+                        UATOrderReport.GetData(UATOrderReport.prelist.oNFNetPostion.dtNFNetPostionReport);
+                        UATOrderReport.GetData(UATOrderReport.prelist.oNetposition.dtNetTurnOverReport);
                         DispatcherOperation dispatcherOperation = MainWindow.Reference.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(() => UpdateRMPositionOf_FO_CD()));
                     }
                     catch (Exception exp)

@@ -95,7 +95,7 @@ namespace Pelralix.TradeTiger
                 {
                     StringBuilder reqBuilder = new StringBuilder();
                     for (int i = 0; i < joinedWatchItems.Count; i++)
-                        reqBuilder.Append((string)joinedWatchItems[i].ExchangeSegment + joinedWatchItems[i].ScripCode).Append("|");
+                        reqBuilder.Append(joinedWatchItems[i].ExchangeSegment + joinedWatchItems[i].ScripCode).Append("|");
                     // Drops the final "|", e.g. items "NSEEQ1" and "NSEEQ2" give "NSEEQ1|NSEEQ2".
                     reqBuilder.Remove(reqBuilder.Length - 1, 1);
                     string dscrpStr = null;

@@ -300,11 +300,11 @@ namespace Pelralix.TradeTiger
             List<MarketWatchItem> CollectionofMarketWatchItem = new List<MarketWatchItem>();
             // An empty DPSR report table gives an empty list, never null. The loop reads the same
             // shared report table each time.
-            if (((PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oDPSR).dtDPSRReport.Rows.Count > 0)
+            if (RequestUtilityNew.ObjRequestUtilityNew.oDPSR.dtDPSRReport.Rows.Count > 0)
             {
-                for (int i = 0; i < ((PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oDPSR).dtDPSRReport.Rows.Count; i++)//Total no of replies
+                for (int i = 0; i < RequestUtilityNew.ObjRequestUtilityNew.oDPSR.dtDPSRReport.Rows.Count; i++)//Total no of replies
                 {
-                    DataRow dt = ((PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oDPSR).dtDPSRReport.Rows[i];
+                    DataRow dt = RequestUtilityNew.ObjRequestUtilityNew.oDPSR.dtDPSRReport.Rows[i];
                     // Only the scrip code is trimmed; the exchange value is copied as it is read.
                     CollectionofMarketWatchItem.Add(new MarketWatchItem() { ScripCode = Convert.ToString(dt["SCRIP_CODE"]).Trim(), Exchange = Convert.ToString(dt["EXCHANGE"]) });
                 }
@@ -327,7 +327,7 @@ namespace Pelralix.TradeTiger
         {
             // The IPO request string is used directly as the id to show in the detail viewer.
             this.NewsDetailViewer.ShowDetail(strRequest, false);
-            ErrorLogger.LogError((object)strRequest);
+            ErrorLogger.LogError(strRequest);
         }
 
 		public NewsandEventsNew.NewsEvents NEevents

@@ -278,7 +278,7 @@ namespace Pelralix.TradeTiger
 									// The cast assumes the scrip master lookup returns a
 									// ScripMaster for this exchange and token. Anything else
 									// throws here, and the catch logs it.
-									stringBuilder.Append(((ScripMaster)Utility.GetScripMasterBySecurity(exchange, dual.BuyToken)).ScripName).Append(")");
+									stringBuilder.Append(Utility.GetScripMasterBySecurity(exchange, dual.BuyToken).ScripName).Append(")");
 									toolWindow.Title = stringBuilder.ToString();
 									// The tag holds the title followed by a comma and the window
 									// key, for example "NSEEQ
@@ -369,7 +369,7 @@ namespace Pelralix.TradeTiger
 								}
 								stringBuilder.Remove(0, stringBuilder.Length);
 								stringBuilder.Append(exchange2 + " (");
-								stringBuilder.Append(((ScripMaster)Utility.GetScripMasterBySecurity(exchange2, dual.SellToken)).ScripName).Append(")");
+								stringBuilder.Append(Utility.GetScripMasterBySecurity(exchange2, dual.SellToken).ScripName).Append(")");
 								toolWindow4.Title = stringBuilder.ToString();
 								// The sell window's tag is its title, a comma, and the sell key.
 								toolWindow4.Tag = stringBuilder.Append(',').Append(key2).ToString();
