@@ -46,8 +46,7 @@ namespace TradeServer
                 {
                     string[] parts = held.Substring(0, end).Split('|');
                     held = held.Substring(end + FeedRequestEnd.Length);
-                    string request = new CXceed().Decompress(parts.Last().Replace("EOTReplacement", MessageEnd));
-                    AnswerFeedRequest(request);
+                    AnswerFeedRequest(new CXceed().Decompress(parts.Last().Replace("EOTReplacement", MessageEnd)));
                 }
                 feedText.Clear().Append(held);
                 return true;
