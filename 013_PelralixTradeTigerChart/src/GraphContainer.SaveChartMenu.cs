@@ -424,7 +424,7 @@ namespace Pelralix.TradeTiger.Chart
                             }
                             // The same transaction code, 10809, is used for both the activity
                             // record and the file submission.
-                            Global.UserActivity.UATSaveLoadChart uat = new Global.UserActivity.UATSaveLoadChart(10809);
+                            Global.UserActivity.UATSaveLoadChart uat = new Global.UserActivity.UATSaveLoadChart((int)TTUserTracking.SaveChart);
                             uat.Exchange = this.GraphKey.Exchange;
                             uat.ScripName = this.GraphKey.ScripName;
                             uat.ChartInvokFrom = invokefrom;
