@@ -30,8 +30,8 @@ namespace Pelralix.TradeTiger
         {
             var header = new OrderReportHeader();
             header.SessionID = Constants.SessionID.ToString();
-            header.TransactionCode = Convert.ToString(1631);
-            header.RequestID = Constants.GenerateRequestID(Convert.ToString(1631), Constants.CONST_EXCHANGE_MFUND);
+            header.TransactionCode = Convert.ToString((int)Constants.TradeRequestTranCode.MFNomineeDetails);
+            header.RequestID = Constants.GenerateRequestID(Convert.ToString((int)Constants.TradeRequestTranCode.MFNomineeDetails), Constants.CONST_EXCHANGE_MFUND);
             header.ChannelID = "101";
             header.MessageID = Constants.CONST_MESSAGE_ID;
             header.RecordCount = Constants.CONST_MESSAGE_ID;
