@@ -22,13 +22,13 @@ namespace TradeServer
         /// <summary>The MF scheme master message; null when the request is no scrip master request of MF.</summary>
         private string MutualFundMaster(string[] fields)
         {
-            if (fields.Length <= 5 || fields[2] != "3002" || fields[5].Replace("RequestEnd", string.Empty) != "MF")
+            if (fields.Length <= 5 || fields[2] != Master.ToString() || fields[5].Replace("RequestEnd", string.Empty) != "MF")
             {
                 return null;
             }
             Scrip[] schemes = server.Scrips.Where(scrip => scrip.Exchange == "MF").ToArray();
             object[] records = schemes.SelectMany(scheme => new object[] { scheme.Code, scheme.Name + "$" + scheme.Segment + "$1" }).ToArray();
-            return FeedMessage("MF", 3002, new object[] { schemes.Length, schemes.Length }.Concat(records).ToArray());
+            return FeedMessage("MF", Master, new object[] { schemes.Length, schemes.Length }.Concat(records).ToArray());
         }
 
         /// <summary>The NAV ticks of a subscription of MF schemes; null when the request is none or names no MF line.</summary>
