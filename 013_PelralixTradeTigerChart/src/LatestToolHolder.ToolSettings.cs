@@ -15,7 +15,7 @@ namespace Pelralix.TradeTiger.Chart
     /// <summary>
     /// Tool steps that the chart save runs on every tool of the holder.
     /// </summary>
-    public static class ToolChartSave3Extensions
+    public static class ToolSaveExtensions
     {
         /// <summary>
         /// Prepares a tool before its settings are saved. A tool needs no step of its own here.

@@ -11,7 +11,7 @@ namespace Pelralix.TradeTiger.Chart
 	/// first branch of the save), so it keeps no separate list of these kinds: each accessor returns an empty
 	/// collection, and the save's branches for these kinds are not taken.
 	/// </summary>
-	internal static class ChartSave4ContainerExtensions
+	internal static class ChartKindListExtensions
 	{
 		private static readonly ICollection NoCharts = new object[0];
 
