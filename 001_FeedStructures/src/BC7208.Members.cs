@@ -1,7 +1,7 @@
 namespace FeedStructures
 {
     /// <summary>
-    /// The market picture values the BSE ticks (016 BCTick, BFTick ParseFeedByte) read from the
+    /// The market picture values the BSE ticks (BCTick, BFTick ParseFeedByte) read from the
     /// structure that its binary layout (ByteToStruct) does not carry; they stay at their defaults
     /// unless set.
     /// </summary>

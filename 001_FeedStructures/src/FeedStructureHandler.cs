@@ -2,7 +2,7 @@ namespace FeedStructures
 {
     /// <summary>
     /// Reads the binary market picture of NCDEX (NC7208) and MCX (MX7208) for the commodity ticks
-    /// (016 NCTick and MXTick ParseFeedByte): UnPack fills the structure from the packet, and each
+    /// (NCTick and MXTick ParseFeedByte): UnPack fills the structure from the packet, and each
     /// Flip returns the structure's field its name names. A name whose field the structure does
     /// not carry (the deeper bid/offer levels, the previous open/high, the expiry, the change
     /// percent, the quote times of NC) reads zero (empty for text).

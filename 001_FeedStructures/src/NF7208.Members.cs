@@ -1,7 +1,7 @@
 namespace FeedStructures
 {
     /// <summary>
-    /// The cost of carry values the futures and options tick (016 NFTick ParseFeedByte) reads from the structure,
+    /// The cost of carry values the futures and options tick (NFTick ParseFeedByte) reads from the structure,
     /// which its binary layout (ByteToStruct) does not carry; they stay at their defaults unless set.
     /// </summary>
     public partial class NF7208
