@@ -4,7 +4,7 @@ using System.Linq;
 namespace Pelralix.Chat
 {
     /// <summary>
-    /// The signed-in user's chat session as the contact and group menus read it (no file holds it):
+    /// The signed-in user's chat session as the contact and group menus read it:
     /// its groups are the groups of every service in the service store (ServiceData), its users the
     /// contacts of those groups; Mode is what the send window opens for (message, order, SMS).
     /// </summary>

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 namespace Pelralix.Chat
 {
     /// <summary>
-    /// Column names of the messenger's sent and received call tables (no file holds them), valued by
+    /// Column names of the messenger's sent and received call tables, valued by
     /// their names; ct_BuySell is the buy/sell call category.
     /// </summary>
     public static class CStkReconCall
@@ -49,7 +49,7 @@ namespace Pelralix.Chat
     }
 
     /// <summary>
-    /// The messenger's run-time settings (no file holds them): the messenger types it loads, the
+    /// The messenger's run-time settings: the messenger types it loads, the
     /// services that failed to log in or that the saved options hide, and its refresh timing.
     /// </summary>
     public static class ChatRealTimeFields
@@ -64,7 +64,7 @@ namespace Pelralix.Chat
     }
 
     /// <summary>
-    /// A status of the status list (no file holds it); its codes are the status menu's tags
+    /// A status of the status list; its codes are the status menu's tags
     /// (Available 1, Busy 2, Invisible 3, Idle 5), offline being the invisible code.
     /// </summary>
     public class CStatus

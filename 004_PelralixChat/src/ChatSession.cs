@@ -8,7 +8,7 @@ using System.Xml.Serialization;
 namespace Pelralix.Chat
 {
     /// <summary>
-    /// The chat's file store (no file holds it), written from the contact list loader's calls: each
+    /// The chat's file store, as the contact list loader calls it: each
     /// list is an XML file named after it in the folder the loader gives; a missing file reads as an
     /// empty list, an unreadable contact list as null. The services themselves are ServiceData's.
     /// </summary>

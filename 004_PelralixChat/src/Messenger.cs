@@ -5,7 +5,7 @@ namespace Pelralix.Chat
 
     public partial class Messenger : UserControl, IComponentConnector
     {
-        // The handler lists behind the events below and in Messenger.2.xaml.cs, in their order.
+        // The handler lists behind Messenger's events (the add, edit and send events and the others), in their order.
         private OnRaiseErrorHandler ca;
         private OnLoginClickHandler cb;
         private OnLoginOffClickHandler cc;

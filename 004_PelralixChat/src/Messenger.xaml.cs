@@ -29,8 +29,8 @@ namespace Pelralix.Chat
     {
         FlashAxControl player = null;
 
-        // The events this version raises under its own names; their handler types are the ones the
-        // other pieces declare.
+        // The events Messenger raises under these names; their handler types are declared beside
+        // Messenger's other handler types.
         public event OnSendMsgGroupHandler OnSendMsgGroupClick;
         public event OnAddGroupHandler OnAddGroupClick;
         public event OnAddContactHandler OnAddContactClick;
