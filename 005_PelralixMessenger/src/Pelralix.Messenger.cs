@@ -24,8 +24,8 @@ namespace Pelralix.Messenger
         #region Private Variable
         CLogin login;
 
-        // The handler lists behind the events below, in their order; the handler shapes stand
-        // in Messenger.2.cs.
+        // The handler lists behind the events below, in their order; the handler delegates are
+        // nested in Messenger beside its other members.
         private OnStatusChangedHandler bp;
         private OnLoginOffClickHandler bq;
         private OnRaiseErrorHandler br;
