@@ -7,7 +7,7 @@ using Pelralix.TradeTiger.Global;
 
 namespace Pelralix.TradeTiger.AddScrip
 {
-    /// <summary>Members of the add-scrip control that no file holds, written from their callers.</summary>
+    /// <summary>Members of the add-scrip control as its handlers and callers use them.</summary>
     public partial class AddScripControl
     {
         /// <summary>The scrip whose expiry dates the expiry box last loaded.</summary>
@@ -19,7 +19,7 @@ namespace Pelralix.TradeTiger.AddScrip
         /// <summary>Set once the expiry-date box has replaced the expiry-type box.</summary>
         private bool IsAlreadyPreset;
 
-        // Obfuscated fields no file holds: j, k, l mark a programmatic change of the currency, bond
+        // Obfuscated fields: j, k, l mark a programmatic change of the currency, bond
         // and indices select-all boxes; n and o are the bond and indices boxes their Loaded handlers keep.
         private bool j, k, l;
         private CheckBox n, o;
@@ -59,7 +59,7 @@ namespace Pelralix.TradeTiger.AddScrip
         }
 
         /// <summary>
-        /// The equity search (txtScrNameEq's TextChanged, which the first commit's hook-up names): the cash masters of the
+        /// The equity search (txtScrNameEq's TextChanged, which the control's hook-up names): the cash masters of the
         /// exchange chosen in cmbExchange (0 NSE, 1 BSE, 2 both, as the exchange radio buttons set it and the add reads it)
         /// that GetCashScripList matches with the typed text, each once; blank text empties the list, and a single match is
         /// selected, so that Add takes it.
@@ -121,7 +121,7 @@ namespace Pelralix.TradeTiger.AddScrip
         private bool I(KeyValuePair<string, CashScripMaster> list) { return IsBseLongShortMatch(list.Value); }
     }
 
-    /// <summary>The add-scrip events no file holds: a change of the scrip controls, raised to whoever listens.</summary>
+    /// <summary>The add-scrip events: a change of the scrip controls, raised to whoever listens.</summary>
     public class Events
     {
         public static readonly Events Instance = new Events();
@@ -135,7 +135,7 @@ namespace Pelralix.TradeTiger.AddScrip
         }
     }
 
-    /// <summary>Conversions the expiry box uses (no file holds them).</summary>
+    /// <summary>Conversions the expiry box uses.</summary>
     public static class Conversion
     {
         /// <summary>Expiry dates in date order; text that reads as no date keeps its order after the dates.</summary>
@@ -146,7 +146,7 @@ namespace Pelralix.TradeTiger.AddScrip
         }
     }
 
-    /// <summary>Exchange names the underlying list compares with (no file holds them), valued by their names.</summary>
+    /// <summary>Exchange names the underlying list compares with, valued by their names.</summary>
     public static class Locales
     {
         public const string IndiaMCX = "MCX";

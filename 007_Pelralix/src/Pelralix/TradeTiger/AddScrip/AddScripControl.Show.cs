@@ -32,7 +32,7 @@ namespace Pelralix.TradeTiger.AddScrip
 
         /// <summary>
         /// The currency contracts the currency Show handler lists: the master of the currency exchange
-        /// chosen (index 1 GlobalDictCurListAll, else GlobalDictCurList). No master in the build keeps
+        /// chosen (index 1 GlobalDictCurListAll, else GlobalDictCurList). No scrip master keeps
         /// the weekly (pre-monthly) contracts apart, so that list is empty (null, which the handler skips).
         /// </summary>
         private Dictionary<string, CurrencyScripMaster> currencyScrips

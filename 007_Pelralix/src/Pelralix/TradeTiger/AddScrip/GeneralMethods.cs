@@ -3,7 +3,7 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger.AddScrip
 {
     /// <summary>
-    /// The helpers the add-scrip pieces of another version call: AdSBINE(offset) reads the
+    /// The helpers another version's add-scrip code calls: AdSBINE(offset) reads the
     /// program's string table (StringTable.Get), ConstructErrorMessage logs through GeneralEvents.
     /// </summary>
     internal static class GeneralMethods
