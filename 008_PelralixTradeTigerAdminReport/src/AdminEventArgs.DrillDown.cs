@@ -1,7 +1,7 @@
 namespace Pelralix.TradeTiger.AdminReport
 {
     /// <summary>
-    /// Members AdminReportRep's drill-down (AdminReportRep.8) sets before it raises AdminEvent.
+    /// Members AdminReportRep's drill-down (AdminReportRep.gridControl_MouseUp) sets before it raises AdminEvent.
     /// </summary>
     public partial class AdminEventArgs
     {

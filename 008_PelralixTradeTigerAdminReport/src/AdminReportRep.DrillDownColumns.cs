@@ -3,14 +3,14 @@ using System;
 namespace Pelralix.TradeTiger.AdminReport
 {
     /// <summary>
-    /// Members of AdminReportRep that its drill-down piece (AdminReportRep.8: gridControl_MouseUp,
-    /// cmbCustomer_KeyDown) reads and that no piece declares, written from those callers.
+    /// Members of AdminReportRep that its drill-down (gridControl_MouseUp, cmbCustomer_KeyDown)
+    /// reads.
     /// </summary>
     public partial class AdminReportRep
     {
         // The field names of the report grid's columns: gridControl_MouseUp reads the focused row's
         // cells by them (dy.GetCellValue(handle, col_X)) and compares the clicked column's FieldName
-        // with them. No file gives them; each holds the name after its col_ prefix.
+        // with them. Each holds the name after its col_ prefix.
         private const string col_ClientCode = "ClientCode";
         private const string col_Client_Code = "Client_Code";
         private const string col_Message = "Message";

@@ -5,13 +5,13 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger.AdminReport
 {
     /// <summary>
-    /// Fields of AdminReportRep that its pieces read under their obfuscated names and that no piece
-    /// declares; each has the type its uses give.
+    /// Fields of AdminReportRep that its members read under their obfuscated names; each has the
+    /// type its uses give.
     /// </summary>
     public partial class AdminReportRep
     {
         // The report's tables: aa the report itself (rows, columns, Select, AcceptChanges; made in the
-        // constructor), the others the detail tables the pieces clear, select from and fill.
+        // constructor), the others the detail tables the report's members clear, select from and fill.
         DataTable aa;
         DataTable ab;
         DataTable ac;

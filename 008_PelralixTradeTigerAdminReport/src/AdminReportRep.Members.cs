@@ -5,8 +5,7 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger.AdminReport
 {
     /// <summary>
-    /// Members of AdminReportRep that its pieces call and that no piece declares, written from their
-    /// callers.
+    /// Members of AdminReportRep that its other members call.
     /// </summary>
     public partial class AdminReportRep
     {
@@ -28,7 +27,7 @@ namespace Pelralix.TradeTiger.AdminReport
         }
 
         /// <summary>
-        /// The obfuscated pieces' name for the same log step: a failure with the method name and
+        /// The obfuscated members' name for the same log step: a failure with the method name and
         /// stack trace, written to the program's log.
         /// </summary>
         private void L(string message)

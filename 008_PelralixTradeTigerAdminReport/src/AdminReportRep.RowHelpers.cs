@@ -7,8 +7,7 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger.AdminReport
 {
     /// <summary>
-    /// Members of AdminReportRep that its pieces call and that no piece declares, written from their
-    /// callers and the report's row code.
+    /// Members of AdminReportRep that its other members and the report's row code call.
     /// </summary>
     public partial class AdminReportRep
     {

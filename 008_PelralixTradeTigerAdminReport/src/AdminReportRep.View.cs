@@ -10,14 +10,14 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger.AdminReport
 {
     /// <summary>
-    /// The view setup AdminReportRep's constructor calls and no piece declares, written from the caller.
+    /// The view setup AdminReportRep's constructor calls.
     /// </summary>
     public partial class AdminReportRep
     {
         /// <summary>
         /// The constructor's view setup, once the lists, dictionaries and tables exist: the report
         /// type, filter and client lists, the trade modification dialog and the progress bar's
-        /// start state (the setup steps the pieces hold and nothing else calls).
+        /// start state (setup steps of the report that nothing else calls).
         /// </summary>
         private void InitializeReportView()
         {

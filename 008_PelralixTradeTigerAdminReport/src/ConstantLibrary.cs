@@ -1,7 +1,7 @@
 namespace Pelralix.TradeTiger.AdminReport
 {
     /// <summary>
-    /// The order side, state and level texts the admin report compares its rows with; no file gives them, so each holds its own name.
+    /// The order side, state and level texts the admin report compares its rows with; each holds its own name.
     /// </summary>
     public static class ConstantLibrary
     {

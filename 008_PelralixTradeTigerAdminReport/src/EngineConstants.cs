@@ -1,7 +1,7 @@
 namespace Pelralix.TradeTiger.AdminReport
 {
     /// <summary>
-    /// The order engine's field names the admin report's order columns read (fc…); no file gives their values, so each holds its own name.
+    /// The order engine's field names the admin report's order columns read (fc…); each holds its own name.
     /// </summary>
     public static class EngineConstants
     {

@@ -5,7 +5,7 @@ using DevExpress.Xpf.Grid;
 namespace Pelralix.TradeTiger.AdminReport
 {
     /// <summary>
-    /// Grid helpers the admin report's order pieces call (AdminReportRep's row checks and expand and
+    /// Grid helpers the admin report's order code calls (AdminReportRep's row checks and expand and
     /// collapse steps).
     /// </summary>
     internal static class GeneralMethodsEvents

@@ -1,7 +1,7 @@
 namespace Pelralix.TradeTiger.AdminReport
 {
     /// <summary>
-    /// The column names of the admin report's order and child tables that its row filters and updates name; no file gives them, so each holds its own name.
+    /// The column names of the admin report's order and child tables that its row filters and updates name; each holds its own name.
     /// </summary>
     public static class GridQuery
     {

@@ -1,7 +1,7 @@
 namespace Pelralix.TradeTiger.AdminReport
 {
     /// <summary>
-    /// The admin report's column names (Col…), column headers (Hdr…) and window titles; no file gives their texts, so each holds its own name.
+    /// The admin report's column names (Col…), column headers (Hdr…) and window titles; each holds its own name.
     /// </summary>
     public static class LocConstants
     {

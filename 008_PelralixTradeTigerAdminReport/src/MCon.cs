@@ -1,7 +1,7 @@
 namespace Pelralix.TradeTiger.AdminReport
 {
     /// <summary>
-    /// The column names (_str_col…) of the admin report's order rows; no file gives them, so each holds its own name.
+    /// The column names (_str_col…) of the admin report's order rows; each holds its own name.
     /// </summary>
     public static class MCon
     {

@@ -5,7 +5,7 @@ using DevExpress.Xpf.Grid;
 namespace Pelralix.TradeTiger.AdminReport
 {
     /// <summary>
-    /// The report grids' cell settings that AdminReportRep.12 takes for its result columns ("Grid
+    /// The report grids' cell settings that AdminReportRep's column setup (AR_SetPeriodColAtrribute and the other AR_Set…ColAtrribute steps) takes for its result columns ("Grid
     /// Result text Alignment"): a right-aligned text cell, to which the caller gives its mask.
     /// </summary>
     internal static class MastersInfo

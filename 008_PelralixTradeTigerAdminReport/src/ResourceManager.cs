@@ -2,7 +2,7 @@ namespace Pelralix.TradeTiger.AdminReport
 {
     /// <summary>
     /// Another version's name for the admin report's resource texts (B… keys, the same numbers as the
-    /// MAXSTRING… keys of clsVariables); no file gives them, so each key holds its own name.
+    /// MAXSTRING… keys of clsVariables); each key holds its own name.
     /// </summary>
     internal static class ResourceManager
     {

@@ -3,7 +3,7 @@ using System;
 namespace Pelralix.TradeTiger.AdminReport
 {
     /// <summary>
-    /// The text-to-value conversion the report pieces call on a cell's text (LTP.ConvertTo&lt;decimal&gt;()).
+    /// The text-to-value conversion the report's members call on a cell's text (LTP.ConvertTo&lt;decimal&gt;()).
     /// </summary>
     internal static class StringConversions
     {

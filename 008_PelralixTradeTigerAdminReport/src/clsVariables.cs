@@ -1,8 +1,8 @@
 namespace Pelralix.TradeTiger.AdminReport
 {
     /// <summary>
-    /// The admin report's resource texts by key (the MAXSTRING… column names and messages); no file
-    /// gives them, so each key holds its own name.
+    /// The admin report's resource texts by key (the MAXSTRING… column names and messages); each key
+    /// holds its own name.
     /// </summary>
     internal static class clsVariables
     {

@@ -9,12 +9,12 @@ using Pelralix.TradeTiger.Global;
 namespace A
 {
     // The obfuscated call proxies of AdminReportRep's grid layouts and rows: each hands on to the member
-    // its arguments and use name (the same steps 036's report grids take through their own proxies).
+    // its arguments and use name (the same steps the order report grids take through their own proxies).
     internal sealed class PNB { internal static GridColumnCollection A(GridControl grid) { return grid.Columns; } }
     internal sealed class ONB { internal static GridColumn A(GridColumnCollection columns, string fieldName) { return columns[fieldName]; } }
-    // A column's caption (041's IXB sets a scrip row's description: the same proxy name in another part).
+    // A column's caption (the relative strength screen's proxy of the same name, IXB, sets a scrip row's description).
     internal static partial class IXB { internal static void A(GridColumn column, string header) { column.Header = header; } }
-    // A column's place in display order, numbered 0, 1, … (041's HXB marks a scrip row selected).
+    // A column's place in display order, numbered 0, 1, … (the relative strength screen's HXB marks a scrip row selected).
     internal static partial class HXB { internal static void A(GridColumn column, int index) { column.VisibleIndex = index; } }
     internal sealed class FQB { internal static void A(GridColumn column, ColumnSortOrder order) { column.SortOrder = order; } }
     internal sealed class MXB { internal static void A(GridColumn column, ControlTemplate template) { column.DisplayTemplate = template; } }
