@@ -13,8 +13,7 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger.AdvancedMarketSummary
 {
     /// <summary>
-    /// Members that the summary's constructor (AdvanceMarketSummary.2), its layout (.10) and the handlers these
-    /// wire (.3, .6, .8, .9, AdvanceMarketSummary.cs) read and no file holds, written from those callers.
+    /// Members that the summary's constructor, its layout and the handlers these wire read.
     /// </summary>
     public partial class AdvanceMarketSummary : UserControl
     {
@@ -52,7 +51,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
         /// <summary>The basic condition Apply chose (-1 SMA, -2 stock price, -3 EMA, -4 Bollinger); 0 for none.</summary>
         private int BasicConditionIndex;
 
-        /// <summary>The conditions the options segment takes out after its request: no file names any.</summary>
+        /// <summary>The conditions the options segment takes out after its request: none.</summary>
         private List<ConditionItem> ae = new List<ConditionItem>();
 
         // The backing fields of .3's properties and events.
@@ -422,7 +421,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
         }
     }
 
-    /// <summary>The source of the program's requests, as the advanced request names it (no file gives its text).</summary>
+    /// <summary>The source of the program's requests, as the advanced request names it.</summary>
     internal static class SourceConstants
     {
         internal const string SourceID = "SourceID";

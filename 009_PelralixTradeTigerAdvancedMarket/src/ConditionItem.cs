@@ -72,8 +72,8 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             set { _intervalType = value; }
         }
 
-        // The members below are the condition as the summary panel's own pieces (AdvanceMarketSummary.2,
-        // .4, .6, .7, .8) read and fill it; each has the type those uses give.
+        // The members below are the condition as AdvanceMarketSummary's own members read and fill it;
+        // each has the type those uses give.
         public string Name { get; set; }
         public int Id { get; set; }
         public int ConditionId { get; set; }

@@ -3,7 +3,7 @@ using System;
 namespace Pelralix.TradeTiger.AdvancedMarketSummary
 {
     /// <summary>
-    /// A DOCF view as a saved layout keeps it (MainWindow.30's SaveLayout1_Click writes one per view beside the layout):
+    /// A DOCF view as a saved layout keeps it (MainWindow.SaveLayout1_Click writes one per view beside the layout):
     /// its settings file, title, source, the unique id of its tool window and its settings.
     /// </summary>
     [Serializable]

@@ -4,7 +4,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
 {
     public partial class DOCFView
     {
-        // The view's fields that UpdateAIOforScrip (the CPR condition after the OI minutes) reads and no built piece declares.
+        // The view's fields that UpdateAIOforScrip (the CPR condition after the OI minutes) reads.
 
         /// <summary>The futures prices at or below the LTP.</summary>
         private List<float> gb = new List<float>();

@@ -1,7 +1,7 @@
 namespace Pelralix.TradeTiger.AdvancedMarketSummary
 {
     /// <summary>
-    /// What the main window's saved-layout save (MainWindow.30's SaveLayout1_Click) keeps of a DOCF view beside the layout.
+    /// What the main window's saved-layout save (MainWindow.SaveLayout1_Click) keeps of a DOCF view beside the layout.
     /// </summary>
     public partial class DOCFView
     {

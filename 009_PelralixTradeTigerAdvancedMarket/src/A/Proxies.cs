@@ -5,7 +5,7 @@ using Pelralix.TradeTiger.AdvancedMarketSummary;
 namespace A
 {
     // The calls the advanced market summary's column-building proxies stand for, read off their
-    // callers in AdvanceMarketSummary.5 (B builds a scan's XColumn list).
+    // caller AdvanceMarketSummary.B (which builds a scan's XColumn list).
     internal static class SWC { internal static List<XColumn> A(ConditionItem item) { return item.ColumnList; } }
     internal static class MSC { internal static int A(ConditionItem item) { return item.ConditionID; } }
     // The one list of a condition that ConditionItem leaves null until assigned.
