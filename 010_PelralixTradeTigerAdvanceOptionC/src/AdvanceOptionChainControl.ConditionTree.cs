@@ -486,8 +486,8 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                         else
                         {
                             strColumn = "666";
-                            // Both masters are matched on DisplayName (the equity piece named it
-                            // SymbolRoot, which no file holds). The "PE " and "CE " tests below apply
+                            // Both masters are matched on DisplayName (the scrip has no SymbolRoot).
+                            // The "PE " and "CE " tests below apply
                             // to that field.
                             var listOfToken = nfCurrencyScripMaster.Values.Where(InCondition).OrderBy(asd => asd.DisplayName).Select(x => new { Scrip = x }).Distinct().ToList();
                             if (listOfToken.Count > 0)

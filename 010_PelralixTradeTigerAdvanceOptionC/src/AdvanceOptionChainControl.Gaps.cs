@@ -11,8 +11,8 @@ using Pelralix.TradeTiger.Tools;
 namespace Pelralix.TradeTiger.AdvanceOptionChain
 {
     /// <summary>
-    /// Members the chain's pieces call that no file holds under any name, written from their
-    /// callers and neighbours (see each summary).
+    /// Members the chain's other members call, as their callers and neighbours use them (see each
+    /// summary).
     /// </summary>
     public partial class AdvanceOptionChainControl : UserControl
     {
@@ -114,8 +114,8 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
     }
 
     /// <summary>
-    /// The chain's selections kept in memory between openings (held by no file). Nothing in the
-    /// build stores the underlying's index yet, so it reads -1 (no selection).
+    /// The chain's selections kept in memory between openings. Nothing stores the underlying's
+    /// index, so it reads -1 (no selection).
     /// </summary>
     internal static class CMPGlobal
     {

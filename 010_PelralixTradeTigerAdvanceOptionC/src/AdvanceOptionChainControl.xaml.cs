@@ -20,7 +20,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
 		public delegate void OnSendOrderEventHandler(List<OrderInfo> orders, bool isBasket);
 		public delegate void OnMnuClickSendSingleOrderEventHandler(IOrder order);
 
-		// The handler lists behind the events below, and the state the pieces keep under these names.
+		// The handler lists behind the events below, and the state the control keeps under these names.
 		private OnFillExchangeComboEventHandler ba;
 		private OnSingleScripAddedEventHanlder bb;
 		private OnMultipleScripRemovedEventHanlder bc;

@@ -5,8 +5,8 @@ using Pelralix.TradeTiger.SheruAmibroker.Internal;
 namespace Pelralix.TradeTiger.AdvanceOptionChain
 {
     /// <summary>
-    /// The chain's greeks of one option tick (held by no file): the call/put pair, the future's
-    /// LTP and the days to expiry go to the program's greeks model (044's OptionGreeksCalculator,
+    /// The chain's greeks of one option tick: the call/put pair, the future's
+    /// LTP and the days to expiry go to the program's greeks model (OptionGreeksCalculator,
     /// which finds the volatility from the LTP) and its result comes back as CCOmmon.greeks.
     /// </summary>
     public class FoGreeksCal

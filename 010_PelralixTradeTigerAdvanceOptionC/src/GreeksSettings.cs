@@ -6,8 +6,8 @@ using System.Windows.Controls;
 namespace Pelralix.TradeTiger.AdvanceOptionChain
 {
     /// <summary>
-    /// The greeks settings screen the main window opens in a tool window (written for a gap: no file held it; members as
-    /// its callers use them): the settings that the greeks read (CCOmmon.customGreeksSetting: volatility based on IV or
+    /// The greeks settings screen the main window opens in a tool window (members as its callers use
+    /// them): the settings that the greeks read (CCOmmon.customGreeksSetting: volatility based on IV or
     /// fixed at a percentage, holidays counted in the days to expiry or not, interest rate), saved to the file that
     /// CCOmmon.Deserialize reads at start.
     /// </summary>
