@@ -4,7 +4,7 @@ namespace Pelralix.TradeTiger.AlertToTrade
 {
     /// <summary>
     /// The codes of the alert-settings request that the alert group window sends and of its reply.
-    /// No file gives their values, so each holds its own name.
+    /// Each holds its own name.
     /// </summary>
     public static class ESConstants
     {
@@ -27,7 +27,7 @@ namespace Pelralix.TradeTiger.AlertToTrade
         };
     }
 
-    /// <summary>The texts the alert group window shows; no file gives them, so each holds its own name.</summary>
+    /// <summary>The texts the alert group window shows; each holds its own name.</summary>
     public static class ResourceConstants
     {
         public const string ALERT_GROUPSAVE_CANCEL = "ALERT_GROUPSAVE_CANCEL";

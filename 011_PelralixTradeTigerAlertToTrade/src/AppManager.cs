@@ -9,7 +9,7 @@ using Pelralix.TradeTiger.Chart;
 namespace Pelralix.TradeTiger.AlertToTrade
 {
     /// <summary>
-    /// Services the alert window reads through one name (no file holds it): each member hands on to
+    /// Services the alert window reads through one name: each member hands on to
     /// the program's own order, scrip and exchange helpers.
     /// </summary>
     internal static class AppManager
@@ -91,7 +91,7 @@ namespace Pelralix.TradeTiger.AlertToTrade
         }
 
         /// <summary>
-        /// Asks for the cash (NC) form of the alert's equity order; no service in the build keeps one,
+        /// Asks for the cash (NC) form of the alert's equity order; no service of the program keeps one,
         /// so the order stays as the window built it. The window passes no order.
         /// </summary>
         public static void GetOverridedNCOrder(object sender, OrderInfo order)
@@ -102,7 +102,7 @@ namespace Pelralix.TradeTiger.AlertToTrade
         {
         }
 
-        /// <summary>Looks up no chart, so no drawn tools are found for the key (the open charts stand in 069's FeedServerExchanges.DicGraphCollection, under the key InvokeGraph gives them).</summary>
+        /// <summary>Looks up no chart, so no drawn tools are found for the key (the open charts stand in FeedServerExchanges.DicGraphCollection, under the key InvokeGraph gives them).</summary>
         public static IEnumerable<ITool> GetDrawingObjects(string graphKey)
         {
             return new List<ITool>();
@@ -110,7 +110,7 @@ namespace Pelralix.TradeTiger.AlertToTrade
 
         public static class OrderBook
         {
-            /// <summary>No file keeps a book of OrderInfo orders: an id finds none.</summary>
+            /// <summary>Nothing keeps a book of OrderInfo orders: an id finds none.</summary>
             public static OrderInfo GetOrder(int orderId, object context)
             {
                 return null;

@@ -7,7 +7,7 @@ namespace Pelralix.TradeTiger.AlertToTrade
 {
     /// <summary>
     /// What the alert list's maker (TradeTigerClient.InitializeAlertList) and the feed's ticks (MainWindow.CheckForAlerts)
-    /// call on the list, written for them: the load of the stored alerts and the firing of the open ones.
+    /// call on the list: the load of the stored alerts and the firing of the open ones.
     /// </summary>
     public partial class OpenAlertList
     {
