@@ -8,7 +8,7 @@ namespace Pelralix.TradeTiger.BulkOrder
 {
     /// <summary>
     /// Members of the bulk order composer that the client, the main window and the feed read and
-    /// that no file holds, each in its plainest working form.
+    /// in a plain working form.
     /// </summary>
     public partial class BulkOrderComposer
     {

@@ -10,8 +10,7 @@ namespace Pelralix.TradeTiger.BulkOrder
 {
     /// <summary>
     /// Members of the bulk order composer that its page (BulkOrderComposer.xaml and its
-    /// code-behind .xaml.cs, .5 and .7) reads and that no file holds, each in its plainest
-    /// working form.
+    /// code-behind) reads, each in a plain working form.
     /// </summary>
     public partial class BulkOrderComposer
     {

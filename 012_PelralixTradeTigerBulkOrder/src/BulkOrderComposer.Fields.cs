@@ -3,8 +3,7 @@ using System.Collections;
 namespace Pelralix.TradeTiger.BulkOrder
 {
     /// <summary>
-    /// Fields of BulkOrderComposer that its pieces read and that no piece declares; each has the type
-    /// its uses give.
+    /// Fields of BulkOrderComposer that its members read; each has the type its uses give.
     /// </summary>
     public partial class BulkOrderComposer
     {

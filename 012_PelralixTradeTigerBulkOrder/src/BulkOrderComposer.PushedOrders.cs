@@ -20,9 +20,7 @@ using System.Windows.Controls.Primitives;
 
 namespace Pelralix.TradeTiger.BulkOrder
 {
-    // ConverttopPushedOrderComm, moved unchanged out of BulkOrderComposer.9.xaml.cs (whose delegates the
-    // composer and the client use): another version's push of a commodity basket that no file calls; in
-    // build/Repeats.props (d).
+    // ConverttopPushedOrderComm: another version's push of a commodity basket, which nothing calls.
     public partial class BulkOrderComposer : UserControl
     {
         /// <summary>

@@ -4,8 +4,7 @@ using System.Windows.Media;
 namespace Pelralix.TradeTiger.BulkOrder
 {
     /// <summary>
-    /// What the reader of a bulk order's replies (DispalyCashBulkOrder, BulkOrderComposer.5) reads that no file holds,
-    /// written from its calls.
+    /// What the reader of a bulk order's replies (BulkOrderComposer.DispalyCashBulkOrder) reads.
     /// </summary>
     public partial class BulkOrderComposer
     {

@@ -5,7 +5,8 @@ using System.Windows.Controls;
 namespace Pelralix.TradeTiger.BulkOrder
 {
     /// <summary>
-    /// Moved unchanged out of BulkOrderComposer.4 (a Repeats piece): .5's and .7's order checks call it.
+    /// The good-till date range that the order grids' cell checks (gvBulkOrder_CellValueChanged,
+    /// gvData_CellValueChanged) read.
     /// </summary>
     public partial class BulkOrderComposer : UserControl
     {

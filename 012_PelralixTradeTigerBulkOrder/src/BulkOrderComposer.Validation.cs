@@ -10,7 +10,7 @@ namespace Pelralix.TradeTiger.BulkOrder
 {
     /// <summary>
     /// Members of the bulk order composer that its order check (IsAllValidated, which the send runs first) reads and that
-    /// no file holds, each in its plainest working form over the composer's own order grid.
+    /// each in a plain working form over the composer's own order grid.
     /// </summary>
     public partial class BulkOrderComposer
     {
@@ -130,7 +130,7 @@ namespace Pelralix.TradeTiger.BulkOrder
 
         /// <summary>
         /// The activation of the BTPlus product after its terms (BTPlusTnC) are accepted: a trial offer that its provider
-        /// grants, whose rule no file gives, so it refuses.
+        /// grants, whose rule the program does not know, so it refuses.
         /// </summary>
         private bool ActivateBTPlus()
         {

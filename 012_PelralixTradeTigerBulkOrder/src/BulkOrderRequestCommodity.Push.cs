@@ -1,6 +1,6 @@
 namespace Pelralix.TradeTiger.BulkOrder
 {
-    // What the API bulk-order window (056 TTAPIBulkOrder) marks on a basket it pushes: the pushed
+    // What the API bulk-order window (TTAPIBulkOrder) marks on a basket it pushes: the pushed
     // flag and the segment status of the user's type. Neither goes into ToString.
     public partial class BulkOrderRequestCommodity
     {

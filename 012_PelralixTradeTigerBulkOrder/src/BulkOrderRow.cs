@@ -8,8 +8,7 @@ namespace Pelralix.TradeTiger.BulkOrder
 {
     /// <summary>
     /// A row of the composer's order grid (TargetOrderTable_NSEEQP, with the columns SetInstrumentsList gives it) as the
-    /// send (btnSend_Click) puts it into the bulk order request, once the order check (IsAllValidated) took it (written
-    /// for a gap: the conversion the first commit holds reads another version's grid).
+    /// send (btnSend_Click) puts it into the bulk order request, once the order check (IsAllValidated) took it.
     /// </summary>
     public static class BulkOrderRow
     {

@@ -2,9 +2,9 @@ namespace Pelralix.TradeTiger.BulkOrder
 {
     /// <summary>
     /// The order grid's status column and the confirmation texts that the bulk order composer's
-    /// response handling (BulkOrderComposer.5) reads. The status column is the one the composer's
-    /// order table holds ("OrderStatus", added in SetInstrumentsList); no file gives the texts, so
-    /// each holds its own name (as UIConstants' keys do).
+    /// response handling (DispalyCashBulkOrder, gvBulkOrder_CellValueChanged) reads. The status column is the one
+    /// the composer's order table holds ("OrderStatus", added in SetInstrumentsList); each text holds
+    /// its own name (as UIConstants' keys do).
     /// </summary>
     internal static class GlobalConstants
     {

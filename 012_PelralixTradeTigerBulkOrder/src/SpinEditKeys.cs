@@ -7,7 +7,7 @@ namespace Pelralix.TradeTiger.BulkOrder
     /// <summary>
     /// Key filters for the bulk order grid's spin editors (BulkOrderComposer.SpinEdit_PreviewKeyDown):
     /// integer keys for quantities, decimal keys for the CF rows' values, through the program's
-    /// integer box check (019 Utility.IntegerCheck); Enter passes so the grid takes the edit.
+    /// integer box check (Utility.IntegerCheck); Enter passes so the grid takes the edit.
     /// </summary>
     internal static class SpinEditKeys
     {

@@ -1,8 +1,8 @@
 namespace Pelralix.TradeTiger.BulkOrder
 {
     /// <summary>
-    /// The bulk order grid's column and choice keys that the pieces of another version read; no file gives their
-    /// values, so each key is valued by its name (as ControlConstants' keys are).
+    /// The bulk order grid's column and choice keys that another version's bulk order code reads; each key
+    /// is valued by its name (as ControlConstants' keys are).
     /// </summary>
     internal static class UIConstants
     {
@@ -51,8 +51,8 @@ namespace Pelralix.TradeTiger.BulkOrder
     }
 
     /// <summary>
-    /// The equity order keys (field names, sides, validity and date formats) that the bulk order's pieces read; no file gives their
-    /// values, so each key is valued by its name (as ControlConstants' keys are).
+    /// The equity order keys (field names, sides, validity and date formats) that the bulk order code reads; each key
+    /// is valued by its name (as ControlConstants' keys are).
     /// </summary>
     internal static class EQConstants
     {
@@ -101,8 +101,7 @@ namespace Pelralix.TradeTiger.BulkOrder
     }
 
     /// <summary>
-    /// The default cell texts that the bulk order's pieces read; no file gives their
-    /// values, so each key is valued by its name (as ControlConstants' keys are).
+    /// The default cell texts that the bulk order code reads; each key is valued by its name (as ControlConstants' keys are).
     /// </summary>
     internal static class UIStaticDefaultValue
     {
