@@ -1,6 +1,6 @@
 namespace Pelralix.TradeTiger.Data
 {
-    /// <summary>The graph name of a buffer, as the stock board charts (047 ChartContainer) read it: its key's.</summary>
+    /// <summary>The graph name of a buffer, as the stock board charts (ChartContainer) read it: its key's.</summary>
     public partial class ChartBuffer
     {
         public string GraphName { get { return GraphKey.GraphName; } }

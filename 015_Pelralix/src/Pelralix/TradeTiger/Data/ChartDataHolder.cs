@@ -7,8 +7,8 @@ using Constants = Pelralix.TradeTiger.Global.Constants;
 namespace Pelralix.TradeTiger.Data
 {
     /// <summary>
-    /// A chart key's bars, as ChartBuffer reads them (written from its callers: no file holds this
-    /// ChartDataHolder, and the stores of stored bars, GraphDataStore/GraphDataAgent, are repeats).
+    /// A chart key's bars, as ChartBuffer reads them (apart from the stores of stored bars,
+    /// GraphDataStore/GraphDataAgent).
     /// Each key's series is held once; a key not seen yet gets an empty series.
     /// </summary>
     internal class ChartDataHolder

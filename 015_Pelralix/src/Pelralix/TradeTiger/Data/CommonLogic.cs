@@ -4,8 +4,8 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger.Data
 {
     /// <summary>
-    /// The sort and the cached series ChartBuffer reads (written from its callers: no file holds
-    /// CommonLogic). No cache of feed bars stands in any file, so the cache of a daily update is the
+    /// The sort and the cached series ChartBuffer reads. Nothing keeps a cache of feed bars, so the
+    /// cache of a daily update is the
     /// bars it brings; an intraday update is gathered into bars of the key's periodicity.
     /// </summary>
     internal class CommonLogic

@@ -1,8 +1,8 @@
 namespace Pelralix.TradeTiger.Data
 {
     /// <summary>
-    /// The intraday mode flags and the latest-data pick ChartBuffer reads (written from its callers:
-    /// no file holds GeneralLogic). No setting holds these modes, so each stays off.
+    /// The intraday mode flags and the latest-data pick ChartBuffer reads. No setting holds these
+    /// modes, so each stays off.
     /// </summary>
     internal class GeneralLogic
     {

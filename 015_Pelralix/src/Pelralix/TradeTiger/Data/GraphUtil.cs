@@ -3,7 +3,7 @@ using System.Collections.Generic;
 namespace Pelralix.TradeTiger.Data
 {
     /// <summary>
-    /// Written from its one caller (FundamentalData.SaveData): no file holds GraphUtil.
+    /// Helpers for FundamentalData.SaveData, their one caller.
     /// </summary>
     public static class GraphUtil
     {

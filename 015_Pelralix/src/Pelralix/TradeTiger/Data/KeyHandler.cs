@@ -5,8 +5,8 @@ using Pelralix.TradeTiger.IgniteScanner;
 namespace Pelralix.TradeTiger.Data
 {
     /// <summary>
-    /// The trading date and session times ChartBuffer reads (written from its callers: no file
-    /// holds KeyHandler); each hands on to ExchangeDetails (022), the built class that does that
+    /// The trading date and session times ChartBuffer reads; each hands on to ExchangeDetails, the
+    /// class that does that
     /// work. Times are seconds of the day, dates yyyyMMdd.
     /// </summary>
     internal static class KeyHandler

@@ -1,7 +1,7 @@
 namespace Pelralix.TradeTiger.Data
 {
     /// <summary>
-    /// The column names (REPORT_…) of the admin report's rows; no file gives them, so each holds its own name.
+    /// The column names (REPORT_…) of the admin report's rows; each holds its own name.
     /// </summary>
     public static class ReportTitle
     {
