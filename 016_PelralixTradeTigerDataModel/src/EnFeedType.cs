@@ -2,8 +2,8 @@ namespace Pelralix.TradeTiger.DataModel
 {
     /// <summary>
     /// The feed types the commodity tick (MXTick) tells apart by their description (GetDescription),
-    /// and the one a parsed NCTick or MXTick records (FULL_MARKET_BY_SCRIP); no file gives other
-    /// texts, so each is described by its own name.
+    /// and the one a parsed NCTick or MXTick records (FULL_MARKET_BY_SCRIP); each
+    /// is described by its own name.
     /// </summary>
     public enum EnFeedType
     {

@@ -14,7 +14,7 @@ namespace Pelralix.TradeTiger.DataModel
 
     /// <summary>
     /// The feed types (field 7 of a record) the BSE ticks (BCTick, BFTick, RMTick) parse as
-    /// ticks; no file gives their codes, so each holds its own name.
+    /// ticks; each holds its own name as its code.
     /// </summary>
     public static class FeedType
     {

@@ -7,8 +7,8 @@ namespace Pelralix.TradeTiger.DataModel
     public static class Ideal
     {
         /// <summary>
-        /// The short form of a feed type code. No file gives a table of long and short codes, so
-        /// the code is taken as sent, trimmed (as the cash ticks read field 7).
+        /// The short form of a feed type code: the code as sent, trimmed (as the cash ticks read
+        /// field 7); there is no table of long and short codes.
         /// </summary>
         public static string ConvertLongCodeToShortCode(string code)
         {

@@ -1,7 +1,7 @@
 namespace Pelralix.TradeTiger.DataModel
 {
     /// <summary>
-    /// The names the feed's broadcast of a tick reads (069 FeedServerExchanges.BroadCastMarketWatchVO).
+    /// The names the feed's broadcast of a tick reads (FeedServerExchanges.BroadCastMarketWatchVO).
     /// </summary>
     public abstract partial class Tick
     {

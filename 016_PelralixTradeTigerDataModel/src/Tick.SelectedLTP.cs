@@ -3,8 +3,7 @@ using Pelralix.TradeTiger.MarketWatch;
 namespace Pelralix.TradeTiger.DataModel
 {
     /// <summary>
-    /// The tick the main window's price alert tool (069 MainWindow.6, ToolsPriceAlert_Click) seeds itself from, written
-    /// from its call.
+    /// The tick the main window's price alert tool (MainWindow.ToolsPriceAlert_Click) seeds itself from.
     /// </summary>
     public abstract partial class Tick
     {
