@@ -18,7 +18,7 @@ namespace Pelralix.TradeTiger.Downloader
 
     /// <summary>
     /// The add-on (browser engine library) folder that the add-on download replaces and the VC++ runtime installer's
-    /// outcome (MainWindow.22).
+    /// outcome (MainWindow.DownloadAddon, ProcessAddonDownload and CheckRequiredFilesforEngine).
     /// </summary>
     public static class DownloadManager
     {

@@ -4,7 +4,7 @@ namespace Pelralix.TradeTiger.Downloader
 {
     /// <summary>
     /// The events of the version downloader that the client wires when it makes the downloader
-    /// (069 TradeTigerClient.InitializeVersionDownloader), written from that wiring and its handlers.
+    /// (TradeTigerClient.InitializeVersionDownloader), as that wiring and its handlers use them.
     /// </summary>
     public partial class VersionDownloader
     {
