@@ -11,8 +11,7 @@ using System.Diagnostics;
 namespace Pelralix.TradeTiger.ExchangeIndices
 {
     // Decompiled generated code of PopUpIndices.xaml (InitializeComponent, Connect and the fields of
-    // its named elements), moved unchanged from PopUpIndices.cs; the build generates them from the
-    // .xaml, so this piece stays out (build/Repeats.props, kind b).
+    // its named elements), which the build generates from the .xaml as well.
     public partial class PopUpIndices
     {
         [GeneratedCode("PresentationBuildTasks", "4.0.0.0"), DebuggerNonUserCode]
