@@ -5,8 +5,7 @@ using Pelralix.TradeTiger.Global;
 
 namespace Pelralix.TradeTiger.GraphSettings
 {
-    // Members of ChartSettingsNew moved unchanged out of ChartSettingsNew.cs (still out), so the
-    // pieces that name them find them in the build.
+    // The paste filter of ChartSettingsNew's text boxes, which its constructor hooks (DataObject.AddPastingHandler).
     public partial class ChartSettingsNew
     {
         /// <summary>

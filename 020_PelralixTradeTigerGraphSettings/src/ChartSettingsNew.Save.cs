@@ -5,15 +5,15 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger.GraphSettings
 {
     /// <summary>
-    /// The settings window's load and save, which no file holds: InitializeToolParameters (called when the window is
+    /// The settings window's load and save: InitializeToolParameters (called when the window is
     /// opened for a chart, as TradeTigerClient's InitializeGraphSettings does) and DO_SaveSettings (the window's Save
-    /// button; ChartSettingsNew.13's Enter key calls it too).
+    /// button; the Enter key in Window_KeyDown and txtHorizonVal_KeyDown calls it too).
     /// </summary>
     public partial class ChartSettingsNew
     {
         /// <summary>
         /// The window's request that the client make its tool window again; TradeTigerClient.InitializeGraphSettings
-        /// hooks it, and no built piece of the window raises it.
+        /// hooks it, and the window itself does not raise it.
         /// </summary>
         public event EventHandler RecreateToolWindow;
 

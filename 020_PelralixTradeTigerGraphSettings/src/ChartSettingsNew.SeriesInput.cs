@@ -6,7 +6,7 @@ namespace Pelralix.TradeTiger.GraphSettings
     {
         /// <summary>
         /// The retracement and Fibonacci series texts being entered in the series panels; the
-        /// panels' Cancel buttons clear them with the text boxes (ChartSettingsNew.6).
+        /// panels' Cancel buttons clear them with the text boxes (btnRetSeriesCancel_Click, btnFibSeriesCancel_Click).
         /// </summary>
         private string RetsList = "";
         private string FibonacciList = "";

@@ -6,9 +6,8 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger.GraphSettings
 {
     /// <summary>
-    /// Members of the settings window that its handlers (ChartSettingsNew.2, .12) read and that no
-    /// file holds, written from those handlers. The one-letter names are the obfuscated names the
-    /// handlers use.
+    /// Members of the settings window that its handlers (the zone style and alert delete handlers
+    /// among them) read. The one-letter names are the obfuscated names the handlers use.
     /// </summary>
     public partial class ChartSettingsNew
     {
@@ -29,13 +28,13 @@ namespace Pelralix.TradeTiger.GraphSettings
         /// <summary>Border dash style picked for the price-measure tool (cmbMeasureLineStyle).</summary>
         private System.Drawing.Drawing2D.DashStyle J = System.Drawing.Drawing2D.DashStyle.Solid;
 
-        /// <summary>Border dash style picked for the demand zone (cmbDzBorderStyle, ChartSettingsNew.12).</summary>
+        /// <summary>Border dash style picked for the demand zone (cmbDzBorderStyle_SelectionChanged).</summary>
         private System.Drawing.Drawing2D.DashStyle L = System.Drawing.Drawing2D.DashStyle.Solid;
 
-        /// <summary>Border dash style picked for the supply zone (cmbSzBorderStyle, ChartSettingsNew.12).</summary>
+        /// <summary>Border dash style picked for the supply zone (cmbSzBorderStyle_SelectionChanged).</summary>
         private System.Drawing.Drawing2D.DashStyle M = System.Drawing.Drawing2D.DashStyle.Solid;
 
-        /// <summary>Alerts of the tool that ChartSettingsNew.12's delete button also drops when it
+        /// <summary>Alerts of the tool that the delete button (btnDelete_Click) also drops when it
         /// removes a selected alert from the tool.</summary>
         private List<AlertList> z = new List<AlertList>();
 
@@ -57,7 +56,7 @@ namespace Pelralix.TradeTiger.GraphSettings
 
         /// <summary>
         /// Marks the tool whose line style is being changed, before its combo's handler stores the
-        /// style (one tool at a time, as the style flags of ChartSettingsNew.17's ToolsLineStyledChanged).
+        /// style (one tool at a time, as the style flags of ChartSettingsNew.ToolsLineStyledChanged).
         /// </summary>
         private void UpdateToolLineStyle(Constants.ToolType toolType)
         {
@@ -66,7 +65,7 @@ namespace Pelralix.TradeTiger.GraphSettings
 
         /// <summary>
         /// Marks the tool whose line thickness is being changed, before its spinner's handler stores
-        /// the thickness (one tool at a time, as ChartSettingsNew.17's ToolLineThicknessChanged).
+        /// the thickness (one tool at a time, as ChartSettingsNew.ToolLineThicknessChanged).
         /// </summary>
         private void UpdateToolThickness(Constants.ToolType toolType)
         {
