@@ -5,7 +5,7 @@ namespace Pelralix.TradeTiger.Ignite
 {
     /// <summary>
     /// The Ignite plans' risk rows by plan type, which the plan message and the risk analyser read
-    /// and fill: the rows of the program's own plan store (037 IgniteUtility, saved by its Serialize).
+    /// and fill: the rows of the program's own plan store (IgniteUtility, saved by its Serialize).
     /// </summary>
     public class CmdIgnite
     {

@@ -1,8 +1,8 @@
 namespace Pelralix.TradeTiger.Ignite
 {
     /// <summary>
-    /// The places of the program an exception is logged for, written from
-    /// IgniteHitListGenerate.UserControl_PreviewKeyDown (a key handled by a user control that the launcher opens);
+    /// The places of the program an exception is logged for, as
+    /// IgniteHitListGenerate.UserControl_PreviewKeyDown logs them (a key handled by a user control that the launcher opens);
     /// its log label is the member's name (Utility.GetDescription).
     /// </summary>
     public enum Exception_Log
@@ -20,7 +20,7 @@ namespace Pelralix.TradeTiger.Ignite
     using Pelralix.TradeTiger.Ignite.Model;
 
     /// <summary>
-    /// The saved copy of a hit list that the hit list generator compares its edit with, written from
+    /// The saved copy of a hit list that the hit list generator compares its edit with, read by
     /// IgniteHitListGenerate.GetTranTypeSetUp and GetCalcTypeSetUp: the hit list and its detail rows as the program
     /// keeps them (IgniteBusinessObjects). The login id is the logged-in user's, whose hit lists these are.
     /// </summary>
@@ -36,20 +36,20 @@ namespace Pelralix.TradeTiger.Ignite
             return IgniteBusinessObjects.IgcBusinessObjects.GetKeptHitListDetails(hitListId);
         }
 
-        /// <summary>The colours a band of the generator offers (written from UpdateUI): the kept hit list colours.</summary>
+        /// <summary>The colours a band of the generator offers (read by UpdateUI): the kept hit list colours.</summary>
         public static HashSet<IgniteHLColorType> GetHLDisplayColor(string loginId)
         {
             return IgniteBusinessObjects.IgcBusinessObjects.GetIgniteHLColorDetails();
         }
 
-        /// <summary>The trade types every hit list offers (written from LoadIgniteHitList): the kept hit list trade types.</summary>
+        /// <summary>The trade types every hit list offers (read by LoadIgniteHitList): the kept hit list trade types.</summary>
         public static HashSet<IgniteHitListTradeType> GetGenericTranType(string loginId)
         {
             return IgniteBusinessObjects.IgcBusinessObjects.GetIgniteHitListTradeType();
         }
 
         /// <summary>
-        /// The trade types of the kept hit lists of that type and name (written from LoadIgniteHitList, which adds them
+        /// The trade types of the kept hit lists of that type and name (read by LoadIgniteHitList, which adds them
         /// to the generic ones for a new hit list); none when no kept hit list matches.
         /// </summary>
         public static List<IgniteHitListTradeType> GetHLTradeType(string loginId, int hitListType, string name)
@@ -73,7 +73,7 @@ namespace Pelralix.TradeTiger.Ignite
     }
 
     /// <summary>
-    /// The asset types a screen of the user offers, written from IgniteHitListGenerate.UpdateUI: the kept Ignite asset
+    /// The asset types a screen of the user offers, read by IgniteHitListGenerate.UpdateUI: the kept Ignite asset
     /// types of the module (IgniteBusinessObjects.GetIgniteAssetTypes).
     /// </summary>
     public static class Ignite_Helper
@@ -95,7 +95,7 @@ namespace Pelralix.TradeTiger.Ignite
     }
 
     /// <summary>
-    /// The action of a hit list request, written from IgniteHitListGenerate.btnCreate_Click (I: a new hit list), and
+    /// The action of a hit list request, as IgniteHitListGenerate.btnCreate_Click sets it (I: a new hit list), and
     /// the properties the generator's lists show and select by (UpdateUI, LoadIgniteHitList: DisplayName, Value); each
     /// text is the member's name (Utility.GetDescription).
     /// </summary>
@@ -107,7 +107,7 @@ namespace Pelralix.TradeTiger.Ignite
     }
 
     /// <summary>
-    /// The keys of the hit list requests, written from IgniteHitListGenerate.GetTranTypeSetUp and GetCalcTypeSetUp
+    /// The keys of the hit list requests, as IgniteHitListGenerate.GetTranTypeSetUp and GetCalcTypeSetUp use them
     /// (the modify request of a hit list and of its rows); its text is the member's name (Utility.GetDescription).
     /// </summary>
     public enum TradeRequestKeys
@@ -116,8 +116,8 @@ namespace Pelralix.TradeTiger.Ignite
     }
 
     /// <summary>
-    /// The display names of the four bands of a hit list (the detail rows' DisplayName), written from
-    /// IgniteHitListGenerate.SetColorType, which sets each band's colour and third value; each is its member's name.
+    /// The display names of the four bands of a hit list (the detail rows' DisplayName), as
+    /// IgniteHitListGenerate.SetColorType uses them, which sets each band's colour and third value; each is its member's name.
     /// </summary>
     public static class IgniteConstant
     {
@@ -128,7 +128,7 @@ namespace Pelralix.TradeTiger.Ignite
     }
 
     /// <summary>
-    /// The converters the hit list generator uses, written from IgniteHitListGenerate.btnCreate_Click, which appends
+    /// The converters the hit list generator uses: IgniteHitListGenerate.btnCreate_Click appends
     /// the time of the request to its query text (NNFCurrencyDateConverter), and the user it works for (UserName).
     /// </summary>
     public static class Global_Variables

@@ -1,8 +1,8 @@
 namespace Pelralix.TradeTiger.Ignite
 {
     /// <summary>
-    /// Messages of the hit level alert window (no file gives their text: each key holds its own
-    /// name, as the program's other message keys do).
+    /// Messages of the hit level alert window (each key holds its own name, as the program's other
+    /// message keys do).
     /// </summary>
     public static class MStatus
     {

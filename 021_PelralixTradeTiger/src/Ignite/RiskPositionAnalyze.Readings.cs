@@ -4,8 +4,8 @@ using GalaSoft.MvvmLight.Command;
 
 namespace Pelralix.TradeTiger.Ignite
 {
-    // RiskPositionAnalyze's readings and its PropertyChanged event, moved unchanged out of RiskPositionAnalyze.cs (which stays
-    // out): RiskPositionAnalyzer.xaml creates the class as its riskPosAnalyzer element.
+    // RiskPositionAnalyze's readings and its PropertyChanged event: RiskPositionAnalyzer.xaml creates the class as its
+    // riskPosAnalyzer element.
     public partial class RiskPositionAnalyze : DependencyObject, INotifyPropertyChanged
     {
         #region Readings

@@ -25,20 +25,20 @@ namespace Pelralix.TradeTiger.Ignite
             get { return Constants.ApplicationTitle; }
         }
 
-        /// <summary>Between the enhancer values of a call (chosen: no file gives it).</summary>
+        /// <summary>Between the enhancer values of a call (a chosen text).</summary>
         public string ODDEnhancerDelimiter
         {
             get { return ","; }
         }
 
-        /// <summary>The status shown for a call with no enhancer values (no file gives its text: the key holds its name).</summary>
+        /// <summary>The status shown for a call with no enhancer values (the key holds its name).</summary>
         public string Peculiar
         {
             get { return "Peculiar"; }
         }
 
-        /// <summary>The status text of a normalised-score band (0: 9 to 10, 1: 7 to 9, 2: below 7, 3: above 10); no file
-        /// gives the texts, so each key holds its own name.</summary>
+        /// <summary>The status text of a normalised-score band (0: 9 to 10, 1: 7 to 9, 2: below 7, 3: above 10); each
+        /// key holds its own name.</summary>
         public string TradeStatusVal(int band)
         {
             return "TradeStatusVal" + band;

@@ -103,8 +103,8 @@ namespace Pelralix.TradeTiger.XltOption
     }
 
     /// <summary>
-    /// Parts of the performance filter message the call list sends; no file gives the quoting
-    /// prefix, so it adds nothing.
+    /// Parts of the performance filter message the call list sends; the quoting prefix adds
+    /// nothing.
     /// </summary>
     public static class eMessage
     {

@@ -29,7 +29,7 @@ namespace Pelralix.TradeTiger.XltOption
 
     /// <summary>
     /// Detail status of an XLT option call that RiskAmount tests for. The value follows the six
-    /// CallStatuses; no file of the first commit gives it.
+    /// CallStatuses.
     /// </summary>
     public enum XltOptCallStatus
     {

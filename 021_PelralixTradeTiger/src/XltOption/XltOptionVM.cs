@@ -29,7 +29,7 @@ namespace Pelralix.TradeTiger.XltOption
 
         private string _SelectedInitiatedBy;
         public string windowtype = "";
-        /// <summary>The call list's mode showing live calls, the key its opener passes (MainWindow.57's "XLT CALLS"; the other is "Performance Calls").</summary>
+        /// <summary>The call list's mode showing live calls, the key its opener passes (MainWindow.CreateXltOptCallWatchToolWindow's "XLT CALLS"; the other is "Performance Calls").</summary>
         public const string MODULE_TAB_HEADER = "XLT CALLS";
         public XltOptPerfFileter activeFilter;
 

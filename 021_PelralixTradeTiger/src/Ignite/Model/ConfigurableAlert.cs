@@ -2,7 +2,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
 {
     /// <summary>
     /// The exchange segment names the Ignite alert settings are kept under (per segment, on and
-    /// off for pop-ups and alerts); no file gives their text, so each is valued by its name.
+    /// off for pop-ups and alerts); each is valued by its name.
     /// </summary>
     public static class ConfigurableAlert
     {

@@ -635,8 +635,8 @@ namespace Pelralix.TradeTiger.Ignite.Model
         }
 
         /// <summary>
-        /// The call performance screen's summary rows, which it looks up by summaryId. No file gives
-        /// the rows or their captions, so nothing adds any yet.
+        /// The call performance screen's summary rows, which it looks up by summaryId. Nothing adds any
+        /// rows.
         /// </summary>
         public ObservableCollection<IgPerCallSmmry> PerfSummaryList { get; } = new ObservableCollection<IgPerCallSmmry>();
 

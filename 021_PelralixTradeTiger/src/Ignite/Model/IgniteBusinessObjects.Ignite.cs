@@ -6,7 +6,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
     public sealed partial class IgniteBusinessObjects
     {
         /// <summary>
-        /// The hit lists the program keeps (hitList, filled by the hit list downloads), written from
+        /// The hit lists the program keeps (hitList, filled by the hit list downloads), read by
         /// IgniteHitsVM.LoadIgniteHitList, which maps each into a row of the hit list watch. The user id is the
         /// logged-in user's, whose hit lists these are.
         /// </summary>
@@ -19,7 +19,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
         }
 
         /// <summary>
-        /// The kept hit list of a hit id (null when none), written from IgniteHitsVM.ShowChart (the chart of the
+        /// The kept hit list of a hit id (null when none), read by IgniteHitsVM.ShowChart (the chart of the
         /// selected hit) and IgniteHitsVM.LoadIgniteHLAdd (a downloaded hit added to the watch).
         /// </summary>
         public IgniteHitList GetIgniteHitsListByHitId(string userId, int hitId)
@@ -31,7 +31,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
         }
 
         /// <summary>
-        /// The kept hit list of a hit list id (null when none), written from IgniteHitListGenerate.GetTranTypeSetUp
+        /// The kept hit list of a hit list id (null when none), read by IgniteHitListGenerate.GetTranTypeSetUp
         /// (through Ignite_HitList_Helper.GetHitList), which sends a modify request only when the edited hit list
         /// differs from it.
         /// </summary>
@@ -44,7 +44,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
         }
 
         /// <summary>
-        /// The kept detail rows of a hit list id, written from IgniteHitListGenerate.GetCalcTypeSetUp (through
+        /// The kept detail rows of a hit list id, read by IgniteHitListGenerate.GetCalcTypeSetUp (through
         /// Ignite_HitList_Helper.GetFieldList), which compares them with the edited rows.
         /// </summary>
         public List<IgniteHitListDetail> GetKeptHitListDetails(int hitListId)

@@ -3,7 +3,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
     public partial class IgniteHitListDetail
     {
         /// <summary>
-        /// The hit a detail row stands for, its action reference, data, quantity and price, written from
+        /// The hit a detail row stands for, its action reference, data, quantity and price, read by
         /// IgniteHitsVM.HitsMapping, which takes the first row of each HitFor (whose Status is not 2) into the entry
         /// slots of the hit list watch: HitActionRef says what HitData is (2 an order id, 3 a position id, 4 a
         /// modified position id, 5 a modified order id).
@@ -40,7 +40,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
     }
 
     /// <summary>
-    /// A key with a value and a text, written from IgniteHitsVM.HitsMapping (a detail row's action reference,
+    /// A key with a value and a text, as IgniteHitsVM.HitsMapping fills it (a detail row's action reference,
     /// data, and quantity and price joined by an underscore).
     /// </summary>
     public class KeyValuePair<TKey, TValue, TText>

@@ -6,7 +6,7 @@ using Pelralix.TradeTiger.Ignite.Model;
 namespace Pelralix.TradeTiger.Ignite.View
 {
     /// <summary>
-    /// The hit list watch's interval tabs, written from IgniteHitListWatch.tbcSelector_SelectionChanged: the tab state
+    /// The hit list watch's interval tabs, as IgniteHitListWatch.tbcSelector_SelectionChanged uses them: the tab state
     /// (MainVM), the interval a tab stands for and the watch's refresh for a tab.
     /// </summary>
     internal static class MClient
@@ -40,7 +40,7 @@ namespace Pelralix.TradeTiger.Ignite.View
     }
 
     /// <summary>
-    /// The hit list grid's saved layout, written from IgniteHitListWatch.grdIndra_Loaded: restored under the grid's
+    /// The hit list grid's saved layout, as IgniteHitListWatch.grdIndra_Loaded uses it: restored under the grid's
     /// Name as the other Ignite watches restore theirs (IgniteGlobalMethods.RestoreGridLayout).
     /// </summary>
     internal static class MIgnite

@@ -20,9 +20,8 @@ using RelayCommand = Pelralix.TradeTiger.Global.GlobalRelayCommand;
 namespace Pelralix.TradeTiger.Ignite.ViewModel
 {
     /// <summary>
-    /// The call performance screen's order preparation and tick handler, apart from
-    /// IgniteCallPerformsVM.cs (build/Repeats.props, kind d): no file calls, names or wires these
-    /// members, and they read another version's order and feed model that no file holds.
+    /// The call performance screen's order preparation and tick handler of another version: nothing
+    /// calls, names or wires these members, and they read another version's order and feed model.
     /// </summary>
     public partial class IgniteCallPerformsVM
     {

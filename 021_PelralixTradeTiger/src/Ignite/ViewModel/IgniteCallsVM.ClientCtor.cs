@@ -7,7 +7,7 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
 {
     /// <summary>
     /// The members the client's call-watch builder (TradeTigerClient.CreateCallWatch) and the XLT picks
-    /// loader set on the call watch view model, written from those calls.
+    /// loader set on the call watch view model.
     /// </summary>
     public partial class IgniteCallsVM
     {

@@ -3,7 +3,7 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
     public partial class IgniteHitListVM
     {
         /// <summary>
-        /// The entry slots of a hit list watch row, written from IgniteHitsVM.HitsMapping: the entry point and its
+        /// The entry slots of a hit list watch row, as IgniteHitsVM.HitsMapping fills them: the entry point and its
         /// three modifications, each with its data, its quantity and price for the alert ("qty_price") and the
         /// caption of what the data is (IgniteCaptionCollection).
         /// </summary>

@@ -9,7 +9,7 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
     internal static class LastTraded
     {
         /// <summary>
-        /// The state of the call's earlier order of the given current type: the type itself, since no file keeps the
+        /// The state of the call's earlier order of the given current type: the type itself, since nothing keeps the
         /// ignite calls' orders apart from the order book.
         /// </summary>
         internal static string GetOrderState(string orderType)
@@ -18,7 +18,7 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
         }
 
         /// <summary>
-        /// Whether an order of this type and state has been placed on the call already: no file keeps the ignite calls'
+        /// Whether an order of this type and state has been placed on the call already: nothing keeps the ignite calls'
         /// placed orders, so none is.
         /// </summary>
         internal static bool IsOrderPlaced(string orderType, string orderState)
