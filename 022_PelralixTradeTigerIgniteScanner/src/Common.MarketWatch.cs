@@ -6,8 +6,8 @@ using Pelralix.TradeTiger.MarketWatch;
 namespace Pelralix.TradeTiger.IgniteScanner
 {
     /// <summary>
-    /// The market watch helpers that the feed's broadcast of a tick reads as Common (069 FeedServerExchanges.17,
-    /// BroadCastMarketWatchVO, whose usings name this class).
+    /// The market watch helpers that the feed's broadcast of a tick reads as Common (FeedServerExchanges.BroadCastMarketWatchVO,
+    /// whose usings name this class).
     /// </summary>
     public static partial class Common
     {

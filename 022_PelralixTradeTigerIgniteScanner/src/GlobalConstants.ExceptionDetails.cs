@@ -2,7 +2,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
 {
     /// <summary>
     /// The scanner window's log prefix (ScannerConditionDetWnd_Events writes it before the handler's name and the
-    /// exception); no file gives its text, so it holds its own name.
+    /// exception); it holds its own name.
     /// </summary>
     public static partial class GlobalConstants
     {

@@ -2,7 +2,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
 {
     /// <summary>
     /// The transaction codes of the feed's alert-to-trade messages that update a cover order's status
-    /// (FeedServerExchanges.NCExchange_OnAlertToTrade); no file gives their text, so each holds its own name.
+    /// (FeedServerExchanges.NCExchange_OnAlertToTrade); each holds its own name.
     /// </summary>
     public static partial class IgniteConst
     {

@@ -1,7 +1,7 @@
 namespace Pelralix.TradeTiger.IgniteScanner
 {
     /// <summary>
-    /// The scanner window's texts (ScannerConditionDetWnd.5 reads them as Refresource.Name): each is the text of its own
+    /// The scanner window's texts (ScannerConditionDetWnd reads them as Refresource.Name): each is the text of its own
     /// name as the key in the application's resources, read through Common.Resource like the scanner's other texts.
     /// </summary>
     public static class Refresource

@@ -4,7 +4,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
 {
     /// <summary>
     /// The scanner window's risk panel (expRiskPanel): an expander that the scan's save collapses
-    /// (ScannerConditionDetWnd.4's btnSaveScan_Click reads IsCollapsed and calls Collapse).
+    /// (ScannerConditionDetWnd.btnSaveScan_Click reads IsCollapsed and calls Collapse).
     /// </summary>
     public class RiskPanelExpander : Expander
     {

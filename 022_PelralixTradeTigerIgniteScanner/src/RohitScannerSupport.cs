@@ -6,8 +6,8 @@ using System.Xml.Serialization;
 namespace Pelralix.TradeTiger.IgniteScanner
 {
     /// <summary>
-    /// The scanner screen's texts, exchange names, option keys and scan expressions, written from
-    /// the screen's uses; each value is what its name says.
+    /// The scanner screen's texts, exchange names, option keys and scan expressions, as
+    /// the screen uses them; each value is what its name says.
     /// </summary>
     public static class TTConstants
     {

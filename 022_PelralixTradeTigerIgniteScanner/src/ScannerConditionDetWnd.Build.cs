@@ -8,19 +8,15 @@ using Pelralix.TradeTiger.Global;
 
 namespace Pelralix.TradeTiger.IgniteScanner
 {
-    // The scan's building steps of the window: the user layout that binds the scan tree and set list (IsUser, out of
-    // ScannerConditionDetWnd.3.xaml.cs), the edit of the picked scan (btnnEdit_Click, out of .3) and the condition grid's
-    // add-row (btnAdd2Grd_Click, out of ScannerConditionDetWnd.5.xaml.cs), both still left out for their other members; the
-    // save stands in .4. Written beside them: btnnLoadExistingLogic_Click, which the edit calls. The three are the first
-    // commit's lines but for the names the built model does not hold, read under its names: the scan's sets (ConditionSets,
-    // a set's Description) are AllConditions and Name; the edit flag (dm) is isModify; a study's name, parameters and
-    // category (name, studyName, GetStudyName(), parameters, studyCategory) are DisplayName, Parameters and studyType's name,
-    // its candlestick test (GetStudyCandleStick() == "CndleStick") studyType == StudyType.Candlestick; the right operands'
-    // list (RightOperandList) is ConditionManager.GeneralList; a condition's operator (Operator, OperatorsComparisionTypes)
-    // and title (ConditionTitle) are OperatorValue, Operator and DisplayName; the grid's first row (SelectFirstRow) is
-    // SelectItem(0) and the row's operators (FormatTextbox) Condition.FillGridConditionOperators; the messages (ShowOK over
-    // the main window, focus btnCancel; the edit's captioned UserInfo.ApplicationTitle, focus Default) are
-    // CustomMessageBox.Show captioned Constants.ApplicationTitle, focus Second (the edit's None).
+    // The scan's building steps of the window: the user layout that binds the scan tree and set list (IsUser), the edit of
+    // the picked scan (btnnEdit_Click), the condition grid's add-row (btnAdd2Grd_Click) and the load of the picked scan's
+    // logic (btnnLoadExistingLogic_Click), which the edit calls; the save is btnSaveScan_Click. They read the scan model
+    // under its own names: the scan's sets are AllConditions and Name; the edit flag is isModify; a study's name,
+    // parameters and category are DisplayName, Parameters and studyType's name, its candlestick test
+    // studyType == StudyType.Candlestick; the right operands' list is ConditionManager.GeneralList; a condition's operator
+    // and title are OperatorValue, Operator and DisplayName; the grid's first row is SelectItem(0) and the row's operators
+    // Condition.FillGridConditionOperators. Their messages are CustomMessageBox.Show captioned Constants.ApplicationTitle,
+    // with the focus on Second (None for the edit's).
     public partial class ScannerConditionDetWnd : UserControl
     {
         /// <summary>

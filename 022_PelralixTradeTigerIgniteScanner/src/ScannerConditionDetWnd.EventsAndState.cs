@@ -146,7 +146,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
             }
         }
 
-        // Moved unchanged out of ScannerConditionDetWnd.3.xaml.cs (still out): BasicScan calls it.
+        // Enables or disables the window's three action buttons (ev, ex, fa); BasicScan calls it.
         private void EnableButton(bool isEnabled)
         {
             ev.IsEnabled = isEnabled;

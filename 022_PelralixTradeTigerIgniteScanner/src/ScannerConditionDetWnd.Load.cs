@@ -6,7 +6,7 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger.IgniteScanner
 {
     // What the scanner window's constructor loads before it binds its lists (LoadDataFromDatabase) and its registration
-    // with the order services (Orders.Instance.Register), written from the constructor.
+    // with the order services (Orders.Instance.Register).
     public partial class ScannerConditionDetWnd : UserControl
     {
         /// <summary>The price and volume studies a condition compares (the names LoadLeftOperands gives High and Low to).</summary>

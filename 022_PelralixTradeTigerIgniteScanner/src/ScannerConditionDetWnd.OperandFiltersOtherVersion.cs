@@ -9,10 +9,9 @@ using System.Windows.Controls.Primitives;
 
 namespace Pelralix.TradeTiger.IgniteScanner
 {
-    // Members of ScannerConditionDetWnd.10.xaml.cs moved here unchanged: no file calls, names or wires them, and they read
-    // another version's scan model that no file holds (ConditionCollection.ScanName/ScanType, Study.Type, the fields
-    // cmbNewLeftOp, cmbNewRightOp, txtScanName, str). In build/Repeats.props (d). The predicates of .10 that the window's
-    // obfuscated pieces pass stay in .10.
+    // Members of ScannerConditionDetWnd of another version: nothing calls, names or wires them, and they read another
+    // version's scan model (ConditionCollection.ScanName/ScanType, Study.Type, the fields cmbNewLeftOp, cmbNewRightOp,
+    // txtScanName, str). The predicates that the window's obfuscated members pass are declared with the window's built members.
     public partial class ScannerConditionDetWnd : UserControl
     {
         private bool ValidateIsGreaterthanOpLoaded(ConditionCollection item)

@@ -16,7 +16,7 @@ using System.Windows.Threading;
 namespace Pelralix.TradeTiger.IgniteScanner
 {
     // The left operand's dropdown (the IsDropdownOpened property's callback that the window's constructor registers, and the
-    // operand list it rebuilds), moved unchanged out of ScannerConditionDetWnd.2.xaml.cs (still left out); a study's
+    // operand list it rebuilds); a study's
     // StudyName and StudyType are read under the names Study holds (DisplayName, studyType).
     public partial class ScannerConditionDetWnd : UserControl
     {

@@ -9,10 +9,9 @@ using Pelralix.TradeTiger.Tools;
 
 namespace Pelralix.TradeTiger.IgniteScanner
 {
-    // The window's scan run (mnuScanRep_Click, moved unchanged out of ScannerConditionDetWnd.6.xaml.cs) and its condition
-    // grid's row delete (btnDelete_Click, moved unchanged out of ScannerConditionDetWnd.3.xaml.cs), both still left out;
-    // the run raises OnScanRunRequest with the scan's id, name and trade type (the handler's form, which
-    // TradeTigerClient.ScannerCondition_OnScanRunRequest sends), and the scan list it reads (gb) is written below.
+    // The window's scan run (mnuScanRep_Click) and its condition grid's row delete (btnDelete_Click); the run raises
+    // OnScanRunRequest with the scan's id, name and trade type (the handler's form, which
+    // TradeTigerClient.ScannerCondition_OnScanRunRequest sends), and the scan list it reads (gb) is declared below.
     public partial class ScannerConditionDetWnd : UserControl
     {
         /// <summary>

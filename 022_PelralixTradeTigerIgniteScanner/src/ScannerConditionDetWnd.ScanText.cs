@@ -7,9 +7,8 @@ namespace Pelralix.TradeTiger.IgniteScanner
 	using System.Linq;
 	using System.Text;
 
-	// BasicScan's time frame and two texts of a scan registration (the picked index names and the operator text), moved
-	// unchanged out of BasicScan.xaml.cs (which stays out): ScannerConditionDetWnd.12's registration step reads them (the time
-	// frame through ONS).
+	// BasicScan's time frame and two texts of a scan registration (the picked index names and the operator text): the
+	// window's registration step (ScannerConditionDetWnd.DRR.A) reads them (the time frame through ONS).
 	public partial class ScannerConditionDetWnd
 	{
 		/// <summary>

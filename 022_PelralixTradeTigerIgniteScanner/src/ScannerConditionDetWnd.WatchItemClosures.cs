@@ -18,9 +18,9 @@ using System.Windows.Threading;
 
 namespace Pelralix.TradeTiger.IgniteScanner
 {
-	// Two closures of ScannerConditionDetWnd.12.xaml.cs moved here unchanged: no file creates, calls or names them (DSR matches a
-	// watch item against an index code, ESR two watch items), and they read the obfuscated accessors QTS and TYR, which no
-	// file holds. In build/Repeats.props (d).
+	// Two closures of ScannerConditionDetWnd of another version: nothing creates, calls or names them (DSR matches a
+	// watch item against an index code, ESR two watch items), and they read the obfuscated accessors QTS and TYR, which the
+	// program does not have.
 	public partial class ScannerConditionDetWnd : UserControl
 	{
 		private sealed class DSR

@@ -1,7 +1,7 @@
 namespace Pelralix.TradeTiger.IgniteScanner
 {
     /// <summary>
-    /// The custom study's name, which the operand lists of ScannerConditionDetWnd.2 look up by DisplayName, and the
+    /// The custom study's name, which the window's operand lists (LoadRightOperatorsInGrid) look up by DisplayName, and the
     /// channel and high/low operators after which the left operand's list offers no High (LoadLeftOperands compares the
     /// picked operator, SelectedIOperator, with them); each is valued by its name (High, Low and All are Constants').
     /// </summary>

@@ -3,12 +3,12 @@ using System.Text.RegularExpressions;
 namespace Pelralix.TradeTiger.IgniteScanner
 {
     /// <summary>
-    /// What the scan save (ScannerConditionDetWnd.4's btnSaveScan_Click) checks a scan against, written from its reads: the
+    /// What the scan save (ScannerConditionDetWnd.btnSaveScan_Click) checks a scan against: the
     /// names a scan may carry (letters, digits, spaces and underscores: the scan registration request's fields are parted by
     /// ',' and '|', its answer's by '$', and the scan list by " - " and "("), the prefix of a report scan's name (six
     /// characters, as the save cuts it off), the marks of a mentor's mentored ("Is") and other ("Ei") scans, as the save's
     /// usage record reads a scan id's first two letters, and the previous-close study and outside operator it refuses in
-    /// some conditions (each its own name: no study or operator of the build bears it).
+    /// some conditions (each its own name: no study or operator of the program bears it).
     /// </summary>
     public static partial class ScannerConstant
     {

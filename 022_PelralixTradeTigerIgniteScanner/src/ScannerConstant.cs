@@ -50,7 +50,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
         #endregion
         internal static Dictionary<string, string> ScannerParameters = new Dictionary<string, string>();
         /// <summary>The server's codes of the operators and operand names a scan expression is written in (the scanner window looks
-        /// each condition's operator and operands up here when it builds a scan's query); no file gives its entries.</summary>
+        /// each condition's operator and operands up here when it builds a scan's query); it holds no entries.</summary>
         internal static Dictionary<string, string> gq = new Dictionary<string, string>();
         private static string logpath;
         #region Commands

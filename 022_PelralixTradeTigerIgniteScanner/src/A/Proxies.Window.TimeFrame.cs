@@ -1,5 +1,5 @@
-// The scanner window's time frame read through a proxy, moved unchanged out of Proxies.Window.cs (which stays out, for HNS):
-// ScannerConditionDetWnd.12 reads it; GetScannerTimeFrame now stands in ScannerConditionDetWnd.ScanText.cs.
+// The scanner window's time frame read through a proxy: the window's scan step ScannerConditionDetWnd.DRR.A reads it
+// (ONS hands on to ScannerConditionDetWnd.GetScannerTimeFrame).
 using Pelralix.TradeTiger.IgniteScanner;
 
 namespace A

@@ -1,4 +1,4 @@
-// The scanner window's own members read through proxies (kept apart from Proxies.cs: they build with the window's pieces).
+// The scanner window's own members read through proxies (kept apart from Proxies.cs, beside the window's other proxies).
 using System.Collections.Generic;
 using Pelralix.TradeTiger.IgniteScanner;
 

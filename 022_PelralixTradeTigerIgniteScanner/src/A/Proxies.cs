@@ -1,5 +1,5 @@
 // This part's call proxies under the obfuscator's names: each makes the one call its callers make
-// (the scanner window's pieces BasicScan and ScannerConditionDetWnd.12 and the pieces beside them).
+// (the scanner window's obfuscated members: BasicScan, the closures of ScannerConditionDetWnd and their neighbours).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -17,16 +17,16 @@ using ConditionCollection = Pelralix.TradeTiger.IgniteScanner.ConditionCollectio
 
 namespace A
 {
-    // The program's string table: USR.A(offset) is StringTable.Get(offset), as 008's ZHB.
+    // The program's string table: USR.A(offset) is StringTable.Get(offset), as the admin report's ZHB.
     internal static class USR { internal static string A(int offset) { return global::TradeTiger.StringTable.Get(offset); } }
 
-    // The exception log the readable pieces write to (ScannerConditionDetWnd.2's DropDownChangedEvent):
+    // The exception log the readable members write to (ScannerConditionDetWnd.DropDownChangedEvent):
     // Logger.GetInstance.LogAppException4(events, sender, text); the text joins ex.Message and ex.StackTrace.
     internal static class KVR { internal static void A(GeneralEvents events, object sender, string text) { Pelralix.TradeTiger.Logger.Logger.GetInstance.LogAppException4(events, sender, text); } }
     internal static class NVR { internal static string A(Exception ex) { return ex.Message; } }
     internal static class MVR { internal static string A(Exception ex) { return ex.StackTrace; } }
 
-    // Text: equality of two strings (the readable pieces write ==), Trim, Convert.ToString, ToString,
+    // Text: equality of two strings (the readable members write ==), Trim, Convert.ToString, ToString,
     // Substring, IsNullOrEmpty, Concat, Split, Join.
     internal static class GVR { internal static bool A(string a, string b) { return a == b; } }
     internal static class QUR { internal static bool A(string a, string b) { return a == b; } }
@@ -185,7 +185,7 @@ namespace A
     // The run request (OnScanRunRequest) raised with the scan's id, name and trade type.
     internal static class SOS { internal static void A(ScannerConditionDetWnd.OnScanRunRequestHandler handler, string scanId, string scanName, string tradeType) { handler(scanId, scanName, tradeType); } }
 
-    // The box a key went to (the event's OriginalSource, read as a TextBox as ScannerConditionDetWnd.7 reads it); an index's code.
+    // The box a key went to (the event's OriginalSource, read as a TextBox as ScannerConditionDetWnd's key handlers read it); an index's code.
     internal static class RAS { internal static object A(RoutedEventArgs e) { return e.OriginalSource; } }
     internal static class PTS { internal static string A(IndexCode index) { return index.Code; } }
 }
