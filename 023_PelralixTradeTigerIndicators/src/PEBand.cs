@@ -4,7 +4,7 @@ namespace Pelralix.TradeTiger.Indicators
 {
     /// <summary>
     /// The PE band study (price bands at multiples of earnings per share) that the chart's study
-    /// form and designer name; its members are written from their callers as those compile:
+    /// form and designer name; its members are those its callers use:
     /// its parameters (the band values and their label), its study type and its forward PE line.
     /// </summary>
     public class PEBand

@@ -4,7 +4,7 @@ namespace Pelralix.TradeTiger.Indicators
 {
     /// <summary>
     /// The range and interval of a trending open interest study, with which the client's chart opener
-    /// (069 TradeTigerClient.InvokeGraph) reloads the study on every chart that carries one.
+    /// (TradeTigerClient.InvokeGraph) reloads the study on every chart that carries one.
     /// </summary>
     public partial class TrendingOI
     {
