@@ -5,7 +5,7 @@ namespace Pelralix.TradeTiger.MarketDepth
     public partial class MarketDepthControl
     {
         /// <summary>
-        /// A feed exchange's depth of the window's scrip (069 FeedServerExchanges.OnMFMarketDepthUpdate): its book, and its
+        /// A feed exchange's depth of the window's scrip (FeedServerExchanges.OnMFMarketDepthUpdate): its book, and its
         /// tick when it carries one, shown as the window's depth (BuySellDepthData).
         /// </summary>
         public void UpdateMarketDepthinUI(MarketDepthVO marketDepth)
