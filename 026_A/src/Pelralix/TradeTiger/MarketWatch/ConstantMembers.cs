@@ -5,8 +5,8 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger.MarketWatch
 {
     /// <summary>
-    /// The lookups the Excel order sheet's validation (OrderFormat.ValidateOrder) calls, written
-    /// from it: no file gives a map of the sheet's exchange names, so a row's exchange name is its
+    /// The lookups the Excel order sheet's validation (OrderFormat.ValidateOrder) calls. There
+    /// is no map of the sheet's exchange names, so a row's exchange name is its
     /// exchange and its segment; a scrip's token is its code in that exchange's master.
     /// </summary>
     public static class ConstantMembers

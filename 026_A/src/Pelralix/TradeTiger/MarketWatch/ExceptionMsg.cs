@@ -2,7 +2,7 @@ namespace Pelralix.TradeTiger.MarketWatch
 {
     /// <summary>
     /// The message the global watch's save shows when the service's reply holds no market watch (SaveScripListWindow);
-    /// no file gives its text, so the key holds its own name.
+    /// the key holds its own name.
     /// </summary>
     internal static class ExceptionMsg
     {

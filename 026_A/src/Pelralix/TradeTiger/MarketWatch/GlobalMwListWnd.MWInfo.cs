@@ -7,7 +7,7 @@ namespace Pelralix.TradeTiger.MarketWatch
     {
         /// <summary>
         /// Gives the window the names of the global market watch lists to pick from (lstMarketWatch), before it is shown
-        /// (069 MainWindow.mnuItemLoadScripList_Click, with Constants.listForGMWData).
+        /// (MainWindow.mnuItemLoadScripList_Click, with Constants.listForGMWData).
         /// </summary>
         public void setData(List<string> marketWatchNames)
         {

@@ -1,8 +1,8 @@
 namespace Pelralix.TradeTiger.MarketWatch
 {
     /// <summary>
-    /// Flags that MainWindow's dock-closing handler (MainWindow.25) reads on a closing market watch and
-    /// that no piece declares, typed from its uses; beside isLoaded and cloudLimitForCMW.
+    /// Flags that MainWindow's dock-closing handler (MainWindow.dockManager_WindowClosing) reads on a
+    /// closing market watch, typed from its uses; beside isLoaded and cloudLimitForCMW.
     /// </summary>
     public partial class MarketWatchControl
     {

@@ -168,7 +168,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                 {
                     if (gridControl.VisibleRowCount > 0)
                     {
-                        // The cell in column hr holds the exchange (the build keeps an exchange's
+                        // The cell in column hr holds the exchange (the program keeps an exchange's
                         // segment under the exchange's own name), compared with the constants below.
                         optionChainInfo.Exchange = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, hr));
 

@@ -4,7 +4,7 @@ using System.Xml.Linq;
 namespace Pelralix.TradeTiger.MarketWatch
 {
     /// <summary>
-    /// What the main window's saved-layout save (MainWindow.30's SaveLayout1_Click) reads of a market watch: the watch's
+    /// What the main window's saved-layout save (MainWindow.SaveLayout1_Click) reads of a market watch: the watch's
     /// file beside the layout and the two flags the save sets on it.
     /// </summary>
     public partial class MarketWatchControl

@@ -9,8 +9,8 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger.MarketWatch
 {
     /// <summary>
-    /// The fields and members the pieces of the market watch read that no piece declares, each
-    /// typed from its uses. The obfuscated handler fields keep their names; the pieces test them
+    /// The fields and members the market watch's other members read, each typed from its uses.
+    /// The obfuscated handler fields keep their names; the watch tests them
     /// for null before each call, so an action with no handler attached does nothing.
     /// </summary>
     public partial class MarketWatchControl
@@ -427,7 +427,7 @@ namespace Pelralix.TradeTiger.MarketWatch
     }
 
     /// <summary>
-    /// The last traded price marks of the keypad dial-up rows. No file gives their values: each is
+    /// The last traded price marks of the keypad dial-up rows. Each is
     /// NaN, which no price equals, so the focused-row check takes its plain branch.
     /// </summary>
     internal static class KeyPadDialUpItems

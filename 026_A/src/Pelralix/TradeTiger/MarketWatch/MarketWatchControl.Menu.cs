@@ -7,8 +7,8 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger.MarketWatch
 {
     /// <summary>
-    /// The members the main window's market-watch context menu (MainWindow.42's handlers) reads, written from those
-    /// calls over the watch's own grid, checked rows (CheckedList) and the shared MWClipboard.
+    /// The members the main window's market-watch context menu (MainWindow's mnuItem…_Click handlers) reads, over the
+    /// watch's own grid, checked rows (CheckedList) and the shared MWClipboard.
     /// </summary>
     public partial class MarketWatchControl
     {

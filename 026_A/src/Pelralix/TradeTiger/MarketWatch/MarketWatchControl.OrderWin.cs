@@ -9,7 +9,7 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger.MarketWatch
 {
     /// <summary>
-    /// Members that the ribbon's market watch handlers (MainWindow.58: the heat map, font size and remove scrip items) read.
+    /// Members that the ribbon's market watch handlers (MainWindow.mnuItemHeatap_Click, FontIncrease_Click, FontDecrease_Click, RemoveScrip_Click) read.
     /// </summary>
     public partial class MarketWatchControl : UserControl, INotifyPropertyChanged
     {
@@ -20,7 +20,7 @@ namespace Pelralix.TradeTiger.MarketWatch
         }
 
         /// <summary>
-        /// The rows of the watch's subscription bands; no file keeps such bands for a watch, so there are none and the heat
+        /// The rows of the watch's subscription bands; nothing keeps such bands for a watch, so there are none and the heat
         /// map takes LMarketWatchItem.
         /// </summary>
         public List<MarketWatchItem> MarketWatchBandOptimizer
@@ -49,7 +49,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                 grdView.RowStyle = style;
         }
 
-        /// <summary>The watch keeps no trailing values of its rows (no file holds such a cache), so nothing is cleared.</summary>
+        /// <summary>The watch keeps no trailing values of its rows, so nothing is cleared.</summary>
         public void ClearTrailingCache()
         {
         }

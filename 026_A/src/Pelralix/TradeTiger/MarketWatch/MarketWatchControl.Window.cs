@@ -3,8 +3,7 @@ using System;
 namespace Pelralix.TradeTiger.MarketWatch
 {
     /// <summary>
-    /// Members that the main window's CreateBlankMarketWatchWindow sets or hooks on a new watch and that no piece
-    /// declares, written from that call.
+    /// Members that the main window's CreateBlankMarketWatchWindow sets or hooks on a new watch.
     /// </summary>
     public partial class MarketWatchControl
     {

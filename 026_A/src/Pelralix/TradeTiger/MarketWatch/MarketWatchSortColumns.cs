@@ -4,8 +4,8 @@ namespace Pelralix.TradeTiger.MarketWatch
 {
     /// <summary>
     /// The market watch columns a sort feed request names by number
-    /// (GetMWColumnNumberForSortFeedRequest sends a member's number as text). No file gives the
-    /// server's column numbers, so the members carry only their order.
+    /// (GetMWColumnNumberForSortFeedRequest sends a member's number as text). The members carry
+    /// only their order, not the server's column numbers.
     /// </summary>
     public enum MarketWatchColumn
     {
@@ -100,8 +100,8 @@ namespace Pelralix.TradeTiger.MarketWatch
     }
 
     /// <summary>
-    /// The trade rights the market watch's side menu asks for when no row is focused. No file
-    /// gives how the program grants them, so each answers not allowed and the menu action stays
+    /// The trade rights the market watch's side menu asks for when no row is focused. Each
+    /// answers not allowed and the menu action stays
     /// refused.
     /// </summary>
     public static class CommFunctions

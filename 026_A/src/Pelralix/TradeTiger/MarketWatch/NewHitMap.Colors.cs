@@ -6,8 +6,7 @@ using Pelralix.TradeTiger.Global;
 
 namespace Pelralix.TradeTiger.MarketWatch
 {
-    // NewHitMap's colour scale (ColorSet and the two sort-mode fields it reads), moved unchanged out of NewHitMap.xaml.cs
-    // (which stays out, with its .xaml): Trend.BGColor reads ColorSet.
+    // NewHitMap's colour scale (ColorSet and the two sort-mode fields it reads): Trend.BGColor reads ColorSet.
     public partial class NewHitMap : UserControl
     {
         public static int SelecetdSortIndex = 0;

@@ -8,7 +8,7 @@ namespace Pelralix.TradeTiger.MarketWatch
     {
         /// <summary>
         /// Subscription of the map's scrips under its tool window key (key, scrips). The map
-        /// subscribes its rows through OnScripSubscription, so no file raises this one.
+        /// subscribes its rows through OnScripSubscription, so nothing raises this one.
         /// </summary>
         public event Action<string, List<MarketWatchItem>> MarketWatchHitMapHandler;
     }

@@ -8,9 +8,8 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger.MarketWatch
 {
     /// <summary>
-    /// The members of the snap to Excel that the market watch and the other pieces call and no
-    /// piece declares, written from their callers; GetEndRange moved unchanged from
-    /// SnapToExcelList.7 (left out), its error log pointed at GeneralEvents.
+    /// The members of the snap to Excel that the market watch and the snap's other members call;
+    /// GetEndRange logs its errors through GeneralEvents.
     /// </summary>
     public partial class SnapToExcelList
     {
@@ -19,7 +18,7 @@ namespace Pelralix.TradeTiger.MarketWatch
 
         /// <summary>
         /// The order sheet the order threads read orders from and write their states to (row 3
-        /// holds the new orders, columns A to Q the order table); no piece opens it.
+        /// holds the new orders, columns A to Q the order table); nothing opens it.
         /// </summary>
         private Worksheet ew;
 

@@ -4,8 +4,7 @@ namespace Pelralix.TradeTiger.MarketWatch
 {
     /// <summary>
     /// The pop-up that the global watch load creates when the service answers with the URL error
-    /// (MarketWatchControl.AsyncLoadScripListForCMW). No file holds its content; the caller only
-    /// creates it.
+    /// (MarketWatchControl.AsyncLoadScripListForCMW). It has no content; the caller only creates it.
     /// </summary>
     public class URLPopUp : Window
     {
