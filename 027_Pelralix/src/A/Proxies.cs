@@ -5,7 +5,7 @@ using System.Text;
 namespace A
 {
     // The call each proxy in EncryptedStrings stands for, read off its callers (the same table
-    // lookup other parts make in the open): the resource named by the assembly's name twice,
+    // lookup the program makes in the open elsewhere): the resource named by the assembly's name twice,
     // read as UTF-16 and interned.
     internal static class WSZ { internal static Assembly A() { return Assembly.GetExecutingAssembly(); } }
     internal static class VSZ { internal static AssemblyName A(Assembly assembly) { return assembly.GetName(); } }
