@@ -1,7 +1,7 @@
 namespace Pelralix.TradeTiger.MFMarketWatch
 {
     /// <summary>
-    /// What the main window's saved-layout save (MainWindow.30's SaveLayout1_Click) reads of a fund watch.
+    /// What the main window's saved-layout save (MainWindow.SaveLayout1_Click) reads of a fund watch.
     /// </summary>
     public partial class MFMarketWatchControl
     {

@@ -6,7 +6,7 @@ namespace Pelralix.TradeTiger.MFMarketWatch
     {
         /// <summary>
         /// The focused row's scheme with its scrip code (the grid's column E, as FetchOrderInfo reads it), or null when no
-        /// row is focused (the MF ribbon's Chart item, 069 MainWindow.MFChart_Click).
+        /// row is focused (the MF ribbon's Chart item, MainWindow.MFChart_Click).
         /// </summary>
         public MFOrderInfo GetSelectedMFMarketWatchItem()
         {
