@@ -5,8 +5,8 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger.MFOrder
 {
     /// <summary>
-    /// What the MF exchange's handlers (069 FeedServerExchanges: the scheme master completed, a scheme's tick) hand the
-    /// order screen, which no file holds, written from their calls.
+    /// What the MF exchange's handlers (FeedServerExchanges: the scheme master completed, a scheme's tick) hand the
+    /// order screen.
     /// </summary>
     public partial class NormalOrder
     {

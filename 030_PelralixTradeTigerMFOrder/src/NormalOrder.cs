@@ -3,7 +3,7 @@ using System.Windows.Controls;
 namespace Pelralix.TradeTiger.MFOrder
 {
     /// <summary>
-    /// The mutual fund normal order screen the client keeps as oNormalOrderWindow (written for a gap: no file held it; members as its callers use them).
+    /// The mutual fund normal order screen the client keeps as oNormalOrderWindow (members as its callers use them).
     /// </summary>
     public partial class NormalOrder : UserControl
     {

@@ -3,7 +3,7 @@ using System.Windows.Controls;
 namespace Pelralix.TradeTiger.MFOrder
 {
     /// <summary>
-    /// The mutual fund terms and conditions screen the client creates before a scheme's order (written for a gap: no file held it; members as its callers use them).
+    /// The mutual fund terms and conditions screen the client creates before a scheme's order (members as its callers use them).
     /// </summary>
     public partial class UCTermsAndCondition : UserControl
     {
