@@ -103,7 +103,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
         public const string ANGeneralNews = "GENERAL NEWS";
 
         /// <summary>
-        /// Texts and formats the events ticker (TodaysEvents) reads; no file gives their values, so each holds its own name.
+        /// Texts and formats the events ticker (TodaysEvents) reads; each holds its own name.
         /// </summary>
         public static string EventsListUI = "EventsListUI";
         public static string EventsListUILabel2 = "EventsListUILabel2";

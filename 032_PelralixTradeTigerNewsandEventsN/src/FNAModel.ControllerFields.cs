@@ -1,7 +1,7 @@
 namespace Pelralix.TradeTiger.NewsandEventsNew
 {
     /// <summary>
-    /// The FNA item values FNAController reads, which no piece held.
+    /// The FNA item values FNAController reads.
     /// </summary>
     public partial class FNAModel
     {

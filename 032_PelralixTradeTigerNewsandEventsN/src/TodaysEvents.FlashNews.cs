@@ -13,9 +13,7 @@ using System.Windows.Threading;
 
 namespace Pelralix.TradeTiger.NewsandEventsNew
 {
-    // TodaysEvents' fields, constructor, ticker and handlers, moved unchanged out of TodaysEvents.xaml.cs, which stays out
-    // with the events request (getRequest: a NewEvents request layout no file shows) and the events reply's handler
-    // (UpdateData: TStrings.GetField, the reply parse no file holds).
+    // TodaysEvents' fields, constructor, ticker and handlers.
     public partial class TodaysEvents : UserControl
     {
         public delegate void OpenNEWindow(NewsNeventsModuleType subWindow);
