@@ -1,7 +1,7 @@
 namespace Pelralix.TradeTiger.OptionChain
 {
     /// <summary>
-    /// Members of a call or put that the option sheet's order and key handlers read and no file holds.
+    /// Members of a call or put that the option sheet's order and key handlers read.
     /// </summary>
     public partial class CallsNPuts
     {

@@ -3,8 +3,8 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger.OptionChain
 {
     /// <summary>
-    /// The strike the main window's price alert tool (069 MainWindow.6, ToolsPriceAlert_Click) reads from the option
-    /// sheet's focused contract, written from its call.
+    /// The strike the main window's price alert tool (MainWindow.ToolsPriceAlert_Click) reads from the option
+    /// sheet's focused contract.
     /// </summary>
     public partial class CallsNPuts
     {

@@ -1,8 +1,7 @@
 namespace Pelralix.TradeTiger.OptionChain
 {
     /// <summary>
-    /// Members of a chain row that the option sheet's double click on a row's text (OptionSheet.TextBlock_MouseDown) reads
-    /// and no file holds.
+    /// Members of a chain row that the option sheet's double click on a row's text (OptionSheet.TextBlock_MouseDown) reads.
     /// </summary>
     public partial class DerivativeOptionChain
     {

@@ -9,7 +9,7 @@ namespace Pelralix.TradeTiger.OptionChain
 {
     /// <summary>
     /// Members of OptionSheet that the client (TradeTigerClient.InitOptionSheet, its UAT record) and the main window's
-    /// opener (MainWindow.CreateOptionSheetToolWindow) read and no file holds, written from those callers.
+    /// opener (MainWindow.CreateOptionSheetToolWindow) read.
     /// </summary>
     public partial class OptionSheet
     {

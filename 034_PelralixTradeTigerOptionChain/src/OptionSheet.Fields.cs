@@ -6,7 +6,7 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger.OptionChain
 {
     /// <summary>
-    /// The sheet's fields that its pieces read and no piece declares, each typed as its uses give it
+    /// The sheet's fields that its members read, each typed as its uses give it
     /// (the obfuscated names stay).
     /// </summary>
     public partial class OptionSheet

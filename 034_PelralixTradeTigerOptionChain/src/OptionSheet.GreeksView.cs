@@ -1,7 +1,7 @@
 namespace Pelralix.TradeTiger.OptionChain
 {
     /// <summary>
-    /// Members of OptionSheet that OptionSheet.4 reads and no piece declares.
+    /// Members of OptionSheet that its IV and greeks steps (CalculateIV, ShowGreeksColumns) read.
     /// </summary>
     public partial class OptionSheet
     {
@@ -10,8 +10,8 @@ namespace Pelralix.TradeTiger.OptionChain
         private bool _isGreeksView;
 
         /// <summary>
-        /// The sheet's log texts (OptionSheet.4's CalculateIV and ShowGreeksColumns). No file gives
-        /// their texts, so each holds its own name, as ResourceOrderManager's keys do.
+        /// The sheet's log texts (CalculateIV and ShowGreeksColumns). Each holds its own name, as
+        /// ResourceOrderManager's keys do.
         /// </summary>
         private static class Messages
         {

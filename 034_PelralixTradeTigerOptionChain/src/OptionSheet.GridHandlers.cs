@@ -13,8 +13,8 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger.OptionChain
 {
     /// <summary>
-    /// Members of OptionSheet that its .xaml and its handlers (OptionSheet.xaml.cs, OptionSheet.Research.cs) read and no
-    /// file holds, each written from its callers.
+    /// Members of OptionSheet that its .xaml and its handlers (OptionSheet.xaml.cs, OptionSheet.Research.cs) read, each
+    /// as its callers use it.
     /// </summary>
     public partial class OptionSheet : UserControl, INotifyPropertyChanged
     {
@@ -32,7 +32,7 @@ namespace Pelralix.TradeTiger.OptionChain
 
         /// <summary>
         /// Whether the user may act on the contract in the module (an order through the chain, its LTP, its market watch,
-        /// its depth): a row is chosen and the session is signed in (the log-in reply sets it). No file holds rights of a
+        /// its depth): a row is chosen and the session is signed in (the log-in reply sets it). There are no rights of a
         /// contract per module, so every module asks the same.
         /// </summary>
         private bool CheckAccessRights(DerivativeOptionChain contract, TTModules module)
@@ -206,7 +206,7 @@ namespace Pelralix.TradeTiger.OptionChain
         /// <summary>The sheet's shared services as its handlers name them, each handing on to the program's own.</summary>
         private static class g
         {
-            /// <summary>The sheet's texts by key: no file gives them, so each text is its key (as OptionSheet's Messages).</summary>
+            /// <summary>The sheet's texts by key: each text is its key (as OptionSheet's Messages).</summary>
             internal static readonly Texts TTResourceManagerr = new Texts();
             /// <summary>The user action records (GlobalLogger.LogUAT).</summary>
             internal static readonly UserActions UAT = new UserActions();
