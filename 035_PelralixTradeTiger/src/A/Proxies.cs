@@ -33,7 +33,7 @@ namespace A
 namespace A
 {
     // The order window's current order, and the parts of it the margin and validation steps read
-    // (037 IOrder: Exchange, AdvOrderType, BuySell, OrderType, Quantity, DisclosedQty, OrderPrice,
+    // (IOrder: Exchange, AdvOrderType, BuySell, OrderType, Quantity, DisclosedQty, OrderPrice,
     // TriggerPrice, ProductType, ScripCode); a scrip code's text trimmed and its length.
     internal static class UCEB { internal static Pelralix.TradeTiger.OrderServices.IOrder A(Pelralix.TradeTiger.Order.OrderControlNew control) { return control.CurrentOrder; } }
     internal static class EZDB { internal static Pelralix.TradeTiger.Global.Exchange A(Pelralix.TradeTiger.OrderServices.IOrder order) { return order.Exchange; } }
@@ -72,7 +72,7 @@ namespace A
 namespace A
 {
     // An editor's text read and set (the scrip, price and quantity editors), and two texts joined
-    // (an exchange code and a scrip name, as the readable pieces build the scrip master key).
+    // (an exchange code and a scrip name, as the readable members build the scrip master key).
     internal static class STEB { internal static string A(DevExpress.Xpf.Editors.TextEdit editor) { return editor.Text; } }
     internal static class DOEB { internal static void A(DevExpress.Xpf.Editors.TextEdit editor, string text) { editor.Text = text; } }
     internal static class XYDB { internal static string A(string first, string second) { return string.Concat(first, second); } }

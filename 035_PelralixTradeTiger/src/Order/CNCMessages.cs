@@ -2,7 +2,7 @@ namespace Pelralix.TradeTiger.Order
 {
     /// <summary>
     /// The order window's bracket, trailing stop-loss and validity check messages (another version's
-    /// message class); no file gives their texts, so each holds its own name, and a message about a
+    /// message class); each holds its own name, and a message about a
     /// trailing value is followed by the trailing type's text it is given.
     /// </summary>
     public static class CNCMessages

@@ -17,7 +17,7 @@ namespace Pelralix.TradeTiger.Order
 
         /// <summary>
         /// Whether the workspace, the layout saved or loaded last (GlobalChartSettings.saveLayout), is there to hold what a
-        /// watch command changed (MainWindow.43's MF Hide/UnHide, which saves into it first); the window, the command and
+        /// watch command changed (MainWindow.mnuItemMFHideUnHide_Click, which saves into it first); the window, the command and
         /// the flag are not read.
         /// </summary>
         public static bool IsWorkSpaceSynchronized(System.Windows.Window window, string command, bool isSynchronize)

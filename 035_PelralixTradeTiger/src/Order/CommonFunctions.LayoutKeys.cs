@@ -1,7 +1,7 @@
 namespace Pelralix.TradeTiger.Order
 {
     /// <summary>
-    /// The graph keys a saved layout leaves out (MainWindow.30's SaveLayout1_Click writes every other graph).
+    /// The graph keys a saved layout leaves out (MainWindow.SaveLayout1_Click writes every other graph).
     /// </summary>
     public static partial class CommonFunctions
     {

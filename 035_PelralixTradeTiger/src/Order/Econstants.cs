@@ -1,7 +1,7 @@
 namespace Pelralix.TradeTiger.Order
 {
     /// <summary>
-    /// The exchange names and codes (Ex…, ExCode…) another version's order window compares and builds scrip keys with; no file gives them, so each holds its own name.
+    /// The exchange names and codes (Ex…, ExCode…) another version's order window compares and builds scrip keys with; each holds its own name.
     /// </summary>
     public static class Econstants
     {

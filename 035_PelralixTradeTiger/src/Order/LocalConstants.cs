@@ -1,7 +1,7 @@
 namespace Pelralix.TradeTiger.Order
 {
     /// <summary>
-    /// The order window's texts and order-type, validity and exchange names of another version's local constants; no file gives them, so each holds its own name.
+    /// The order window's texts and order-type, validity and exchange names of another version's local constants; each holds its own name.
     /// </summary>
     public static class LocalConstants
     {

@@ -1,7 +1,7 @@
 namespace Pelralix.TradeTiger.Order
 {
     /// <summary>
-    /// The order window's message, caption and key texts (another version's message collection); no file gives them, so each holds its own name.
+    /// The order window's message, caption and key texts (another version's message collection); each holds its own name.
     /// </summary>
     public static class MessageCollections
     {

@@ -6,7 +6,7 @@ using System.Windows.Media;
 
 namespace Pelralix.TradeTiger.Order
 {
-    // Written from OrderConfirmationWindow, their one caller.
+    // OrderConfirmationWindow is their one caller.
 
     /// <summary>The idle timeouts the trader's activity restarts, by number.</summary>
     internal static class TimeoutHelper

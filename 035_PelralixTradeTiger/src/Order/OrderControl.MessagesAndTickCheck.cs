@@ -3,8 +3,8 @@ namespace Pelralix.TradeTiger.Order
     public partial class OrderControl
     {
         /// <summary>
-        /// The order control's numbered log and notice texts (OrderControl.14). No file gives their
-        /// texts, so each holds its own name, as ResourceOrderManager's keys do.
+        /// The order control's numbered log and notice texts (read by IsAdvancedOrderEnabled and the
+        /// note links' and trailing boxes' handlers). Each holds its own name, as ResourceOrderManager's keys do.
         /// </summary>
         private static class Messages
         {
@@ -20,7 +20,7 @@ namespace Pelralix.TradeTiger.Order
 
         /// <summary>
         /// Tick check of a price box on leaving it: a price that is not a whole multiple of the
-        /// tick size is reported as OrderControl.5 reports it. A zero tick cannot be checked.
+        /// tick size is reported as IsOrderStockFundsAvailabilityCheck reports it. A zero tick cannot be checked.
         /// </summary>
         private void Validation(decimal price, decimal tickSize)
         {

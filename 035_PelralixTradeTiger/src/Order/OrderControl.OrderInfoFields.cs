@@ -3,7 +3,7 @@ namespace Pelralix.TradeTiger.Order
     using Pelralix.TradeTiger.Global;
 
     /// <summary>
-    /// Fields of OrderControl that OrderControl.16 sets and reads and that no piece declares; each has
+    /// Fields of OrderControl that SetOrderInfo sets and the order window's checks read; each has
     /// the type its uses give.
     /// </summary>
     public partial class OrderControl
