@@ -3,8 +3,7 @@ using System.ComponentModel;
 namespace Pelralix.TradeTiger.Order
 {
     /// <summary>
-    /// Members of OrderControl that its built pieces reach (the constructor's IncreDisQty setter), moved here from
-    /// left-out pieces.
+    /// Members of OrderControl that its other members reach (the constructor's IncreDisQty setter).
     /// </summary>
     public partial class OrderControl
     {

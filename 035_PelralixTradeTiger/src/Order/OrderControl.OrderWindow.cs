@@ -4,8 +4,8 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger.Order
 {
     /// <summary>
-    /// Members the client's order-window openers (069 TradeTigerClient.OrderWindow.2.cs) call on the order
-    /// control that no piece declares, written from their calls.
+    /// Members the client's order-window openers (TradeTigerClient.ShowOrderWindow, ShowOrderWindowMarketWatchItem,
+    /// MarketWatchOrder) call on the order control.
     /// </summary>
     public partial class OrderControl
     {

@@ -280,8 +280,8 @@ namespace Pelralix.TradeTiger.Order
         }
 
         /// <summary>
-        /// The trading account validation a SEBI_POA user passes before placing. No file holds how the account is
-        /// validated, so it refuses and says so.
+        /// The trading account validation a SEBI_POA user passes before placing. The program has no rule for how the
+        /// account is validated, so it refuses and says so.
         /// </summary>
         private bool ValidateTradingAccount()
         {

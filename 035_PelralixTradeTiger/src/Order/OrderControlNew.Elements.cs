@@ -3,7 +3,7 @@ using System.Windows;
 namespace Pelralix.TradeTiger.Order
 {
     /// <summary>
-    /// The element look-ups OrderControlNew's pieces call and no piece declares (three versions'
+    /// The element look-ups OrderControlNew's members call (three versions'
     /// names for one step): the element of the given name in the window's name scope, which the
     /// order checks hand back as the field to focus.
     /// </summary>

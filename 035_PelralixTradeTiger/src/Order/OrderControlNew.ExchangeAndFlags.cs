@@ -1,8 +1,7 @@
 namespace Pelralix.TradeTiger.Order
 {
     /// <summary>
-    /// Fields of OrderControlNew that OrderControlNew.xaml.cs reads and that no piece declares; each
-    /// has the type its uses give.
+    /// Fields of OrderControlNew that its code-behind reads; each has the type its uses give.
     /// </summary>
     public partial class OrderControlNew
     {

@@ -5,9 +5,8 @@ namespace Pelralix.TradeTiger.Order
 	using System.Threading;
 
 	/// <summary>
-	/// OrderControlNew's PropertyChanged, moved unchanged out of OrderControlNew.13.xaml.cs (still
-	/// left out) so that the class builds with the interface its pieces declare; .13's raiser I(name)
-	/// reads the same handler field bw.
+	/// OrderControlNew's PropertyChanged, of the interface (INotifyPropertyChanged) the class declares;
+	/// another version's raiser I(name) reads the same handler field bw.
 	/// </summary>
 	public partial class OrderControlNew
 	{

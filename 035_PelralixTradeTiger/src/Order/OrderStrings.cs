@@ -1,10 +1,9 @@
 namespace Pelralix.TradeTiger.Order
 {
     /// <summary>
-    /// The order window's names for the program's string table and its resource texts, which no file
-    /// holds: Strings.Get and LocalResorces.GetNoErrorString read the string table at an offset
-    /// (StringTable.Get); ResourceOrderManager's texts by key and Strings' log-line pieces are not
-    /// given by any file, so each holds its own name.
+    /// The order window's names for the program's string table and its resource texts: Strings.Get
+    /// and LocalResorces.GetNoErrorString read the string table at an offset (StringTable.Get);
+    /// ResourceOrderManager's texts by key and Strings' log-line parts each hold their own name.
     /// </summary>
     internal static class Strings
     {

@@ -1,7 +1,7 @@
 namespace Pelralix.TradeTiger.Order
 {
     /// <summary>
-    /// The order window's warning texts (another version's string resources); no file gives them, so each holds its own name.
+    /// The order window's warning texts (another version's string resources); each holds its own name.
     /// </summary>
     public static class String_Resources
     {
