@@ -3,7 +3,7 @@ namespace Pelralix.TradeTiger.OrderServices
     public partial interface IOrder
     {
         /// <summary>
-        /// The average price of the position an order closes. Written from 036 TrailingSquareOff, which sets it
+        /// The average price of the position an order closes. TrailingSquareOff sets it
         /// from the position summary row's average price when it builds the square-off order.
         /// </summary>
         decimal AvgPrice { get; set; }

@@ -8,8 +8,7 @@ namespace Pelralix.TradeTiger.OrderServices
 {
     /// <summary>
     /// The Ignite plan store of IgniteUtility: its reference, the plan rows and masters it keeps and
-    /// their save to the user's _Ignite.dat, moved unchanged out of IgniteUtility.cs (which stays out of
-    /// the build) so the risk analyser's save (021 CmdIgnite.Save) writes the program's own store.
+    /// their save to the user's _Ignite.dat, which the risk analyser's save (CmdIgnite.Save) writes.
     /// </summary>
     [Serializable]
     public partial class IgniteUtility

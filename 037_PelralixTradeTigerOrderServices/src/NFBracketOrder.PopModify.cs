@@ -5,8 +5,8 @@ namespace Pelralix.TradeTiger.OrderServices
     public partial class NFBracketOrder
     {
         /// <summary>
-        /// IOrder.TraderID ... IsConfirmed: the report values 036 RptModifyCancelOrder copies onto a modify,
-        /// cancel or square-off order (see IOrder.PopModify.cs).
+        /// IOrder.TraderID ... IsConfirmed: the report values RptModifyCancelOrder copies onto a modify,
+        /// cancel or square-off order (see IOrder.TraderID).
         /// </summary>
         public string TraderID { get; set; }
         public int BoardLot { get; set; }

@@ -4,7 +4,7 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger.OrderServices
 {
     /// <summary>
-    /// The pre-orders kept for the session (written from PreOrdersWindow, which lists them).
+    /// The pre-orders kept for the session (PreOrdersWindow lists them).
     /// </summary>
     public static class OrderLib
     {

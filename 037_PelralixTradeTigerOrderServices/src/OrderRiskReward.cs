@@ -1,7 +1,7 @@
 namespace Pelralix.TradeTiger.OrderServices
 {
     // IOrder's plan members (AutoCalculate, RiskRewardObject, CurrentDepositPercent) in each order
-    // model: plain values that the plan panel (UCPlan) reads and sets; nothing else in the build
+    // model: plain values that the plan panel (UCPlan) reads and sets; nothing else in the program
     // sets them, so AutoCalculate stays false and RiskRewardObject null until a caller does.
     public partial class NormalOrder
     {

@@ -18,7 +18,7 @@ namespace Pelralix.TradeTiger.OrderServices
         }
 
         /// <summary>
-        /// The order's ER mode for an exchange name: the name itself (no file gives another form).
+        /// The order's ER mode for an exchange name: the name itself.
         /// </summary>
         public static string getConvertedString(string exchangeName)
         {

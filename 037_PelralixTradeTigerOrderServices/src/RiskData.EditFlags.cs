@@ -1,6 +1,6 @@
 namespace Pelralix.TradeTiger.OrderServices
 {
-    // Members 021's RiskPositionAnalyze reads and sets on a plan's risk row.
+    // Members RiskPositionAnalyze reads and sets on a plan's risk row.
     public partial class RiskData
     {
         /// <summary>The row's values were saved from the risk analyser, so it opens with them (not zeroed).</summary>

@@ -6,9 +6,8 @@ namespace Pelralix.TradeTiger.OrderServices
         private bool _IsServiceStarted;
 
         /// <summary>
-        /// The name of the ignite risk profile this plan is; 069 MainWindow.76 lists the profiles of each plan
+        /// The name of the ignite risk profile this plan is; MainWindow.IgniteAddRemoveRiskFlag lists the profiles of each plan
         /// type by it in the add/remove risk menus and matches menu items back to plans by it.
-        /// Written for a gap: no piece held it.
         /// </summary>
         public string ProfileName
         {
@@ -24,8 +23,8 @@ namespace Pelralix.TradeTiger.OrderServices
         }
 
         /// <summary>
-        /// Whether the profile's risk service is running: MainWindow.76 enables the profile's add-risk item
-        /// while it is not and its remove-risk item while it is. Written for a gap: no piece held it.
+        /// Whether the profile's risk service is running: MainWindow.IgniteAddRemoveRiskFlag enables the profile's add-risk item
+        /// while it is not and its remove-risk item while it is.
         /// </summary>
         public bool IsServiceStarted
         {

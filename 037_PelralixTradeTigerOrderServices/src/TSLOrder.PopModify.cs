@@ -5,8 +5,8 @@ namespace Pelralix.TradeTiger.OrderServices
     public partial class TSLOrder
     {
         /// <summary>
-        /// IOrder.TraderID ... IsConfirmed: the report values 036 RptModifyCancelOrder copies onto a modify,
-        /// cancel or square-off order (see IOrder.PopModify.cs).
+        /// IOrder.TraderID ... IsConfirmed: the report values RptModifyCancelOrder copies onto a modify,
+        /// cancel or square-off order (see IOrder.TraderID).
         /// </summary>
         public string TraderID { get; set; }
         public int BoardLot { get; set; }
@@ -21,7 +21,7 @@ namespace Pelralix.TradeTiger.OrderServices
 
         /// <summary>
         /// ITSLOrder.TSLTriggerPrice and TrailingGap: the trailing stop loss's trigger price and gap as the order
-        /// report gives them (see IOrder.PopModify.cs).
+        /// report gives them (see IOrder.TSLTriggerPrice).
         /// </summary>
         public decimal TSLTriggerPrice { get; set; }
         public decimal TrailingGap { get; set; }
