@@ -2,7 +2,7 @@ namespace Pelralix.TradeTiger.Portfolio
 {
     /// <summary>
     /// The portfolio screens' messages: the log prefix of their request errors and the notices
-    /// they show. No file gives their texts, so each holds its own name (as Global.Constants'
+    /// they show. Each holds its own name (as Global.Constants'
     /// messages such as EMPTY_PRICE do).
     /// </summary>
     public static class Messages
