@@ -9,8 +9,7 @@ using System.Data;
 
 namespace Pelralix.TradeTiger.PortFolioGreeksWatch
 {
-    // CalVolPayOff, moved unchanged out of CPayoff.cs: another version's volatility payoff at the break-even
-    // strikes, which no file calls; in build/Repeats.props (d).
+    // CalVolPayOff: another version's volatility payoff at the break-even strikes, which nothing calls.
     public partial class CPayoff
     {
         public Dictionary<int, double> CalVolPayOff()

@@ -12,7 +12,7 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger.PortFolioGreeksWatch
 {
     /// <summary>
-    /// The names the watch's pieces read and no piece declares, written from their callers: the position columns of both
+    /// The names the watch's members read: the position columns of both
     /// tables, the add of picked scrips (LoadInstrumentsToMarketWatch, GreekPAGE), the greeks of a tick shown in its rows
     /// (greekCalculation, dmThreadOP), the recalculation (UpdateGreekWatchGrid) and the fields of the tick and PNL loops.
     /// </summary>
@@ -295,7 +295,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
     }
 
     /// <summary>
-    /// The payoff of the watch's positions (PortFolioGreeksWatchControl.btnpayoff_Click), written from that caller: the
+    /// The payoff of the watch's positions (PortFolioGreeksWatchControl.btnpayoff_Click): the
     /// positions' payoff over their strikes (CPayoff), its put and call values by strike, the volatility payoff, and the
     /// payoff window (PayOffWatch) that shows it.
     /// </summary>
