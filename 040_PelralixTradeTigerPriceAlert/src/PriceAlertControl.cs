@@ -10,7 +10,7 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger.PriceAlert
 {
     /// <summary>
-    /// The price alert screen the client opens in a tool window (written for a gap: no file held it; members as its callers use them).
+    /// The price alert screen the client opens in a tool window (members as its callers use them).
     /// An alert is set on the scrip the screen was given (SetScrip) at the price typed, above or below; the feed's ticks
     /// (MainWindow.CheckForAlerts) fire it once, through its pop-up (OnPriceAlertPopUP), and it leaves the list.
     /// </summary>

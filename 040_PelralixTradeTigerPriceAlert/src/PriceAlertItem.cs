@@ -5,7 +5,7 @@ namespace Pelralix.TradeTiger.PriceAlert
 {
     /// <summary>
     /// One alert of the price alert screen (PriceAlertControl): the scrip it watches and the price a tick must reach,
-    /// from above or from below, for it to fire (written for a gap: no file held the alert the screen keeps).
+    /// from above or from below, for it to fire.
     /// </summary>
     public class PriceAlertItem
     {
