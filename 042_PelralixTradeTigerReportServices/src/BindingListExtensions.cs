@@ -5,7 +5,7 @@ namespace Pelralix.TradeTiger.ReportServices
 {
     /// <summary>
     /// RemoveAll for the report lists, which are BindingLists (List&lt;T&gt;.RemoveAll's
-    /// behaviour), written from RequestUtilityNew, its caller.
+    /// behaviour), for RequestUtilityNew, its caller.
     /// </summary>
     public static class BindingListExtensions
     {

@@ -2,7 +2,7 @@ namespace Pelralix.TradeTiger.ReportServices
 {
     /// <summary>
     /// Buy/sell side codes of the cash order book that NCOrder compares, reverses and writes.
-    /// Written from its callers (no file holds the list); each code is its own member name.
+    /// Each code is its own member name.
     /// </summary>
     public static class BuySell
     {

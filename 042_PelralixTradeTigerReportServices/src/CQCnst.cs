@@ -2,7 +2,7 @@ namespace Pelralix.TradeTiger.ReportServices
 {
     /// <summary>
     /// The log labels that the derivative order and trade details reports write before an error.
-    /// Written from their callers; no file gives the texts, so each holds its own name.
+    /// Each holds its own name.
     /// </summary>
     public static class CQCnst
     {

@@ -7,7 +7,7 @@ namespace Pelralix.TradeTiger.ReportServices
     {
         /// <summary>
         /// Makes a report window the active form (true) or lets it go (false): on Escape the cash report window
-        /// (036 CashReportWindow.RelCash.15, UserControl_PreviewKeyDown) lets go of the keyboard focus.
+        /// (CashReportWindow.UserControl_PreviewKeyDown) lets go of the keyboard focus.
         /// </summary>
         public static void CallFormActivity(GeneralEvents events, System.Windows.UIElement window, ReportsName report, bool active)
         {

@@ -6,9 +6,8 @@ namespace Pelralix.TradeTiger.ReportServices
     public static partial class Common
     {
         /// <summary>
-        /// The product name of an order report row's product code ("PrdtTyp"), as 036 RptModifyCancelOrder puts
-        /// it on a modify or cancel order. No file maps the report's code to another name, so the name is the
-        /// code the report shows.
+        /// The product name of an order report row's product code ("PrdtTyp"), as RptModifyCancelOrder puts
+        /// it on a modify or cancel order: the code the report shows.
         /// </summary>
         public static string GetProductName(string productType)
         {
@@ -16,7 +15,7 @@ namespace Pelralix.TradeTiger.ReportServices
         }
 
         /// <summary>
-        /// Whether an advanced order type may be placed (036 RptModifyCancelOrder drops a modify whose type is
+        /// Whether an advanced order type may be placed (RptModifyCancelOrder drops a modify whose type is
         /// not allowed): hands on to OrderTypeRights.IsValidShortcut, the built rights of an advanced order
         /// type for the selected exchange's segregation.
         /// </summary>

@@ -6,7 +6,7 @@ namespace Pelralix.TradeTiger.ReportServices
     {
         /// <summary>
         /// Whether a back-office setup acknowledges each derivative details report message it reads
-        /// (036 DerOrderDetails/DerTradeDetails): appSettings "SendAckToServer" set to true (false when unset).
+        /// (DerOrderDetails/DerTradeDetails): appSettings "SendAckToServer" set to true (false when unset).
         /// </summary>
         public static bool SendAckToServer()
         {
