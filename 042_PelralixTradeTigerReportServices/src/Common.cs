@@ -3,7 +3,7 @@ namespace Pelralix.TradeTiger.ReportServices
     /// <summary>
     /// Texts the commodity limit statement and the UL-wise margin report read: the header markers
     /// (TimeStamp, NoInformation, NoRecordIC, COLUMN_DELIMITER), the Compute filter and the log
-    /// labels. Written from their callers; no file gives the texts, so each holds its own name, but
+    /// labels. Each holds its own name, but
     /// the column delimiter, which joins and splits a row's fields: the '|' of the report replies
     /// (as FOTurnOverDataStorage splits them).
     /// </summary>

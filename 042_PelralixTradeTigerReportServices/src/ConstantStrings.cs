@@ -1,7 +1,7 @@
 namespace Pelralix.TradeTiger.ReportServices
 {
     /// <summary>
-    /// Texts of the report responses (log texts, request and status marks) (each text is its key: the first commit holds no text for them).
+    /// Texts of the report responses (log texts, request and status marks) (each text is its key).
     /// </summary>
     public static class ConstantStrings
     {

@@ -7,7 +7,7 @@ namespace Pelralix.TradeTiger.ReportServices
     {
         /// <summary>
         /// The scrips of the DPSR report, once each, in the order of its rows (the ScripCode column): the scrip list
-        /// the DPSR view (036 DPSRVM.UpdateScripCombo, LoadComboLists) offers.
+        /// the DPSR view (DPSRVM.UpdateScripCombo, LoadComboLists) offers.
         /// </summary>
         public List<string> GetReportScripsFromFOMasterList()
         {

@@ -27,7 +27,7 @@ namespace Pelralix.TradeTiger.ReportServices
         /// </summary>
         /// <summary>
         /// The mark that ends a record (and the header) in a DPSR reply, with the two characters
-        /// after it; 036's DPSR reads the same reply with (char)17.
+        /// after it; the order report's DPSR reads the same reply with (char)17.
         /// </summary>
         private const char StatusCode = (char)17;
         private bool newsRefreshed;
@@ -1086,8 +1086,7 @@ namespace Pelralix.TradeTiger.ReportServices
         /// <summary>
         /// The EMF-to-DP line a DPSR holding is shared as: its scrip code, its units as the DP
         /// balance, and EMFType.DPSR (the lines RequestUtilityNew keeps when it clears the others and
-        /// ProcessReport removes before sharing again). Written from its caller; the line holds no
-        /// ISIN.
+        /// ProcessReport removes before sharing again). The line holds no ISIN.
         /// </summary>
         private EMFToDPDetail GetEMFToDPDetail(string scripCode, string isinCode, string playerUnits)
         {

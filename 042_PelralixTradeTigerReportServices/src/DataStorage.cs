@@ -4,7 +4,7 @@ namespace Pelralix.TradeTiger.ReportServices
 {
     /// <summary>
     /// The column names that the header message of the unsettled position report carries;
-    /// UnsettledPos adds them as they come and sizes each row by them. Written from its callers.
+    /// UnsettledPos adds them as they come and sizes each row by them.
     /// </summary>
     public static class DataStorage
     {

@@ -3,7 +3,7 @@ namespace Pelralix.TradeTiger.ReportServices
     /// <summary>
     /// Sources of an EMF or EMF-to-DP line (EMFDetail.EMFType, EMFToDPDetail.EMFType): DPSR marks a
     /// line shared from the DPSR report, which RequestUtilityNew keeps when it clears the others.
-    /// Written from its callers; the text is its own name.
+    /// The text is its own name.
     /// </summary>
     public static class EMFType
     {

@@ -4,7 +4,7 @@ namespace Pelralix.TradeTiger.ReportServices
 {
     /// <summary>
     /// The source, message, stack trace (and, from FOTurnOverWrapper, the module) of a caught exception, handed to
-    /// GeneralEvents.OnLogError by the F&amp;O turnover store. Written from its callers.
+    /// GeneralEvents.OnLogError by the F&amp;O turnover store.
     /// </summary>
     public class ErrorMessageEventArgs : EventArgs
     {

@@ -4,7 +4,7 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger.ReportServices
 {
     /// <summary>
-    /// Written from its caller (PortfolioData, no file holds it): the download collection, which keeps
+    /// For its caller PortfolioData: the download collection, which keeps
     /// the parsed report rows of each report kind that are passed to it.
     /// </summary>
     public class GlobalCollections

@@ -4,8 +4,8 @@ namespace Pelralix.TradeTiger.ReportServices
 {
     /// <summary>
     /// The column names that the header message of the NC intraday limit report carries;
-    /// NCIntradayLimit sizes each record and builds its summary table columns by them. Written from
-    /// its callers; empty until a header has come.
+    /// NCIntradayLimit sizes each record and builds its summary table columns by them;
+    /// empty until a header has come.
     /// </summary>
     public static class ListIntradayLimitAdapter
     {

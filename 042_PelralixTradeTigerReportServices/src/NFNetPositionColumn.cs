@@ -1,8 +1,8 @@
 namespace Pelralix.TradeTiger.ReportServices
 {
     /// <summary>
-    /// Names of the F&amp;O net position table columns that NFNetPostion reads by key. Written from its
-    /// callers (no file holds the list); each column's name is its own member name, as the report
+    /// Names of the F&amp;O net position table columns that NFNetPostion reads by key. Each
+    /// column's name is its own member name, as the report
     /// grids bind columns by field name.
     /// </summary>
     public static class NFNetPositionColumn

@@ -2,8 +2,7 @@ namespace Pelralix.TradeTiger.ReportServices
 {
     /// <summary>
     /// The DataTable.Compute expressions and row filters NFNetPostion totals its call and put option
-    /// rows with, for the commodity limit statement. Written from NFNetPostion's calls; no file gives
-    /// them, so each holds its own name.
+    /// rows with, for the commodity limit statement. Each holds its own name.
     /// </summary>
     public static class NFNetPositionFilter
     {

@@ -2,7 +2,7 @@ namespace Pelralix.TradeTiger.ReportServices
 {
     /// <summary>
     /// Order status texts that NCOrder compares and writes in the status and condition columns.
-    /// Written from its callers (no file holds the list); each text is its own member name.
+    /// Each text is its own member name.
     /// </summary>
     public static class OrderStatusTypes
     {

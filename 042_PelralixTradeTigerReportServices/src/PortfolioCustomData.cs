@@ -20,7 +20,7 @@ namespace Pelralix.TradeTiger.ReportServices
         public static Action<TradeRequestTranCode, ResponseDelPortfolio> OnCrudStocks;
         private Thread _portfolioThread;
         /// <summary>
-        /// The build's CQueue takes no capacity (the (10 * 1000) / 30 = 333 of the code as given); it is named after its item type.
+        /// The program's CQueue takes no capacity (another version passes (10 * 1000) / 30 = 333); it is named after its item type.
         /// </summary>
         private CQueue<Tuple<TradeRequestTranCode, string>> _queData = new CQueue<Tuple<TradeRequestTranCode, string>>();
 

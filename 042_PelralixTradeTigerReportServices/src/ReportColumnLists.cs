@@ -13,9 +13,9 @@ namespace Pelralix.TradeTiger.ReportServices
     }
 
     /// <summary>
-    /// A report's column list, one instance per report. Written from PreRequest.GridViewFormation,
+    /// A report's column list, one instance per report. PreRequest.GridViewFormation is
     /// its only caller: it holds just the columns that the program reads by name (keys, expressions),
-    /// each named as its own member name, since no file gives the report's full list.
+    /// each named as its own member name; it is not the report's full list.
     /// </summary>
     public abstract class ReportColumnList<T> where T : ReportColumnList<T>, new()
     {
@@ -65,7 +65,7 @@ namespace Pelralix.TradeTiger.ReportServices
 
         /// <summary>
         /// The F&amp;O order report's columns: the names its header message carries (ReportData.NFOrderReportColumnName,
-        /// which 036 NFOrders stores before it forms the table and sizes each row by), else ClOrdId alone.
+        /// which NFOrders stores before it forms the table and sizes each row by), else ClOrdId alone.
         /// </summary>
         public new ReportColumnDef[] Get()
         {

@@ -5,7 +5,7 @@ namespace Pelralix.TradeTiger.ReportServices
     /// <summary>
     /// Netposition's header step: the net position table gets a column for each field of the "4903"
     /// header (ReportsColumnMapping NetPositionColumns), as Netposition then does for its turnover
-    /// table. Written from its call; a column already there is kept, so a repeated header does not
+    /// table. A column already there is kept, so a repeated header does not
     /// throw.
     /// </summary>
     public static class ReportDataProcessor

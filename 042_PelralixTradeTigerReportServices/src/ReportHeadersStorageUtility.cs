@@ -5,7 +5,7 @@ namespace Pelralix.TradeTiger.ReportServices
     /// <summary>
     /// The column names that the header message of the NC currency limit statement and of the
     /// F&amp;O net position report carries; NCCurrencyLimit and NFNetPostion size and name each row
-    /// by them. Written from their callers; null until a header has come.
+    /// by them; null until a header has come.
     /// </summary>
     public static class ReportHeadersStorageUtility
     {

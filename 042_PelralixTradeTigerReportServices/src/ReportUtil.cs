@@ -4,7 +4,7 @@ namespace Pelralix.TradeTiger.ReportServices
 {
     /// <summary>
     /// The column names that the client available limit report's header message carries;
-    /// ClientavailLimit sizes each row by them. Written from its callers; null until a header has
+    /// ClientavailLimit sizes each row by them; null until a header has
     /// come.
     /// </summary>
     public class ReportUtil

@@ -5,7 +5,7 @@ namespace Pelralix.TradeTiger.ReportServices
     /// <summary>
     /// The column names that the header message of the order details, trailing order details,
     /// trade details and NC order reports carries; NewOrderDetails, TrailDetails, NewTradeDetails
-    /// and NCOrder size each row by them. Written from their callers; null until a header has come.
+    /// and NCOrder size each row by them; null until a header has come.
     /// </summary>
     public class ReportsColumnMapping
     {

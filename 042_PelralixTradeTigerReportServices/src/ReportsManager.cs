@@ -5,7 +5,7 @@ namespace Pelralix.TradeTiger.ReportServices
     /// <summary>
     /// The column names that the header message of the commodity limit statement and of the
     /// UL-wise margin report carries; MXLimitstatement and NFULWiseMargin size and name each row by
-    /// them. Written from their callers; null until a header has come.
+    /// them; null until a header has come.
     /// </summary>
     public static class ReportsManager
     {

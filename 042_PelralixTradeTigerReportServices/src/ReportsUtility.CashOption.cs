@@ -4,7 +4,7 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger.ReportServices
 {
     /// <summary>
-    /// Report lookups that the cash report window's options (036 CashReportWindow._CSharp.cs) ask for.
+    /// Report lookups that the cash report window's options (CashReportWindow's option handlers) ask for.
     /// </summary>
     public partial class ReportsUtility
     {

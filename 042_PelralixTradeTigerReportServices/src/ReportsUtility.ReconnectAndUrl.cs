@@ -5,7 +5,7 @@ namespace Pelralix.TradeTiger.ReportServices
 {
     /// <summary>
     /// The symbol check, the primary port reconnect and the report address that the cash report
-    /// window's options (036 CashReportWindow._CSharp.cs) ask for.
+    /// window's options (CashReportWindow's option handlers) ask for.
     /// </summary>
     public partial class ReportsUtility
     {
@@ -13,7 +13,7 @@ namespace Pelralix.TradeTiger.ReportServices
         public static Action OnReconnectPrimaryPort;
 
         /// <summary>
-        /// Whether the option may be taken for the symbol. No file keeps the symbols that are
+        /// Whether the option may be taken for the symbol. Nothing keeps the symbols that are
         /// allowed, so the check refuses.
         /// </summary>
         public static bool IsSymbolAllowed(string symbol, ReportOptions option)

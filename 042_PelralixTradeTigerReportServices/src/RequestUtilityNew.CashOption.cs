@@ -3,7 +3,7 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger.ReportServices
 {
     /// <summary>
-    /// The report data calls of the cash report window's options (036 CashReportWindow._CSharp.cs
+    /// The report data calls of the cash report window's options (CashReportWindow's option handlers
     /// through Constants.GetServiceMapping), on the report tables and request states this class keeps.
     /// </summary>
     public partial class RequestUtilityNew

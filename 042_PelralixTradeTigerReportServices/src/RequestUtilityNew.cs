@@ -247,7 +247,7 @@ namespace Pelralix.TradeTiger.ReportServices
         public bool isLimitUPdateFno = false;
 
         public string cashLmt;
-        // Set when the cash limit statement completes a pay-in download (036 Limitstatement).
+        // Set when the cash limit statement completes a pay-in download (Limitstatement).
         public bool isFirstLmtUpdate;
         public string EMFLmt;
         #endregion

@@ -2,7 +2,7 @@ namespace Pelralix.TradeTiger.ReportServices
 {
     /// <summary>
     /// Texts the unsettled position report reads: the header and field markers, the empty-cell
-    /// text and the log labels. Written from its callers; dot is "." as its name says, the rest
+    /// text and the log labels. Dot is "." as its name says, the rest
     /// hold their own names.
     /// </summary>
     public static class Strings

@@ -3,8 +3,8 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger.ReportServices
 {
     /// <summary>
-    /// The trading server requests of the report services that FOTurnOverDataStorage sends (written for a gap: no
-    /// file held it; members as their callers use them).
+    /// The trading server requests of the report services that FOTurnOverDataStorage sends (members as their
+    /// callers use them).
     /// </summary>
     public static class TSRequest
     {

@@ -2,8 +2,8 @@ namespace Pelralix.TradeTiger.ReportServices
 {
     /// <summary>
     /// Texts that NCCurrencyLimit reads: the field marker (COLON) and the empty-cell text (HYPEN)
-    /// their names give, and the message phases, row filters and log labels, which no file gives and
-    /// which hold their own names. Written from its callers.
+    /// their names give, and the message phases, row filters and log labels, which hold their own
+    /// names.
     /// </summary>
     public static class TigerConstants
     {

@@ -3,7 +3,7 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger.ReportServices
 {
     /// <summary>
-    /// The price multiplier NFNetPostion scales a previous close by. Written from its call: the
+    /// The price multiplier NFNetPostion scales a previous close by: the
     /// Multiplier of the scrip in the segment's master (commodity and currency masters hold one);
     /// zero when the master or the scrip has none, and the close is then left unscaled.
     /// </summary>
