@@ -6,7 +6,7 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger.Research
 {
     /// <summary>
-    /// What the research alert pop-up (MainForm) calls and no piece held, written from its calls.
+    /// What the research alert pop-up (MainForm) calls.
     /// </summary>
     internal partial class MainForm
     {

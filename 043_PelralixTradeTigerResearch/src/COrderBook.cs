@@ -5,8 +5,8 @@ namespace Pelralix.TradeTiger.Research
   /// <summary>
   /// The handler of the order book and equity portfolio items (order_book~, equity_portfolio~)
   /// that Distributor routes to; the single and bulk orders it raises are re-raised by
-  /// Distributor. Only the members Distributor uses are written: no file gives the feed's
-  /// formats, so nothing reads the queue and it holds no research order to remove.
+  /// Distributor. It has only the members Distributor uses: the feed's formats are unknown,
+  /// so nothing reads the queue and it holds no research order to remove.
   /// </summary>
   public class COrderBook
   {

@@ -6,7 +6,7 @@ namespace Pelralix.TradeTiger.Research
   /// The handler of the research call feed that Distributor routes to: the added, updated and
   /// closed calls (msg_resadd~, msg_resupd~, msg_resclose~) and the user settings (user_settings~)
   /// go into its queue, and the orders it raises are re-raised by Distributor. Only the members
-  /// Distributor uses are written: no file gives the feed's formats, so nothing reads the queue.
+  /// Distributor uses are there: the feed's formats are unknown, so nothing reads the queue.
   /// </summary>
   public class CResearchCallFeed
   {

@@ -6,7 +6,7 @@ using Pelralix.TradeTiger.GraphSettings;
 
 namespace Pelralix.TradeTiger.Research
 {
-    /// <summary>The call's details that the close-call window copies, edits and closes, which no piece held.</summary>
+    /// <summary>The call's details that the close-call window copies, edits and closes.</summary>
     public partial class AdvancedResearchCall
     {
         public BindingList<ResearchCallBaseData> ListResDetail { get; set; }

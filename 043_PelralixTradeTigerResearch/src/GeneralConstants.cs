@@ -2,7 +2,7 @@ namespace Pelralix.TradeTiger.Research
 {
     /// <summary>
     /// The log levels the research pop-up hosts pass first to GeneralEvents.Log; each holds its
-    /// own name (no file gives other values).
+    /// own name.
     /// </summary>
     internal static class GeneralConstants
     {

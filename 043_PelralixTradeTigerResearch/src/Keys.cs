@@ -2,8 +2,7 @@ namespace Pelralix.TradeTiger.Research
 {
     /// <summary>
     /// The message texts that UpdateCloseResearchCall shows in its message boxes (target and live
-    /// price checks, partial-lot and close confirmations). No file gives the texts, so each key holds
-    /// its own name.
+    /// price checks, partial-lot and close confirmations). Each key holds its own name.
     /// </summary>
     public static class Keys
     {

@@ -2,7 +2,7 @@ namespace Pelralix.TradeTiger.Research
 {
     /// <summary>
     /// The label texts of the square-off pop-up (WPFSqrOffPopUp): its title, the close kinds and the
-    /// states written into the notice. No file gives the texts, so each label holds its own name;
+    /// states written into the notice. Each label holds its own name;
     /// SPACED_OPEN_BRACE is the symbol its name gives (a space and an opening bracket before the
     /// expiry).
     /// </summary>

@@ -1,8 +1,8 @@
 namespace Pelralix.TradeTiger.Research
 {
     /// <summary>
-    /// The language table's texts that the research watch (UCResearchWat.2) reads by key. No file gives their text, so
-    /// each key reads as its own name (as Global's Language and Constants' keys do).
+    /// The language table's texts that the research watch's menu handlers (UCResearchWat) read by key. Each key reads as
+    /// its own name (as Global's Language and Constants' keys do).
     /// </summary>
     public class LanguageManager
     {

@@ -4,7 +4,7 @@ namespace Pelralix.TradeTiger.Research
     {
         /// <summary>
         /// The leg's status as it stands, which the fund watch puts back on each leg before it hands a call on to be
-        /// closed: the leg's CallStatus (no piece keeps another copy of it).
+        /// closed: the leg's CallStatus (nothing keeps another copy of it).
         /// </summary>
         public string BackUpResearchStatus
         {

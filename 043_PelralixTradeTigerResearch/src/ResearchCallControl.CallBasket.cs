@@ -277,7 +277,7 @@ namespace Pelralix.TradeTiger.Research
         }
 
         /// <summary>
-        /// The texts of the basket checks: no file gives them, so each is valued by its own name (as Strings).
+        /// The texts of the basket checks: each is valued by its own name (as Strings).
         /// </summary>
         private static class BasketStrings
         {

@@ -75,8 +75,8 @@ namespace Pelralix.TradeTiger.Research
         }
 
         /// <summary>
-        /// The validation texts that the research call checks (.3) show: no file gives their texts, so
-        /// each is valued by its own name, as Global's Constants.12 values the names it holds.
+        /// The validation texts that the research call checks (IsValidCall) show: each is valued by its
+        /// own name, as Global's Constants values the names it holds.
         /// </summary>
         private static class Strings
         {

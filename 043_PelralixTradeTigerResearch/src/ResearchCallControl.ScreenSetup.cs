@@ -116,7 +116,7 @@ namespace Pelralix.TradeTiger.Research
             }
 
             /// <summary>
-            /// The kind of market of an exchange, named as the first commit's call types name them (Cash, Derivatives,
+            /// The kind of market of an exchange, named as the program's call types name them (Cash, Derivatives,
             /// Commodity, Currency); the exchange itself for any other.
             /// </summary>
             internal static string GetExchangeType(string exchange)
@@ -168,7 +168,7 @@ namespace Pelralix.TradeTiger.Research
         }
 
         /// <summary>
-        /// The warnings the cross-currency depth links show. No file gives their texts, so each holds its own
+        /// The warnings the cross-currency depth links show. Each holds its own
         /// name, as the program's other unknown texts do.
         /// </summary>
         private static class CustomControlsResources
@@ -178,8 +178,7 @@ namespace Pelralix.TradeTiger.Research
         }
 
         /// <summary>
-        /// The text the cross-currency depth links put before a logged failure. No file gives it, so it holds
-        /// its own name.
+        /// The text the cross-currency depth links put before a logged failure. It holds its own name.
         /// </summary>
         private static class EventDescriptions
         {

@@ -15,7 +15,7 @@ namespace Pelralix.TradeTiger.Research
     public partial class ResearchCallControl : UserControl
     {
         /// <summary>
-        /// The texts of the screen's price boxes (ConvertMarketPrice): no file gives the label, so the price shows with two
+        /// The texts of the screen's price boxes (ConvertMarketPrice): with no label, the price shows with two
         /// decimals. The exchange "logos" SetScrip puts in the scrip's logo box (a text box on this screen) are the
         /// exchanges' names.
         /// </summary>

@@ -1,8 +1,8 @@
 namespace Pelralix.TradeTiger.Research
 {
     /// <summary>
-    /// The research subscription check that UCResearchWat.6 calls on a double-clicked Cash call.
-    /// No file shows the subscription data, so the check refuses: ValidateSubscription reports
+    /// The research subscription check that UCResearchWat.gridControl_MouseDoubleClick calls on a
+    /// double-clicked Cash call. Nothing holds the subscription data, so the check refuses: ValidateSubscription reports
     /// every call as not subscribed.
     /// </summary>
     public class ResearchCode

@@ -1,7 +1,7 @@
 namespace Pelralix.TradeTiger.Research
 {
     /// <summary>
-    /// The SAM call id that ResearchOrder reads off a call, which no piece held: a call that carries one is placed as a
+    /// The SAM call id that ResearchOrder reads off a call: a call that carries one is placed as a
     /// SAM order, and the id goes out as the order's RecommendedRequestID.
     /// </summary>
     public partial class SimpleResearchCall

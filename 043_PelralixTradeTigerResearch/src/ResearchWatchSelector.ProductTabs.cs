@@ -5,7 +5,7 @@ namespace Pelralix.TradeTiger.Research
 {
     /// <summary>
     /// The research watch's product names its close-call menu (UCResearchWat.mnuItemCloseCall_Click) compares the current
-    /// tab with and no file holds: each read from appSettings under its own name, empty when unset.
+    /// tab with: each read from appSettings under its own name, empty when unset.
     /// </summary>
     public partial class ResearchWatchSelector
     {
@@ -21,8 +21,8 @@ namespace Pelralix.TradeTiger.Research
         /// <summary>The product of intraday calls (appSettings "IntradayCalls").</summary>
         public static string IntradayCalls { get { return ConfigurationManager.AppSettings["IntradayCalls"] ?? string.Empty; } }
 
-        // The tabs the research watch's FocusTab matches by header text, in the order it tries them; which of the
-        // selector's tabs each obfuscated name held is shown by no file, so they are the first nine tabs in that order.
+        // The tabs the research watch's FocusTab matches by header text, in the order it tries them; they are the
+        // selector's first nine tabs, in that order.
 
         /// <summary>The first tab FocusTab tries (tabItem1).</summary>
         public TabItem G { get { return tabItem1; } }

@@ -1,7 +1,7 @@
 namespace Pelralix.TradeTiger.Research
 {
     /// <summary>
-    /// The row values UCTodaysCalls reads off a call, which no piece held.
+    /// The row values UCTodaysCalls reads off a call.
     /// </summary>
     public partial class SimpleResearchCall
     {
@@ -21,8 +21,8 @@ namespace Pelralix.TradeTiger.Research
 
         /// <summary>
         /// The call's exit date as text (UCTodaysCalls reads it with Convert.ToDateTime) and whether the call is
-        /// closed: the closed-today lists take a call whose exit date is today and IsClosed is set. No file of this
-        /// build sets them, so those lists hold only the calls made today.
+        /// closed: the closed-today lists take a call whose exit date is today and IsClosed is set. Nothing sets
+        /// them, so those lists hold only the calls made today.
         /// </summary>
         public string ExitDateString { get; set; }
         public bool IsClosed { get; set; }

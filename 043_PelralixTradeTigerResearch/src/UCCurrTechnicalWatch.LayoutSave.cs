@@ -1,7 +1,7 @@
 namespace Pelralix.TradeTiger.Research.Controls
 {
     /// <summary>
-    /// What the main window's saved-layout save (MainWindow.30's SaveLayout1_Click) reads of the currency technical watch.
+    /// What the main window's saved-layout save (MainWindow.SaveLayout1_Click) reads of the currency technical watch.
     /// </summary>
     public partial class UCCurrTechnicalWatch
     {

@@ -9,7 +9,7 @@ using Pelralix.TradeTiger.Tools;
 namespace Pelralix.TradeTiger.Research.Controls
 {
     /// <summary>
-    /// What the research watch's constructor and its context menu's handlers call and no piece holds: the layout items,
+    /// What the research watch's constructor and its context menu's handlers call: the layout items,
     /// written as the strategy watch's (UCStrategyWatch.mnuSaveLayout_Click / mnuRemoveLayout_Click) do them for its main
     /// grid.
     /// </summary>

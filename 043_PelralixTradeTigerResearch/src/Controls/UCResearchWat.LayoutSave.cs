@@ -3,7 +3,7 @@ using System.IO;
 namespace Pelralix.TradeTiger.Research.Controls
 {
     /// <summary>
-    /// What the main window's saved-layout save (MainWindow.30's SaveLayout1_Click) reads of the research watch.
+    /// What the main window's saved-layout save (MainWindow.SaveLayout1_Click) reads of the research watch.
     /// </summary>
     public partial class UCResearchWat
     {

@@ -4,7 +4,7 @@ using System.Windows.Controls;
 namespace Pelralix.TradeTiger.Research.Controls
 {
     /// <summary>
-    /// What UCResearchWat.6 reads and no piece holds, written from its calls.
+    /// What the research watch's grid settings (SetResearchGridAppearanceSettings) read.
     /// </summary>
     public partial class UCResearchWat : UserControl
     {

@@ -7,8 +7,8 @@ using DevExpress.Xpf.Grid;
 namespace Pelralix.TradeTiger.Research.Controls
 {
     /// <summary>
-    /// What the research watch's tab change (tbcTabControl_SelectionChanged, wired by its constructor) calls and no piece
-    /// holds, in their plainest form from the watch's own built steps.
+    /// What the research watch's tab change (tbcTabControl_SelectionChanged, wired by its constructor) calls, in a plain
+    /// form from the watch's own steps.
     /// </summary>
     public partial class UCResearchWat
     {
@@ -142,33 +142,33 @@ namespace Pelralix.TradeTiger.Research.Controls
 
     /// <summary>
     /// The usage counts the research watch's order-item limit check (UCResearchWat.MaxOrderItemLimitReached) compares with
-    /// its caps. No file keeps these counts, so each count cannot be established and throws; the check's own catch then
+    /// its caps. Nothing keeps these counts, so each count cannot be established and throws; the check's own catch then
     /// reports the limit as reached, and the update stays refused.
     /// </summary>
     public static class USFunctions
     {
-        /// <summary>The MIS calls used over the given period: not kept by any file, so it cannot be counted.</summary>
+        /// <summary>The MIS calls used over the given period: not kept anywhere, so it cannot be counted.</summary>
         public static int GetMISCount(int period) { throw new NotSupportedException("GetMISCount"); }
 
-        /// <summary>The BTST calls used over the given period: not kept by any file, so it cannot be counted.</summary>
+        /// <summary>The BTST calls used over the given period: not kept anywhere, so it cannot be counted.</summary>
         public static int GetBTSTCount(int period) { throw new NotSupportedException("GetBTSTCount"); }
 
-        /// <summary>The delivery calls used over the given period: not kept by any file, so it cannot be counted.</summary>
+        /// <summary>The delivery calls used over the given period: not kept anywhere, so it cannot be counted.</summary>
         public static int GetDeliveryCount(int period) { throw new NotSupportedException("GetDeliveryCount"); }
 
-        /// <summary>The alpha calls used over the given period: not kept by any file, so it cannot be counted.</summary>
+        /// <summary>The alpha calls used over the given period: not kept anywhere, so it cannot be counted.</summary>
         public static int GetAlphaCount(int period) { throw new NotSupportedException("GetAlphaCount"); }
 
-        /// <summary>The options calls used over the given period: not kept by any file, so it cannot be counted.</summary>
+        /// <summary>The options calls used over the given period: not kept anywhere, so it cannot be counted.</summary>
         public static int GetOptionsCount(int period) { throw new NotSupportedException("GetOptionsCount"); }
 
-        /// <summary>The momentum calls used over the given period: not kept by any file, so it cannot be counted.</summary>
+        /// <summary>The momentum calls used over the given period: not kept anywhere, so it cannot be counted.</summary>
         public static int GetMomentumCount(int period) { throw new NotSupportedException("GetMomentumCount"); }
 
-        /// <summary>The positional calls used over the given period: not kept by any file, so it cannot be counted.</summary>
+        /// <summary>The positional calls used over the given period: not kept anywhere, so it cannot be counted.</summary>
         public static int GetPositionalCount(int period) { throw new NotSupportedException("GetPositionalCount"); }
 
-        /// <summary>The calls of the given condition or code used over the given period: not kept by any file, so it cannot be counted.</summary>
+        /// <summary>The calls of the given condition or code used over the given period: not kept anywhere, so it cannot be counted.</summary>
         public static int GetHCCount(string condition, int period) { throw new NotSupportedException("GetHCCount"); }
     }
 

@@ -17,11 +17,11 @@ namespace Pelralix.TradeTiger.Global
 
 namespace Pelralix.TradeTiger.Research.Controls
 {
-    /// <summary>Written from UCTodaysCallsStatement: the banner its new-call queue and thread are named after.</summary>
+    /// <summary>For UCTodaysCallsStatement: the banner its new-call queue and thread are named after.</summary>
     public enum BannerType { NEWCALL }
 
     /// <summary>
-    /// Written from UCTodaysCallsStatement's call link: opens a browser window that shows the
+    /// For UCTodaysCallsStatement's call link: opens a browser window that shows the
     /// research call's text under its call time.
     /// </summary>
     public class WSBrowser
