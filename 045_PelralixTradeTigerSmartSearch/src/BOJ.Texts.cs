@@ -1,7 +1,7 @@
 /// <summary>
-/// This part's name for the search texts of SearchTexts (BOJ.2.cs), in the global namespace its
+/// The smart search's name for the search texts of SearchTexts, in the global namespace its
 /// readers name: the panels read them by letter, the obfuscated names of SearchTexts' sixteen texts
-/// in their declaration order (A is Text1 … P is Text16). Only the letters read are written.
+/// in their declaration order (A is Text1 … P is Text16). Only the letters read are declared.
 /// </summary>
 internal static class BOJ
 {

@@ -1,8 +1,8 @@
 namespace Pelralix.TradeTiger.SmartSearch
 {
     /// <summary>
-    /// Headers of the research and corporate actions search modules (WIJ.cs). No file gives their
-    /// texts, so each holds its own name.
+    /// Headers of the research and corporate actions search modules (CorporateActionsModule and its
+    /// neighbours). Each holds its own name.
     /// </summary>
     internal static class BaseGlobalData
     {

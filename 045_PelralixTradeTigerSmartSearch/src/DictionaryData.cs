@@ -17,7 +17,7 @@ namespace Pelralix.TradeTiger.SmartSearch
 
     /// <summary>
     /// The search's keyword texts, looked up by word. The hunters compare them with typed words and command names
-    /// upper-cased, and no file gives other texts, so each keyword is its own name (as SS_Command's members are
+    /// upper-cased, so each keyword is its own name (as SS_Command's members are
     /// the words themselves).
     /// </summary>
     public static class DictionaryData
@@ -31,7 +31,7 @@ namespace Pelralix.TradeTiger.SmartSearch
         };
 
         /// <summary>
-        /// The search's exchange words and the exchange each names: SearchData.dicExchanges (which 054's SSOrder,
+        /// The search's exchange words and the exchange each names: SearchData.dicExchanges (which SSOrder,
         /// SSNetPosition and SSDPSR read at the same step), keyed upper-case as SSMarketWatch and
         /// SSPredefinedMarketWatch look the typed word up.
         /// </summary>

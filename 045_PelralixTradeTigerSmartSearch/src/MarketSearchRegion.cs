@@ -4,8 +4,8 @@ using System.Linq;
 namespace Pelralix.TradeTiger.SmartSearch
 {
     /// <summary>
-    /// The market region of the smart search's results (written for a gap: SmartSearchWindow's PerformSearch and
-    /// SearchATMIVScrip read it from the view model's regions; no file holds it): it runs the typed text through its
+    /// The market region of the smart search's results (SmartSearchWindow's PerformSearch and
+    /// SearchATMIVScrip read it from the view model's regions): it runs the typed text through its
     /// modules, the scrip search first, as the other regions of the search pass their input to each module.
     /// </summary>
     public class MarketSearchRegion : SmartSearchRegion

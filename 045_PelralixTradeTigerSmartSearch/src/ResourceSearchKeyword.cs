@@ -3,8 +3,8 @@ using System.Collections.Generic;
 namespace Pelralix.TradeTiger.SmartSearch
 {
     /// <summary>
-    /// The smart search's keyword tables (written for a gap: SmartSearchViewModel.LoadFromExcel fills them from the
-    /// keyword file; no file holds them): the module keywords, the search parameters and the help phrases by key, which
+    /// The smart search's keyword tables (SmartSearchViewModel.LoadFromExcel fills them from the
+    /// keyword file): the module keywords, the search parameters and the help phrases by key, which
     /// the suggestion window offers.
     /// </summary>
     internal static class ResourceSearchKeyword

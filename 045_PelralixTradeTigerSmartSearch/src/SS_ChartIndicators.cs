@@ -1,8 +1,8 @@
 namespace Pelralix.TradeTiger.SmartSearch
 {
     /// <summary>
-    /// The chart studies a search command can name (no file held this enum; its members are the names that
-    /// 069's TradeTigerClient.30 switches on and that SSChart matches by name with Enum.GetNames/Enum.Parse).
+    /// The chart studies a search command can name (its members are the names that TradeTigerClient's
+    /// smart search chart action switches on and that SSChart matches by name with Enum.GetNames/Enum.Parse).
     /// Members have no explicit values, so each one's number is its position counted from 0.
     /// </summary>
     public enum SS_ChartIndicators

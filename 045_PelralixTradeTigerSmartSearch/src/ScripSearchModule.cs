@@ -7,9 +7,9 @@ using Pelralix.TradeTiger.Tools;
 namespace Pelralix.TradeTiger.SmartSearch
 {
     /// <summary>
-    /// The scrip search of the smart search's market region (written for a gap: SmartSearchWindow's PerformSearch and
+    /// The scrip search of the smart search's market region (SmartSearchWindow's PerformSearch and
     /// SearchATMIVScrip read it as the region's first module, its RefreshSearch as the module of the NSE, BSE and F&amp;O
-    /// scrips; no file holds it). It lists the cash scrips of the scrip master that the typed text names, in the order of
+    /// scrips). It lists the cash scrips of the scrip master that the typed text names, in the order of
     /// the scrip master search (Global ScripSearch.GetScripList: symbol, company name, short name, alias ...), at most
     /// four unless more is asked for, as the other search modules of the search do.
     /// </summary>

@@ -9,8 +9,7 @@ using Pelralix.TradeTiger.Global;
 
 namespace Pelralix.TradeTiger.SmartSearch
 {
-    // SmartSearchRegion's IsVisible, moved unchanged out of SmartSearchRegion.cs: nothing calls, names or binds it (see
-    // build/Repeats.props).
+    // SmartSearchRegion's IsVisible: nothing calls, names or binds it.
     public abstract partial class SmartSearchRegion : INotifyPropertyChanged
     {
         public Visibility IsVisible

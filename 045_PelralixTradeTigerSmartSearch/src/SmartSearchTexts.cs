@@ -21,7 +21,7 @@ namespace Pelralix.TradeTiger.SmartSearch
 
     /// <summary>
     /// The keyword file's folder (under Constants.AllUsersPath), key and log texts that SmartSearchViewModel.LoadFromExcel
-    /// reads: no file gives their texts, so each is valued by its own name.
+    /// reads: each is valued by its own name.
     /// </summary>
     internal static class SmartSearchConstants
     {

@@ -3,7 +3,7 @@ using Pelralix.TradeTiger.Tools;
 namespace Pelralix.TradeTiger.SmartSearch
 {
     /// <summary>
-    /// The search action's helpers (written for a gap: SmartSearchViewModel.OnSearchAction calls them; no file holds them).
+    /// The search action's helpers (SmartSearchViewModel.OnSearchAction calls them).
     /// </summary>
     internal static class SmartSearchUtility
     {

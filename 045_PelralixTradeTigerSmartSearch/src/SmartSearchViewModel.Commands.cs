@@ -16,9 +16,9 @@ using System.Xml.Serialization;
 
 namespace Pelralix.TradeTiger.SmartSearch
 {
-    // The commands SmartSearchViewModel's constructor wires (the search action and the minimize of the popup), moved
-    // unchanged out of SmartSearchViewModel.3.cs (OnSearchAction, IsSmartModuleAction, OnSmartModuleAction, OnMinimize,
-    // SuggestionWindow_Closed) and .12 (OnLocationChangedCommand).
+    // The commands SmartSearchViewModel's constructor wires (the search action and the minimize of the popup):
+    // OnSearchAction, IsSmartModuleAction, OnSmartModuleAction, OnMinimize, SuggestionWindow_Closed and
+    // OnLocationChangedCommand.
     public partial class SmartSearchViewModel : INotifyPropertyChanged
     {
         /// <summary>

@@ -8,7 +8,7 @@ using Pelralix.TradeTiger.Global;
 
 namespace Pelralix.TradeTiger.SmartSearch
 {
-    // SmartSearchViewModel's LoadFromExcel, which its constructor starts, moved unchanged out of SmartSearchViewModel.9.cs.
+    // SmartSearchViewModel's LoadFromExcel, which its constructor starts.
     public partial class SmartSearchViewModel : INotifyPropertyChanged
     {
         /// <summary>

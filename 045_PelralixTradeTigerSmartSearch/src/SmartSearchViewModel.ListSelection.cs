@@ -16,8 +16,8 @@ using GalaSoft.MvvmLight.Command;
 
 namespace Pelralix.TradeTiger.SmartSearch
 {
-    // SmartSearchViewModel's members of another version of the search regions and modules, moved unchanged out of
-    // SmartSearchViewModel.cs: nothing calls, names, binds or wires them (see build/Repeats.props).
+    // SmartSearchViewModel's members of another version of the search regions and modules: nothing calls, names, binds
+    // or wires them.
     public partial class SmartSearchViewModel : INotifyPropertyChanged
     {
         /// <summary>

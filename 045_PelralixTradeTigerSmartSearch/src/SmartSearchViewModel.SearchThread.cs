@@ -12,8 +12,7 @@ using Pelralix.TradeTiger.Tools;
 namespace Pelralix.TradeTiger.SmartSearch
 {
     /// <summary>
-    /// The members SmartSearchViewModel's constructor and its search action (SmartSearchViewModel.Commands) call and no
-    /// file holds, written from those callers, their names and the view model's fields: the search thread, the commands
+    /// The members SmartSearchViewModel's constructor and its search action (OnSearchAction) call: the search thread, the commands
     /// of the result list, the selected result's watch item and order, the recent searches and the suggestion popup.
     /// </summary>
     public partial class SmartSearchViewModel
@@ -273,7 +272,7 @@ namespace Pelralix.TradeTiger.SmartSearch
         }
     }
 
-    /// <summary>A search the user acted on: its text and module (written for a gap: OnSearchAction reads it).</summary>
+    /// <summary>A search the user acted on: its text and module (OnSearchAction reads it).</summary>
     public class RecentSearchModel : ISearchResult
     {
         public string IndexText { get; set; }

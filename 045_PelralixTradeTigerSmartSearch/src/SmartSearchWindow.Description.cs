@@ -1,6 +1,6 @@
 namespace Pelralix.TradeTiger.SmartSearch
 {
-  // SmartSearchWindow's static GetDescription, moved unchanged out of SmartSearchWindow.xaml.cs: the research,
+  // SmartSearchWindow's static GetDescription: the research,
   // news, earnings, macro event and corporate action hunters read it and test their sender against this class.
   public partial class SmartSearchWindow : System.Windows.Window
   {

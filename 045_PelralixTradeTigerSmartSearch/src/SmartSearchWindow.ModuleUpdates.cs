@@ -22,8 +22,7 @@ using System.Windows.Threading;
 
 namespace Pelralix.TradeTiger.SmartSearch
 {
-  // SmartSearchWindow's members of another version of the search regions, moved unchanged out of SmartSearchWindow.xaml.cs: nothing
-  // calls, names or wires them (see build/Repeats.props).
+  // SmartSearchWindow's members of another version of the search regions: nothing calls, names or wires them.
   public partial class SmartSearchWindow : Window
   {
     private IModule GetActiveModule()

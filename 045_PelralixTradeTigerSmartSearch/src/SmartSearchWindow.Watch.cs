@@ -23,8 +23,8 @@ using System.Windows.Threading;
 namespace Pelralix.TradeTiger.SmartSearch
 {
   /// <summary>
-  /// The one smart search window, moved unchanged out of SmartSearchWindow.xaml.cs: the main window's scrip search
-  /// shortcuts (MainWindow.Keys2.cs) show and hide it.
+  /// The one smart search window: the main window's scrip search shortcuts (MainWindow.OpenScripComboLbxList,
+  /// CloseScripComboLbxList) show and hide it.
   /// </summary>
   public partial class SmartSearchWindow : Window
   {

@@ -7,7 +7,7 @@ namespace Pelralix.TradeTiger.SmartSearch
     /// </summary>
     internal static class StringConstant
     {
-        /// <summary>The instrument of an option chain on an index (054's SSOptionChain sets "OPTIDX").</summary>
+        /// <summary>The instrument of an option chain on an index (SSOptionChain sets "OPTIDX").</summary>
         public const string OPTION_CHAIN_INDICES = Constants.Instrument.OPTIDX;
 
         /// <summary>Stands between a class name and the method named in a log line.</summary>

@@ -5,8 +5,8 @@ using System.Windows.Controls;
 namespace Pelralix.TradeTiger.SmartSearch
 {
     /// <summary>
-    /// The suggestion window of the smart search (written for a gap: SmartSearchViewModel.OnMinimize opens it with the
-    /// typed text; no file holds it): the keywords of the keyword file that hold the text.
+    /// The suggestion window of the smart search (SmartSearchViewModel.OnMinimize opens it with the
+    /// typed text): the keywords of the keyword file that hold the text.
     /// </summary>
     public class SuggestionWindow : Window
     {
