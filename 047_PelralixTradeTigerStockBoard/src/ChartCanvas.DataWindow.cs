@@ -7,7 +7,7 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger.StockBoard
 {
     /// <summary>
-    /// The canvas members that its container (ChartContainer) calls and no file holds, written from those calls: the
+    /// The canvas members that its container (ChartContainer) calls: the
     /// data window the container hands over (Difference, NoOfPoints, GraphValues), the redraw, the time hint under the
     /// pointer (ChartTime) and the index view of an index chart (BuildGraph).
     /// </summary>

@@ -5,7 +5,7 @@ using TradeRequestTranCode = Pelralix.TradeTiger.Global.Constants.TradeRequestTr
 namespace Pelralix.TradeTiger.StockBoard
 {
     /// <summary>
-    /// The container members its canvas (ChartCanvas) reads and no file holds, written from those reads: the hovered
+    /// The container members its canvas (ChartCanvas) reads: the hovered
     /// technical view shared by the charts (IsCrossHair, MousePoint, TechView, CurrentIndRec), the page the chart
     /// draws for, the selected term, the scrip and the zoomed control.
     /// </summary>

@@ -6,7 +6,7 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger.StockBoard
 {
     /// <summary>
-    /// The stock board list's helpers (UCStockTabContent's Common, another version's), written from its calls: its rows'
+    /// The stock board list's helpers (UCStockTabContent's Common, another version's): its rows'
     /// orders, details, charts and feed go through the program's order event, the data holder and the market watch events.
     /// </summary>
     internal static class Common
@@ -103,7 +103,7 @@ namespace Pelralix.TradeTiger.StockBoard
         }
     }
 
-    /// <summary>The stock board list's messages (another version's SendMessage), written from its use.</summary>
+    /// <summary>The stock board list's messages (another version's SendMessage).</summary>
     internal static class SendMessage
     {
         /// <summary>A double-clicked row whose scrip the stock board does not hold.</summary>

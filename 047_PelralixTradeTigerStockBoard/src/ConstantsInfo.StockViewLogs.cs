@@ -1,8 +1,8 @@
 namespace Pelralix.TradeTiger.StockBoard
 {
     /// <summary>
-    /// The log lines StockViewCoreData.12 writes (GeneralEvents OnLog/OnLogException). No file gives their
-    /// texts, so each holds its own name, as Constants' keys do.
+    /// The log lines the data holder's feed steps (StockViewCoreData.AddStockViewData, RemoveCoreScrips and others)
+    /// write (GeneralEvents OnLog/OnLogException). Each holds its own name, as Constants' keys do.
     /// </summary>
     public static partial class ConstantsInfo
     {

@@ -4,8 +4,7 @@ namespace Pelralix.TradeTiger.StockBoard
     using System.Data;
 
     /// <summary>
-    /// The table and column makers the data holder's table builders (StockViewCoreData.Tables) call (written from
-    /// them: a named table, a typed column, with its expression when one is given).
+    /// The table and column makers the data holder's table builders call (a named table, a typed column, with its expression when one is given).
     /// </summary>
     internal static class DataTableAdapter
     {

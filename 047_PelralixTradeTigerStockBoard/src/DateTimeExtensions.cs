@@ -5,7 +5,7 @@ namespace Pelralix.TradeTiger.StockBoard
 {
     /// <summary>
     /// The date texts the stock board puts into file names: the position screen's export file (UCPosition)
-    /// and StockViewCoreData.6's per-client, per-day cache files.
+    /// and the data holder's per-client, per-day cache files (StockViewCoreData.DeserializeStockViewData).
     /// </summary>
     internal static class DateTimeExtensions
     {

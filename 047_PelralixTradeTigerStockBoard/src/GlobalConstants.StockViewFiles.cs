@@ -1,10 +1,10 @@
 namespace Pelralix.TradeTiger.StockBoard
 {
     /// <summary>
-    /// The names StockViewCoreData.6 reads its cached stock board data under (files in
+    /// The names StockViewCoreData.DeserializeStockViewData reads its cached stock board data under (files in
     /// FoldersPath.StockViewsUserDefinedFolderPath, and the per-client files it dates), the financial table's
-    /// name and the title line of the scrip list. No file gives them, so each name holds itself; the file
-    /// extension and the date stamp take their plainest working form (".bin", as the program's other cache
+    /// name and the title line of the scrip list. Each name holds itself; the file
+    /// extension and the date stamp take a plain working form (".bin", as the program's other cache
     /// files; "ddMMyyyy", a day's stamp that a file name can hold).
     /// </summary>
     public static partial class GlobalConstants

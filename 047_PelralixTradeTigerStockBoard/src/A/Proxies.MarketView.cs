@@ -3,7 +3,7 @@ using Pelralix.TradeTiger.StockBoard;
 
 namespace A
 {
-    // The proxies MarketViewVM reads, moved unchanged out of A/Proxies.cs (which stays out on GRN and HRN).
+    // The proxies MarketViewVM reads.
     // The call each proxy of the stock board stands for, read off its callers.
     internal static class IFN { internal static StockViewCoreData A() { return StockViewCoreData.Reference; } }
     internal static class ERN { internal static IEnumerable<MarketView> A(StockViewCoreData data) { return data.GetMarketView(); } }
