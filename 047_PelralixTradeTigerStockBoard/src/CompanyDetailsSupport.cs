@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using System.Data;
 using Pelralix.TradeTiger.Global;
 
-// The names the company details screen (UCCompanyDetails) and the data holder's financial view read and no file
-// holds, written from their calls; each hands on to the data holder's own members.
+// The names the company details screen (UCCompanyDetails) and the data holder's financial view read; each hands on
+// to the data holder's own members.
 namespace Pelralix.TradeTiger.StockBoard
 {
     /// <summary>The scrip names and details of the company details' search box.</summary>

@@ -9,7 +9,7 @@ using Pelralix.TradeTiger.Global;
 using GraphDataType = Pelralix.TradeTiger.Global.Constants.GraphDataType;
 using Status = Pelralix.TradeTiger.Global.Constants.Status;
 
-// The names the stock board's charts (ChartContainer, ChartCanvas) read and no file holds, written from their calls.
+// The names the stock board's charts (ChartContainer, ChartCanvas) read.
 namespace Pelralix.TradeTiger.StockBoard
 {
     /// <summary>The page a chart canvas draws for: an index's levels, a company's fundamental markers, its technical markers.</summary>

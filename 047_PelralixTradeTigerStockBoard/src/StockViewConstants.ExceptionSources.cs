@@ -1,9 +1,9 @@
 namespace Pelralix.TradeTiger.StockBoard
 {
     /// <summary>
-    /// The other names StockViewCoreData.6 reports its exceptions under, and the log line it writes once its
-    /// cached data is read back (StockViewCoreDataDeserialized). No file gives their texts, so each holds its
-    /// own name, as the names in StockViewConstants.cs do.
+    /// The other names StockViewCoreData's cache steps (DeserializeStockViewData and its neighbours) report their
+    /// exceptions under, and the log line written once the cached data is read back (StockViewCoreDataDeserialized).
+    /// Each holds its own name, as StockViewConstants' other names do.
     /// </summary>
     public static partial class StockViewConstants
     {

@@ -2,7 +2,7 @@ namespace Pelralix.TradeTiger.StockBoard
 {
     /// <summary>
     /// The names StockViewCoreData reports its exceptions under (GeneralEvents.RaiseExceptionEvent's first
-    /// argument). No file gives their texts, so each holds its own name.
+    /// argument). Each holds its own name.
     /// </summary>
     public static partial class StockViewConstants
     {

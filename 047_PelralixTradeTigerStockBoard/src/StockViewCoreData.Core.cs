@@ -9,13 +9,11 @@ namespace Pelralix.TradeTiger.StockBoard
     using System.Threading;
     using System.Windows.Threading;
 
-    // Members of the data holder that its constructor, the company details view and the client reach, moved unchanged
-    // out of the pieces that stay out: the stock board list's subscription event OnSendSubscriptionRequest and
-    // AddKeyToDictionary from .2; Dispose, Dispose(bool), Cleanup and
-    // RaiseRefreshRequest from .12; the reader of the scrips' details, AddStockViewScripDetailsData, and the stock
-    // board's rows from the stock view's scrips, UpdateStockViewDashBoards with the news captions it refreshes
-    // (UpdateNews: a news item's ScripName, NewsTypeId, NewsDateTime and HeadLines are what stood as its Symbol,
-    // NewsType, ExchangeTime/PublishDateTime and News), from StockView.Core.cs; the board's rows, GetStockViews, from .5.
+    // Members of the data holder that its constructor, the company details view and the client reach: the stock board
+    // list's subscription event OnSendSubscriptionRequest and AddKeyToDictionary; Dispose, Dispose(bool), Cleanup and
+    // RaiseRefreshRequest; the reader of the scrips' details, AddStockViewScripDetailsData, and the stock board's rows
+    // from the stock view's scrips, UpdateStockViewDashBoards with the news captions it refreshes (UpdateNews reads a
+    // news item's ScripName, NewsTypeId, NewsDateTime and HeadLines); the board's rows, GetStockViews.
     public partial class StockViewCoreData
     {
         #region Events.....

@@ -17,7 +17,7 @@ using System.Windows.Controls;
 namespace Pelralix.TradeTiger.StockBoard
 {
     /// <summary>
-    /// The stock board's save for a saved layout (MainWindow.30's SaveLayout1_Click writes it beside the layout).
+    /// The stock board's save for a saved layout (MainWindow.SaveLayout1_Click writes it beside the layout).
     /// </summary>
     public partial class StockViewCoreData
     {

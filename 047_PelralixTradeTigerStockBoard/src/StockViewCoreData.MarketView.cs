@@ -5,10 +5,9 @@ namespace Pelralix.TradeTiger.StockBoard
     using System.Linq;
     using Pelralix.TradeTiger.Global;
 
-    // The market view tab's data: moved unchanged out of the still-out pieces so that MarketViewVM (and with it
-    // UCMarketView) builds: the fields _stockRecoTypeList, _marketViews, _scripdetails, CurrentCompanyTab and the
-    // event OnRefreshCompanyData from StockViewCoreData.cs, GetStockRecoTypes from .2, GetMarketView and GetCMP from
-    // .6, GetScripDetails from .8. GetCMP reads the scrip detail through GetScripDetails (the same look-up by scrip
+    // The market view tab's data that MarketViewVM (and with it UCMarketView) reads: the fields _stockRecoTypeList,
+    // _marketViews, _scripdetails, CurrentCompanyTab and the event OnRefreshCompanyData, GetStockRecoTypes,
+    // GetMarketView, GetCMP and GetScripDetails. GetCMP reads the scrip detail through GetScripDetails (the same look-up by scrip
     // code) and its last close as DayClose; GetMarketView writes the upside into MarketView.PotentialUpDown.
     public partial class StockViewCoreData
     {

@@ -9,15 +9,14 @@ namespace Pelralix.TradeTiger.StockBoard
 
     /// <summary>
     /// The members of the data holder that its constructor, its Cleanup, the company details screen, its tabs and
-    /// charts read and no file holds, written from them (some stand there under other names: Shell, Terminal and the
-    /// charts' MainWindow are this data holder).
+    /// charts read (some name it otherwise: Shell, Terminal and the charts' MainWindow are this data holder).
     /// </summary>
     public partial class StockViewCoreData
     {
         /// <summary>The count of core master messages taken since the last full set (AddStockViewCoreData counts to seven).</summary>
         private int fn;
 
-        /// <summary>The financial view table, read and rebuilt by the financial view pieces; Cleanup empties it.</summary>
+        /// <summary>The financial view table, read and rebuilt by the financial view steps (BuildFinancialView, GetFinancialView); Cleanup empties it.</summary>
         private DataTable ff = new DataTable();
 
         /// <summary>The net position table (CreateNetPositionDataTable).</summary>

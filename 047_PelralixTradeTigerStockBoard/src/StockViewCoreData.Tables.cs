@@ -4,8 +4,8 @@ namespace Pelralix.TradeTiger.StockBoard
     using System;
     using System.Data;
 
-    // The table builders of the data holder's position, market limit and holding tables, moved unchanged out of .10,
-    // which stays out: the constructor's InitializeTables runs them.
+    // The table builders of the data holder's position, market limit and holding tables: the constructor's
+    // InitializeTables runs them.
     public partial class StockViewCoreData
     {
         /// <summary>

@@ -12,12 +12,12 @@ namespace Pelralix.TradeTiger.StockBoard
     using static Pelralix.TradeTiger.Global.Constants;
     using GCN = global::A.GCN;
 
-    // What the company details screen, its tabs and charts read of the data holder, moved unchanged out of the pieces
-    // that stay out: GetViewIdFromViewName, GetViewFromViewId and GetViews from .2; CheckScripName, GetScripName,
-    // GetScripNameFromScripCode, SetCmbScripName and GetIndexView from .6; RaiseOnServerRequest, GetHeaders,
-    // BuildFinancialView and GetFinancialView from .7; RaiseDetailScrip, GetScripDetailsFromScipName, PlaceOrder and
-    // LoadFromLayout (whose RaiseSendPropertyChanged is SelectedFeedToView) from .8; GetFundamentalViewData and GetTechnicalViewData from .3; GetFundamentalView from .12; the position
-    // export (ConvertToDataTable, GetColumnsToExport, ExportToExcel) from .11.
+    // What the company details screen, its tabs and charts read of the data holder: GetViewIdFromViewName,
+    // GetViewFromViewId and GetViews; CheckScripName, GetScripName, GetScripNameFromScripCode, SetCmbScripName and
+    // GetIndexView; RaiseOnServerRequest, GetHeaders, BuildFinancialView and GetFinancialView; RaiseDetailScrip,
+    // GetScripDetailsFromScipName, PlaceOrder and LoadFromLayout (whose RaiseSendPropertyChanged is SelectedFeedToView);
+    // GetFundamentalViewData, GetTechnicalViewData and GetFundamentalView; the position export (ConvertToDataTable,
+    // GetColumnsToExport, ExportToExcel).
     public partial class StockViewCoreData
     {
         public int GetViewIdFromViewName(string name)

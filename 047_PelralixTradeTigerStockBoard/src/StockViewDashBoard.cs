@@ -441,7 +441,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
         }
 
-        // Written for the stock board's reader (UpdateStockViewDashBoards, UpdateNews) and list (UCStockTabContent).
+        // For the stock board's reader (UpdateStockViewDashBoards, UpdateNews) and list (UCStockTabContent).
         /// <summary>Where the row came from (Sources).</summary>
         public string Source { get; set; }
         /// <summary>The scrip's ticker, which the list shows and the news items are matched on.</summary>

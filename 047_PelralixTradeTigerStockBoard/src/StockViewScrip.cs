@@ -20,7 +20,7 @@ namespace Pelralix.TradeTiger.StockBoard
         public int UpdateVersion { get; set; }
         public bool IsActive { get; set; }
 
-        // Written for the stock board's reader (StockViewCoreData.UpdateStockViewDashBoards): a scrip of the board as
+        // For the stock board's reader (StockViewCoreData.UpdateStockViewDashBoards): a scrip of the board as
         // the server lists it, its exchange time above 0 keeping it on the board.
         public int ScripCode { get; set; }
         public string TickerSymbol { get; set; }

@@ -3,7 +3,7 @@ using System.Windows.Controls;
 namespace Pelralix.TradeTiger.StockBoard
 {
     /// <summary>
-    /// The stock board dashboard the client opens in a tool window (written for a gap: no file held it; members as its callers use them):
+    /// The stock board dashboard the client opens in a tool window (members as its callers use them):
     /// it shows the board's list (UCStockTabContent) and hands the list's bulk orders to the client.
     /// </summary>
     public partial class UCStockBoard : UserControl

@@ -2,7 +2,7 @@ using System.Windows.Controls;
 
 namespace Pelralix.TradeTiger.StockBoard
 {
-    /// <summary>What the stock board's list reads and no file holds, written from its calls.</summary>
+    /// <summary>What the stock board's list reads.</summary>
     public partial class UCStockTabContent
     {
         /// <summary>
