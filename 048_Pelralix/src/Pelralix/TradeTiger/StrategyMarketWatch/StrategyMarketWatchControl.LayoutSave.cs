@@ -7,7 +7,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 namespace Pelralix.TradeTiger.StrategyMarketWatch
 {
     /// <summary>
-    /// What the main window's saved-layout save (MainWindow.30's SaveLayout1_Click) reads of a strategy watch.
+    /// What the main window's saved-layout save (MainWindow.SaveLayout1_Click) reads of a strategy watch.
     /// </summary>
     public partial class StrategyMarketWatchControl
     {
