@@ -5,7 +5,7 @@ using Pelralix.TradeTiger.StrategyRepository;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// The strategy repository as the ATC updates panel reads it (held by no file): the user's products,
+    /// The strategy repository as the ATC updates panel reads it: the user's products,
     /// their titles and their calls, handed on to StrategyMasterDatas.
     /// </summary>
     public class StrategyRepositoryPlugIn
