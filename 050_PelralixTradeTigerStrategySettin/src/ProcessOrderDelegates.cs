@@ -3,7 +3,7 @@ using System;
 namespace Pelralix.TradeTiger.StrategySetting
 {
     /// <summary>
-    /// The order processor's delegates, moved unchanged out of the left-out ProcessOrder.10.
+    /// The order processor's delegates.
     /// </summary>
     public partial class ProcessOrder
     {

@@ -99,7 +99,7 @@ namespace Pelralix.TradeTiger.StrategySetting
 
         /// <summary>
         /// A paired strategy of order type 1 whose legs' depth changed (ProcessTick2Leg): its entries are priced at the
-        /// depth (PricePair). The type's order rule stands in no file of this version.
+        /// depth (PricePair). This version has no order rule of its own for the type.
         /// </summary>
         private void ProcessBBT(long stgyId)
         {
