@@ -6,7 +6,7 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger.Ticker
 {
     /// <summary>
-    /// Brings back the main window's report views that the report tool's titles name (069 MainWindow.OnReportTitle)
+    /// Brings back the main window's report views that the report tool's titles name (MainWindow.OnReportTitle)
     /// and the touch line after the API settings are hidden; each hands on to the main window's own opener.
     /// </summary>
     public static class Restoration
