@@ -4,8 +4,8 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger.Tools
 {
     /// <summary>
-    /// The trading-time reads of the client's scrip master check (TradeTigerClient.IsScripMasterDownloaded), which no file
-    /// holds, written from their calls: a segment the user did not select is excused only while the market is Off.
+    /// The trading-time reads of the client's scrip master check (TradeTigerClient.IsScripMasterDownloaded):
+    /// a segment the user did not select is excused only while the market is Off.
     /// </summary>
     internal static partial class CommonMethods
     {

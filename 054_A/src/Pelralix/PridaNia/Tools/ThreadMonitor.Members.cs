@@ -3,7 +3,7 @@ using System.Collections;
 namespace Pelralix.TradeTiger.Tools
 {
     /// <summary>
-    /// The thread monitor's texts and keys, which no file holds. The exchange keys are the two-character
+    /// The thread monitor's texts and keys. The exchange keys are the two-character
     /// prefixes of its subscription keys, valued by the exchange codes MarketData.FetchScrip takes (NC, BC,
     /// NF, BF, NR, MX, NX); the intervals are milliseconds (DEFAULT_INTERVAL the monitor's own starting
     /// intervalTime); the rest are valued by their names.
@@ -50,7 +50,7 @@ namespace Pelralix.TradeTiger.Tools
         public const string TOTAL_REQUESTS = "TOTAL_REQUESTS";
     }
 
-    /// <summary>The thread monitor's helpers, which no file holds.</summary>
+    /// <summary>The thread monitor's helpers.</summary>
     internal static partial class CommonMethods
     {
         /// <summary>Empties a list the monitor shows before it is filled again.</summary>

@@ -1,8 +1,8 @@
 namespace Pelralix.TradeTiger.CustomMessageBox
 {
     /// <summary>
-    /// The texts 047's position screen (UCPosition) shows in its message boxes; no file gives their
-    /// text, so each holds its own name, as Constants' keys do.
+    /// The texts the stock board's position screen (UCPosition) shows in its message boxes; each holds
+    /// its own name, as Constants' keys do.
     /// </summary>
     public static partial class Message
     {

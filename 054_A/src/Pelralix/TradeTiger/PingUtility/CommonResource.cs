@@ -30,8 +30,8 @@ namespace Pelralix.TradeTiger.PingUtility
     /// <summary>
     /// The value of each CommonID. Where the callers make it plain it is that value: the property
     /// names ProxyData notifies (UserName also for PROXY_UNAME_LABE_MSG, which ProxyData notifies)
-    /// and a pattern of digits only for REGEX_ALL_NUMBERS. No file gives the other texts, the
-    /// messages and the proxy file's name: each is its own id.
+    /// and a pattern of digits only for REGEX_ALL_NUMBERS. The other texts, the messages and the
+    /// proxy file's name, are each its own id.
     /// </summary>
     public static class CommonResource
     {

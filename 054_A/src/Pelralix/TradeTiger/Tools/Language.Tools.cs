@@ -10,7 +10,7 @@ namespace Pelralix.TradeTiger.Tools.Language
 
     /// <summary>
     /// Import's texts: its labels and messages, the exchange names and aliases, series and expiry markers and
-    /// instrument words it matches the rows of a scrip file against. No file gives their text, so each holds
+    /// instrument words it matches the rows of a scrip file against. Each holds
     /// its own name (as Constants' keys do); the file extension and the open dialog's filter hold the plain
     /// values their names and the dialog ask for.
     /// </summary>

@@ -18,7 +18,7 @@ namespace Pelralix.TradeTiger.Tools
         AddToPosition = 7,
         Cancel = 8,
         Modify = 9,
-        // The actions the smart search's OnSmartModuleAction (045 SmartSearchViewModel.Commands) also takes.
+        // The actions the smart search's OnSmartModuleAction (SmartSearchViewModel.OnSmartModuleAction) also takes.
         SellFromDPSR,
         OpenPopup,
         ClosePopup,

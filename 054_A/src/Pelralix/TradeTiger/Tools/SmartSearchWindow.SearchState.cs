@@ -4,8 +4,7 @@ namespace Pelralix.TradeTiger.Tools
 
     public partial class SmartSearchWindow
     {
-        // The search words and the modules found, which the search handlers read (moved unchanged from
-        // SmartSearchWindow.xaml.cs, still left out).
+        // The search words and the modules found, which the search handlers read.
         public List<SearchWord> lstSearchWords = new List<SearchWord>();
 
         public Dictionary<SSConstants.SS_Modules, object> ModuleList = new Dictionary<SSConstants.SS_Modules, object>();

@@ -2,7 +2,7 @@ namespace Pelralix.TradeTiger.Tools
 {
     /// <summary>
     /// The texts and keys the tell-a-friend screen and the scanner window's run read. EmailID is the key UserInfo keeps the
-    /// e-mail address under; no file gives the other texts, so each is its own name (the
+    /// e-mail address under; each other text is its own name (the
     /// instructions token must not be empty: the screen replaces it in its label), but TitleSeperator, which joins a
     /// scan's set and name in the scanner's scan list and splits them again (ScannerConditionDetWnd.mnuScanRep_Click).
     /// </summary>

@@ -7,8 +7,7 @@ using Xceed.Zip;
 namespace Pelralix.TradeTiger.Tools
 {
     /// <summary>
-    /// The feedback screen's log line prefix for a failed screenshot load; no file gives its text, so it
-    /// holds its own name.
+    /// The feedback screen's log line prefix for a failed screenshot load; it holds its own name.
     /// </summary>
     public static class FeelItSayItLayout
     {
@@ -16,8 +15,7 @@ namespace Pelralix.TradeTiger.Tools
     }
 
     /// <summary>
-    /// The feedback screen's message when the mail service does not answer; no file gives its text, so
-    /// it holds its own name.
+    /// The feedback screen's message when the mail service does not answer; it holds its own name.
     /// </summary>
     public static class ResLogWindow
     {

@@ -2,7 +2,7 @@ namespace Pelralix.TradeTiger.Tools.SmartSearchInterface
 {
     /// <summary>
     /// Kinds of search data; SmartSearchViewModel compares a scrip's type and exchange code with the
-    /// character of a member. No file gives the characters: each member holds the first letter of
+    /// character of a member: each member holds the first letter of
     /// its own name.
     /// </summary>
     public enum SSDataTypes
