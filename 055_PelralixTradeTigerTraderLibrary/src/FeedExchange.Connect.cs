@@ -7,7 +7,7 @@ namespace Pelralix.TradeTiger.TraderLibrary
 {
     /// <summary>
     /// The set-up and first load of a feed exchange that the client's FeedServerExchanges calls before and after it
-    /// attaches its handlers (written from those calls and from Init in FeedExchange.5), and its scrip master request.
+    /// attaches its handlers (as those calls and FeedExchange.Init use them), and its scrip master request.
     /// </summary>
     public abstract partial class FeedExchange
     {

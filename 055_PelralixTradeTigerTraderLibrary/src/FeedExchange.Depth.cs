@@ -9,8 +9,8 @@ namespace Pelralix.TradeTiger.TraderLibrary
     {
         /// <summary>
         /// A market depth record of the feed link (FeedDataProcessor.IntegrateData: code MarketDepth, 7210, in field 7),
-        /// read as Runner's depth case reads one (its lines moved out of FeedExchange.8, mended to the text record that the
-        /// feed's NC7210 reads, to Depth's levels and to the exchange's depth holder AddedMarketDepth): the scrip's depth,
+        /// read as Runner's depth case reads one, over the text record that the feed's NC7210 reads, Depth's levels and
+        /// the exchange's depth holder AddedMarketDepth: the scrip's depth,
         /// one a scrip, takes the five buy and five sell levels (price, quantity, orders), its scrip and the exchange's
         /// code, and is handed to the exchange's depth listeners (OnMarketDepth). A record that NC7210 cannot read is
         /// reported as a warning.

@@ -7,7 +7,7 @@ using Pelralix.TradeTiger.Chart;
 namespace Pelralix.TradeTiger.TraderLibrary
 {
     /// <summary>
-    /// The raisers of the exchange's events (moved here from FeedExchange.5, whose start-up is another version's).
+    /// The raisers of the exchange's events.
     /// </summary>
     public abstract partial class FeedExchange
     {
@@ -321,7 +321,7 @@ namespace Pelralix.TradeTiger.TraderLibrary
         }
         #endregion
 
-        #region Feed events (moved from FeedExchange.4; 069 FeedServerExchanges subscribes to them)
+        #region Feed events (FeedServerExchanges subscribes to them)
         public event OnIgniteWndwOpenHandler? OnIgniteWndwOpen;
         public event OnAllDFTServerResponseCompletedHandler? OnAllDFTServerResponseCompleted;
         public event OnMCDEXPredefinedScripsHandler? OnMCDEXPredefinedScrips;

@@ -8,8 +8,8 @@ namespace Pelralix.TradeTiger.TraderLibrary
     {
         /// <summary>
         /// An index tick of the feed link (FeedDataProcessor.IntegrateData: code MarketIndex, 7207, in field 7), read as
-        /// Runner's index case reads an NSE or BSE index (its lines moved out of FeedExchange.8, mended to the text record
-        /// that the feed's NC7207 reads and to MarketIndex's names): the index is filed under its code in
+        /// Runner's index case reads an NSE or BSE index, over the text record that the feed's NC7207 reads and
+        /// MarketIndex's names: the index is filed under its code in
         /// MarketData.IndexValues, the latest tick winning. A message that NC7207 cannot read is reported as a warning.
         /// </summary>
         public void UpdateMarketIndex(string requestMessage)

@@ -7,9 +7,9 @@ namespace Pelralix.TradeTiger.TraderLibrary
     {
         /// <summary>
         /// A mutual fund tick of the feed link (FeedDataProcessor.IntegrateData: the MF exchange's market feed code, 7208,
-        /// in field 7), read as Runner's NC7208/New7208 case reads the NSMFT exchange's ticks (its lines moved out of
-        /// FeedExchange.8, mended to the text record of the feed link, to `new` in place of the factory no file holds, to the
-        /// exchange's MF tick holder AddedMFMarketWatch and to the raiser of OnMFMarketWatch): a tick that MFTicker takes is
+        /// in field 7), read as Runner's NC7208/New7208 case reads the NSMFT exchange's ticks, over the text record of the
+        /// feed link, a tick made with `new`, the exchange's MF tick holder AddedMFMarketWatch and the raiser of
+        /// OnMFMarketWatch: a tick that MFTicker takes is
         /// filed under its key and handed to the MF watch's listeners (OnMFMarketWatch). A record that cannot be read is
         /// reported as a warning.
         /// </summary>

@@ -6,8 +6,8 @@ namespace Pelralix.TradeTiger.TraderLibrary
 {
     /// <summary>
     /// The map of the exchange's scrips to the market watches that show them (ScripInMarketWatch): AddRemoveMarketWatchList
-    /// moved unchanged out of FeedExchange.15.cs, and AddRemoveScrip, which the client's market watch add and removal
-    /// (FeedServerExchanges.20, the main window's market watch handlers) call, written from those calls.
+    /// and AddRemoveScrip, which the client's market watch add and removal (FeedServerExchanges, the main window's
+    /// market watch handlers) call.
     /// </summary>
     public abstract partial class FeedExchange
     {

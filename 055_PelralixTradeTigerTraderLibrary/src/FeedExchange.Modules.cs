@@ -5,8 +5,8 @@ using System.Collections.Generic;
 namespace Pelralix.TradeTiger.TraderLibrary
 {
     /// <summary>
-    /// The lists of the windows (portfolio greeks watches, advance option chains) that take a scrip's ticks, moved
-    /// unchanged out of FeedExchange.15 (left out): the feed server's add and remove of a window's scrips keep them.
+    /// The lists of the windows (portfolio greeks watches, advance option chains) that take a scrip's ticks: the
+    /// feed server's add and remove of a window's scrips keep them.
     /// </summary>
     public abstract partial class FeedExchange
     {

@@ -11,8 +11,8 @@ namespace Pelralix.TradeTiger.TraderLibrary
 
         /// <summary>
         /// A relative strength answer of the feed link (FeedDataProcessor.IntegrateData: code RelativeStrength, 3042, in
-        /// field 7), read by the lines of processFeedQueueHandler's relative strength case (FEED_RSI_DATA_UPDATE), moved
-        /// out of FeedExchange.13 with no line changed but their indent: the feed's RSI record reads the message text, and
+        /// field 7), read as processFeedQueueHandler's relative strength case (FEED_RSI_DATA_UPDATE) reads
+        /// it: the feed's RSI record reads the message text, and
         /// once the answer's rows are all in, each row (exchange, token, close, relative strength; for a request kind
         /// outside 1 to 3 its Bollinger bands too) goes to the relative strength listeners as an RSIDataSelective.
         /// </summary>

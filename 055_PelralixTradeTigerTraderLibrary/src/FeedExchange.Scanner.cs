@@ -4,10 +4,10 @@ using Pelralix.TradeTiger.Global;
 
 namespace Pelralix.TradeTiger.TraderLibrary
 {
-    // The feed's scanner result reply (RequestTranCode.SCANNERRESULTRESPONSE), moved unchanged out of the feed's message
-    // loop (FeedExchange.14's StartCallBackEvents, kind d), which now calls it: the feed link's messages reach it through
+    // The feed's scanner result reply (RequestTranCode.SCANNERRESULTRESPONSE), which another version's message loop
+    // (StartCallBackEvents) also calls: the feed link's messages reach it through
     // FeedServerExchanges.IntegrateScannerReply. Its raiser (IgniterScannerResultResponse, OnIgniteScannerRunResponse)
-    // and the chunk accumulator it reads are written beside it; its log lines go to the general events (GeneralEvents.Reference.OnError).
+    // and the chunk accumulator it reads are declared beside it; its log lines go to the general events (GeneralEvents.Reference.OnError).
     public abstract partial class FeedExchange
     {
         /// <summary>
