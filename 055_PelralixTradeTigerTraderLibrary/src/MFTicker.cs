@@ -3,8 +3,7 @@ namespace Pelralix.TradeTiger.TraderLibrary
     using Pelralix.TradeTiger.DataModel;
 
     /// <summary>
-    /// What the feed exchange's MF tick reader (FeedExchange.ReadMFTick) asks of a scheme's tick before it files it,
-    /// written from its calls.
+    /// What the feed exchange's MF tick reader (FeedExchange.ReadMFTick) asks of a scheme's tick before it files it.
     /// </summary>
     public static class MFTicker
     {

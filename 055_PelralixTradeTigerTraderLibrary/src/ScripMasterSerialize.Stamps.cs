@@ -2,8 +2,7 @@ namespace Pelralix.TradeTiger.TraderLibrary
 {
     /// <summary>
     /// The stamps the feed exchanges write into their saved scrip masters and compare on loading, to tell a
-    /// cache of their own from a stale or foreign one (written for a gap: no piece held them; each is read by
-    /// the exchange that writes it).
+    /// cache of their own from a stale or foreign one (each is read by the exchange that writes it).
     /// </summary>
     public partial class ScripMasterSerialize
     {
