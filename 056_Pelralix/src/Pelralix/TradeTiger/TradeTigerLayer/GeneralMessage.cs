@@ -19,7 +19,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
         #region Accessors
 
-        /// <summary>The kind and addressee of a notice (056 TTAPIBulkOrder's cancel notice); not in StructToByte.</summary>
+        /// <summary>The kind and addressee of a notice (TTAPIBulkOrder's cancel notice); not in StructToByte.</summary>
         public string MessageType { get; set; }
         public string MessageToType { get; set; }
 

@@ -6,7 +6,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 {
     public partial class TTServer
     {
-        // The class's fields, moved unchanged from TTServer.cs (still left out).
+        // The class's fields.
         bool BolBruteForceCheck;
         int VarXmlServerPort;
         Dictionary<string, List<string>> prepaidClients = new Dictionary<string, List<string>>();
@@ -48,8 +48,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
         private static SendFeedRequest feedRequestSender;
 
-        // Fields the pieces read under their obfuscated names that the declarations above do
-        // not hold.
+        // Fields the class's members read under their obfuscated names.
         /// <summary>Set once the API client's login is accepted; cleared on connect, log-off and disconnect.</summary>
         bool kd;
         /// <summary>Fresh order responses are forwarded to the API client only while set.</summary>
@@ -61,8 +60,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         /// <summary>Rejections of square-off cancels, kept per order number in preParedClientsPending.</summary>
         Dictionary<int, OrderConfirmationItem> kv;
 
-        // Moved unchanged from TTServer.2.cs (still left out) for TTAPIBulkOrder, which hands its
-        // pushed baskets to the host through it.
+        // For TTAPIBulkOrder, which hands its pushed baskets to the host through it.
         internal void OnServerDisconnected(object sender, Constants.Server e, string value)
         {
             if (OnDataRequest != null)

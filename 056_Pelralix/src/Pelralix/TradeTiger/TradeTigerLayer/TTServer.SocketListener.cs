@@ -387,7 +387,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                     return;
                 }
             }
-            // The ids are APIConstants.TransCode's; each goes to the handler the build holds for
+            // The ids are APIConstants.TransCode's; each goes to the handler the program holds for
             // it: 61-63 (charts) share the graph handler, and the reports 31-36 and 41-54 share the
             // report request handler. Ids 24 and 25 differ only in the flag passed to
             // MarketDepthRequest. The bracket orders 15 and 16 have no handler here.

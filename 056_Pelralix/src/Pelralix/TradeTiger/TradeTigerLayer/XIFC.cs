@@ -1,7 +1,7 @@
 namespace TT
 {
     /// <summary>
-    /// The view of a login identifier that the API layer compares (ttserver.12's navigation check): the
+    /// The view of a login identifier that the API layer compares (TTServer.IsNavigationAllowed): the
     /// identifiers here are plain text, so the view of one is the identifier itself.
     /// </summary>
     internal static class XIFC
