@@ -6,7 +6,7 @@ namespace Pelralix.TradeTiger.TS.Equity
     {
         /// <summary>
         /// The id of the line's margin funding entry, as the cash report's less-to-margin option
-        /// (036 CashReportWindow._CSharp.cs) filters on it. No reply fills it.
+        /// (CashReportWindow's option handlers) filters on it. No reply fills it.
         /// </summary>
         public string EMFID { get; set; }
 

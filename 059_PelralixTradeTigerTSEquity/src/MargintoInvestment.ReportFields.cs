@@ -3,8 +3,8 @@ namespace Pelralix.TradeTiger.TS.Equity
     using Pelralix.TradeTiger.Global;
 
     /// <summary>
-    /// The report fields the BigToInvest export command (036 BigToInvest) sets on this request,
-    /// written from it. They are carried with the object like Header: ToString writes only the map
+    /// The report fields the BigToInvest export command (BigToInvest) sets on this request.
+    /// They are carried with the object like Header: ToString writes only the map
     /// entries and Type.
     /// </summary>
     public partial class MargintoInvestment

@@ -1,14 +1,14 @@
 namespace Pelralix.TradeTiger.TS.Equity
 {
     /// <summary>
-    /// Reads one order confirmation record of the trading server into an OrderResponse (written from its callers,
-    /// 069 BCTExchange.ParseData, which parse each single-order and bulk-order record this way and skip a null).
+    /// Reads one order confirmation record of the trading server into an OrderResponse (for its callers,
+    /// BCTExchange.ParseData, which parse each single-order and bulk-order record this way and skip a null).
     /// </summary>
     public static class OrderResponseExtensions
     {
         /// <summary>
         /// The record parsed as OrderResponse(string) parses it; null when it carried no "key=value" pair, as
-        /// TTServer.4 skips such an item.
+        /// TTServer.ForwardSafeFreshOrderResponse and ForwardSafeBulkOrderResponse skip such an item.
         /// </summary>
         public static OrderResponse ToOrderResponse(this string record)
         {
