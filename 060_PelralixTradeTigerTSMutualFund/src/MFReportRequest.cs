@@ -8,7 +8,7 @@ namespace Pelralix.TradeTiger.TS.MutualFund
     /// <summary>
     /// The MF report requests the MF report window sends: the header text followed by each field as
     /// "key=value|" in the order the request seeds them, and "eor=y", as LedgerReport writes its
-    /// request. No file gives these requests' field keys: each key is its property's name, as
+    /// request. Each field key is its property's name, as
     /// LedgerReport's are.
     /// </summary>
     public abstract class MFReportRequest
