@@ -7,7 +7,7 @@ using System.Windows.Media;
 namespace Pelralix.TradeTiger.UserSettings
 {
     /// <summary>
-    /// Members the pieces of this control call and no piece holds, written from their calls: the
+    /// Members the control's other members call: the
     /// colour conversions and pickers of the colour tabs, the market-watch preview's row style,
     /// the events the host attaches to, and the shortcut grid's helpers.
     /// </summary>

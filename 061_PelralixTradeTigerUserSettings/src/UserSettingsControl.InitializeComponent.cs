@@ -364,9 +364,9 @@ namespace Pelralix.TradeTiger.UserSettings
         internal Button btnCancel;
 
         /// <summary>
-        /// The elements the other pieces of this control read and write under their own names
+        /// The elements the control's other members read and write under their own names
         /// (loading, saving and defaulting the settings), each of the type its uses give. They
-        /// are created with the control and hold the values those pieces load and save; the
+        /// are created with the control and hold the values those members load and save; the
         /// layout above does not place them.
         /// </summary>
         internal System.Windows.Controls.Border brdrTColor = new System.Windows.Controls.Border();
@@ -1273,8 +1273,8 @@ namespace Pelralix.TradeTiger.UserSettings
         }
 
         /// <summary>
-        /// The eleven market-watch colour borders. No piece of this control holds the click
-        /// handler they were to share (btnColor_Click), so none is hooked.
+        /// The eleven market-watch colour borders. The control has no click handler for them to
+        /// share (btnColor_Click), so none is hooked.
         /// </summary>
         private Border CreateColorBorder()
         {

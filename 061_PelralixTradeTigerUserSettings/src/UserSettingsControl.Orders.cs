@@ -1,8 +1,8 @@
 namespace Pelralix.TradeTiger.UserSettings
 {
     /// <summary>
-    /// Members the main window's settings tool window (069 MainWindow.CreateUserSettingsToolWindow) calls on this
-    /// control that no piece declares, written from that call.
+    /// Members the main window's settings tool window (MainWindow.CreateUserSettingsToolWindow) calls on this
+    /// control.
     /// </summary>
     public partial class UserSettingsControl
     {

@@ -18,9 +18,8 @@ namespace Pelralix.TradeTiger.UserSettings
         #region Constructor
 
         /// <summary>
-        /// The settings the pieces of this control load into the panel and save from it: the
-        /// program's user settings (UserSettings.Reference), read under the names each piece
-        /// uses.
+        /// The settings the control loads into the panel and saves from it: the program's user
+        /// settings (UserSettings.Reference), read under the names the control's members use.
         /// </summary>
         private static Global.UserSettings currentSettings = Global.UserSettings.Reference;
         private Global.UserSettings ae;

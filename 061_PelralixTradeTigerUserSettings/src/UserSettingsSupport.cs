@@ -5,7 +5,7 @@ using System.Windows.Input;
 
 namespace Pelralix.TradeTiger.UserSettings
 {
-    // Classes the settings screen reads under names no file holds, written from its calls.
+    // Classes the settings screen reads under these names.
 
     /// <summary>
     /// This part's name for the program's string table: SharedMethods.GetMessage(offset) is
@@ -28,8 +28,8 @@ namespace Pelralix.TradeTiger.UserSettings
     }
 
     /// <summary>
-    /// The e-mail and SMS alert rights. No file gives where the user's rights to them are held,
-    /// so they are not granted.
+    /// The e-mail and SMS alert rights. Nothing holds the user's rights to them, so they are not
+    /// granted.
     /// </summary>
     internal static class ApplicationRights
     {
