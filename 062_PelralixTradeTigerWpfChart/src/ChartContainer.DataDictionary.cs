@@ -6,10 +6,9 @@ using GraphDataType = Pelralix.TradeTiger.Global.Constants.GraphDataType;
 
 namespace Pelralix.TradeTiger.WpfChart
 {
-    // GraphKey (the chart's key, over the built graphKey field), moved unchanged out of the left-out ChartContainer.5.xaml.cs;
-    // BuildDataDictionary, moved unchanged out of the left-out ChartContainer.7.xaml.cs (after its IStudy reads were
-    // pointed at the built StudyName and ResultData): it lays out the rows of a price/study readout dictionary, which the
-    // crosshair window (.7's D) and the data window (DataWindow.UpdateDataPoints, dicDataWindow) show.
+    // GraphKey (the chart's key, over the graphKey field); BuildDataDictionary, which reads a study's StudyName and
+    // ResultData: it lays out the rows of a price/study readout dictionary, which the crosshair window and the data
+    // window (DataWindow.UpdateDataPoints, dicDataWindow) show.
     public partial class ChartContainer
     {
         public GraphKey GraphKey

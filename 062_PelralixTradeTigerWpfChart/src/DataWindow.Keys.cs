@@ -3,7 +3,7 @@ using System.Windows.Input;
 
 namespace Pelralix.TradeTiger.WpfChart
 {
-    // DataWindow's key handler, which DataWindow.xaml wires (moved unchanged from DataWindow.xaml.cs).
+    // DataWindow's key handler, which DataWindow.xaml wires.
     public partial class DataWindow
     {
         #region Events

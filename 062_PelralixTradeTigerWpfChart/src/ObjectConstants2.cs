@@ -1,9 +1,9 @@
 namespace Pelralix.TradeTiger.WpfChart
 {
     /// <summary>
-    /// The path pieces under which SymbolCollection keeps the chart's symbols: a folder beside the
-    /// program, the separator and the file extension. No file gives their texts, so the folder and
-    /// the extension hold their own names; reading (StringTemplates12) and writing (UriPath6 and
+    /// The path parts under which SymbolCollection keeps the chart's symbols: a folder beside the
+    /// program, the separator and the file extension. The folder and the extension hold their own
+    /// names; reading (StringTemplates12) and writing (UriPath6 and
     /// StringTemplates14) name the same file.
     /// </summary>
     internal static class ObjectConstants2

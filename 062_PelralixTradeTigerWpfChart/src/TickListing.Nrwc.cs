@@ -12,7 +12,7 @@ namespace Pelralix.TradeTiger.WpfChart
     public partial class TickListing
     {
         /// <summary>
-        /// Saves the listed rows to a file the user picks, as 013's DataListing exports the chart's data:
+        /// Saves the listed rows to a file the user picks, as DataListing exports the chart's data:
         /// the same save-to-file subscription check runs first and stays in force (without the
         /// Charts_SaveToExcel module the subscription pop-up opens and nothing is written); the rows are
         /// the grid's, written through its view.

@@ -5,8 +5,7 @@ using DevExpress.Xpf.Grid;
 
 namespace Pelralix.TradeTiger.WpfChart
 {
-    // TickListing's print and key handlers, which TickListing.xaml wires (moved unchanged from
-    // TickListing.xaml.cs, whose data members stay there), with the worker they start.
+    // TickListing's print and key handlers, which TickListing.xaml wires, with the worker they start.
     public partial class TickListing
     {
         private ThreadStart _thrStart;

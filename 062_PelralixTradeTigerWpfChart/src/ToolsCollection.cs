@@ -2,7 +2,7 @@ namespace Pelralix.TradeTiger.WpfChart
 {
     /// <summary>
     /// The drawing tools of the WPF chart kept by key, which ChartContainer saves and loads; its
-    /// members are written from its callers.
+    /// members are those its callers use.
     /// </summary>
     public class ToolsCollection
     {
