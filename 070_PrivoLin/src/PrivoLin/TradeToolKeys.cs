@@ -1,8 +1,8 @@
 namespace PrivoLin
 {
     /// <summary>
-    /// The keys and the key-value separator of the reply records that 019's SimulatorUpdateDPSR writes
-    /// (response, depository client id, customer id); no file gives their texts, so each holds its own name.
+    /// The keys and the key-value separator of the reply records that SimulatorUpdateDPSR writes
+    /// (response, depository client id, customer id); each holds its own name.
     /// </summary>
     public static class TradeToolKeys
     {
