@@ -1,5 +1,5 @@
 // Stand-in for the SMS gateway that the messenger's "Send SMS" goes through (Global's Utility.SendSMS,
-// called by 005 Messenger.OnSendSMSClick). No file shows the gateway and none can be had here, so
+// called by Messenger.OnSendSMSClick). The gateway is not available here, so
 // nothing is sent: the answer says so, and the messenger reports it as it reports every send.
 namespace Pelralix.TradeTiger.Global
 {

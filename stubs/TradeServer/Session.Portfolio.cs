@@ -1,4 +1,4 @@
-// TradeServer: the stand-in's portfolio summary. The portfolio summary page (038 PortfolioSummaryView.GetReport) asks,
+// TradeServer: the stand-in's portfolio summary. The portfolio summary page (PortfolioSummaryView.GetReport) asks,
 // on the trading link, for a portfolio's summary with the JSON of GetEquityMFSummary (its tradeReportCode
 // GetEquityMFSummary). The stand-in keeps no portfolios of its own: every portfolio is answered with the holdings of this
 // session's accepted orders (Session.Reports.cs) of the cash exchanges (NC, BC), each filled in full at its own price: a

@@ -1,4 +1,4 @@
-// TradeServer's answers to the stock view (047 StockViewCoreData): the details of a scrip that the data holder asks for
+// TradeServer's answers to the stock view (StockViewCoreData): the details of a scrip that the data holder asks for
 // (a trading link request, TranCode StockViewScripDetails, ScripCode the scrip). They come from stockview.txt beside
 // the server, one line a scrip in the layout the data holder's reader (AddStockViewScripDetailsData) takes. The reply
 // has nine header pairs and no ExCode, so the client's general trade link (GETExchange) takes it; then the scrip's
