@@ -108,7 +108,7 @@ namespace TradeTiger.Tests
         // parses by position (Constants.NFTickStruct), open interest included (field 30 on). NFTick.ParseFeed reads the
         // fields through Global.Utility's extensions (ToInt32, ToLong, ToSingle), whose class does not load under Mono (its
         // fields WPFParent and baseWindow are WPF Windows); held as objects, its type initializer still throws wherever it
-        // runs, since it reads the string table (A.VVD.A, the market time zone's id), whose resource is in no file; and the
+        // runs, since it reads the string table (A.VVD.A, the market time zone's id), whose resource the program lacks; and the
         // tick's High and Low setters go through Utility.WPFParent's dispatcher. So the record is read with the feed's
         // NF7208, which reads fields 8 to 40 where NFTick does.
         [Fact]

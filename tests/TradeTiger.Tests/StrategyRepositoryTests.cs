@@ -11,8 +11,8 @@ using Xunit;
 namespace TradeTiger.Tests
 {
     // The strategy repository keeps the calls the call feed sends; an update takes the place of the call it revises.
-    // (No file calls StrategyMasterDatas' feed methods, AddStrategycall and UpdateStrategycall (the latter in the left-out
-    // StrategyMasterDatas.4), or StrategyCalls.Update, the first commit's included: no program step hands the repository a call.)
+    // (Nothing in the program calls StrategyMasterDatas' feed methods, AddStrategycall and UpdateStrategycall, or
+    // StrategyCalls.Update: no program step hands the repository a call.)
     public class StrategyRepositoryTests
     {
         // An update takes the slot of the call with the same reference number and keeps only the five history fields.

@@ -137,7 +137,7 @@ namespace TradeTiger.Tests
             Assert.Equal((short)APIConstants.TransCode.PelralixOrderConfirmation, reply.TransCode);
             Assert.Equal(new[] { "T7", "R1", "C1 B 10 2885 @ 245000" }, new[] { confirmation.PelralixOrderID, confirmation.RMSCode, confirmation.Message });
 
-            // The order window's text order (035 OrderControl.BuildOrder: OrderReportHeader's pairs with TranCode
+            // The order window's text order (OrderControl.BuildOrder: OrderReportHeader's pairs with TranCode
             // NewOrder, sent by SendOrderRequest on the primary link), answered with an order reply that the trade
             // exchange of its segment reads: nine header pairs (ExCode routes it in PutInQTrade, ReplyCode picks the
             // order case), then the order's record up to "#!", then EOT.
