@@ -8,9 +8,9 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger.AdminReport
 {
     /// <summary>
-    /// The admin report's request and the reply that fills it: btnGetLatest_Click (moved unchanged out of the left-out
-    /// AdminReport.2.xaml.cs), and the show, reply and column-type members its callers read and no file holds, written
-    /// from them (the button, the client's OnRequest, the NSE cash trade link's reply through UpdateAdminReport).
+    /// The admin report's request and the reply that fills it: btnGetLatest_Click, and the show, reply and column-type
+    /// members its callers read (the button, the client's OnRequest, the NSE cash trade link's reply through
+    /// UpdateAdminReport).
     /// </summary>
     public partial class AdminReportRep
     {

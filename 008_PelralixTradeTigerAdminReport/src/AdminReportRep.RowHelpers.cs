@@ -52,8 +52,8 @@ namespace Pelralix.TradeTiger.AdminReport
         }
 
         /// <summary>
-        /// The bank name column of the order grid, which ApplyGrouping hides when the grid has it; no
-        /// file gives its value, so it holds its own name, as EngineConstants' column names do.
+        /// The bank name column of the order grid, which ApplyGrouping hides when the grid has it; it
+        /// holds its own name, as EngineConstants' column names do.
         /// </summary>
         private const string fcBankName = "fcBankName";
 
