@@ -3,8 +3,7 @@ using System.Windows;
 namespace Pelralix.TradeTiger.AlertToTrade
 {
     /// <summary>
-    /// The maker of the alert windows (the main window's InitializeAlertWindow calls it for each fired alert), written
-    /// from that call.
+    /// The maker of the alert windows (the main window's InitializeAlertWindow calls it for each fired alert).
     /// </summary>
     public static class DialogManagerAlert
     {
