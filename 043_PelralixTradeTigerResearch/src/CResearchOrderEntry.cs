@@ -4,8 +4,8 @@ namespace Pelralix.TradeTiger.Research
 {
   /// <summary>
   /// The handler of the research order items (research_order~) and the user settings
-  /// (user_settings~) that Distributor routes to. Only the queue Distributor fills is written: no
-  /// file gives the feed's formats, so nothing reads it.
+  /// (user_settings~) that Distributor routes to. It has only the queue Distributor fills: the
+  /// feed's formats are unknown, so nothing reads it.
   /// </summary>
   public class CResearchOrderEntry
   {

@@ -4,8 +4,8 @@ using System.Windows.Controls;
 namespace Pelralix.TradeTiger.Global
 {
     /// <summary>
-    /// Targets three to five that today's calls statement shows when present (no file holds them;
-    /// the research message of this build carries two targets, so nothing fills these yet).
+    /// Targets three to five that today's calls statement shows when present (the research message
+    /// carries two targets, so nothing fills these).
     /// </summary>
     public partial class ResearchResponse
     {
