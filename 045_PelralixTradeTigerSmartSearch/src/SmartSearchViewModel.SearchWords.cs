@@ -3,8 +3,7 @@ using System.Collections.Generic;
 namespace Pelralix.TradeTiger.SmartSearch
 {
     // The two lists of SmartSearchViewModel that the parameter hunters read (SearchModuleList: SSScanner, SSLayout, SSHeatMap,
-    // SSFAQ, SSDynamicOneClickFilter, SSPredefinedMarketWatch …; lstSearchWords: SSOneClickFilter, SSBuy, SSSell), moved
-    // unchanged out of SmartSearchViewModel.cs.
+    // SSFAQ, SSDynamicOneClickFilter, SSPredefinedMarketWatch …; lstSearchWords: SSOneClickFilter, SSBuy, SSSell).
     public partial class SmartSearchViewModel
     {
         /// <summary>
