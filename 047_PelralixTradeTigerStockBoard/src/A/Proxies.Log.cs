@@ -4,7 +4,7 @@ using Pelralix.TradeTiger.StockBoard;
 
 namespace A
 {
-    // The stock board's logging proxies (split from Proxies.cs, whose other proxies wait for StockViewCoreData).
+    // The stock board's logging proxies.
     internal static class GDN { internal static void A(GeneralEvents reference, string text, string message) { reference.Log(text, message); } }
     internal static class YFN
     {
