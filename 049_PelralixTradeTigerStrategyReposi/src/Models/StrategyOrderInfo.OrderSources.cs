@@ -7,8 +7,8 @@ namespace Pelralix.TradeTiger.StrategyRepository.Models
     using Pelralix.TradeTiger.Global;
     using Pelralix.TradeTiger.OrderServices;
 
-    // Another version's constructors from an order (nothing calls them); split from StrategyOrderInfo.cs, they wait for
-    // OrderInfo.OrderNote/TranType/SKOrderStatus and IOrder.OrderNote/ScripCode/TransactionType/SKOrderStatus.
+    // Another version's constructors from an order (nothing calls them); they read OrderInfo.OrderNote/TranType/SKOrderStatus
+    // and IOrder.OrderNote/ScripCode/TransactionType/SKOrderStatus.
     public partial class StrategyOrderInfo
     {
         public StrategyOrderInfo(OrderInfo orderInfo, string orderID)
