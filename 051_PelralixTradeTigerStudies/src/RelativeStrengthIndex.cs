@@ -109,7 +109,7 @@ namespace Pelralix.TradeTiger.Studies
         }
 
         /// <summary>
-        /// The other members of IStudy as the build holds it.
+        /// The other members of IStudy, as the program's IStudy declares them.
         /// </summary>
         public string DisplayName { get { return StudyKey; } }
         public string StudyName { get { return StudyKey; } }
