@@ -31,8 +31,8 @@ namespace Pelralix.TradeTiger.Tools
     }
 
     /// <summary>
-    /// Which alpha build this is; the screenshot of a demo alpha build is taken from its own folder. No
-    /// file sets it, so it stays unset.
+    /// Which alpha build this is; the screenshot of a demo alpha build is taken from its own folder. Nothing
+    /// sets it, so it stays unset.
     /// </summary>
     public enum AlphaVersion
     {
