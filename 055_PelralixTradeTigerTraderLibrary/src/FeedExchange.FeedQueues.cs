@@ -175,7 +175,7 @@ namespace Pelralix.TradeTiger.TraderLibrary
 
                         case Constants.RequestTranCode.FEED_RSI_DATA_UPDATE:
                             // The answer is read, and its rows handed to the relative strength listeners, by
-                            // ReadRelativeStrength (FeedExchange.RelativeStrength.cs), moved there from here.
+                            // FeedExchange.ReadRelativeStrength, not here.
                             break;
                         case Constants.RequestTranCode.STOCK_WATCH_SNAPSHOT_5PAISA_REQ:
                         {

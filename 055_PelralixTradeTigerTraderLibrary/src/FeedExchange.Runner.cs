@@ -148,7 +148,7 @@ namespace Pelralix.TradeTiger.TraderLibrary
                                             )
                                         {
                                             // The packet's depth (the scrip and its five buy and five sell levels) is read, and handed to the
-                                            // depth listeners, by ReadMarketDepth (FeedExchange.Depth.cs), moved there from here.
+                                            // depth listeners, by FeedExchange.ReadMarketDepth, not here.
                                             depth.exCode = exCode;
                                             depth.prevOpenInt = (long)packet.PrevDayOpenInterest;
                                             depth.openInt = (long)packet.OpenInterest;
@@ -250,7 +250,7 @@ namespace Pelralix.TradeTiger.TraderLibrary
                                         depthVO.TokenNumber = ((DepthVO)depthVO).depth.TokenNumber;
                                     }
 
-                                    // The depth listeners are handed the depth by ReadMarketDepth (FeedExchange.Depth.cs), moved there from here.
+                                    // The depth listeners are handed the depth by FeedExchange.ReadMarketDepth, not here.
                                 }
                             }
                             catch (Exception exp)
@@ -268,7 +268,7 @@ namespace Pelralix.TradeTiger.TraderLibrary
                                 if (exCode == Constants.ExCode.NSMFT)
                                 {
                                     // The mutual fund tick is read, filed and handed to the MF watch's listeners by ReadMFTick
-                                    // (FeedExchange.MFTick.cs), moved there from here.
+                                    // (FeedExchange.ReadMFTick), not here.
                                 }
                                 else
                                 {
@@ -413,7 +413,7 @@ namespace Pelralix.TradeTiger.TraderLibrary
                                     case Constants.ExCode.BFO:
                                         {
                                             // The packet's index (tick2) is read, and filed in MarketData.IndexValues, by
-                                            // UpdateMarketIndex (FeedExchange.Indices.cs), moved there from here.
+                                            // FeedExchange.UpdateMarketIndex, not here.
                                             // Index listeners and groups are updated before the
                                             // watch list, so they see the index even when the
                                             // watch entry fails later.
