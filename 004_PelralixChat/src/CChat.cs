@@ -27,7 +27,7 @@ namespace Pelralix.Chat
             get { return UserGroups.Where(g => g.Contacts != null).SelectMany(g => g.Contacts); }
         }
 
-        /// <summary>The send window's tabs take their labels from the mode; the built messenger keeps none.</summary>
+        /// <summary>The send window's tabs take their labels from the mode; the messenger keeps none.</summary>
         public void ResetTabLabels()
         {
         }
