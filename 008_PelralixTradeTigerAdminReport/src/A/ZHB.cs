@@ -1,7 +1,7 @@
 namespace A
 {
     /// <summary>
-    /// This part's name for the program's string table: ZHB.A(offset) is StringTable.Get(offset).
+    /// The admin report's name for the program's string table: ZHB.A(offset) is StringTable.Get(offset).
     /// </summary>
     internal static class ZHB
     {
