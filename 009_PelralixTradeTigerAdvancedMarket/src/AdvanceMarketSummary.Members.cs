@@ -54,7 +54,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
         /// <summary>The conditions the options segment takes out after its request: none.</summary>
         private List<ConditionItem> ae = new List<ConditionItem>();
 
-        // The backing fields of .3's properties and events.
+        // The backing fields of the summary's properties and events.
         private string k, l, m, n, o, p;
         private int q;
         private List<string> r;

@@ -1,7 +1,7 @@
 namespace A
 {
     /// <summary>
-    /// This part's name for the program's string table: NRC.A(offset) is StringTable.Get(offset).
+    /// The advanced market summary's name for the program's string table: NRC.A(offset) is StringTable.Get(offset).
     /// </summary>
     internal static class NRC
     {
