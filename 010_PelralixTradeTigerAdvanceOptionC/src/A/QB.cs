@@ -1,7 +1,7 @@
 namespace A
 {
     /// <summary>
-    /// This part's name for the program's string table: QB.A(offset) is StringTable.Get(offset).
+    /// The advance option chain's name for the program's string table: QB.A(offset) is StringTable.Get(offset).
     /// </summary>
     internal static class QB
     {
