@@ -3,7 +3,7 @@ using Pelralix.TradeTiger.ExchangeIndices;
 namespace A
 {
     /// <summary>
-    /// This part's names for the setters ExchangeIndicesEventArgs' constructor calls.
+    /// The exchange indices' names for the setters ExchangeIndicesEventArgs' constructor calls.
     /// </summary>
     internal static class ZKD
     {

@@ -8,7 +8,7 @@ using System.Windows.Threading;
 using Pelralix.TradeTiger.ExchangeIndices;
 using Pelralix.TradeTiger.Global;
 
-// This part's call proxies under the obfuscator's names: each makes the one call its callers make.
+// The exchange indices' call proxies under the obfuscator's names: each makes the one call its callers make.
 namespace A
 {
     internal static class QGD { internal static string A(object value) { return value.ToString(); } }

@@ -1,7 +1,7 @@
 namespace Pelralix.TradeTiger.ExchangeIndices.SharedEntityConverter
 {
     /// <summary>
-    /// This part's names for the program's string table (RS(offset)) and its text helpers.
+    /// The exchange indices' names for the program's string table (RS(offset)) and its text helpers.
     /// </summary>
     internal static class Utilities
     {
