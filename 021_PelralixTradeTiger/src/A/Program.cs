@@ -1,7 +1,7 @@
 namespace A
 {
     /// <summary>
-    /// This part's name for the program's string table: Program.Decrypt(offset) is
+    /// The Ignite and Trade Hunter screens' name for the program's string table: Program.Decrypt(offset) is
     /// StringTable.Get(offset).
     /// </summary>
     internal static class Program
