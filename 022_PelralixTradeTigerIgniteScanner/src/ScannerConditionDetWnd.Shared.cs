@@ -71,7 +71,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
             public string kz;
             public ScannerConditionDetWnd la;
 
-            // The scan's stored copy looked up in igMain's sets, written after .12's closure RRR, which holds the
+            // The scan's stored copy looked up in igMain's sets, compared as the closure RRR compares, with the
             // same access split (A when VMS.A() or IGNITE_PREMIUM, B otherwise): A matches trade type, name and scan
             // id, B name and scan id. The second pass (C, D) looks up the same scan again.
             internal bool A(ConditionCollection e)

@@ -1,4 +1,4 @@
-// This part's call proxies under the obfuscator's names: each makes the one call its callers make
+// The Ignite scanner's call proxies under the obfuscator's names: each makes the one call its callers make
 // (the scanner window's obfuscated members: BasicScan, the closures of ScannerConditionDetWnd and their neighbours).
 using System;
 using System.Collections;
