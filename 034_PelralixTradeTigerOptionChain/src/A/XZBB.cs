@@ -1,7 +1,7 @@
 namespace A
 {
     /// <summary>
-    /// This part's name for the program's string table: XZBB.A(offset) is StringTable.Get(offset).
+    /// The option chain's name for the program's string table: XZBB.A(offset) is StringTable.Get(offset).
     /// </summary>
     internal static class XZBB
     {
