@@ -1,7 +1,7 @@
 namespace A
 {
     /// <summary>
-    /// This part's name for the program's string table: HODB.A(offset) is StringTable.Get(offset).
+    /// The order window's name for the program's string table: HODB.A(offset) is StringTable.Get(offset).
     /// </summary>
     internal static class HODB
     {
