@@ -1,7 +1,7 @@
 namespace A
 {
     /// <summary>
-    /// This part's name for the program's string table: JB.A(offset) is StringTable.Get(offset).
+    /// The portfolio greeks watch's name for the program's string table: JB.A(offset) is StringTable.Get(offset).
     /// </summary>
     internal static class JB
     {
