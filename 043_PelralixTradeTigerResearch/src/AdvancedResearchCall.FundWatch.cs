@@ -15,7 +15,7 @@ namespace Pelralix.TradeTiger.Research
 
         /// <summary>
         /// The terminal type the call was made from, compared by the fund watch's context menus with the terminal's own.
-        /// No message of this build carries it, so it stays empty.
+        /// No message carries it, so it stays empty.
         /// </summary>
         public string TTCTerminalType { get; set; } = string.Empty;
     }

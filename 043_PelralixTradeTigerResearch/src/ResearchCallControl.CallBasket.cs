@@ -11,7 +11,7 @@ namespace Pelralix.TradeTiger.Research
     public partial class ResearchCallControl : UserControl
     {
         /// <summary>
-        /// The basket of calls entered on the screen (.3): btnAddCall_Click adds the entry boxes' call to it,
+        /// The basket of calls entered on the screen: btnAddCall_Click adds the entry boxes' call to it,
         /// btnEditCall_Click/btnRemoveCall_Click change it, btnSubmitResearch_Click hands its records on and clears it.
         /// </summary>
         private readonly ResearchCallBasket jl = new ResearchCallBasket();

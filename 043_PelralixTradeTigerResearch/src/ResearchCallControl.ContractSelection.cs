@@ -7,7 +7,8 @@ namespace Pelralix.TradeTiger.Research
     public partial class ResearchCallControl
     {
         /// <summary>
-        /// True only while a market depth link (.6) hands its scrip on to ShowMarketDepth; each link
+        /// True only while a market depth link (lnkBuyMktDepth_Click and the other lnk…MktDepth…_Click
+        /// handlers) hands its scrip on to ShowMarketDepth; each link
         /// clears it again afterwards.
         /// </summary>
         private bool isMarketDepth;
@@ -40,7 +41,7 @@ namespace Pelralix.TradeTiger.Research
         private Window ccOrderDialog;
 
         /// <summary>
-        /// The contract selection of the call being entered (.3): jc tells whether a contract is
+        /// The contract selection of the call being entered: jc tells whether a contract is
         /// selected, jd its exchange, je its segment, jf its scrip code, jh, ji and jj the rest of its
         /// cached symbol fields; cbInstrumentType_SelectionChanged clears them all. The selection and the scrip box
         /// (kv) are those that SetScrip fills when a scrip is chosen (existingScrip, exchange, scripCode, txtScrip).

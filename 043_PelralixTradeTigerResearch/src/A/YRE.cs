@@ -1,7 +1,7 @@
 namespace A
 {
     /// <summary>
-    /// This part's name for the program's string table: YRE.A(offset) is StringTable.Get(offset).
+    /// The research screens' name for the program's string table: YRE.A(offset) is StringTable.Get(offset).
     /// </summary>
     internal static class YRE
     {

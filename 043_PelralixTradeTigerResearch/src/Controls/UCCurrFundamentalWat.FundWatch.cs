@@ -7,7 +7,7 @@ namespace Pelralix.TradeTiger.Research.Controls
     {
         /// <summary>
         /// The terminal type this terminal stamps on the calls it makes (TTC): the context menus offer Update Call and
-        /// Close Call only for a call whose TTCTerminalType is the same. No message of this build carries a call's
+        /// Close Call only for a call whose TTCTerminalType is the same. No message carries a call's
         /// terminal type, so no call matches and both stay hidden.
         /// </summary>
         private const string TTC_TERMINAL_TYPE = "TTC";
