@@ -1,7 +1,7 @@
 namespace A
 {
     /// <summary>
-    /// This part's name for the program's string table: GCN.A(offset) is StringTable.Get(offset).
+    /// The stock board's name for the program's string table: GCN.A(offset) is StringTable.Get(offset).
     /// </summary>
     internal static class GCN
     {
