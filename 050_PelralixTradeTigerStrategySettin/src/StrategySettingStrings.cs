@@ -1,7 +1,7 @@
 namespace Pelralix.TradeTiger.StrategySetting
 {
     /// <summary>
-    /// This part's name for the program's string table: StrategySetting.Str(offset) is StringTable.Get(offset).
+    /// The strategy settings' name for the program's string table: StrategySetting.Str(offset) is StringTable.Get(offset).
     /// </summary>
     internal static class StrategySetting
     {
