@@ -5,7 +5,7 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger.Studies
 {
     /// <summary>
-    /// Reads over a study's result series that the studies of this part share for the IStudy
+    /// Reads over a study's result series that the studies of Pelralix.TradeTiger.Studies share for the IStudy
     /// members that look back along a series or across a range of bars.
     /// </summary>
     internal static class StudyRange
