@@ -3,7 +3,7 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger.TickQuery
 {
     /// <summary>
-    /// This part's names for the program's settings and trade link: Settings is GeneralSettings.Instance (the
+    /// The tick query's names for the program's settings and trade link: Settings is GeneralSettings.Instance (the
     /// rows the tick query keeps); tcpIP.Status is the trade status the option chain opens under, Unknown until
     /// the program sets it (as ActionWatch's OptionChainSettings).
     /// </summary>
