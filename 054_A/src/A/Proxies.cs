@@ -1,4 +1,4 @@
-// This part's call proxies under the obfuscator's names: each makes the one call its callers make.
+// The tools' call proxies (Pelralix.TradeTiger.Tools and its neighbours) under the obfuscator's names: each makes the one call its callers make.
 namespace A
 {
     // The search handlers' Dispose, as the readable ones write it: GC.SuppressFinalize(this).
