@@ -1,7 +1,7 @@
 namespace A
 {
     /// <summary>
-    /// This part's name for the program's string table: AHCB.A(offset) is StringTable.Get(offset).
+    /// The commodity trading server's name for the program's string table: AHCB.A(offset) is StringTable.Get(offset).
     /// </summary>
     internal static class AHCB
     {

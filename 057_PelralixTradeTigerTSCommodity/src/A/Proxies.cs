@@ -6,7 +6,7 @@ using Pelralix.TradeTiger.TS.Commodity;
 
 namespace A
 {
-    // The call each proxy of this part's OrderResponse stands for, read off its caller.
+    // The call each proxy of the commodity trading server's OrderResponse stands for, read off its caller.
     internal sealed class LHCB { internal static string[] A(string text, char[] separators) { return text.Split(separators); } }
     internal sealed class JICB { internal static void A(OrderResponse reply, bool parsed) { reply.IsParsed = parsed; } }
     internal sealed class OICB { internal static void A(OrderResponse reply, string value) { reply.ServerTime = value; } }
