@@ -6,7 +6,7 @@ namespace Pelralix.TradeTiger.TS.Equity
         private const string SEPARATOR = "|";
 
         /// <summary>
-        /// The end of a request, as the other trading-server requests of this part end it.
+        /// The end of a request, as the other equity trading-server requests end it.
         /// </summary>
         private const string RESPONSE_END = "30=#";
     }

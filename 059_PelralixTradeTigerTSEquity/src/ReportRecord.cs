@@ -3,8 +3,8 @@ using System.Collections.Generic;
 namespace Pelralix.TradeTiger.TS.Equity
 {
     /// <summary>
-    /// Splits one report record, "key=value|key=value|", into its pairs the way the response
-    /// classes of the trading-server parts do. Pieces without '=' are skipped; a repeated key keeps
+    /// Splits one report record, "key=value|key=value|", into its pairs the way the trading-server
+    /// response classes do. Pieces without '=' are skipped; a repeated key keeps
     /// its last value. With keepPiece the whole trimmed "key=value" piece is stored, for the
     /// records whose readers split the value off themselves.
     /// </summary>
