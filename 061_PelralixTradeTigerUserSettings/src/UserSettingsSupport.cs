@@ -8,7 +8,7 @@ namespace Pelralix.TradeTiger.UserSettings
     // Classes the settings screen reads under these names.
 
     /// <summary>
-    /// This part's name for the program's string table: SharedMethods.GetMessage(offset) is
+    /// The user settings' name for the program's string table: SharedMethods.GetMessage(offset) is
     /// StringTable.Get(offset).
     /// </summary>
     internal static class SharedMethods
