@@ -249,7 +249,7 @@ namespace Pelralix.TradeTiger.WpfChart
         private OnScripDragedHanlder OnScripDragedEvent;
         private OnWPFChartMouseUpHandler OnWPFChartMouseUpEvent;
         private OnVolumeClosedHandler OnVolumeClosedEvent;
-        // Backing fields of .6's OnAdvanceGraphOptionAdded/Closed and OnRefreshGraph events (the
+        // Backing fields of ChartContainer's OnAdvanceGraphOptionAdded/Closed and OnRefreshGraph events (the
         // events hold the readable names, so the fields keep the names their readers use).
         private OnAdvanceGraphOptionAddedHandler ej;
         private OnAdvanceGraphOptionClosedHandler ek;
@@ -257,7 +257,7 @@ namespace Pelralix.TradeTiger.WpfChart
         private OnInvokeMarketDepthHandler OnInvokeMarketDepth;
         private OnChangeScripHandler OnCahangeScrip;
 
-        // Backing field of .6's OnShortCutPressed event.
+        // Backing field of ChartContainer's OnShortCutPressed event.
         private OnShortCutPressedHandler eo;
         private OnShortCutKeyPressHandler OnShortCutKeyPressEvent;
         private OnResetCorpActionHandler OnResetCorpActionClickEvent;
@@ -268,7 +268,7 @@ namespace Pelralix.TradeTiger.WpfChart
         /// </summary>
         public event OnChartDrawCompletedHandler OnChartDrawCompletedEvent;
         public event SendCurrentTickRequestHandler SendCurrentTickRequestEvent;
-        // Backing field of .6's OnDataTypeChanged event.
+        // Backing field of ChartContainer's OnDataTypeChanged event.
         private OnDataTypeChangedHandler et;
 
         private OnLogScaleHandler OnLogScaleEvent;
@@ -296,7 +296,7 @@ namespace Pelralix.TradeTiger.WpfChart
         private string selectedCanvasKey;
         private Dictionary<string, cCanvasInfo> dicCanvasInfo;
         private Dictionary<string, SerializedCanvasInfo> dicSerializedCanvasInfo;
-        // Backing field of .5's lstTools property (the property holds the readable name).
+        // Backing field of ChartContainer's lstTools property (the property holds the readable name).
         private List<ITools> gz;
         private string strFormatKey;
         private string strFormatValue;
