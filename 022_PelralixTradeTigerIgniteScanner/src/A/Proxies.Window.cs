@@ -1,4 +1,4 @@
-// The scanner window's own members read through proxies (kept apart from Proxies.cs, beside the window's other proxies).
+// The scanner window's own members read through proxies.
 using System.Collections.Generic;
 using Pelralix.TradeTiger.IgniteScanner;
 
