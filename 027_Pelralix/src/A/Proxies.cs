@@ -15,7 +15,7 @@ namespace A
     internal static class FTZ { internal static Encoding A() { return Encoding.Unicode; } }
     internal static class ETZ { internal static string A(Encoding encoding, byte[] data, int offset, int length) { return encoding.GetString(data, offset, length); } }
     internal static class DTZ { internal static string A(string text) { return string.Intern(text); } }
-    // The calls DebuggerDetector (PIZ.cs) and ProjectResources make through proxies, read off their callers.
+    // The calls DebuggerDetector and ProjectResources make through proxies, read off their callers.
     internal static class WRZ { internal static int A(string first, string second, bool ignoreCase) { return string.Compare(first, second, ignoreCase); } }
     internal static class YRZ { internal static StringBuilder A(int capacity) { return new StringBuilder(capacity); } }
     internal static class XRZ { internal static int A(StringBuilder builder) { return builder.Capacity; } }
