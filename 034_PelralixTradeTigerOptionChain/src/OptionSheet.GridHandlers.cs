@@ -13,7 +13,7 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger.OptionChain
 {
     /// <summary>
-    /// Members of OptionSheet that its .xaml and its handlers (OptionSheet.xaml.cs, OptionSheet.Research.cs) read, each
+    /// Members of OptionSheet that its .xaml and its handlers (its code-behind and its research handlers) read, each
     /// as its callers use it.
     /// </summary>
     public partial class OptionSheet : UserControl, INotifyPropertyChanged

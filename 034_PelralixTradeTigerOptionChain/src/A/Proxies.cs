@@ -14,6 +14,6 @@ namespace A
     internal sealed partial class ZHDB { internal static FieldInfo A(Type type, string name) { return type.GetField(name); } }
     internal sealed partial class YHDB { internal static object[] A(FieldInfo field, bool inherit) { return field.GetCustomAttributes(inherit); } }
     internal sealed partial class XHDB { internal static string A(DescriptionAttribute attribute) { return attribute.Description; } }
-    // The settings whose TextColor the strike cells take: the market watch settings, which Converters.cs reads for its text colour.
+    // The settings whose TextColor the strike cells take: the market watch settings, which FormatColumnConverter reads for its text colour.
     internal sealed partial class VGCB { internal static Pelralix.TradeTiger.Global.MKTSettings A() { return Pelralix.TradeTiger.Global.MKTSettings.Reference; } }
 }
