@@ -21,7 +21,7 @@ namespace Pelralix.TradeTiger.OrderServices
 
         /// <summary>
         /// IBracketOrder.BuySLRate ... PriceorStopPrice: the leg stop-loss rates, the bracket's side and its price
-        /// or stop price as the order report gives them (see IOrder.PopModify.cs).
+        /// or stop price as the order report gives them (see IBracketOrder.BuySLRate).
         /// </summary>
         public decimal? BuySLRate { get; set; }
         public decimal? SellSLRate { get; set; }
