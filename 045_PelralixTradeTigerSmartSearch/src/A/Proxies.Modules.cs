@@ -8,7 +8,7 @@ using Pelralix.TradeTiger.SmartSearch;
 namespace A
 {
     // The calls the indicator, recent-indicator and to-be-listed IPO search panels
-    // (A/Pelralix_TradeTiger_SmartSearch.cs) make through obfuscated proxies, read off their callers.
+    // (IndicatorModule, RecentIndicatorModule, ToBeListedIpoModule) make through obfuscated proxies, read off their callers.
 
     // Change notification.
     internal static class GUJ { internal static void A(PropertyChangedEventHandler handler, object sender, PropertyChangedEventArgs args) { handler(sender, args); } }
