@@ -774,7 +774,7 @@ namespace Pelralix.TradeTiger.ActionWatch
                 btnApply.IsEnabled = true;
         }
 
-        private void mnuOpenOptionchain_Click(object sender, RoutedEventArgs e)//Fixed for Bug#1047
+        private void mnuOpenOptionchain_Click(object sender, RoutedEventArgs e)
         {
             try
             {
@@ -817,7 +817,6 @@ namespace Pelralix.TradeTiger.ActionWatch
             }
         }
 
-        //Fixed for Bug#1047
         private void lvActionData_ContextMenuOpening(object sender, ContextMenuEventArgs e)
         {
             try
