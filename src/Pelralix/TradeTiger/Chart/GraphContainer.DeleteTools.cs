@@ -1,477 +1,525 @@
-using DevExpress.Xpf.Core;
-using DevExpress.Xpf.Editors;
-using DevExpress.Xpf.Grid;
-using Pelralix.TradeTiger.Global;
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Linq;
-using System.Windows;
-using System.Windows.Controls;
-using ToolTip = System.Windows.Controls.ToolTip;
-
 namespace Pelralix.TradeTiger.Chart
 {
-    public partial class GraphContainer : System.Windows.Forms.UserControl, IDisposable
-    {
-        /// <summary>
-        /// Called after a tool is removed; for the handled tool types it drops the tool from
-        /// oToolHolder and rebinds the chart only when no tool of the same kind with a matching key
-        /// is left in oToolHolder. Any exception is logged and swallowed, so the caller never sees
-        /// a failure here.
-        /// </summary>
-        private void DeleteToolCallBack(ITool toolA)
-        {
-            try
-            {
-                ITool selTool = toolA;
-                Constants.ToolType toolType = toolA.ToolType;
-                switch (toolType)
-                {
-                    case Constants.ToolType.HorizontalLines:
-                        {
-                            HorizontalLineNew horLineSelected = toolA as HorizontalLineNew;
-                            if (horLineSelected == null)
-                            {
-                                break;
-                            }
-                            // Matches on BoundRenderedTime only, so any other horizontal line
-                            // bound to the same rendered time keeps this one on the chart. The
-                            // list from ToList is never null, so only the Count test can trigger
-                            // the delete.
-                            List<HorizontalLineNew> source = Enumerable.ToList<HorizontalLineNew>(Enumerable.Where<HorizontalLineNew>(Enumerable.OfType<HorizontalLineNew>((IEnumerable)oToolHolder), (HorizontalLineNew n) => n.BoundRenderedTime == horLineSelected.BoundRenderedTime));
-                            if (source == null || source.Count == 0)
-                            {
-                                this.DeleteZoneTool(toolA);
-                            }
-                            break;
-                        }
-                    case Constants.ToolType.FibonacciExtension:
-                        {
-                            // Unlike the horizontal-line and target branches, the tool is not
-                            // type-checked first; only the other tools' type is filtered, and the
-                            // match is on selTool's BoundRenderedTime.
-                            List<FibonacciExtensionLineNew> source = Enumerable.ToList<FibonacciExtensionLineNew>(Enumerable.Where<FibonacciExtensionLineNew>(Enumerable.OfType<FibonacciExtensionLineNew>((IEnumerable)oToolHolder), (FibonacciExtensionLineNew n) => n.BoundRenderedTime == selTool.BoundRenderedTime));
-                            if (source == null || source.Count == 0)
-                            {
-                                this.DeleteZoneTool(toolA);
-                            }
-                            break;
-                        }
-                    // Both zone kinds share one match rule: same date line, same time line, start
-                    // and end prices equal after rounding to two decimals, and same timeframe as
-                    // the one now selected.
-                    case Constants.ToolType.ZoneHighLow:
-                    case Constants.ToolType.ZoneDayArea:
-                        {
-                            List<ZoneRectangleNew> source2 = new List<ZoneRectangleNew>();
-                            IEnumerator<ZoneRectangleNew> enumerator = Enumerable.OfType<ZoneRectangleNew>((IEnumerable)oToolHolder).GetEnumerator();
-                            try
-                            {
-                                while (enumerator.MoveNext())
-                                {
-                                    ZoneRectangleNew z = enumerator.Current;
-                                    // The casts to ZoneRectangleNew throw InvalidCastException if
-                                    // a tool of another class carries a zone type; the catch below
-                                    // then logs it and nothing is deleted.
-                                    if (System.String.Compare(z.trendDateLine.ToString(), ((ZoneRectangleNew)selTool).trendDateLine.ToString(), StringComparison.Ordinal) == 0)
-                                    {
-                                        if (System.String.Compare(z.trendTimeLine.ToString(), ((ZoneRectangleNew)selTool).trendTimeLine.ToString(), StringComparison.Ordinal) == 0)
-                                        {
-                                            // Prices are rounded to two decimals before the text
-                                            // compare, so 101.234 and 101.231 both become "101.23"
-                                            // and count as the same zone. ToString uses the
-                                            // current culture on both sides, so the compare stays
-                                            // consistent within one run.
-                                            if (System.String.Compare((Math.Round(z.StartPoint.Y, 2)).ToString(), (Math.Round(((ZoneRectangleNew)selTool).StartPoint.Y, 2)).ToString(), StringComparison.Ordinal) == 0)
-                                            {
-                                                if (System.String.Compare((Math.Round(z.EndPoint.Y, 2)).ToString(), (Math.Round(((ZoneRectangleNew)selTool).EndPoint.Y, 2)).ToString(), StringComparison.Ordinal) == 0)
-                                                {
-                                                    // A matching zone saved under a different timeframe
-                                                    // does not count, so the zone can be deleted here
-                                                    // even while an identical one exists on another
-                                                    // timeframe.
-                                                    if (z.DataSourceSelectedTimeframe == this.SelectedTimeframe.ToString())
-                                                    {
-                                                        source2.Add(z);
-                                                    }
-                                                }
-                                            }
-                                        }
-                                    }
-                                }
-                            }
-                            finally
-                            {
-                                // Mirrors what foreach does: the enumerator is disposed even if a
-                                // compare or cast throws part way through.
-                                if (enumerator != null)
-                                {
-                                    enumerator.Dispose();
-                                }
-                            }
-                            // source2 is created above and never reassigned, so only an empty list
-                            // leads to the delete.
-                            if (source2 == null || source2.Count == 0)
-                            {
-                                this.DeleteZoneTool(toolA);
-                            }
-                            break;
-                        }
-                    case Constants.ToolType.Target1:
-                        {
-                            // A tool whose ToolType says Target1 but whose class is not Target1New
-                            // is left alone without logging.
-                            Target1New target1 = toolA as Target1New;
-                            if (target1 == null)
-                            {
-                                break;
-                            }
-                            // Targets are matched by trendDateLine alone, and Target1New is
-                            // searched for every target kind, so another target of any level on
-                            // the same date line keeps this one.
-                            List<Target1New> source = Enumerable.ToList<Target1New>(Enumerable.Where<Target1New>(Enumerable.OfType<Target1New>((IEnumerable)oToolHolder), (Target1New n) => n.trendDateLine == target1.trendDateLine));
-                            if (source == null || source.Count == 0)
-                            {
-                                this.DeleteZoneTool(toolA);
-                            }
-                            break;
-                        }
-                    case Constants.ToolType.Target2:
-                        {
-                            Target1New target2 = toolA as Target1New;
-                            if (target2 == null)
-                            {
-                                break;
-                            }
-                            List<Target1New> source = Enumerable.ToList<Target1New>(Enumerable.Where<Target1New>(Enumerable.OfType<Target1New>((IEnumerable)oToolHolder), (Target1New n) => n.trendDateLine == target2.trendDateLine));
-                            if (source == null || source.Count == 0)
-                            {
-                                this.DeleteZoneTool(toolA);
-                            }
-                            break;
-                        }
-                    // Target4 is never deleted through this callback.
-                    case Constants.ToolType.Target4:
-                        break;
-                    case Constants.ToolType.Target3:
-                        {
-                            Target1New target3 = toolA as Target1New;
-                            if (target3 == null)
-                            {
-                                break;
-                            }
-                            List<Target1New> source = Enumerable.ToList<Target1New>(Enumerable.Where<Target1New>(Enumerable.OfType<Target1New>((IEnumerable)oToolHolder), (Target1New n) => n.trendDateLine == target3.trendDateLine));
-                            if (source == null || source.Count == 0)
-                            {
-                                this.DeleteZoneTool(toolA);
-                            }
-                            break;
-                        }
-                    case Constants.ToolType.TrendLines:
-                    case Constants.ToolType.Ray:
-                        {
-                            // Trend lines and rays share one search over TTTrendLineNew, so a ray
-                            // and a trend line bound to the same rendered time keep each other
-                            // alive.
-                            List<TTTrendLineNew> source3 = Enumerable.ToList<TTTrendLineNew>(Enumerable.Where<TTTrendLineNew>(Enumerable.OfType<TTTrendLineNew>((IEnumerable)oToolHolder), (TTTrendLineNew n) => n.BoundRenderedTime == selTool.BoundRenderedTime));
-                            if (source3 == null || source3.Count == 0)
-                            {
-                                this.DeleteZoneTool(toolA);
-                            }
-                            break;
-                        }
-                    case Constants.ToolType.RetracementLines:
-                        {
-                            List<ReTracementLineNew> source4 = Enumerable.ToList<ReTracementLineNew>(Enumerable.Where<ReTracementLineNew>(Enumerable.OfType<ReTracementLineNew>((IEnumerable)oToolHolder), (ReTracementLineNew n) => n.BoundRenderedTime == selTool.BoundRenderedTime));
-                            if (source4 == null || source4.Count == 0)
-                            {
-                                this.DeleteZoneTool(toolA);
-                            }
-                            break;
-                        }
-                    // Any other tool type is left in oToolHolder untouched.
-                    default:
-                        break;
-                }
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.WriteLog(this, "ERROR : " + "GraphContainer.DeleteTool.CallBack " + " : " + ex.Message + " : " + ex.StackTrace);
-            }
-        }
+	using System;
+	using System.Collections.Generic;
+	using System.Linq;
+	using System.Text;
+	using System.Windows.Forms;
+	using CustomMessageBox;
+	using Pelralix.TradeTiger.Chart.Properties;
+	using Pelralix.TradeTiger.Global;
+	using Pelralix.TradeTiger.Indicators;
+	using Pelralix.TradeTiger.Tools;
+	/// <summary>
+	/// Contains all the charts for the selected instrument.
+	/// </summary>
+	public partial class GraphContainer : System.Windows.Forms.UserControl
+	{
+		/// <summary>
+		/// This method is used to delete the tools
+		/// </summary>
+		/// <remarks>if a tool is selected,this method will remove it from the charts</remarks>
+		public void DeleteTools()
+		{
+			try
+			{
+				// An invalid-user check lets deletion continue only in StockInvestor mode or when
+				// the selected tool is owned by FUNCTION. Every other case returns without
+				// logging.
+				if (!ExceptioanlDisconnection.CheckIsValidUser(this))
+				{
+					if (CHARTMODE != WinFormChartConstant.Mode.StockInvestor && (SelectedTool == null || SelectedTool.Owner != ApplicationSettings.FUNCTION))
+					{
+						return;
+					}
+				}
 
-        /// <summary>
-        /// Removes the tool from oToolHolder and rebinds every remaining tool to this chart, so the
-        /// removal shows at once. The bool returned by Remove is not checked, so the rebind runs
-        /// even when the tool was not in the holder.
-        /// </summary>
-        public void DeleteZoneTool(ITool tool)
-        {
-            try
-            {
-                bool flag = oToolHolder.Remove(tool);
-                // The rebind runs after the removal so the chart is redrawn from the updated
-                // holder.
-                oToolHolder.BindToolToChart(this);
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.WriteLog(this, "ERROR : " + "GraphContainer.DeleteZoneTool.Error  " + " : " + ex.ToString());
-            }
-        }
+				// Deletion runs only while the fixed mouse option is Select and ButtonLinePosition
+				// is nonzero. Otherwise both values are logged in the else branch and nothing is
+				// removed.
+				if (MouseSettings_Prefix.SelectedFixedMouseOption == IndicatorType.Select && settings.ButtonLinePosition != 0)
+				{
+					try
+					{
+						ITradeAlertNew tradeAlert = null;
+						if (this.SelectedTool is ITradeAlertNew)
+						{
+							tradeAlert = (ITradeAlertNew)this.SelectedTool;
+						}
+						if (tradeAlert != null)
+						{
+							if (tradeAlert.SquareOffOrder != null && tradeAlert.SquareOffOrder.Count > 0)
+							{
+								// A false result ends the whole method early, so the status bar,
+								// mouse mode and SelectedTool are left untouched.
+								if (!RemoveTradeAlerts(tradeAlert))
+								{
+									return;
+								}
+							}
+							else
+							{
+								RemoveCross();
 
-        /// <summary>
-        /// Re-anchors a saved tool to the bars in lstPriceDataFut. Each anchor time is turned into
-        /// a bar index (as text) and that bar's display time, then the chart is rebound and
-        /// analytics updated. selTool must be the class that goes with toolType, or the cast throws
-        /// and the error is only logged.
-        /// </summary>
-        private void ConvertToolDateTime(object selTool, Constants.ToolType toolType)
-        {
-            try
-            {
-                switch (toolType)
-                {
-                    case Constants.ToolType.VerticalLines:
-                        {
-                            VerticalLineNew verticalLine = (VerticalLineNew)selTool;
-                            VerticalLineNew verticalLineNew = verticalLine;
-                            // FindIndex returns -1 when no bar has this time, so DataIndex becomes
-                            // "-1". In that case trendTimeLine keeps its previous value.
-                            int index = Convert.ToInt32(lstPriceDataFut.FindIndex((GraphDataItem p) => p.Tm == verticalLine.dateTime));
-                            verticalLineNew.DataIndex = index.ToString();
-                            if (Enumerable.FirstOrDefault<GraphDataItem>(Enumerable.Where<GraphDataItem>(lstPriceDataFut, (GraphDataItem p) => p.Tm == verticalLine.dateTime)) != null)
-                            {
-                                verticalLine.trendTimeLine = Enumerable.FirstOrDefault<GraphDataItem>(Enumerable.Where<GraphDataItem>(lstPriceDataFut, (GraphDataItem p) => p.Tm == verticalLine.dateTime)).DtShowTm.ToString();
-                            }
-                            oToolHolder.BindToolToChart(this);
-                            this.UpdateApplicationAnalytics(this, false);
-                            return;
-                        }
-                    case Constants.ToolType.RetracementLines:
-                        {
-                            ReTracementLineNew reTracementLine = (ReTracementLineNew)selTool;
-                            ReTracementLineNew reTracementLineNew = reTracementLine;
-                            // If the start time is missing, DataIndex1 is "-1" and trendTimeLine
-                            // keeps its old value, because of the null check below.
-                            int index = Convert.ToInt32(lstPriceDataFut.FindIndex((GraphDataItem p) => p.Tm == reTracementLine.fromdateTime));
-                            reTracementLineNew.DataIndex1 = index.ToString();
-                            if (Enumerable.FirstOrDefault<GraphDataItem>(Enumerable.Where<GraphDataItem>(lstPriceDataFut, (GraphDataItem p) => p.Tm == reTracementLine.fromdateTime)) != null)
-                            {
-                                reTracementLine.trendTimeLine = Enumerable.FirstOrDefault<GraphDataItem>(Enumerable.Where<GraphDataItem>(lstPriceDataFut, (GraphDataItem p) => p.Tm == reTracementLine.fromdateTime)).DtShowTm.ToString();
-                            }
-                            ReTracementLineNew reTracementLineNew2 = reTracementLine;
-                            // If the end time is missing, DataIndex2 is "-1" and todateTimeLine is
-                            // cleared to empty rather than left stale.
-                            index = Convert.ToInt32(lstPriceDataFut.FindIndex((GraphDataItem p) => p.Tm == reTracementLine.todateTime));
-                            reTracementLineNew2.DataIndex2 = index.ToString();
-                            if (Enumerable.FirstOrDefault<GraphDataItem>(Enumerable.Where<GraphDataItem>(lstPriceDataFut, (GraphDataItem p) => p.Tm == reTracementLine.todateTime)) != null)
-                            {
-                                reTracementLine.todateTimeLine = Enumerable.FirstOrDefault<GraphDataItem>(Enumerable.Where<GraphDataItem>(lstPriceDataFut, (GraphDataItem p) => p.Tm == reTracementLine.todateTime)).DtShowTm.ToString();
-                            }
-                            else
-                            {
-                                reTracementLine.todateTimeLine = "";
-                            }
-                            // Any alerts held on this retracement are dropped and replaced with an
-                            // empty list each time it is re-anchored.
-                            reTracementLine.lstAlert = new List<TriggerEventSchedulerModel>();
-                            oToolHolder.BindToolToChart(this);
-                            this.UpdateApplicationAnalytics(this, false);
-                            return;
-                        }
-                    case Constants.ToolType.FibonacciFan:
-                        {
-                            FibonacciFan fibonacciFan = (FibonacciFan)selTool;
-                            FibonacciFan fibonacciFan2 = fibonacciFan;
-                            // Follows the same two-anchor pattern as retracement lines: a missing
-                            // start leaves trendTimeLine as it was, a missing end clears
-                            // todateTimeLine, and the alert list is reset.
-                            int index = Convert.ToInt32(lstPriceDataFut.FindIndex((GraphDataItem p) => p.Tm == fibonacciFan.fromdateTime));
-                            fibonacciFan2.DataIndex1 = index.ToString();
-                            if (Enumerable.FirstOrDefault<GraphDataItem>(Enumerable.Where<GraphDataItem>(lstPriceDataFut, (GraphDataItem p) => p.Tm == fibonacciFan.fromdateTime)) != null)
-                            {
-                                fibonacciFan.trendTimeLine = Enumerable.FirstOrDefault<GraphDataItem>(Enumerable.Where<GraphDataItem>(lstPriceDataFut, (GraphDataItem p) => p.Tm == fibonacciFan.fromdateTime)).DtShowTm.ToString();
-                            }
-                            FibonacciFan fibonacciFan3 = fibonacciFan;
-                            index = Convert.ToInt32(lstPriceDataFut.FindIndex((GraphDataItem p) => p.Tm == fibonacciFan.todateTime));
-                            fibonacciFan3.DataIndex2 = index.ToString();
-                            if (Enumerable.FirstOrDefault<GraphDataItem>(Enumerable.Where<GraphDataItem>(lstPriceDataFut, (GraphDataItem p) => p.Tm == fibonacciFan.todateTime)) != null)
-                            {
-                                fibonacciFan.todateTimeLine = Enumerable.FirstOrDefault<GraphDataItem>(Enumerable.Where<GraphDataItem>(lstPriceDataFut, (GraphDataItem p) => p.Tm == fibonacciFan.todateTime)).DtShowTm.ToString();
-                            }
-                            else
-                            {
-                                fibonacciFan.todateTimeLine = "";
-                            }
-                            // The fan's alerts are reset to an empty list on every re-anchor.
-                            fibonacciFan.lstAlert = new List<TriggerEventSchedulerModel>();
-                            oToolHolder.BindToolToChart(this);
-                            this.UpdateApplicationAnalytics(this, false);
-                            return;
-                        }
-                    case Constants.ToolType.FibonacciArc:
-                        {
-                            FibonacciArc fibonacciArc = (FibonacciArc)selTool;
-                            FibonacciArc fibonacciArc2 = fibonacciArc;
-                            // Same handling as the fan: a missing start leaves trendTimeLine
-                            // unchanged, a missing end clears todateTimeLine.
-                            int index = Convert.ToInt32(lstPriceDataFut.FindIndex((GraphDataItem p) => p.Tm == fibonacciArc.fromdateTime));
-                            fibonacciArc2.DataIndex1 = index.ToString();
-                            if (Enumerable.FirstOrDefault<GraphDataItem>(Enumerable.Where<GraphDataItem>(lstPriceDataFut, (GraphDataItem p) => p.Tm == fibonacciArc.fromdateTime)) != null)
-                            {
-                                fibonacciArc.trendTimeLine = Enumerable.FirstOrDefault<GraphDataItem>(Enumerable.Where<GraphDataItem>(lstPriceDataFut, (GraphDataItem p) => p.Tm == fibonacciArc.fromdateTime)).DtShowTm.ToString();
-                            }
-                            FibonacciArc fibonacciArc3 = fibonacciArc;
-                            index = Convert.ToInt32(lstPriceDataFut.FindIndex((GraphDataItem p) => p.Tm == fibonacciArc.todateTime));
-                            fibonacciArc3.DataIndex2 = index.ToString();
-                            if (Enumerable.FirstOrDefault<GraphDataItem>(Enumerable.Where<GraphDataItem>(lstPriceDataFut, (GraphDataItem p) => p.Tm == fibonacciArc.todateTime)) != null)
-                            {
-                                fibonacciArc.todateTimeLine = Enumerable.FirstOrDefault<GraphDataItem>(Enumerable.Where<GraphDataItem>(lstPriceDataFut, (GraphDataItem p) => p.Tm == fibonacciArc.todateTime)).DtShowTm.ToString();
-                            }
-                            else
-                            {
-                                fibonacciArc.todateTimeLine = "";
-                            }
-                            // The arc's alerts are reset to an empty list on every re-anchor.
-                            fibonacciArc.lstAlert = new List<TriggerEventSchedulerModel>();
-                            oToolHolder.BindToolToChart(this);
-                            this.UpdateApplicationAnalytics(this, false);
-                            return;
-                        }
-                    case Constants.ToolType.FibonacciExtension:
-                        {
-                            FibonacciExtensionLineNew fibonacciExtensionLine = (FibonacciExtensionLineNew)selTool;
-                            FibonacciExtensionLineNew fibonacciExtensionLine3 = fibonacciExtensionLine;
-                            // The three extension anchors are resolved in order: first, second,
-                            // third. A missing anchor gets DataIndex "-1" and keeps its previous
-                            // display time; the other anchors are still resolved.
-                            int index = Convert.ToInt32(lstPriceDataFut.FindIndex((GraphDataItem p) => p.Tm == fibonacciExtensionLine.firstdateTime));
-                            fibonacciExtensionLine3.DataIndex1 = index.ToString();
-                            if (Enumerable.FirstOrDefault<GraphDataItem>(Enumerable.Where<GraphDataItem>(lstPriceDataFut, (GraphDataItem p) => p.Tm == fibonacciExtensionLine.firstdateTime)) != null)
-                            {
-                                fibonacciExtensionLine.trendTimeLine = Enumerable.FirstOrDefault<GraphDataItem>(Enumerable.Where<GraphDataItem>(lstPriceDataFut, (GraphDataItem p) => p.Tm == fibonacciExtensionLine.firstdateTime)).DtShowTm.ToString();
-                            }
-                            FibonacciExtensionLineNew fibonacciExtensionLine4 = fibonacciExtensionLine;
-                            index = Convert.ToInt32(lstPriceDataFut.FindIndex((GraphDataItem p) => p.Tm == fibonacciExtensionLine.seconddateTime));
-                            fibonacciExtensionLine4.DataIndex2 = index.ToString();
-                            if (Enumerable.FirstOrDefault<GraphDataItem>(Enumerable.Where<GraphDataItem>(lstPriceDataFut, (GraphDataItem p) => p.Tm == fibonacciExtensionLine.seconddateTime)) != null)
-                            {
-                                fibonacciExtensionLine.seconddateTimeLine = Enumerable.FirstOrDefault<GraphDataItem>(Enumerable.Where<GraphDataItem>(lstPriceDataFut, (GraphDataItem p) => p.Tm == fibonacciExtensionLine.seconddateTime)).DtShowTm.ToString();
-                            }
-                            FibonacciExtensionLineNew fibonacciExtensionLine5 = fibonacciExtensionLine;
-                            index = Convert.ToInt32(lstPriceDataFut.FindIndex((GraphDataItem p) => p.Tm == fibonacciExtensionLine.thirddateTime));
-                            fibonacciExtensionLine5.DataIndex3 = index.ToString();
-                            if (Enumerable.FirstOrDefault<GraphDataItem>(Enumerable.Where<GraphDataItem>(lstPriceDataFut, (GraphDataItem p) => p.Tm == fibonacciExtensionLine.thirddateTime)) != null)
-                            {
-                                fibonacciExtensionLine.thirddateTimeLine = Enumerable.FirstOrDefault<GraphDataItem>(Enumerable.Where<GraphDataItem>(lstPriceDataFut, (GraphDataItem p) => p.Tm == fibonacciExtensionLine.thirddateTime)).DtShowTm.ToString();
-                            }
-                            oToolHolder.BindToolToChart(this);
-                            this.UpdateApplicationAnalytics(this, false);
-                            return;
-                        }
-                    case Constants.ToolType.TickLabels:
-                        {
-                            SymbolNew symbol = (SymbolNew)selTool;
-                            SymbolNew symbolNew = symbol;
-                            // When the label's time is not found, DataIndex is "-1" and
-                            // trendTimeLine keeps its previous value.
-                            int index = Convert.ToInt32(lstPriceDataFut.FindIndex((GraphDataItem p) => p.Tm == symbol.dateTime));
-                            symbolNew.DataIndex = index.ToString();
-                            if (Enumerable.FirstOrDefault<GraphDataItem>(Enumerable.Where<GraphDataItem>(lstPriceDataFut, (GraphDataItem p) => p.Tm == symbol.dateTime)) != null)
-                            {
-                                symbol.trendTimeLine = Enumerable.FirstOrDefault<GraphDataItem>(Enumerable.Where<GraphDataItem>(lstPriceDataFut, (GraphDataItem p) => p.Tm == symbol.dateTime)).DtShowTm.ToString();
-                            }
-                            oToolHolder.BindToolToChart(this);
-                            this.UpdateApplicationAnalytics(this, false);
-                            return;
-                        }
-                    case Constants.ToolType.TypingText:
-                        {
-                            LetterNew letter = (LetterNew)selTool;
-                            LetterNew letterNew = letter;
-                            // The text is anchored by matching its datIndex field against the bar
-                            // time Tm. A missing bar gives DataIndex "-1" and leaves trendTimeLine
-                            // as it was.
-                            int index = Convert.ToInt32(lstPriceDataFut.FindIndex((GraphDataItem p) => p.Tm == letter.datIndex));
-                            letterNew.DataIndex = index.ToString();
-                            if (Enumerable.FirstOrDefault<GraphDataItem>(Enumerable.Where<GraphDataItem>(lstPriceDataFut, (GraphDataItem p) => p.Tm == letter.datIndex)) != null)
-                            {
-                                letter.trendTimeLine = Enumerable.FirstOrDefault<GraphDataItem>(Enumerable.Where<GraphDataItem>(lstPriceDataFut, (GraphDataItem p) => p.Tm == letter.datIndex)).DtShowTm.ToString();
-                            }
-                            oToolHolder.BindToolToChart(this);
-                            this.UpdateApplicationAnalytics(this, false);
-                            return;
-                        }
-                    case Constants.ToolType.Time:
-                        {
-                            FibonacciTime fibonacciTime = (FibonacciTime)selTool;
-                            FibonacciTime fibonacciTime2 = fibonacciTime;
-                            // Same two-anchor handling as the fan, but the alert list is not
-                            // touched.
-                            int index = Convert.ToInt32(lstPriceDataFut.FindIndex((GraphDataItem p) => p.Tm == fibonacciTime.fromdateTime));
-                            fibonacciTime2.DataIndex1 = index.ToString();
-                            if (Enumerable.FirstOrDefault<GraphDataItem>(Enumerable.Where<GraphDataItem>(lstPriceDataFut, (GraphDataItem p) => p.Tm == fibonacciTime.fromdateTime)) != null)
-                            {
-                                fibonacciTime.trendTimeLine = Enumerable.FirstOrDefault<GraphDataItem>(Enumerable.Where<GraphDataItem>(lstPriceDataFut, (GraphDataItem p) => p.Tm == fibonacciTime.fromdateTime)).DtShowTm.ToString();
-                            }
-                            FibonacciTime fibonacciTime3 = fibonacciTime;
-                            index = Convert.ToInt32(lstPriceDataFut.FindIndex((GraphDataItem p) => p.Tm == fibonacciTime.todateTime));
-                            fibonacciTime3.DataIndex2 = index.ToString();
-                            if (Enumerable.FirstOrDefault<GraphDataItem>(Enumerable.Where<GraphDataItem>(lstPriceDataFut, (GraphDataItem p) => p.Tm == fibonacciTime.todateTime)) != null)
-                            {
-                                fibonacciTime.todateTimeLine = Enumerable.FirstOrDefault<GraphDataItem>(Enumerable.Where<GraphDataItem>(lstPriceDataFut, (GraphDataItem p) => p.Tm == fibonacciTime.todateTime)).DtShowTm.ToString();
-                            }
-                            else
-                            {
-                                fibonacciTime.todateTimeLine = "";
-                            }
-                            oToolHolder.BindToolToChart(this);
-                            this.UpdateApplicationAnalytics(this, false);
-                            return;
-                        }
-                    case Constants.ToolType.RectangleBox:
-                        {
-                            RectangleBox selectedTool = (RectangleBox)selTool;
-                            RectangleBox rectangleBox = selectedTool;
-                            // The start time fills the Forward fields and the end time fills the
-                            // Backward fields. A missing end clears DtShowTmBackward; a missing
-                            // start leaves DtShowTmForward unchanged.
-                            int index = Convert.ToInt32(lstPriceDataFut.FindIndex((GraphDataItem p) => p.Tm == selectedTool.fromdateTime));
-                            rectangleBox.DataIndexForward = index.ToString();
-                            if (Enumerable.FirstOrDefault<GraphDataItem>(Enumerable.Where<GraphDataItem>(lstPriceDataFut, (GraphDataItem p) => p.Tm == selectedTool.fromdateTime)) != null)
-                            {
-                                selectedTool.DtShowTmForward = Enumerable.FirstOrDefault<GraphDataItem>(Enumerable.Where<GraphDataItem>(lstPriceDataFut, (GraphDataItem p) => p.Tm == selectedTool.fromdateTime)).DtShowTm.ToString();
-                            }
-                            RectangleBox rectangleBox2 = selectedTool;
-                            index = Convert.ToInt32(lstPriceDataFut.FindIndex((GraphDataItem p) => p.Tm == selectedTool.todateTime));
-                            rectangleBox2.DataIndexBackward = index.ToString();
-                            if (Enumerable.FirstOrDefault<GraphDataItem>(Enumerable.Where<GraphDataItem>(lstPriceDataFut, (GraphDataItem p) => p.Tm == selectedTool.todateTime)) != null)
-                            {
-                                selectedTool.DtShowTmBackward = Enumerable.FirstOrDefault<GraphDataItem>(Enumerable.Where<GraphDataItem>(lstPriceDataFut, (GraphDataItem p) => p.Tm == selectedTool.todateTime)).DtShowTm.ToString();
-                            }
-                            else
-                            {
-                                selectedTool.DtShowTmBackward = "";
-                            }
-                            oToolHolder.BindToolToChart(this);
-                            this.UpdateApplicationAnalytics(this, false);
-                            return;
-                        }
-                    // Horizontal lines have no time anchor to convert, and they break out without
-                    // a rebind or an analytics update.
-                    case Constants.ToolType.HorizontalLines:
-                        break;
-                    // Types not listed are ignored and the chart is not refreshed.
-                    default:
-                        return;
-                }
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.WriteLog(this, "ERROR : " + "GraphContainer.ConvertToolDateTime.Error  " + " : " + ex.ToString());
-            }
-        }
-    }
+								bool Test1 = lstTools.Remove(SelectedTool);
+								if (CHARTMODE == WinFormChartConstant.Mode.MyAnalysis)
+								{
+									bool Test = oToolHolder.Remove(SelectedTool);
+								}
+								// The log key is built from this control's namespace, its type
+								// name and the tool's string form, joined by the pipe, hyphen and
+								// underscore separators.
+								string toolIndex = this.SelectedTool.ToString();
+								toolIndex = Seperators.PIPE + this.GetType().Namespace + Seperators.HYPHEN + this.GetType().Name + Seperators.UNDERSCORE + toolIndex;
+
+								GeneralEvents.OnReferenced(GeneralEvents.Reference, this, Seperators.PIPE + NameConstants.DELETE_TOOL_ALERT_STATUS + toolIndex);
+							}
+						}
+						else if (this.SelectedTool.ToolType != Constants.ToolType.HorizontalLine)
+						{
+							if (this.SelectedTool.ToolType == Constants.ToolType.StopLoss || this.SelectedTool.ToolType == Constants.ToolType.Target)
+							{
+								// A positive count means an order is attached to the line. The
+								// tool is removed only if GetLimitValue then succeeds. Otherwise
+								// the method returns and the line stays on the chart.
+								if (RemoveStopLossOrder((Target1New)this.SelectedTool) > 0)
+								{
+									// to remove in slcancelorder from stoploss orderlist
+									StringBuilder strTimeVal = new StringBuilder();
+									decimal price = 0;
+									if (GetLimitValue(ref price, ref strTimeVal, 0, (Target1New)this.SelectedTool, 0))
+									{
+										RemoveCross();
+										bool Test1 = lstTools.Remove(SelectedTool);
+										if (CHARTMODE == WinFormChartConstant.Mode.MyAnalysis)
+										{
+											bool Test = oToolHolder.Remove(SelectedTool);
+											Pelralix.TradeTiger.Global.GlobalChartSettings.isAllThreeLines = false;
+										}
+									}
+									else
+									{
+										return;
+									}
+								}
+								else
+								{
+									RemoveCross();
+									bool Test1 = lstTools.Remove(SelectedTool);
+									if (CHARTMODE == WinFormChartConstant.Mode.MyAnalysis)
+									{
+										Pelralix.TradeTiger.Global.GlobalChartSettings.isAllThreeLines = false;
+										bool Test = oToolHolder.Remove(SelectedTool);
+									}
+								}
+
+							}
+							else
+							{
+								RemoveCross();
+								bool Test1 = lstTools.Remove(SelectedTool);
+								if (SelectedTool.Owner == ApplicationSettings.FUNCTION)
+								{
+									// Only the first graphInstContainer key that contains FUNCTION
+									// is removed, and letobj is reset even when no such key is
+									// found.
+									string FuncKey = graphInstContainer.Keys.FirstOrDefault(key => key.Contains(ApplicationSettings.FUNCTION));
+									if (!String.IsNullOrEmpty(FuncKey))
+									{
+										bool Test = graphInstContainer.Remove(FuncKey);
+									}
+									this.letobj = null;
+								}
+								if (CHARTMODE == WinFormChartConstant.Mode.MyAnalysis)
+								{
+									bool Test = oToolHolder.Remove(SelectedTool);
+								}
+
+							}
+						}
+					}
+					catch (Exception ex)
+					{
+						// An exception in this first stage is logged, but the method then goes on
+						// to the scrip, linked-line and cleanup stages below.
+						GeneralEvents.OnReferenced(GeneralEvents.Reference, this, Seperators.PIPE + NameConstants.METHOD_DELETE_TOOLS + ex.Message + Seperators.UNDERSCORE + ex.StackTrace);
+					}
+					#region draw_some_tools
+					// The list receives the owner of every non-horizontal tool. Tools with a null
+					// owner are first tagged with a log message carrying the running ND counter.
+					List<string> scripKeyListt = ActiproStuff.GetListOfScripKeyInGC();
+					foreach (ITool obj in this.oToolHolder)
+					{
+						if (obj.Owner == null)
+						{
+							obj.SetLogMessage("Added from scriptcontinuitytool " + ND);
+							ND += 1;
+						}
+
+						if (obj.ToolType != Constants.ToolType.HorizontalLine)
+						{
+							scripKeyListt.Add(obj.Owner);
+						}
+					}
+
+					// The body runs once for every entry equal to CURRENTSCRIP, so the same
+					// removal can be attempted more than once.
+					foreach (string scripKey in scripKeyListt)
+					{
+						if (scripKey == ApplicationSettings.CURRENTSCRIP)
+						{
+							// These three tool types are cast to Target1New, so any tool of these
+							// types must be a Target1New.
+							if (SelectedTool.ToolType == Constants.ToolType.HorizontalLine || SelectedTool.ToolType == Constants.ToolType.StopLoss || SelectedTool.ToolType == Constants.ToolType.Target)
+							{
+								if (RemoveStopLossOrder((Target1New)this.SelectedTool) > 0)
+								{
+									// to remove in slcancelorder from stoploss orderlist
+									StringBuilder strTimeVal = new StringBuilder();
+									decimal price = 0;
+									if (GetLimitValue(ref price, ref strTimeVal, 0, (Target1New)this.SelectedTool, 0))
+									{
+										RemoveCross();
+										bool Test = oToolHolder.Remove(SelectedTool);
+										bool Test1 = lstTools.Remove(SelectedTool);
+									}
+									else
+									{
+										return;
+									}
+								}
+								else
+								{
+									RemoveCross();
+									bool Test = oToolHolder.Remove(SelectedTool);
+									bool Test1 = lstTools.Remove(SelectedTool);
+								}
+
+							}
+							else
+							{
+								RemoveCross();
+								bool Test = oToolHolder.Remove(SelectedTool);
+								bool Test1 = lstTools.Remove(SelectedTool);
+							}
+						}
+					}
+					// After the loop ScriptKey is either empty or CURRENTSCRIP. It is CURRENTSCRIP
+					// only if some tool in the list for the current mode is still owned by the
+					// current scrip.
+					string ScriptKey = string.Empty;
+					if (CHARTMODE == WinFormChartConstant.Mode.MyAnalysis)
+					{
+						foreach (ITool objt in this.oToolHolder)
+						{
+							if (objt.Owner == ApplicationSettings.CURRENTSCRIP)
+							{
+								ScriptKey = objt.Owner;
+							}
+						}
+					}
+					else
+					{
+						foreach (ITool objtt in this.lstTools)
+						{
+							if (objtt.Owner == ApplicationSettings.CURRENTSCRIP)
+							{
+								ScriptKey = objtt.Owner;
+							}
+						}
+					}
+
+					if (ScriptKey != null)
+					{
+						if (ScriptKey.Length > 0)
+						{
+
+							if (!ScriptKey.Contains(WinFormChartSysConstants.Text.CHANGE))
+							{
+								bool Test = oToolHolder.Remove(SelectedTool);
+							}
+						}
+					}
+
+					#endregion
+					string currentScripKey = Currentscrip_key;
+					List<Target1New> scripLines = new List<Target1New>();
+					Target1New stopLossLine = null;
+					Target1New targetLine = null;
+					bool hasLinkedLines = false;
+					if (ApplicationSettings.CURRENTSCRIP != null)
+					{
+						// The selected tool and its linked lines are removed here only when at
+						// least one stop-loss line exists and the selected tool type is Target1 or
+						// Target2.
+						if (lstTools.Count(item => item.ToolType == Constants.ToolType.StopLoss) > 0)
+						{
+							if (ToolSettings.SelectedToolType == Constants.ToolType.Target1 || ToolSettings.SelectedToolType == Constants.ToolType.Target2)
+							{
+								RemoveCross();
+								lstTools.Remove(SelectedTool);
+								RemoveLinkedLines(SelectedTool);
+							}
+						}
+					}
+					if (ApplicationSettings.CURRENTSCRIP != null)
+					{
+						// This block runs only if the selected tool survived the earlier steps. It
+						// is cast to Target1New, so other tool types must not reach this point.
+						if (lstTools.Contains(SelectedTool))
+						{
+							Target1New selectedLine = (Target1New)SelectedTool;
+							// MyAnalysis and StockInvestor read lines from oToolHolder. Every
+							// other mode reads them from lstTools.
+							if (CHARTMODE == WinFormChartConstant.Mode.MyAnalysis || CHARTMODE == WinFormChartConstant.Mode.StockInvestor)
+							{
+								foreach (Target1New line in oToolHolder.OfType<Target1New>())
+								{
+									scripLines.Add(line);
+								}
+								hasLinkedLines = oToolHolder.Count(item => item.ToolType == Constants.ToolType.StopLoss) > 0 || oToolHolder.Count(item => item.ToolType == Constants.ToolType.Target) > 0;
+							}
+							else
+							{
+								foreach (Target1New line in lstTools.OfType<Target1New>())
+								{
+									scripLines.Add(line);
+								}
+								hasLinkedLines = lstTools.Count(item => item.ToolType == Constants.ToolType.StopLoss) > 0 || lstTools.Count(item => item.ToolType == Constants.ToolType.Target) > 0;
+							}
+							if (hasLinkedLines)
+							{
+								// When the line status is CHANGE, the stop-loss and target lines
+								// of the current scrip are found by name. If several lines match,
+								// the last match wins.
+								if (selectedLine.LineStatus.ToString() == WinFormChartSysConstants.Text.CHANGE)
+								{
+									IEnumerable<Target1New> modeLines = CHARTMODE == WinFormChartConstant.Mode.MyAnalysis ? oToolHolder.OfType<Target1New>() : lstTools.OfType<Target1New>();
+									foreach (Target1New line in modeLines)
+									{
+										if (line.LineName.Contains(WinFormChartSysConstants.Text.STOPLOSS) && line.ScripKey == currentScripKey)
+										{
+											stopLossLine = line;
+										}
+										if (line.LineName.Contains(WinFormChartSysConstants.Text.TARGET) && line.ScripKey == currentScripKey)
+										{
+											targetLine = line;
+										}
+									}
+
+									// The null checks make these three prompts mutually exclusive.
+									// Answering No removes nothing and cancels no order.
+									if (stopLossLine != null && targetLine != null)
+									{
+										if (CustomMessageBox.Show(NameConstants.DELETE_STOPLOSS_TARGET_MESSAGE + CommonVariables.SELECTEDSCRIPNAME + NameConstants.DELETE_CONFIRM_SUFFIX, ApplicationSettings.APPLICATION_TITLE, CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.SetButtonFocus.First) == CustomMessageBox.MessageBoxResult.Yes)
+										{
+											StringBuilder strTimeVal = new StringBuilder();
+											decimal price = 0;
+											// The selected line's order is cancelled first. If it
+											// has none, the target's order is tried next, and
+											// because of short-circuiting the stop-loss order is
+											// tried only when the target has none.
+											if (RemoveStopLossOrder(selectedLine) > 0)
+											{
+												if (!GetLimitValue(ref price, ref strTimeVal, 0, selectedLine, 0))
+												{
+													return;
+												}
+											}
+											else if (RemoveStopLossOrder(targetLine) > 0 || RemoveStopLossOrder(stopLossLine) > 0)
+											{
+												// Every failed GetLimitValue returns before
+												// RemoveLinesOfScrip is called, so no lines are
+												// removed while an order cancel is still pending.
+												if (!GetLimitValue(ref price, ref strTimeVal, 0))
+												{
+													return;
+												}
+											}
+											// This removes every collected line whose scrip key
+											// matches, not only the selected line.
+											RemoveLinesOfScrip(scripLines, currentScripKey);
+										}
+									}
+									if (stopLossLine == null && targetLine != null)
+									{
+										if (CustomMessageBox.Show(NameConstants.DELETE_TARGET_MESSAGE + CommonVariables.SELECTEDSCRIPNAME + NameConstants.DELETE_CONFIRM_SUFFIX, ApplicationSettings.APPLICATION_TITLE, CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.SetButtonFocus.First) == CustomMessageBox.MessageBoxResult.Yes)
+										{
+											StringBuilder strTimeVal = new StringBuilder();
+											decimal price = 0;
+											if (RemoveStopLossOrder(selectedLine) > 0)
+											{
+												if (!GetLimitValue(ref price, ref strTimeVal, 0, selectedLine, 0))
+												{
+													return;
+												}
+											}
+											else if (RemoveStopLossOrder(targetLine) > 0)
+											{
+												if (!GetLimitValue(ref price, ref strTimeVal, 0))
+												{
+													return;
+												}
+											}
+											RemoveLinesOfScrip(scripLines, currentScripKey);
+										}
+									}
+									if (stopLossLine != null && targetLine == null)
+									{
+										if (CustomMessageBox.Show(NameConstants.DELETE_STOPLOSS_MESSAGE + CommonVariables.SELECTEDSCRIPNAME + NameConstants.DELETE_CONFIRM_SUFFIX, ApplicationSettings.APPLICATION_TITLE, CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.SetButtonFocus.First) == CustomMessageBox.MessageBoxResult.Yes)
+										{
+											StringBuilder strTimeVal = new StringBuilder();
+											decimal price = 0;
+											if (RemoveStopLossOrder(selectedLine) > 0)
+											{
+												if (!GetLimitValue(ref price, ref strTimeVal, 0, selectedLine, 0))
+												{
+													return;
+												}
+											}
+											else if (RemoveStopLossOrder(stopLossLine) > 0)
+											{
+												if (!GetLimitValue(ref price, ref strTimeVal, 0))
+												{
+													return;
+												}
+											}
+											RemoveLinesOfScrip(scripLines, currentScripKey);
+										}
+									}
+								}
+								else
+								{
+									// HorizontalLine, StopLoss and Target lines must have their
+									// order handled before they are removed. A failure here leaves
+									// the line in place.
+									if (SelectedTool.ToolType == Constants.ToolType.HorizontalLine || SelectedTool.ToolType == Constants.ToolType.StopLoss || SelectedTool.ToolType == Constants.ToolType.Target)
+									{
+										if (RemoveStopLossOrder(selectedLine) > 0)
+										{
+											StringBuilder strTimeVal = new StringBuilder();
+											decimal price = 0;
+											if (!GetLimitValue(ref price, ref strTimeVal, 0, selectedLine, 0))
+											{
+												return;
+											}
+										}
+									}
+									RemoveCross();
+									lstTools.Remove(SelectedTool);
+									if (CHARTMODE == WinFormChartConstant.Mode.MyAnalysis || ApplicationSettings.IsIntegratedChart || CHARTMODE == WinFormChartConstant.Mode.StockInvestor)
+									{
+										oToolHolder.Remove(SelectedTool);
+									}
+									oToolHolder.Clear(this);
+								}
+							}
+							else
+							{
+								// The tool is taken out of lstTools before its order is checked,
+								// so a failed GetLimitValue returns with the tool already gone
+								// from lstTools.
+								lstTools.Remove(SelectedTool);
+								if (SelectedTool.ToolType == Constants.ToolType.Target || SelectedTool.ToolType == Constants.ToolType.HorizontalLine || SelectedTool.ToolType == Constants.ToolType.StopLoss)
+								{
+									if (RemoveStopLossOrder(selectedLine) > 0)
+									{
+										StringBuilder strTimeVal = new StringBuilder();
+										decimal price = 0;
+										if (!GetLimitValue(ref price, ref strTimeVal, 0, selectedLine, 0))
+										{
+											return;
+										}
+									}
+								}
+								if (CHARTMODE == WinFormChartConstant.Mode.MyAnalysis || ApplicationSettings.IsIntegratedChart || CHARTMODE == WinFormChartConstant.Mode.StockInvestor)
+								{
+									oToolHolder.Remove(SelectedTool);
+								}
+								oToolHolder.Clear(this);
+							}
+						}
+					}
+					if (lstTools.Count(item => item.ToolType == Constants.ToolType.Order) > 0 || lstTools.Count(item => item.ToolType == Constants.ToolType.Alert) > 0 || lstTools.Count(item => item.ToolType == Constants.ToolType.Target) > 0)
+					{
+						oToolHolder.Clear(this);
+					}
+					StatusStripUpdator.RemoveSelectedToolLabel(this);
+					MouseSettings.SetSelectedMouseOption(eSelectToolSelection.NotSelected);
+					CommonVariables.FILLEDORDERID = string.Empty;
+					// SelectedTool is cleared only after all removals, so any later step must not
+					// depend on it.
+					this.SelectedTool = null;
+					oToolHolder.Clear(this);
+					// After a horizontal line is deleted, a tool is added back to the selected
+					// scrip.
+					if (ToolSettings.SelectedToolType == Constants.ToolType.HorizontalLine)
+					{
+						try
+						{
+							// BeginInvoke needs a window handle. With a handle, the add is posted
+							// to the UI thread. Without one, it goes through the third parent form
+							// instead, and it is skipped if that form is not a GraphBaseContainer.
+							if (this.IsHandleCreated)
+							{
+								this.BeginInvoke(new MethodInvoker(delegate
+								{
+									INTEGRATEDCHARTBARCOLLECTION.AddToolInSelectedScrip(this);
+								}));
+							}
+							else
+							{
+								GraphBaseContainer gbc = this.ParentForm.ParentForm.ParentForm as GraphBaseContainer;
+								if (gbc != null)
+								{
+									gbc.AddToolInSelectedScrip(currentScripKey, this);
+								}
+							}
+						}
+						catch (InvalidOperationException ex)
+						{
+							// Only InvalidOperationException is caught here. Any other exception
+							// reaches the outer handler.
+							GeneralEvents.OnReferenced(GeneralEvents.Reference, this, Seperators.PIPE + NameConstants.METHOD_DELETE_TOOLS + ex.ToString());
+						}
+					}
+					EventManager.RemoveInstRightClickMenu(this, this, false);
+					MouseSettings.ActionSetSelectCursorMouse(this);
+				}
+				else
+				{
+					GeneralEvents.OnReferenced(GeneralEvents.Reference, this, "FixedMouseOption==" + MouseSettings_Prefix.SelectedFixedMouseOption + "ButtonLinePosition==" + settings.ButtonLinePosition);
+				}
+			}
+			catch (Exception ex)
+			{
+				// Every exception ends up logged with its message and stack trace, and the call
+				// returns without rethrowing.
+				GeneralEvents.OnReferenced(GeneralEvents.Reference, this, Seperators.PIPE + NameConstants.METHOD_DELETE_TOOLS + ex.Message + Seperators.UNDERSCORE + ex.StackTrace);
+				return;
+			}
+		}
+
+		/// <summary>
+		/// Removes the given lines that belong to the scrip from the tool lists
+		/// </summary>
+		private void RemoveLinesOfScrip(List<Target1New> lines, string scripKey)
+		{
+			// Lines that belong to another scrip are kept. RemoveAll matches by reference, so
+			// duplicate entries of the same line are removed as well.
+			foreach (Target1New line in lines)
+			{
+				if (line.ScripKey == scripKey)
+				{
+					RemoveCross();
+					lstTools.RemoveAll(item => item == line);
+					if (CHARTMODE == WinFormChartConstant.Mode.MyAnalysis || ApplicationSettings.IsIntegratedChart || CHARTMODE == WinFormChartConstant.Mode.StockInvestor)
+					{
+						oToolHolder.RemoveAll(item => item == line);
+					}
+					oToolHolder.Clear(this);
+				}
+			}
+		}
+	}
 }
