@@ -5,6 +5,7 @@ namespace Pelralix.TradeTiger.WpfChart
 	using System.IO;
 	using System.Linq;
 	using System.Reflection;
+	using System.Runtime.Serialization;
 	using System.Runtime.Serialization.Formatters.Binary;
 	using System.Windows;
 	using System.Windows.Controls;
@@ -153,6 +154,7 @@ namespace Pelralix.TradeTiger.WpfChart
 			using (Stream oStream = new FileStream(FileName, FileMode.Open, FileAccess.Read))
 			{
 				BinaryFormatter oBinaryFormatter = new BinaryFormatter();
+				oBinaryFormatter.Binder = new ChartFileBinder();
 				gDataChrtFormat = (GDataChrtFormat)oBinaryFormatter.Deserialize(oStream);
 				oBinaryFormatter = null;
 				oStream.Close();
@@ -429,6 +431,54 @@ namespace Pelralix.TradeTiger.WpfChart
 		{
 			GeneralEvents.Reference.LogException(MethodBase.GetCurrentMethod(), e);
 			return null;
+		}
+	}
+
+	/// <summary>
+	/// Limits what a chart, indicator or layout file may instantiate to the program's own types, the core
+	/// library's System and System.Collections.Generic types (no delegates), ObservableCollection, the value
+	/// types of System.Drawing and WPF (colours, points, rectangles, line styles, Visibility), System.Drawing's
+	/// Font, and arrays of these.
+	/// </summary>
+	private sealed class ChartFileBinder : SerializationBinder
+	{
+		public override Type BindToType(string assemblyName, string typeName)
+		{
+			Type type = Type.GetType(typeName + ", " + assemblyName, false);
+			if (type == null || !IsAllowed(type))
+			{
+				throw new SerializationException("Type not allowed in chart file: " + typeName);
+			}
+			return type;
+		}
+
+		private static bool IsAllowed(Type type)
+		{
+			if (type.HasElementType)
+			{
+				return IsAllowed(type.GetElementType());
+			}
+			if (typeof(Delegate).IsAssignableFrom(type) || type.FullName == "System.DelegateSerializationHolder")
+			{
+				return false;
+			}
+			if (type.IsGenericType && !type.GetGenericArguments().All(IsAllowed))
+			{
+				return false;
+			}
+			if (type.Assembly == typeof(GDataChrtFormat).Assembly || type == typeof(System.Drawing.Font))
+			{
+				return true;
+			}
+			if (type.Assembly == typeof(object).Assembly)
+			{
+				return type.Namespace == "System" || type.Namespace == "System.Collections.Generic";
+			}
+			if (type.Assembly == typeof(System.Collections.ObjectModel.ObservableCollection<>).Assembly)
+			{
+				return type.Namespace == "System.Collections.ObjectModel";
+			}
+			return type.IsValueType && (type.Assembly == typeof(System.Drawing.Color).Assembly || type.Assembly == typeof(Visibility).Assembly || type.Assembly == typeof(System.Windows.Point).Assembly);
 		}
 	}
 	}
