@@ -55,6 +55,7 @@ namespace Pelralix.TradeTiger.WpfChart
 			using (Stream indicatorStream = new FileStream(Path.Combine(FileName, FilePath.ChartIndicatorPath), FileMode.Open))
 			{
 				BinaryFormatter oBinaryFormatter = new BinaryFormatter();
+				oBinaryFormatter.Binder = new ChartFileBinder();
 				dictionary = (Dictionary<string, SerializedCanvasInfo>)oBinaryFormatter.Deserialize(indicatorStream);
 				indicatorStream.Close();
 				oBinaryFormatter = null;
