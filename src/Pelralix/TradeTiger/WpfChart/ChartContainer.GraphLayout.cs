@@ -33,6 +33,7 @@ namespace Pelralix.TradeTiger.WpfChart
                 using (Stream stream = File.Open(filename + ".sct", FileMode.Open))
                 {
                     var formatter = new BinaryFormatter();
+                    formatter.Binder = new ChartFileBinder();
                     DicSerializationInfo1 = (Dictionary<string, SerializedCanvasInfo>)formatter.Deserialize(stream);
                     stream.Close();
                     formatter = null;
@@ -187,6 +188,7 @@ namespace Pelralix.TradeTiger.WpfChart
                 using (Stream stream = File.Open(filename + ".sct", FileMode.Open))
                 {
                     var formatter = new BinaryFormatter();
+                    formatter.Binder = new ChartFileBinder();
                     DicSerializationInfo1 = (Dictionary<string, SerializedCanvasInfo>)formatter.Deserialize(stream);
                     stream.Close();
                     formatter = null;
