@@ -239,6 +239,7 @@ namespace Pelralix.TradeTiger.Chart
                         try
                         {
                             BinaryFormatter formatter = new BinaryFormatter();
+                            formatter.Binder = new ChartFileBinder();
                             this.objGraphTemplate = (GraphTemplate) formatter.Deserialize(serializationStream);
                             this.ChartSettings = this.objGraphTemplate.ChartSettings;
                             if (this.objGraphTemplate.arr_New == null)
