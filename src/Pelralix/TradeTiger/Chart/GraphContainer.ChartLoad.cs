@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
 using Pelralix.TradeTiger.Global;
 
@@ -68,7 +69,7 @@ namespace Pelralix.TradeTiger.Chart
                 List<ITool> tools;
                 using (Stream stream = File.Open(drawingPath, FileMode.Open, FileAccess.Read))
                 {
-                    tools = Constants.CONFIGURATION_SERIALIZER.Deserialize(stream) as List<ITool>;
+                    tools = new BinaryFormatter { Binder = new ChartFileBinder() }.Deserialize(stream) as List<ITool>;
                 }
                 if (tools == null)
                 {
@@ -147,7 +148,7 @@ namespace Pelralix.TradeTiger.Chart
                 GraphTemplate template;
                 using (Stream stream = File.Open(templatePath, FileMode.Open, FileAccess.Read))
                 {
-                    template = (GraphTemplate)Constants.CONFIGURATION_SERIALIZER.Deserialize(stream);
+                    template = (GraphTemplate)new BinaryFormatter { Binder = new ChartFileBinder() }.Deserialize(stream);
                 }
                 this.BeginInvoke(new MethodInvoker(() =>
                 {
