@@ -1,5 +1,9 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Text;
+using Pelralix.TradeTiger.PingUtility;
 using Pelralix.TradeTiger.Tools;
 using Xunit;
 
@@ -48,6 +52,27 @@ namespace TradeTiger.Tests
             Assert.False(comparer.Equals(Keyword("buy", "", SSConstants.SS_Modules.ORDER), null));
             Assert.Throws<NullReferenceException>(() => comparer.GetHashCode(new SearchKeyWord()));
         }
+        [Fact]
+        public void SavedProxySettingsHoldThePasswordUnreadableAndLoadItBack()
+        {
+            var formatter = new BinaryFormatter();
+            ProxyData.Reference.UserName = "proxyuser";
+            ProxyData.Reference.Kadavusol = "Pr0xy-Secret";
+            byte[] file;
+            using (var stream = new MemoryStream())
+            {
+                formatter.Serialize(stream, ProxyData.Reference);
+                file = stream.ToArray();
+            }
+            ProxyData.Reference.Kadavusol = string.Empty;
+
+            Assert.DoesNotContain("Pr0xy-Secret", Encoding.UTF8.GetString(file));
+            using (var stream = new MemoryStream(file))
+                ProxyData.Reference.UpdateSettings((ProxyData)formatter.Deserialize(stream));
+            Assert.Equal("Pr0xy-Secret", ProxyData.Reference.Kadavusol);
+            Assert.Equal("proxyuser", ProxyData.Reference.UserName);
+        }
+
         [System.ServiceModel.ServiceBehavior(InstanceContextMode = System.ServiceModel.InstanceContextMode.Single)]
         private sealed class MailService : IMailService
         {

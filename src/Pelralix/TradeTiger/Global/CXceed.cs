@@ -123,5 +123,25 @@ namespace Pelralix.TradeTiger.Global
         }
 
         public string ConvertSecureToString(SecureString value) { return value.ToPlainString(); }
+
+        /// <summary>
+        /// The text protected for the current Windows user (DPAPI), as base64; null or empty text stays as it is.
+        /// </summary>
+        public static string ProtectForUser(string text)
+        {
+            if (string.IsNullOrEmpty(text)) return text;
+            return Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(text), null, DataProtectionScope.CurrentUser));
+        }
+
+        /// <summary>
+        /// The text ProtectForUser gave, unprotected; text the current user cannot unprotect, such as text saved unprotected, comes back as it is.
+        /// </summary>
+        public static string UnprotectForUser(string text)
+        {
+            if (string.IsNullOrEmpty(text)) return text;
+            try { return Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(text), null, DataProtectionScope.CurrentUser)); }
+            catch (FormatException) { return text; }
+            catch (CryptographicException) { return text; }
+        }
     }
 }

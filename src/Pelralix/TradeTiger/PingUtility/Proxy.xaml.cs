@@ -409,10 +409,10 @@ namespace Pelralix.TradeTiger.PingUtility
 
         public string Kadavusol
         {
-            get { return this.kadavusol; }
+            get { return CXceed.UnprotectForUser(this.kadavusol); }
             set
             {
-                this.kadavusol = value;
+                this.kadavusol = CXceed.ProtectForUser(value);
                 OnPropertyChanged(CommonResource.GetConstValue(CommonID.PROXY_KADAVUSOL_VALUE));
             }
         }
