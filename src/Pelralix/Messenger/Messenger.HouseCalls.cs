@@ -121,7 +121,7 @@ namespace Pelralix.Messenger
                     using (FileStream stream = File.OpenRead(file))
                         login = (LoginCompress)new BinaryFormatter().Deserialize(stream);
                     string im = file.Substring(file.LastIndexOf('_') + 1).ToLower();
-                    login.Password = xceed.DeCompress(login.Password);
+                    login.Password = xceed.DeCompress(CXceed.UnprotectForUser(login.Password));
                     dicLoginIM[im] = login;
                     if (!login.IsLoginAuto) continue;
                     login.IsLoging = true;

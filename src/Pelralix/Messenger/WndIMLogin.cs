@@ -208,7 +208,7 @@ namespace Pelralix.Messenger
                     LoginCompress lc = new LoginCompress();
                     CXceed x = new CXceed();
                     lc.UserName = txtUserName.Text;
-                    lc.Password = x.Compress(txtPassword.Password);
+                    lc.Password = CXceed.ProtectForUser(x.Compress(txtPassword.Password));
                     lc.IsLoginAuto = chkLoginautomatically.IsChecked.Value;
                     lc.IsRemember = chkRememberLoginPass.IsChecked.Value;
                     string lType = GetCheckedMessenger();
@@ -253,7 +253,7 @@ namespace Pelralix.Messenger
                     LoginCompress lc = new LoginCompress();
                     CXceed x = new CXceed();
                     lc.UserName = frmOwner.dicLoginIM[imCode].UserName;
-                    lc.Password = x.Compress(frmOwner.dicLoginIM[imCode].Password);
+                    lc.Password = CXceed.ProtectForUser(x.Compress(frmOwner.dicLoginIM[imCode].Password));
                     lc.IsLoginAuto = frmOwner.dicLoginIM[imCode].IsLoginAuto;
                     lc.IsRemember = frmOwner.dicLoginIM[imCode].IsRemember;
                     this.SaveConfiguration2(imCode, lc);
