@@ -202,7 +202,7 @@ namespace Pelralix.TradeTiger
                     break;
             }
             // The client id in the query string comes from the user's proxy mapping for LoginID.
-            WebLinks.OpenWebLink(this, "http://capg.tradingportal.example/?cid=" + TTUserProxiesHelper.GetUserProxies(Constants.LoginID), Resource_CapitalGain.titleName, WebLinks.OpenSecure);
+            WebLinks.OpenWebLink(this, "http://capg.tradingportal.example/?cid=" + Uri.EscapeDataString(TTUserProxiesHelper.GetUserProxies(Constants.LoginID) ?? string.Empty), Resource_CapitalGain.titleName, WebLinks.OpenSecure);
         }
 
         private void rmiSamplePlans_Click(object sender, RoutedEventArgs e)
