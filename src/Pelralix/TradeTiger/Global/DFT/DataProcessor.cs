@@ -147,8 +147,7 @@ namespace Pelralix.TradeTiger.Global.DFT
         {
             try
             {
-                _key = key;
-                return Decrypt(cipherText);
+                return Decrypt(cipherText, key, _iv);
             }
             catch (Exception ex)
             {
