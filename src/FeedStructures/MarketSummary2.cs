@@ -40,14 +40,14 @@ namespace FeedStructures
                 {
                     case "NC":
                     case "BC":
-                        // Each row's byte width depends on the exchange: 43 for cash rows, 46 for
+                        // Each row's byte width depends on the exchange: 43 for cash rows, 54 for
                         // the derivatives rows and 39 for commodity rows. These match the layouts
                         // ByteToStruct reads back. For example, five "NC" rows take 5 * 43 = 215
                         // bytes on top of the fixed part.
                         Size = Constants.IntLength + Constants.HeaderLength + 26 + TopTraded * 43;
                         break;
                     case "NF":
-                        Size = Constants.IntLength + Constants.HeaderLength + 26 + TopTraded * 46;
+                        Size = Constants.IntLength + Constants.HeaderLength + 26 + TopTraded * 54;
                         break;
                     case "MX":
                     case "NX":
@@ -149,19 +149,21 @@ namespace FeedStructures
 
                         TopTraded = BitConverter.ToInt32(byteData, startindex);
                         startindex += Constants.IntLength;
-                        SummaryDataFO summaryFO = null;
-                        // A derivatives row is laid out as 4 + 4 + 8 + 4 + 15 + 4 + 3 + 4 = 46
-                        // bytes. It carries no turnover field, and it ends with expiry, a 3-byte
-                        // option type and the strike.
+                        SummaryDataFONew summaryFO = null;
+                        // A derivatives row is laid out as 4 + 4 + 8 + 8 + 4 + 15 + 4 + 3 + 4 = 54
+                        // bytes. It carries turnover like a cash row, and it ends with expiry, a
+                        // 3-byte option type and the strike.
                         for (int i = 0; i < TopTraded; i++)
                         {
                             try
                             {
-                                summaryFO = new SummaryDataFO();
+                                summaryFO = new SummaryDataFONew();
                                 summaryFO.ScripCode = BitConverter.ToInt32(byteData, startindex);
                                 startindex += Constants.IntLength;
                                 summaryFO.Price = BitConverter.ToInt32(byteData, startindex);
                                 startindex += Constants.IntLength;
+                                summaryFO.TurnOver = BitConverter.ToDouble(byteData, startindex);
+                                startindex += Constants.DoubleLength;
                                 summaryFO.Volume = BitConverter.ToDouble(byteData, startindex);
                                 startindex += Constants.DoubleLength;
                                 summaryFO.PerChange = BitConverter.ToSingle(byteData, startindex);
@@ -564,8 +566,8 @@ namespace FeedStructures
     }
 
     /// <summary>
-    /// This is a derivatives row from the text path. Its binary form is 54 bytes and includes
-    /// turnover, unlike the 46-byte derivatives layout that MarketSummary2 reads.
+    /// This is a derivatives row. Its binary form is 54 bytes and includes turnover, the
+    /// derivatives layout that MarketSummary2 reads.
     /// </summary>
     [Serializable]
     public class SummaryDataFONew:IStructBase

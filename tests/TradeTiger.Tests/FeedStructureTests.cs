@@ -112,5 +112,20 @@ namespace TradeTiger.Tests
             Assert.Equal(new[] { 1500L, 1650L }, new[] { copy.OIChart[0].CurrentOI, copy.OIChart[1].CurrentOI });
             Assert.Equal(150, copy.OIChart[1].OIDiff);
         }
+
+        // A derivatives summary taken from its text is written and read back row for row, turnover included.
+        [Fact]
+        public void DerivativesSummaryRowsAreWrittenAndReadBack()
+        {
+            MarketSummary2 summary = new MarketSummary2();
+            summary.SetValue("NF|01/02/2024 09:15:00|3014|2|35001|215.50|12500000.75|58000|1.25|NIFTY 25-Jan-2024 CE 22000|35002|48010.00|96016000|2000|-0.5|BANKNIFTY 25-Jan-2024 FUT |");
+
+            MarketSummary2 copy = new MarketSummary2();
+            copy.ByteToStruct(summary.StructToByteArray());
+
+            Assert.Equal(2, copy.SummaryData.Count);
+            Assert.Equal(summary.SummaryData[0].ToString(), copy.SummaryData[0].ToString());
+            Assert.Equal(summary.SummaryData[1].ToString(), copy.SummaryData[1].ToString());
+        }
     }
 }
