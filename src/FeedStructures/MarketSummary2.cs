@@ -41,9 +41,10 @@ namespace FeedStructures
                     case "NC":
                     case "BC":
                         // Each row's byte width depends on the exchange: 43 for cash rows, 54 for
-                        // the derivatives rows and 39 for commodity rows. These match the layouts
-                        // ByteToStruct reads back. For example, five "NC" rows take 5 * 43 = 215
-                        // bytes on top of the fixed part.
+                        // the derivatives rows, and for commodity rows the length each row writes,
+                        // which varies with its name. These match the layouts ByteToStruct reads
+                        // back. For example, five "NC" rows take 5 * 43 = 215 bytes on top of the
+                        // fixed part.
                         Size = Constants.IntLength + Constants.HeaderLength + 26 + TopTraded * 43;
                         break;
                     case "NF":
@@ -51,7 +52,9 @@ namespace FeedStructures
                         break;
                     case "MX":
                     case "NX":
-                        Size = Constants.IntLength + Constants.HeaderLength + 26 + TopTraded * 39;
+                        Size = Constants.IntLength + Constants.HeaderLength + 26;
+                        for (int i = 0; i < TopTraded; i++)
+                            Size += SummaryData[i].StructToByteArray().Length;
                         break;
                 }
                 byte[] bMS = new byte[Size];
@@ -193,24 +196,28 @@ namespace FeedStructures
                     case "NX":
                         TopTraded = BitConverter.ToInt32(byteData, startindex);
                         startindex += Constants.IntLength;
-                        SummaryDataCOM com = null;
-                        // A commodity row is laid out as 4 + 4 + 8 + 4 + 15 + 4 = 39 bytes, ending
-                        // with the expiry.
+                        SummaryDataCOMNew com = null;
+                        // A commodity row is laid out as 4 + 4 + 8 + 8 + 4 bytes, a 2-byte name
+                        // length and the name, and then the 4-byte expiry.
                         for (int i = 0; i < TopTraded; i++)
                         {
                             try
                             {
-                                com = new SummaryDataCOM();
+                                com = new SummaryDataCOMNew();
                                 com.ScripCode = BitConverter.ToInt32(byteData, startindex);
                                 startindex += Constants.IntLength;
                                 com.Price = BitConverter.ToInt32(byteData, startindex);
                                 startindex += Constants.IntLength;
+                                com.TurnOver = BitConverter.ToDouble(byteData, startindex);
+                                startindex += Constants.DoubleLength;
                                 com.Volume = BitConverter.ToDouble(byteData, startindex);
                                 startindex += Constants.DoubleLength;
                                 com.PerChange = BitConverter.ToSingle(byteData, startindex);
                                 startindex += Constants.FloatLength;
-                                com.ScripName = System.Text.Encoding.ASCII.GetString(byteData, startindex, 15);
-                                startindex += 15;
+                                short nameLength = BitConverter.ToInt16(byteData, startindex);
+                                startindex += Constants.ShortLength;
+                                com.ScripName = System.Text.Encoding.ASCII.GetString(byteData, startindex, nameLength);
+                                startindex += nameLength;
                                 com.ScripName = com.ScripName.TrimEnd();
                                 com.ExpiryDate = BitConverter.ToInt32(byteData, startindex);
                                 startindex += Constants.IntLength;
