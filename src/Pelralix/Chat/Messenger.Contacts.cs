@@ -537,6 +537,7 @@ namespace Pelralix.Chat
 
                             }
                      );
+                WENT = true;
 
 
             }
@@ -561,6 +562,7 @@ namespace Pelralix.Chat
                 // The group name is lowercased before the insert. Stored group names may therefore
                 // differ in case from the names used by the other overload.
                 ServiceData.Reference.AddContactinGroup("Pelralix", "sski", e.GroupName.ToLower(), e);
+                WENT = true;
             }
             catch (Exception ex)
             {
