@@ -552,12 +552,16 @@ namespace Pelralix.Chat
                             continue;
                         }
                         selectedsitemcount += c.Contacts.Count();
+                        // The members added here are those the listing below sends: the first
+                        // ones, until the shared count reaches 20.
+                        int addCounter = chkCounter;
                         foreach (CContact item2 in c.Contacts)
                         {
-                            if (chkCounter == 20)
+                            if (addCounter == 20)
                             {
                                 continue;
                             }
+                            addCounter++;
                             var cc = item2;
                             try{
                             CContact cc2 = (CContact)cc.Clone();
