@@ -710,9 +710,9 @@ namespace Pelralix.Chat
                             sameContactGroup = true;
                             continue;
                         }
-                        lstDetailContact.Add(c);
                         cc.GroupName = togroupName;
                         cgroup.AddContact(cc);
+                        lstDetailContact.Add(c);
                         lstcontactsChunk.Add(cc.ContactName);
                         // The source group name is stored at the same index as the contact name.
                         // The two lists are joined slice by slice, so their positions must stay

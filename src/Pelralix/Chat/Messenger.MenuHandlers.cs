@@ -89,12 +89,12 @@ namespace Pelralix.Chat
                                 isAvail = true;
                                 continue;
                             }
-                            list.Add(contact);
                             NewCont.GroupName = togroupName;
                             // The target gets the contact before the source loses it, so a failure
                             // between the two steps leaves a copy in both groups rather than in
                             // neither.
                             ToGrp.AddContact(NewCont);
+                            list.Add(contact);
                             ConlstName.Add(NewCont.ContactName);
                             // GrplstName stays index-aligned with ConlstName. Each moved name is
                             // paired with its former group when the lists are joined below.
@@ -166,9 +166,9 @@ namespace Pelralix.Chat
                                 isAvail = true;
                                 continue;
                             }
-                            list.Add(contact);
                             NewCont.GroupName = togroupName;
                             ToGrp.AddContact(NewCont);
+                            list.Add(contact);
                             ConlstName.Add(NewCont.ContactName);
                             GrplstName.Add(OldGrp_Name);
                             ctr++;
