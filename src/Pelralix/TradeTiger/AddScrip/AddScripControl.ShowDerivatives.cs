@@ -364,9 +364,8 @@ namespace Pelralix.TradeTiger.AddScrip
                                 }
                             }
                             break;
-                        // This case matches the same constant that the scrip-derivative test
-                        // inside it compares against, and it lists interest-rate contracts.
-                        case Constants.BCInstrumentCoupling.Units:
+                        // This case lists interest-rate contracts.
+                        case Constants.BCInstrument.InterestRateFutures:
                             if (cmbScripDerivative.SelectedItem.ToString() == Constants.BCInstrumentCoupling.Units)
                             {
                                 if (cmbFutureOption.SelectedIndex == 0) // only future select
