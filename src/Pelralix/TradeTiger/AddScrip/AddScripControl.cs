@@ -233,10 +233,10 @@ namespace Pelralix.TradeTiger.AddScrip
                 }
                 if (names != null)
                 {
-                    // Adds the placeholder only when it is missing. The later Reverse moves an
-                    // entry inserted at index 0 to the end of the list.
+                    // Adds the placeholder only when it is missing, at the end, so that the
+                    // Reverse moves it to index 0, the entry selected below.
                     if (!names.Contains(GeneralMethods.AdSBINE(149)))
-                        names.Insert(0, GeneralMethods.AdSBINE(149));
+                        names.Add(GeneralMethods.AdSBINE(149));
                     names.Reverse();
                 }
                 cmbScripCurrency.ItemsSource = names;
