@@ -48,12 +48,12 @@ namespace Pelralix.TradeTiger.AddScrip
 
         #region Filter: ScripCategory_Filter_Ex_Y_I_Masters
         /// <summary>
-        /// Uses the same rules as ScripCategory_Filter_Ex_D, so it accepts and rejects the same
-        /// rows. A change to one has to be copied to the other, or the two lists will disagree.
+        /// Uses the same rules as ScripCategory_Filter_Ex_D, except that the Ex codes it passes
+        /// are Y, E, C and I in place of D, E and C.
         /// </summary>
         private bool ScripCategory_Filter_Ex_Y_I_Masters(CurrencyScripMaster masterscrip)
         {
-            if (masterscrip.Ex != null && masterscrip.Ex.ToUpper() == "D" || ((masterscrip.Ex != null) && masterscrip.Ex.ToUpper() == "E") || ((masterscrip.Ex != null) && masterscrip.Ex.ToUpper() == "C") || masterscrip.Ex != null && masterscrip.Ex.ToUpper() == "D")
+            if (masterscrip.Ex != null && masterscrip.Ex.ToUpper() == "Y" || ((masterscrip.Ex != null) && masterscrip.Ex.ToUpper() == "E") || ((masterscrip.Ex != null) && masterscrip.Ex.ToUpper() == "C") || masterscrip.Ex != null && masterscrip.Ex.ToUpper() == "I")
             {
                 if (cmbExpiryCurrency.SelectedIndex == 0 || masterscrip.Series == cmbExpiryCurrency.Items.GetItemAt(cmbExpiryCurrency.SelectedIndex).ToString())
                 {
@@ -113,12 +113,12 @@ namespace Pelralix.TradeTiger.AddScrip
 
         #region Filter: StockModule_Filter_Ex_Y_I_Masters
         /// <summary>
-        /// Uses the same rules as StockModule_Filter_Ex_D: Name, then Ex, Series and the index-4
-        /// checks on InstrumentName.
+        /// Uses the same rules as StockModule_Filter_Ex_D: Name, then Ex (Y, E, C or I in place of
+        /// D, E or C), Series and the index-4 checks on InstrumentName.
         /// </summary>
         private bool StockModule_Filter_Ex_Y_I_Masters(CurrencyScripMaster masterscrip)
         {
-            if (masterscrip.Ex != null && masterscrip.Ex.ToUpper() == "D" || ((masterscrip.Ex != null) && masterscrip.Ex.ToUpper() == "E") || ((masterscrip.Ex != null) && masterscrip.Ex.ToUpper() == "C") || masterscrip.Ex != null && masterscrip.Ex.ToUpper() == "D")
+            if (masterscrip.Ex != null && masterscrip.Ex.ToUpper() == "Y" || ((masterscrip.Ex != null) && masterscrip.Ex.ToUpper() == "E") || ((masterscrip.Ex != null) && masterscrip.Ex.ToUpper() == "C") || masterscrip.Ex != null && masterscrip.Ex.ToUpper() == "I")
             {
                 // Requires a DerScripMaster row and a selected cmbScripCurrency item, as in the
                 // Ex_D variant.
@@ -182,11 +182,11 @@ namespace Pelralix.TradeTiger.AddScrip
 
         #region Filter: ScripCurrency_Filter_Ex_Y_I_Masters
         /// <summary>
-        /// Same rules as ScripCurrency_Filter_Ex_D.
+        /// Same rules as ScripCurrency_Filter_Ex_D, with Ex codes Y, E, C and I in place of D, E and C.
         /// </summary>
         private bool ScripCurrency_Filter_Ex_Y_I_Masters(CurrencyScripMaster masterscrip)
         {
-            if (masterscrip.Ex != null && masterscrip.Ex.ToUpper() == "D" || ((masterscrip.Ex != null) && masterscrip.Ex.ToUpper() == "E") || ((masterscrip.Ex != null) && masterscrip.Ex.ToUpper() == "C") || masterscrip.Ex != null && masterscrip.Ex.ToUpper() == "D")
+            if (masterscrip.Ex != null && masterscrip.Ex.ToUpper() == "Y" || ((masterscrip.Ex != null) && masterscrip.Ex.ToUpper() == "E") || ((masterscrip.Ex != null) && masterscrip.Ex.ToUpper() == "C") || masterscrip.Ex != null && masterscrip.Ex.ToUpper() == "I")
             {
                 // The row must be a DerScripMaster, and the currency combo needs a valid
                 // SelectedIndex.
