@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
@@ -210,6 +213,42 @@ namespace TradeTiger.Tests
             Assert.Equal(new[] { 9, 1001 }, new[] { (bytes[2] << 8) | bytes[3], (bytes[4] << 8) | bytes[5] });
             Assert.Equal(new[] { 11, 1 }, new[] { (bytes[6] << 8) | bytes[7], int32At(6 + 2 + 8) });
             Assert.Equal(new[] { 9, 5557 }, new[] { int32At(bytes.Length - 18), (bytes[bytes.Length - 14] << 8) | bytes[bytes.Length - 13] });
+        }
+
+        // The recently opened windows file is read back with the types SerializeUserDetails writes only: a file holding
+        // another type (a FileInfo) loads nothing, and the file the program writes comes back whole.
+        [Fact]
+        public void TheRecentlyOpenedWindowsFileLoadsOnlyTheTypesTheProgramWritesThere()
+        {
+            string file = Path.GetTempFileName();
+            int sessionID = Constants.SessionID;
+            try
+            {
+                using (Stream stream = File.Create(file))
+                    new BinaryFormatter().Serialize(stream, new Dictionary<string, object> { { "StartMenuNC", new FileInfo(file) } });
+                UserData.DeserializeUserDetails(file);
+                Assert.Empty(UserData.dicRecentlyOpenedMW);
+
+                Constants.SessionID = 1;
+                UserData.dicRecentlyOpenedMW = new Dictionary<string, object>
+                {
+                    { "GlobalMW", new GlobalMW { DtrepatMsgGM = true } },
+                    { "StartMenuNC", new List<string> { "NIFTY 50" } },
+                    { "AddScrip", new Pelralix.TradeTiger.AddUserData { SheetName = "NC" } }
+                };
+                UserData.SerializeUserDetails(file);
+                UserData.DeserializeUserDetails(file);
+
+                Assert.True(((GlobalMW)UserData.dicRecentlyOpenedMW["GlobalMW"]).DtrepatMsgGM);
+                Assert.Equal(new[] { "NIFTY 50" }, (List<string>)UserData.dicRecentlyOpenedMW["StartMenuNC"]);
+                Assert.Equal("NC", ((Pelralix.TradeTiger.AddUserData)UserData.dicRecentlyOpenedMW["AddScrip"]).SheetName);
+            }
+            finally
+            {
+                Constants.SessionID = sessionID;
+                UserData.dicRecentlyOpenedMW = new Dictionary<string, object>();
+                File.Delete(file);
+            }
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 
 namespace Pelralix.TradeTiger.Global
@@ -54,6 +55,7 @@ namespace Pelralix.TradeTiger.Global
                     using (Stream stream = new FileStream(filePath, FileMode.Open, FileAccess.Read))
                     {
                         var formatter = new BinaryFormatter();
+                        formatter.Binder = new RecentlyOpenedMWBinder();
                         if (stream.Length > 0)
                             dicRecentlyOpenedMW = (Dictionary<string, object>)formatter.Deserialize(stream);
                     }
@@ -62,6 +64,30 @@ namespace Pelralix.TradeTiger.Global
             catch (Exception ex)
             {
                 GeneralExceptions.SendExceptionMsg(GeneralEvents.Reference, dicRecentlyOpenedMW,ex.StackTrace);
+            }
+        }
+
+        /// <summary>
+        /// Binds only the types SerializeUserDetails writes: the dictionary with its comparer and
+        /// entries, and its values (GlobalMW, AddUserData and lists of names); any other type
+        /// stops the load.
+        /// </summary>
+        private sealed class RecentlyOpenedMWBinder : SerializationBinder
+        {
+            private static readonly Type[] AllowedTypes =
+            {
+                typeof(Dictionary<string, object>), EqualityComparer<string>.Default.GetType(), typeof(KeyValuePair<string, object>),
+                typeof(GlobalMW), typeof(AddUserData), typeof(List<string>)
+            };
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = Type.GetType(string.Format("{0}, {1}", typeName, assemblyName));
+                if (type == null || Array.IndexOf(AllowedTypes, type.IsArray ? type.GetElementType() : type) < 0)
+                {
+                    throw new SerializationException("Unexpected type in recently opened windows file: " + typeName);
+                }
+                return type;
             }
         }
     }
