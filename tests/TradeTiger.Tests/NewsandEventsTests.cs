@@ -1,10 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Reflection;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Text;
 using System.Threading;
 using Pelralix.TradeTiger.NewsandEventsNew;
@@ -37,6 +39,40 @@ namespace TradeTiger.Tests
 
             Assert.Equal(new DateTime(2026, 12, 21, 14, 5, 0), convert.Invoke(null, new object[] { "21/12/2026 14:05:00" }));
             Assert.Equal(new DateTime(2026, 12, 21, 12, 30, 0), convert.Invoke(null, new object[] { "21/12/2026 12:30:00" }));
+        }
+
+        // The macro events backup is read back with the types of its model only: a backup holding an event of another
+        // type loads nothing, and a backup of the model's own events loads them with the model's marker.
+        [Fact]
+        public void TheMacroEventsBackupLoadsOnlyTheTypesOfItsModel()
+        {
+            string backup = Pelralix.TradeTiger.Tools.FoldersPath.Reference.NewsNEventsFolderPath + @"\Macros.dat";
+            Action<MacroEventsModel> save = macroEvent =>
+            {
+                using (Stream stream = File.Create(backup))
+                    new BinaryFormatter().Serialize(stream, new NewsNEventsModel<MacroEventsModel> { NEModel = new ObservableCollection<MacroEventsModel> { macroEvent }, MaxVersion = "7" });
+            };
+            try
+            {
+                var controller = new MacroEventsController();
+                save(new OtherMacroEvent { EventName = "RBI policy rate decision" });
+                controller.LoadData();
+                Assert.Empty(controller.MacrosList);
+
+                save(new MacroEventsModel { EventName = "RBI policy rate decision", DateTime = new DateTime(2031, 3, 5, 10, 0, 0) });
+                controller.LoadData();
+                Assert.Equal(new DateTime(2031, 3, 5, 10, 0, 0), controller.MacrosList.Single(m => m.EventName == "RBI policy rate decision").DateTime);
+                Assert.Equal("7", controller.getMacrodata.MaxVersion);
+            }
+            finally
+            {
+                File.Delete(backup);
+            }
+        }
+
+        [Serializable]
+        private class OtherMacroEvent : MacroEventsModel
+        {
         }
     }
 

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Threading;
 using Pelralix.TradeTiger.Global;
@@ -91,6 +93,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                     try
                     {
                         var serializer = new BinaryFormatter();
+                        serializer.Binder = new MacrosBackupBinder();
                         // Replaces the held data wholesale; a missing file leaves the empty lists
                         // from the constructor in place.
                         getMacrodata = (NewsNEventsModel<MacroEventsModel>)serializer.Deserialize(reader);
@@ -220,5 +223,29 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
         }
 
         #endregion
+
+        /// <summary>
+        /// Binds only the types of the macros backup: the model, its event collection (with the
+        /// collection's monitor and list) and the events; any other type stops the load.
+        /// </summary>
+        private sealed class MacrosBackupBinder : SerializationBinder
+        {
+            private static readonly Type[] AllowedTypes =
+            {
+                typeof(NewsNEventsModel<MacroEventsModel>), typeof(ObservableCollection<MacroEventsModel>),
+                typeof(ObservableCollection<MacroEventsModel>).GetField("_monitor", BindingFlags.NonPublic | BindingFlags.Instance).FieldType,
+                typeof(List<MacroEventsModel>), typeof(MacroEventsModel)
+            };
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = Type.GetType(string.Format("{0}, {1}", typeName, assemblyName));
+                if (type == null || Array.IndexOf(AllowedTypes, type.IsArray ? type.GetElementType() : type) < 0)
+                {
+                    throw new SerializationException("Unexpected type in macros backup file: " + typeName);
+                }
+                return type;
+            }
+        }
     }
 }
