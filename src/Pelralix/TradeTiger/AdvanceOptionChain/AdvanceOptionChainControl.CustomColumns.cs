@@ -121,6 +121,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                         using (FileStream fs = new FileStream(FoldersPath.Reference.AdvanceOptionChainSettingsFile, FileMode.Open))
                         {
                             BinaryFormatter bf = new BinaryFormatter();
+                            bf.Binder = new SavedFileBinder(typeof(Dictionary<string, string>), EqualityComparer<string>.Default.GetType(), typeof(KeyValuePair<string, string>));
                             dictArrangeTable = (Dictionary<string, string>)bf.Deserialize(fs);
                         }
                     }
@@ -169,6 +170,9 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                     lock (fs)
                     {
                         bf = new BinaryFormatter();
+                        bf.Binder = new SavedFileBinder(typeof(CustomStgyHolder), typeof(Stack<COperand>), typeof(COperand),
+                            typeof(Dictionary<int, customstgy>), EqualityComparer<int>.Default.GetType(), typeof(KeyValuePair<int, customstgy>),
+                            typeof(customstgy), typeof(List<OrderInfo>), typeof(List<string>));
                         if (fs.Length != 0)
                         {
                             fs.Position = 0;
@@ -584,6 +588,30 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             UATLogger.Log(uATAdvanceOptionChain);
 
 
+        }
+
+        /// <summary>
+        /// Binds only the given types (and arrays of them), the types of the saved file being read;
+        /// any other type stops the load.
+        /// </summary>
+        private sealed class SavedFileBinder : SerializationBinder
+        {
+            private readonly Type[] allowedTypes;
+
+            public SavedFileBinder(params Type[] allowedTypes)
+            {
+                this.allowedTypes = allowedTypes;
+            }
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = Type.GetType(string.Format("{0}, {1}", typeName, assemblyName));
+                if (type == null || Array.IndexOf(allowedTypes, type.IsArray ? type.GetElementType() : type) < 0)
+                {
+                    throw new SerializationException("Unexpected type in saved file: " + typeName);
+                }
+                return type;
+            }
         }
     }
 }
