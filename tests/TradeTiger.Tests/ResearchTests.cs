@@ -201,5 +201,38 @@ namespace TradeTiger.Tests
             Assert.Equal(new[] { "7-1 NC 2885 BUY 2480", "7-2 BC 500209 SELL 1500" },
                 back.ResearchDataList.Select(leg => string.Join(" ", leg.ResearchUniqueID, leg.Exchange, leg.ScripCode, leg.OrderTradeType, leg.Target1)));
         }
+
+        // The day's saved stock idea list (SerializeResearchData, read back by DeserializeResearchList) is read with the
+        // types the program writes there only: a list holding an idea of another type loads nothing, and a list of
+        // stock ideas comes back.
+        [Fact]
+        public void TheSavedStockIdeaListLoadsOnlyTheTypesTheProgramWritesThere()
+        {
+            StockIdeaProcessor processor = StockIdeaProcessor.OBJStockIdeaHolder;
+            try
+            {
+                StockIdeaProcessor.StockIdeaAllCalls.Add(new OtherStockIdea { IdeaId = "I-1", TokenNo = "2885" });
+                processor.SerializeResearchData();
+                StockIdeaProcessor.StockIdeaAllCalls.Clear();
+                processor.DeserializeResearchList("TradingIdeasDataSerialization", "AllCalls", TradeRequestTranCode.ResearchHistoricalDataResponsCode);
+                Assert.Empty(StockIdeaProcessor.StockIdeaAllCalls);
+
+                StockIdeaProcessor.StockIdeaAllCalls.Add(new ResearchStockIdea { IdeaId = "I-2", TokenNo = "2885", CMP = 2450.5f });
+                processor.SerializeResearchData();
+                StockIdeaProcessor.StockIdeaAllCalls.Clear();
+                processor.DeserializeResearchList("TradingIdeasDataSerialization", "AllCalls", TradeRequestTranCode.ResearchHistoricalDataResponsCode);
+                ResearchStockIdea loaded = StockIdeaProcessor.StockIdeaAllCalls.Single();
+                Assert.Equal(new object[] { "I-2", "2885", 2450.5f }, new object[] { loaded.IdeaId, loaded.TokenNo, loaded.CMP });
+            }
+            finally
+            {
+                StockIdeaProcessor.StockIdeaAllCalls.Clear();
+            }
+        }
+
+        [Serializable]
+        private class OtherStockIdea : ResearchStockIdea
+        {
+        }
     }
 }

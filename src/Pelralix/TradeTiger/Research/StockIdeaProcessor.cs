@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Threading;
 using System.Windows.Threading;
@@ -197,7 +198,7 @@ namespace Pelralix.TradeTiger.Research
                     Stream stream = File.Open(FilePath, FileMode.Open, FileAccess.Read);
                     try
                     {
-                        List<ResearchStockIdea> lstResearch = (List<ResearchStockIdea>)new BinaryFormatter().Deserialize(stream);
+                        List<ResearchStockIdea> lstResearch = (List<ResearchStockIdea>)new BinaryFormatter { Binder = new StockIdeaListBinder() }.Deserialize(stream);
                         if (lstResearch.Count <= 0) return;
 
                         switch (transcode)
@@ -474,6 +475,25 @@ namespace Pelralix.TradeTiger.Research
         public static void RaiseScripRequest(ObservableCollection<MarketWatchItem> marketwatchitems)
         {
             GalaSoft.MvvmLight.Messaging.Messenger.Default.Send("OutboundMessage", marketwatchitems.ToList());
+        }
+
+        /// <summary>
+        /// Binds only the types SerializePortfolio writes: the list of stock ideas and the ideas;
+        /// any other type stops the load.
+        /// </summary>
+        private sealed class StockIdeaListBinder : SerializationBinder
+        {
+            private static readonly Type[] AllowedTypes = { typeof(List<ResearchStockIdea>), typeof(ResearchStockIdea) };
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = Type.GetType(string.Format("{0}, {1}", typeName, assemblyName));
+                if (type == null || Array.IndexOf(AllowedTypes, type.IsArray ? type.GetElementType() : type) < 0)
+                {
+                    throw new SerializationException("Unexpected type in stock idea file: " + typeName);
+                }
+                return type;
+            }
         }
     }
 }
