@@ -124,7 +124,7 @@ namespace Pelralix.TradeTiger.Research
                                 GeneralEvents.Reference.FireEvent(null, ex);
                             }
                         }));
-                        this.SerializePortfolio(this.strResearchType, "Updates", StockIdeaUpdates);
+                        this.SerializePortfolio(this.strResearchType, "Updates", new ObservableCollectionEx<ResearchStockIdea>(objResearchList));
                         this.ProcessAllSubscripUnSubscription("UpdatedStockIdea");
                         if (this.OnLiveDisplayRequest != null)
                         {
@@ -137,7 +137,7 @@ namespace Pelralix.TradeTiger.Research
                         {
                             StockIdeaBooked.AddRange(objResearchList);
                         }));
-                        this.SerializePortfolio(this.strResearchType, "Booked", StockIdeaBooked);
+                        this.SerializePortfolio(this.strResearchType, "Booked", new ObservableCollectionEx<ResearchStockIdea>(objResearchList));
                         this.ProcessAllSubscripUnSubscription("BookedStockIdea");
                         if (this.OnLiveDisplayRequest != null)
                         {
@@ -150,7 +150,7 @@ namespace Pelralix.TradeTiger.Research
                         {
                             StockIdeaAllCalls.AddRange(objResearchList);
                         }));
-                        this.SerializePortfolio(this.strResearchType, "AllCalls", StockIdeaAllCalls);
+                        this.SerializePortfolio(this.strResearchType, "AllCalls", new ObservableCollectionEx<ResearchStockIdea>(objResearchList));
                         this.ProcessAllSubscripUnSubscription("Historical");
                         if (this.OnLiveDisplayRequest != null)
                         {
