@@ -52,6 +52,9 @@ namespace TradeTiger.Tests
             Assert.False(comparer.Equals(Keyword("buy", "", SSConstants.SS_Modules.ORDER), null));
             Assert.Throws<NullReferenceException>(() => comparer.GetHashCode(new SearchKeyWord()));
         }
+
+        // The proxy settings the proxy window saves (ProxyData, as the window serializes it) hold no readable password,
+        // and loading them back gives the password as typed.
         [Fact]
         public void SavedProxySettingsHoldThePasswordUnreadableAndLoadItBack()
         {
