@@ -650,15 +650,14 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
 
             VariableTimeFrame = new BindingList<TimeFrame>();
             lstTimeInterval = new BindingList<TimeInterVal>();
-            // Minutes are kept as text; the 120 entry uses its own display constant, and the 180
-            // entry follows it.
+            // Minutes are kept as text; each entry's caption names its own number of minutes.
             lstTimeInterval.Add(new TimeInterVal { Value = "1", Caption = Constants.str_1_Min });
             lstTimeInterval.Add(new TimeInterVal { Value = "5", Caption = Constants.str_5_Min });
             lstTimeInterval.Add(new TimeInterVal { Value = "10", Caption = Constants.str_10_Min });
             lstTimeInterval.Add(new TimeInterVal { Value = "15", Caption = Constants.str_15_Min });
             lstTimeInterval.Add(new TimeInterVal { Value = "30", Caption = Constants.str_30_Min });
             lstTimeInterval.Add(new TimeInterVal { Value = "60", Caption = Constants.str_60_Min });
-            lstTimeInterval.Add(new TimeInterVal { Value = "120", Caption = Constants.str_ThreeHourMinutes });
+            lstTimeInterval.Add(new TimeInterVal { Value = "120", Caption = Constants.str_120_Min });
             lstTimeInterval.Add(new TimeInterVal { Value = "180", Caption = Constants.str_180_Min });
             cmbTimeInterval.ItemsSource = lstTimeInterval;
 

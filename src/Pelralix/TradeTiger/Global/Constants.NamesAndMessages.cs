@@ -4505,6 +4505,7 @@ namespace Pelralix.TradeTiger.Global
         public static string strTunOver = "strTunOver";
         public static string strVisibility = "strVisibility";
         public static string str_10_Min = "str_10_Min";
+        public static string str_120_Min = "str_120_Min";
         public static string str_15_Min = "str_15_Min";
         public static string str_180_Min = "str_180_Min";
         public static string str_1_Min = "str_1_Min";
