@@ -278,7 +278,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                                                 // This is an interim full DateTime string. The loop
                                                 // below replaces field 2 of every row with
                                                 // dd/MM/yyyy, and that pass reads the value back
-                                                // through GetDouble.
+                                                // as a date.
                                                 row1[2] = dt.ToString();
                                             }
                                             var row = t.Rows.Add(row1);
@@ -300,7 +300,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                         for (int j = 0; j < t.Rows.Count; j++)
                         {
                             DataRow dr = t.Rows[j];
-                            dr.SetField(2, Constants.CreateDateTime(Constants.GetDouble(dr.ItemArray[2]), "dd/MM/yy", null).ToString("dd/MM/yyyy"));
+                            dr.SetField(2, Convert.ToDateTime(dr.ItemArray[2]).ToString("dd/MM/yyyy"));
                         }
                     }
                     // Recomputing the pages also jumps back to page 1.
@@ -430,7 +430,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                     for (int i = 0; i < t.Rows.Count; i++)
                     {
                         DataRow dr = t.Rows[i];
-                        dr.SetField(2, Constants.CreateDateTime(Constants.GetDouble(dr.ItemArray[2]), "dd/MM/yy", null).ToString("dd/MM/yyyy"));
+                        dr.SetField(2, Convert.ToDateTime(dr.ItemArray[2]).ToString("dd/MM/yyyy"));
                     }
                 }
                 CalculatePagerInfo();
