@@ -125,10 +125,10 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                         cmbIndexWise.IsEnabled = true;
                     }
 
-                    // The condition must parse as an integer here. Only 28 and 29 lock the segment
-                    // combo to its second entry.
-                    if (Convert.ToInt32(selectedComboItem.Condition) >= 28 &&
-                        Convert.ToInt32(selectedComboItem.Condition) <= 29)
+                    // Only the numeric conditions 28 and 29 lock the expiry combo to its second
+                    // entry; a text condition (such as the OI build-ups) is neither.
+                    if (int.TryParse(selectedComboItem.Condition, out int conditionCode) && conditionCode >= 28 &&
+                        conditionCode <= 29)
                     {
                         cmbExpiry.SelectedIndex = 1;
                         cmbExpiry.IsEnabled = false;
