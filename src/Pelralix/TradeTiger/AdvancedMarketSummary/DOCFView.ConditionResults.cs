@@ -125,9 +125,9 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                             }
                         }
 
-                        // A newly registered condition is evaluated at once against the item's
-                        // last traded price, using the segment string fy.
-                        UpdateAIOforScrip(tempSearchString, rest.LTP, fy);
+                        // A newly registered condition is evaluated at once for the item's scrip
+                        // against its last traded price, using the segment string fy.
+                        UpdateAIOforScrip(rest.ScripCode, rest.LTP, fy);
                     }
                     else if (gl.Any(a => a.Contains(firstLetterOfSearch)))
                     {
