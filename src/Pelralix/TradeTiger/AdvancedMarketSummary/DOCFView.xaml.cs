@@ -82,19 +82,15 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                     {
                         foreach (var oldItem in PreviousMoveFromItems)
                         {
-                            // Old and new items are matched on ConditionNameDescType here. The
-                            // subscribe method matches on ConditionNameType.
-                            var listOfSelectedMoveFromItem = stng.ConditionNames.Where(q => (q.IsMoveFromField == true && q.ConditionNameDescType == oldItem.ConditionNameDescType)).ToList();
-                            var listOfSelectedInflowItem = stng.ConditionNames.Where(q => (q.IsInflowField == true && q.ConditionNameDescType == oldItem.ConditionNameDescType)).ToList();
-                            // An old item is withdrawn only when stng still has a move-from or
-                            // inflow item of the same description type. Both branches write the
-                            // same entry, for example windowName "W", type T and 3 iterations give
-                            // :7"W.T"3.
-                            if (listOfSelectedMoveFromItem.Count > 0)
-                            {
-                                Json.Append(":").Append(7).Append("\"").Append(windowName).Append(".").Append(oldItem.ConditionNameType).Append("\"").Append(oldItem.TotalIterations);
-                            }
-                            else if (listOfSelectedInflowItem.Count > 0)
+                            // Old and new items are matched on ConditionNameType and
+                            // TotalIterations, as the subscribe method sends them.
+                            var listOfSelectedMoveFromItem = stng.ConditionNames.Where(q => (q.IsMoveFromField == true && q.ConditionNameType == oldItem.ConditionNameType && q.TotalIterations == oldItem.TotalIterations)).ToList();
+                            var listOfSelectedInflowItem = stng.ConditionNames.Where(q => (q.IsInflowField == true && q.ConditionNameType == oldItem.ConditionNameType && q.TotalIterations == oldItem.TotalIterations)).ToList();
+                            // An old item is withdrawn when stng removed or changed it, that is
+                            // when stng keeps no move-from or inflow item of the same type and
+                            // iterations (the subscribe method sends the changed one anew). For
+                            // example windowName "W", type T and 3 iterations give :7"W.T"3.
+                            if (listOfSelectedMoveFromItem.Count == 0 && listOfSelectedInflowItem.Count == 0)
                             {
                                 Json.Append(":").Append(7).Append("\"").Append(windowName).Append(".").Append(oldItem.ConditionNameType).Append("\"").Append(oldItem.TotalIterations);
                             }
