@@ -280,8 +280,9 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                 }
                                 // Reads the token linked to this call in kOptvFut. Only calls
                                 // whose strike lies below ak, and any entries left from earlier
-                                // runs, were written into that map above.
-                                objCallPutPair.FutToken = comobj.kOptvFut[objCallPutPair.CallToken];
+                                // runs, were written into that map above; any other call keeps
+                                // FutToken 0.
+                                comobj.kOptvFut.TryGetValue(objCallPutPair.CallToken, out objCallPutPair.FutToken);
                                 // Only the first pair seen for a token is stored in each of these
                                 // maps. A later row with the same call or put token does not
                                 // replace it, and entries from earlier loads also stay.
@@ -623,8 +624,9 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                     ATMstrike = lstrike[0];
                                 }
                                 // Reads the token linked to this call in kOptvFut. Only calls
-                                // whose strike lies below ak were written into it in this branch.
-                                objCallPutPair.FutToken = comobj.kOptvFut[objCallPutPair.CallToken];
+                                // whose strike lies below ak were written into it in this branch;
+                                // any other call keeps FutToken 0.
+                                comobj.kOptvFut.TryGetValue(objCallPutPair.CallToken, out objCallPutPair.FutToken);
                                 // Only the first pair for a token is kept, so an entry already
                                 // present from an earlier load is not replaced.
                                 if (!comobj.kcalltokenVcallputpair.ContainsKey(objCallPutPair.CallToken))
