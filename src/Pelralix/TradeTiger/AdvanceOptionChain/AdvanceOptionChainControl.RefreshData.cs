@@ -171,8 +171,8 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                             item.CallVega = this.colCallVega.Visible && greeks.ContainsKey(callToken) ? greeks[callToken].vega : 0;
                             item.CallGamma = this.colCallGamma.Visible && greeks.ContainsKey(callToken) ? greeks[callToken].gamma : 0;
                             item.CallDelta = this.colCallDelta.Visible && greeks.ContainsKey(callToken) ? greeks[callToken].delta : 0;
-                            item.CallSellVolatility = this.colCallSellerVolatility.Visible && greeks.ContainsKey(callToken) ? greeks[callToken].buyervolatility : 0;
-                            item.CallBuyVolatility = this.colCallBuyerVolatility.Visible && greeks.ContainsKey(callToken) ? greeks[callToken].sellervolatility : 0;
+                            item.CallSellVolatility = this.colCallSellerVolatility.Visible && greeks.ContainsKey(callToken) ? greeks[callToken].sellervolatility : 0;
+                            item.CallBuyVolatility = this.colCallBuyerVolatility.Visible && greeks.ContainsKey(callToken) ? greeks[callToken].buyervolatility : 0;
                             item.CallLtpVolatility = this.colCallImpliedVolatility.Visible && greeks.ContainsKey(callToken) ? greeks[callToken].volatility : 0;
                             item.CallSellerPrice = prices[callToken].sellerprice;
                             item.CallSellerqty = prices[callToken].sellerqty;
