@@ -245,7 +245,12 @@ namespace Pelralix.TradeTiger.BulkOrder
         private bool Validations_QtyIoc(long orderQty, long lotSize, long multiplier)
         {
             // This check shows no message box. The caller decides what to tell the user. A zero
-            // quantity passes.
+            // quantity passes. A zero multiplier is treated as 1, as in Validations_Qty, so the
+            // modulo below cannot throw.
+            if (multiplier == 0L)
+            {
+                multiplier = 1;
+            }
             if (ad == Constants.Strings_Comm || ad == "C")
             {
                 if (orderQty != 0)
