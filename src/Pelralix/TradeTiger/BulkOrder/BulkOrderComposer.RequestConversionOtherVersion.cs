@@ -170,9 +170,8 @@ namespace Pelralix.TradeTiger.BulkOrder
 					bulkOrderItem.Price = num.ToString();
 					double num2 = Convert.ToDouble(Convert.ToString(row["TriggerPrice"])) * priceMultiplier;
 					bulkOrderItem.TriggerPrice = num2.ToString();
-					// The disclosed quantity goes through the same multiplier as the prices. For
-					// example, 10 becomes 1000 when the multiplier is 100.
-					double num3 = Convert.ToDouble(Convert.ToString(row["DiscQty"])) * priceMultiplier;
+					// The disclosed quantity is a count, not a price, so it goes unscaled.
+					double num3 = Convert.ToDouble(Convert.ToString(row["DiscQty"]));
 					bulkOrderItem.DiscQty = num3.ToString();
 
 					// An order-type code outside these cases leaves OrderType unset. The cases
