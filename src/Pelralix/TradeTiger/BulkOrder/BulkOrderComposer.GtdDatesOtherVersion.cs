@@ -175,9 +175,8 @@ namespace Pelralix.TradeTiger.BulkOrder
         {
             try
             {
-                // The focused handle is set to the visible row count, with 1 as the floor. With 0
-                // or 1 visible rows the handle becomes 1.
-                gvBulkOrder.FocusedRowHandle = Math.Max(gcBulkOrder.VisibleRowCount, 1);
+                // Focus moves to the last visible row (handles start at 0), with 0 as the floor.
+                gvBulkOrder.FocusedRowHandle = Math.Max(gcBulkOrder.VisibleRowCount - 1, 0);
 
                 OrderEntryDataServices orderEntryData = new OrderEntryDataServices();
 
