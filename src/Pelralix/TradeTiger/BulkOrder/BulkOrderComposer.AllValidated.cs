@@ -181,7 +181,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                             CustomMessageBox.CustomMessageBox.Show("BulkOrderComposer_IsAllValidated_InValidExchangeName", Constants.ProductName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                             return false;
                         }
-                        if (!transactionTypeValue.Contains(transactionTypeValue))
+                        if (!transactionTypeList.Contains(transactionTypeValue))
                         {
                             CustomMessageBox.CustomMessageBox.Show("BulkOrderComposer_IsAllValidated_InvalidExchange", Constants.ProductName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                             return false;

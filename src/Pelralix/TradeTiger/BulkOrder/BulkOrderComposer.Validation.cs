@@ -34,6 +34,9 @@ namespace Pelralix.TradeTiger.BulkOrder
         /// </summary>
         private readonly List<string> productTypeList = new List<string> { string.Empty };
 
+        /// <summary>The sides a row may take: BUY, or SELL (a row's IsBuy read as a side).</summary>
+        private readonly List<string> transactionTypeList = new List<string> { "BUY", "SELL" };
+
         /// <summary>The validities of the composer's rows: a day order, or GTD when the row's GTDActive is set.</summary>
         private readonly List<string> validityTypeList = new List<string> { "DAY", "GTD" };
 
