@@ -157,8 +157,8 @@ namespace Pelralix.TradeTiger.Chart
                     anz.tsCurrentModeChild = WinFormChartConstant.Mode.XLTCalls;
 
                 }
-                newIndicatorLoad(this);
                 anz.CurrentDropDownItem = colIndex;
+                newIndicatorLoad(this);
                 aoj.Text = String.Concat(anz.tsCurrentModeChild.ToString(), "-", appPrefectsSubMenu.Text);
                 tsCurrentMode.Text = "Appprefect Call-" + appPrefectsSubMenu.Text;
 
