@@ -423,10 +423,10 @@ namespace Pelralix.TradeTiger.Chart
                             x2801 = "e";
                         }
 
-                        // Rectangles coded "CR-NEW" are new zones with zone number 0. Any other
-                        // code is read as "zone-file-qty" and refers to a zone already on the
-                        // loaded call.
-                        if (zonerect.zoneCode == "CR-NEW")
+                        // Rectangles coded "CR-NEW", and every rectangle when no call is loaded,
+                        // are new zones with zone number 0. Any other code is read as
+                        // "zone-file-qty" and refers to a zone already on the loaded call.
+                        if (zonerect.zoneCode == "CR-NEW" || xltoptUpdateCall == null)
                         {
                             tzoneno = 0;
                             SetLocalZoneDetail(lstzones, zonerect, tzoneno, tempfileno, tqtytype);
