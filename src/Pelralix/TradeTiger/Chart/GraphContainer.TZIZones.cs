@@ -72,7 +72,7 @@ namespace Pelralix.TradeTiger.Chart
                             float _val = item.High;
                             startVal = _val.ToString();
                             dc.DrawRectangle(p, startX, _y, Math.Abs(startX - endX), Math.Abs(_y - _y2));
-                            baseBrush.Color = cr;
+                            baseBrush.Color = Color.FromArgb(ColorsHolder.GetAlfaBlue(ColorsHolder.GetBaseColor()), cr);
                             dc.FillRectangle(baseBrush, startX, _y, Math.Abs(startX - endX), Math.Abs(_y - _y2));
                             SizeF strSize = dc.MeasureString(startVal, aqb);
                             // The High label sits just above the top edge, raised by its own
@@ -533,7 +533,7 @@ namespace Pelralix.TradeTiger.Chart
                             float _val = item.High;
                             startVal = _val.ToString();
                             dc.DrawRectangle(p, startX, _y, Math.Abs(startX - endX), Math.Abs(_y - _y2));
-                            baseBrush.Color = cr;
+                            baseBrush.Color = Color.FromArgb(ColorsHolder.GetAlfaBlue(ColorsHolder.GetBaseColor()), cr);
                             dc.FillRectangle(baseBrush, startX, _y, Math.Abs(startX - endX), Math.Abs(_y - _y2));
                             SizeF strSize = dc.MeasureString(startVal, aqb);
                             dc.DrawString(startVal, aqb, txtBrush, new Point((int)startX, (int)(_y - strSize.Height)));
