@@ -41,9 +41,10 @@ namespace Pelralix.TradeTiger.AdminReport
               {
                 foreach (DataRow Ordersrow in dtReportChild.Select("ReferenceNo = " + row["ReferenceNumber"].ToString() + ""))
                 {
-                  // Each matching row of aa is copied into the child row and then removed from aa,
-                  // so a second child with the same reference finds nothing left to copy.
-                  foreach (DataRow MosrRow in aa.Select("ReferenceNumber = '" + row["IsBracketOrder"].ToString() + "'"))
+                  // Each row of aa with the child's reference number (the bracket row itself) is
+                  // copied into the child row and then removed from aa, so a second child with the
+                  // same reference finds nothing left to copy.
+                  foreach (DataRow MosrRow in aa.Select("ReferenceNumber = '" + Ordersrow["ReferenceNo"].ToString() + "'"))
                   {
                     Ordersrow["ReferenceNumber"] = MosrRow["ReferenceNumber"];
                     Ordersrow["OrderRecvTime"] = MosrRow["OrderRecvTime"];
@@ -79,7 +80,7 @@ namespace Pelralix.TradeTiger.AdminReport
               {
                 foreach (DataRow Ordersrow in dtReportChild.Select("ReferenceNo = " + row["ReferenceNumber"].ToString() + ""))
                 {
-                  foreach (DataRow MosrRow in aa.Select("ReferenceNumber = '" + row["IsBracketOrder"].ToString() + "'"))
+                  foreach (DataRow MosrRow in aa.Select("ReferenceNumber = '" + Ordersrow["ReferenceNo"].ToString() + "'"))
                   {
                     Ordersrow["ReferenceNumber"] = MosrRow["ReferenceNumber"];
                     Ordersrow["OrderRecvTime"] = MosrRow["OrderRecvTime"];
@@ -142,7 +143,7 @@ namespace Pelralix.TradeTiger.AdminReport
               {
                 foreach (DataRow Ordersrow in dtReportChild.Select("ReferenceNo = " + row["ReferenceNumber"].ToString() + ""))
                 {
-                  foreach (DataRow MosrRow in aa.Select("ReferenceNumber = '" + row["IsBracketOrder"].ToString() + "'"))
+                  foreach (DataRow MosrRow in aa.Select("ReferenceNumber = '" + Ordersrow["ReferenceNo"].ToString() + "'"))
                   {
                     Ordersrow["ReferenceNumber"] = MosrRow["ReferenceNumber"];
                     Ordersrow["OrderRecvTime"] = MosrRow["OrderRecvTime"];
@@ -169,7 +170,7 @@ namespace Pelralix.TradeTiger.AdminReport
               {
                 foreach (DataRow Ordersrow in dtReportChild.Select("ReferenceNo = " + row["ReferenceNumber"].ToString() + ""))
                 {
-                  foreach (DataRow MosrRow in aa.Select("ReferenceNumber = '" + row["IsBracketOrder"].ToString() + "'"))
+                  foreach (DataRow MosrRow in aa.Select("ReferenceNumber = '" + Ordersrow["ReferenceNo"].ToString() + "'"))
                   {
                     Ordersrow["ReferenceNumber"] = MosrRow["ReferenceNumber"];
                     Ordersrow["OrderRecvTime"] = MosrRow["OrderRecvTime"];
