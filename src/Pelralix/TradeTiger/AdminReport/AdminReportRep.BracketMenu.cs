@@ -37,8 +37,12 @@ namespace Pelralix.TradeTiger.AdminReport
             FormatCell(row);
             if (row["IsBracketOrder"].ToString() == "true")
             {
+              // The copy below removes this row from aa, after which it holds no data, so what the
+              // second pass needs of it is read first.
+              string referenceNumber = row["ReferenceNumber"].ToString();
               if (row["OriginalOrderNo"].ToString() == "true")
               {
+                object modifyTime = row["ModifyTime"];
                 foreach (DataRow Ordersrow in dtReportChild.Select("ReferenceNo = " + row["ReferenceNumber"].ToString() + ""))
                 {
                   // Each row of aa with the child's reference number (the bracket row itself) is
@@ -68,12 +72,12 @@ namespace Pelralix.TradeTiger.AdminReport
                 // This second pass runs after the copy loop and overwrites ReferenceNumber and
                 // OrderRecvTime on the same child rows, so the values copied just above for those
                 // two columns never survive.
-                foreach (DataRow Ordersrow in dtReportChild.Select("ReferenceNo = " + row["ReferenceNumber"].ToString() + ""))
+                foreach (DataRow Ordersrow in dtReportChild.Select("ReferenceNo = " + referenceNumber + ""))
                 {
                   Ordersrow["ReferenceNumber"] = "true";
                   Ordersrow["OrderRecvTime"] = "OrderRecvTime";
                   // Only this branch also fills ExchOrderID; the other branch leaves it unchanged.
-                  Ordersrow["ExchOrderID"] = row["ModifyTime"];
+                  Ordersrow["ExchOrderID"] = modifyTime;
                 }
               }
               else
@@ -95,7 +99,7 @@ namespace Pelralix.TradeTiger.AdminReport
                     aa.AcceptChanges();
                   }
                 }
-                foreach (DataRow Ordersrow in dtReportChild.Select("ReferenceNo = " + row["ReferenceNumber"].ToString() + ""))
+                foreach (DataRow Ordersrow in dtReportChild.Select("ReferenceNo = " + referenceNumber + ""))
                 {
                   Ordersrow["ReferenceNumber"] = "true";
                   Ordersrow["OrderRecvTime"] = "OrderRecvTime";
@@ -139,8 +143,12 @@ namespace Pelralix.TradeTiger.AdminReport
             FormatCell(row);
             if (row["IsBracketOrder"].ToString() == "true")
             {
+              // The copy below removes this row from aa, after which it holds no data, so what the
+              // second pass needs of it is read first.
+              string referenceNumber = row["ReferenceNumber"].ToString();
               if (row["OriginalOrderNo"].ToString() == "true")
               {
+                object modifyTime = row["ModifyTime"];
                 foreach (DataRow Ordersrow in dtReportChild.Select("ReferenceNo = " + row["ReferenceNumber"].ToString() + ""))
                 {
                   foreach (DataRow MosrRow in aa.Select("ReferenceNumber = '" + Ordersrow["ReferenceNo"].ToString() + "'"))
@@ -159,11 +167,11 @@ namespace Pelralix.TradeTiger.AdminReport
                   }
                 }
 
-                foreach (DataRow Ordersrow in dtReportChild.Select("ReferenceNo = " + row["ReferenceNumber"].ToString() + ""))
+                foreach (DataRow Ordersrow in dtReportChild.Select("ReferenceNo = " + referenceNumber + ""))
                 {
                   Ordersrow["ReferenceNumber"] = "true";
                   Ordersrow["OrderRecvTime"] = "OrderRecvTime";
-                  Ordersrow["ExchOrderID"] = row["ModifyTime"];
+                  Ordersrow["ExchOrderID"] = modifyTime;
                 }
               }
               else
@@ -185,7 +193,7 @@ namespace Pelralix.TradeTiger.AdminReport
                     aa.AcceptChanges();
                   }
                 }
-                foreach (DataRow Ordersrow in dtReportChild.Select("ReferenceNo = " + row["ReferenceNumber"].ToString() + ""))
+                foreach (DataRow Ordersrow in dtReportChild.Select("ReferenceNo = " + referenceNumber + ""))
                 {
                   Ordersrow["ReferenceNumber"] = "true";
                   Ordersrow["OrderRecvTime"] = "OrderRecvTime";
