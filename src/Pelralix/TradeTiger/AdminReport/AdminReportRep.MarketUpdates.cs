@@ -229,12 +229,12 @@ namespace Pelralix.TradeTiger.AdminReport
 								marketWatchItem = new MarketWatchItem();
 								marketWatchItem.ScripName = Convert.ToString(dataRow["StrikePrice"]).Trim() + Convert.ToString(dataRow["Symbol"]);
 								marketWatchItem.ScripCode = Convert.ToString(dataRow["StrikePrice"]);
-								marketWatchItem.ExchangeSegment = Convert.ToString(dataRow["StrikePrice"]).Trim();
+								marketWatchItem.ExchangeSegment = Convert.ToString(dataRow[global::A.ZHB.A(4581)]).Trim();
 								// Rows with the same key yield one subscription, so the handler
 								// sees each scrip once.
-								if (!this.bs.ContainsKey(Convert.ToString(dataRow["StrikePrice"]).Trim() + marketWatchItem.ExchangeSegment))
+								if (!this.bs.ContainsKey(marketWatchItem.ExchangeSegment + Convert.ToString(dataRow["StrikePrice"]).Trim()))
 								{
-									this.bs.Add(Convert.ToString(dataRow["StrikePrice"]).Trim() + marketWatchItem.ExchangeSegment, marketWatchItem.ScripCode);
+									this.bs.Add(marketWatchItem.ExchangeSegment + Convert.ToString(dataRow["StrikePrice"]).Trim(), marketWatchItem.ScripCode);
 									this.ai.Add(marketWatchItem);
 								}
 							}
