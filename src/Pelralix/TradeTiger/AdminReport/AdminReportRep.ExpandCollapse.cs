@@ -561,8 +561,8 @@ namespace Pelralix.TradeTiger.AdminReport
                 // A symbol that itself contains a quote breaks the expression and is only logged.
                 foreach (DataRow dr in dtReportChild.Select(Constants.SYMBOL_COLUMN + Constants.EQUAL_TO + symbol + Constants.SINGLE_QUOTE))
                 {
-                    // The order status is taken from the segment column, not the status column.
-                    OrderCurrentStatus status = Utility.GetOrdertatus(dr[Constants.SEGMENT_COLUMN].ToString());
+                    // The order status is taken from the row's status column.
+                    OrderCurrentStatus status = Utility.GetOrdertatus(dr[Constants.STATUS_COLUMN].ToString());
                     if (status == OrderCurrentStatus.Completed)
                     {
                         break;
