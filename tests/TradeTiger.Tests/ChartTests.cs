@@ -8,6 +8,7 @@ namespace TradeTiger.Tests
     // The old template classes of namespace TradeTiger carry the same names.
     using CAdx = Pelralix.TradeTiger.Chart.CAdx;
     using CMACD = Pelralix.TradeTiger.Chart.CMACD;
+    using CRSI = Pelralix.TradeTiger.Chart.CRSI;
     using CMAverage = Pelralix.TradeTiger.Chart.CMAverage;
     using TTTrendLineNew = Pelralix.TradeTiger.Chart.TTTrendLineNew;
     using PitchFork = Pelralix.TradeTiger.Chart.PitchFork;
@@ -51,6 +52,18 @@ namespace TradeTiger.Tests
             Assert.Equal(new float[] { -9999, -9999, -9999, -1, -1, -1, -1, -1 }, Column(table, "MACD"));
             Assert.Equal(new float[] { -9999, -9999, -9999, -9999, -1, -1, -1, -1 }, Column(table, "Signal"));
             Assert.False(table.Columns.Contains("TempMACD1"));
+        }
+
+        [Fact]
+        public void RsiOfAnOnlyRisingSeriesIsAHundred()
+        {
+            // Three-bar RSI, its signal a simple average of 1: the first RSI comes at the fourth bar.
+            CRSI rsi = new CRSI("Close", "Simple", 1, 3, 70f, 30f, true);
+            DataTable table = Series(1, 2, 3, 4, 5, 6);
+
+            rsi.GenerateRSIData(table, "RSI", "Signal");
+
+            Assert.Equal(new float[] { -9999, -9999, -9999, 100, 100, 100 }, Column(table, "RSI"));
         }
 
         [Fact]

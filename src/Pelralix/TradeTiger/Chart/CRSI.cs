@@ -113,12 +113,12 @@ namespace Pelralix.TradeTiger.Chart
                     }
                 }
                 derivedData.Rows[this.StartIndexInData]["__DiffPos"] = avgGain / ((float) this.iRSIPeriod);
-                // With no loss in the seed window, the RSI is written as 0 to avoid dividing by
+                // With no loss in the seed window, the RSI is written as 100 without dividing by
                 // zero.
                 if (avgLoss == 0f)
                 {
                     derivedData.Rows[this.StartIndexInData]["__DiffNeg"] = 0;
-                    derivedData.Rows[this.StartIndexInData][feildResult1] = 0;
+                    derivedData.Rows[this.StartIndexInData][feildResult1] = 100;
                 }
                 else
                 {
@@ -153,10 +153,10 @@ namespace Pelralix.TradeTiger.Chart
                     }
                     derivedData.Rows[j]["__DiffPos"] = avgGain;
                     derivedData.Rows[j]["__DiffNeg"] = avgLoss;
-                    // A zero smoothed loss again writes 0 rather than dividing.
+                    // A zero smoothed loss again writes 100 rather than dividing.
                     if (avgLoss == 0f)
                     {
-                        derivedData.Rows[j][feildResult1] = 0;
+                        derivedData.Rows[j][feildResult1] = 100;
                     }
                     else
                     {

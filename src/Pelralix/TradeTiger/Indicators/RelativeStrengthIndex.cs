@@ -511,10 +511,10 @@ namespace Pelralix.TradeTiger.Indicators
                             downAvg = ((downAvg * (periodRSI - 1)) + tempDowns.Last()) / periodRSI;
                         }
 
-                        // When the down average is 0, rs is set to 0, which makes RSI 0 rather
-                        // than dividing by zero. For example, upAvg 2 and downAvg 1 give rs 2 and
+                        // When the down average is 0, rs is taken as infinite, which makes RSI 100
+                        // rather than dividing by zero. For example, upAvg 2 and downAvg 1 give rs 2 and
                         // RSI 100 - 100/3 ≈ 66.67.
-                        var rs = (downAvg == 0) ? 0 : (upAvg) / (downAvg);
+                        var rs = (downAvg == 0) ? float.PositiveInfinity : (upAvg) / (downAvg);
                         rsi = 100 - (100 / (1 + rs));
                         // This must be set before MvgAvg.AddData below, because the average study
                         // is configured with input "RelativeStrengthIndex" and reads it from the
@@ -604,7 +604,7 @@ namespace Pelralix.TradeTiger.Indicators
                                 downAvg = ((downAvgLast * (periodRSI - 1)) + tempDowns.Last()) / periodRSI;
                             }
 
-                            var rs = (downAvg == 0) ? 0 : (upAvg) / (downAvg);
+                            var rs = (downAvg == 0) ? float.PositiveInfinity : (upAvg) / (downAvg);
                             rsi = 100 - (100 / (1 + rs));
                             af.Result = rsi;
 
