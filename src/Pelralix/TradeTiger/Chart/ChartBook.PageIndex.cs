@@ -8,7 +8,7 @@ namespace Pelralix.TradeTiger.Chart
     public partial class ChartBook : Window
     {
         /// <summary>
-        /// 1-based position of the shown scrip in the chart book, set by SetChartBookTtle.
+        /// Zero-based index of the shown scrip in the chart book, set by SetChartBookTtle.
         /// </summary>
         int _TmpChartPageIndex;
         public int TmpChartPageIndex

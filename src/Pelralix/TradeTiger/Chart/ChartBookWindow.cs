@@ -148,10 +148,10 @@ namespace Pelralix.TradeTiger.Chart
                 lblOpenChart.Content = HelperMethods.GetSecondOrTokenName(gc);
                 lblCBCaption.Content = "ChartBookTitle" + HelperMethods.GetCBTitle(gbc);
                 lblCBCaption.Content = lblCBCaption.Content + " " + index + " / " + lstAllChartPages.Count + " ChartBook";
-                // Stores that same 1-based number. Window_Closed and btnClose_Click write it back
+                // Stores that page's zero-based index. Window_Closed and btnClose_Click write it back
                 // through SetChartBookMyAnalysisIndex, so the chart's index on close depends on
                 // the last title refresh.
-                TmpChartPageIndex = index;
+                TmpChartPageIndex = index - 1;
                 if (string.IsNullOrEmpty(status) || status.Equals("2"))
                 {
                     lblTime.Content = "CurrentTime " + gc.GetPreviousCBLastTradeTime(gc.GraphKey.Exchange, gc.GetVendorSessionCode());
@@ -753,7 +753,7 @@ namespace Pelralix.TradeTiger.Chart
                         }
                     }
                 }
-                // The chart is moved back and the saved 1-based index is applied before focus is
+                // The chart is moved back and the saved page index is applied before focus is
                 // handed back.
                 lsBaseContainer.MoveToChart(false);
                 lsBaseContainer.SetChartBookMyAnalysisIndex(TmpChartPageIndex);
