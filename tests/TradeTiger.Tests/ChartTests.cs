@@ -270,6 +270,22 @@ namespace TradeTiger.Tests
             Assert.Equal("RSI_2", pane.GraphName);
             Assert.Equal(System.Drawing.Color.Green, pane.UpColor);
         }
+
+        // The chart's drawings are written and read with the program's serializer (SaveChartDrawings,
+        // LoadDrawingFromFile): a Fibonacci time tool comes back with both of its bars.
+        [Fact]
+        public void AFibonacciTimeToolSavedAndLoadedKeepsItsStartAndEndBars()
+        {
+            var tool = new Pelralix.TradeTiger.Chart.FibonacciTime { Name = "FibTime1", Startindex = 3, Endindex = 9 };
+
+            var stream = new System.IO.MemoryStream();
+            Constants.CONFIGURATION_SERIALIZER.Serialize(stream, new List<Pelralix.TradeTiger.Chart.ITool> { tool });
+            stream.Position = 0;
+            var loaded = (Pelralix.TradeTiger.Chart.FibonacciTime)((List<Pelralix.TradeTiger.Chart.ITool>)Constants.CONFIGURATION_SERIALIZER.Deserialize(stream))[0];
+
+            Assert.Equal(3, loaded.Startindex);
+            Assert.Equal(9, loaded.Endindex);
+        }
     }
 
     // A chart's bars: the feed's history reply is read into them (ChartDataHolder.ReadGraphReply), a study added to the

@@ -20,10 +20,10 @@ namespace Pelralix.TradeTiger.Chart
     {
         #region variable
         /// <summary>
-        /// NonSerialized sits on this field only. Because of this, the start bar index is not saved
-        /// and reads 0 after deserialization, while the end index is kept.
+        /// The start bar index is saved with the tool, as the end index is. A file saved without it
+        /// still loads, with start bar 0.
         /// </summary>
-        [NonSerialized]
+        [System.Runtime.Serialization.OptionalField]
         private int startindex;
         private int endindex;
 
