@@ -41,12 +41,13 @@ namespace Pelralix.TradeTiger.Chart
                 }
                 // When invoked off the UI thread, the lookup above is only queued, so
                 // baseContainer is usually still null here; the queued call below must run after
-                // the lookup queued before it, and it is not null-checked on that path.
+                // the lookup queued before it, and it is null-checked there as on the UI thread.
                 if (InvokeRequired)
                 {
                     this.BeginInvoke(new System.Windows.Forms.MethodInvoker(delegate()
                    {
-                       baseContainer.CheckBackDataCalStatus();
+                       if (baseContainer != null)
+                           baseContainer.CheckBackDataCalStatus();
                    }));
                 }
                 else if (baseContainer != null)
