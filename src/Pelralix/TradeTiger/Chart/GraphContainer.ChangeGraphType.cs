@@ -320,10 +320,10 @@ namespace Pelralix.TradeTiger.Chart
                             FVType = Constants.StudyType.FairValueCurrency.ToString();
                             break;
                     }
-                    // The study is replaced when the required type matches the current study's
+                    // The study is replaced when the required type differs from the current study's
                     // type, and the new object is written back into the container so later lookups
                     // see it.
-                    if (FVType.CustEqu(studyFV.Study))
+                    if (studyFV != null && !FVType.CustEqu(studyFV.Study))
                     {
                         studyFV = StudyFactory.CreateStudy(FVType, Constants.StudyType.FairValueCurrency.ToString());
                         graphInstContainer[Constants.STUDY_ID_FAIR_VALUE].StudyObject = studyFV;
