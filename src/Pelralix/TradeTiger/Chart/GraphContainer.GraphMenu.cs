@@ -110,7 +110,7 @@ namespace Pelralix.TradeTiger.Chart
                     this.mnuGraph_WeightedAverage.Visible = false;
                     this.bcc.Visible = true;
                     // On NSE intraday the two adx items take the place of volume. If a volume pane
-                    // exists, the menu item is hidden and then clicked once to run its handler.
+                    // exists, the menu item is clicked once to run its handler and then hidden.
                     if (this.GraphKey.Exchange == "NSE")
                     {
                         this.bbn.Visible = true;
@@ -123,10 +123,10 @@ namespace Pelralix.TradeTiger.Chart
                         this.mnuGraph_WeightedAverage.Visible = false;
                         if (this.graphInstContainer.ContainsKey("volume"))
                         {
-                            this.mnuVolume.Visible = false;
-                            // PerformClick still runs on an item whose Visible property is false,
-                            // so hiding it first does not stop the click.
+                            // PerformClick does nothing on an item whose Visible property is false,
+                            // so the click comes before hiding it.
                             this.mnuVolume.PerformClick();
+                            this.mnuVolume.Visible = false;
                         }
                         // The checked state of each adx item follows the stored study's
                         // isActiveStudy. A missing study leaves it unchecked.
