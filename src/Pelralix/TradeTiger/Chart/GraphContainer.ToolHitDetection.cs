@@ -677,8 +677,9 @@ namespace Pelralix.TradeTiger.Chart
 					int firstIndex = fibonacciTime.startIndex <= fibonacciTime.endIndex ? fibonacciTime.startIndex : fibonacciTime.endIndex;
 					float firstX = df(firstIndex);
 					// The pointer must be at or right of the drawing's earliest bar, using the
-					// same early exit as the rectangle test.
-					if (location.X < firstX)
+					// same early exit as the rectangle test. A drawing placed right to left has its
+					// time lines left of that bar, so it skips this exit.
+					if (fibonacciTime.startIndex <= fibonacciTime.endIndex && location.X < firstX)
 					{
 						return false;
 					}
