@@ -566,10 +566,10 @@ namespace Pelralix.TradeTiger.Chart
                 }
                 else
                 {
-                    // The linear branch scales by the full graph Height, not by GraphBottom -
-                    // ClientRectangle.Top. Example: Top=0, Height=200, low=100, high=200, y=100
-                    // gives (200-100)/2 + 100 = 150.
-                    lTParam = graph.ClientAreaHeight / (graph.DataHighValue - graph.DataLowValue);
+                    // The linear branch scales by GraphBottom - ClientRectangle.Top, as GetYFromVAL
+                    // does. Example: Top=0, Height=200, ClientRectangle.Top=0, GraphBottom=200,
+                    // low=100, high=200, y=100 gives (200-100)/2 + 100 = 150.
+                    lTParam = (graph.GraphBottom - graph.ClientRectangle.Top) / (graph.DataHighValue - graph.DataLowValue);
                     act = ((graph.ClientAreaTop + graph.ClientAreaHeight) - y) / lTParam + graph.DataLowValue;
                     return act;
                 }
