@@ -59,7 +59,8 @@ namespace Pelralix.TradeTiger.Chart
                                 return null;
                             }
                         case "CSE_CASH":
-                        case "MCX_FUTURES":
+                        case "NSE_CD":
+                        case "BSE_CD":
                             {
                                 if (!string.IsNullOrEmpty(strExchangeSegment))
                                 {
@@ -72,8 +73,7 @@ namespace Pelralix.TradeTiger.Chart
                                 }
                                 return null;
                             }
-                        case "NSE_CD":
-                        case "BSE_CD":
+                        case "MCX_FUTURES":
                             {
                                 if (!string.IsNullOrEmpty(strExchangeSegment))
                                 {
