@@ -57,6 +57,9 @@ namespace Pelralix.TradeTiger.Chart
                     // The stoploss value is cast to float to match the type used for the target
                     // values.
                     var StoplossToolTheCalls = Tool_Factory.GetToolInstance("HorizonLine3" + GraphKey.InstrumentCode, Convert.ToInt64(Constants.ExchangeTime.Date.ToString("yyyyMMdd")), GraphKey.InstrumentCode, "HorizonLine3" + GraphKey.InstrumentCode, false, true, (float)thcall.StoplossValue, portNumber, (float)thcall.StoplossValue, EnumDescConverter.GetEnumDescription(Pelralix.TradeTiger.Global.Source.Pelralix), stoplossdate, stoplossStartTime, true, Constants.ToolType.THStoplossLine, TradeHunterToolSettings.Instance.GetStoplossStartSetting(), TradeHunterToolSettings.Instance.GetStoplossMiddleSetting(), TradeHunterToolSettings.Instance.GetStoplossEndSetting(), "");
+                    lstTools.Add(TargetOneToolTheCalls);
+                    lstTools.Add(TargetTwoToolTheCalls);
+                    lstTools.Add(StoplossToolTheCalls);
 
                     ITool toolCallPriceTheCall = this.GetTwoStrokeTool(thcall.ToTwoStrokeLine());
                     // The Connected flag follows access to the TwoStrokeTool module.
