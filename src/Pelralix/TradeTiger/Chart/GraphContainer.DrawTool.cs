@@ -558,10 +558,10 @@ namespace Pelralix.TradeTiger.Chart
                             x1 > graphDesigner.Right && y1 > graphDesigner.Right)
                             return;
 
-                        // The values are passed to Rectangle in the order y, x, width, height
-                        // instead of x, y, width, height; IsInside is given this rectangle.
-                        Rectangle bounds = new Rectangle((int)graphDesigner.UpperBound, (int)graphDesigner.ClientAreaLeft,
-                            (int)graphDesigner.Right, (int)graphDesigner.LowerBound);
+                        // The line is drawn only when both cut ends lie within the plot, from its left
+                        // and upper bounds to its right and lower bounds.
+                        Rectangle bounds = new Rectangle((int)graphDesigner.ClientAreaLeft, (int)graphDesigner.UpperBound,
+                            (int)(graphDesigner.Right - graphDesigner.ClientAreaLeft), (int)(graphDesigner.LowerBound - graphDesigner.UpperBound));
 
                         if (IsInside(bounds, startEdge.X, startEdge.Y) && IsInside(bounds, endEdge.X, endEdge.Y))
                             g.DrawLine(foreLinePen, startEdge, endEdge);
@@ -574,12 +574,12 @@ namespace Pelralix.TradeTiger.Chart
                                 {
                                     if (startY > graphDesigner.UpperBound && startY < graphDesigner.LowerBound)
                                     {
-                                        g.FillRectangle(foreBrush, (int)graphDesigner.ClientAreaLeft, endY, (int)graphDesigner.Right,
+                                        g.FillRectangle(foreBrush, (int)graphDesigner.ClientAreaLeft, endY, (int)(graphDesigner.Right - graphDesigner.ClientAreaLeft),
                                             Math.Abs(startY - endY));
                                         return;
                                     }
 
-                                    g.FillRectangle(foreBrush, (int)graphDesigner.ClientAreaLeft, endY, (int)graphDesigner.Right,
+                                    g.FillRectangle(foreBrush, (int)graphDesigner.ClientAreaLeft, endY, (int)(graphDesigner.Right - graphDesigner.ClientAreaLeft),
                                         Math.Abs(graphDesigner.LowerBound - endY));
                                     return;
                                 }
@@ -608,7 +608,7 @@ namespace Pelralix.TradeTiger.Chart
 
                         if (x1 > graphDesigner.Right)
                         {
-                            g.FillRectangle(foreBrush, (int)graphDesigner.ClientAreaLeft, endY, (int)graphDesigner.Right,
+                            g.FillRectangle(foreBrush, (int)graphDesigner.ClientAreaLeft, endY, (int)(graphDesigner.Right - graphDesigner.ClientAreaLeft),
                                 Math.Abs(graphDesigner.LowerBound - endY));
                             return;
                         }
