@@ -55,7 +55,7 @@ namespace Pelralix.TradeTiger.Chart
                     // The suggested name is the charts folder path followed by exchange type and
                     // display name, with scrip-name separators removed.
                     oSaveChartAsFile.FileName = FoldersPath.Reference.ChartsFolder + this.GraphKey.Exchange + this.GetScripDisplayName().Replace(Constants.SCRIP_SEPARATOR, "");
-                    oSaveChartAsFile.Filter = "ChartOnly";
+                    oSaveChartAsFile.Filter = "ChartOnly (*" + MiscConstants.SUPPORT_EXT + ")|*" + MiscConstants.SUPPORT_EXT;
                     if (oSaveChartAsFile.ShowDialog() == DialogResult.OK)
                     {
                         #region Save_Advance_Option
