@@ -129,9 +129,9 @@ namespace Pelralix.TradeTiger.Chart
                 // the order window.
                 Tuple<IOrder, Tick> callAndTick = null;
                 Control control = this.Parent.Parent.Parent;
-                // These modes build the call from the drawn lines. The XLT and XLTOption modes
-                // take their data from the parent GraphBaseContainer instead.
-                if (this.ChartMode == WinFormChartConstant.Mode.MyAnalysis || this.ChartMode == WinFormChartConstant.Mode.IgniteLevels || this.ChartMode == WinFormChartConstant.Mode.StockInvestor || this.ChartMode == WinFormChartConstant.Mode.TradeHunterLevelCalls || this.ChartMode == WinFormChartConstant.Mode.TradeHunterCalls)
+                // These modes build the call from the drawn lines. The XLT, TradeHunterCalls and
+                // XLTOption modes take their data from the parent GraphBaseContainer instead.
+                if (this.ChartMode == WinFormChartConstant.Mode.MyAnalysis || this.ChartMode == WinFormChartConstant.Mode.IgniteLevels || this.ChartMode == WinFormChartConstant.Mode.StockInvestor || this.ChartMode == WinFormChartConstant.Mode.TradeHunterLevelCalls)
                 {
                     // A shortcut keeps the product type the caller passed. Otherwise the product
                     // type comes from the chart's data type: Eod or Hod data gives a longer-held
