@@ -174,6 +174,12 @@ namespace Pelralix.TradeTiger.Chart
                                         else
                                         {
                                             rowValues.Add(numberFormat);
+                                            // The price-relative study has two columns per group,
+                                            // so it gets a filler for each.
+                                            if (graphinst.Name == Constants.IndName)
+                                            {
+                                                rowValues.Add(numberFormat);
+                                            }
                                         }
                                     }
                                 }
