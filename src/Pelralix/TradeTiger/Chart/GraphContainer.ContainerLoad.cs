@@ -434,7 +434,7 @@ namespace Pelralix.TradeTiger.Chart
                                             {
                                                 Pelralix.TradeTiger.Indicators.TrendingOI trendingOI = study as Pelralix.TradeTiger.Indicators.TrendingOI;
                                                 string oiScripCode = this.GetScripCode(_graphKey).Trim();
-                                                string oiInterval = GraphKey.Exchange;
+                                                string oiInterval = GraphKey.Interval;
 
                                                 // The intraday intervals are mapped to the keys the
                                                 // trending OI list uses: "MIN_5" goes to "DAY_1" and
