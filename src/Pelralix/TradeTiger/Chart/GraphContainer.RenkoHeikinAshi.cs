@@ -110,7 +110,9 @@ namespace Pelralix.TradeTiger.Chart
                 AddChart(GraphType.HeikinAshi, A, gName1, false, ChartConstants.DisplayName, Convert.ToString(Constants.GraphLayout.Height300), Convert.ToString(Constants.GraphLayout.Row523), Convert.ToString(Constants.GraphLayout.Height300), true, null, null);
                 #region Heikin Ashi chart addition
 
-                string i = graphInstContainer.Keys.FirstOrDefault(a => a != ChartConstants.CandleStick && a != ChartConstants.LineChart);
+                // Other study designers are in the container here, so the new chart is found by
+                // its type.
+                string i = graphInstContainer.Keys.FirstOrDefault(a => graphInstContainer[a].GraphType == GraphType.HeikinAshi);
                 graphInstContainer[i].AllowScroll = true;
                 avh = graphInstContainer[i];
 
@@ -124,9 +126,9 @@ namespace Pelralix.TradeTiger.Chart
                 graphInstContainer[i].Islocked = Convert.ToString(graphTemp.Islocked);
                 graphInstContainer[i].Unlockedtoggle = Convert.ToString(graphTemp.Unlockedtoggle);
                 #endregion
+                graphInstContainer.Remove(gName1);
                 graphInstContainer[i].InvokeGraphRowHeights(null);
-                // The last argument differs from the non-template path; in this path the previous
-                // chart entry is also not removed.
+                // The last argument differs from the non-template path.
                 bool isAdvancedChart = UpdateGridPanel(false, null, false, false, false);
                 ChartBaseData = GetBaseList();
 
@@ -431,7 +433,7 @@ namespace Pelralix.TradeTiger.Chart
                         AddChart(GraphType.RenkoChart, renkoStudy, gName1, false, GraphObject.Renko, Convert.ToString(Constants.GraphLayout.Height300), Convert.ToString(Constants.GraphLayout.Row523), Convert.ToString(Constants.GraphLayout.Height300), true, null, null);
                         #region Renko chart addition
 
-                        string i = graphInstContainer.Keys.FirstOrDefault(a => a != ChartConstants.CandleStick && a != ChartConstants.LineChart);
+                        string i = graphInstContainer.Keys.FirstOrDefault(a => graphInstContainer[a].GraphType == GraphType.RenkoChart);
                         graphInstContainer[i].AllowScroll = true;
                         avh = graphInstContainer[i];
 
