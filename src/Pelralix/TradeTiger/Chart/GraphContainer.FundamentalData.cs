@@ -126,20 +126,19 @@ namespace Pelralix.TradeTiger.Chart
                                     indicatorInstance.SetDataBuffer(MainGraph.ChartData.Items);
                                     // cntr pairs the n-th chart bar with the n-th avo entry by
                                     // position, not by date, so avo must be in the same order as
-                                    // the bars and at least as long; a shorter avo throws
-                                    // ArgumentOutOfRangeException on the first read below, before
-                                    // the avo.Count check is reached.
+                                    // the bars; bars past the end of a shorter avo get empty
+                                    // fields.
                                     int cntr = 0;
                                     IndicatorHelper.SetStudyData(indicatorInstance.ResultData, "DeliveryQuantity", Enumerable.ToList
                                     (Enumerable.Select(Enumerable.ToList(indicatorInstance.DataBuffer), (GraphDataItem tempraw) =>
                                     {
-                                        decimal? delqty = idvalue(tempraw, avo[cntr].DeliveryQty.Value, avo[cntr].DOP, true);
-                                        decimal? delper = idvalue(tempraw, avo[cntr].DeliveryQty.Value, avo[cntr].DOP, false);
+                                        decimal? delqty = avo.Count > cntr ? idvalue(tempraw, avo[cntr].DeliveryQty.Value, avo[cntr].DOP, true) : null;
+                                        decimal? delper = avo.Count > cntr ? idvalue(tempraw, avo[cntr].DeliveryQty.Value, avo[cntr].DOP, false) : null;
                                         // A zero volume forces the percentage to 0 rather than
                                         // dividing by it; the last-candle update runs only for
                                         // bars whose day matches the paired entry's trading date.
                                         if (Convert.ToBoolean(indicatorInstance.Meta["RefreshGraph"]))
-                                            if (avo[cntr].Volume == 0)
+                                            if (avo.Count > cntr && avo[cntr].Volume == 0)
                                             {
                                                 delper = 0;
                                             }
@@ -191,10 +190,10 @@ namespace Pelralix.TradeTiger.Chart
                                     IndicatorHelper.SetStudyData(indicatorInstance.ResultData, "DeliveryQuantity", Enumerable.ToList(Enumerable.Select(Enumerable.ToList(indicatorInstance.DataBuffer),
                                     (GraphDataItem tempraw) =>
                                     {
-                                        decimal? delqty = idvalue(tempraw, avo[cntr].DeliveryQty.Value, avo[cntr].DOP, true);
-                                        decimal? delper = idvalue(tempraw, avo[cntr].DeliveryQty.Value, avo[cntr].DOP, false);
+                                        decimal? delqty = avo.Count > cntr ? idvalue(tempraw, avo[cntr].DeliveryQty.Value, avo[cntr].DOP, true) : null;
+                                        decimal? delper = avo.Count > cntr ? idvalue(tempraw, avo[cntr].DeliveryQty.Value, avo[cntr].DOP, false) : null;
                                         if (Convert.ToBoolean(indicatorInstance.Meta["RefreshGraph"]))
-                                            if (avo[cntr].Volume == 0)
+                                            if (avo.Count > cntr && avo[cntr].Volume == 0)
                                             {
                                                 delper = 0;
                                             }
