@@ -243,11 +243,11 @@ namespace Pelralix.TradeTiger.Chart
                     this.EndRecord = this.EndRecord - NoofTick2Move;
                 }
 
-                else if (this.StartRecord > 0 && startRecord - NoofTick2Move < 0)
+                else if (this.StartRecord > 0 && startRecord - NoofTick2Move <= 0)
                 {
-                    // Adds the start to the end instead of subtracting the shortfall, so the end
-                    // moves right and the window widens: start 3 and end 50 become 0 and 53.
-                    this.EndRecord = this.EndRecord + this.StartRecord;
+                    // Moves both by as much as the start allows, so the window keeps its width
+                    // and shifts to the beginning: start 3 and end 50 become 0 and 47.
+                    this.EndRecord = this.EndRecord - this.StartRecord;
                     this.StartRecord = 0;
                 }
 
