@@ -63,20 +63,20 @@ namespace Pelralix.TradeTiger.Chart
                     int intAvg = Convert.ToInt32((ValidpeiceareaWidth + PeicewidthLocation - intYLocation) / (intExtensionWidth / Math.Max(1, strText.Count(item => item == StaticConstant.space))));
                     if (intAvg > 0)
                     {
-                        // Stays empty unless a separator is found, so text with no separator
-                        // before the limit comes back empty.
-                        string strOutPut = String.Empty;
+                        // Stays the whole text unless the intAvg-th separator is found, so text
+                        // with fewer lines than fit comes back whole.
+                        string strOutPut = strValExt;
                         int spacenum = 0;
                         for (int i = 0; i < strValExt.Length; i++)
                         {
                             // Each separator marks the end of a line. The output keeps everything
                             // before the intAvg-th separator and drops the rest.
-                            if (strValExt[i].ToString() == Constants.newline && spacenum < intAvg)
+                            if (string.CompareOrdinal(strValExt, i, Constants.newline, 0, Constants.newline.Length) == 0 && spacenum < intAvg)
                             {
                                 spacenum = spacenum + 1;
-                                strOutPut = strValExt.Substring(0, i);
                                 if (spacenum >= intAvg)
                                 {
+                                    strOutPut = strValExt.Substring(0, i);
                                     break;
                                 }
                             }
