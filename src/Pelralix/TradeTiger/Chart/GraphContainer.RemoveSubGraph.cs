@@ -325,14 +325,16 @@ namespace Pelralix.TradeTiger.Chart
                 // GraphBaseContainer's menu, keyed by Name.
                 if (InvokeRequired)
                 {
+                    // The delegate runs after graphInst is set to null below, so it reads a copy.
+                    GraphDesigner removedInst = graphInst;
                     BeginInvoke((MethodInvoker)delegate
                     {
-                        if (graphInst != null)
+                        if (removedInst != null)
                         {
 
-                            if (mnuGraph_HideUnHide.DropDownItems.ContainsKey(graphInst.Name))
+                            if (mnuGraph_HideUnHide.DropDownItems.ContainsKey(removedInst.Name))
                             {
-                                mnuGraph_HideUnHide.DropDownItems.RemoveByKey(graphInst.Name);
+                                mnuGraph_HideUnHide.DropDownItems.RemoveByKey(removedInst.Name);
                             }
                         }
                     });
