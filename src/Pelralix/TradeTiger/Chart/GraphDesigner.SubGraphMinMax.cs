@@ -47,7 +47,7 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             if (loopSubGraph.Name != "OvernightIR" && loopSubGraph.Name != "MACDHistogram" && loopSubGraph.Name != "MACDHistogramPlus"
                                 && loopSubGraph.Name != "VolumeAccessDistribution" && loopSubGraph.PriceHilowGraph
-                                && loopSubGraph.Name != "AbsoluteStrengthIndicatorHisto" && loopSubGraph.graphType != WinFormChartConstant.GraphType.OISupportResistance)
+                                && loopSubGraph.Name != "AbsoluteStrengthIndicatorHisto" && loopSubGraph.Name != "RelativeStrengthIndexHisto" && loopSubGraph.graphType != WinFormChartConstant.GraphType.OISupportResistance)
                             {
                                 // -9999 marks a range with no value. A missing side never widens
                                 // the main range; the overlay just adopts the main chart's bound.
