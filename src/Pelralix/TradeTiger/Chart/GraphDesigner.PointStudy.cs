@@ -133,10 +133,6 @@ namespace Pelralix.TradeTiger.Chart
                             // The marker is centred on the middle of its bar slot, which is half a
                             // bar width to the left of the slot's right edge.
                             _oldX = this.GraphLeft + index * barWidth - barWidth / 2;
-                            // In the log branch the index is advanced past the seeding point here
-                            // and again after each drawn point. The linear branch does only the
-                            // latter, so the two scales place markers one slot apart.
-                            index++;
 
                             // Inside this delegate, return skips only the current point; it is the
                             // lambda's equivalent of continue.
