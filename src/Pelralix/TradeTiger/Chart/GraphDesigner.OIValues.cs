@@ -198,12 +198,12 @@ namespace Pelralix.TradeTiger.Chart
                             // a price label.
                             if (prevY < RectTop + RectHeight)
                             {
-                                var size = drawingContext.MeasureString(lastResult.Result.ToString(currSymbol), drawFont);
+                                var size = drawingContext.MeasureString(lastResult.Result.ToString(currSymbol + "0.00"), drawFont);
                                 drawingContext.DrawLine(pen, 0f, prevY, (float)RectWidth, prevY);
                                 var brush = new SolidBrush(pen.Color);
                                 // The price text is right-aligned 15 px in from the right edge and
                                 // sits 1 px below its line.
-                                drawingContext.DrawString(lastResult.Result.ToString(currSymbol), labelFont, brush, (float)RectWidth - (size.Width + 15f), prevY + 1f);
+                                drawingContext.DrawString(lastResult.Result.ToString(currSymbol + "0.00"), labelFont, brush, (float)RectWidth - (size.Width + 15f), prevY + 1f);
                             }
                         }
 
@@ -343,10 +343,10 @@ namespace Pelralix.TradeTiger.Chart
 
                             if (labelY < RectTop + RectHeight)
                             {
-                                var size = drawingContext.MeasureString(lastResult.Result.ToString(currSymbol), drawFont);
+                                var size = drawingContext.MeasureString(lastResult.Result.ToString(currSymbol + "0.00"), drawFont);
                                 drawingContext.DrawLine(pen, 0f, labelY, (float)RectWidth, labelY);
                                 var brush = new SolidBrush(pen.Color);
-                                drawingContext.DrawString(lastResult.Result.ToString(currSymbol), labelFont, brush, (float)RectWidth - (size.Width + 15f), labelY + 1f);
+                                drawingContext.DrawString(lastResult.Result.ToString(currSymbol + "0.00"), labelFont, brush, (float)RectWidth - (size.Width + 15f), labelY + 1f);
                             }
                         }
 
