@@ -252,16 +252,15 @@ namespace Pelralix.TradeTiger.Chart
                                         x = FontSize;
 
                                     // This string is passed as the numeric format for every value
-                                    // below, so changing the text changes how the numbers are
-                                    // formatted.
-                                    string sFaceValue = "Spot";
+                                    // below: two decimals, or four on a currency chart.
+                                    string sFaceValue = "0.00";
                                     if (parent.iscurrency)
                                     {
-                                        sFaceValue = "Settle Price";
+                                        sFaceValue = "0.0000";
                                     }
                                     else
                                     {
-                                        sFaceValue = "Spot";
+                                        sFaceValue = "0.00";
                                     }
 
                                     // The visible test mixes two bases: the end is compared with
