@@ -41,6 +41,8 @@ namespace Pelralix.TradeTiger.Chart
                     // and logged, leaving the counter and previous point unchanged.
                     double value = Convert.ToDouble(Convert.ToDecimal(rd.Result));
                     float difference = Convert.ToSingle(value.ToString()) - Convert.ToSingle(bnu.MinValue.ToString());
+                    // Scale is taken from the current range before the offset uses it.
+                    bnu.Scale = (designer.ChartHeight - designer.recClientAreaLabel.Height) / (bnu.MaxValue - bnu.MinValue);
                     float offset;
                     if (difference != 0f)
                     {
@@ -53,10 +55,6 @@ namespace Pelralix.TradeTiger.Chart
                     // Screen Y grows downward, so a larger value gives a smaller YAxis; a value
                     // equal to the minimum sits exactly at TopMargin + TopBoardia.
                     bnu.YAxis = designer.TopMargin + designer.TopBoardia - offset;
-                    // Scale is recomputed after YAxis has already used the old value, so each
-                    // point is placed with the scale from the previous call; the first point uses
-                    // whatever Scale held before.
-                    bnu.Scale = (designer.ChartHeight - designer.recClientAreaLabel.Height) / (bnu.MaxValue - bnu.MinValue);
 
                     // A smaller Y means the series rose on screen, which selects pen 0; a fall
                     // selects pen 1; an unchanged Y leaves the choice to ResolveLineFlag.
