@@ -10,9 +10,9 @@ namespace Pelralix.TradeTiger.Chart
     public partial class GraphDesigner : IDisposable
     {
         /// <summary>
-        /// Plots every result series of the study as line segments, mapping values to y on a linear
-        /// or log10 scale. Any exception is logged with the caller text e and swallowed, so a bad
-        /// series never breaks the paint.
+        /// Plots every result series of the study but the "export" and "bar" entries as line
+        /// segments, mapping values to y on a linear or log10 scale. Any exception is logged with
+        /// the caller text e and swallowed, so a bad series never breaks the paint.
         /// </summary>
         private void G(global::System.Drawing.Graphics a, global::System.String e)
         {
@@ -89,7 +89,8 @@ namespace Pelralix.TradeTiger.Chart
                 // On the log scale, pixels are spread over the decade span, for example a range
                 // from 10 to 1000 is 2 decades and 200 px gives 100 px per decade.
                 plotState.E = (this.ClientAreaHeight - recClientAreaLabel.Height) / Convert.ToSingle((plotState.F - plotState.D).ToString());
-                foreach(string key in snapshot.Keys)
+                // The "export" and "bar" entries are skipped here too, as on the linear scale.
+                foreach(string key in snapshot.Keys.Where(k => string.Equals(k, "export") == false && string.Equals(k, "bar") == false))
                 {
                     List<ResultData> points = new List<ResultData>();
                     List<ResultData> allPoints = snapshot[key].ToList();
