@@ -1026,7 +1026,7 @@ namespace Pelralix.TradeTiger.Global
         public static string CultureName = "CultureName";
         public const string CumulativeOI = "CumulativeOI";
         public static string CurrAllScripHeader = "CurrAllScripHeader";
-        public static string CurrencyFormat = "CurrencyFormat";
+        public static string CurrencyFormat = "0.0000";
         public static string CurrencyForwardIndex = "CurrencyForwardIndex";
         public static string CurrencyMasterFilePath = "CurrencyMasterFilePath";
         public static string CurrencyOptionIndex = "CurrencyOptionIndex";
