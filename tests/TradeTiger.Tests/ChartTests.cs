@@ -10,6 +10,7 @@ namespace TradeTiger.Tests
     using CMACD = Pelralix.TradeTiger.Chart.CMACD;
     using CRSI = Pelralix.TradeTiger.Chart.CRSI;
     using CMAverage = Pelralix.TradeTiger.Chart.CMAverage;
+    using RocSetting = Pelralix.TradeTiger.Chart.cROC;
     using TTTrendLineNew = Pelralix.TradeTiger.Chart.TTTrendLineNew;
     using PitchFork = Pelralix.TradeTiger.Chart.PitchFork;
     using ChartLine = Pelralix.TradeTiger.Chart.ChartLine;
@@ -96,6 +97,14 @@ namespace TradeTiger.Tests
             Assert.Equal(4, new CMAverage("Close", "Triangular", 5).StartIndexInData);
             Assert.Equal(20, new CMAverage("Close", "Variable", 10).StartIndexInData);
             Assert.Equal(0, new CMAverage("Close", "Simple", 0).StartIndexInData);
+        }
+
+        [Fact]
+        public void RocStartBarAddsTheLookbackOfItsOwnAveragePeriod()
+        {
+            // ROC over 10 bars: SMA 3 adds 2, TMA 5 adds 4.
+            Assert.Equal(12, new RocSetting("Close", "SMA", 3, 10).StartIndexInData);
+            Assert.Equal(14, new RocSetting("Close", "TMA", 5, 10).StartIndexInData);
         }
 
         [Fact]

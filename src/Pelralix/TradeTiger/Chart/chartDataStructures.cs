@@ -140,13 +140,12 @@ namespace Pelralix.TradeTiger.Chart
             this.StartIndexInData = (iROCPeriod == 0 ? 1 : iROCPeriod);
             if (sAvgType != null)
             {
-                // The EMA, SMA, WMA and TMA branches size their addition from iROCPeriod, not from
-                // iAvgPeriod.
+                // Each branch sizes its addition from the average period, as in cRSI.
                 if (sAvgType == "EMA" || sAvgType == "SMA" || sAvgType == "WMA")
-                    this.StartIndexInData += (iROCPeriod == 0 ? 1 : iROCPeriod) - 1;
+                    this.StartIndexInData += (iAvgPeriod == 0 ? 1 : iAvgPeriod) - 1;
                 else if (sAvgType == "TMA")//TMA, need twice bigger, using SMA(SMA(...)_
                 {
-                    int AvgPeriod = (int)Math.Ceiling(((float)(iROCPeriod == 0 ? 1 : iROCPeriod) + 1) / 2);
+                    int AvgPeriod = (int)Math.Ceiling(((float)(iAvgPeriod == 0 ? 1 : iAvgPeriod) + 1) / 2);
                     this.StartIndexInData += AvgPeriod * 2 - 1 - 1;
                 }
                 else if (sAvgType == "WiMA")
