@@ -106,7 +106,7 @@ namespace Pelralix.TradeTiger.Chart
                             List<string> graphInstID = GlobalGraphHolder.GraphInstContainer[parentDir];
                             for (int i = 0; i < graphInstID.Count; i++)
                             {
-                                ActiproSoftware.Windows.Controls.Docking.ToolWindow currttWindow = (ActiproSoftware.Windows.Controls.Docking.ToolWindow)oGraphContainer.Tag;
+                                ActiproSoftware.Windows.Controls.Docking.ToolWindow currttWindow = ((ActiproSoftware.Windows.Controls.Docking.ToolWindow)oGraphContainer.Tag).DockSite.ToolWindows[graphInstID[i]];
 
                                 GraphContainer currGraphInst = (GraphContainer)currttWindow.Content;
 
