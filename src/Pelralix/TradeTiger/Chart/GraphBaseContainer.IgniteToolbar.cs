@@ -262,13 +262,13 @@ namespace Pelralix.TradeTiger.Chart
                             }
                             igniteCall.TP2(new4.Price.ToString(tt).ToString());
                             igniteCall.TP3(new5.Price.ToString(tt).ToString());
-                            // Only the part of the call amount before the first '-' is used as the
-                            // entry price.
-                            float num2 = float.Parse(igniteCall.CallAmount().Split(new char[] { '-' })[0]);
+                            // Entry price and stop loss come from the call the chart shows. Only the
+                            // part of its call amount before the first '-' is used as the entry price.
+                            float num2 = float.Parse(this.anz.tempIgCall.CallAmount().Split(new char[] { '-' })[0]);
                             // Grade rule on the reward-to-risk ratio: above 5 gives 3, above 3 up
                             // to 5 gives 2, anything else gives 1. Example: entry 100, stop 95,
                             // TP1 130 gives (130 - 100) / (100 - 95) = 6, so grade 3.
-                            float num3 = Convert.ToSingle((igniteCall.TP1() - num2) / (num2 - igniteCall.StopLoss()));
+                            float num3 = Convert.ToSingle((igniteCall.TP1() - num2) / (num2 - this.anz.tempIgCall.StopLoss()));
                             if (num3 > 5f)
                             {
                                 num = new decimal(3);
