@@ -271,8 +271,8 @@ namespace Pelralix.TradeTiger.Chart
 
         /// <summary>
         /// Only the Bullish and Bearish group nodes can be checked freely, and only inside a hosted
-        /// container. Leaf nodes can only be unchecked, unless the form is hosted by both
-        /// containers.
+        /// container. Leaf nodes can only be unchecked, unless the form is hosted by either
+        /// container.
         /// </summary>
         private void trvwPatternNaming_BeforeCheck(object sender, TreeViewCancelEventArgs e)
         {
@@ -280,7 +280,7 @@ namespace Pelralix.TradeTiger.Chart
 
             if (action != BULLISH && action != BEARISH)
             {
-                if (e.Node.Checked || (graphContainer.IsHostedBy(GRAPH_CONTAINER) && graphContainer.IsHostedBy(CHART_STUDY_SETTINGS_NEW)))
+                if (e.Node.Checked || (graphContainer.IsHostedBy(GRAPH_CONTAINER) || graphContainer.IsHostedBy(CHART_STUDY_SETTINGS_NEW)))
                 {
                     return;
                 }
