@@ -420,15 +420,15 @@ namespace Pelralix.TradeTiger.Chart
 		private void btnIncreasePlusTwoStdDev_Click(object sender, EventArgs e)
 		{
 			// Both study names take the same action here and the button text changes through
-			// DecrementedValueStr.
+			// IncrementedValueStr.
 			if (Text == Constants.StudyMMIName)
 			{
-				btnIncreasePlusTwoStdDev.Text = DecrementedValueStr(btnIncreasePlusTwoStdDev.Text);
+				btnIncreasePlusTwoStdDev.Text = IncrementedValueStr(btnIncreasePlusTwoStdDev.Text);
 				return;
 			}
 			if (Text == Constants.StudyPEBandName)
 			{
-				btnIncreasePlusTwoStdDev.Text = DecrementedValueStr(btnIncreasePlusTwoStdDev.Text);
+				btnIncreasePlusTwoStdDev.Text = IncrementedValueStr(btnIncreasePlusTwoStdDev.Text);
 			}
 		}
 
@@ -436,12 +436,12 @@ namespace Pelralix.TradeTiger.Chart
 		{
 			if (Text == Constants.StudyMMIName)
 			{
-				btnIncreasePlusThreeStdDev.Text = DecrementedValueStr(btnIncreasePlusThreeStdDev.Text);
+				btnIncreasePlusThreeStdDev.Text = IncrementedValueStr(btnIncreasePlusThreeStdDev.Text);
 				return;
 			}
 			if (Text == Constants.StudyPEBandName)
 			{
-				btnIncreasePlusThreeStdDev.Text = DecrementedValueStr(btnIncreasePlusThreeStdDev.Text);
+				btnIncreasePlusThreeStdDev.Text = IncrementedValueStr(btnIncreasePlusThreeStdDev.Text);
 			}
 		}
 
@@ -449,12 +449,12 @@ namespace Pelralix.TradeTiger.Chart
 		{
 			if (Text == Constants.StudyMMIName)
 			{
-				btnIncreasePlusFourStdDev.Text = DecrementedValueStr(btnIncreasePlusFourStdDev.Text);
+				btnIncreasePlusFourStdDev.Text = IncrementedValueStr(btnIncreasePlusFourStdDev.Text);
 				return;
 			}
 			if (Text == Constants.StudyPEBandName)
 			{
-				btnIncreasePlusFourStdDev.Text = DecrementedValueStr(btnIncreasePlusFourStdDev.Text);
+				btnIncreasePlusFourStdDev.Text = IncrementedValueStr(btnIncreasePlusFourStdDev.Text);
 			}
 		}
 
@@ -462,12 +462,12 @@ namespace Pelralix.TradeTiger.Chart
 		{
 			if (Text == Constants.StudyMMIName)
 			{
-				btnIncreasePlusFiveStdDev.Text = DecrementedValueStr(btnIncreasePlusFiveStdDev.Text);
+				btnIncreasePlusFiveStdDev.Text = IncrementedValueStr(btnIncreasePlusFiveStdDev.Text);
 				return;
 			}
 			if (Text == Constants.StudyPEBandName)
 			{
-				btnIncreasePlusFiveStdDev.Text = DecrementedValueStr(btnIncreasePlusFiveStdDev.Text);
+				btnIncreasePlusFiveStdDev.Text = IncrementedValueStr(btnIncreasePlusFiveStdDev.Text);
 			}
 		}
 
