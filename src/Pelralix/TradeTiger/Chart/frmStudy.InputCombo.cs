@@ -56,6 +56,7 @@ namespace Pelralix.TradeTiger.Chart
                     {
                         // Only CE contracts whose strike is in either fb or fc are kept. The
                         // continue stops a strike found in both lists from being added twice.
+                        fd.Clear();
                         foreach (StrikePriceDetails sp in fe)
                         {
                             if (fb.Contains(sp.StrikePrice.ToString()))
@@ -76,8 +77,6 @@ namespace Pelralix.TradeTiger.Chart
                                 }
                             }
                         }
-                        // fd is not cleared here, so names from an earlier call are still in it
-                        // when it is joined.
                         strStripPrices = string.Join(",", fd);
                     }
                     else if (zz.Checked)
