@@ -1428,9 +1428,10 @@ namespace Pelralix.TradeTiger.Chart
                         Dictionary<int, float> peValues = new Dictionary<int, float>();
                         string peExchange = constants.DefaultPEExchange;
                         cboFormula.Text = constants.PEBandName;
-                        // dicPEValues is a form field. It is cleared so that years from a band
-                        // opened earlier do not merge into this one.
-                        dicPEValues.Clear();
+                        // dicPEValues is a form field. It is replaced by a new dictionary so that
+                        // years from a band opened earlier do not merge into this one, and a study
+                        // or band that holds the earlier dictionary keeps its values.
+                        dicPEValues = new Dictionary<int, float>();
                         ClearPEBandControls();
                         tabControlTechnicalAnalysis.SelectedIndex = 0;
                         string peBandKey = globalVariables.GetGraphContainer(this).GetPEBandKey(globalVariables.GetGraphContainer(this).ActiveScrip);
@@ -1453,9 +1454,11 @@ namespace Pelralix.TradeTiger.Chart
                         }
                         else
                         {
-                            // With no default band, the study's PEValues is set to the form's own
-                            // dictionary instance, so later edits to dicPEValues also change the
-                            // study. The exchange is reset to the default.
+                            // With no default band, the study's stored values are read, and its
+                            // PEValues is then set to the form's own dictionary instance, so later
+                            // edits to dicPEValues also change the study. The exchange is reset to
+                            // the default.
+                            peValues = (Dictionary<int, float>)peBandStudy.Parameter[constants.PEValues];
                             peBandStudy.Parameter[constants.PEValues] = dicPEValues;
                             peBandStudy.Parameter[constants.PEExchange] = constants.DefaultPEExchange;
                         }
@@ -1471,8 +1474,8 @@ namespace Pelralix.TradeTiger.Chart
                         // string. The exchange must be a key in ExchangeTime, and the piece must
                         // be numeric, or this throws.
                         int currentYear = Convert.ToInt32(Constants.ExchangeTime[peExchange].Split(new[] { '-' })[1]);
-                        // peValues stays empty in the non-default branch, so that path always
-                        // loads the defaults. It skips the year combo and the grid setup.
+                        // A study with no stored values loads the defaults and skips the year
+                        // combo and the grid setup.
                         if (peValues.Count == 0)
                         {
                             globalVariables.LoadDefaultPEBandValues(this);
