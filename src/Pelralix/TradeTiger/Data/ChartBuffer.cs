@@ -727,9 +727,9 @@ namespace Pelralix.TradeTiger.Data
                                             if (!gMegaPage.ContainsKey(gData[i + 1].Date))
                                             {
                                                 gMegaPage[previousKey].CPrice = gData[i].CPrice;
-                                                if (gMegaPage[previousKey].CPrice > gData[i].HPrice)
+                                                if (gMegaPage[previousKey].CPrice > gMegaPage[previousKey].HPrice)
                                                     gMegaPage[previousKey].HPrice = gData[i].CPrice;
-                                                if (gMegaPage[previousKey].CPrice < gData[i].LPrice)
+                                                if (gMegaPage[previousKey].CPrice < gMegaPage[previousKey].LPrice)
                                                     gMegaPage[previousKey].LPrice = gData[i].CPrice;
                                                 gMegaPage.Clear();
                                             }
@@ -740,9 +740,9 @@ namespace Pelralix.TradeTiger.Data
                                         if (gMegaPage.ContainsKey(previousKey))
                                         {
                                             gMegaPage[previousKey].CPrice = gData[i].CPrice;
-                                            if (gMegaPage[previousKey].CPrice > gData[i].HPrice)
+                                            if (gMegaPage[previousKey].CPrice > gMegaPage[previousKey].HPrice)
                                                 gMegaPage[previousKey].HPrice = gData[i].CPrice;
-                                            if (gMegaPage[previousKey].CPrice < gData[i].LPrice)
+                                            if (gMegaPage[previousKey].CPrice < gMegaPage[previousKey].LPrice)
                                                 gMegaPage[previousKey].LPrice = gData[i].CPrice;
                                         }
                                         else
