@@ -295,6 +295,30 @@ namespace TradeTiger.Tests
             Assert.Equal(3, loaded.Startindex);
             Assert.Equal(9, loaded.Endindex);
         }
+
+        // The intraday study data of an earlier day sits in its own dated folder (FundamentalData.GetChartDataDirPath);
+        // clearing old chart files removes that folder once the day has passed, and keeps today's.
+        [Fact]
+        public void ClearingOldChartFilesRemovesAnEarlierDaysIntradayFolder()
+        {
+            System.DateTime exchangeTime = Constants.ExchangeTime;
+            try
+            {
+                Constants.ExchangeTime = new System.DateTime(2024, 1, 4, 15, 0, 0);
+                string earlier = Pelralix.TradeTiger.Data.FundamentalData.GetChartDataDirPath(GraphDataType.IntraDay);
+                Constants.ExchangeTime = new System.DateTime(2024, 1, 5, 10, 0, 0);
+                string today = Pelralix.TradeTiger.Data.FundamentalData.GetChartDataDirPath(GraphDataType.IntraDay);
+
+                Pelralix.TradeTiger.Data.FundamentalData.Ref.RemoveGraphOldFile(GraphDataType.IntraDay);
+
+                Assert.False(System.IO.Directory.Exists(earlier));
+                Assert.True(System.IO.Directory.Exists(today));
+            }
+            finally
+            {
+                Constants.ExchangeTime = exchangeTime;
+            }
+        }
     }
 
     // A chart's bars: the feed's history reply is read into them (ChartDataHolder.ReadGraphReply), a study added to the

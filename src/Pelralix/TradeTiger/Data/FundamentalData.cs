@@ -481,7 +481,8 @@ namespace Pelralix.TradeTiger.Data
 
         /// <summary>
         /// Deletes the earlier days' folders that sit beside the current chart-type folder. Only
-        /// folders whose whole name parses as an integer below today's yyyyMMdd value are removed.
+        /// folders whose name, without the Graphs_ prefix of the intraday folders, parses as an
+        /// integer below today's yyyyMMdd value are removed.
         /// Named folders such as Graphs or GraphsMonthly never parse, so they survive.
         /// </summary>
         public void RemoveGraphOldFile(GraphDataType chartType)
@@ -497,7 +498,7 @@ namespace Pelralix.TradeTiger.Data
                 foreach (DirectoryInfo directory in directoryInfoList)
                 {
                     int directoryDate;
-                    if (int.TryParse(directory.Name, out directoryDate) && directoryDate < currDate)
+                    if (int.TryParse(directory.Name.Replace("Graphs_", string.Empty), out directoryDate) && directoryDate < currDate)
                         directory.Delete(true);
                 }
             }
