@@ -24,5 +24,18 @@ namespace TradeTiger.Tests
 
             Assert.Equal(new[] { 20240102, 20240103, 20240105, 20240106, 20240108 }, data.Data.Select(b => b.Date));
         }
+
+        // A later block's corporate actions add only those not yet held.
+        [Fact]
+        public void ALaterBlockAddsOnlyTheCorporateActionsNotYetHeld()
+        {
+            var split = new CorporateAction("S", "20240101", "20240104", "20240103", "0.5", "0.5");
+            var bonus = new CorporateAction("B", "20240101", "20240107", "20240106", "0.5", "0.5");
+            var data = new GraphData();
+            data.FillData(Bars(20240105), new List<CorporateAction> { split });
+            data.FillData(Bars(20240108), new List<CorporateAction> { split, bonus });
+
+            Assert.Equal(new[] { split, bonus }, data.CorporateAction);
+        }
     }
 }

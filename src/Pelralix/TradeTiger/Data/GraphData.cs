@@ -121,7 +121,7 @@ namespace Pelralix.TradeTiger.Data
 						}
 						else if (paramCA != null)
 						{
-							List<CorporateAction> ca = paramCA.Intersect(this.CorporateAction).ToList();
+							List<CorporateAction> ca = paramCA.Except(this.CorporateAction).ToList();
 							if (ca != null)
 							{
 								this.CorporateAction.AddRange(ca);
