@@ -54,9 +54,8 @@ namespace Pelralix.TradeTiger.DataModel
                     LTDate = Helper.GetDateTime(data[31]);
 
                     LTTime = LTDate.ToString("hh:mm:ss");
-                    // Multiplier is added to the price before scaling, and the divisor is
-                    // 10,000,000 rather than the 100,000 used by the binary path.
-                    TurnOver = Convert.ToDecimal(TotalTradedQty * (AvgTrdPrice + Multiplier) / 10000000f);
+                    // Turnover is put in lakhs, as in the binary path.
+                    TurnOver = Convert.ToDecimal(TotalTradedQty * AvgTrdPrice / 100000f);
 
                     TickDirection = 0;	// We don't want to color the tick change as we don't know whether we got a positive tick or a negative one
                     Threshold = 1;

@@ -61,7 +61,7 @@ namespace Pelralix.TradeTiger.DataModel
         public decimal LTPExFormat;
         public decimal BFormat;
         public decimal SFormat;
-        /// <summary>Added to the average price in the derivatives turnover (BFTick); no feed sets it.</summary>
+        /// <summary>No feed sets it.</summary>
         public float Multiplier;
         public int FeedSeqNo;
         public int InstrumentSeqNo;
