@@ -206,8 +206,7 @@ namespace Pelralix.TradeTiger.DataModel
                     GeneralEvents.MsgGenFunc(GeneralEvents.Reference, this, ex.ToString());
                 }
 
-                // LTDate is not set from the packet, so this uses whatever value the tick
-                // already held.
+                LTDate = Constants.dtPingTime.AddSeconds(mxStruct.LastTradedTime);
                 LTTime = LTDate.TimeOfDay.ToString();
                 LTQty = (long)(BidPrice1 * PrevDayClose / 100000);
                 // Long division runs before multiplying by 100, so any change smaller than Bid1

@@ -246,6 +246,7 @@ namespace Pelralix.TradeTiger.DataModel
                 // Bid and sell quantities use the same divide-by-100 scale as prices.
                 OIHigh = Convert.ToDecimal(feedData.OIHigh) / 100;
                 OILow = Convert.ToDecimal(feedData.OILow) / 100;
+                LTDate = Constants.dtPingTime.AddSeconds(feedData.LastTradedTime);
                 LTTime = LTDate.ToLocalTime().ToString();
                 TurnOver = Math.Round(Convert.ToDecimal(TotalTradedQty * AvgTrdPrice) / 100000.00m, 0);
                 // The percentage change is measured against the low. A zero low makes this
