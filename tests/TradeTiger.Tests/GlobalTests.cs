@@ -122,6 +122,17 @@ namespace TradeTiger.Tests
         }
 
         [Fact]
+        public void TwoFieldOnlyObjectsWithTheSameTextCompareEqual()
+        {
+            var first = new DFTDerCFSStruct { OptionType = 1, ScipCodesWithStrikes = "101,100", IndexString = "NIFTY" };
+            var second = new DFTDerCFSStruct { OptionType = 1, ScipCodesWithStrikes = "101,100", IndexString = "nifty" };
+
+            Assert.True(Comparison.IsEqualObject(first, second));
+            second.ScipCodesWithStrikes = "101,105";
+            Assert.False(Comparison.IsEqualObject(first, second));
+        }
+
+        [Fact]
         public void AnEmfReportRequestAsksForTheColumnsAndProductOfItsReport()
         {
             var holding = new Pelralix.TradeTiger.Global.DFT.EMFHoldingColateralReqStructure(ReportsName.EMFHolding);

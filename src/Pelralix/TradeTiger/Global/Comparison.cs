@@ -58,10 +58,9 @@ namespace Pelralix.TradeTiger.Global
 
                         if (fields1[propCount].FieldType.IsClass)
                         {
-                            // GetElementType returns null for anything that is not an array,
-                            // pointer or reference type. For an ordinary class field this line
-                            // throws, and the catch makes the whole comparison false.
-                            if (fields1[propCount].FieldType.GetElementType().FullName == obj1.GetType().GetElementType().FullName)
+                            // A class field of a type from this object's own assembly (not an
+                            // array) is compared recursively; strings and other types go on below.
+                            if (fields1[propCount].FieldType.Assembly.FullName == obj1.GetType().Assembly.FullName && !fields1[propCount].FieldType.IsArray)
                             {
                                 if (!IsEqualObject(fields1[propCount].GetValue(obj1), fields2[propCount].GetValue(obj2)))
                                 {
