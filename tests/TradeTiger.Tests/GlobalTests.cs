@@ -133,6 +133,21 @@ namespace TradeTiger.Tests
         }
 
         [Fact]
+        public void ADerivativeMasterOfAnotherExchangeListsEachCodeWithItsStrike()
+        {
+            var master = new DFTDerivativeScripMaster { ScripSymbol = "GOLD", ExpiryDetails = new[] { new DFTDerExpiryStruct { MinLotQty = 100,
+                Others = new[] { new DFTDerCFSStruct { OptionType = 1, InstrumentType = 1, ScipCodesWithStrikes = "201,100,202,5" } } } } };
+
+            var scrips = master.ParseDerivativeScripMaster("MCX", new List<DFTDerivativeScripMaster> { master });
+
+            Assert.Equal(2, scrips.Count);
+            Assert.Equal("202", scrips[1].ScripCode);
+            Assert.Equal("MCX", scrips[1].Exchange);
+            Assert.Equal(105f, scrips[1].Strike);
+            Assert.EndsWith("_CE_105", scrips[1].ScripFullName);
+        }
+
+        [Fact]
         public void AnEmfReportRequestAsksForTheColumnsAndProductOfItsReport()
         {
             var holding = new Pelralix.TradeTiger.Global.DFT.EMFHoldingColateralReqStructure(ReportsName.EMFHolding);

@@ -133,22 +133,24 @@ namespace Pelralix.TradeTiger.Global
                                 for (int i = 0; i < lstScipCodesWithStrikes.Length; i = i + 2)
                                 {
                                     var ds = new DerScripMaster();
-                                    this.Exchange = exchName;
+                                    ds.Exchange = exchName;
                                     ds.Name = ScripData.ScripSymbol;
                                     ds.ExpiryDate = exp;
                                     ds.OptionType = GetOptionType(OtherData.OptionType);
                                     ds.MarketIncrementQty = Convert.ToInt32(ExpiryData.MinLotQty);
                                     ds.InstrumentType = GetInstrumentType(OtherData.InstrumentType);
                                     ds.DelDeactActFlag = ExpiryData.DelDeactActFlag;
-                                    // The strike check here runs before ds.Strike is given a value
-                                    // in this loop.
+                                    ds.ScripCode = lstScipCodesWithStrikes[i];
+                                    if (i > 0)
+                                        existingStrike = existingStrike + Convert.ToSingle(lstScipCodesWithStrikes[i + 1]);
+                                    ds.Strike = existingStrike;
+                                    // The strike must be set before this check, as in the NSE F&O
+                                    // branch. A strike of 0 marks a future.
                                     if (ds.Strike != 0f)
                                         ds.ScripFullName = ds.Name + "_" + ds.ExpiryDate + "_" + ds.OptionType + "_" + ds.Strike;
                                     else
                                         ds.ScripFullName = ds.Name + "_" + ds.ExpiryDate;
-                                    if (i > 0)
-                                        existingStrike = existingStrike + Convert.ToSingle(lstScipCodesWithStrikes[i + 1]);
-                                    ds.Strike = existingStrike;
+                                    retScripList.Add(ds);
                                 }
                             }
                         }
