@@ -26,9 +26,9 @@ namespace Pelralix.TradeTiger.Global
             saveFileDialog1.Title = "가 Save Memory Used File";
             saveFileDialog1.InitialDirectory = Constants.ProgramPath + @"TTpLog\";
             string directoryPath = Constants.ProgramPath + @"TTpLog\";
-            // The file name includes the exchange time in the "G" format. That format can contain
-            // characters such as '/' or ':' that depend on the current culture.
-            saveFileDialog1.FileName = directoryPath + "MWUsedBitsSummary" + Constants.ExchangeTime.ToString("G") + ".xls";
+            // The file name includes the exchange time in a fixed digits-only format, so no culture
+            // puts '/' or ':' into it.
+            saveFileDialog1.FileName = directoryPath + "MWUsedBitsSummary" + Constants.ExchangeTime.ToString("ddMMyyyyHHmmss") + ".xls";
             saveFileDialog1.Filter = "Excel Files (SpreadSheet)|*.xls";
 
             if (!string.IsNullOrEmpty(directoryPath))
