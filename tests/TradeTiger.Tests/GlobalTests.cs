@@ -169,6 +169,28 @@ namespace TradeTiger.Tests
             Assert.Equal(unchecked((long)0xF000000000000000UL), request.req);
         }
 
+        // A scrip on BSE cash, MCX currency or a mutual fund is named from its exchange's master, as one on NSE is.
+        [Fact]
+        public void AScripOfTheBseCurrencyOrFundMasterIsNamedFromItsMaster()
+        {
+            MarketData.BCScripmaster["GT-BC1"] = new CashScripMaster { ScripCode = "GT-BC1", ScripName = "GTSENSEXCO" };
+            MarketData.RMScripmaster["GT-RM1"] = new CurrencyScripMaster { ScripCode = "GT-RM1", ShortName = "GTUSDINR" };
+            MarketData.MFScripmaster["GT-MF1"] = new MFMaster("GT-MF1", "G|GT Bluechip Fund - Growth$GTAMC$O$E$Equity$01-01-2020$01-01-2020$N$1".Split('$'));
+            try
+            {
+                Assert.Equal("GTSENSEXCO", MarketData.GetScripName("BC", "GT-BC1"));
+                Assert.Equal("GTUSDINR", MarketData.GetScripName("RM", "GT-RM1"));
+                Assert.Equal("GT Bluechip Fund - Growth", MarketData.GetScripName("MF", "GT-MF1"));
+                Assert.Null(MarketData.GetScripName("BC", "GT-NONE"));
+            }
+            finally
+            {
+                MarketData.BCScripmaster.Remove("GT-BC1");
+                MarketData.RMScripmaster.Remove("GT-RM1");
+                MarketData.MFScripmaster.Remove("GT-MF1");
+            }
+        }
+
         [Fact]
         public void AScripFoundByTwoBullishScansIsListedOnceWithBothScans()
         {

@@ -79,13 +79,13 @@ namespace Pelralix.TradeTiger.Global
             try
             {
                 object temp = null;
-                // "NSE" shares the cash branch with "NC", and "CDS" shares the currency branch
-                // with "NR". Exchanges such as "BC", "RM" or "MF" fall through to the default
-                // branch and give null even though masters exist for them.
+                // "NSE" and "BC" share the cash branch with "NC", and "CDS" and "RM" share the
+                // currency branch with "NR".
                 switch (exchange)
                 {
                     case "NC":
                     case "NSE":
+                    case "BC":
                         // With an empty code no lookup is made, so temp stays null and the "as"
                         // cast below returns null, not an exception.
                         if (!string.IsNullOrEmpty(scripCode))
@@ -129,6 +129,7 @@ namespace Pelralix.TradeTiger.Global
                         break;
                     case "NR":
                     case "CDS":
+                    case "RM":
                         if (!string.IsNullOrEmpty(scripCode))
                         {
                             temp = Scripmaster.FetchScrip(exchange, scripCode);
@@ -151,6 +152,19 @@ namespace Pelralix.TradeTiger.Global
                         if (toReturn4 != null)
                         {
                             return toReturn4.ShortName;
+                        }
+
+                        break;
+                    case "MF":
+                        if (!string.IsNullOrEmpty(scripCode))
+                        {
+                            temp = Scripmaster.FetchScrip(exchange, scripCode);
+                        }
+                        // A mutual fund scheme's name is its scheme name.
+                        var toReturn5 = temp as MFMaster;
+                        if (toReturn5 != null)
+                        {
+                            return toReturn5.SchemeName;
                         }
 
                         break;
