@@ -12,6 +12,8 @@ using System.Threading;
 using Pelralix.TradeTiger.NewsandEventsNew;
 using Xunit;
 using RequestTranCode = Pelralix.TradeTiger.Global.Constants.RequestTranCode;
+using ChartNews = Pelralix.TradeTiger.Global.ChartNewsAndEvents;
+using ChartNewsHolder = Pelralix.TradeTiger.Global.NewsAndEventsHolder;
 
 namespace TradeTiger.Tests
 {
@@ -67,6 +69,32 @@ namespace TradeTiger.Tests
             finally
             {
                 File.Delete(backup);
+            }
+        }
+
+        // A chart news packet that completes an exchange's total saves that exchange's list to its file, which loads back
+        // as that exchange's list: another exchange's news held in the combined list stays out of it.
+        [Fact]
+        public void AnExchangesChartNewsFileHoldsOnlyThatExchangesNews()
+        {
+            string file = AppDomain.CurrentDomain.BaseDirectory + "NCChartNewsAndEvents.bin";
+            var bseNews = new ChartNews { Version = 4001, Exchange = "BC", HeadLine = "BSE results", NewsType = Pelralix.TradeTiger.Global.Constants.NewsTypes.Nw };
+            ChartNewsHolder.LstChartNewsAndEvents.Add(bseNews);
+            ChartNewsHolder.LstNCChartNewsAndEvents.Add(new ChartNews { Version = 5001, Exchange = "NC", HeadLine = "NSE results", NewsType = Pelralix.TradeTiger.Global.Constants.NewsTypes.Nw });
+            try
+            {
+                // The packet's one record (5001) is one the NC list holds already.
+                ChartNewsHolder.SerailizeChartNewsAndEvents("STKALL|1|3047101|3047101NC|x|NC|||1|1|4|Nw|Nw||5001|R|RELIANCE|Results|".Split('|'));
+                ChartNewsHolder.LstNCChartNewsAndEvents = new List<ChartNews>();
+                ChartNewsHolder.DeSerailizeChartNewsAndEvents(file, "NC");
+
+                Assert.Equal(new[] { "NSE results" }, ChartNewsHolder.LstNCChartNewsAndEvents.Select(news => news.HeadLine));
+            }
+            finally
+            {
+                ChartNewsHolder.LstChartNewsAndEvents.Remove(bseNews);
+                ChartNewsHolder.LstNCChartNewsAndEvents = new List<ChartNews>();
+                File.Delete(file);
             }
         }
 

@@ -170,10 +170,9 @@ namespace Pelralix.TradeTiger.Global
                             // matches the name the request builder looks for.
                             using (Stream stream = File.Open(Path.ChangeExtension(AppDomain.CurrentDomain.BaseDirectory + data[5] + "ChartNewsAndEvents", ".bin"), FileMode.Create, FileAccess.Write))
                             {
-                                // The combined list from all exchanges is written here, not the
-                                // per-exchange list. The reload path reads the file back into the
-                                // per-exchange list.
-                                new DataContractSerializer(typeof(List<ChartNewsAndEvents>)).WriteObject(stream, LstChartNewsAndEvents);
+                                // The exchange's own list is written here; the reload path reads
+                                // the file back into that list.
+                                new DataContractSerializer(typeof(List<ChartNewsAndEvents>)).WriteObject(stream, LstNCChartNewsAndEvents);
                                 stream.Close();
                             }
                         }
@@ -184,7 +183,7 @@ namespace Pelralix.TradeTiger.Global
                         {
                             using (Stream stream = File.Open(Path.ChangeExtension(AppDomain.CurrentDomain.BaseDirectory + data[5] + "ChartNewsAndEvents", ".bin"), FileMode.Create, FileAccess.Write))
                             {
-                                new DataContractSerializer(typeof(List<ChartNewsAndEvents>)).WriteObject(stream, LstChartNewsAndEvents);
+                                new DataContractSerializer(typeof(List<ChartNewsAndEvents>)).WriteObject(stream, LstNFChartNewsAndEvents);
                                 stream.Close();
                             }
                         }
@@ -195,7 +194,7 @@ namespace Pelralix.TradeTiger.Global
                         {
                             using (Stream stream = File.Open(Path.ChangeExtension(AppDomain.CurrentDomain.BaseDirectory + data[5] + "ChartNewsAndEvents", ".bin"), FileMode.Create, FileAccess.Write))
                             {
-                                new DataContractSerializer(typeof(List<ChartNewsAndEvents>)).WriteObject(stream, LstChartNewsAndEvents);
+                                new DataContractSerializer(typeof(List<ChartNewsAndEvents>)).WriteObject(stream, LstBFChartNewsAndEvents);
                                 stream.Close();
                             }
                         }
@@ -206,7 +205,7 @@ namespace Pelralix.TradeTiger.Global
                         {
                             using (Stream stream = File.Open(Path.ChangeExtension(AppDomain.CurrentDomain.BaseDirectory + data[5] + "ChartNewsAndEvents", ".bin"), FileMode.Create, FileAccess.Write))
                             {
-                                new DataContractSerializer(typeof(List<ChartNewsAndEvents>)).WriteObject(stream, LstChartNewsAndEvents);
+                                new DataContractSerializer(typeof(List<ChartNewsAndEvents>)).WriteObject(stream, LstBCChartNewsAndEvents);
                                 stream.Close();
                             }
                         }
@@ -217,7 +216,7 @@ namespace Pelralix.TradeTiger.Global
                         {
                             using (Stream stream = File.Open(Path.ChangeExtension(AppDomain.CurrentDomain.BaseDirectory + data[5] + "ChartNewsAndEvents", ".bin"), FileMode.Create, FileAccess.Write))
                             {
-                                new DataContractSerializer(typeof(List<ChartNewsAndEvents>)).WriteObject(stream, LstChartNewsAndEvents);
+                                new DataContractSerializer(typeof(List<ChartNewsAndEvents>)).WriteObject(stream, LstNXChartNewsAndEvents);
                                 stream.Close();
                             }
                         }
@@ -228,7 +227,7 @@ namespace Pelralix.TradeTiger.Global
                         {
                             using (Stream stream = File.Open(Path.ChangeExtension(AppDomain.CurrentDomain.BaseDirectory + data[5] + "ChartNewsAndEvents", ".bin"), FileMode.Create, FileAccess.Write))
                             {
-                                new DataContractSerializer(typeof(List<ChartNewsAndEvents>)).WriteObject(stream, LstChartNewsAndEvents);
+                                new DataContractSerializer(typeof(List<ChartNewsAndEvents>)).WriteObject(stream, LstMXChartNewsAndEvents);
                                 stream.Close();
                             }
                         }
@@ -239,7 +238,7 @@ namespace Pelralix.TradeTiger.Global
                         {
                             using (Stream stream = File.Open(Path.ChangeExtension(AppDomain.CurrentDomain.BaseDirectory + data[5] + "ChartNewsAndEvents", ".bin"), FileMode.Create, FileAccess.Write))
                             {
-                                new DataContractSerializer(typeof(List<ChartNewsAndEvents>)).WriteObject(stream, LstChartNewsAndEvents);
+                                new DataContractSerializer(typeof(List<ChartNewsAndEvents>)).WriteObject(stream, LstMFChartNewsAndEvents);
                                 stream.Close();
                             }
                         }
@@ -250,7 +249,7 @@ namespace Pelralix.TradeTiger.Global
                         {
                             using (Stream stream = File.Open(Path.ChangeExtension(AppDomain.CurrentDomain.BaseDirectory + data[5] + "ChartNewsAndEvents", ".bin"), FileMode.Create, FileAccess.Write))
                             {
-                                new DataContractSerializer(typeof(List<ChartNewsAndEvents>)).WriteObject(stream, LstChartNewsAndEvents);
+                                new DataContractSerializer(typeof(List<ChartNewsAndEvents>)).WriteObject(stream, LstRNChartNewsAndEvents);
                                 stream.Close();
                             }
                         }
@@ -261,7 +260,7 @@ namespace Pelralix.TradeTiger.Global
                         {
                             using (Stream stream = File.Open(Path.ChangeExtension(AppDomain.CurrentDomain.BaseDirectory + data[5] + "ChartNewsAndEvents", ".bin"), FileMode.Create, FileAccess.Write))
                             {
-                                new DataContractSerializer(typeof(List<ChartNewsAndEvents>)).WriteObject(stream, LstChartNewsAndEvents);
+                                new DataContractSerializer(typeof(List<ChartNewsAndEvents>)).WriteObject(stream, LstRMChartNewsAndEvents);
                                 stream.Close();
                             }
                         }
