@@ -75,6 +75,27 @@ namespace TradeTiger.Tests
             }
         }
 
+        // The scrip master check finds a scrip by its name in the master of the exchange's segment, and misses one that
+        // is not there.
+        [Fact]
+        public void TheScripMasterCheckMissesOnlyANameItsSegmentsMasterLacks()
+        {
+            MarketData.ReverseNCScripMaster["OCTRELIANCE"] = "OCT-2885";
+            MarketData.ReverseMXScripMaster["OCTGOLD"] = "OCT-4001";
+            try
+            {
+                Assert.False(OptionChainInfo.CheckScripMaster(ExchangeNames.NSECash, "OCTRELIANCE"));
+                Assert.True(OptionChainInfo.CheckScripMaster(ExchangeNames.NSE, "OCTNOSUCH"));
+                Assert.False(OptionChainInfo.CheckScripMaster(ExchangeNames.MCXFuture, "OCTGOLD"));
+                Assert.True(OptionChainInfo.CheckScripMaster(ExchangeNames.MCX, "OCTRELIANCE"));
+            }
+            finally
+            {
+                MarketData.ReverseNCScripMaster.Remove("OCTRELIANCE");
+                MarketData.ReverseMXScripMaster.Remove("OCTGOLD");
+            }
+        }
+
         private static void Contract(Dictionary<string, DerScripMaster> master, string code, string name, string expiry, string optionType, float strike)
         {
             master["OCT-" + code] = new DerScripMaster { ScripCode = code, Name = name, ExpiryDate = expiry, OptionType = optionType, StrikePrice = strike };

@@ -475,8 +475,9 @@ namespace Pelralix.TradeTiger.Global
         }
 
         /// <summary>
-        /// Builds a segment-prefixed key for the scrip. Each segment family maps to one prefix, so
-        /// aliases of the same segment share a key. Unlisted exchanges and errors return true.
+        /// True when the scrip name is not in the exchange's scrip master (its reverse master, name
+        /// to code); aliases of the same segment read the same master. Unlisted exchanges and
+        /// errors return true.
         /// </summary>
         public static bool CheckScripMaster(string exchName, string scripName)
         {
@@ -486,31 +487,29 @@ namespace Pelralix.TradeTiger.Global
                 {
                     case ExchangeNames.NSE:
                     case ExchangeNames.NSECash:
-                        // The prefix constant is concatenated with the name, so the result is
-                        // empty only if both parts are empty; a null name counts as empty in the
-                        // concatenation.
-                        return string.IsNullOrEmpty(ExchangeNames.NSE + scripName);
+                        return string.IsNullOrEmpty(XMLSerializationHelper.GetSymbolDataIsinfromSymbol("NC", scripName));
                     case ExchangeNames.BSE:
                     case ExchangeNames.BSECash:
-                        return string.IsNullOrEmpty(ExchangeNames.BSE + scripName);
+                        return string.IsNullOrEmpty(XMLSerializationHelper.GetSymbolDataIsinfromSymbol("BC", scripName));
                     case ExchangeNames.NSEFuture:
                     case ExchangeNames.FO:
-                        return string.IsNullOrEmpty(ExchangeNames.NSEFuture + scripName);
+                        return string.IsNullOrEmpty(XMLSerializationHelper.GetSymbolDataIsinfromSymbol("NF", scripName));
                     case ExchangeNames.NSECurrencyFuture:
                     case ExchangeNames.NSECurrency:
                     case ExchangeNames.NSECurrencyFut:
-                        return string.IsNullOrEmpty(ExchangeNames.NSECurrencyFuture + scripName);
+                        return string.IsNullOrEmpty(XMLSerializationHelper.GetSymbolDataIsinfromSymbol("NR", scripName));
                     case ExchangeNames.BSECurrencyFuture:
                     case ExchangeNames.BSECurrency:
                     case ExchangeNames.BSECurrencyFut:
+                        // MarketData holds no BSE currency master, so no master is checked here.
                         return string.IsNullOrEmpty(ExchangeNames.BSECurrencyFuture + scripName);
                     case ExchangeNames.MCX:
                     case ExchangeNames.MCXFuture:
                     case ExchangeNames.MCXOption:
-                        return string.IsNullOrEmpty(ExchangeNames.MCX + scripName);
+                        return string.IsNullOrEmpty(XMLSerializationHelper.GetSymbolDataIsinfromSymbol("MX", scripName));
                     case ExchangeNames.NCDEXCommodity:
                     case ExchangeNames.NCDEXCommodityFuture:
-                        return string.IsNullOrEmpty(ExchangeNames.NCDEXCommodity + scripName);
+                        return string.IsNullOrEmpty(XMLSerializationHelper.GetSymbolDataIsinfromSymbol("NX", scripName));
                 }
                 return true;
             }
