@@ -217,20 +217,22 @@ namespace Pelralix.PridaNia.Global
                         // A file that holds something other than a List<GenResearchData> gives
                         // null here. The loop then throws, and the failure is only logged.
                         List<GenResearchData> lstResearchMasterDataDeserialized = Utils.GetSerializationObj().getData(objStream) as List<GenResearchData>;
-                        // This loop adds to the list without taking the lock, unlike the other
-                        // methods that change it.
-                        foreach (GenResearchData genResData in lstResearchMasterDataDeserialized)
+                        // The merge takes the list's lock, as the other methods that change it do.
+                        lock (lstResearchMasterData)
                         {
-                            if (!lstResearchMasterData.Any(e => e.ResearchUniqueID.Equals(genResData.ResearchUniqueID)))
+                            foreach (GenResearchData genResData in lstResearchMasterDataDeserialized)
                             {
-                                // The product type is renamed only for these three stored values,
-                                // so a stored "Front Page" keeps its name here even though
-                                // ShowSubscribedData would rename it.
-                                if (genResData.ProdustType.Equals(@"PW") || genResData.ProdustType.Equals(@"Pelralix Tiger") || genResData.ProdustType.Equals(@"Pridania"))
+                                if (!lstResearchMasterData.Any(e => e.ResearchUniqueID.Equals(genResData.ResearchUniqueID)))
                                 {
-                                    genResData.ProdustType = ShowSubscribedData(genResData.ProdustType);
+                                    // The product type is renamed only for these three stored values,
+                                    // so a stored "Front Page" keeps its name here even though
+                                    // ShowSubscribedData would rename it.
+                                    if (genResData.ProdustType.Equals(@"PW") || genResData.ProdustType.Equals(@"Pelralix Tiger") || genResData.ProdustType.Equals(@"Pridania"))
+                                    {
+                                        genResData.ProdustType = ShowSubscribedData(genResData.ProdustType);
+                                    }
+                                    lstResearchMasterData.Add(genResData);
                                 }
-                                lstResearchMasterData.Add(genResData);
                             }
                         }
                         objStream.Close();
