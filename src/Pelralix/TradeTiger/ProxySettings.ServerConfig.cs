@@ -147,7 +147,7 @@ namespace Pelralix.TradeTiger
                     }
 
                     File.Delete(Path.Combine(Constants.AllUsersPath, "ProxySettings.XML"));
-                    bool r = SaveConfiguration();
+                    bool r = proxySettings.SaveConfiguration();
                 }
 
                 else if (File.Exists(Path.Combine(Constants.AllUsersPath, "ProxySettings.dll")))
