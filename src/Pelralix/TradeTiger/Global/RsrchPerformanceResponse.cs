@@ -327,28 +327,28 @@ namespace Pelralix.TradeTiger.Global
                     switch (responseData[Constants.RECO].ToLower())
                     {
                         case string c when c == Constants.string_SELL:
-                            // SELL is valued as exit minus entry. Example: entry 100, exit 110,
-                            // qty 5, multiplier 1 gives 50.
+                            // SELL is valued as entry minus exit. Example: entry 100, exit 110,
+                            // qty 5, multiplier 1 gives -50.
                             if (responseData[Constants.CALL_STATUS].ToLower() == Constants.StrClosed.ToLower())
                             {
-                                return ((exitPrice - inintPrice) * qty) * multiplier;
+                                return ((inintPrice - exitPrice) * qty) * multiplier;
                             }
                             else
                             {
                                 // The float CMP is widened to decimal, so small float rounding
                                 // errors carry into the result.
-                                return (((decimal)CMP - inintPrice) * qty) * multiplier;
+                                return ((inintPrice - (decimal)CMP) * qty) * multiplier;
                             }
                         case string c when c == Constants.string_BUY:
                             if (responseData[Constants.CALL_STATUS].ToLower() == Constants.StrClosed.ToLower())
                             {
-                                // BUY is valued as entry minus exit. Example: entry 100, exit 110,
-                                // qty 5, multiplier 1 gives -50.
-                                return ((inintPrice - exitPrice) * qty) * multiplier;
+                                // BUY is valued as exit minus entry. Example: entry 100, exit 110,
+                                // qty 5, multiplier 1 gives 50.
+                                return ((exitPrice - inintPrice) * qty) * multiplier;
                             }
                             else
                             {
-                                return ((inintPrice - (decimal)CMP) * qty) * multiplier;
+                                return (((decimal)CMP - inintPrice) * qty) * multiplier;
                             }
                         default:
                             return 0;
