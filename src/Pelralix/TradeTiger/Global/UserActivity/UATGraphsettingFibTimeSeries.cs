@@ -32,12 +32,12 @@ namespace Pelralix.TradeTiger.Global.UserActivity
         #region Constructor
 
         /// <summary>
-        /// Sets code 11830, the same value the fan settings record uses.
+        /// Sets code 11833, TTUserTracking's GraphSettingFibTime.
         /// </summary>
         public UATGraphsettingFibTimeSeries()
             : base()
         {
-            this.TranCode = 11830;
+            this.TranCode = 11833;
         }
 
         /// <summary>
