@@ -605,7 +605,7 @@ namespace Pelralix.TradeTiger.GraphSettings
 						hor.liAlertList = tmpHor;						
 						if (liDeleteAlert.Count > 0)						
 						{							
-							hor.AlertsForDeletion = liDeleteAlert;							
+							hor.AlertsForDeletion = liDeleteAlert.ToList();							
 							foreach (AlertList al in liDeleteAlert)							
 							{								
 								// Only alerts with empty UserParameters or "PartOfAF" are dropped
