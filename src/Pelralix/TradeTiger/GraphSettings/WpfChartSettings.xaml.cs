@@ -748,7 +748,11 @@ namespace Pelralix.TradeTiger.GraphSettings
         #region ApplyTheme Method
         public void ApplyTheme()
         {
-            Window.GetWindow(this).Background = ThemeEngineRepository.getInstance().GetThemeColor();
+            Window window = Window.GetWindow(this);
+            if (window != null)
+            {
+                window.Background = ThemeEngineRepository.getInstance().GetThemeColor();
+            }
         }
         #endregion
 
